@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// 节日活动界面
+/// </summary>
+
+public class DlgActivityFestaval : DlgActivity
+{
+    
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Award page for the festival battle; all behaviour comes from DlgBattleAward.
+/// </summary>
+public class DlgActivityFestivalBattleAward : DlgBattleAward
+{
+
+}

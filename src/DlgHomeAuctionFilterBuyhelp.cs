@@ -1,0 +1,6 @@
+/// <summary>
+/// Help dialog opened from the buy dialog's help button.
+/// </summary>
+public class DlgHomeAuctionFilterBuyhelp : DlgPanel
+{
+}

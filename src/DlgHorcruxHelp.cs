@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DlgHorcruxHelp : DlgPanel
+{
+    /// <summary>
+    /// Help panel; all behaviour comes from DlgPanel.
+    /// </summary>
+    public DlgHorcruxHelp()
+    {
+
+    }
+}

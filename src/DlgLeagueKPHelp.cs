@@ -1,0 +1,7 @@
+/// <summary>
+/// 贡献度提示界面
+/// </summary>
+public class DlgLeagueKPHelp : DlgPanel
+{
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Panel with no behaviour of its own beyond DlgPanel.
+/// </summary>
+public class DlgVision3V3Death : DlgPanel
+{
+    public DlgVision3V3Death()
+    {
+    }
+}

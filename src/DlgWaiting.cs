@@ -1,0 +1,9 @@
+using UEngine;
+using UnityEngine;
+
+/// <summary>
+/// Dialog that is indicate waiting
+/// </summary>
+public class DlgWaiting : DlgPanel
+{
+}

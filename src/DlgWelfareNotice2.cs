@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Notice panel with only base behaviour.
+/// </summary>
+public class DlgWelfareNotice2 : DlgWelfareBase {
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Notice panel with only base behaviour.
+/// </summary>
+public class DlgWelfareNotice5 : DlgWelfareBase {
+}

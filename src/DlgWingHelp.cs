@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Help panel with no behaviour of its own.
+/// </summary>
+public class DlgWingHelp : DlgPanel
+{
+}

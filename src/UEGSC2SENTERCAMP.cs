@@ -1,0 +1,18 @@
+using GNET;
+
+/// <summary>
+/// Message 194 carries no fields.
+/// </summary>
+public class UEGSC2SENTERCAMP : UEGSCmd
+{
+	public UEGSC2SENTERCAMP() : base(194)
+	{
+    }
+	public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+
+		return os;
+	}
+
+}

@@ -1,0 +1,20 @@
+using GNET;
+
+/// <summary>
+/// Message 169 carries no fields; message 170 is its counterpart.
+/// </summary>
+public class UEGSC2SHomeBeginDecoration : UEGSCmd
+{
+
+	public UEGSC2SHomeBeginDecoration() : base(169)
+	{
+    }
+    
+    public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+
+		return os;
+	}
+
+}

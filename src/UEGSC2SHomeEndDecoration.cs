@@ -1,0 +1,20 @@
+using GNET;
+
+/// <summary>
+/// Message 170 carries no fields.
+/// </summary>
+public class UEGSC2SHomeEndDecoration : UEGSCmd
+{
+
+	public UEGSC2SHomeEndDecoration() : base(170)
+	{
+    }
+    
+    public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+
+		return os;
+	}
+
+}

@@ -1,0 +1,17 @@
+using GNET;
+
+/// <summary>
+/// Message 179 carries no fields.
+/// </summary>
+public class UEGSC2SHomeInteractionEnd : UEGSCmd
+{
+	public UEGSC2SHomeInteractionEnd() : base(179)
+	{
+    }
+    
+    public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+		return os;
+	}
+}

@@ -1,0 +1,21 @@
+using GNET;
+
+/// <summary>
+/// Message 172 carries no fields.
+/// </summary>
+public class UEGSC2SHomeInventoryQuery : UEGSCmd
+{
+	
+	public UEGSC2SHomeInventoryQuery() : base(172)
+	{
+    }
+    
+    public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+
+		return os;
+	}
+
+
+}

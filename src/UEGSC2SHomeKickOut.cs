@@ -1,0 +1,19 @@
+using GNET;
+
+/// <summary>
+/// Message 180 carries no fields.
+/// </summary>
+public class UEGSC2SHomeKickOut : UEGSCmd
+{
+
+	public UEGSC2SHomeKickOut() : base(180)
+	{
+    }
+    
+    public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+		return os;
+	}
+
+}

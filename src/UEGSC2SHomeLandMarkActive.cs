@@ -1,0 +1,18 @@
+using GNET;
+
+/// <summary>
+/// Message 186 carries no fields.
+/// </summary>
+public class UEGSC2SHomeLandMarkActive : UEGSCmd
+{
+	public UEGSC2SHomeLandMarkActive() : base(186)
+	{
+    }
+    
+    public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+
+		return os;
+	}
+}

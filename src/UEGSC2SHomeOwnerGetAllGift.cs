@@ -1,0 +1,17 @@
+using GNET;
+
+/// <summary>
+/// Message 189 carries no fields.
+/// </summary>
+public class UEGSC2SHomeOwnerGetAllGift : UEGSCmd
+{
+	public UEGSC2SHomeOwnerGetAllGift() : base(189)
+	{
+    }
+    
+    public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+		return os;
+	}
+}

@@ -1,0 +1,20 @@
+using GNET;
+
+/// <summary>
+/// Message 187 sends one task id.
+/// </summary>
+public class UEGSC2SWipeoutWeekTask : UEGSCmd
+{
+	public int taskId;
+	public UEGSC2SWipeoutWeekTask() : base(187)
+	{
+    }
+    
+    public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+		os.marshal(taskId);
+
+		return os;
+	}
+}
