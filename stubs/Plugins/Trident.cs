@@ -1,0 +1,212 @@
+// Stand-in for the Trident SDK (sign-in, in-game notices, Growthy logs): signed in on this machine, no notices, logs kept locally.
+using System;
+using System.Collections.Generic;
+
+namespace Trident
+{
+    public class TridentSDK
+    {
+        static TridentSDK sInstance = new TridentSDK();
+
+        public static TridentSDK getInstance()
+        {
+            return sInstance;
+        }
+
+        /// <summary>
+        /// The SDK starts at once here, so it is never part way through starting.
+        /// </summary>
+        public bool isInitializing()
+        {
+            return false;
+        }
+    }
+
+    public enum ServiceType
+    {
+        ServiceGrowthy,
+        ServiceInGameNotice,
+    }
+
+    public class ServiceManager
+    {
+        static ServiceManager sInstance = new ServiceManager();
+
+        Dictionary<ServiceType, object> mServices = new Dictionary<ServiceType, object>();
+
+        public static ServiceManager getInstance()
+        {
+            return sInstance;
+        }
+
+        public T getService<T>(ServiceType type) where T : class
+        {
+            object service;
+            if (!mServices.TryGetValue(type, out service))
+            {
+                if (type == ServiceType.ServiceInGameNotice)
+                {
+                    service = new InGameNoticeService();
+                }
+                else if (type == ServiceType.ServiceGrowthy)
+                {
+                    service = new GrowthyService();
+                }
+                mServices[type] = service;
+            }
+            return service as T;
+        }
+    }
+
+    public enum AuthProvider
+    {
+        AuthProviderGuest,
+        AuthProviderLINE,
+    }
+
+    /// <summary>
+    /// The sign-in: the account on this machine, signed in as a guest.
+    /// </summary>
+    public class AuthManager
+    {
+        static AuthManager sInstance = new AuthManager();
+
+        public static AuthManager getInstance()
+        {
+            return sInstance;
+        }
+
+        public AuthProvider getProviderId()
+        {
+            return AuthProvider.AuthProviderGuest;
+        }
+    }
+
+    /// <summary>
+    /// What a failed request reports.
+    /// </summary>
+    public class Error
+    {
+        public int code;
+        public string message;
+    }
+
+    // Numbered as the notice board's tabs.
+    public enum IGNDocumentCategory
+    {
+        CategoryEvent = 1,
+        CategoryMaintenance = 5,
+        CategoryOthers = 6,
+    }
+
+    public class IGNDocumentContent
+    {
+        string mTitle = string.Empty;
+        string mSubText = string.Empty;
+        string mListDisplayType = string.Empty;
+        string mBannerImageUrl1 = string.Empty;
+        string mBannerImageUrl2 = string.Empty;
+        string mLandingUrl = string.Empty;
+
+        public string getTitle() { return mTitle; }
+        public string getSubText() { return mSubText; }
+        public string getListDisplayType() { return mListDisplayType; }
+        public string getBannerImageUrl1() { return mBannerImageUrl1; }
+        public string getBannerImageUrl2() { return mBannerImageUrl2; }
+        public string getLandingUrl() { return mLandingUrl; }
+    }
+
+    public class IGNDocumentContentList : List<IGNDocumentContent>
+    {
+    }
+
+    public class IGNDocumentList
+    {
+        IGNDocumentContentList mDocuments = new IGNDocumentContentList();
+
+        public IGNDocumentContentList getDocumentList()
+        {
+            return mDocuments;
+        }
+    }
+
+    public class NewDocumentCountWithCategory
+    {
+        public IGNDocumentCategory category;
+        public int count;
+    }
+
+    public class NewDocumentCountWithCategoryList : List<NewDocumentCountWithCategory>
+    {
+    }
+
+    public class IGNFetchedInfo
+    {
+        NewDocumentCountWithCategoryList mNewDocumentCounts = new NewDocumentCountWithCategoryList();
+
+        public NewDocumentCountWithCategoryList getNewDocumentCountList()
+        {
+            return mNewDocumentCounts;
+        }
+    }
+
+    public class IGNBannerInfoList : List<string>
+    {
+    }
+
+    /// <summary>
+    /// The notice service: no notice server is reached from here, so every request answers
+    /// at once, successfully, with nothing in it.
+    /// </summary>
+    public class InGameNoticeService
+    {
+        public void fetchInfo(Action<bool, IGNFetchedInfo, Error> callback)
+        {
+            if (callback != null)
+            {
+                callback(true, new IGNFetchedInfo(), null);
+            }
+        }
+
+        public void getBanners(string position, Action<bool, IGNBannerInfoList, Error> callback)
+        {
+            if (callback != null)
+            {
+                callback(true, new IGNBannerInfoList(), null);
+            }
+        }
+
+        public void getDocumentList(int page, IGNDocumentCategory[] categories, Action<bool, IGNDocumentList, Error> callback)
+        {
+            if (callback != null)
+            {
+                callback(true, new IGNDocumentList(), null);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The Growthy log service: events wait in a queue until flushed; with no log server here a
+    /// flush drops them. The last profile sent is kept.
+    /// </summary>
+    public class GrowthyService
+    {
+        List<KeyValuePair<string, string>> mPending = new List<KeyValuePair<string, string>>();
+        string mProfile;
+
+        public void trackCustomizedEvent(string data, string category)
+        {
+            mPending.Add(new KeyValuePair<string, string>(category, data));
+        }
+
+        public void flushCustomizedEvents()
+        {
+            mPending.Clear();
+        }
+
+        public void sendProfile(string profile, bool immediately)
+        {
+            mProfile = profile;
+        }
+    }
+}
