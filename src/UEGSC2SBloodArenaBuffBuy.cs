@@ -1,4 +1,5 @@
 using GNET;
+using GNET.Common;
 
 /// <summary>
 /// Message 156: buys a buff, sending its id and then its cost.

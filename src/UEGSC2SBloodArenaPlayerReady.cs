@@ -1,4 +1,5 @@
 using GNET;
+using GNET.Common;
 
 /// <summary>
 /// Message 155 carries no fields; only what the base command writes is sent.

@@ -1,4 +1,5 @@
 using GNET;
+using GNET.Common;
 
 /// <summary>
 /// Message 165 carries no fields beyond the base command.

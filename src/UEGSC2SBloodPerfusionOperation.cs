@@ -1,4 +1,5 @@
 using GNET;
+using GNET.Common;
 
 /// <summary>
 /// Message 191 sends op first, then skill_type.

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using GNET;
+using GNET.Common;
 
 public class UEGSC2SBuyFurniture : UEGSCmd
 {

@@ -1,4 +1,5 @@
 using GNET;
+using GNET.Common;
 
 /// <summary>
 /// Message 171 carries the same two fields in the same order as message 167.

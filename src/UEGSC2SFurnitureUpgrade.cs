@@ -1,4 +1,5 @@
 using GNET;
+using GNET.Common;
 
 /// <summary>
 /// Message 192: four ints, two unsigned ids, then previewId and preindex.

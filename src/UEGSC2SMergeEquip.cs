@@ -1,4 +1,5 @@
 using GNET;
+using GNET.Common;
 
 /// <summary>
 /// Message 27 sends equipment and material as index-then-id pairs, then a slot byte.

@@ -1,4 +1,5 @@
 using GNET;
+using GNET.Common;
 
 /// <summary>
 /// Message 158: a one-byte inventory type, a two-byte index, then a four-byte id.

@@ -4,7 +4,6 @@ using UnityEngine;
 using BelraVex;
 using GNET;
 using GNET.Rpcdata;
-using GNET.Protocol;
 
 /// <summary>
 /// Client-side controller for the local player's own character. It turns input messages into
