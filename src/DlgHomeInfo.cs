@@ -368,7 +368,7 @@ public class DlgHomeInfo : DlgPanel
 
                     DATA_TYPE dt;
                     HOME_CONFIG homeconfig = UEGlobal.GetDataMan().GetData((uint)homeinfo.tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
-                    as GNET.HOME_CONFIG;
+                    as HOME_CONFIG;
                     INDOOR_CONFIG homeinconfig = UEGlobal.GetDataMan().GetData((uint)homeinfo.house_tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
                         as INDOOR_CONFIG;
 
@@ -784,7 +784,7 @@ public class DlgHomeInfo : DlgPanel
 
             DATA_TYPE dt;
             HOME_CONFIG homeconfig = UEGlobal.GetDataMan().GetData((uint)homeinfo.tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
-                    as GNET.HOME_CONFIG;
+                    as HOME_CONFIG;
             HOME_LIVABLE_LEVEL_CONFIG levelconfig = null;
             // A negative livability leaves the node visible and the labels and bars untouched.
             float livability = homeinfo.livability;
@@ -1227,8 +1227,8 @@ public class DlgHomeInfo : DlgPanel
         if(homeland.IsHostHaveLandMark())
         {
             DATA_TYPE dt;
-            GNET.INDOOR_CONFIG homeconfig = UEGlobal.GetDataMan().GetData((uint)homeinfo.house_tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
-                    as GNET.INDOOR_CONFIG;
+            INDOOR_CONFIG homeconfig = UEGlobal.GetDataMan().GetData((uint)homeinfo.house_tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
+                    as INDOOR_CONFIG;
             if(homeconfig == null)
             {
                 return;
@@ -1350,8 +1350,8 @@ public class DlgHomeInfo : DlgPanel
         if(homeland.IsHostHaveLandMark())
         {
             DATA_TYPE dt;
-            GNET.INDOOR_CONFIG homeconfig = UEGlobal.GetDataMan().GetData((uint)hostHomeInfo.house_tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
-                    as GNET.INDOOR_CONFIG;
+            INDOOR_CONFIG homeconfig = UEGlobal.GetDataMan().GetData((uint)hostHomeInfo.house_tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
+                    as INDOOR_CONFIG;
             if(homeconfig == null)
             {
                 return;
@@ -1651,8 +1651,8 @@ public class DlgHomeInfo : DlgPanel
             if (mainTainTakeBack_Label != null && takeBackLeftTimeText != null && homeinfo != null)
             {
                 DATA_TYPE dt;
-                GNET.HOME_CONFIG homeconfig = UEGlobal.GetDataMan().GetData((uint)homeinfo.tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
-                        as GNET.HOME_CONFIG;
+                HOME_CONFIG homeconfig = UEGlobal.GetDataMan().GetData((uint)homeinfo.tid, ID_SPACE.ID_SPACE_CONFIG, out dt)
+                        as HOME_CONFIG;
                 mainTainTakeBack_Label.text = string.Format(UEGlobal.GetString("HOME_FREEZE_LIMIT"),
                     UEGlobal.GetDataMan().GetTextByID((uint)homeconfig.house_id_name), takeBackLeftTimeText
                     );
