@@ -779,7 +779,7 @@ public class UEPrtclChat
 
             for (int i = 0; i < getMsgRe.messages.Count; ++i)
             {
-                Rpcdata.MessageInfo oneMsg = getMsgRe.messages[i] as Rpcdata.MessageInfo;
+                GNET.Rpcdata.MessageInfo oneMsg = getMsgRe.messages[i] as GNET.Rpcdata.MessageInfo;
                 if (oneMsg != null)
                 {
                     string message = UEDataUtil.UnmarshalString(oneMsg.msg);
@@ -813,7 +813,7 @@ public class UEPrtclChat
         {
             for (int i = 0; i < getNewMsgRe.messages.Count; ++i)
             {
-                Rpcdata.MessageInfo oneMsg = getNewMsgRe.messages[i] as Rpcdata.MessageInfo;
+                GNET.Rpcdata.MessageInfo oneMsg = getNewMsgRe.messages[i] as GNET.Rpcdata.MessageInfo;
                 if (oneMsg != null)
                 {
                     AddChatMessageData(oneMsg.msg, oneMsg.data, oneMsg.roleid, (MsgOrientation)oneMsg.orientation, oneMsg.emotion, oneMsg.timestamp, oneMsg.src_vip);
@@ -821,11 +821,11 @@ public class UEPrtclChat
                     UEFriendMan friendMan = UEGlobal.GetFriendMan();
                     if (friendMan != null)
                     {
-                        Rpcdata.MessageInfo curMsg = new Rpcdata.MessageInfo();
+                        GNET.Rpcdata.MessageInfo curMsg = new GNET.Rpcdata.MessageInfo();
                         curMsg.msg = null;
                         curMsg.roleid = oneMsg.roleid;
 
-                        RpcDataVector<Rpcdata.MessageInfo> friendMsgs = new RpcDataVector<Rpcdata.MessageInfo>();
+                        RpcDataVector<GNET.Rpcdata.MessageInfo> friendMsgs = new RpcDataVector<GNET.Rpcdata.MessageInfo>();
                         friendMsgs.Add(curMsg);
 
                         // Clears the new-message flag for this sender only; the entry carries just

@@ -1,0 +1,20 @@
+/// <summary>
+/// Event codes a system chat line carries in its source role id (0 to 14); its data says more.
+/// </summary>
+public enum CHAT_SRC_TYPE
+{
+	MSG_RENAME = 0,
+	MSG_GM_BROADCAST = 1,
+	MSG_LUCKY_DRAW = 2,
+	MSG_TASK = 3,
+	MSG_LEAGUE_MEMBER_DEATH = 4,
+	MSG_RECEIVE_FLOWER = 5,
+	MSG_INSTANCE_OPEN_REQ = 6,
+	MSG_TEAM_LOOT = 7,
+	MSG_LEAGUE_BOSS_ACTIVITY_START = 8,
+	MSG_LEAGUE_HELP_SACRIFICE = 9,
+	MSG_LEAGUE_HELP_SACRIFICE_RE = 10,
+	MSG_HOME_NEW_WORLD_OPEN = 11,
+	MSG_HOME_BUY_HOUSE = 12,
+	MSG_HOME_INDOOR_UPDATE = 13,
+}

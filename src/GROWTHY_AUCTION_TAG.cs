@@ -1,0 +1,9 @@
+/// <summary>
+/// Kinds of auction analytics events.
+/// </summary>
+public enum GROWTHY_AUCTION_TAG
+{
+	SELL,
+	BUY,
+	CANCEL,
+}

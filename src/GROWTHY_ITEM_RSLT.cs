@@ -1,0 +1,7 @@
+/// <summary>
+/// Results of item analytics events.
+/// </summary>
+public enum GROWTHY_ITEM_RSLT
+{
+	SUCCESS,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of item analytics events.
+/// </summary>
+public enum GROWTHY_ITEM_TAG
+{
+	CHANGE,
+}
