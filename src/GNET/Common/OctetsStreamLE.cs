@@ -50,6 +50,16 @@ namespace GNET.Common
 			return this;
 		}
 
+		// BitConverter uses the machine's order; the game data is little-endian.
+		private OctetsStreamLE appendNumber(byte[] bytes)
+		{
+			if (!BitConverter.IsLittleEndian)
+			{
+				Array.Reverse(bytes);
+			}
+			return append(bytes);
+		}
+
 		public OctetsStreamLE marshal(byte x)
 		{
 			push_back(x);
@@ -70,37 +80,37 @@ namespace GNET.Common
 
 		public OctetsStreamLE marshal(short x)
 		{
-			return append(BitConverter.GetBytes(x));
+			return appendNumber(BitConverter.GetBytes(x));
 		}
 
 		public OctetsStreamLE marshal(ushort x)
 		{
-			return append(BitConverter.GetBytes(x));
+			return appendNumber(BitConverter.GetBytes(x));
 		}
 
 		public OctetsStreamLE marshal(int x)
 		{
-			return append(BitConverter.GetBytes(x));
+			return appendNumber(BitConverter.GetBytes(x));
 		}
 
 		public OctetsStreamLE marshal(uint x)
 		{
-			return append(BitConverter.GetBytes(x));
+			return appendNumber(BitConverter.GetBytes(x));
 		}
 
 		public OctetsStreamLE marshal(long x)
 		{
-			return append(BitConverter.GetBytes(x));
+			return appendNumber(BitConverter.GetBytes(x));
 		}
 
 		public OctetsStreamLE marshal(ulong x)
 		{
-			return append(BitConverter.GetBytes(x));
+			return appendNumber(BitConverter.GetBytes(x));
 		}
 
 		public OctetsStreamLE marshal(float x)
 		{
-			return append(BitConverter.GetBytes(x));
+			return appendNumber(BitConverter.GetBytes(x));
 		}
 
 		/// <summary>
@@ -113,6 +123,14 @@ namespace GNET.Common
 			return append(bytes);
 		}
 
+		/// <summary>
+		/// The bytes alone, no count (callers write their own length before them); null writes nothing.
+		/// </summary>
+		public OctetsStreamLE marshal(byte[] bytes)
+		{
+			return bytes == null ? this : append(bytes);
+		}
+
 		public OctetsStreamLE marshal(Octets o)
 		{
 			marshal(o.size());
@@ -120,7 +138,6 @@ namespace GNET.Common
 			return this;
 		}
 
-		// BitConverter reads the machine's order; the game data is little-endian.
 		private byte[] read(int n)
 		{
 			need(n);

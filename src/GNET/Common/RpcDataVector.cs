@@ -27,6 +27,11 @@ namespace GNET.Common
 			mList.Add(item);
 		}
 
+		public bool Remove(T item)
+		{
+			return mList.Remove(item);
+		}
+
 		public void Clear()
 		{
 			mList.Clear();

@@ -14,8 +14,8 @@ namespace GNET.IO
 		private const int POLL_MICROSECONDS = 50000;
 
 		private static readonly List<Session> sSessions = new List<Session>();
-		private static Thread sThread;
-		private static volatile bool sRunning;
+		// The running network thread; a thread whose turn is over (CloseIO) leaves its loop.
+		private static volatile Thread sThread;
 
 		public static void Add(Session session)
 		{
@@ -44,11 +44,11 @@ namespace GNET.IO
 				{
 					return;
 				}
-				sRunning = true;
-				sThread = new Thread(Run);
-				sThread.IsBackground = true;
-				sThread.Name = "GNET.PollIO";
-				sThread.Start();
+				Thread thread = new Thread(Run);
+				thread.IsBackground = true;
+				thread.Name = "GNET.PollIO";
+				sThread = thread;
+				thread.Start();
 			}
 		}
 
@@ -61,7 +61,6 @@ namespace GNET.IO
 			Session[] sessions;
 			lock (sSessions)
 			{
-				sRunning = false;
 				thread = sThread;
 				sThread = null;
 				sessions = sSessions.ToArray();
@@ -78,7 +77,7 @@ namespace GNET.IO
 
 		private static void Run()
 		{
-			while (sRunning)
+			while (sThread == Thread.CurrentThread)
 			{
 				List<Socket> reads = new List<Socket>();
 				Dictionary<Socket, Session> owners = new Dictionary<Socket, Session>();
@@ -107,7 +106,7 @@ namespace GNET.IO
 					// A session closed by another thread meanwhile; the next round leaves it out.
 					continue;
 				}
-				for (int i = 0; i < reads.Count && sRunning; i++)
+				for (int i = 0; i < reads.Count && sThread == Thread.CurrentThread; i++)
 				{
 					Session session = owners[reads[i]];
 					if (!session.IsClosed && !session.OnReadable())
