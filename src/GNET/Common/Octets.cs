@@ -4,12 +4,19 @@
 // - OctetsStream is big-endian. A compact uint is 1 byte below 0x80, 2 bytes (|0x8000) below 0x4000,
 //   4 bytes (|0xC0000000) below 0x20000000, else 0xE0 and 4 bytes. Octets and vectors are a compact
 //   uint count, then the bytes or items.
-// - OctetsStreamLE (game data inside LineData) is little-endian; its Octets, byte arrays and strings
-//   are an int32 byte count, then the bytes (strings UTF-16LE unless named otherwise).
+// - OctetsStreamLE (game data inside LineData) is little-endian; its Octets and strings are an int32
+//   byte count, then the bytes (strings UTF-16LE unless named otherwise); marshal(byte[]) writes the
+//   bytes alone.
 // - Securities (GNET.Common.Security.Security): ARCFOURSECURITY is ARC4 on the byte stream.
 //   COMPRESSARCFOURSECURITY (server out) / DECOMPRESSARCFOURSECURITY (client in): each block of sent
 //   bytes is deflated (System.IO.Compression.DeflateStream) and written as [compact uint size][deflate
 //   data], then the whole stream goes through ARC4.
+// - Handshake as GLinkClient does it: the server sends Challenge(nonce); the client answers
+//   Response(account, HMAC-MD5(MD5(account + password), nonce)) (Octets(string) is UTF-8). The server
+//   sends KeyExchange(server nonce), then reads with ARC4(HMAC-MD5(response, server nonce)); the
+//   client sends KeyExchange(16 random bytes) under that key, and from then on the server writes with
+//   COMPRESSARCFOURSECURITY(HMAC-MD5(response, those bytes)). The server sends nothing between its
+//   KeyExchange and the client's (the client may ping in between). Ids: UEngine.PtlTypes.
 using System;
 using System.Text;
 
