@@ -5,7 +5,6 @@ using GCGame.Table;
 using GCGame;
 using GCGame.UI;
 using GCGame.Network;
-using Protocol;
 
 
 /// <summary>
