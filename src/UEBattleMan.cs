@@ -1,5 +1,4 @@
 using GNET;
-using DataTable;
 
 /// <summary>
 /// Manager for the normal and festival battlefields, which share one platform type and tell the two
@@ -43,14 +42,14 @@ public class UEBattleMan : UETeamPlatformBaseMan
 
     public DYNAMIC_INSTANCE_CONFIG GetBattleInstanceConfig(uint instanceID)
     {
-        DataTable.DATA_TYPE datatype;
-        return UEGlobal.GetDataMan().GetData(instanceID, DataTable.ID_SPACE.ID_SPACE_CONFIG, out datatype) as DYNAMIC_INSTANCE_CONFIG;
+        DATA_TYPE datatype;
+        return UEGlobal.GetDataMan().GetData(instanceID, ID_SPACE.ID_SPACE_CONFIG, out datatype) as DYNAMIC_INSTANCE_CONFIG;
     }
 
     public BATTLE_FIELD_CONFIG GetBattleFieldConfig(uint configId)
     {
-        DataTable.DATA_TYPE datatype;
-        return UEGlobal.GetDataMan().GetData(configId, DataTable.ID_SPACE.ID_SPACE_CONFIG, out datatype) as BATTLE_FIELD_CONFIG;
+        DATA_TYPE datatype;
+        return UEGlobal.GetDataMan().GetData(configId, ID_SPACE.ID_SPACE_CONFIG, out datatype) as BATTLE_FIELD_CONFIG;
     }
 
     /// <summary>

@@ -1,5 +1,4 @@
 using GNET;
-using DataTable;
 using System;
 using DlgMgr;
 
@@ -413,8 +412,8 @@ public class UEBloodArenaMan : UETeamPlatformBaseMan
 	{
 		if (blood_config == null && UEGlobal.GetDataMan() != null)
 		{
-			DataTable.DATA_TYPE datatype;
-			blood_config = UEGlobal.GetDataMan().GetData(BLOOD_CONFIG_ID, DataTable.ID_SPACE.ID_SPACE_CONFIG, out datatype) as BLOOD_ARENA_CONFIG;
+			DATA_TYPE datatype;
+			blood_config = UEGlobal.GetDataMan().GetData(BLOOD_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG, out datatype) as BLOOD_ARENA_CONFIG;
 			
 			return blood_config;
 		}
@@ -440,8 +439,8 @@ public class UEBloodArenaMan : UETeamPlatformBaseMan
                 BLOOD_ARENA_CONFIG config = GetBloodArenaConfig();
                 if (config != null && index < config.section_num)
                 {
-                    DataTable.DATA_TYPE datatype;
-                    section_configs[index] = UEGlobal.GetDataMan().GetData(config.section_infos[index].id, DataTable.ID_SPACE.ID_SPACE_CONFIG, out datatype) as BLOOD_ARENA_SECTION_CONFIG;
+                    DATA_TYPE datatype;
+                    section_configs[index] = UEGlobal.GetDataMan().GetData(config.section_infos[index].id, ID_SPACE.ID_SPACE_CONFIG, out datatype) as BLOOD_ARENA_SECTION_CONFIG;
                     return section_configs[index];
                 }
 

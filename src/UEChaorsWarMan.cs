@@ -1,5 +1,4 @@
 using GNET;
-using DataTable;
 using System.Collections.Generic;
 using UnityEngine;
 using BelraVex;
@@ -58,14 +57,14 @@ public class UEChaorsWarMan : UETeamPlatformBaseMan
 
     public DYNAMIC_INSTANCE_CONFIG GetChaorsWarInstanceConfig()
     {
-        DataTable.DATA_TYPE datatype;
-        return UEGlobal.GetDataMan().GetData(CHAORS_WAR_INSTANCEID, DataTable.ID_SPACE.ID_SPACE_CONFIG, out datatype) as DYNAMIC_INSTANCE_CONFIG;
+        DATA_TYPE datatype;
+        return UEGlobal.GetDataMan().GetData(CHAORS_WAR_INSTANCEID, ID_SPACE.ID_SPACE_CONFIG, out datatype) as DYNAMIC_INSTANCE_CONFIG;
     }
 
     public CHAOS_WAR_CONFIG GetChaorsWarConfig()
     {
-        DataTable.DATA_TYPE datatype;
-        return UEGlobal.GetDataMan().GetData(CHAORS_WAR_ID, DataTable.ID_SPACE.ID_SPACE_CONFIG, out datatype) as CHAOS_WAR_CONFIG;
+        DATA_TYPE datatype;
+        return UEGlobal.GetDataMan().GetData(CHAORS_WAR_ID, ID_SPACE.ID_SPACE_CONFIG, out datatype) as CHAOS_WAR_CONFIG;
     }
 
     public override void RegisterRe(PlatformRegister_Re p)
