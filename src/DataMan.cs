@@ -31,8 +31,9 @@ using BelraVex;
 /// </summary>
 public class DataMan
 {
-	// Zero bytes after a record's values, more than the largest record class reads.
-	const int RECORD_ZERO_TAIL = 16384;
+	// Zero bytes after a record's values: more than the largest record class reads (LOTTERY_CONFIG,
+	// 17724 bytes), so any left-out trailing fields read as zero.
+	const int RECORD_ZERO_TAIL = 32768;
 
 	const string RECORD_FILE = "Data/records";
 	const string TEXT_FILE = "Data/texts";
