@@ -1,5 +1,3 @@
-using System.IO;
-
 /// <summary>
 /// A config record (ID_SPACE_CONFIG).
 /// </summary>
