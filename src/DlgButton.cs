@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -30,6 +31,7 @@ public class DlgButton : MonoBehaviour
     private ButtonDelegate mOnLongPress;
     private ButtonDelegate mOnPressDown;
     private ButtonDelegate mOnPressUp;
+    private Action<bool> mOnPressUpOnBtn;
     private ButtonDelegate mOnKeepPressTick;
     private bool mEnable = true;
     private bool mPressed = false;
@@ -55,6 +57,12 @@ public class DlgButton : MonoBehaviour
     public void SetOnPressUpCallback(ButtonDelegate callback)
     {
         mOnPressUp = callback;
+    }
+
+    // The callback is told whether the press ended over the button.
+    public void SetOnPressUpCallback(Action<bool> callback)
+    {
+        mOnPressUpOnBtn = callback;
     }
 
     public void SetKeepPressTickCallback(ButtonDelegate callback)
@@ -105,6 +113,10 @@ public class DlgButton : MonoBehaviour
             if (mOnPressUp != null)
             {
                 mOnPressUp();
+            }
+            if (mOnPressUpOnBtn != null)
+            {
+                mOnPressUpOnBtn(UICamera.hoveredObject == null || UICamera.hoveredObject == gameObject);
             }
         }
     }
@@ -176,9 +188,11 @@ public class DlgButton : MonoBehaviour
         }
     }
 
-    public void Show()
+    // True when the button is then seen (its parents are shown too).
+    public virtual bool Show()
     {
         gameObject.SetActive(true);
+        return gameObject.activeInHierarchy;
     }
 
     public void Show(bool isShow)

@@ -181,7 +181,7 @@ public class DlgDynGridViewBase : DlgGridViewBase
         _uiGridBase.hideInactive = false;
     }
 
-    public void Reposition()
+    public virtual void Reposition()
     {
         if (_uiGridBase == null)
         {

@@ -164,11 +164,11 @@ public class DlgRecycleScrollView : DlgScrollView
 
     protected void HandleScrollBarBounds()
     {
-        if (_scrollBound != null && _scrollBarType != ScrollBarShowType.VISABLE)
+        if (_scrollBound != null && _scrollBarType != ScrollBarShowType.Display)
         {
             // Ceiling division: 10 cells in rows of 3 give 4 lines.
             int maxPerPage = mCellCount / _rowCount + (mCellCount % _rowCount > 0 ? 1 : 0);
-            if (_direction == GridView.VERTICAL)
+            if (_direction == ViewDirection.Vertical)
             {
                 _scrollBound.height = Mathf.RoundToInt(_cellSize.y) * _rowCount;
                 _scrollBound.width = Mathf.RoundToInt(_cellSize.x) * maxPerPage;

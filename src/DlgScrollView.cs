@@ -206,7 +206,7 @@ public class DlgScrollView : DlgGridView
     /// </summary>
     public bool IsCellInView(DlgGridCell cell)
     {
-        Vector2[] cellCorners = cell.GetCorners();
+        Vector2[] cellCorners = cell.GetCorners(false);
 
         for (int i = 0; i < cellCorners.Length; ++i)
         {
