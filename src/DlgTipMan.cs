@@ -21,6 +21,7 @@ public class DlgTipMan : DlgPanel
         ERROR,//错误的
         SUCCES,//成功的
         SPECIAL,//特殊的
+        SYSTEM,//系统的
     }
 
     [Serializable]
