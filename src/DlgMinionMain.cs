@@ -1,6 +1,7 @@
 public class DlgMinionMain : DlgPanel
 {
     public const int TAB_COUNT = 4;
+    public enum TabType { DLG_SERVANT_PROPERTY = 0 }    // the tab indexes of OnSelectTab
     private DlgPanel[] childs;
     public DlgTabView _gridViewTab;
     public UILabel GoldLabel;

@@ -3039,7 +3039,7 @@ public class UEPlayer : UEObject {
     public void SetServerEffectLv(int serverEffectLv) {
         ServerEffectLvl = serverEffectLv;
         ShowWeaponEffect(ChangedShapeConf);
-        UEngine.DlgFlash dlg = UEGlobal.GetUIMan().GetDialog<UEngine.DlgFlash>();
+        DlgFlash dlg = UEGlobal.GetUIMan().GetDialog<DlgFlash>();
         if (dlg != null) {
             dlg.UpdateScrollCellState();
             dlg.RefreshUI();

@@ -118,7 +118,7 @@ public class UIUtility
 
     #region icons
     // The sprite name of an icon path id: the file name of the path.
-    public static string GetIconName(int pathId)
+    public static string GetIconName(uint pathId)
     {
         if (UEGlobal.GetDataMan() == null)
         {
@@ -135,14 +135,14 @@ public class UIUtility
         return dot > 0 ? name.Substring(0, dot) : name;
     }
 
-    public static string GetIconName(uint pathId)
+    public static string GetIconName(int pathId)
     {
-        return GetIconName((int)pathId);
+        return GetIconName((uint)pathId);
     }
 
     public static string GetSpNameById(uint pathId)
     {
-        return GetIconName((int)pathId);
+        return GetIconName(pathId);
     }
 
     public static Texture LoadDungeonSprite(string name)

@@ -176,6 +176,7 @@ namespace UnityEngine
         Dictionary<string, object> mProperties = new Dictionary<string, object>();
 
         public Shader shader;
+        public int renderQueue = 3000;
 
         Material()
         {

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Dialog that shows a common success screen
+/// </summary>
+public class DlgCommonSuccess : DlgPanel
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Dialog that is a common dialog box
+/// </summary>
+public class DlgNormalDialog : DlgPanel
+{
+}
