@@ -50,9 +50,13 @@ public class UIManager : MonoBehaviour
     public static void Register<T>(UIStage.UIStageType stage) where T : DlgPanel
     {
         string name = typeof(T).Name;
-        if (msDialogTypes.ContainsKey(name))
+        UIStage.UIStageType registered;
+        if (msDialogStages.TryGetValue(name, out registered))
         {
-            UELogMan.LogError("UIManager.Register: " + name + " is registered twice", LoggerFile.LF_DEFAULT);
+            if (registered != stage)
+            {
+                UELogMan.LogError("UIManager.Register: " + name + " is registered under two stages", LoggerFile.LF_DEFAULT);
+            }
             return;
         }
         msDialogTypes[name] = typeof(T);
@@ -62,6 +66,11 @@ public class UIManager : MonoBehaviour
     void Awake()
     {
         msInstance = this;
+        // The dialogs are known from the start.
+        if (msDialogTypes.Count == 0)
+        {
+            UIConfig.Register();
+        }
     }
 
     void Update()
