@@ -116,6 +116,22 @@ public class DlgPanel : DlgChild
         return GetComponentInChildren<T>(true);
     }
 
+    // Locks (false) or unlocks every button of the dialog.
+    public void SetEnable(bool enable)
+    {
+        DlgButton[] buttons = GetComponentsInChildren<DlgButton>(true);
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            buttons[i].SetEnable(enable);
+        }
+    }
+
+    // Plays the dialog's tweens of the group.
+    public bool PlayTween(int tweenGroup, bool forward)
+    {
+        return UEUITools.PlayTween(this, tweenGroup, forward);
+    }
+
     public void SetLayer(DlgCamLayer layer)
     {
         mLayer = layer;
