@@ -135,6 +135,12 @@ namespace BelraVex
             mPool.OnLeaveScene();
         }
 
+        public void ClearPool()
+        {
+            mPooled.Clear();
+            mPool.Release();
+        }
+
         public void Release()
         {
             foreach (KeyValuePair<long, UEEffect> kv in mActive)
