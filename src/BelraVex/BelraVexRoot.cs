@@ -91,6 +91,7 @@ namespace BelraVex
             EffectMan.Update();
             UEAttackActionMan.Update();
             SoundMan.Update();
+            UECamera.Tick();
         }
 
         public static void Release()

@@ -45,6 +45,35 @@ namespace BelraVex
     }
 
     /// <summary>
+    /// 区域形状, 存盘时写成int
+    /// </summary>
+    public enum REGION_SHAPE
+    {
+        SHAPE_CIRCLE = 0,
+        SHAPE_RECT = 1,
+        SHAPE_POLYGON = 2,
+    }
+
+    /// <summary>
+    /// 区域的PK类型
+    /// </summary>
+    public enum REGION_PKTYPE
+    {
+        NORMAL = 0,
+        TRADE_UNIONS = 1,   // 帮会运镖
+        TRADE_DINNER = 2,   // 宴会
+    }
+
+    /// <summary>
+    /// 区域事件条件之间的关系
+    /// </summary>
+    public enum RELATION_LOGIC
+    {
+        AND = 0,
+        OR = 1,
+    }
+
+    /// <summary>
     /// 场景: 场景中的Entity、场景数据(区域、路点、曲线、NPC等)、地形和碰撞
     /// 场景数据在场景路径下的data目录, 每种一个文件: uint版本, int个数, 然后每条记录
     /// </summary>
