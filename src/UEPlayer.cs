@@ -1354,7 +1354,7 @@ public class UEPlayer : UEObject {
                 }
             }
             else if (MountID > 0 && MountEntity != null && MountEntity.IsLoaded()) {
-                BelraVex.UEEntity ent = MountEntity;
+                BelraVex.UEActorEntity ent = MountEntity;
                 UENPCDef.NPC_ACTION npcact = UEGlobal.GetActionNames().GetPlayerToMountAtcion(act);
                 string mountActionName = (npcact != UENPCDef.NPC_ACTION.ACT_INVALID) ? UEGlobal.GetActionNames().GetNPCActionName(npcact) : null;
                 if (!string.IsNullOrEmpty(mountActionName)) {
@@ -1456,7 +1456,7 @@ public class UEPlayer : UEObject {
         ////------终止坐骑动作
         if (MountEntity != null && MountEntity.IsLoaded()) {
             mountmode = UEPlayerDef.MOUNT_MODE.MOUNT_RIDE;
-            BelraVex.UEEntity entity = MountEntity;
+            BelraVex.UEActorEntity entity = MountEntity;
             UENPCDef.NPC_ACTION npcact = UEGlobal.GetActionNames().GetPlayerToMountAtcion(act);
             string actionName = (npcact != UENPCDef.NPC_ACTION.ACT_INVALID) ? UEGlobal.GetActionNames().GetNPCActionName(npcact) : null;
             if (!string.IsNullOrEmpty(actionName)) {
