@@ -18,6 +18,10 @@ namespace BelraVex
     /// </summary>
     public class UECollide
     {
+        // 贴着面的容差和碰撞后留出的距离
+        public const float DIST_EPSILON = 0.001f;
+        public const float BACK_OFF = 0.01f;
+
         public UECollide()
         {
             Info = new UECollideInfo();
@@ -81,6 +85,14 @@ namespace BelraVex
         /// </summary>
         public bool SweepAABB(Vector3 start, Vector3 delta, Vector3 extents, out float fraction, out Vector3 normal, out bool startsolid)
         {
+            return Sweep(start, delta, extents, BACK_OFF, out fraction, out normal, out startsolid);
+        }
+
+        /// <summary>
+        /// backoff为命中后退开的距离, 0时为准确的交点
+        /// </summary>
+        public bool Sweep(Vector3 start, Vector3 delta, Vector3 extents, float backoff, out float fraction, out Vector3 normal, out bool startsolid)
+        {
             fraction = 1.0f;
             normal = Vector3.up;
             startsolid = false;
@@ -90,6 +102,7 @@ namespace BelraVex
             }
             float tEnter = -1.0f;
             float tExit = 1.0f;
+            float enterDist = -1.0f;
             Vector3 enterNormal = Vector3.up;
             bool inside = true;
             for (int i = 0; i < mNormals.Count; ++i)
@@ -98,13 +111,14 @@ namespace BelraVex
                 float d = mDists[i] + Mathf.Abs(n.x) * extents.x + Mathf.Abs(n.y) * extents.y + Mathf.Abs(n.z) * extents.z;
                 float dist = Vector3.Dot(n, start) - d;
                 float denom = Vector3.Dot(n, delta);
-                if (dist > 0)
+                // 贴着面不算在内部
+                if (dist >= -DIST_EPSILON)
                 {
                     inside = false;
                 }
                 if (Mathf.Abs(denom) < 1e-6f)
                 {
-                    if (dist > 0)
+                    if (dist > DIST_EPSILON)
                     {
                         return false;
                     }
@@ -116,6 +130,7 @@ namespace BelraVex
                     if (t > tEnter)
                     {
                         tEnter = t;
+                        enterDist = dist;
                         enterNormal = n;
                     }
                 }
@@ -135,11 +150,24 @@ namespace BelraVex
                 normal = enterNormal;
                 return true;
             }
-            if (tEnter < 0 || tEnter > 1)
+            if (tEnter > 1)
             {
                 return false;
             }
-            fraction = tEnter;
+            if (tEnter < 0)
+            {
+                // 起点贴着要进入的面: 不能再往里走
+                if (enterDist > -DIST_EPSILON)
+                {
+                    fraction = 0;
+                    normal = enterNormal;
+                    return true;
+                }
+                return false;
+            }
+            // 停在离面一点距离的地方, 下次移动不会从面上开始
+            float len = delta.magnitude;
+            fraction = len > 0 ? Mathf.Max(0, tEnter - backoff / len) : 0;
             normal = enterNormal;
             return true;
         }
@@ -147,7 +175,7 @@ namespace BelraVex
         public bool RayTrace(Vector3 start, Vector3 delta, out float fraction, out Vector3 normal)
         {
             bool startsolid;
-            return SweepAABB(start, delta, Vector3.zero, out fraction, out normal, out startsolid);
+            return Sweep(start, delta, Vector3.zero, 0, out fraction, out normal, out startsolid);
         }
 
         /// <summary>

@@ -108,7 +108,7 @@ namespace BelraVex
             Vector3 normal;
             bool startsolid;
             uint hitid;
-            bool hit = SweepCollides(info.Start, info.Delta, info.Extent, info.CheckFlag, out fraction, out normal, out startsolid, out hitid);
+            bool hit = SweepCollides(info.Start, info.Delta, info.Extent, info.CheckFlag, UECollide.BACK_OFF, out fraction, out normal, out startsolid, out hitid);
             info.HitEnv = hit ? hitid : 0;
             float terfraction;
             Vector3 ternormal;
@@ -136,7 +136,7 @@ namespace BelraVex
             bool startsolid;
             uint hitid;
             Vector3 extents = info.IsPoint ? Vector3.zero : info.Extents;
-            bool hit = SweepCollides(info.Start, info.Delta, extents, (uint)info.CheckFlag, out fraction, out normal, out startsolid, out hitid);
+            bool hit = SweepCollides(info.Start, info.Delta, extents, (uint)info.CheckFlag, UECollide.BACK_OFF, out fraction, out normal, out startsolid, out hitid);
             info.Fraction = fraction;
             info.HitNormal = normal;
             info.StartSolid = startsolid;
@@ -222,7 +222,7 @@ namespace BelraVex
             return terrain != null ? terrain.GetHeight(pos) : 0;
         }
 
-        private static bool SweepCollides(Vector3 start, Vector3 delta, Vector3 extents, uint flag, out float fraction, out Vector3 normal, out bool startsolid, out uint hitid)
+        private static bool SweepCollides(Vector3 start, Vector3 delta, Vector3 extents, uint flag, float backoff, out float fraction, out Vector3 normal, out bool startsolid, out uint hitid)
         {
             fraction = 1.0f;
             normal = Vector3.up;
@@ -239,7 +239,7 @@ namespace BelraVex
                 float f;
                 Vector3 n;
                 bool solid;
-                if (cols[i].SweepAABB(start, delta, extents, out f, out n, out solid) && f < fraction)
+                if (cols[i].Sweep(start, delta, extents, backoff, out f, out n, out solid) && f < fraction)
                 {
                     fraction = f;
                     normal = n;
@@ -257,7 +257,7 @@ namespace BelraVex
         private static bool SweepEnv(Vector3 start, Vector3 delta, Vector3 extents, uint flag, out float fraction, out Vector3 normal, out bool startsolid)
         {
             uint hitid;
-            bool hit = SweepCollides(start, delta, extents, flag, out fraction, out normal, out startsolid, out hitid);
+            bool hit = SweepCollides(start, delta, extents, flag, 0, out fraction, out normal, out startsolid, out hitid);
             UETerrain terrain = GetTerrain();
             if (terrain != null)
             {
@@ -295,7 +295,7 @@ namespace BelraVex
                 Vector3 n;
                 bool solid;
                 uint hitid;
-                if (!SweepCollides(cur, delta, extents, 0, out fraction, out n, out solid, out hitid))
+                if (!SweepCollides(cur, delta, extents, 0, UECollide.BACK_OFF, out fraction, out n, out solid, out hitid))
                 {
                     cur += delta;
                     break;
