@@ -224,15 +224,15 @@ namespace BelraVex
             UnityEngine.Object res = obj as UnityEngine.Object;
             if (res == null)
             {
-                ResStatus = ResStatus.FAILED;
                 UELogMan.LogError("entity load error: " + name, LoggerFile.LF_DEFAULT);
-                SendModelLoaded(UEMODEL_TYPE.ENTITY, name, null, string.Empty, true);
-                return;
             }
-            mGameObject = UnityEngine.Object.Instantiate(res) as GameObject;
+            else
+            {
+                mGameObject = UnityEngine.Object.Instantiate(res) as GameObject;
+            }
             if (mGameObject == null)
             {
-                mGameObject = new GameObject(BelraVexFileUtil.GetFileNameByPathName(name));
+                mGameObject = CreateBlankObject();
             }
             mGameObject.name = mGameObject.name.Replace("(Clone)", string.Empty);
             if (!OnLoadRes(name))
@@ -265,15 +265,23 @@ namespace BelraVex
         }
 
         /// <summary>
+        /// 资源没有时的空物体(缺少的美术资源为空的占位)
+        /// </summary>
+        private GameObject CreateBlankObject()
+        {
+            return new GameObject(BelraVexFileUtil.GetFileNameByPathName(PathName));
+        }
+
+        /// <summary>
         /// GameObject就绪后应用保存的状态, 并通知Entity加载完成
+        /// 模型没有物体时用空物体, 这时由模型自己发加载完成的消息
         /// </summary>
         public void SetGameObjectState()
         {
-            if (mGameObject == null)
+            bool blank = (mGameObject == null);
+            if (blank)
             {
-                ResStatus = ResStatus.FAILED;
-                SendModelLoaded(UEMODEL_TYPE.ENTITY, PathName, null, string.Empty, true);
-                return;
+                mGameObject = CreateBlankObject();
             }
             if (mParent != null)
             {
@@ -286,24 +294,27 @@ namespace BelraVex
             mGameObject.SetActive(mVisible);
             ResStatus = ResStatus.OK;
             UpdateModelAABB();
-            SendModelLoaded(UEMODEL_TYPE.ENTITY, PathName, null, string.Empty, true);
+            if (!blank)
+            {
+                SendModelLoaded(UEMODEL_TYPE.ENTITY, PathName, OnLoadResource, string.Empty, true);
+            }
         }
 
         /// <summary>
-        /// 通知部件或Entity的加载结果: 先调部件自己的回调, 再调Entity的OnLoadResource
+        /// 通知部件或Entity的加载结果: 先调传入的回调, 再调Entity的OnLoadResource(传入的就是它时只调一次)
         /// </summary>
-        public void SendModelLoaded(UEMODEL_TYPE type, string path, Action<UEEntityMessageParam> callback, string hanger, bool allloaded = false)
+        public void SendModelLoaded(UEMODEL_TYPE type, string path, Action<UEEntityMessageParam> callback, string hanger, bool success = true)
         {
             UEEntityMessageParam param = new UEEntityMessageParam(type);
             param.Path = path;
             param.HangerName = hanger;
-            param.IsAllLoaded = allloaded;
-            param.LoadSuccess = (type != UEMODEL_TYPE.ENTITY) || ResStatus == ResStatus.OK;
+            param.IsAllLoaded = (type == UEMODEL_TYPE.ENTITY);
+            param.LoadSuccess = success;
             if (callback != null)
             {
                 callback(param);
             }
-            if (OnLoadResource != null)
+            if (OnLoadResource != null && callback != OnLoadResource)
             {
                 OnLoadResource(param);
             }
