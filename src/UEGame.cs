@@ -1,18 +1,149 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using BelraVex;
 
 // The game: creates its parts at start and ticks them each frame
 public class UEGame
 {
+    public enum ONLINE_TYPE
+    {
+        NORMAL_LOCAL,           // logged in to a server of the server list
+        CS_TO_CENTRALCS,        // moved from the server to the central server
+        DIRECT_TO_CENTRAILCS,   // logged in to the central server directly
+    }
+
+    public enum LOADING_TYPE
+    {
+        FIRST_LOGIN,    // the first world after login
+        START_GAME,     // a world change in the game
+    }
+
+    // what a reconnect needs: the role to log in again and, off the server list, the server
+    public class ReconnectInfo
+    {
+        public long roleId = 0;
+        public int flag = 0;
+        public UEServerInfo changeServerInfo = null;
+    }
+
+    private const string BAD_NAMES_PATH = "Config/BadNames";
+    private const string BAD_WORDS_PATH = "Config/BadWords";
+
     private UEGameRun mGameRun = null;
+    private UESession mGameSession = null;
+    private UEConfig mConfig = null;
+    private DataMan mDataMan = null;
+    private UIDataMan mUIDataMan = null;
+    private SkillsMan mSkillDataMan = null;
+    private UETaskMan mTaskMan = null;
+    private UEActionNames mActionNames = null;
+    private UEStringMap mGlobalStrMap = null;
+    private UEStringMap mLuaTableMap = null;
+    private UEStringMap mNetErrorMsgMap = null;
+    private UEStringMap mGSErrorMsgMap = null;
+    private List<string> mLstBadNames = new List<string>();
+    private List<string> mLstBadWords = new List<string>();
+    private UELocalInfo mLocalInfo = null;
+    private UEMusicMan mMusicMan = null;
+    private ReconnectInfo mReconnectInfo = new ReconnectInfo();
+
     private uint mTickTime = 0;             // this frame's game time, in ms
     private uint mRealTickTime = 0;         // this frame's real time, in ms
     private uint mLastRealTime = 0;
 
+    private int mServTimeOffset = 0;        // server clock less the local clock, in s
+    private int mTimeZonebias = 0;          // the server's time zone, in minutes east of GMT
+    private int mServOpenStampTime = 0;
+    private int mServerMerageStampTime = 0;
+
     public UEGameRun GameRun
     {
         get { return mGameRun; }
+    }
+
+    public UESession GameSession
+    {
+        get { return mGameSession; }
+    }
+
+    public UEConfig Config
+    {
+        get { return mConfig; }
+    }
+
+    public DataMan DataMan
+    {
+        get { return mDataMan; }
+    }
+
+    public UIDataMan UIDataMan
+    {
+        get { return mUIDataMan; }
+    }
+
+    public SkillsMan SkillDataMan
+    {
+        get { return mSkillDataMan; }
+    }
+
+    public UETaskMan TaskMan
+    {
+        get { return mTaskMan; }
+    }
+
+    public UEActionNames ActionNames
+    {
+        get { return mActionNames; }
+    }
+
+    public UEStringMap GlobalStrMap
+    {
+        get { return mGlobalStrMap; }
+    }
+
+    public UEStringMap LuaTableMap
+    {
+        get { return mLuaTableMap; }
+    }
+
+    public UEStringMap NetErrorMsgMap
+    {
+        get { return mNetErrorMsgMap; }
+    }
+
+    public UEStringMap GSErrorMsgMap
+    {
+        get { return mGSErrorMsgMap; }
+    }
+
+    public List<string> LstBadNames
+    {
+        get { return mLstBadNames; }
+    }
+
+    public List<string> LstBadWords
+    {
+        get { return mLstBadWords; }
+    }
+
+    public UELocalInfo LocalInfo
+    {
+        get { return mLocalInfo; }
+    }
+
+    public UEMusicMan MusicMan
+    {
+        get { return mMusicMan; }
+    }
+
+    public ONLINE_TYPE OnlineType { get; set; }
+    public ONLINE_TYPE PlayerOnlineType { get; set; }
+    public LOADING_TYPE LoadType { get; set; }
+
+    public ReconnectInfo reconnectInfo
+    {
+        get { return mReconnectInfo; }
     }
 
     public uint TickTime
@@ -25,11 +156,78 @@ public class UEGame
         get { return mRealTickTime; }
     }
 
+    public int TimeZonebias
+    {
+        get { return mTimeZonebias; }
+    }
+
     public bool Init()
     {
         mLastRealTime = (uint)(Time.realtimeSinceStartup * 1000);
+        OnlineType = ONLINE_TYPE.NORMAL_LOCAL;
+        PlayerOnlineType = ONLINE_TYPE.NORMAL_LOCAL;
+        LoadType = LOADING_TYPE.FIRST_LOGIN;
+        // until the server tells its time, its clock is this machine's
+        mTimeZonebias = (int)TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).TotalMinutes;
+
+        mConfig = new UEConfig();
+        if (!mConfig.Init())
+        {
+            UELogMan.LogError("UEGame: config init failed", LoggerFile.LF_DEFAULT);
+        }
+
+        mGlobalStrMap = CreateStrMap("GlobalStr");
+        mLuaTableMap = CreateStrMap("LuaTable");
+        mNetErrorMsgMap = CreateStrMap("NetErrorMsg");
+        mGSErrorMsgMap = CreateStrMap("GSErrorMsg");
+        LoadLines(BAD_NAMES_PATH, mLstBadNames);
+        LoadLines(BAD_WORDS_PATH, mLstBadWords);
+
+        mDataMan = new DataMan();
+        mDataMan.Init();
+        mUIDataMan = new UIDataMan();
+        mSkillDataMan = new SkillsMan();
+        mTaskMan = new UETaskMan();
+        mActionNames = new UEActionNames();
+        mLocalInfo = new UELocalInfo();
+        mMusicMan = new UEMusicMan();
+
+        mGameSession = new UESession();
         mGameRun = new UEGameRun();
+
+        // dialogs are registered before any dialog opens
+        UIConfig.Register();
         return true;
+    }
+
+    private UEStringMap CreateStrMap(string name)
+    {
+        UEStringMap map = new UEStringMap();
+        if (!map.Load(name))
+        {
+            UELogMan.LogWarning("UEGame: no string table " + name, LoggerFile.LF_DEFAULT);
+        }
+        return map;
+    }
+
+    // a text asset of one entry a line
+    private void LoadLines(string path, List<string> lst)
+    {
+        lst.Clear();
+        TextAsset asset = Resources.Load<TextAsset>(path);
+        if (asset == null)
+        {
+            return;
+        }
+        string[] lines = asset.text.Split('\n');
+        for (int i = 0; i < lines.Length; i++)
+        {
+            string line = lines[i].Trim();
+            if (line.Length > 0)
+            {
+                lst.Add(line);
+            }
+        }
     }
 
     public void Tick()
@@ -38,10 +236,96 @@ public class UEGame
         mRealTickTime = now - mLastRealTime;
         mLastRealTime = now;
         mTickTime = (uint)(Time.deltaTime * 1000);
+
+        if (mGameSession != null)
+        {
+            mGameSession.ProcessProtocols();
+            mGameSession.Tick(mRealTickTime);
+        }
+        if (mConfig != null)
+        {
+            mConfig.Tick(mTickTime);
+        }
+        UELogin.Get().Tick(mTickTime);
+        if (mGameRun != null)
+        {
+            mGameRun.Tick(mTickTime);
+        }
     }
+
+    // the world has finished loading
+    public void OnLoadingFinished()
+    {
+        LoadType = LOADING_TYPE.START_GAME;
+        // a later world change: the host is already set up, so nothing else closes the loading screen
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        DlgLoading dlgLoading = UEGlobal.GetUIMan().GetDialog<DlgLoading>();
+        if (host != null && host.CID != 0 && dlgLoading != null && dlgLoading.IsShow())
+        {
+            dlgLoading.DelayClose(1.0f);
+        }
+    }
+
+    #region server time
+    /// <summary>
+    /// Keeps the server clock as an offset from this machine's clock; timeZonebias is in minutes.
+    /// </summary>
+    public void SetServerTime(int servGMTTime, int timeZonebias)
+    {
+        mServTimeOffset = servGMTTime - UETimeUtil.GetTime();
+        mTimeZonebias = timeZonebias;
+    }
+
+    public void SetServerStampTime(int openStampTime, int merageStampTime)
+    {
+        mServOpenStampTime = openStampTime;
+        mServerMerageStampTime = merageStampTime;
+    }
+
+    // the server's unix time, in s
+    public int GetServGMTTime()
+    {
+        return UETimeUtil.GetTime() + mServTimeOffset;
+    }
+
+    public int GetCurServStampTime()
+    {
+        return GetServGMTTime();
+    }
+
+    // a server time stamp as the server's wall clock shows it
+    public DateTime GetServDateTime(int stampTime)
+    {
+        return UETimeUtil.MakeTime(stampTime + mTimeZonebias * 60, DateTimeKind.Unspecified);
+    }
+
+    public DateTime GetServLocalTime()
+    {
+        return GetServDateTime(GetServGMTTime());
+    }
+
+    public int GetServOpenStampTime()
+    {
+        return mServOpenStampTime;
+    }
+
+    public int GetServerMerageStampTime()
+    {
+        return mServerMerageStampTime;
+    }
+    #endregion
 
     public void Release()
     {
-        mGameRun = null;
+        if (mGameRun != null)
+        {
+            mGameRun.EndGame();
+            mGameRun = null;
+        }
+        if (mGameSession != null)
+        {
+            mGameSession.Close();
+            mGameSession = null;
+        }
     }
 }
