@@ -76,9 +76,55 @@ namespace Trident
             return sInstance;
         }
 
+        string mUserId = null;
+
         public AuthProvider getProviderId()
         {
             return AuthProvider.AuthProviderGuest;
+        }
+
+        // Signs in the account of this machine at once.
+        public void login(AuthProvider provider, Action<bool, string, Error> callback)
+        {
+            mUserId = Environment.UserName;
+            if (callback != null)
+            {
+                callback(true, mUserId, null);
+            }
+        }
+
+        public void logout()
+        {
+            mUserId = null;
+        }
+
+        public string getUserId()
+        {
+            return mUserId;
+        }
+    }
+
+    /// <summary>
+    /// The store: no payment can be made here, so every purchase answers unpaid.
+    /// </summary>
+    public class PurchaseManager
+    {
+        static PurchaseManager sInstance = new PurchaseManager();
+
+        public static PurchaseManager getInstance()
+        {
+            return sInstance;
+        }
+
+        public void purchase(string productId, Action<bool, Error> callback)
+        {
+            if (callback != null)
+            {
+                Error error = new Error();
+                error.code = 1;
+                error.message = "unpaid";
+                callback(false, error);
+            }
         }
     }
 
