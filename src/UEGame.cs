@@ -27,6 +27,10 @@ public class UEGame
         public UEServerInfo changeServerInfo = null;
     }
 
+    private const string GLOBAL_STR_PATH = "Data/global_str";
+    private const string LUA_TABLE_PATH = "Data/lua_table";
+    private const string NET_ERROR_MSG_PATH = "Data/net_error_msg";
+    private const string GS_ERROR_MSG_PATH = "Data/gs_error_msg";
     private const string BAD_NAMES_PATH = "Config/BadNames";
     private const string BAD_WORDS_PATH = "Config/BadWords";
 
@@ -38,10 +42,10 @@ public class UEGame
     private SkillsMan mSkillDataMan = null;
     private UETaskMan mTaskMan = null;
     private UEActionNames mActionNames = null;
-    private UEStringMap mGlobalStrMap = null;
-    private UEStringMap mLuaTableMap = null;
-    private UEStringMap mNetErrorMsgMap = null;
-    private UEStringMap mGSErrorMsgMap = null;
+    private UEStrMap mGlobalStrMap = null;
+    private UEStrMap mLuaTableMap = null;
+    private UEStrMap mNetErrorMsgMap = null;
+    private UEStrMap mGSErrorMsgMap = null;
     private List<string> mLstBadNames = new List<string>();
     private List<string> mLstBadWords = new List<string>();
     private UELocalInfo mLocalInfo = null;
@@ -97,22 +101,22 @@ public class UEGame
         get { return mActionNames; }
     }
 
-    public UEStringMap GlobalStrMap
+    public UEStrMap GlobalStrMap
     {
         get { return mGlobalStrMap; }
     }
 
-    public UEStringMap LuaTableMap
+    public UEStrMap LuaTableMap
     {
         get { return mLuaTableMap; }
     }
 
-    public UEStringMap NetErrorMsgMap
+    public UEStrMap NetErrorMsgMap
     {
         get { return mNetErrorMsgMap; }
     }
 
-    public UEStringMap GSErrorMsgMap
+    public UEStrMap GSErrorMsgMap
     {
         get { return mGSErrorMsgMap; }
     }
@@ -176,10 +180,10 @@ public class UEGame
             UELogMan.LogError("UEGame: config init failed", LoggerFile.LF_DEFAULT);
         }
 
-        mGlobalStrMap = CreateStrMap("GlobalStr");
-        mLuaTableMap = CreateStrMap("LuaTable");
-        mNetErrorMsgMap = CreateStrMap("NetErrorMsg");
-        mGSErrorMsgMap = CreateStrMap("GSErrorMsg");
+        mGlobalStrMap = CreateStrMap(GLOBAL_STR_PATH);
+        mLuaTableMap = CreateStrMap(LUA_TABLE_PATH);
+        mNetErrorMsgMap = CreateStrMap(NET_ERROR_MSG_PATH);
+        mGSErrorMsgMap = CreateStrMap(GS_ERROR_MSG_PATH);
         LoadLines(BAD_NAMES_PATH, mLstBadNames);
         LoadLines(BAD_WORDS_PATH, mLstBadWords);
 
@@ -200,13 +204,11 @@ public class UEGame
         return true;
     }
 
-    private UEStringMap CreateStrMap(string name)
+    // a missing table leaves the map empty: the callers then show the keys
+    private UEStrMap CreateStrMap(string path)
     {
-        UEStringMap map = new UEStringMap();
-        if (!map.Load(name))
-        {
-            UELogMan.LogWarning("UEGame: no string table " + name, LoggerFile.LF_DEFAULT);
-        }
+        UEStrMap map = new UEStrMap();
+        map.Load(path);
         return map;
     }
 

@@ -16,6 +16,8 @@ public class UEGameRun
     private UEDialogMan mDialogMan = null;
     private bool mInGame = false;
 
+    private const uint HOME_MSG_BEGIN = 400;    // 4xx: messages of the home editor
+
     // messages posted by input, handled at the next tick
     private Queue<UEMsg> mQueMsg = new Queue<UEMsg>();
     private Dictionary<int, MapOwnerLeague> mMapIDLeagugeOccupationID = new Dictionary<int, MapOwnerLeague>();
@@ -167,67 +169,28 @@ public class UEGameRun
     }
 
     /// <summary>
-    /// Posts a message with up to 5 parameters; the first names the receiver's manager (0: the host).
+    /// Posts a message with up to 5 parameters, handled at the next tick.
     /// </summary>
-    public void PostMessage(int msg, int manager = 0, int param1 = 0, int param2 = 0, int param3 = 0, int param4 = 0)
+    public void PostMessage(int msg, int param0 = 0, int param1 = 0, int param2 = 0, int param3 = 0, int param4 = 0)
     {
-        UEMsg m = new UEMsg();
-        m.id = (uint)msg;
-        m.manager = manager;
-        m.param1 = param1;
-        m.param2 = param2;
-        m.param3 = param3;
-        m.param4 = param4;
-        mQueMsg.Enqueue(m);
+        mQueMsg.Enqueue(new UEMsg((uint)msg, param0, param1, param2, param3, param4));
     }
 
-    // input messages turn into the host's own or go to the camera
+    // the camera takes its messages, the home editor its own, the host the rest
     private void ProcessMessage(UEMsg msg)
     {
-        switch ((UEDEFINE.MSG_WRD)msg.id)
+        if (mCamCtrlMan.ProcessMessage(msg))
         {
-            case UEDEFINE.MSG_WRD.MSG_MOVE_JOYSTICK:
-                SendToHost(msg, MSG_ID.MSG_HP_PUSHMOVE);
-                return;
-            case UEDEFINE.MSG_WRD.MSG_JOYTAP:
-                SendToHost(msg, MSG_ID.MSG_HP_JUMP);
-                return;
-            case UEDEFINE.MSG_WRD.MSG_TOUCH_OBJECT:
-                SendToHost(msg, MSG_ID.MSG_HP_TAP);
-                return;
-            case UEDEFINE.MSG_WRD.MSG_MOVE_TARGET:
-                SendToHost(msg, MSG_ID.MSG_HP_AUTOSELECT);
-                return;
-            case UEDEFINE.MSG_WRD.MSG_CAMERA_ROTATE:
-                if (mCamCtrlMan.GetCurCtrlAsHome() != null)
-                {
-                    mCamCtrlMan.GetCurCtrlAsHome().OnCamRotate(msg);
-                }
-                else if (mCamCtrlMan.GetCurCtrlAsGame() != null)
-                {
-                    mCamCtrlMan.GetCurCtrlAsGame().OnCamRotate(msg);
-                }
-                return;
-            case UEDEFINE.MSG_WRD.MSG_CAMERA_ZOOM:
-                if (mCamCtrlMan.GetCurCtrlAsGame() != null)
-                {
-                    mCamCtrlMan.GetCurCtrlAsGame().OnCamZooming(msg);
-                }
-                return;
-            default:
-                break;
+            return;
         }
-        if (mHostPlayer != null && msg.manager == UEManager.MAN_TYPE.MAN_PLAYER)
+        UEHomeCellMan homeCellMan = UEGlobal.GetHomeCellMan();
+        if (msg.id >= HOME_MSG_BEGIN && homeCellMan != null)
         {
-            mHostPlayer.ProcessMessage(msg);
+            homeCellMan.ProcessMessage(msg);
+            return;
         }
-    }
-
-    private void SendToHost(UEMsg msg, MSG_ID id)
-    {
         if (mHostPlayer != null)
         {
-            msg.id = (uint)id;
             mHostPlayer.ProcessMessage(msg);
         }
     }
