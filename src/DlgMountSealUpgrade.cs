@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using UEGame;
+using static UEGame;
 using GCGame.Table;
 using GCGame;
 using GCGame.UI;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UEGame;
+using static UEGame;
 
 /// <summary>
 /// Five summon slots; slots at or past SummonLocationNum are shown locked.

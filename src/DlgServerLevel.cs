@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using UEGame;
+using static UEGame;
 
 /// <summary>
 /// Lets the player page through server progression stages, highlighting the player's current stage.

@@ -1,4 +1,4 @@
-using UEGame;
+using static UEGame;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using UnityEngine;
-using UEGame;
+using static UEGame;
 using BelraVex;
 
 /// <summary>

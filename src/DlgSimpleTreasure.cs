@@ -1,5 +1,5 @@
 using UnityEngine;
-using UEGame;
+using static UEGame;
 
 /// <summary>
 /// Shows the premium currency balance, preferring bound currency when any is held, with a top-up

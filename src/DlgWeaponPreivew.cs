@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using BelraVex;
-using UEWeaponEnhanceConf;
+using static UEWeaponEnhanceConf;
 
 /// <summary>
 /// Previews a weapon or horcrux model with its enhancement effect; one model for single-weapon

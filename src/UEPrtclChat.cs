@@ -3,6 +3,7 @@ using System.Text;
 using UnityEngine;
 using GNET;
 using GNET.Common;
+using Rpcdata = GNET.Rpcdata;
 
 public class UEPrtclChat
 {

@@ -306,6 +306,8 @@ namespace UnityEngine
     {
         List<Transform> mMixingTransforms = new List<Transform>();
 
+        public bool enabled;
+
         public void AddMixingTransform(Transform mix, bool recursive)
         {
             mMixingTransforms.Add(mix);
