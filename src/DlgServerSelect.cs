@@ -57,7 +57,7 @@ public class DlgServerSelect : DlgPanel
         }
         if (cell._serverPort != null)
         {
-            cell._serverPort.text = string.Join(",", info.Ports.ConvertAll<string>(delegate(int p) { return p.ToString(); }).ToArray());
+            cell._serverPort.text = string.Join(",", info.Ports.ConvertAll<string>(delegate(ushort p) { return p.ToString(); }).ToArray());
         }
     }
 

@@ -116,6 +116,7 @@ public class UEGameRun
         }
         mQueMsg.Clear();
         DlgPanel.CloseAll();
+        UEGlobal.GetUIMan().CloseDialog<DlgLoading>();
     }
 
     private void ReleaseWorld()
@@ -128,8 +129,8 @@ public class UEGameRun
     }
 
     /// <summary>
-    /// The server places the host: a new instance loads a new world behind the loading screen; in
-    /// the same instance the host only moves.
+    /// The server places the host in an instance: a new instance loads a new world behind the
+    /// loading screen (the host's position comes with its self info).
     /// </summary>
     public void OnCmdHstGoto(UEGSS2CNotifyHostPos cmd)
     {
@@ -162,10 +163,6 @@ public class UEGameRun
             mGameWorld.LoadWorld(false);
         }
 
-        if (mHostPlayer != null)
-        {
-            mHostPlayer.SetPos(cmd.pos);
-        }
     }
 
     /// <summary>

@@ -295,7 +295,7 @@ public class UELogin
         if (demoPlayer != null && conf != null && conf.GetSelectRoleInfo() != null)
         {
             demoPlayer.SetPos(conf.GetSelectRoleInfo().pos);
-            demoPlayer.SetDir(conf.GetSelectRoleInfo().dir);
+            demoPlayer.SetDir(conf.GetSelectRoleInfo().dir, Vector3.up);
         }
     }
 

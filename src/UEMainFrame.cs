@@ -84,7 +84,12 @@ public class UEMainFrame : MonoBehaviour
     void Start()
     {
         UELogMan.LogMsg("MainFrame start", LoggerFile.LF_DEFAULT);
-        s_ResourceLoadLevel = CalcResourceLoadLevel();
+        // less memory loads fewer resources at once
+        s_ResourceLoadLevel = BelraVexRoot.GetLoadingLevelByMemory(SystemInfo.systemMemorySize);
+        if (!BelraVexRoot.Init())
+        {
+            UELogMan.LogError("MainFrame: engine init failed", LoggerFile.LF_DEFAULT);
+        }
         mClientState = CLIENT_STATE.GAMELOGIN;
         mGame = new UEGame();
         if (!mGame.Init())
@@ -97,25 +102,11 @@ public class UEMainFrame : MonoBehaviour
 
     void Update()
     {
+        BelraVexRoot.Tick();
         if (mGame != null)
         {
             mGame.Tick();
         }
-    }
-
-    // less memory loads fewer resources at once
-    private RESOURCE_LOADING_LEVEL CalcResourceLoadLevel()
-    {
-        int memory = SystemInfo.systemMemorySize;
-        if (memory >= 3000)
-        {
-            return RESOURCE_LOADING_LEVEL.FASTEST;
-        }
-        if (memory >= 2000)
-        {
-            return RESOURCE_LOADING_LEVEL.COMMONLY;
-        }
-        return RESOURCE_LOADING_LEVEL.LOW;
     }
 
     /// <summary>
@@ -207,6 +198,7 @@ public class UEMainFrame : MonoBehaviour
             mGame.Release();
             mGame = null;
         }
+        BelraVexRoot.Release();
         if (s_Instance == this)
         {
             s_Instance = null;

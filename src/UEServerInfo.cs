@@ -9,20 +9,20 @@ public class UEServerInfo
 {
     private static System.Random s_Random = new System.Random();
 
-    private List<int> mPorts = new List<int>();
+    private List<ushort> mPorts = new List<ushort>();
 
     public string ServerName { get; set; }
     public string ServerAddress { get; set; }
     public int ServerClusterId { get; set; }
     public SERVER_STATE State { get; set; }
 
-    public List<int> Ports
+    public List<ushort> Ports
     {
         get { return mPorts; }
     }
 
     // the ports share the load: each connect picks one of them
-    public int RadomPort()
+    public ushort RadomPort()
     {
         if (mPorts.Count == 0)
         {

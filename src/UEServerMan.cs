@@ -91,7 +91,7 @@ public class UEServerMan
                 string[] ports = elem.GetAttribute("ports").Split(',');
                 for (int i = 0; i < ports.Length; i++)
                 {
-                    info.Ports.Add(int.Parse(ports[i].Trim()));
+                    info.Ports.Add(ushort.Parse(ports[i].Trim()));
                 }
                 mServerList.Add(info);
             }
