@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UEngine;
 using UnityEngine;
+using BelraVex;
 
 /// <summary>
 /// 3D preview that caches one entity per mount id and shows only the current one. mTransform is the

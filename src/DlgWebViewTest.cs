@@ -1,4 +1,5 @@
 using UnityEngine;
+using BelraVex;
 
 /// <summary>
 /// Test page for the embedded web view: loads a URL, calls page script, and logs what comes back.
