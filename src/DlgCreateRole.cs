@@ -99,6 +99,15 @@ public class DlgCreateRole : DlgPanel
         {
             info.skinId = roleInfo.skin;
             info.weaponId = roleInfo.weapon;
+            // the camera turns to the profession's place in the scene
+            UELoginCamCtrl camCtrl = UEGlobal.GetCamCtrlMan() != null ? UEGlobal.GetCamCtrlMan().GetCurCtrlAsLogin() : null;
+            if (camCtrl != null)
+            {
+                UELoginCamCtrl.WatchParam watch = new UELoginCamCtrl.WatchParam();
+                watch.CamPos = roleInfo.camPos;
+                watch.CamDir = roleInfo.camDir;
+                camCtrl.StartWatch(watch);
+            }
         }
         UELogin.Get().OnSelectDemoPlayer(mProf - 1, info);
     }

@@ -90,6 +90,7 @@ public class UEGameRun
         mHostUser = new UEHostUser();
         mHostUser.Init();
         mInputHandler.Register();
+        mCamCtrlMan.SetCurCamCtrl(UECameraCtrl.CTRL_TYPE.GAME, true);
 
         UEGlobal.GetUIMan().OpenDialog<DlgMain>();
         UEGlobal.GetUIMan().OpenDialog<DlgLoading>(false);

@@ -115,6 +115,7 @@ public class UELogin
                     uiMan.CloseDialog<DlgCreateRole>();
                     // opened again so that it reads the role list as it is now
                     uiMan.CloseDialog<DlgSelectRole>();
+                    SetLoginCamera();
                     DlgSelectRole dlg = uiMan.OpenDialog<DlgSelectRole>(false);
                     if (dlg != null)
                     {
@@ -127,6 +128,7 @@ public class UELogin
             case LOGIN_STATE.CREATE_ROLE:
                 uiMan.CloseDialog<DlgLogin>();
                 uiMan.CloseDialog<DlgSelectRole>();
+                SetLoginCamera();
                 uiMan.OpenDialog<DlgCreateRole>(false);
                 break;
             case LOGIN_STATE.ENTER_GAME:
@@ -138,6 +140,16 @@ public class UELogin
                 break;
             default:
                 break;
+        }
+    }
+
+    // the camera of the login scene looks at where the roles stand
+    private void SetLoginCamera()
+    {
+        UECamCtrlMan camCtrlMan = UEGlobal.GetCamCtrlMan();
+        if (camCtrlMan != null && camCtrlMan.GetCurCtrlAsLogin() == null)
+        {
+            camCtrlMan.SetCurCamCtrl(UECameraCtrl.CTRL_TYPE.LOGIN, true);
         }
     }
 
