@@ -163,7 +163,6 @@ public class UEGameRun
             }
             mGameWorld.LoadWorld(false);
         }
-
     }
 
     /// <summary>
