@@ -1,6 +1,6 @@
 using UnityEngine;
 using UEHomeLandDef;
-using UETaskUIMan;
+using static UETaskUIMan;
 
 /// <summary>
 /// Weekly task list that also shows home-based wipeout progress and the count of one item.

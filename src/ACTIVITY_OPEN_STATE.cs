@@ -1,0 +1,3 @@
+public enum ACTIVITY_OPEN_STATE
+{
+}

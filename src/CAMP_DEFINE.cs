@@ -1,0 +1,3 @@
+public enum CAMP_DEFINE
+{
+}

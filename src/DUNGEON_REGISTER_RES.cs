@@ -1,0 +1,3 @@
+public enum DUNGEON_REGISTER_RES
+{
+}

@@ -1,0 +1,15 @@
+public class DlgAdventureAchieve : DlgPanel
+{
+    public class SubCategory
+    {
+    }
+    public enum AchievementCellState
+    {
+    }
+    public class AchievementDetailParam
+    {
+    }
+    public class InnerData
+    {
+    }
+}

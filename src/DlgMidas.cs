@@ -1,0 +1,6 @@
+public class DlgMidas : DlgPanel
+{
+    public class MidasData
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class DlgTextureEraser : DlgChild
+{
+    public enum EraserEvent
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class ET
+{
+    public enum ERR
+    {
+    }
+}

@@ -1,0 +1,3 @@
+public enum GROWTHY_GUILD_TAG
+{
+}

@@ -1,0 +1,6 @@
+public class MountDef
+{
+    public enum MountReqType
+    {
+    }
+}

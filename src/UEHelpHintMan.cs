@@ -1,0 +1,6 @@
+public class UEHelpHintMan
+{
+    public enum HELP_CONDITION
+    {
+    }
+}

@@ -1,0 +1,9 @@
+public class UEMessageCenterMan
+{
+    public class InviteInfo
+    {
+    }
+    public class MessageDelegate
+    {
+    }
+}

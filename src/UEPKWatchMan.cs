@@ -1,0 +1,6 @@
+public class UEPKWatchMan
+{
+    public enum PK_TEAM
+    {
+    }
+}

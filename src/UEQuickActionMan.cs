@@ -1,0 +1,6 @@
+public class UEQuickActionMan
+{
+    public enum ActionType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+public class UETeamMan
+{
+    public enum MEMBERSTATE
+    {
+    }
+}

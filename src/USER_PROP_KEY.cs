@@ -1,0 +1,3 @@
+public enum USER_PROP_KEY
+{
+}
