@@ -388,7 +388,7 @@ public class DlgActivityInfo : DlgPanel
 			dungeonID = mActivity.GetTeamDungeonID();
 		}
 		UEDungeon dungeonMan = UEGlobal.GetDungeon();
-		if (dungeonMan == null || dungeonMan.CheckRegister(dungeonID, true, true) != DUNGEON_REGISTER_RES.RES_SUCCESS) {
+		if (dungeonMan == null || dungeonMan.CheckRegister(dungeonID, true, true) != UEDungeon.DUNGEON_REGISTE_RESULT.REGISTE_OK) {
 			return false;
 		}
 		return true;

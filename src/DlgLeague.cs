@@ -254,7 +254,7 @@ public class DlgLeague : DlgPanel
         if (CampLabel != null)
         {
             CampLabel.text = UECampBattleMan.GetCampName(mLeague.GetCamp());
-            if (mLeague.GetCamp() != CAMP_DEFINE.CAMP_NONE)
+            if (mLeague.GetCamp() != UECampBattleMan.CAMP_ENUM.NONE_CAMP)
             {
                 CampLabel.color = UECampBattleMan.GetCampColor(mLeague.GetCamp());
             }

@@ -512,7 +512,7 @@ public class DlgMain : DlgPanel
         {
             bool showReleaseHug = false;
             // The release button follows the host bind mode and is only toggled on change.
-            if (null != host && !host.BindMode.Equals(PlayerDef.BIND_MODE.BIND_NONE))
+            if (null != host && !host.BindMode.Equals(UEPlayerDef.BIND_MODE.BIND_NONE))
             {
                 showReleaseHug = true;
             }
@@ -954,7 +954,7 @@ public class DlgMain : DlgPanel
                     return;
                 }
                 //解绑状态不允许挂机
-                if (!it.BindMode.Equals(PlayerDef.BIND_MODE.BIND_NONE))
+                if (!it.BindMode.Equals(UEPlayerDef.BIND_MODE.BIND_NONE))
                 {
                     UEGlobal.ShowNotify(UEGlobal.GetString("ROBOT_ERROR_BIND"), DlgTipMan.MessageType.ERROR);
                     return;
@@ -1013,7 +1013,7 @@ public class DlgMain : DlgPanel
     private void ReleaseHugButtonOnClick()
     {
         UEHostPlayer host = UEGlobal.GetHostPlayer();
-        if (null == host || host.BindMode.Equals(PlayerDef.BIND_MODE.BIND_NONE))
+        if (null == host || host.BindMode.Equals(UEPlayerDef.BIND_MODE.BIND_NONE))
         {
             return;
         }
@@ -1023,7 +1023,7 @@ public class DlgMain : DlgPanel
             // Bind state is checked again on OK because it may have ended while the box was open.
             if (whichBtn == DlgMsgBox.MB_BUTTON.OK
                 && host != null
-                && !host.BindMode.Equals(PlayerDef.BIND_MODE.BIND_NONE))
+                && !host.BindMode.Equals(UEPlayerDef.BIND_MODE.BIND_NONE))
             {
                 UEC2SCmd.CmdBindPlayerCancel();
             }

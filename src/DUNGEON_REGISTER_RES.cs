@@ -1,3 +1,0 @@
-public enum DUNGEON_REGISTER_RES
-{
-}
