@@ -681,7 +681,7 @@ public class UEDungeon
             return false;
         }
         //绑定模式检查
-        if(player.BindMode != BIND_MODE.BINDMODE_FIGHT)
+        if(player.BindMode != UEPlayerDef.BIND_MODE.BINDMODE_FIGHT)
         {
             if (showNotify)
             {

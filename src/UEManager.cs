@@ -80,19 +80,19 @@ public class UEManager
 
         public const int MAN_SUBOBJ = 3;
 
-        public const int MAN_WEDDINGCAR = 4;
+        public const int MAN_WEDDING_CAR = 4;
 
-        public const int MAN_HOMELAND_OBJ = 5;
+        public const int MAN_HOME_LAND_OBJ = 5;
 
-        public const int MAN_FURNITURE_OBJ = 6;
+        public const int MAN_HOME_FUR = 6;
 
-        public const int MAN_MAID = 7;
+        public const int MAN_HOME_MAID = 7;
 
         public const int MAN_COUNT = 8;
 
         /// <summary>
         /// Bit mask for one manager type; out-of-range types give 0, so they match nothing.
-        /// Example: MAN_MAID 7 gives 0x80.
+        /// Example: MAN_HOME_MAID 7 gives 0x80.
         /// </summary>
         public static uint GetTypeMask(int type)
         {

@@ -1,0 +1,41 @@
+// Events that drive the object state machines (UEObjFSM.OnEvent)
+public enum EVENT_ID
+{
+    EVENT_NULL = 0,
+    EVENT_STAND,
+    EVENT_MOVE,
+    EVENT_DEAD,
+    EVENT_REVIVE,
+    EVENT_CONTROLLED,
+    EVENT_HUGGED,
+    EVENT_PERFORM,
+    EVENT_SKILLMOVE,
+    EVENT_STARTSESSION,
+    EVENT_STOPSESSION,
+    EVENT_PATHMOVE,
+    EVENT_INTERRUPT_SKILL,
+    EVENT_WEDDINGPARADE,
+    EVENT_FURNITURE_INTERACTION,
+
+    // host player only events begin from 100
+    EVENT_HP_CANCEL = 100,
+    EVENT_HP_JUMP,
+    EVENT_HP_TOUCHDOWN,
+    EVENT_HP_TRACE,
+    EVENT_HP_SERVMOVE,
+    EVENT_HP_LOOT,
+    EVENT_HP_MINE,
+    EVENT_HP_USE,
+    EVENT_HP_SERVICE,
+    EVENT_HP_RESETPOS,
+    EVENT_HP_AUTOMOVE,
+}
+
+// What a state did with an event
+public enum EVENT_RET
+{
+    PROCESSED = 0,
+    NORESPONSE,
+    STATEINVALID,
+    EVENTINVALID,
+}
