@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using ProtoTable;
 using GamePlay;
-using UEPlayerUtil = GamePlay.UEPlayerUtil;
 
 
 

@@ -1424,6 +1424,12 @@ public class UEWorld
 
     protected List<BelraVex.UEScnDataRegion> mCurInRegions = new List<BelraVex.UEScnDataRegion>();
 
+    // The regions the host is in
+    public List<BelraVex.UEScnDataRegion> GetCurInRegions()
+    {
+        return mCurInRegions;
+    }
+
     protected List<BelraVex.UEScnDataRegion> mNewInRegions = new List<BelraVex.UEScnDataRegion>();
 
     protected List<BelraVex.UEScnDataRegion> mTmpEnterRegions = new List<BelraVex.UEScnDataRegion>();
