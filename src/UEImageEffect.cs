@@ -19,6 +19,9 @@ public class UEImageEffect : MonoBehaviour
     // 0 to 1, how grey the dead effect has made the screen
     public float DeadAmount { get; private set; }
 
+    // seconds the dead effect fades in when no time is given
+    private const float DEAD_FADE_TIME = 1.0f;
+
     private float mDeadFadeTime;
 
     public void SetBloom(bool on)
@@ -36,16 +39,16 @@ public class UEImageEffect : MonoBehaviour
         QTEOn = on;
     }
 
-    // Greys the screen over fadeTime seconds; 0 or less greys it at once
+    // Greys the screen over fadeTime seconds: 0 at once, below 0 over the default time
     public void SetDeadEffect(bool on, float fadeTime)
     {
         DeadOn = on;
-        mDeadFadeTime = fadeTime;
+        mDeadFadeTime = fadeTime < 0 ? DEAD_FADE_TIME : fadeTime;
         if (!on)
         {
             DeadAmount = 0f;
         }
-        else if (fadeTime <= 0)
+        else if (fadeTime == 0)
         {
             DeadAmount = 1f;
         }
