@@ -26,7 +26,12 @@ public class DlgJoystick : DlgPanel
 
     private Vector2 Axis
     {
-        get { return Vector2.ClampMagnitude(mDrag / RADIUS, 1f); }
+        get
+        {
+            Vector2 axis = mDrag / RADIUS;
+            float len = axis.magnitude;
+            return len > 1f ? axis / len : axis;
+        }
     }
 
     private static void Fire(Action<DlgJoystickParam> evt, Vector2 axis)

@@ -164,7 +164,8 @@ public class UECameraCtrl
             }
             else
             {
-                mDir = Vector3.Slerp(mStartDir, mDestDir, (float)mDirCnt / mDirTime).normalized;
+                Vector3 dir = Vector3.Lerp(mStartDir, mDestDir, (float)mDirCnt / mDirTime);
+                mDir = dir.sqrMagnitude > 1e-6f ? dir.normalized : mDestDir;
             }
         }
     }

@@ -135,11 +135,6 @@ public class UEHostFSM : UEObjFSM
     public UESkillVisual SkillVisual { get; set; }
     public uint CurCastSkill { get; set; }
 
-    public EventParamHP GetEventParam()
-    {
-        return Param as EventParamHP;
-    }
-
     /// <summary>
     /// Recomputes the move mode from scratch each tick: it starts at stand, then falls, slides or
     /// moves depending on the surface and the push. A dead host keeps whatever mode it had.

@@ -83,7 +83,7 @@ public class UEHostMove
     {
         HostMoveCD cd = mHost.MoveCD;
         Vector3 normal = cd.TPNormal.sqrMagnitude > 1e-8f ? cd.TPNormal.normalized : Vector3.up;
-        angle = Mathf.Acos(Mathf.Clamp(normal.y, -1f, 1f)) * Mathf.Rad2Deg;
+        angle = (float)System.Math.Acos(Mathf.Clamp(normal.y, -1f, 1f)) * Mathf.Rad2Deg;
         if (!cd.OnSurface || normal.y >= cd.SlopeThresh)
         {
             return false;

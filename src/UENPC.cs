@@ -37,6 +37,8 @@ public class UENPC : UEObject
     public MONSTER_CONFIG MonDataConf { get; private set; }
     // true once the model is loaded
     public bool ResReady { get; private set; }
+    // true once the server sent the NPC's short info
+    public bool InfoReady { get; private set; }
 
     protected UEActorEntity mNPCEntity;
     protected bool mIsTaskNpc;
@@ -100,11 +102,10 @@ public class UENPC : UEObject
         return mNPCEntity;
     }
 
+    // The server's short info of the NPC came
     public void SetNPCInfo0(UEGSS2CNPCInfo0 cmd)
     {
-        CurHP = cmd.hp;
-        MaxHP = cmd.maxHp;
-        SetSelTarget(cmd.target);
+        InfoReady = cmd.idNPC == NID;
     }
 
     //------------------------------------ kind

@@ -1,4 +1,5 @@
 using UnityEngine;
+using BelraVex;
 
 /// <summary>
 /// NPC walks to the position the server gave it (the FSM's ServMove param) at the speed that

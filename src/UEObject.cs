@@ -546,7 +546,8 @@ public class UEObject
             if (mTurnTimeCnt < mTurnTime)
             {
                 float t = (float)deltime / (mTurnTime - mTurnTimeCnt + deltime);
-                dir = Vector3.Slerp(GetDir(), mDestDir, t);
+                dir = Vector3.Lerp(GetDir(), mDestDir, t);
+                dir = dir.sqrMagnitude > 1e-6f ? dir.normalized : mDestDir;
                 ObjTransform.rotation = Quaternion.LookRotation(dir, mDestUp);
             }
             else

@@ -8,7 +8,7 @@ public class UEObjectUtil
     // Plays the action now, or after the actions already playing when queue is set
     public static void EntityPlayQueueAction(UEActorEntity entity, UEActionParam param, bool queue = false)
     {
-        if (entity == null || param == null)
+        if (entity == null)
         {
             return;
         }

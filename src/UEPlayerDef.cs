@@ -83,11 +83,10 @@ namespace UEPlayerDef
         MOUNT_RIDE = 2,
     }
 
-    public enum DUELSTATE
+    // Duel states of UEPlayer.DuelInfo
+    public class DUELSTATE
     {
-        DUELSTATE_NORMAL = 0,
-        DUELSTATE_PREPARE = 1,
-        DUELSTATE_DUEL = 2,
+        public const UEPlayer.DUEL_INFO.DUEL_STATE DUELSTATE_NORMAL = UEPlayer.DUEL_INFO.DUEL_STATE.STATE_NONE;
     }
 
     public enum PROFESSION_TYPE
