@@ -5,20 +5,21 @@ using BelraVex;
 // Helpers on world objects and their entities
 public class UEObjectUtil
 {
-    // Plays the action now, or after the actions already playing when queue is set
-    public static void EntityPlayQueueAction(UEActorEntity entity, UEActionParam param, bool queue = false)
+    // Plays the action on the actor now, or after the actions already playing when queue is set
+    public static void EntityPlayQueueAction(UEEntity entity, UEActionParam param, bool queue = false)
     {
-        if (entity == null)
+        UEActorEntity actor = entity as UEActorEntity;
+        if (actor == null)
         {
             return;
         }
         if (queue)
         {
-            entity.QueueAction(param);
+            actor.QueueAction(param);
         }
         else
         {
-            entity.PlayAction(param);
+            actor.PlayAction(param);
         }
     }
 
