@@ -1,0 +1,6 @@
+// Teleport region kinds
+public enum TELEPORTTYPE
+{
+    TELEPORTTYPE_NORMAL = 0,
+    TELEPORTTYPE_HOME = 1,
+}
