@@ -43,30 +43,47 @@ public class UEElsePlayer : UEPlayer
     private uint mDestPosTime;
     private uint mDestPosCnt;
 
-    // Takes the player's info; returns false when the model can't be loaded
-    public bool Init(InfoPlayer info, bool bornInSight)
+    // Takes the player's info as it comes into sight; returns false when the model can't be
+    // loaded. The name comes later with the base info.
+    public bool Init(UEGSS2CPlayerInfo.Info info, bool bornInSight)
     {
         CID = info.cid;
-        Name = info.name;
         Level = info.level;
         Profession = info.prof;
         Gender = info.gender;
-        Branch = info.branch;
-        CurHP = info.hp;
-        MaxHP = info.maxHp;
-        States = info.infoState.state;
+        CampMask = info.faction;
         BornInSight = bornInSight;
         DieInSight = false;
         SetPos(info.pos);
         SetServerPos(info.pos);
-        SetDir(UEMathUtil.DecompressDirH(info.sdir));
-        SetNewSkin(info.skinId);
+        SetDir(UEMathUtil.DecompressDirH(info.dir));
         ObjTransform.gameObject.name = "ElsePlayer_" + CID;
+        bool loaded = LoadPlayerModel();
+        SetInfoState(info.infoState);
+        return loaded;
+    }
+
+    // The shown parts follow the state bits: shape, servant, companion, wing, horcrux
+    public void SetInfoState(UEGSS2CPlayerInfo.InfoState state)
+    {
+        if (state == null)
+        {
+            return;
+        }
+        States = state.state;
+        ChangeShape(DoHaveState((ulong)ObjectState.STATE_TRANSFORM) ? (uint)state.idChanged : 0);
+        SetServant(DoHaveState((ulong)ObjectState.STATE_GROOM) ? state.servantId : 0);
+        SetFollowing(DoHaveState((ulong)ObjectState.STATE_FOLLOW) ? state.followingId : 0);
+        SetWing(DoHaveState((ulong)ObjectState.STATE_CONSTWING) ? (uint)state.wingId : 0, ChangedShapeConf);
+        if (DoHaveState((ulong)ObjectState.STATE_BEING_VAMPIRE))
+        {
+            HorcruxId = state.horcruxId;
+        }
+        LeagueCaste = (LEAGUE_CASTES)state.caste;
         if (IsDead())
         {
             FSM.OnEvent(EVENT_ID.EVENT_DEAD);
         }
-        return LoadPlayerModel();
     }
 
     public override bool IsMoving()

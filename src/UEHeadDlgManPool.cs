@@ -29,11 +29,13 @@ public class UEHeadDlgManPool
         {
             return head;
         }
-        if (mFree.Count > 0)
+        // a plate destroyed with its model is not reused
+        head = null;
+        while (head == null && mFree.Count > 0)
         {
             head = mFree.Pop();
         }
-        else
+        if (head == null)
         {
             GameObject go = new GameObject("HeadDlg");
             Object.DontDestroyOnLoad(go);

@@ -27,7 +27,7 @@ public class UEPlayerMan : UEManager
     }
 
     // A player coming into sight: created, or refreshed when already known
-    public UEElsePlayer ElsePlayerEnter(InfoPlayer info, bool bornInSight)
+    public UEElsePlayer ElsePlayerEnter(UEGSS2CPlayerInfo.Info info, bool bornInSight)
     {
         if (info == null || info.cid == UEGlobal.GetHostPlayerID())
         {
@@ -46,8 +46,8 @@ public class UEPlayerMan : UEManager
         }
         else
         {
-            player.States = info.infoState.state;
             player.Level = info.level;
+            player.SetInfoState(info.infoState);
             player.SetServerPos(info.pos);
             player.SetDestPos(info.pos, 100);
         }
