@@ -84,6 +84,10 @@ public class UEElsePlayer : UEPlayer
         {
             FSM.OnEvent(EVENT_ID.EVENT_DEAD);
         }
+        else if (FSM.GetCurStateID() == STATE_ID.STATE_DEAD)
+        {
+            FSM.OnEvent(EVENT_ID.EVENT_REVIVE);
+        }
     }
 
     public override bool IsMoving()
