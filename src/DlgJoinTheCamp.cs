@@ -102,7 +102,7 @@ public class DlgJoinTheCamp : DlgPanel {
 			UECampBattleMan.CampAward award = mCampBattleMan.GetJoinAwards () [index];
 			UEIvtrItem item = UEDataUtil.GetIvrtInfo (award.ItemId);
 			item.Count = award.ItemNum;
-			UIUtility.ShowIvtrItemHover(item, DlgEquipHover.From.Other, GNET.EQUIPMENT_SLOT.INVALID, -1);
+			UIUtility.ShowIvtrItemHover(item, DlgEquipHover.From.Other, EQUIPMENT_SLOT.INVALID, -1);
 		}
 
 		private void OnJoninBtnClick()

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-using SkillExpTypes = GNET.Config.SkillExpTypes;
 
 /// <summary>
 /// Result codes for one step of the one-key upgrade loop.

@@ -1,0 +1,2 @@
+// Called when a QTE button is pressed (DlgQTEBtn), with that button
+public delegate void DelegateWithOneQTEBtn(DlgQTEBtn btn);

@@ -1,0 +1,30 @@
+using GNET;
+
+/// <summary>
+/// Message 160: cast a skill at a target (0 for none) from the caster's position.
+/// </summary>
+public class UEGSC2SCastSkill : UEGSCmd
+{
+	public int skill_id;
+	public long target;
+	public byte force_attack;
+	public float pos_x;
+	public float pos_y;
+	public float pos_z;
+
+	public UEGSC2SCastSkill() : base(160)
+	{
+	}
+
+	public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+		os.marshal(skill_id);
+		os.marshal(target);
+		os.marshal(force_attack);
+		os.marshal(pos_x);
+		os.marshal(pos_y);
+		os.marshal(pos_z);
+		return os;
+	}
+}

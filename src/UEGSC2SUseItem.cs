@@ -1,0 +1,25 @@
+using GNET;
+
+/// <summary>
+/// Message 158: use the item of a pack slot; where is the IVTR_TYPE, tid guards against a slot
+/// that changed meanwhile.
+/// </summary>
+public class UEGSC2SUseItem : UEGSCmd
+{
+	public byte where;
+	public short index;
+	public uint tid;
+
+	public UEGSC2SUseItem() : base(158)
+	{
+	}
+
+	public override GNET.Common.OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE os = base.Marshal();
+		os.marshal(where);
+		os.marshal(index);
+		os.marshal(tid);
+		return os;
+	}
+}
