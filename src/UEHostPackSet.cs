@@ -72,7 +72,7 @@ public class UEHostPackSet
         {
             return IVTR_TYPE.IVTR_INVALID;
         }
-        if (essence is EQUIPMENT_ESSENCE || essence is MOUNT_EQUIP_ESSENCE)
+        if (essence is EQUIPMENT_ESSENCE)
         {
             return IVTR_TYPE.IVTR_EQUIP_PACK;
         }
