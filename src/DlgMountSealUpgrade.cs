@@ -1,11 +1,9 @@
 using UnityEngine;
 using System;
-using UEGame;
 using GCGame.Table;
 using GCGame;
 using GCGame.UI;
 using GCGame.Network;
-using Protocol;
 
 
 /// <summary>

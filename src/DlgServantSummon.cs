@@ -1,5 +1,4 @@
 using UnityEngine;
-using UEGame;
 using System.Collections.Generic;
 
 /// <summary>

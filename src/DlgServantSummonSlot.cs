@@ -1,5 +1,4 @@
 using UnityEngine;
-using UEGame;
 
 /// <summary>
 /// Five summon slots; slots at or past SummonLocationNum are shown locked.
