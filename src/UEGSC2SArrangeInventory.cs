@@ -1,14 +1,14 @@
 using GNET;
 
 /// <summary>
-/// Message 159: ask the server to sort one pack (IVTR_TYPE in where); it answers with the pack's
+/// Message 241: ask the server to sort one pack (IVTR_TYPE in where); it answers with the pack's
 /// new content.
 /// </summary>
 public class UEGSC2SArrangeInventory : UEGSCmd
 {
 	public byte where;
 
-	public UEGSC2SArrangeInventory() : base(159)
+	public UEGSC2SArrangeInventory() : base(241)
 	{
 	}
 

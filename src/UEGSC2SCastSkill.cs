@@ -1,7 +1,7 @@
 using GNET;
 
 /// <summary>
-/// Message 160: cast a skill at a target (0 for none) from the caster's position.
+/// Message 242: cast a skill at a target (0 for none) from the caster's position.
 /// </summary>
 public class UEGSC2SCastSkill : UEGSCmd
 {
@@ -12,7 +12,7 @@ public class UEGSC2SCastSkill : UEGSCmd
 	public float pos_y;
 	public float pos_z;
 
-	public UEGSC2SCastSkill() : base(160)
+	public UEGSC2SCastSkill() : base(242)
 	{
 	}
 

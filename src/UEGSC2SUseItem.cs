@@ -1,7 +1,7 @@
 using GNET;
 
 /// <summary>
-/// Message 158: use the item of a pack slot; where is the IVTR_TYPE, tid guards against a slot
+/// Message 240: use the item of a pack slot; where is the IVTR_TYPE, tid guards against a slot
 /// that changed meanwhile.
 /// </summary>
 public class UEGSC2SUseItem : UEGSCmd
@@ -10,7 +10,7 @@ public class UEGSC2SUseItem : UEGSCmd
 	public short index;
 	public uint tid;
 
-	public UEGSC2SUseItem() : base(158)
+	public UEGSC2SUseItem() : base(240)
 	{
 	}
 

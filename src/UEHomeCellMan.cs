@@ -612,7 +612,7 @@ public class UEHomeCellMan
 
                         if (UEGlobal.GetCamCtrlMan() != null)
                         {
-                            UECtrlHome HomeController = UEGlobal.GetCamCtrlMan().GetCurCtrlAsHome();
+                            UEHomeCamCtrl HomeController = UEGlobal.GetCamCtrlMan().GetCurCtrlAsHome();
 
                             if (HomeController != null)
                             {
@@ -632,7 +632,7 @@ public class UEHomeCellMan
                         {
                             if (UEGlobal.GetCamCtrlMan() != null)
                             {
-                                UECtrlHome HomeController = UEGlobal.GetCamCtrlMan().GetCurCtrlAsHome();
+                                UEHomeCamCtrl HomeController = UEGlobal.GetCamCtrlMan().GetCurCtrlAsHome();
 
                                 if (HomeController != null)
                                 {
@@ -658,7 +658,7 @@ public class UEHomeCellMan
                                 {
                                     if (UEGlobal.GetCamCtrlMan() != null)
                                     {
-                                        UECtrlHome HomeController = UEGlobal.GetCamCtrlMan().GetCurCtrlAsHome();
+                                        UEHomeCamCtrl HomeController = UEGlobal.GetCamCtrlMan().GetCurCtrlAsHome();
                                         if (HomeController != null)
                                         {
                                             HomeController.Reset();
