@@ -962,7 +962,7 @@ public class UEGSCmdPlayer
 		{
 			for (int i = 0; i < ui._scrollView.GetCellCount(); i++)
 			{
-				Cell temp = ui._scrollView.GetCell(i);
+				DlgGridCell temp = ui._scrollView.GetCell(i);
 				ui.UpdateScrollViewCell(temp, i);
 			}
 			ui.RefreshUI();

@@ -5,7 +5,8 @@ using UnityEngine;
 
 /// <summary>
 /// An equipment item. Its detail data from the server is, little-endian: int32 reinforce level,
-/// int32 gem count + uint32 gem tids, int32 addon count + uint32 addon package ids. Reinforce
+/// int32 upgrade level, int32 gem count + uint32 gem tids, int32 addon count + uint32 addon
+/// package ids. Reinforce
 /// values come from the essence's ENHANCE_RATIO_CONFIG (id_enhance_data_conf), one entry a level.
 /// </summary>
 public class UEIvtrEquip : UEIvtrItem
@@ -51,6 +52,7 @@ public class UEIvtrEquip : UEIvtrItem
     private ENHANCE_PROPERTY mEquipProp = new ENHANCE_PROPERTY();
     private List<uint> mGems = new List<uint>();
     private List<uint> mAddonPacks = new List<uint>();
+    private int mUpgradeLevel = 0;
 
     public EQUIPMENT_ESSENCE Essence
     {
@@ -77,6 +79,13 @@ public class UEIvtrEquip : UEIvtrItem
         get { return mGems; }
     }
 
+    // Upgrade steps done (UPGRADE_EQUIP_CONFIG)
+    public int UpgradeLevel
+    {
+        get { return mUpgradeLevel; }
+        set { mUpgradeLevel = value; }
+    }
+
     public List<uint> AddonPacks
     {
         get { return mAddonPacks; }
@@ -101,6 +110,7 @@ public class UEIvtrEquip : UEIvtrItem
         mGems.AddRange(other.mGems);
         mAddonPacks.AddRange(other.mAddonPacks);
         mEquipProp.reinforceLv = other.mEquipProp.reinforceLv;
+        mUpgradeLevel = other.mUpgradeLevel;
         UpdateEquipProp();
     }
 
@@ -128,6 +138,7 @@ public class UEIvtrEquip : UEIvtrItem
         try
         {
             mEquipProp.reinforceLv = br.ReadInt32();
+            mUpgradeLevel = br.ReadInt32();
             int gemNum = br.ReadInt32();
             for (int i = 0; i < gemNum; i++)
             {

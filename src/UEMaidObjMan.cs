@@ -53,7 +53,7 @@ public class UEMaidObjMan : UEManager
             maid.SetPos(hi.MaidPosXYZ);
             if (hi.MaidDir.sqrMagnitude > 0.0001f)
             {
-                maid.SetDir(hi.MaidDir);
+                maid.SetDir(hi.MaidDir, Vector3.up);
             }
         }
         mMaids.Add(info.Mid, maid);

@@ -1,0 +1,23 @@
+/// <summary>
+/// The host's worn equipment (DlgEquipmentPanel), with a button to the equipment screens.
+/// </summary>
+public class DlgEquip : DlgPanel
+{
+    public DlgEquipmentPanel _equipPanel;
+    public DlgButton _equipMainBtn;
+
+    public override void OnInit()
+    {
+        base.OnInit();
+        if (_equipMainBtn != null)
+        {
+            _equipMainBtn.SetOnClickCallback(OnEquipMainClick);
+        }
+    }
+
+    private void OnEquipMainClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgEquipMain>(false);
+        Close();
+    }
+}
