@@ -57,6 +57,10 @@ public class UELottery
     private List<WaitServant> mWaitShowServant = new List<WaitServant>();
     private List<LotteryResultChatInfo> mResultChatInfos = new List<LotteryResultChatInfo>();
 
+    // The last draw asked for, which the result dialog can ask for again
+    public FUND_TYPE LastFundType { get; private set; }
+    public DRAW_TYPE LastDrawType { get; private set; }
+
     public UEGSS2CLuckyDrawResult.Item[] ResultItems
     {
         get { return mResultItems; }
@@ -213,6 +217,8 @@ public class UELottery
         {
             return;
         }
+        LastFundType = fundType;
+        LastDrawType = drawType;
         UEGSC2SLuckyDraw cmd = new UEGSC2SLuckyDraw();
         cmd.fund_type = (byte)fundType;
         cmd.draw_type = (byte)drawType;
