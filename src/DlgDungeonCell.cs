@@ -102,7 +102,7 @@ public class DlgDungeonCell : DlgGridCell
         {
             return;
         }
-        UEC2SCmd.CmdCreateInstance(mData.sp_id);
+        UEC2SCmd.CmdCreateInstance((uint)mData.sp_id);
     }
 
     private void OnTeamClick()
@@ -116,7 +116,7 @@ public class DlgDungeonCell : DlgGridCell
         {
             return;
         }
-        UEC2SDlv.TeamPlatformRegister(mData.mp_id, UETeamPlatformBaseMan.PlatformType.TEAM_INSTANCE, 0);
+        UEC2SDlv.TeamPlatformRegister((uint)mData.mp_id, UETeamPlatformBaseMan.PlatformType.TEAM_INSTANCE, 0);
     }
 
     private void OnCancelTeamClick()

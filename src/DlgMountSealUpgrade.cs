@@ -1,9 +1,5 @@
 using UnityEngine;
 using System;
-using GCGame.Table;
-using GCGame;
-using GCGame.UI;
-using GCGame.Network;
 
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UEngine;
+using BelraVex;
 using UnityEngine;
 
 /// <summary>

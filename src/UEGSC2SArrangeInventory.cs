@@ -14,7 +14,7 @@ public class UEGSC2SArrangeInventory : UEGSCmd
 
 	public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
+		GNET.Common.OctetsStreamLE os = base.Marshal();
 		os.marshal(where);
 		return os;
 	}

@@ -15,7 +15,7 @@ public class UEGSC2SBuyVital : UEGSCmd
 
 	public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
+		GNET.Common.OctetsStreamLE os = base.Marshal();
 		os.marshal(use_item);
 		os.marshal(free);
 		return os;

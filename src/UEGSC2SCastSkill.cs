@@ -18,7 +18,7 @@ public class UEGSC2SCastSkill : UEGSCmd
 
 	public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
+		GNET.Common.OctetsStreamLE os = base.Marshal();
 		os.marshal(skill_id);
 		os.marshal(target);
 		os.marshal(force_attack);

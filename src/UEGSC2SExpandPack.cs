@@ -15,7 +15,7 @@ public class UEGSC2SExpandPack : UEGSCmd
 
 	public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
+		GNET.Common.OctetsStreamLE os = base.Marshal();
 		os.marshal(where);
 		os.marshal(count);
 		return os;

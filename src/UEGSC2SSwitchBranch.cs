@@ -13,7 +13,7 @@ public class UEGSC2SSwitchBranch : UEGSCmd
 
 	public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
+		GNET.Common.OctetsStreamLE os = base.Marshal();
 		os.marshal(branch);
 		return os;
 	}

@@ -16,7 +16,7 @@ public class UEGSC2SUseItem : UEGSCmd
 
 	public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
+		GNET.Common.OctetsStreamLE os = base.Marshal();
 		os.marshal(where);
 		os.marshal(index);
 		os.marshal(tid);
