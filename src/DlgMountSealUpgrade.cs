@@ -1,5 +1,9 @@
 using UnityEngine;
 using System;
+using GCGame.Table;
+using GCGame;
+using GCGame.UI;
+using GCGame.Network;
 
 
 /// <summary>
