@@ -202,7 +202,7 @@ public class DlgLottery : Dlg3DPanel
                 {
                     if (i == showTypeIndex)
                     {
-                        typeLst[j].Show();
+                        typeLst[j].Show(true);
                         typeLst[j].Init();
                     }
                     else

@@ -414,7 +414,7 @@ public class DlgWing : DlgPanel
         {
             if (list[i].tid == id)
             {
-                UnlockStageLabel.text = UEHostWing.GetWingStageString((int)list[i].level);
+                UnlockStageLabel.text = UEHostWing.GetWingStageString((uint)list[i].level);
                 UnlockStageLabel.gameObject.SetActive(true);
                 break;
             }
@@ -582,7 +582,7 @@ public class DlgWing : DlgPanel
         {
             if (list[i].tid == info.id)
             {
-                UpgradeStageLabel.text = UEHostWing.GetWingStageString((int)list[i].level);
+                UpgradeStageLabel.text = UEHostWing.GetWingStageString((uint)list[i].level);
                 UpgradeStageLabel.gameObject.SetActive(true);
                 break;
             }
@@ -712,7 +712,7 @@ public class DlgWing : DlgPanel
             {
                 if (OKStageLabel != null)
                 {
-                    OKStageLabel.text = UEHostWing.GetWingStageString((int)list[i].level);
+                    OKStageLabel.text = UEHostWing.GetWingStageString((uint)list[i].level);
                     OKStageLabel.gameObject.SetActive(true);
                 }
                 break;
