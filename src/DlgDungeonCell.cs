@@ -18,11 +18,6 @@ public class DlgDungeonCell : DlgGridCell
 
     private UIDataDungeon mData;
 
-    public UIDataDungeon Data
-    {
-        get { return mData; }
-    }
-
     public override void OnInit()
     {
         base.OnInit();

@@ -23,21 +23,14 @@ public class UEHostQTEMan
     private List<QTEButton> mButtons = new List<QTEButton>();
     private int mStage = -1;
     private int mStageNum = 0;
-    private int mHitNum = 0;
 
     // The last skill sent for the QTE; its stop shows the next stage
     public int lastSendQTESkillId { get; set; }
-
-    public int HitNum
-    {
-        get { return mHitNum; }
-    }
 
     public void Init(CHARACTER_CLASS_CONFIG conf)
     {
         mConf = conf;
         mStage = -1;
-        mHitNum = 0;
         lastSendQTESkillId = 0;
     }
 
@@ -78,7 +71,6 @@ public class UEHostQTEMan
     public void CreateUI()
     {
         mStage = -1;
-        mHitNum = 0;
         ClearButtons();
         mDlg = UEGlobal.GetUIMan().OpenDialog<DlgQTE>();
     }
@@ -161,7 +153,6 @@ public class UEHostQTEMan
             {
                 mButtons[i].hit = true;
                 btn.gameObject.SetActive(false);
-                mHitNum++;
             }
             allHit = allHit && mButtons[i].hit;
         }

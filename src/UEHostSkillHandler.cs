@@ -8,12 +8,6 @@ using UnityEngine;
 public class UEHostSkillHandler
 {
     private UEHostPlayer mHost;
-    private int mLastCastSkill = 0;
-
-    public int LastCastSkill
-    {
-        get { return mLastCastSkill; }
-    }
 
     public UEHostSkillHandler(UEHostPlayer host)
     {
@@ -70,12 +64,7 @@ public class UEHostSkillHandler
         cmd.pos_x = pos.x;
         cmd.pos_y = pos.y;
         cmd.pos_z = pos.z;
-        if (!session.SendGameData(cmd))
-        {
-            return false;
-        }
-        mLastCastSkill = idSkill;
-        return true;
+        return session.SendGameData(cmd);
     }
 
     /// <summary>

@@ -59,11 +59,6 @@ public class UEInteractFurnitureActionOperate
     // Set when the host asked to use the piece, cleared when the interaction starts or is dropped
     public bool isEventActive { get; set; }
 
-    public int HangNum
-    {
-        get { return mHangs.Count; }
-    }
-
     public UEInteractFurnitureActionOperate(FURNITURE_CONFIG conf)
     {
         int num = Mathf.Min(conf.interaction_number, conf.interation_infos.Length);

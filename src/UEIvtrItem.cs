@@ -43,11 +43,6 @@ public class UEIvtrItem
         get { return mItemProp.proc_type; }
     }
 
-    public int PileLimit
-    {
-        get { return mItemProp.pile_num_max > 0 ? mItemProp.pile_num_max : 1; }
-    }
-
     public UEIvtrItem(uint tid, uint expire)
     {
         mTid = tid;
@@ -171,11 +166,6 @@ public class UEIvtrItem
     public virtual void SetItemInfo(byte[] content)
     {
         mDetailData = content;
-    }
-
-    public byte[] GetDetailData()
-    {
-        return mDetailData;
     }
 
     /// <summary>

@@ -225,15 +225,6 @@ public class UELottery
         session.SendGameData(cmd);
     }
 
-    public void RequestLuckyDrawData()
-    {
-        UESession session = UEGlobal.GetSession();
-        if (session != null)
-        {
-            session.SendGameData(new UEGSC2SQueryLuckyDrawData());
-        }
-    }
-
     // ---- data from the server ----
 
     public void SetLuckyDrawData(UEGSS2CLuckyDrawData cmd)

@@ -16,11 +16,6 @@ public class UEMaid : UEPlayer
         get { return mInfo != null ? mInfo.Tid : 0; }
     }
 
-    public int Mid
-    {
-        get { return mInfo != null ? mInfo.Mid : -1; }
-    }
-
     public UEMaid() : base(null)
     {
     }
