@@ -19,7 +19,6 @@ public class UEHomeFurnitureObjBase : UEObject
     public int MID { get; protected set; }
     public uint TID { get; protected set; }
     public UEHomeFurnitureType type { get; protected set; }
-    public uint BornStamp { get; set; }
     public bool isBuy { get; set; }
     public bool mModelInited { get; protected set; }
     public bool mModelLoadAll { get; protected set; }
