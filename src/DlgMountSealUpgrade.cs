@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using static UEGame;
 using GCGame.Table;
 using GCGame;
 using GCGame.UI;

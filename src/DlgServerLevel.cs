@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using static UEGame;
 
 /// <summary>
 /// Lets the player page through server progression stages, highlighting the player's current stage.
