@@ -1,5 +1,4 @@
 using UnityEngine;
-using static UEGame;
 
 /// <summary>
 /// Five summon slots; slots at or past SummonLocationNum are shown locked.

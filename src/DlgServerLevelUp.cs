@@ -1,4 +1,3 @@
-using static UEGame;
 using UnityEngine;
 
 /// <summary>

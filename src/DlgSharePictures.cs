@@ -1,5 +1,4 @@
 using UnityEngine;
-using static UEGame;
 using BelraVex;
 
 /// <summary>

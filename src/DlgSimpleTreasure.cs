@@ -1,5 +1,4 @@
 using UnityEngine;
-using static UEGame;
 
 /// <summary>
 /// Shows the premium currency balance, preferring bound currency when any is held, with a top-up
