@@ -1,8 +1,8 @@
 /// <summary>
-/// Kind of a team (the team data's TeamType).
+/// Kind of a team.
 /// </summary>
-public class TEAMTYPE
+public enum TEAMTYPE
 {
-    public const int TEAM_TYPE_NORMAL = 0;
-    public const int TEAM_TYPE_ONE_ROLE = 1;    // a team of one player
+    TEAM_TYPE_NORMAL = 0,
+    TEAM_TYPE_ONE_ROLE = 1,     // a team of one player (a queue for one)
 }
