@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using GNET;
 using GNET.Common;
+using GNET.Rpcdata;
 
 /// <summary>
 /// The host's mail box: the mail headers the server lists (with the friend data), the unread
@@ -8,39 +9,24 @@ using GNET.Common;
 /// </summary>
 public class UEMailMan
 {
-    public class MAIL
-    {
-        public ushort id;
-        public long senderId;
-        public string senderName = string.Empty;
-        public string title = string.Empty;
-        public int sendTime;
-        public byte attribute;      // MAIL_ATTRIBUTE bits
-
-        public bool IsUnread()
-        {
-            return (attribute & MAIL_ATTRIBUTE.UNREAD) != 0;
-        }
-    }
-
-    List<MAIL> mMails = new List<MAIL>();
+    List<MailHeader> mMails = new List<MailHeader>();
 
     // The mail list arrived: it replaces the one held.
-    public void SetMailList(List<MAIL> mails)
+    public void SetMailList(RpcDataVector<MailHeader> mails)
     {
         mMails.Clear();
-        if (mails != null)
+        for (int i = 0; mails != null && i < mails.Count; i++)
         {
-            mMails.AddRange(mails);
+            mMails.Add(mails[i] as MailHeader);
         }
     }
 
-    public List<MAIL> GetMailList()
+    public List<MailHeader> GetMailList()
     {
         return mMails;
     }
 
-    public void SetMailRead(ushort id)
+    public void SetMailRead(int id)
     {
         for (int i = 0; i < mMails.Count; i++)
         {
@@ -56,7 +42,7 @@ public class UEMailMan
         int num = 0;
         for (int i = 0; i < mMails.Count; i++)
         {
-            if (mMails[i].IsUnread())
+            if ((mMails[i].attribute & MAIL_ATTRIBUTE.UNREAD) != 0)
             {
                 num++;
             }
