@@ -152,6 +152,12 @@ public class UEAutoMoveAgent
         return _moveGoalNodeList.Count;
     }
 
+    // The final destination of the move; null when there is none.
+    public AutoMoveGoalNode GetFinalGoalNode()
+    {
+        return _moveGoalNodeList.Count > 0 ? _moveGoalNodeList[_moveGoalNodeList.Count - 1] : null;
+    }
+
     public void RemoveGoalNode()
     {
         if (_moveGoalNodeList.Count >=1)
