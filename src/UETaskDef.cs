@@ -57,6 +57,8 @@ public class UETaskDef
         public long expAward;
         public int achievementPoint;
         public List<TaskTarget> taskTargets = new List<TaskTarget>();
+        public int helpType = -1;       // UETaskUIMan.DailyTaskHelpType; -1 for no help
+        public string helpContent = string.Empty;  // a link operation id, or "map,x,y,z"
 
         public long GetExpAwardPoint()
         {

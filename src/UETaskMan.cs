@@ -6,7 +6,8 @@ using UnityEngine;
 /// tasks that regions and zones offer, and the bounty targets.
 /// A table line: id, type (UETaskDef.TASKTYPE), name string id, description string id, quality,
 /// finish limit, shown (0/1), exp, achievement points, offering region id, targets
-/// ("descID:level" joined by '|'), tab-separated; '#' starts a comment.
+/// ("descID:level" joined by '|'), help type (UETaskUIMan.DailyTaskHelpType, -1 none), help content
+/// (a link operation id, or "map,x,y,z"), tab-separated; '#' starts a comment.
 /// </summary>
 public class UETaskMan
 {
@@ -101,6 +102,12 @@ public class UETaskMan
                         }
                     }
                 }
+            }
+            if (cols.Length > 12)
+            {
+                int helpType;
+                task.helpType = int.TryParse(cols[11].Trim(), out helpType) ? helpType : -1;
+                task.helpContent = cols[12].Trim();
             }
             mTasks[task.taskId] = task;
         }
