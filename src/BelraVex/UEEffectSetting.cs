@@ -4,15 +4,14 @@ using UnityEngine;
 namespace BelraVex
 {
     /// <summary>
-    /// Set-up of an effect prefab: its parts that show only from a quality level up (the rest hide
-    /// at a lower setting), and its life time; at the end of its life the effect's owner is told
+    /// Set-up of an effect prefab: its detail parts, hidden at the LESS effect level, and its life
+    /// time; at the end of its life the effect's owner is told
     /// (OnDestroyHandler), or, with none, the object destroys itself.
     /// </summary>
     public class UEEffectSetting : MonoBehaviour
     {
-        // Parts shown only at LV_MEDIUM and up, and at LV_HIGH.
-        public GameObject[] _mediumObjects;
-        public GameObject[] _highObjects;
+        // Parts hidden at the LESS level.
+        public GameObject[] _detailObjects;
         public float _lifeTime = 0;         // seconds; 0 lives until removed
 
         public Action OnDestroyHandler;
@@ -21,8 +20,7 @@ namespace BelraVex
 
         public void Init(EffectLV lv)
         {
-            SetActive(_mediumObjects, lv >= EffectLV.LV_MEDIUM);
-            SetActive(_highObjects, lv >= EffectLV.LV_HIGH);
+            SetActive(_detailObjects, lv != EffectLV.LESS);
             mLeftTime = _lifeTime;
         }
 
