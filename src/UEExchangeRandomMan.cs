@@ -48,8 +48,8 @@ public class UEExchangeRandomMan
         return config != null ? config.random_store_refresh_interval : 0;
     }
 
-    // Seconds until the index-th refresh of today (index 1 is the first after midnight);
-    // negative once it has passed.
+    // Seconds until the index-th refresh of today (index 0 is at midnight); negative once it has
+    // passed.
     public int GetLeftSecond(int index)
     {
         return index * GetRefreshInternal() - UETimeUtil.GetTodayPassSeconds();
