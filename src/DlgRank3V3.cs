@@ -1,3 +1,12 @@
-public class DlgRank3V3 : DlgPanel
+/// <summary>
+/// Ranking page of the 3v3 arena; its rows are plain ranking rows (DlgRankCell).
+/// </summary>
+public class DlgRank3V3 : DlgRankingBase
 {
+    protected override void RequestPageData(int pageIndex)
+    {
+        base.RequestPageData(pageIndex);
+        // the table id is REQUEST_ID offset by 2000, as on the other ranking pages
+        UEC2SDlv.RequestRankList(UEGlobal.GetHostPlayerID(), REQUEST_ID + 2000, pageIndex);
+    }
 }

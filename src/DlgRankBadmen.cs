@@ -1,3 +1,12 @@
-public class DlgRankBadmen : DlgPanel
+/// <summary>
+/// Ranking page of players with the most PK value; its rows are plain ranking rows (DlgRankCell).
+/// </summary>
+public class DlgRankBadmen : DlgRankingBase
 {
+    protected override void RequestPageData(int pageIndex)
+    {
+        base.RequestPageData(pageIndex);
+        // the table id is REQUEST_ID offset by 2000, as on the other ranking pages
+        UEC2SDlv.RequestRankList(UEGlobal.GetHostPlayerID(), REQUEST_ID + 2000, pageIndex);
+    }
 }

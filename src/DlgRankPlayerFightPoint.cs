@@ -1,3 +1,12 @@
-public class DlgRankPlayerFightPoint : DlgPanel
+/// <summary>
+/// Ranking page of fight power; its rows are plain ranking rows (DlgRankCell).
+/// </summary>
+public class DlgRankPlayerFightPoint : DlgRankingBase
 {
+    protected override void RequestPageData(int pageIndex)
+    {
+        base.RequestPageData(pageIndex);
+        // the table id is REQUEST_ID offset by 2000, as on the other ranking pages
+        UEC2SDlv.RequestRankList(UEGlobal.GetHostPlayerID(), REQUEST_ID + 2000, pageIndex);
+    }
 }
