@@ -146,6 +146,11 @@ public class UEHostTask
         return mAwardTasks.Contains(taskID);
     }
 
+    public bool CanGetTaskAward(int taskID)
+    {
+        return CanGetTaskAward((uint)taskID);
+    }
+
     // Achievements whose award waits.
     public List<uint> GetAwardAchievementList()
     {
@@ -299,7 +304,7 @@ public class UEHostTask
     }
 
     // A monster that a held task asks to kill.
-    public bool IsTaskMonster(int npcTid)
+    public bool IsTaskMonster(uint npcTid)
     {
         foreach (UETaskDef.ActiveTask task in mActiveTasks.Values)
         {

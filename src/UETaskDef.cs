@@ -90,6 +90,6 @@ public class UETaskDef
         public uint quality;
         public UETask taskTemp;
         public List<uint> subTargetIDList = new List<uint>();
-        public List<int> monsterTids = new List<int>();     // monsters it asks to kill
+        public List<uint> monsterTids = new List<uint>();     // monsters it asks to kill
     }
 }
