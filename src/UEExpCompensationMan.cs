@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// EXP the host missed while away, as UEGSS2CCompensateExpInfo offers it: three ways to take it
-/// back (free, x2, x3), each with its exp and its reputation and cash costs. Taking it
-/// (UEC2SCmd.GainCompensateExp) spends the offer until the server sends a new one.
+/// EXP the host missed while away (UEGSS2CCompensateExpInfo: the exp and days missed of each
+/// kind), offered three ways (free, x2, x3): each takes the missed exp times its ratio and costs
+/// its reputation (effort) and cash per day missed (the special table's compensate_exp_info).
+/// Taking it (UEC2SCmd.GainCompensateExp) spends the offer until the server sends a new one.
 /// </summary>
 public class UEExpCompensationMan
 {
@@ -44,16 +45,29 @@ public class UEExpCompensationMan
 
     public void ExpCompensationComming(UEGSS2CCompensateExpInfo cmd)
     {
-        mExp1 = cmd.exp1;
-        mExp2 = cmd.exp2;
-        mExp3 = cmd.exp3;
-        mCashCost1 = cmd.cash_cost1;
-        mCashCost2 = cmd.cash_cost2;
-        mCashCost3 = cmd.cash_cost3;
-        mRepuCost1 = cmd.repu_cost1;
-        mRepuCost2 = cmd.repu_cost2;
-        mRepuCost3 = cmd.repu_cost3;
-        mHasOffer = true;
+        long exp = 0;
+        int days = 0;
+        for (int i = 0; cmd.infos != null && i < cmd.infos.Length; i++)
+        {
+            exp += cmd.infos[i].exp;
+            days = Mathf.Max(days, cmd.infos[i].days);
+        }
+        SPECIAL_ID_CONFIG config = UEDataUtil.GetSpecialIDConfig();
+        if (config == null)
+        {
+            return;
+        }
+        SPECIAL_ID_CONFIG.ExpCompensate[] tiers = config.compensate_exp_info;
+        mExp1 = (long)(exp * tiers[0].compensate_exp_ratio);
+        mExp2 = (long)(exp * tiers[1].compensate_exp_ratio);
+        mExp3 = (long)(exp * tiers[2].compensate_exp_ratio);
+        mRepuCost1 = tiers[0].effort_value * days;
+        mRepuCost2 = tiers[1].effort_value * days;
+        mRepuCost3 = tiers[2].effort_value * days;
+        mCashCost1 = tiers[0].compensate_exp_item_num * days;
+        mCashCost2 = tiers[1].compensate_exp_item_num * days;
+        mCashCost3 = tiers[2].compensate_exp_item_num * days;
+        mHasOffer = exp > 0;
         mDirty = true;
     }
 

@@ -16,7 +16,7 @@ public class UEHostUserSkin
     }
 
     // skin id -> end time (server seconds); 0 is for ever
-    Dictionary<int, int> mSkins = new Dictionary<int, int>();
+    Dictionary<uint, int> mSkins = new Dictionary<uint, int>();
     float mExpireCheck = 0;
 
     public void SetSkinData(UEGSS2CPlayerSkinData cmd)
@@ -28,7 +28,7 @@ public class UEHostUserSkin
         }
     }
 
-    public void OnMsgUnlockSkin(int skinID, int endTime)
+    public void OnMsgUnlockSkin(uint skinID, int endTime)
     {
         mSkins[skinID] = endTime;
     }
@@ -43,14 +43,14 @@ public class UEHostUserSkin
         }
         mExpireCheck = 0;
         int now = UETimeUtil.GetTime();
-        List<int> expired = null;
-        foreach (KeyValuePair<int, int> kv in mSkins)
+        List<uint> expired = null;
+        foreach (KeyValuePair<uint, int> kv in mSkins)
         {
             if (kv.Value != 0 && kv.Value <= now)
             {
                 if (expired == null)
                 {
-                    expired = new List<int>();
+                    expired = new List<uint>();
                 }
                 expired.Add(kv.Key);
             }

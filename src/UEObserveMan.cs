@@ -48,8 +48,10 @@ public class UEObserveMan
         {
             return;
         }
-        ExtProp = cmd.prop;
-        MaxHP = cmd.max_hp;
+        // the command only tells that the properties are sent; they are those of the player in sight
+        UEPlayer player = UEGlobal.GetPlayer(cmd.roleid);
+        ExtProp = new UEHostDef.HostProp();
+        MaxHP = player != null ? player.MaxHP : 0;
         mHasExtProp = true;
     }
 
