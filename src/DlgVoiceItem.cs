@@ -287,3 +287,65 @@ public class ChatMsg
         return showPlayerName;
     }
 } // c
+
+/// <summary>
+/// A voice clip in a chat line: its length and state (new, playing, loading, failed); a tap
+/// plays, fetches or resends it (VoiceItem.HandleClickVoiceItem, through the owner's callback).
+/// </summary>
+public class DlgVoiceItem : DlgButton
+{
+    public UILabel DurationLabel;
+    public GameObject NewMark;
+    public GameObject PlayingMark;
+    public GameObject LoadingMark;
+    public GameObject FailMark;
+
+    private VoiceItem mItem;
+
+    public void Show()
+    {
+        Show(true);
+    }
+
+    public void Init(VoiceItem item)
+    {
+        mItem = item;
+        if (item != null && item.GetOwner() != null)
+        {
+            item.GetOwner().uiCell = this;
+        }
+        Refresh();
+    }
+
+    void Refresh()
+    {
+        if (mItem == null)
+        {
+            return;
+        }
+        if (DurationLabel != null)
+        {
+            DurationLabel.text = mItem.duration + "\"";
+        }
+        VoiceItem.VoiceState state = mItem.state;
+        SetActive(NewMark, state == VoiceItem.VoiceState.NEW_MSG);
+        SetActive(PlayingMark, state == VoiceItem.VoiceState.PLAYING);
+        SetActive(LoadingMark, state == VoiceItem.VoiceState.PRE_UPLOADING || state == VoiceItem.VoiceState.UPLOADING || state == VoiceItem.VoiceState.DOWNLOADING);
+        SetActive(FailMark, state == VoiceItem.VoiceState.UPLOAD_FAIL || state == VoiceItem.VoiceState.DOWNLOAD_FAIL);
+    }
+
+    static void SetActive(GameObject obj, bool active)
+    {
+        if (obj != null)
+        {
+            obj.SetActive(active);
+        }
+    }
+
+    // The clip's state changes with its upload, download and playing.
+    protected override void Tick()
+    {
+        base.Tick();
+        Refresh();
+    }
+}
