@@ -1,3 +1,11 @@
-public class DlgActivityPeriodic : DlgPanel
+/// <summary>
+/// The periodic (everyday) activities list: the activity list of the NORMAL activities.
+/// </summary>
+public class DlgActivityPeriodic : DlgActivityBase
 {
+    public override void OnInit()
+    {
+        mParentType = ACTIVITY_PARENT_TYPE.NORMAL;
+        base.OnInit();
+    }
 }

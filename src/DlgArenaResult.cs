@@ -20,6 +20,7 @@ public class DlgArenaResult : DlgPanel
 
     public void Init(bool win)
     {
+        DlgArenaCombatLog.AddRecord(win);
         if (WinRoot != null)
         {
             WinRoot.SetActive(win);
