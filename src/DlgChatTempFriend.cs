@@ -1,3 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The temporary friends: players who are not friends but talked with the host; choosing one opens the conversation with them.
+/// </summary>
 public class DlgChatTempFriend : DlgPanel
 {
+    public DlgGridView FriendView;
+
+    private List<UEFriendMan.FRIEND> mFriends = new List<UEFriendMan.FRIEND>();
+
+    public override void OnShow()
+    {
+        base.OnShow();
+        mFriends.Clear();
+        UEFriendMan man = UEGlobal.GetFriendMan();
+        if (man != null)
+        {
+            mFriends.AddRange(man.GetTempFriends());
+        }
+        if (FriendView != null)
+        {
+            FriendView.Init(mFriends.Count, OnCreateFriend, OnSelectFriend);
+            FriendView.UpdateView(-1);
+        }
+    }
+
+    void OnCreateFriend(DlgGridCell cell, int index)
+    {
+        DlgChatRoleCellBase roleCell = cell as DlgChatRoleCellBase;
+        if (roleCell != null && index < mFriends.Count)
+        {
+            roleCell.Init(mFriends[index]);
+        }
+    }
+
+    void OnSelectFriend(DlgGridCell cell, int index)
+    {
+        if (index < mFriends.Count)
+        {
+            DlgChatMain.ChatWithFriend(mFriends[index].id);
+        }
+    }
 }
