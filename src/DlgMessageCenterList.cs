@@ -1,3 +1,7 @@
-public class DlgMessageCenterList : DlgPanel
+/// <summary>
+/// The message centre as a list beside the HUD: the same list and answers as DlgMessageCenter in
+/// its own layout.
+/// </summary>
+public class DlgMessageCenterList : DlgMessageCenter
 {
 }
