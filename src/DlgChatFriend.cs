@@ -3,9 +3,9 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// Friend conversations: the friends (and strangers who wrote), the lines with the one chosen, and
-/// the input that sends to them. Opening a conversation fetches its saved lines
-/// (UEC2SDlv.GetNewMessage) and clears its unread count.
+/// Friend conversations: the friends (and strangers who wrote), latest conversations first, the
+/// lines with the one chosen, and the input that sends to them. Opening a conversation fetches its
+/// saved lines (UEC2SDlv.GetNewMessage) and clears its unread count.
 /// </summary>
 public class DlgChatFriend : DlgPanel
 {
@@ -53,6 +53,18 @@ public class DlgChatFriend : DlgPanel
         {
             mFriends.AddRange(friendMan.GetFriends());
             mFriends.AddRange(friendMan.GetTempFriends());
+            // the latest conversations first, then the rest as listed
+            List<UEFriendMan.FRIEND> recent = new List<UEFriendMan.FRIEND>();
+            for (int i = mFriends.Count - 1; i >= 0; i--)
+            {
+                if (friendMan.GetRecentlyChatIndex(mFriends[i].id) >= 0)
+                {
+                    recent.Add(mFriends[i]);
+                    mFriends.RemoveAt(i);
+                }
+            }
+            recent.Sort(delegate(UEFriendMan.FRIEND a, UEFriendMan.FRIEND b) { return friendMan.GetRecentlyChatIndex(a.id).CompareTo(friendMan.GetRecentlyChatIndex(b.id)); });
+            mFriends.InsertRange(0, recent);
         }
         if (FriendView != null)
         {

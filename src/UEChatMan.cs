@@ -251,12 +251,6 @@ public class UEChatMan
         lst.Add(msg);
     }
 
-    public List<string> GetCachedNewMsgs(long roleid)
-    {
-        List<string> lst;
-        return mTempNewMsg.TryGetValue(roleid, out lst) ? lst : null;
-    }
-
     public void ResetNewMsgs(long roleid)
     {
         mSavedFriendNewMsg.Remove(roleid);

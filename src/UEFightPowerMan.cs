@@ -35,7 +35,6 @@ public class UEFightPowerMan
     List<KeyValuePair<FPType, int>> mFPDiffer = new List<KeyValuePair<FPType, int>>();
     float mCoolDown = 0;
     OpenType mOpenType = OpenType.NONE;
-    object mOpenParam = null;
 
     public List<KeyValuePair<FPType, int>> FPDifferList
     {
@@ -45,11 +44,6 @@ public class UEFightPowerMan
     public OpenType CurOpenType
     {
         get { return mOpenType; }
-    }
-
-    public object OpenParam
-    {
-        get { return mOpenParam; }
     }
 
     public bool Init()
@@ -87,10 +81,10 @@ public class UEFightPowerMan
         }
     }
 
+    // param: the revive type, which the advice doesn't need.
     public void setOpenType(OpenType type, object param)
     {
         mOpenType = type;
-        mOpenParam = param;
     }
 
     public void Tick(float delTime)
@@ -107,7 +101,6 @@ public class UEFightPowerMan
             {
                 UEGlobal.GetUIMan().OpenDialog<DlgFightPower>(false);
                 mOpenType = OpenType.NONE;
-                mOpenParam = null;
             }
         }
     }

@@ -126,19 +126,6 @@ public class UEFriendMan
         mEnemies.Sort(delegate(ENEMY a, ENEMY b) { return b.pktime.CompareTo(a.pktime); });
     }
 
-    // Friends with unread saved lines (the mail-and-friend data).
-    public void SetFriendsNewMsgs(RpcDataVector<MessageInfo> msgs)
-    {
-        for (int i = 0; msgs != null && i < msgs.Count; i++)
-        {
-            MessageInfo msg = msgs[i] as MessageInfo;
-            FRIEND f = GetFriendByID(msg.roleid);
-            if (f != null)
-            {
-                f.newMsgCount++;
-            }
-        }
-    }
     #endregion
 
     // The senders of these lines have been read.
@@ -241,8 +228,9 @@ public class UEFriendMan
         }
     }
 
-    public List<long> GetRecentlyChatFriends()
+    // Where the player stands among the latest conversations, 0 the latest; -1 if not among them.
+    public int GetRecentlyChatIndex(long roleid)
     {
-        return mRecentlyChat;
+        return mRecentlyChat.IndexOf(roleid);
     }
 }

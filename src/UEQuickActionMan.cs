@@ -22,11 +22,6 @@ public class UEQuickActionMan
     float mShowTime = 0;
     bool mPaused = false;
 
-    public UEQuickActionBase CurAction
-    {
-        get { return mCurAction; }
-    }
-
     UEQuickActionBase CreateAction(ActionType type)
     {
         if (type == ActionType.UPGRADE_ADVENTURE)
