@@ -51,3 +51,53 @@ namespace UEditSpace
 namespace UEDef
 {
 }
+
+// Other namespaces that first-commit files import and take nothing from
+namespace A3D { }
+namespace ASGame { }
+namespace Config { }
+namespace Confuse { }
+namespace DashFire { }
+namespace DataPool { }
+namespace DlgMgr { }
+namespace GCGame.Network { }
+namespace GCGame.Table { }
+namespace GCGame.UI { }
+namespace GameClient { }
+namespace GameFramework { }
+namespace GamePlay { }
+namespace Games.GlobeDefine { }
+namespace Games.LogicObj { }
+namespace IMS.Lua { }
+namespace MilkNet { }
+namespace NetEngine { }
+namespace Network.Packet.ClientPacket { }
+namespace Network.Packet.ServerPacket { }
+namespace NrpgUIEngine { }
+namespace PrilaLorGame.Data.DynamicInstanceConfig { }
+namespace ProtoTable { }
+namespace Regulus.Utility { }
+namespace S2C { }
+namespace SLG.UIElement { }
+namespace SvrSS2C { }
+namespace TianqiLib { }
+namespace UE { }
+namespace UEActivityProto { }
+namespace UEBossChallenge { }
+namespace UEGS { }
+namespace UEHomeLandDef { }
+namespace UEStock { }
+namespace UEUI { }
+namespace UEUserWelfareMan { }
+namespace UEWelfareDef { }
+namespace UEngineUI { }
+namespace USpeedUI.UWidgets.Tween { }
+namespace UTY { }
+namespace Ultra { }
+namespace Utility { }
+namespace com.calsania.csprotobuf { }
+namespace com.u3d.bases.debug { }
+namespace com.u3d.bases.display { }
+namespace com.u3d.bases.item { }
+namespace com.u3d.bases.localization { }
+namespace pbchat { }
