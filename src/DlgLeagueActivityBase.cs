@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UEPlayer;
-using UEConfig;
 using BelraVex;
 using GNET.Common;
 using GNET.Rpcdata;

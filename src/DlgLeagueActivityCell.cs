@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UEPlayer;
-using UEConfig;
 using BelraVex;
 using GNET.Common;
 using GNET.Rpcdata;

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UEConfig;
-using UEPlayer;
 using BelraVex;
 
 /// <summary>

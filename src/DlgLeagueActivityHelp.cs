@@ -1,6 +1,4 @@
 using UnityEngine;
-using UEConfig;
-using UEPlayer;
 using BelraVex;
 
 public class DlgLeagueActivityHelp : DlgPanel

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UEPlayer;
-using UEConfig;
 using BelraVex;
 using GNET.Common;
 using GNET.Rpcdata;

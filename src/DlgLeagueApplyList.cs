@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using GNET.Rpcdata;
 using UnityEngine;
-using UEPlayer;
 using BelraVex;
-using UEConfig;
 using GNET.Common;
 
 /// <summary>

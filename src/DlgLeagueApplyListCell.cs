@@ -1,9 +1,7 @@
 using System;
 using GNET.Rpcdata;
 using UnityEngine;
-using UEPlayer;
 using BelraVex;
-using UEConfig;
 using GNET.Common;
 
 /// <summary>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using UEPlayer;
-using UEConfig;
 using UEBossChallenge;
 using BelraVex;
 using GNET.Common;

@@ -6,8 +6,6 @@ using GNET.Common;
 using UE;
 using UTY;
 using UEPlatform;
-using UEManager;
-using UEWorldEvent;
 using GNET;
 
 public class UEConfig
