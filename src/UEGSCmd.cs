@@ -1,5 +1,77 @@
+using System;
+using System.Collections.Generic;
 using GNET;
 using GNET.Common;
+
+/// <summary>
+/// A game-server command carried in LineData: a 2-byte id then the fields, little-endian.
+/// Client-to-server (UEGSC2S*) and server-to-client (UEGSS2C*) ids are separate spaces.
+/// </summary>
+public class UEGSCmd
+{
+	public ushort	idCmd;
+
+	// server-to-client id -> packet class, filled once from the UEGSS2C* classes
+	private static Dictionary<ushort, Type> s_S2CCmdTypes = null;
+
+	public UEGSCmd(int id)
+	{
+		idCmd = (ushort)id;
+	}
+
+	public virtual OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = new OctetsStreamLE();
+		_os_.marshal(this.idCmd);
+		return _os_;
+	}
+
+	public virtual void UnMarshal(OctetsStreamLE os)
+	{
+		idCmd = os.unmarshal_ushort();
+	}
+
+	/// <summary>
+	/// Creates the empty packet for a server-to-client id, or null if no class has that id.
+	/// </summary>
+	public static UEGSCmd CreateS2CCmd(ushort id)
+	{
+		if (s_S2CCmdTypes == null)
+		{
+			BuildS2CTable();
+		}
+		Type type = null;
+		if (!s_S2CCmdTypes.TryGetValue(id, out type))
+		{
+			return null;
+		}
+		return (UEGSCmd)Activator.CreateInstance(type);
+	}
+
+	// Each UEGSS2C* class names its id in its constructor; read it once from an instance.
+	private static void BuildS2CTable()
+	{
+		Dictionary<ushort, Type> table = new Dictionary<ushort, Type>();
+		Type[] types = typeof(UEGSCmd).Assembly.GetTypes();
+		for (int i = 0; i < types.Length; i++)
+		{
+			Type t = types[i];
+			if (t.IsAbstract || !t.Name.StartsWith("UEGSS2C") || !typeof(UEGSCmd).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null)
+			{
+				continue;
+			}
+			UEGSCmd cmd = (UEGSCmd)Activator.CreateInstance(t);
+			Type old = null;
+			if (table.TryGetValue(cmd.idCmd, out old))
+			{
+				BelraVex.UELogMan.LogError("GS cmd id " + cmd.idCmd + " used by " + old.Name + " and " + t.Name, BelraVex.LoggerFile.LF_DEFAULT);
+				continue;
+			}
+			table.Add(cmd.idCmd, t);
+		}
+		s_S2CCmdTypes = table;
+	}
+}
 
 public class UEGSC2SPlayerUnlockServantShape : global::UEGSCmd
 {

@@ -1,0 +1,45 @@
+/// <summary>
+/// Server-to-client ids of the player commands (UEGSCmdPlayer). Ids fixed by a packet class are
+/// repeated; the new ones are 400 and up.
+/// </summary>
+public enum Cmd
+{
+	eCmdPKLevelNotify = 131,
+	eCmdPKValueNotify = 132,
+	eCmdPlayerEffectUnlockResult = 150,
+	eCmdPlayerSwitchEffectLVLRe = 151,
+	eCmdPlayerCruiseStart = 185,
+	eCmdPlayerCruisePos = 186,
+	eCmdPlayerCruiseEnd = 187,
+	eCmdPlayerRandomStoreData = 188,
+	eCmdPlayerInvaderState = 237,
+	eCmdLeagueInfoNotify = 242,
+	eCmdBroadBecomeCouple = 270,
+	eCmdPlayerInfoChanged = 280,
+	eCmdCampWarSelfInfo = 283,
+
+	eCmdPlayerDied = 400,
+	eCmdPlayerRevive = 401,
+	eCmdPlayerLevelUp = 402,
+	eCmdPlayerCureStart = 403,
+	eCmdPlayerCureStop = 404,
+	eCmdPlayerEnterSpecState = 405,
+	eCmdPlayerLeaveSpecState = 406,
+	eCmdPlayerGatherOpStart = 407,
+	eCmdPlayerGatherOpStop = 408,
+	eCmdPlayerGatherEnd = 409,
+	eCmdPlayerSwitchSkinRe = 410,
+	eCmdPlayerPathmoveStart = 411,
+	eCmdPlayerPathmoveSegmentEnd = 412,
+	eCmdPlayerPathmoveCorrect = 413,
+	eCmdPlayerRename = 414,
+	eCmdPlayerAchievementPointSyn = 415,
+	eCmdSelfPower = 416,
+	eCmdBroadFightValue = 417,
+	eCmdPlayerExtProp = 418,
+	eCmdPlayerInfoForObserve = 419,
+	eCmdPlayerTitleList = 420,
+	eCmdPlayerAddTitle = 421,
+	eCmdPlayerDelTitle = 422,
+	eCmdPlayerChangeTitle = 423,
+}

@@ -1,0 +1,22 @@
+/// <summary>
+/// Server-to-client ids of the info, item and world-object commands (UEGSCmdInfo, UEGSCmdItem and
+/// the object, NPC, matter, skill, task and misc modules): 450 and up.
+/// </summary>
+public enum UEGSCmdOpcode
+{
+	GSCMD_PLAYER_INFO = 450,
+	GSCMD_PLAYER_INFO_LIST = 451,
+	GSCMD_SELF_INFO = 452,
+	GSCMD_PLAYER_ENTER_SLICE = 453,
+	GSCMD_PLAYER_ENTER_WORLD = 454,
+	GSCMD_S2C_PLAYER_INFO_0 = 455,
+	GSCMD_S2C_NPC_INFO_0 = 456,
+	GSCMD_S2C_SELF_INFO_0 = 457,
+	GSCMD_S2C_GET_MONEY = 458,
+	GSCMD_S2C_SET_EXP = 459,
+	GSCMD_S2C_SERVER_STAGE_CHANGE = 460,
+	GSCMD_S2C_PLAYER_REINFORCE_RESULT = 461,
+	GSCMD_S2C_UPGRADE_EQUIP_RE = 462,
+	GSCMD_S2C_CASTING_EQUIP_RE = 463,
+	GSCMD_S2C_ME_RESULT = 464,
+}
