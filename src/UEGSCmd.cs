@@ -1601,3 +1601,339 @@ public class UEGSC2SHomeAuction : global::UEGSCmd
 		return _os_;
 	}
 }
+
+public class UEGSC2SSelectTarget : global::UEGSCmd
+{
+	public long	id;
+
+	public UEGSC2SSelectTarget()
+		: base( 197)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.id);
+		return _os_;
+	}
+}
+
+public class UEGSC2SUnselect : global::UEGSCmd
+{
+	public UEGSC2SUnselect()
+		: base( 198)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		return _os_;
+	}
+}
+
+public class UEGSC2SGatherMatter : global::UEGSCmd
+{
+	public long	mid;
+	public uint	task_id;
+	public uint	task_id2;
+
+	public UEGSC2SGatherMatter()
+		: base( 199)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.mid);
+		_os_.marshal(this.task_id);
+		_os_.marshal(this.task_id2);
+		return _os_;
+	}
+}
+
+public class UEGSC2SGetAllData : global::UEGSCmd
+{
+	public byte	get_pack;
+	public byte	get_equip;
+	public byte	get_task;
+
+	public UEGSC2SGetAllData()
+		: base( 200)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.get_pack);
+		_os_.marshal(this.get_equip);
+		_os_.marshal(this.get_task);
+		return _os_;
+	}
+}
+
+public class UEGSC2SGetElsePlayerEquip : global::UEGSCmd
+{
+	public short	count;
+	public long[]	ids;
+
+	public UEGSC2SGetElsePlayerEquip()
+		: base( 201)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.count);
+		for (int i = 0; i < this.count; i++)
+		{
+			_os_.marshal(this.ids[i]);
+		}
+		return _os_;
+	}
+}
+
+public class UEGSC2SLearnSkill : global::UEGSCmd
+{
+	public int	skill_id;
+	public byte	is_rune;
+	public byte	is_league;
+
+	public UEGSC2SLearnSkill()
+		: base( 202)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.skill_id);
+		_os_.marshal(this.is_rune);
+		_os_.marshal(this.is_league);
+		return _os_;
+	}
+}
+
+public class UEGSC2SLeaveInstance : global::UEGSCmd
+{
+	public UEGSC2SLeaveInstance()
+		: base( 203)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		return _os_;
+	}
+}
+
+public class UEGSC2SPathMoveCheckPoint : global::UEGSCmd
+{
+	public int	index;
+
+	public UEGSC2SPathMoveCheckPoint()
+		: base( 204)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.index);
+		return _os_;
+	}
+}
+
+public class UEGSC2SPathMoveSegEnd : global::UEGSCmd
+{
+	public uint	path_tid;
+	public int	index;
+
+	public UEGSC2SPathMoveSegEnd()
+		: base( 205)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.path_tid);
+		_os_.marshal(this.index);
+		return _os_;
+	}
+}
+
+public class UEGSC2SPlayerEquipDetail : global::UEGSCmd
+{
+	public long	id;
+
+	public UEGSC2SPlayerEquipDetail()
+		: base( 206)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.id);
+		return _os_;
+	}
+}
+
+public class UEGSC2SResetInstanceTimes : global::UEGSCmd
+{
+	public uint	instance_id;
+
+	public UEGSC2SResetInstanceTimes()
+		: base( 207)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.instance_id);
+		return _os_;
+	}
+}
+
+public class UEGSC2SCreateInstance : global::UEGSCmd
+{
+	public uint	instance_id;
+
+	public UEGSC2SCreateInstance()
+		: base( 208)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.instance_id);
+		return _os_;
+	}
+}
+
+public class UEGSC2SCureFriendPlayer : global::UEGSCmd
+{
+	public long	id;
+
+	public UEGSC2SCureFriendPlayer()
+		: base( 209)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.id);
+		return _os_;
+	}
+}
+
+public class UEGSC2SBindPlayerInvite : global::UEGSCmd
+{
+	public long	who;
+
+	public UEGSC2SBindPlayerInvite()
+		: base( 210)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.who);
+		return _os_;
+	}
+}
+
+public class UEGSC2SBindPlayerCancel : global::UEGSCmd
+{
+	public UEGSC2SBindPlayerCancel()
+		: base( 211)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		return _os_;
+	}
+}
+
+public class UEGSC2SUnlockSkill : global::UEGSCmd
+{
+	public int	skill_id;
+
+	public UEGSC2SUnlockSkill()
+		: base( 212)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.skill_id);
+		return _os_;
+	}
+}
+
+public class UEGSC2SReinforce : global::UEGSCmd
+{
+	public ushort	index;
+	public int	tid;
+
+	public UEGSC2SReinforce()
+		: base( 213)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.index);
+		_os_.marshal(this.tid);
+		return _os_;
+	}
+}
+
+public class UEGSC2SRessurect : global::UEGSCmd
+{
+	public int	type;
+
+	public UEGSC2SRessurect()
+		: base( 214)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.type);
+		return _os_;
+	}
+}
+
+public class UEGSC2STaskNotify : global::UEGSCmd
+{
+	public int	type;
+	public uint	task_id;
+
+	public UEGSC2STaskNotify()
+		: base( 215)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.type);
+		_os_.marshal(this.task_id);
+		return _os_;
+	}
+}
+
+public class UEGSC2STransport : global::UEGSCmd
+{
+	public int	world_id;
+	public int	pos_id;
+
+	public UEGSC2STransport()
+		: base( 216)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.world_id);
+		_os_.marshal(this.pos_id);
+		return _os_;
+	}
+}
