@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CInstanceAward : UEGSCmd
+{
+	public UEGSS2CInstanceAward()
+		: base(105)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+	}
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CInstanceCreateNotify : UEGSCmd
+{
+	public UEGSS2CInstanceCreateNotify()
+		: base(102)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+	}
+}

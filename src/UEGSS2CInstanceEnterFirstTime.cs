@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CInstanceEnterFirstTime : UEGSCmd
+{
+	public UEGSS2CInstanceEnterFirstTime()
+		: base(106)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+	}
+}

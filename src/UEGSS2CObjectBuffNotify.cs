@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CObjectBuffNotify : UEGSCmd
+{
+	public class Buff_T
+	{
+		public int level;
+		public int persistTime;
+		public int buff;
+		public int buffEndTime;
+		public int sender;
+
+		public void UnMarshal(OctetsStreamLE os)
+		{
+			level = os.unmarshal_int();
+			persistTime = os.unmarshal_int();
+			buff = os.unmarshal_int();
+			buffEndTime = os.unmarshal_int();
+			sender = os.unmarshal_int();
+		}
+	}
+
+	public int count;
+	public Buff_T[] buffList;
+
+	public UEGSS2CObjectBuffNotify()
+		: base((int)UEGSCmdOpcode.GSCMD_OBJECT_BUFF_NOTIFY)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		count = os.unmarshal_int();
+		buffList = new Buff_T[count];
+		for (int i = 0; i < count; i++)
+		{
+			buffList[i] = new Buff_T();
+			buffList[i].UnMarshal(os);
+		}
+	}
+}

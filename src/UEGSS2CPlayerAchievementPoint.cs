@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CPlayerAchievementPoint : UEGSCmd
+{
+	public int playerID;
+	public int achievementPoint;
+
+	public UEGSS2CPlayerAchievementPoint()
+		: base((int)Cmd.eCmdPlayerAchievementPointSyn)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		playerID = os.unmarshal_int();
+		achievementPoint = os.unmarshal_int();
+	}
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CPlayerGatherEnd : UEGSCmd
+{
+	public int pid;
+
+	public UEGSS2CPlayerGatherEnd()
+		: base((int)Cmd.eCmdPlayerGatherEnd)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		pid = os.unmarshal_int();
+	}
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CPlayerGatherOpStop : UEGSCmd
+{
+	public int pid;
+
+	public UEGSS2CPlayerGatherOpStop()
+		: base((int)Cmd.eCmdPlayerGatherOpStop)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		pid = os.unmarshal_int();
+	}
+}

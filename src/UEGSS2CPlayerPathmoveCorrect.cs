@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CPlayerPathmoveCorrect : UEGSCmd
+{
+	public int pid;
+	public uint path_tid;
+	public int path_segment;
+	public int time_acc;
+
+	public UEGSS2CPlayerPathmoveCorrect()
+		: base((int)Cmd.eCmdPlayerPathmoveCorrect)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		pid = os.unmarshal_int();
+		path_tid = os.unmarshal_uint();
+		path_segment = os.unmarshal_int();
+		time_acc = os.unmarshal_int();
+	}
+}

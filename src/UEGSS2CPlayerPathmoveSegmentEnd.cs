@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CPlayerPathmoveSegmentEnd : UEGSCmd
+{
+	public int pid;
+	public uint path_tid;
+	public int path_segment;
+
+	public UEGSS2CPlayerPathmoveSegmentEnd()
+		: base((int)Cmd.eCmdPlayerPathmoveSegmentEnd)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		pid = os.unmarshal_int();
+		path_tid = os.unmarshal_uint();
+		path_segment = os.unmarshal_int();
+	}
+}

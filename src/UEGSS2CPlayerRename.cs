@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GNET;
+using GNET.Common;
+
+public class UEGSS2CPlayerRename : UEGSCmd
+{
+	public int playerID;
+	public string newName;
+
+	public UEGSS2CPlayerRename()
+		: base((int)Cmd.eCmdPlayerRename)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		playerID = os.unmarshal_int();
+		newName = os.unmarshal_String("Unicode");
+	}
+}
