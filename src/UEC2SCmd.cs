@@ -225,6 +225,14 @@ public class UEC2SCmd
 		SendCmd(cmd);
 	}
 
+	public static void CmdBindPlayerInviteReply(long inviter, int param)
+	{
+		UEGSC2SBindPlayerInviteReply cmd = new UEGSC2SBindPlayerInviteReply();
+		cmd.inviter = inviter;
+		cmd.param = param;
+		SendCmd(cmd);
+	}
+
 	public static void CmdBindPlayerCancel()
 	{
 		SendCmd(new UEGSC2SBindPlayerCancel());

@@ -1937,3 +1937,21 @@ public class UEGSC2STransport : global::UEGSCmd
 		return _os_;
 	}
 }
+
+public class UEGSC2SBindPlayerInviteReply : global::UEGSCmd
+{
+	public long	inviter;
+	public int	param;
+
+	public UEGSC2SBindPlayerInviteReply()
+		: base( 217)
+	{
+	}
+	public override OctetsStreamLE Marshal()
+	{
+		OctetsStreamLE _os_ = base.Marshal();
+		_os_.marshal(this.inviter);
+		_os_.marshal(this.param);
+		return _os_;
+	}
+}

@@ -5,7 +5,7 @@ using GNET.Common;
 
 public class UEGSS2CNPCInfo0 : UEGSCmd
 {
-	public int idNPC;
+	public long idNPC;
 
 	public UEGSS2CNPCInfo0()
 		: base((int)UEGSCmdOpcode.GSCMD_S2C_NPC_INFO_0)
@@ -15,6 +15,6 @@ public class UEGSS2CNPCInfo0 : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		idNPC = os.unmarshal_int();
+		idNPC = os.unmarshal_long();
 	}
 }

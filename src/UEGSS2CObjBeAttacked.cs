@@ -9,7 +9,7 @@ public class UEGSS2CObjBeAttacked : UEGSCmd
 	public int damage;
 	public long attacker;
 	public int flags;
-	public int victim;
+	public long victim;
 	public int actAni;
 	public int attack_stage;
 
@@ -25,7 +25,7 @@ public class UEGSS2CObjBeAttacked : UEGSCmd
 		damage = os.unmarshal_int();
 		attacker = os.unmarshal_long();
 		flags = os.unmarshal_int();
-		victim = os.unmarshal_int();
+		victim = os.unmarshal_long();
 		actAni = os.unmarshal_int();
 		attack_stage = os.unmarshal_int();
 	}

@@ -11,7 +11,7 @@ public class UEGSS2CObjectBuffNotify : UEGSCmd
 		public int persistTime;
 		public int buff;
 		public int buffEndTime;
-		public int sender;
+		public long sender;
 
 		public void UnMarshal(OctetsStreamLE os)
 		{
@@ -19,10 +19,11 @@ public class UEGSS2CObjectBuffNotify : UEGSCmd
 			persistTime = os.unmarshal_int();
 			buff = os.unmarshal_int();
 			buffEndTime = os.unmarshal_int();
-			sender = os.unmarshal_int();
+			sender = os.unmarshal_long();
 		}
 	}
 
+	public long idObj;
 	public int count;
 	public Buff_T[] buffList;
 
@@ -34,6 +35,7 @@ public class UEGSS2CObjectBuffNotify : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
+		idObj = os.unmarshal_long();
 		count = os.unmarshal_int();
 		buffList = new Buff_T[count];
 		for (int i = 0; i < count; i++)

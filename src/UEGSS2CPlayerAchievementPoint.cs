@@ -5,7 +5,7 @@ using GNET.Common;
 
 public class UEGSS2CPlayerAchievementPoint : UEGSCmd
 {
-	public int playerID;
+	public long playerID;
 	public int achievementPoint;
 
 	public UEGSS2CPlayerAchievementPoint()
@@ -16,7 +16,7 @@ public class UEGSS2CPlayerAchievementPoint : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		playerID = os.unmarshal_int();
+		playerID = os.unmarshal_long();
 		achievementPoint = os.unmarshal_int();
 	}
 }

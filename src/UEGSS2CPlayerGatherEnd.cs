@@ -5,7 +5,7 @@ using GNET.Common;
 
 public class UEGSS2CPlayerGatherEnd : UEGSCmd
 {
-	public int pid;
+	public long pid;
 
 	public UEGSS2CPlayerGatherEnd()
 		: base((int)Cmd.eCmdPlayerGatherEnd)
@@ -15,6 +15,6 @@ public class UEGSS2CPlayerGatherEnd : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		pid = os.unmarshal_int();
+		pid = os.unmarshal_long();
 	}
 }

@@ -7,7 +7,7 @@ public class UEGSS2CPlayerGatherOpStart : UEGSCmd
 {
 	public int use_time_in_sec;
 	public long mid;
-	public int pid;
+	public long pid;
 
 	public UEGSS2CPlayerGatherOpStart()
 		: base((int)Cmd.eCmdPlayerGatherOpStart)
@@ -19,6 +19,6 @@ public class UEGSS2CPlayerGatherOpStart : UEGSCmd
 		base.UnMarshal(os);
 		use_time_in_sec = os.unmarshal_int();
 		mid = os.unmarshal_long();
-		pid = os.unmarshal_int();
+		pid = os.unmarshal_long();
 	}
 }

@@ -5,7 +5,7 @@ using GNET.Common;
 
 public class UEGSS2CPlayerGatherOpStop : UEGSCmd
 {
-	public int pid;
+	public long pid;
 
 	public UEGSS2CPlayerGatherOpStop()
 		: base((int)Cmd.eCmdPlayerGatherOpStop)
@@ -15,6 +15,6 @@ public class UEGSS2CPlayerGatherOpStop : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		pid = os.unmarshal_int();
+		pid = os.unmarshal_long();
 	}
 }

@@ -5,7 +5,7 @@ using GNET.Common;
 
 public class UEGSS2CPlayerInTeam : UEGSCmd
 {
-	public int id;
+	public long id;
 	public int state;
 
 	public UEGSS2CPlayerInTeam()
@@ -16,7 +16,7 @@ public class UEGSS2CPlayerInTeam : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		id = os.unmarshal_int();
+		id = os.unmarshal_long();
 		state = os.unmarshal_int();
 	}
 }

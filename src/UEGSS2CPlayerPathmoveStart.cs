@@ -5,7 +5,7 @@ using GNET.Common;
 
 public class UEGSS2CPlayerPathmoveStart : UEGSCmd
 {
-	public int pid;
+	public long pid;
 	public uint path_tid;
 	public int path_segment;
 
@@ -17,7 +17,7 @@ public class UEGSS2CPlayerPathmoveStart : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		pid = os.unmarshal_int();
+		pid = os.unmarshal_long();
 		path_tid = os.unmarshal_uint();
 		path_segment = os.unmarshal_int();
 	}

@@ -5,7 +5,7 @@ using GNET.Common;
 
 public class UEGSS2CPlayerRename : UEGSCmd
 {
-	public int playerID;
+	public long playerID;
 	public string newName;
 
 	public UEGSS2CPlayerRename()
@@ -16,7 +16,7 @@ public class UEGSS2CPlayerRename : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		playerID = os.unmarshal_int();
+		playerID = os.unmarshal_long();
 		newName = os.unmarshal_String("Unicode");
 	}
 }
