@@ -1,0 +1,48 @@
+using GNET.Common;
+
+namespace GNET
+{
+    /// <summary>
+    /// Asks to raise the league's level.
+    /// </summary>
+    public class LeagueLevelUp : Protocol
+    {
+        public const int PROTOCOL_TYPE = 2029;
+        public long roleid;
+        public uint uclient_sid;
+
+        public LeagueLevelUp()
+            : base(2029)
+        {
+            roleid = 0L;
+            uclient_sid = 0U;
+        }
+
+        public override object Clone()
+        {
+            LeagueLevelUp r = new LeagueLevelUp();
+            r.roleid = roleid;
+            r.uclient_sid = uclient_sid;
+            return r;
+        }
+
+        public override OctetsStream marshal(OctetsStream os)
+        {
+            os.marshal(roleid);
+            os.marshal(uclient_sid);
+            return os;
+        }
+
+        public override OctetsStream unmarshal(OctetsStream os)
+        {
+            os.unmarshal(ref roleid);
+            os.unmarshal(ref uclient_sid);
+            return os;
+        }
+
+        internal override bool SizePolicy(int size)
+        {
+            return size <= 64;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+/// <summary>
+/// Handlers for NPC commands: the camera focus on an NPC for a while.
+/// </summary>
+public class UEGSCmdNPC
+{
+    //镜头对准目标一段时间
+    public static int On_GSCmd_CAMERA_CTRL_START(UEGSCmd gsCmd)
+    {
+        UEGSS2CCameraCtrlStart cmd = gsCmd as UEGSS2CCameraCtrlStart;
+        UEObject target = UEGlobal.GetObject(cmd.targetid);
+        UEGameCamCtrl camCtrl = UEGlobal.GetCamCtrlMan() != null ? UEGlobal.GetCamCtrlMan().GetCurCtrlAsGame() : null;
+        if (target != null && camCtrl != null && cmd.durationsec > 0)
+        {
+            camCtrl.LockFaceToPos((uint)cmd.durationsec * 1000, target.GetPos(), target);
+        }
+        return 0;
+    }
+
+    // 注册
+    public static void RegistGSCmdNPC(UEGSCmdHandler handler)
+    {
+        if (handler == null)
+        {
+            return;
+        }
+
+        handler.RegisterCmdHandler(158, On_GSCmd_CAMERA_CTRL_START);
+    }
+}
