@@ -1,0 +1,143 @@
+using GNET;
+using GNET.Rpcdata;
+
+/// <summary>
+/// Handlers for league protocols. The host league's full data comes with LeagueGet_Re; the other
+/// replies report an error or ask for that data again, so the league views show the server state.
+/// </summary>
+public class UEPrtclLeague
+{
+    // A failed reply shows the server's error; true means it succeeded.
+    private static bool CheckRetcode(long retcode)
+    {
+        if (retcode != 0)
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetNetErrorMsg((NET_ERROR)retcode), DlgTipMan.MessageType.ERROR);
+            return false;
+        }
+        return true;
+    }
+
+    //本帮派数据
+    private static int On_Protocol_LeagueGet_Re(GNET.Protocol protocol)
+    {
+        LeagueGet_Re p = protocol as LeagueGet_Re;
+        if (!CheckRetcode(p.retcode))
+        {
+            return 0;
+        }
+        UELeagueMan leagueMan = UEGlobal.GetLeagueMan();
+        if (leagueMan != null && p.league_info != null)
+        {
+            leagueMan.OnLeagueDataReceived(p.league_info);
+            leagueMan.FireHostLeagueUpdateEvent();
+        }
+        return 0;
+    }
+
+    // 操作回复: 成功后重新获取本帮派数据
+    private static int On_Protocol_LeagueOperation_Re(GNET.Protocol protocol)
+    {
+        long retcode = 0;
+        if (protocol is LeagueAuditApply_Re) retcode = ((LeagueAuditApply_Re)protocol).retcode;
+        else if (protocol is LeagueCommission_Re) retcode = ((LeagueCommission_Re)protocol).retcode;
+        else if (protocol is LeagueDemise_Re) retcode = ((LeagueDemise_Re)protocol).retcode;
+        else if (protocol is LeagueExpel_Re) retcode = ((LeagueExpel_Re)protocol).retcode;
+        else if (protocol is LeagueInvite_Re) retcode = ((LeagueInvite_Re)protocol).retcode;
+        else if (protocol is LeagueModifyCasteName_Re) retcode = ((LeagueModifyCasteName_Re)protocol).retcode;
+        else if (protocol is LeagueModifyRights_Re) retcode = ((LeagueModifyRights_Re)protocol).retcode;
+        else if (protocol is LeagueRefuseAllApply_Re) retcode = ((LeagueRefuseAllApply_Re)protocol).retcode;
+        else if (protocol is LeagueRename_Re) retcode = ((LeagueRename_Re)protocol).retcode;
+        else if (protocol is LeagueResign_Re) retcode = ((LeagueResign_Re)protocol).retcode;
+        else if (protocol is AgreeJoinLeague_Re) retcode = ((AgreeJoinLeague_Re)protocol).retcode;
+
+        if (CheckRetcode(retcode))
+        {
+            UEC2SDlv.GetLeague();
+        }
+        return 0;
+    }
+
+    // 成员变化通知: 重新获取本帮派数据
+    private static int On_Protocol_LeagueMemberChange(GNET.Protocol protocol)
+    {
+        UEC2SDlv.GetLeague();
+        return 0;
+    }
+
+    //入帮申请结果
+    private static int On_Protocol_JoinLeagueResult(GNET.Protocol protocol)
+    {
+        JoinLeagueResult p = protocol as JoinLeagueResult;
+        if (p.bAgree != 0)
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetString("LEAGUE_JOIN_AGREED"), DlgTipMan.MessageType.SUCCES);
+            UEC2SDlv.GetLeague();
+        }
+        else
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetString("LEAGUE_JOIN_REFUSED"), DlgTipMan.MessageType.ERROR);
+        }
+        return 0;
+    }
+
+    //帮派广播
+    private static int On_Protocol_LeagueBroadcast(GNET.Protocol protocol)
+    {
+        LeagueBroadcast p = protocol as LeagueBroadcast;
+        string msg = UELeagueUtils.FormatLeagueMessage(p.msginfo);
+        if (!string.IsNullOrEmpty(msg))
+        {
+            UEGlobal.AddChatMessage(msg, UENetDef.ChatChannel.LEAGUE, -1L, null);
+        }
+        return 0;
+    }
+
+    //弹劾信息
+    private static int On_Protocol_LeagueImpeachApply_Re(GNET.Protocol protocol)
+    {
+        LeagueImpeachApply_Re p = protocol as LeagueImpeachApply_Re;
+        if (!CheckRetcode(p.retcode))
+        {
+            return 0;
+        }
+        DlgLeagueMember dlgMember = UEGlobal.GetUIMan().GetDialog<DlgLeagueMember>();
+        if (dlgMember != null)
+        {
+            dlgMember.OnAccuseDataRe(p);
+        }
+        DlgLeague dlgLeague = UEGlobal.GetUIMan().GetDialog<DlgLeague>();
+        if (dlgLeague != null)
+        {
+            dlgLeague.OnAccuseDataRe(p);
+        }
+        return 0;
+    }
+
+    // 注册
+    public static void RegisterPrtclLeague(GNET.ProtocolHandler handler)
+    {
+        if (handler == null)
+        {
+            return;
+        }
+
+        handler.RegisterHandler(LeagueGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueGet_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueAuditApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueCommission_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueDemise_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueExpel_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueInvite_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueModifyCasteName_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueModifyRights_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueRefuseAllApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueRename_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueResign_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(AgreeJoinLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueAddMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueSyncMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, (int)PrtclState.GAME));
+        handler.RegisterHandler(JoinLeagueResult.PROTOCOL_TYPE, new HandlerStub(On_Protocol_JoinLeagueResult, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueBroadcast.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueBroadcast, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueImpeachApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueImpeachApply_Re, (int)PrtclState.GAME));
+    }
+}
