@@ -1,0 +1,82 @@
+using GNET;
+using GNET.Rpcdata;
+
+/// <summary>
+/// Handlers for friend protocols: the results of adding a friend or a black-list entry, being
+/// added by someone, and account friend invites.
+/// </summary>
+public class UEPrtclFriend
+{
+    private static bool CheckRetcode(int retcode)
+    {
+        if (retcode != 0)
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetNetErrorMsg((NET_ERROR)retcode), DlgTipMan.MessageType.ERROR);
+            return false;
+        }
+        return true;
+    }
+
+    //加好友结果
+    private static int On_Protocol_AddFriend_Re(GNET.Protocol protocol)
+    {
+        AddFriend_Re p = protocol as AddFriend_Re;
+        if (CheckRetcode(p.retcode) && p.friendinfo != null)
+        {
+            string name = UEDataUtil.UnmarshalString(p.friendinfo.name);
+            UEGlobal.ShowNotify(string.Format(UEGlobal.GetString("FRIEND_ADD_SUCCESS"), name), DlgTipMan.MessageType.SUCCES);
+        }
+        return 0;
+    }
+
+    //被他人加为好友
+    private static int On_Protocol_AddFriendResponse(GNET.Protocol protocol)
+    {
+        AddFriendResponse p = protocol as AddFriendResponse;
+        string name = UEGlobal.GetPlayerName(p.src_roleid, false);
+        if (string.IsNullOrEmpty(name))
+        {
+            UEGlobal.GetSession().RequestPlayerBriefInfo(p.src_roleid);
+            return 2;
+        }
+        UEGlobal.ShowNotify(string.Format(UEGlobal.GetString("FRIEND_ADDED_BY"), name), DlgTipMan.MessageType.SPECIAL);
+        return 0;
+    }
+
+    //加黑名单结果
+    private static int On_Protocol_AddToBlackList_Re(GNET.Protocol protocol)
+    {
+        AddToBlackList_Re p = protocol as AddToBlackList_Re;
+        if (CheckRetcode(p.retcode) && p.blackinfo != null)
+        {
+            string name = UEDataUtil.UnmarshalString(p.blackinfo.name);
+            UEGlobal.ShowNotify(string.Format(UEGlobal.GetString("BLACKLIST_ADD_SUCCESS"), name), DlgTipMan.MessageType.SUCCES);
+        }
+        return 0;
+    }
+
+    //邀请账号好友结果
+    private static int On_Protocol_InviteAccountFriend_Re(GNET.Protocol protocol)
+    {
+        InviteAccountFriend_Re p = protocol as InviteAccountFriend_Re;
+        if (CheckRetcode(p.retcode))
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetString("ACCOUNT_FRIEND_INVITE_SENT"), DlgTipMan.MessageType.SUCCES);
+        }
+        return 0;
+    }
+
+    // 注册
+    public static void RegisterPrtclFriend(GNET.ProtocolHandler handler)
+    {
+        if (handler == null)
+        {
+            return;
+        }
+
+        handler.RegisterHandler(AddFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriend_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(AddFriendResponse.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriendResponse, (int)PrtclState.GAME));
+        handler.RegisterHandler(AddToBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddToBlackList_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(InviteAccountFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_InviteAccountFriend_Re, (int)PrtclState.GAME));
+    }
+}

@@ -1,0 +1,76 @@
+using GNET;
+
+/// <summary>
+/// Handlers for miscellaneous protocols: server errors, the GM shutdown countdown, account bans
+/// and the altar-help result.
+/// </summary>
+public class UEPrtclMisc
+{
+    //服务器错误
+    private static int On_Protocol_ErrorInfo(GNET.Protocol protocol)
+    {
+        UESession session = UEGlobal.GetSession();
+        if (session != null)
+        {
+            session.OnPrtcErrorInfo(protocol);
+        }
+        return 0;
+    }
+
+    //停服倒计时
+    private static int On_Protocol_GMShutDownServer(GNET.Protocol protocol)
+    {
+        GMShutDownServer p = protocol as GMShutDownServer;
+        string msg = string.Format(UEGlobal.GetString("GM_SHUTDOWN_SERVER"), p.left_time);
+        UEGlobal.ShowNotify(msg, DlgTipMan.MessageType.SPECIAL);
+        UEGlobal.AddChatMessage(msg, UENetDef.ChatChannel.SYSTEM, -1L, null);
+        return 0;
+    }
+
+    //封禁通知: 需要断线时回到登录界面
+    private static int On_Protocol_AnnounceForbidInfo(GNET.Protocol protocol)
+    {
+        AnnounceForbidInfo p = protocol as AnnounceForbidInfo;
+        string msg = UEGlobal.GetString("ACCOUNT_FORBID");
+        UESession session = UEGlobal.GetSession();
+        if (p.disconnect != 0 && session != null)
+        {
+            UEGlobal.PopupMsgBox(DlgMsgBox.MB_STYLE.OK, msg, string.Empty);
+            session.DoBackToLogin();
+        }
+        else
+        {
+            UEGlobal.ShowNotify(msg, DlgTipMan.MessageType.ERROR);
+        }
+        return 0;
+    }
+
+    //协助祭坛结果
+    private static int On_Protocol_HelpSacrifice_Re(GNET.Protocol protocol)
+    {
+        HelpSacrifice_Re p = protocol as HelpSacrifice_Re;
+        if (p.retcode != 0)
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetNetErrorMsg((NET_ERROR)p.retcode), DlgTipMan.MessageType.ERROR);
+        }
+        else
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetString("SACRIFICE_HELP_SUCCESS"), DlgTipMan.MessageType.SUCCES);
+        }
+        return 0;
+    }
+
+    // 注册
+    public static void RegisterPrtclMisc(GNET.ProtocolHandler handler)
+    {
+        if (handler == null)
+        {
+            return;
+        }
+
+        handler.RegisterHandler(ErrorInfo.PROTOCOL_TYPE, new HandlerStub(On_Protocol_ErrorInfo, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
+        handler.RegisterHandler(GMShutDownServer.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GMShutDownServer, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
+        handler.RegisterHandler(AnnounceForbidInfo.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AnnounceForbidInfo, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
+        handler.RegisterHandler(HelpSacrifice_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HelpSacrifice_Re, (int)PrtclState.GAME));
+    }
+}
