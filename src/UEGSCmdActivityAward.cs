@@ -44,7 +44,7 @@ public class UEGSCmdActivityAward
                 }
             }
 
-            UEGlobal.GetWelfareMan().OnReceiveServerData(cmd.all > 0, infos);
+            UEGlobal.GetWelfareMan().OnReceiveServerData(cmd.all > 0, infos, true);
         }
         return 0;
     }

@@ -16,14 +16,14 @@ public class UEGSCmdItem
         {
             if (dlg != null && dlg.IsShow())
             {
-                dlg.ReinforceSucess((int)cmd.item_index);
+                dlg.ReinforceSucess((ushort)cmd.item_index);
             }
         }
         else
         {
             if (dlg != null && dlg.IsShow())
             {
-                dlg.ReinforceFail((int)cmd.item_index);
+                dlg.ReinforceFail((ushort)cmd.item_index);
             }
         }
         return 0;

@@ -816,7 +816,7 @@ public class UEGlobal
 	/// </summary>
 	/// <param name="cid"></param>
 	/// <returns></returns>
-	public static string GetPlayerName( long cid ,bool autoGen)
+	public static string GetPlayerName( long cid ,bool autoGen = false)
 	{
 		//对自己，返回自己的名字
 		if ( cid == UEGlobal.GetHostPlayerID() )
