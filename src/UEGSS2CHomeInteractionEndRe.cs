@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
 using GNET;
 using GNET.Common;
 

@@ -1,10 +1,10 @@
-using System.Collections.Generic;
-using UnityEngine;
-using GNET;
 using GNET.Common;
 
 public class UEGSS2CPlayerAddTitle : UEGSCmd
 {
+	public int title;
+	public int expire_time;
+
 	public UEGSS2CPlayerAddTitle()
 		: base((int)Cmd.eCmdPlayerAddTitle)
 	{
@@ -13,5 +13,7 @@ public class UEGSS2CPlayerAddTitle : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
+		title = os.unmarshal_int();
+		expire_time = os.unmarshal_int();
 	}
 }

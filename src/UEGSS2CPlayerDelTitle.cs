@@ -1,10 +1,9 @@
-using System.Collections.Generic;
-using UnityEngine;
-using GNET;
 using GNET.Common;
 
 public class UEGSS2CPlayerDelTitle : UEGSCmd
 {
+	public int title;
+
 	public UEGSS2CPlayerDelTitle()
 		: base((int)Cmd.eCmdPlayerDelTitle)
 	{
@@ -13,5 +12,6 @@ public class UEGSS2CPlayerDelTitle : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
+		title = os.unmarshal_int();
 	}
 }

@@ -1,10 +1,9 @@
-using System.Collections.Generic;
-using UnityEngine;
-using GNET;
 using GNET.Common;
 
 public class UEGSS2CPlayerExtProp : UEGSCmd
 {
+	public long roleid;
+
 	public UEGSS2CPlayerExtProp()
 		: base((int)Cmd.eCmdPlayerExtProp)
 	{
@@ -13,5 +12,6 @@ public class UEGSS2CPlayerExtProp : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
+		roleid = os.unmarshal_long();
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using UnityEngine;
-using GNET;
 using GNET.Common;
 
 public class UEGSS2CPlayerFightValue : UEGSCmd

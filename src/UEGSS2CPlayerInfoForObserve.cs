@@ -1,10 +1,10 @@
-using System.Collections.Generic;
-using UnityEngine;
-using GNET;
 using GNET.Common;
 
 public class UEGSS2CPlayerInfoForObserve : UEGSCmd
 {
+	public long roleid;
+	public UEGSS2CPlayerInfo.Info info;
+
 	public UEGSS2CPlayerInfoForObserve()
 		: base((int)Cmd.eCmdPlayerInfoForObserve)
 	{
@@ -13,5 +13,8 @@ public class UEGSS2CPlayerInfoForObserve : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
+		roleid = os.unmarshal_long();
+		info = new UEGSS2CPlayerInfo.Info();
+		info.UnMarshal(os);
 	}
 }

@@ -1,11 +1,8 @@
-using System.Collections.Generic;
-using UnityEngine;
-using GNET;
 using GNET.Common;
 
 public class UEGSS2CPlayerUnlockSkin : UEGSCmd
 {
-	public int skin_id;
+	public uint skin_id;
 	public int end_time;
 
 	public UEGSS2CPlayerUnlockSkin()
@@ -16,7 +13,7 @@ public class UEGSS2CPlayerUnlockSkin : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		skin_id = os.unmarshal_int();
+		skin_id = os.unmarshal_uint();
 		end_time = os.unmarshal_int();
 	}
 }

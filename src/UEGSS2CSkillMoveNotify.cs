@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using UnityEngine;
-using GNET;
 using GNET.Common;
 
 public class UEGSS2CSkillMoveNotify : UEGSCmd
