@@ -1,0 +1,17 @@
+using GNET.Common;
+
+public class UEGSS2CPlayerExtProp : UEGSCmd
+{
+	public long roleid;
+
+	public UEGSS2CPlayerExtProp()
+		: base((int)Cmd.eCmdPlayerExtProp)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		roleid = os.unmarshal_long();
+	}
+}

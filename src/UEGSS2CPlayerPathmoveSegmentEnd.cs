@@ -1,0 +1,21 @@
+using GNET.Common;
+
+public class UEGSS2CPlayerPathmoveSegmentEnd : UEGSCmd
+{
+	public long pid;
+	public uint path_tid;
+	public int path_segment;
+
+	public UEGSS2CPlayerPathmoveSegmentEnd()
+		: base((int)Cmd.eCmdPlayerPathmoveSegmentEnd)
+	{
+	}
+
+	public override void UnMarshal(OctetsStreamLE os)
+	{
+		base.UnMarshal(os);
+		pid = os.unmarshal_long();
+		path_tid = os.unmarshal_uint();
+		path_segment = os.unmarshal_int();
+	}
+}
