@@ -28,7 +28,7 @@ public class UEC2SDlv
 	{
 		GNET.SelectRole p = new GNET.SelectRole();
 		p.roleid = roleid;
-		p.line_id = lineId;
+		p.lineid = lineId;
 		p.flag = (byte)flag;
 		Send(p);
 	}
@@ -52,7 +52,7 @@ public class UEC2SDlv
 	{
 		PlayerLogout p = new PlayerLogout();
 		p.roleid = HostID();
-		p.result = halfLogout ? LogoutType.HALF : LogoutType.FULL;
+		p.type = halfLogout ? LogoutType.HALF : LogoutType.FULL;
 		Send(p);
 	}
 
@@ -61,7 +61,7 @@ public class UEC2SDlv
 	{
 		PlayerChangeLine p = new PlayerChangeLine();
 		p.roleid = roleid;
-		p.line_id = lineId;
+		p.lineid = lineId;
 		Send(p);
 	}
 
@@ -465,7 +465,7 @@ public class UEC2SDlv
 		GNET.SetLeagueActivity p = new GNET.SetLeagueActivity();
 		p.roleid = HostID();
 		p.activity_type = (int)type;
-		p.line_id = lineId;
+		p.lineid = lineId;
 		p.inst_id = instId;
 		Send(p);
 	}
