@@ -13,6 +13,12 @@ namespace GNET
 		ERR_MULTI_LOGIN = 4,
 		ERR_NO_LINE_AVALIABLE = 5,
 
+		// role requests
+		ERR_ROLE_NAME_INVALID = 6,
+		ERR_ROLE_NAME_USED = 7,
+		ERR_ROLE_FULL = 8,
+		ERR_ROLE_NOT_FOUND = 9,
+
 		// trade and power
 		ERR_ROLE_IN_TRADE = 20,
 		ERR_INSUFFICIENT_POWER = 21,
