@@ -1,0 +1,53 @@
+// Stand-in for the game server: its settings, read from settings.xml beside the program.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Xml;
+
+public class GameServerSettings
+{
+	public string Address;
+	public int Port;
+	public int Cluster;
+	public int StartInstance;
+	public float StartX;
+	public float StartY;
+	public float StartZ;
+
+	public static string DefaultPath()
+	{
+		return Path.Combine(AppContext.BaseDirectory, "settings.xml");
+	}
+
+	/// <summary>
+	/// Reads the attributes of the file's GameServer element; a missing attribute is an error.
+	/// </summary>
+	public static GameServerSettings Load(string path)
+	{
+		XmlDocument doc = new XmlDocument();
+		doc.Load(path);
+		XmlElement root = doc["GameServer"];
+		if (root == null)
+		{
+			throw new InvalidDataException(path + ": no GameServer element");
+		}
+		GameServerSettings settings = new GameServerSettings();
+		settings.Address = Read(root, "address");
+		settings.Port = int.Parse(Read(root, "port"), CultureInfo.InvariantCulture);
+		settings.Cluster = int.Parse(Read(root, "cluster"), CultureInfo.InvariantCulture);
+		settings.StartInstance = int.Parse(Read(root, "startInstance"), CultureInfo.InvariantCulture);
+		settings.StartX = float.Parse(Read(root, "startX"), CultureInfo.InvariantCulture);
+		settings.StartY = float.Parse(Read(root, "startY"), CultureInfo.InvariantCulture);
+		settings.StartZ = float.Parse(Read(root, "startZ"), CultureInfo.InvariantCulture);
+		return settings;
+	}
+
+	private static string Read(XmlElement element, string name)
+	{
+		if (!element.HasAttribute(name))
+		{
+			throw new InvalidDataException("settings: GameServer has no " + name);
+		}
+		return element.GetAttribute(name);
+	}
+}

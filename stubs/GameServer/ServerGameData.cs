@@ -1,0 +1,129 @@
+// Stand-in for the game server: the game commands inside LineData ([ushort id][fields], little-endian), read and answered from the role's state.
+using GNET.Common;
+
+public class ServerGameData
+{
+	// client to server (the C2S classes of src/UEGSCmd.cs)
+	public const ushort C2S_BUY_VIP_GIFT = 82;				// [u8 level]
+
+	// server to client (gss2c / UEGSCmdOpcode; the fields in the order the UEGSS2C* classes read them)
+	public const ushort S2C_VIPINFO = 223;					// [u8 viplevel][i32 cash_add][i32 vip_gift_received]
+	public const ushort S2C_NOTIFY_HOST_POS = 340;			// [u8 reason][i32 inst_id]
+	public const ushort S2C_SELF_INFO = 452;
+	public const ushort S2C_PLAYER_ENTER_WORLD = 454;
+
+	private const byte HOST_POS_REASON_ENTER = 0;			// the client counts reason 0 as a map enter
+
+	public static void OnLineData(GameServer server, ServerLink link, OctetsStreamLE data)
+	{
+		data.position(0);
+		ushort id = data.unmarshal_ushort();
+		switch (id)
+		{
+			case C2S_BUY_VIP_GIFT:
+				OnBuyVipGift(server, link, data.unmarshal_byte());
+				break;
+			default:
+				BelraVex.UELogMan.LogWarning("GameServer: game command " + id + " not answered");
+				break;
+		}
+	}
+
+	/// <summary>
+	/// The gift of a level up to the role's VIP level is taken once; a refused one is answered with
+	/// the state unchanged, which the client shows as it is.
+	/// </summary>
+	private static void OnBuyVipGift(GameServer server, ServerLink link, byte level)
+	{
+		ServerRole role = link.Role;
+		if (level >= 1 && level <= role.VipLevel && level < 32 && (role.VipGiftReceived & (1 << level)) == 0)
+		{
+			role.VipGiftReceived |= 1 << level;
+		}
+		server.SendGameData(link, VipInfo(role));
+	}
+
+	private static OctetsStreamLE VipInfo(ServerRole role)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_VIPINFO);
+		os.marshal(role.VipLevel);
+		os.marshal(role.CashAdd);
+		os.marshal(role.VipGiftReceived);
+		return os;
+	}
+
+	/// <summary>
+	/// After SelectRole_Re: the position first (the client builds its world and host player on it),
+	/// then the host's own info, its entry in the world, and its VIP state.
+	/// </summary>
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+
+		OctetsStreamLE pos = new OctetsStreamLE();
+		pos.marshal(S2C_NOTIFY_HOST_POS);
+		pos.marshal(HOST_POS_REASON_ENTER);
+		pos.marshal(role.InstanceId);
+		server.SendGameData(link, pos);
+
+		// UEGSS2CSelfInfo
+		OctetsStreamLE self = new OctetsStreamLE();
+		self.marshal(S2C_SELF_INFO);
+		self.marshal(role.Id);
+		self.marshal((uint)0);			// faction
+		MarshalInfoState(self);
+		self.marshal(0f);				// exp_enhance_ratio
+		self.marshal(role.Level);
+		self.marshal(role.Exp);
+		self.marshal(0);				// pkLevel
+		self.marshal((int)role.Prof);
+		self.marshal(0);				// branch
+		self.marshal((uint)0);			// flowers
+		self.marshal((byte)0);			// help_sacrifice_time
+		self.marshal(0L);				// spouseId
+		self.marshal(0);				// marry_status
+		self.marshal(0);				// server_state
+		self.marshal((uint)0);			// skinId
+		MarshalPos(self, role);
+		server.SendGameData(link, self);
+
+		// UEGSS2CPlayerEnterWorld: UEGSS2CPlayerInfo.Info
+		OctetsStreamLE enter = new OctetsStreamLE();
+		enter.marshal(S2C_PLAYER_ENTER_WORLD);
+		enter.marshal(role.Id);
+		enter.marshal((uint)0);			// faction
+		enter.marshal(role.Level);
+		enter.marshal((int)role.Prof);
+		enter.marshal((int)role.Gender);
+		MarshalPos(enter, role);
+		MarshalInfoState(enter);
+		server.SendGameData(link, enter);
+
+		server.SendGameData(link, VipInfo(role));
+	}
+
+	private static void MarshalPos(OctetsStreamLE os, ServerRole role)
+	{
+		os.marshal(role.PosX);
+		os.marshal(role.PosY);
+		os.marshal(role.PosZ);
+		os.marshal(role.Dir);
+	}
+
+	// UEGSS2CPlayerInfo.InfoState of a role with no state, pet, wing, league, title or partner
+	private static void MarshalInfoState(OctetsStreamLE os)
+	{
+		os.marshal(0L);					// state
+		os.marshal(0);					// idChanged
+		os.marshal((uint)0);			// servantId
+		os.marshal((uint)0);			// followingId
+		os.marshal(0);					// wingId
+		os.marshal((uint)0);			// horcruxId
+		os.marshal(0);					// caste
+		os.marshal(0L);					// idLeague
+		os.marshal(0);					// show_title
+		os.marshal((byte)0);			// bindType
+		os.marshal(0L);					// idBuddy
+	}
+}
