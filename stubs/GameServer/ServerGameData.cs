@@ -17,15 +17,23 @@ public class ServerGameData
 	public static void OnLineData(GameServer server, ServerLink link, OctetsStreamLE data)
 	{
 		data.position(0);
-		ushort id = data.unmarshal_ushort();
-		switch (id)
+		try
 		{
-			case C2S_BUY_VIP_GIFT:
-				OnBuyVipGift(server, link, data.unmarshal_byte());
-				break;
-			default:
-				BelraVex.UELogMan.LogWarning("GameServer: game command " + id + " not answered");
-				break;
+			ushort id = data.unmarshal_ushort();
+			switch (id)
+			{
+				case C2S_BUY_VIP_GIFT:
+					OnBuyVipGift(server, link, data.unmarshal_byte());
+					break;
+				default:
+					BelraVex.UELogMan.LogWarning("GameServer: game command " + id + " not answered");
+					break;
+			}
+		}
+		catch (MarshalException)
+		{
+			// a command shorter than its fields: not answered
+			BelraVex.UELogMan.LogWarning("GameServer: short game command from " + link.Session.getPeerAddress());
 		}
 	}
 
