@@ -8,7 +8,6 @@ using GNET;
 using GNET.Common;
 using GNET.Common.Security;
 using GNET.IO;
-using GNET.Rpcdata;
 
 public class GameServer : Manager
 {
@@ -32,18 +31,11 @@ public class GameServer : Manager
 	public GameServer(GameServerSettings settings)
 	{
 		mSettings = settings;
-		HostName = settings.Address;
-		Port = (ushort)settings.Port;
 	}
 
 	public GameServerSettings Settings
 	{
 		get { return mSettings; }
-	}
-
-	public override string Identification()
-	{
-		return "GameServer";
 	}
 
 	/// <summary>
