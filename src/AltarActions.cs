@@ -1,6 +1,5 @@
 using UnityEngine;
 using GNET.Common;
-using UE;
 
 public class UEGSS2CSacrifiteData : UEGSCmd
 {

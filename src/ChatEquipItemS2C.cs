@@ -9,7 +9,7 @@ public class ChatEquipItemS2C
 	public ushort cmd_id;
 	public int type;
 	public int expire_date;
-	public int state;
+	public uint state;
 	public byte[] content;
 
 	public void Unmarshal(OctetsStreamLE os)
@@ -17,7 +17,7 @@ public class ChatEquipItemS2C
 		cmd_id = os.unmarshal_ushort();
 		type = os.unmarshal_int();
 		expire_date = os.unmarshal_int();
-		state = os.unmarshal_int();
+		state = os.unmarshal_uint();
 		ushort size = os.unmarshal_ushort();
 		content = new byte[size];
 		for (int i = 0; i < size; ++i)

@@ -213,7 +213,7 @@ public class DlgBountyTask : DlgPanel
 			long remCash = 0;
 			// Cash is only considered when bound cash did not qualify, since validNum stays 0 in
 			// that case.
-			if( validNum < 1 && host_treasure.CheckCash( special_config.refresh_bounty_task_cash,out remCash,false,false)){
+			if( validNum < 1 && host_treasure.CheckCash( special_config.refresh_bounty_task_cash,ref remCash,false,false)){
 				validNum = host_treasure.Cash ;
 				
 				UEUITools.SetSpriteName( _requiredItemIcon, cashIcon ) ;	
@@ -330,7 +330,7 @@ public class DlgBountyTask : DlgPanel
 			
             long remCash = 0;
 			//检查是否有10绑定或10元宝支付
-			if( tempCash.CheckCash(specialConfig.refresh_bounty_task_cash, out remCash,true,false) ){
+			if( tempCash.CheckCash(specialConfig.refresh_bounty_task_cash, ref remCash,true,false) ){
 				
 				checkRefresh = true ;
 			}
@@ -400,7 +400,7 @@ public class DlgBountyTask : DlgPanel
 			
 			//检查是否有10绑定或10元宝支付
             long remCash = 0;
-			bool checkRefresh = tempCash.CheckCash(specialConfig.refresh_bounty_task_cash, out remCash,true,false);
+			bool checkRefresh = tempCash.CheckCash(specialConfig.refresh_bounty_task_cash, ref remCash,true,false);
 			string desBuffer = string.Empty;
 			if (false == checkRefresh)
 			{

@@ -83,7 +83,7 @@ public class DlgBountyTaskCell : DlgScrollCell
             long remCash = 0;
             // The popup carries taskID in info1, and CallbackBuy casts it back to uint, so the
             // boxed value must stay a uint.
-            if (self.CheckCash(cfg.wipeout_bounty_task_cash, out remCash, true, true))
+            if (self.CheckCash(cfg.wipeout_bounty_task_cash, ref remCash, true, true))
             {
                 UEGlobal.PopupMsgBox(DlgMsgBox.MB_STYLE.YES_NO,
                     string.Format(UEGlobal.GetString("WIPEOUT_BOUNTY_COST_CASH"), cfg.wipeout_bounty_task_cash), string.Empty,

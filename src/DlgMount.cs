@@ -1185,6 +1185,16 @@ public class DlgMount : DlgPanel
         }
     }
 
+    // the tip types of ShowMsgTip
+    public class TipType
+    {
+        public const int BreakFail = 1;
+        public const int UpgradeFail = 2;
+        public const int Break = 3;
+        public const int Upgrade = 4;
+        public const int Unlock = 5;
+    }
+
     public void ShowMsgTip(int type)
     {
         // Types: 1 break fail, 2 upgrade fail, 3 break success, 4 upgrade success, 5 unlock

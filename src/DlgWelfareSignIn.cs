@@ -83,7 +83,7 @@ public class DlgWelfareSignIn : DlgWelfareBase
             long lack = 0;
             // The cost is checked here before confirming and again in SureCallBack, since cash may
             // change while the box is open.
-            if (hostTreasure.CheckCash(GetAddUpCostCash(), out lack, false, true))
+            if (hostTreasure.CheckCash(GetAddUpCostCash(), ref lack, false, true))
             {
                 UEGlobal.PopupMsgBox(DlgMsgBox.MB_STYLE.OK_CANCEL, String.Format(UEGlobal.GetString("WELFARE_PATCH_SIGN_IN_SURE"), GetAddUpCostCash()), null, SureCallBack, mActivity, GetAddUpCostCash());
             }
@@ -101,7 +101,7 @@ public class DlgWelfareSignIn : DlgWelfareBase
             if (activity != null && hostTreasure != null)
             {
                 long lack = 0;
-                if (hostTreasure.CheckCash(cost, out lack, false, true))
+                if (hostTreasure.CheckCash(cost, ref lack, false, true))
                 {
                     // A paid make-up claims the earliest unclaimed day, not a day the player
                     // picks.
@@ -230,7 +230,7 @@ public class DlgWelfareSignIn : DlgWelfareBase
          if (AddUpCost != null && UEGlobal.GetHostTreasure() != null)
          {
              long lack = 0;
-             UIUtility.SetLabelRed(AddUpCost, !UEGlobal.GetHostTreasure().CheckCash(GetAddUpCostCash(), out lack, true, false));
+             UIUtility.SetLabelRed(AddUpCost, !UEGlobal.GetHostTreasure().CheckCash(GetAddUpCostCash(), ref lack, true, false));
          }
 
          if (AddUpBtn != null) 

@@ -1117,7 +1117,7 @@ public class DlgWingRefinement : DlgPanel
                 return;
             }
 
-            user.HostWing.RequestWing((byte)eWingReq.HG_WING_PLAYER_CONTROL, mCurSelWingID);
+            user.HostWing.RequestWing((byte)HOST_WING_OPERTYPE.E_HOST_WING_OPER_SWITCH, mCurSelWingID);
         }
     }
 

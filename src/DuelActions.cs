@@ -1,6 +1,5 @@
 using UnityEngine;
 using GNET.Common;
-using UE;
 
 /// <summary>
 /// 决斗请求通知

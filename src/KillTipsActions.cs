@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Text;
 using GNET.Common;
-using UE;
 
 public class UEGSS2CArenaKillInfo : UEGSCmd
 {

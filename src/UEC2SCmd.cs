@@ -187,10 +187,10 @@ public class UEC2SCmd
 		SendCmd(cmd);
 	}
 
-	public static void CmdSetPvPModel(UENetDef.PVP_ATTACK_MODEL model)
+	public static void CmdSetPvPModel(sbyte model)
 	{
 		UEGSC2SSetPVPModel cmd = new UEGSC2SSetPVPModel();
-		cmd.pvpMask = (sbyte)model;
+		cmd.pvpMask = model;
 		SendCmd(cmd);
 	}
 
@@ -566,10 +566,10 @@ public class UEC2SCmd
 		SendCmd(cmd);
 	}
 
-	public static void CmdWingSwitch(uint wingID, byte oper)
+	public static void CmdWingSwitch(int wingID, byte oper)
 	{
 		UEGSC2SPlayerWing cmd = new UEGSC2SPlayerWing();
-		cmd.wingID = wingID;
+		cmd.wingID = (uint)wingID;
 		cmd.oper = oper;
 		SendCmd(cmd);
 	}

@@ -1,5 +1,6 @@
 using GNET;
 using GNET.Common;
+using GNET.Rpcdata;
 
 /// <summary>
 /// Client-to-delivery-server requests: each call fills the matching GNET protocol for the host
@@ -33,6 +34,15 @@ public class UEC2SDlv
 		Send(p);
 	}
 
+	public static void CreateRole(string name, int prof, int gender)
+	{
+		GNET.CreateRole p = new GNET.CreateRole();
+		p.roleinfo.prof = (byte)prof;
+		p.roleinfo.gender = (byte)gender;
+		p.name = ToOctets(name);
+		Send(p);
+	}
+
 	public static void DeleteRole(long roleid)
 	{
 		GNET.DeleteRole p = new GNET.DeleteRole();
@@ -61,7 +71,7 @@ public class UEC2SDlv
 	{
 		PlayerChangeLine p = new PlayerChangeLine();
 		p.roleid = roleid;
-		p.lineid = lineId;
+		p.line_id = lineId;
 		Send(p);
 	}
 
@@ -465,7 +475,7 @@ public class UEC2SDlv
 		GNET.SetLeagueActivity p = new GNET.SetLeagueActivity();
 		p.roleid = HostID();
 		p.activity_type = (int)type;
-		p.lineid = lineId;
+		p.line_id = lineId;
 		p.inst_id = instId;
 		Send(p);
 	}

@@ -17,6 +17,7 @@ public class UECampBattleMan
     public  enum CAMP_ENUM
     {
         NONE_CAMP = 0,
+        CAMP_NULL = NONE_CAMP, CAMP_NONE = NONE_CAMP, E_NULL_CAMP = NONE_CAMP,   // the names some callers use
         CAMP_A = 1,   //A阵营
         CAMP_B = 2,   //B阵营
     }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Object = UnityEngine.Object;
 using System;
 using GNET.Common;
-using UE;
 using UTY;
 using UEPlatform;
 using GNET;

@@ -35,6 +35,7 @@ public class UEDungeon
         HOME_HOUSE = 9, //家园
         BLOODARENA = 10,//血战
         COUNT,   	
+        NULL = ERROR, NORMAL = SINGLE, DUNG_TEAM = TEAM, DUNG_PARA = ARENA3V3, DUNG_BATTLE = BATTLE, DUNG_CHAORS_WAR = CHAOS_WAR, DUNG_BLOOD = BLOODARENA,   // the names some callers use
     }
     public enum DUNGEON_GRADE
     {
@@ -994,7 +995,7 @@ public class UEDungeon
         return true;
     }
     /// <summary> 副本注册前检查</summary>
-    public DUNGEON_REGISTE_RESULT CheckRegister(uint dungeonId, bool showNotify, bool popBuyVital = true)
+    public DUNGEON_REGISTE_RESULT CheckRegister(uint dungeonId, bool showNotify = true, bool popBuyVital = true)
     {
         DYNAMIC_INSTANCE_CONFIG config = UEDataUtil.GetDungeonConfig(dungeonId);
         UEHostPlayer player = UEGlobal.GetHostPlayer();

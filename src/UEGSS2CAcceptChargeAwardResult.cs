@@ -4,12 +4,12 @@ public class UEGSS2CAcceptChargeAwardResult : UEGSCmd
 {
 	public class Obj
 	{
-		public int tid;
+		public uint tid;
 		public int count;
 
 		public void UnMarshal(OctetsStreamLE os)
 		{
-			tid = os.unmarshal_int();
+			tid = os.unmarshal_uint();
 			count = os.unmarshal_int();
 		}
 	}

@@ -40,6 +40,12 @@ public class UEHostCoolTime
         public int timestamp;
     }
 
+    // cool-down slots the dialogs read (the wing and mount slots are E_COOLTIME's)
+    public enum UECoolType
+    {
+        COOL_PKMODEL = 10,      // changing the PK mode
+    };
+
     //长cd的类型
     public enum LongCoolDownCdType
     {

@@ -502,7 +502,7 @@ public class UEWelfareActivity
     }
 
     /// 取得活动的背景
-    public string GetBgIcon(bool isPop)
+    public string GetBgIcon(bool isPop = false)
     {
         if (mUIData != null)
         {

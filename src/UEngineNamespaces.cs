@@ -81,7 +81,6 @@ namespace S2C { }
 namespace SLG.UIElement { }
 namespace SvrSS2C { }
 namespace TianqiLib { }
-namespace UE { }
 namespace UEActivityProto { }
 namespace UEBossChallenge { }
 namespace UEGS { }

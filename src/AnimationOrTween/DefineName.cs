@@ -147,6 +147,7 @@ public enum LEAGUE_CASTES
     /// CASTE_MAX is 6, one past the highest rank, and can be used as a loop bound.
     /// </summary>
     CASTE_MAX,
+    LCLA_NULL = -1, CASTE_PEER = CASTE_CHAIRMAN, CASTE_PREDICATE = CASTE_LAWMAN,   // no rank; the leader; the officers from here up
 }
 
 /// <summary>
@@ -365,7 +366,7 @@ public enum LEAGUE_RIGHTS
     /// ERROR is -1, so LEAGUE_PR_CHAT gets 0 and each right after it counts up by one;
     /// LEAGUE_PR_NUM is therefore the number of real rights.
     /// </summary>
-    ERROR = -1,
+    ERROR = -1, LEAGUE_PR_NULL = ERROR,
 	LEAGUE_PR_CHAT					// 发言权限
     , LEAGUE_PR_RECRUIT				// 招募权限
 	, LEAGUE_PR_APPOINT			    // 任命职位权限
@@ -497,6 +498,7 @@ public enum PING_STATE
     MIDDLE      ,           ////黄色
     MIDDLE_LOWER,           ////橙色
     LOW         ,           ////红色
+    BAD = MIDDLE_LOWER,     // the first poor state
 };
 
 public enum POWER_STATE

@@ -123,6 +123,27 @@ namespace BelraVex
             }
         }
 
+        // the position under the entity's parent (a view port's node)
+        public Vector3 LocalPosition
+        {
+            get
+            {
+                return mGameObject != null ? mGameObject.transform.localPosition : mPosition;
+            }
+            set
+            {
+                if (mGameObject != null)
+                {
+                    mGameObject.transform.localPosition = value;
+                    mPosition = mGameObject.transform.position;
+                }
+                else
+                {
+                    mPosition = value;
+                }
+            }
+        }
+
         public Quaternion Rotation
         {
             get

@@ -11,12 +11,6 @@ using GNET.IO;
 
 public class GameServer : Manager
 {
-	// retcodes of the role protocols beside NET_ERROR's (the client names them through its NetErrorMsgMap)
-	public const int ERR_ROLE_NAME_INVALID = 6;	// empty name
-	public const int ERR_ROLE_NAME_USED = 7;	// another role has the name
-	public const int ERR_ROLE_FULL = 8;			// the account has ServerRole.MAX_ROLES roles
-	public const int ERR_ROLE_NOT_FOUND = 9;	// no such role of the account in the state asked for
-
 	private const int NONCE_SIZE = 16;
 	private const int RESPONSE_SIZE = 16;		// an HMAC-MD5
 
@@ -297,15 +291,15 @@ public class GameServer : Manager
 		CreateRole_Re re = new CreateRole_Re();
 		if (name.Length == 0)
 		{
-			re.retcode = ERR_ROLE_NAME_INVALID;
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NAME_INVALID;
 		}
 		else if (IsNameTaken(name, now))
 		{
-			re.retcode = ERR_ROLE_NAME_USED;
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NAME_USED;
 		}
 		else if (link.Account.Roles.Count >= ServerRole.MAX_ROLES)
 		{
-			re.retcode = ERR_ROLE_FULL;
+			re.retcode = (int)NET_ERROR.ERR_ROLE_FULL;
 		}
 		else
 		{
@@ -334,7 +328,7 @@ public class GameServer : Manager
 		re.roleid = delete.roleid;
 		if (role == null || role.Status != ServerRole.STATUS_NORMAL)
 		{
-			re.retcode = ERR_ROLE_NOT_FOUND;
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NOT_FOUND;
 		}
 		else
 		{
@@ -353,7 +347,7 @@ public class GameServer : Manager
 		re.roleid = undo.roleid;
 		if (role == null || role.Status != ServerRole.STATUS_DELETING)
 		{
-			re.retcode = ERR_ROLE_NOT_FOUND;
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NOT_FOUND;
 		}
 		else
 		{
@@ -371,7 +365,7 @@ public class GameServer : Manager
 		re.roleid = select.roleid;
 		if (role == null || role.Status != ServerRole.STATUS_NORMAL)
 		{
-			re.retcode = ERR_ROLE_NOT_FOUND;
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NOT_FOUND;
 			Send(link.Session, re);
 			return;
 		}

@@ -150,8 +150,8 @@ public class GameServerTests : IDisposable
         Assert.Equal(0, SignIn("bob").CreateRole("Hero", 0, 1).retcode);
 
         TestLink other = SignIn("carol");
-        Assert.Equal(GameServer.ERR_ROLE_NAME_USED, other.CreateRole("hero", 1, 1).retcode);
-        Assert.Equal(GameServer.ERR_ROLE_NAME_INVALID, other.CreateRole("  ", 1, 1).retcode);
+        Assert.Equal((int)NET_ERROR.ERR_ROLE_NAME_USED, other.CreateRole("hero", 1, 1).retcode);
+        Assert.Equal((int)NET_ERROR.ERR_ROLE_NAME_INVALID, other.CreateRole("  ", 1, 1).retcode);
         Assert.Empty(other.RoleList());
     }
 }
