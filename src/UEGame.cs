@@ -27,12 +27,12 @@ public class UEGame
         public UEServerInfo changeServerInfo = null;
     }
 
-    private const string GLOBAL_STR_PATH = "Data/global_str";
-    private const string LUA_TABLE_PATH = "Data/lua_table";
-    private const string NET_ERROR_MSG_PATH = "Data/net_error_msg";
-    private const string GS_ERROR_MSG_PATH = "Data/gs_error_msg";
-    private const string BAD_NAMES_PATH = "Config/BadNames";
-    private const string BAD_WORDS_PATH = "Config/BadWords";
+    private const string GLOBAL_STR_PATH = "Text/GlobalStr";
+    private const string LUA_TABLE_PATH = "Text/LuaTable";
+    private const string NET_ERROR_MSG_PATH = "Text/NetErrorMsg";
+    private const string GS_ERROR_MSG_PATH = "Text/GSErrorMsg";
+    private const string BAD_NAMES_PATH = "Text/BadNames";
+    private const string BAD_WORDS_PATH = "Text/BadWords";
 
     private UEGameRun mGameRun = null;
     private UESession mGameSession = null;
@@ -184,8 +184,8 @@ public class UEGame
         mLuaTableMap = CreateStrMap(LUA_TABLE_PATH);
         mNetErrorMsgMap = CreateStrMap(NET_ERROR_MSG_PATH);
         mGSErrorMsgMap = CreateStrMap(GS_ERROR_MSG_PATH);
-        LoadLines(BAD_NAMES_PATH, mLstBadNames);
-        LoadLines(BAD_WORDS_PATH, mLstBadWords);
+        mLstBadNames = UEStrMap.LoadList(BAD_NAMES_PATH);
+        mLstBadWords = UEStrMap.LoadList(BAD_WORDS_PATH);
 
         mDataMan = new DataMan();
         mDataMan.Init();
@@ -210,26 +210,6 @@ public class UEGame
         UEStrMap map = new UEStrMap();
         map.Load(path);
         return map;
-    }
-
-    // a text asset of one entry a line
-    private void LoadLines(string path, List<string> lst)
-    {
-        lst.Clear();
-        TextAsset asset = Resources.Load<TextAsset>(path);
-        if (asset == null)
-        {
-            return;
-        }
-        string[] lines = asset.text.Split('\n');
-        for (int i = 0; i < lines.Length; i++)
-        {
-            string line = lines[i].Trim();
-            if (line.Length > 0)
-            {
-                lst.Add(line);
-            }
-        }
     }
 
     public void Tick()

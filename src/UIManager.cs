@@ -66,11 +66,6 @@ public class UIManager : MonoBehaviour
     void Awake()
     {
         msInstance = this;
-        // The dialogs are known from the start.
-        if (msDialogTypes.Count == 0)
-        {
-            UIConfig.Register();
-        }
     }
 
     void Update()
