@@ -147,10 +147,10 @@ public class UEC2SCmd
 		SendCmd(cmd);
 	}
 
-	public static void UIOpenEventNotify(int type, int id, Vector2 touchPos)
+	public static void UIOpenEventNotify(UIManager.UIGestureType type, int id, Vector2 touchPos)
 	{
 		UEGSC2SUIOpenEventNotify cmd = new UEGSC2SUIOpenEventNotify();
-		cmd.event_type = type;
+		cmd.event_type = (int)type;
 		cmd.event_id = id;
 		cmd.touch_pos_x = touchPos.x;
 		cmd.touch_pos_y = touchPos.y;

@@ -5,7 +5,7 @@ public class UEGSS2CObjBeAttacked : UEGSCmd
 	public int skill;
 	public int damage;
 	public long attacker;
-	public int flags;
+	public UENetDef.GP_DAMAGE_FLAG flags;
 	public long victim;
 	public int actAni;
 	public int attack_stage;
@@ -21,7 +21,7 @@ public class UEGSS2CObjBeAttacked : UEGSCmd
 		skill = os.unmarshal_int();
 		damage = os.unmarshal_int();
 		attacker = os.unmarshal_long();
-		flags = os.unmarshal_int();
+		flags = (UENetDef.GP_DAMAGE_FLAG)os.unmarshal_int();
 		victim = os.unmarshal_long();
 		actAni = os.unmarshal_int();
 		attack_stage = os.unmarshal_int();

@@ -6,7 +6,7 @@ public class UEGSS2CObjectBuffNotify : UEGSCmd
 	{
 		public int level;
 		public int persistTime;
-		public int buff;
+		public ushort buff;
 		public int buffEndTime;
 		public long sender;
 
@@ -14,7 +14,7 @@ public class UEGSS2CObjectBuffNotify : UEGSCmd
 		{
 			level = os.unmarshal_int();
 			persistTime = os.unmarshal_int();
-			buff = os.unmarshal_int();
+			buff = os.unmarshal_ushort();
 			buffEndTime = os.unmarshal_int();
 			sender = os.unmarshal_long();
 		}

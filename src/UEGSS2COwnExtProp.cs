@@ -25,7 +25,7 @@ public class UEGSS2COwnExtProp : UEGSCmd
 	public int maxXp;
 	public int mpGen;
 	public int xpGen;
-	public int propDef;
+	public int[] propDef;
 	public int luckHealRate;
 	public int specDamage;
 	public int specDefense;
@@ -85,7 +85,12 @@ public class UEGSS2COwnExtProp : UEGSCmd
 		maxXp = os.unmarshal_int();
 		mpGen = os.unmarshal_int();
 		xpGen = os.unmarshal_int();
-		propDef = os.unmarshal_int();
+		int propDef_count = os.unmarshal_int();
+		propDef = new int[propDef_count];
+		for (int i = 0; i < propDef_count; i++)
+		{
+			propDef[i] = os.unmarshal_int();
+		}
 		luckHealRate = os.unmarshal_int();
 		specDamage = os.unmarshal_int();
 		specDefense = os.unmarshal_int();

@@ -1,18 +1,12 @@
+using System.Collections.Generic;
 using GNET.Common;
 
+/// <summary>
+/// The scene's variables that changed: an int32 count, then each [int32 key][int32 value].
+/// </summary>
 public class UEGSS2CSceneVarUpdate : UEGSCmd
 {
-	public class Data
-	{
-		public int GetEnumerator;
-
-		public void UnMarshal(OctetsStreamLE os)
-		{
-			GetEnumerator = os.unmarshal_int();
-		}
-	}
-
-	public Data data;
+	public Dictionary<int, int> data;
 
 	public UEGSS2CSceneVarUpdate()
 		: base((int)gss2c.SCENE_VAR_DATA)
@@ -22,7 +16,12 @@ public class UEGSS2CSceneVarUpdate : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
-		data = new Data();
-		data.UnMarshal(os);
+		data = new Dictionary<int, int>();
+		int count = os.unmarshal_int();
+		for (int i = 0; i < count; i++)
+		{
+			int key = os.unmarshal_int();
+			data[key] = os.unmarshal_int();
+		}
 	}
 }

@@ -6,7 +6,7 @@ public class UEGSS2CSkillMoveNotify : UEGSCmd
 	public Vector3 pos;
 	public int height;
 	public uint type;
-	public int duration;
+	public uint duration;
 
 	public UEGSS2CSkillMoveNotify()
 		: base((int)UEGSCmdOpcode.GSCMD_SKILL_MOVE_NOTIFY)
@@ -19,6 +19,6 @@ public class UEGSS2CSkillMoveNotify : UEGSCmd
 		pos = new Vector3(os.unmarshal_float(), os.unmarshal_float(), os.unmarshal_float());
 		height = os.unmarshal_int();
 		type = os.unmarshal_uint();
-		duration = os.unmarshal_int();
+		duration = os.unmarshal_uint();
 	}
 }

@@ -95,7 +95,7 @@ public class UENetDef
 	{
 		public const int SPECIAL_MOVE_MASK = 0x0F;
 
-		public static BelraVex.SPECIAL_MOVE GetSpecialMove(int flags)
+		public static BelraVex.SPECIAL_MOVE GetSpecialMove(uint flags)
 		{
 			return (BelraVex.SPECIAL_MOVE)(flags & SPECIAL_MOVE_MASK);
 		}

@@ -147,7 +147,7 @@ public class UEObject
     }
 
     // Turns to dir within time ms; 0 turns at once
-    public void SetDestDir(Vector3 dir, uint time)
+    public void SetDestDir(Vector3 dir, uint time = 0)
     {
         SetDestDir(dir, UseGroundNormal ? mGroundNormal : Vector3.up, time);
     }

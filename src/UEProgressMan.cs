@@ -13,6 +13,8 @@ public class UEProgressMan
         Operateing,
         Gather,
         CoupleTrans,
+        Transport,
+        Skill,
     }
 
     private List<UEProgressDescriptorBase> mProgresses = new List<UEProgressDescriptorBase>();

@@ -25,6 +25,7 @@ public class UEXmlConfigMan
 		WeaponEnhance,
 		UEClientSpecialConf,
 		UIMiscConf,
+		LinkOperate,
 	}
 
 	const string CONFIG_DIR = "LoaclConfig/";
@@ -103,6 +104,7 @@ public class UEXmlConfigMan
 		case ConfigType.WeaponEnhance: config = new UEWeaponEnhanceConf(); file = "WeaponEnhance"; break;
 		case ConfigType.UEClientSpecialConf: config = new UEClientSpecialConf(); file = "ClientSpecialConf"; break;
 		case ConfigType.UIMiscConf: config = new UEUIMiscConf(); file = "UIMiscConf"; break;
+		case ConfigType.LinkOperate: config = new UELinkOperateConfig(); file = "LinkOperate"; break;
 		}
 		if (config == null)
 		{
