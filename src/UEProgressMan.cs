@@ -26,7 +26,7 @@ public class UEProgressMan
     }
 
     // With closeOnFinish it ends itself when full and calls onFinished.
-    public void Show(DlgProgressType type, float start, float max, bool isForward, bool closeOnFinish, Action onFinished)
+    public void Show(DlgProgressType type, float start, float max, bool isForward, bool closeOnFinish, Action onFinished = null)
     {
         Show(type, start, max, null, isForward, closeOnFinish, onFinished);
     }
