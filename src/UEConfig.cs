@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using Object = UnityEngine.Object;
 using System;
 using GNET.Common;
-using UE;
 using UTY;
 using UEPlatform;
-using UEManager;
-using UEWorldEvent;
 using GNET;
 
 public class UEConfig
