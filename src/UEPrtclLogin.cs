@@ -143,6 +143,7 @@ public class UEPrtclLogin
         PlayerLogout_Re re = (PlayerLogout_Re)protocol;
         if (re.type == LogoutType.HALF)
         {
+            UEGlobal.LogOut(UENetDef.LOGOUT_TYPE.LOGOUT_HALF);
             session.NetManager.ChangeState(session.NetManager.session, StateDef.State_SelectRoleClient);
             session.SendNetData(new RoleList());
         }

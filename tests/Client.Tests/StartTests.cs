@@ -9,7 +9,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void PlayerStartsMainFrameAndRunsFrames()
+    public void PlayerStartsMainFrameAndShowsTheLoginScreen()
     {
         PlayerLoop.Reset();
         GameObject main = Player.Start();
@@ -17,13 +17,16 @@ public class StartTests
         PlayerLoop.RunFrame();
 
         Assert.Same(main.GetComponent<UEMainFrame>(), UEMainFrame.Get());
-        Assert.NotNull(UEMainFrame.Get().Game.GameRun);
+        Assert.NotNull(UEGlobal.GetGameRun());
         Assert.Equal(UEMainFrame.CLIENT_STATE.GAMELOGIN, UEMainFrame.Get().ClientState);
 
         StringWriter screen = new StringWriter();
         Player player = new Player(screen);
         Assert.True(player.Execute("screen"));
-        Assert.Contains("--", screen.ToString());
+        Assert.Contains("[DlgLogin]", screen.ToString());
+        Assert.Contains("DlgLogin/_loginButton  button", screen.ToString());
+        player.Execute("type DlgLogin/_account someone");
+        Assert.Equal("someone", UIManager.Instance.GetDialog<DlgLogin>()._account.value);
         player.Execute("click Nowhere/_button");
         Assert.Contains("no such object: Nowhere/_button", screen.ToString());
         Assert.False(player.Execute("quit"));
