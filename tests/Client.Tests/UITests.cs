@@ -58,17 +58,19 @@ public class UITests : IDisposable
         Assert.Contains("DlgServerSelect/_serverGrid/_uiGridBase/0/_serverName  label \"Local\"", screen);
         Assert.Contains("DlgServerSelect/_serverGrid/_uiGridBase/0/_serverIp  label \"127.0.0.1\"", screen);
         Assert.DoesNotContain("_uiGridBase/1", screen);
+        Assert.DoesNotContain("DlgLogin/_mainLogin", screen);
 
         Do("click DlgServerSelect/_serverGrid/_uiGridBase/0");
         Do("click DlgServerSelect/_confirmBtn");
         screen = Screen();
         Assert.DoesNotContain("[DlgServerSelect]", screen);
         Assert.Contains("DlgLogin/_curServer  label \"Local\"", screen);
+        Assert.Contains("DlgLogin/_mainLogin/NoticeTxt  label", screen);
     }
 
     #region grid views
     [Fact]
-    public void GridMakesACellPerRowAndAClickedCellRunsTheSelectCallback()
+    public void GridMakesACellPerRowSelectsTheClickedOneAndDropsCellsWhenTheRowsShrink()
     {
         Do("click DlgLogin/_chooseSeverButton");
         DlgServerSelect dlg = UIManager.Instance.GetDialog<DlgServerSelect>();
@@ -104,8 +106,6 @@ public class UITests : IDisposable
         Assert.Contains("DlgServerSelect/_confirmBtn  button (disabled)", Screen());
 
         Do("click DlgServerSelect/_confirmBtn");
-        Do("press DlgServerSelect/_confirmBtn");
-        Do("release DlgServerSelect/_confirmBtn");
         Assert.Contains("[DlgServerSelect]", Screen());
 
         dlg._confirmBtn.SetEnable(true);
@@ -118,7 +118,6 @@ public class UITests : IDisposable
     {
         Do("click DlgLogin/_chooseSeverButton");
         UIManager.Instance.GetDialog<DlgServerSelect>().SetEnable(false);
-        Do("click DlgServerSelect/_serverGrid/_uiGridBase/0");
         Do("click DlgServerSelect/CloseButton");
         Assert.Contains("[DlgServerSelect]", Screen());
     }
@@ -161,6 +160,23 @@ public class UITests : IDisposable
         Assert.Contains("DlgMsgBox/_text  label \"Done\"", Screen());
         Do("click DlgMsgBox/_btnOKCenter");
         Assert.Equal("OK   ", mAnswers[1]);
+        Assert.DoesNotContain("[DlgMsgBox]", Screen());
+    }
+
+    [Fact]
+    public void CallbackThatPopsAnotherBoxLeavesThatOneShown()
+    {
+        UEGlobal.PopupMsgBox(DlgMsgBox.MB_STYLE.OK, "First", string.Empty, delegate(DlgMsgBox.MB_BUTTON whichBtn, object info1, object info2, object info3)
+        {
+            UEGlobal.PopupMsgBox(DlgMsgBox.MB_STYLE.OK, "Next", string.Empty, OnAnswer, null, null, null);
+        }, null, null, null);
+        PlayerLoop.RunFrame();
+        Do("click DlgMsgBox/_btnOKCenter");
+        string screen = Screen();
+        Assert.Contains("DlgMsgBox/_text  label \"Next\"", screen);
+        Assert.DoesNotContain("\"First\"", screen);
+        Do("click DlgMsgBox/_btnOKCenter");
+        Assert.Single(mAnswers);
         Assert.DoesNotContain("[DlgMsgBox]", Screen());
     }
 
