@@ -9,6 +9,7 @@ public class ServerGameData
 	// server to client (gss2c / UEGSCmdOpcode; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_VIPINFO = 223;					// [u8 viplevel][i32 cash_add][i32 vip_gift_received]
 	public const ushort S2C_NOTIFY_HOST_POS = 340;			// [u8 reason][i32 inst_id]
+	public const ushort S2C_HOST_SKILL_DATA = 346;			// [i32 count]([i32 idSkill][u8 level]) x count
 	public const ushort S2C_SELF_INFO = 452;
 	public const ushort S2C_PLAYER_ENTER_WORLD = 454;
 
@@ -63,7 +64,7 @@ public class ServerGameData
 
 	/// <summary>
 	/// After SelectRole_Re: the position first (the client builds its world and host player on it),
-	/// then the host's own info, its entry in the world, and its VIP state.
+	/// then the host's own info, its skills, its entry in the world, and its VIP state.
 	/// </summary>
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
@@ -95,6 +96,12 @@ public class ServerGameData
 		self.marshal((uint)0);			// skinId
 		MarshalPos(self, role);
 		server.SendGameData(link, self);
+
+		// UEGSS2CHostSkillData: a new role has learned no skill yet
+		OctetsStreamLE skills = new OctetsStreamLE();
+		skills.marshal(S2C_HOST_SKILL_DATA);
+		skills.marshal(0);
+		server.SendGameData(link, skills);
 
 		// UEGSS2CPlayerEnterWorld: UEGSS2CPlayerInfo.Info
 		OctetsStreamLE enter = new OctetsStreamLE();
