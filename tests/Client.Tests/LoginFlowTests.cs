@@ -84,6 +84,9 @@ public class LoginFlowTests : IDisposable
         Type("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
         Assert.Equal(UEMainFrame.CLIENT_STATE.GAMEGAME, UEMainFrame.Get().ClientState);
+        Assert.Equal("Hero", UEGlobal.GetHostPlayerName());
+        GameServerSettings settings = mServer.Settings;
+        Assert.Equal(new Vector3(settings.StartX, settings.StartY, settings.StartZ), UEGlobal.GetHostPlayer().GetPos());
 
         UEC2SDlv.ReLogin(true);
         screen = WaitFor("[DlgSelectRole]");
