@@ -6,7 +6,7 @@ public class UEGSS2CBloodArenaPASSDATA : UEGSCmd
 	public long pass_today;
 
 	public UEGSS2CBloodArenaPASSDATA()
-		: base(291)
+		: base(301)
 	{
 	}
 

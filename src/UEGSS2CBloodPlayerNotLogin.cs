@@ -16,7 +16,7 @@ public class UEGSS2CBloodPlayerNotLogin : UEGSCmd
 	public Info[] infos;
 
 	public UEGSS2CBloodPlayerNotLogin()
-		: base(292)
+		: base(302)
 	{
 	}
 

@@ -6,7 +6,7 @@ public class UEGSS2CCampWarCampInfoRe : UEGSCmd
 	public int campBScore;
 
 	public UEGSS2CCampWarCampInfoRe()
-		: base(335)
+		: base(331)
 	{
 	}
 
