@@ -64,7 +64,7 @@ public class LoginFlowTests : IDisposable
     }
 
     [Fact]
-    public void LogsInCreatesARoleEntersTheWorldAndGoesBackToRoleSelect()
+    public void LogsInCreatesARoleEntersTheWorldAndGoesBackToRoleSelectAndLogin()
     {
         Type("type DlgLogin/_account tester");
         Type("type DlgLogin/_password secret");
@@ -92,5 +92,23 @@ public class LoginFlowTests : IDisposable
         screen = WaitFor("[DlgSelectRole]");
         Assert.DoesNotContain("[DlgMain]", screen);
         Assert.Equal(UEMainFrame.CLIENT_STATE.GAMELOGIN, UEMainFrame.Get().ClientState);
+
+        Type("click DlgSelectRole/BackButton");
+        WaitFor("[DlgLogin]");
+    }
+
+    [Fact]
+    public void ALostLinkShowsTheFailedToLoginDialog()
+    {
+        Type("type DlgLogin/_account tester");
+        Type("type DlgLogin/_password secret");
+        Type("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+
+        mServer.Stop();
+        WaitFor("[DlgFailedToLogin]");
+        Type("click DlgFailedToLogin/BackTologinBtn");
+        string screen = WaitFor("[DlgLogin]");
+        Assert.DoesNotContain("[DlgCreateRole]", screen);
     }
 }
