@@ -9,11 +9,14 @@ public class ServerGameData
 	// server to client (gss2c / UEGSCmdOpcode; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_VIPINFO = 223;					// [u8 viplevel][i32 cash_add][i32 vip_gift_received]
 	public const ushort S2C_NOTIFY_HOST_POS = 340;			// [u8 reason][i32 inst_id]
+	public const ushort S2C_OWN_EXT_PROP = 345;
 	public const ushort S2C_HOST_SKILL_DATA = 346;			// [i32 count]([i32 idSkill][u8 level]) x count
 	public const ushort S2C_SELF_INFO = 452;
 	public const ushort S2C_PLAYER_ENTER_WORLD = 454;
 
 	private const byte HOST_POS_REASON_ENTER = 0;			// the client counts reason 0 as a map enter
+	private const float RUN_SPEED = 5f;						// m/s, the speed the client's run action is made for (UEPlayerUtil)
+	private const int ELEMENTS = 5;							// Element_Type: the size of the element arrays
 
 	public static void OnLineData(GameServer server, ServerLink link, OctetsStreamLE data)
 	{
@@ -97,6 +100,8 @@ public class ServerGameData
 		MarshalPos(self, role);
 		server.SendGameData(link, self);
 
+		server.SendGameData(link, OwnExtProp());
+
 		// UEGSS2CHostSkillData: a new role has learned no skill yet
 		OctetsStreamLE skills = new OctetsStreamLE();
 		skills.marshal(S2C_HOST_SKILL_DATA);
@@ -116,6 +121,55 @@ public class ServerGameData
 		server.SendGameData(link, enter);
 
 		server.SendGameData(link, VipInfo(role));
+	}
+
+	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips
+	private static OctetsStreamLE OwnExtProp()
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_OWN_EXT_PROP);
+		os.marshal(0);					// diffTip
+		os.marshal(0);					// maxHp
+		os.marshal(0);					// dmgHigh
+		os.marshal(0);					// dmgLow
+		MarshalZeros(os, ELEMENTS);		// propDmg
+		os.marshal(0);					// def
+		os.marshal(0);					// attack
+		os.marshal(0);					// armor
+		os.marshal(0);					// luckDmgRate
+		os.marshal(0);					// critRate
+		os.marshal(0);					// impairCritRate
+		os.marshal(0);					// critDmgRatio
+		os.marshal(0);					// impairCritDmgRatio
+		MarshalZeros(os, 2);			// hpGen
+		MarshalZeros(os, ELEMENTS);		// master
+		MarshalZeros(os, ELEMENTS);		// resist
+		os.marshal(RUN_SPEED);			// runSpeed
+		os.marshal(0f);					// mountSpeed: no mount
+		os.marshal(0);					// flySpeed
+		os.marshal(0);					// maxMp
+		os.marshal(0);					// maxXp
+		os.marshal(0);					// mpGen
+		os.marshal(0);					// xpGen
+		MarshalZeros(os, ELEMENTS);		// propDef
+		os.marshal(0);					// luckHealRate
+		os.marshal(0);					// specDamage
+		os.marshal(0);					// specDefense
+		os.marshal(0);					// dmgRatio
+		os.marshal(0);					// directDmgRate
+		os.marshal(0);					// expAddon
+		os.marshal(0);					// healAddon
+		return os;
+	}
+
+	// an int array: its count, then that many zeros
+	private static void MarshalZeros(OctetsStreamLE os, int count)
+	{
+		os.marshal(count);
+		for (int i = 0; i < count; i++)
+		{
+			os.marshal(0);
+		}
 	}
 
 	private static void MarshalPos(OctetsStreamLE os, ServerRole role)

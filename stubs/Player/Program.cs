@@ -18,6 +18,8 @@ public class Player
     TextWriter mOut;
     float mWaitUntil;
     bool mQuit;
+    // the object a `press` holds down until its `release`
+    GameObject mPressed;
 
     public Player(TextWriter output)
     {
@@ -109,10 +111,11 @@ public class Player
                     Send(words, "OnClick", null);
                     break;
                 case "press":
-                    Send(words, "OnPress", true);
+                    mPressed = Send(words, "OnPress", true);
                     break;
                 case "release":
                     Send(words, "OnPress", false);
+                    mPressed = null;
                     break;
                 case "type":
                     TypeInto(words);
@@ -152,15 +155,16 @@ public class Player
 
     public bool Quit { get { return mQuit; } }
 
-    void Send(string[] words, string message, object arg)
+    GameObject Send(string[] words, string message, object arg)
     {
         GameObject go = Find(words[1]);
         if (go == null)
-            return;
+            return null;
         if (arg == null)
             go.SendMessage(message);
         else
             go.SendMessage(message, arg);
+        return go;
     }
 
     void TypeInto(string[] words)
@@ -186,9 +190,13 @@ public class Player
             return;
         Vector2 delta = new Vector2(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture),
             float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture));
-        go.SendMessage("OnPress", true);
+        // a drag of an object held by `press` moves the touch and leaves it down
+        bool held = go == mPressed;
+        if (!held)
+            go.SendMessage("OnPress", true);
         go.SendMessage("OnDrag", delta);
-        go.SendMessage("OnPress", false);
+        if (!held)
+            go.SendMessage("OnPress", false);
     }
 
     // A dialog is a shown object carrying a DlgPanel; its name is its class's name.
