@@ -67,7 +67,8 @@ public class ServerGameData
 
 	/// <summary>
 	/// After SelectRole_Re: the position first (the client builds its world and host player on it),
-	/// then the host's own info, its skills, its entry in the world, and its VIP state.
+	/// then the host's own info, its properties (its run speed), its skills, its entry in the world,
+	/// and its VIP state.
 	/// </summary>
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
