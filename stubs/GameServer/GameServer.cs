@@ -134,7 +134,50 @@ public class GameServer : Manager
 	{
 		lock (mLocker)
 		{
-			mLinks.Remove(session);
+			ServerLink link;
+			if (mLinks.TryGetValue(session, out link))
+			{
+				mLinks.Remove(session);
+				LeaveWorld(link);
+			}
+		}
+	}
+
+	/// <summary>
+	/// The link in the world of that instance whose role has that id, or null.
+	/// </summary>
+	public ServerLink FindInWorld(int instanceId, long roleId)
+	{
+		foreach (ServerLink link in mLinks.Values)
+		{
+			if (link.Phase == ServerLink.PHASE_IN_GAME && link.Role.InstanceId == instanceId && link.Role.Id == roleId)
+			{
+				return link;
+			}
+		}
+		return null;
+	}
+
+	// the other links whose roles are in the world of that link's instance
+	private List<ServerLink> OthersInWorld(ServerLink link)
+	{
+		List<ServerLink> others = new List<ServerLink>();
+		foreach (ServerLink other in mLinks.Values)
+		{
+			if (other != link && other.Phase == ServerLink.PHASE_IN_GAME && other.Role.InstanceId == link.Role.InstanceId)
+			{
+				others.Add(other);
+			}
+		}
+		return others;
+	}
+
+	// a role in the world leaves it: the others are told
+	private void LeaveWorld(ServerLink link)
+	{
+		if (link.Phase == ServerLink.PHASE_IN_GAME)
+		{
+			ServerGameData.LeaveOthers(this, link.Role, OthersInWorld(link));
 		}
 	}
 
@@ -373,6 +416,7 @@ public class GameServer : Manager
 		link.Phase = ServerLink.PHASE_IN_GAME;
 		Send(link.Session, re);
 		ServerGameData.EnterWorld(this, link);
+		ServerGameData.MeetOthers(this, link, OthersInWorld(link));
 	}
 
 	// FULL ends the link, HALF goes back to role select
@@ -380,6 +424,7 @@ public class GameServer : Manager
 	{
 		PlayerLogout_Re re = new PlayerLogout_Re();
 		re.type = logout.type;
+		LeaveWorld(link);
 		link.Role = null;
 		link.Phase = ServerLink.PHASE_SELECT_ROLE;
 		Send(link.Session, re);

@@ -1,16 +1,23 @@
 // Stand-in for the game server: the game commands inside LineData ([ushort id][fields], little-endian), read and answered from the role's state.
+using System.Collections.Generic;
 using GNET.Common;
 
 public class ServerGameData
 {
 	// client to server (the C2S classes of src/UEGSCmd.cs)
 	public const ushort C2S_BUY_VIP_GIFT = 82;				// [u8 level]
+	public const ushort C2S_SELECT_TARGET = 197;			// [i64 id]
+	public const ushort C2S_UNSELECT = 198;
 
 	// server to client (gss2c / UEGSCmdOpcode; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_VIPINFO = 223;					// [u8 viplevel][i32 cash_add][i32 vip_gift_received]
 	public const ushort S2C_NOTIFY_HOST_POS = 340;			// [u8 reason][i32 inst_id]
+	public const ushort S2C_UNSELECT = 343;
+	public const ushort S2C_SELECT_TARGET = 344;			// [i64 idTarget]
 	public const ushort S2C_OWN_EXT_PROP = 345;
 	public const ushort S2C_HOST_SKILL_DATA = 346;			// [i32 count]([i32 idSkill][u8 level]) x count
+	public const ushort S2C_OBJECT_IS_INVALID = 374;		// [i64 target]
+	public const ushort S2C_PLAYER_INFO_LIST = 451;			// [i32 count](UEGSS2CPlayerInfo.Info) x count
 	public const ushort S2C_SELF_INFO = 452;
 	public const ushort S2C_PLAYER_ENTER_WORLD = 454;
 
@@ -28,6 +35,12 @@ public class ServerGameData
 			{
 				case C2S_BUY_VIP_GIFT:
 					OnBuyVipGift(server, link, data.unmarshal_byte());
+					break;
+				case C2S_SELECT_TARGET:
+					OnSelectTarget(server, link, data.unmarshal_long());
+					break;
+				case C2S_UNSELECT:
+					server.SendGameData(link, Command(S2C_UNSELECT));
 					break;
 				default:
 					BelraVex.UELogMan.LogWarning("GameServer: game command " + id + " not answered");
@@ -53,6 +66,56 @@ public class ServerGameData
 			role.VipGiftReceived |= 1 << level;
 		}
 		server.SendGameData(link, VipInfo(role));
+	}
+
+	// a role in the link's instance is selected; any other id is answered as gone
+	private static void OnSelectTarget(GameServer server, ServerLink link, long id)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
+		OctetsStreamLE os = Command(target != null && target != link ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
+		os.marshal(id);
+		server.SendGameData(link, os);
+	}
+
+	private static OctetsStreamLE Command(ushort id)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(id);
+		return os;
+	}
+
+	/// <summary>
+	/// A role comes into its instance: it is sent the roles already there, and they are sent it.
+	/// </summary>
+	public static void MeetOthers(GameServer server, ServerLink link, List<ServerLink> others)
+	{
+		OctetsStreamLE list = Command(S2C_PLAYER_INFO_LIST);
+		list.marshal(others.Count);
+		for (int i = 0; i < others.Count; i++)
+		{
+			MarshalPlayerInfo(list, others[i].Role);
+		}
+		server.SendGameData(link, list);
+		for (int i = 0; i < others.Count; i++)
+		{
+			OctetsStreamLE enter = Command(S2C_PLAYER_ENTER_WORLD);
+			MarshalPlayerInfo(enter, link.Role);
+			server.SendGameData(others[i], enter);
+		}
+	}
+
+	/// <summary>
+	/// A role leaves its instance. The client has no command that takes another player out of
+	/// sight; the object-invalid one is what it reads for an object that is gone.
+	/// </summary>
+	public static void LeaveOthers(GameServer server, ServerRole role, List<ServerLink> others)
+	{
+		for (int i = 0; i < others.Count; i++)
+		{
+			OctetsStreamLE os = Command(S2C_OBJECT_IS_INVALID);
+			os.marshal(role.Id);
+			server.SendGameData(others[i], os);
+		}
 	}
 
 	private static OctetsStreamLE VipInfo(ServerRole role)
@@ -109,16 +172,8 @@ public class ServerGameData
 		skills.marshal(0);
 		server.SendGameData(link, skills);
 
-		// UEGSS2CPlayerEnterWorld: UEGSS2CPlayerInfo.Info
-		OctetsStreamLE enter = new OctetsStreamLE();
-		enter.marshal(S2C_PLAYER_ENTER_WORLD);
-		enter.marshal(role.Id);
-		enter.marshal((uint)0);			// faction
-		enter.marshal(role.Level);
-		enter.marshal((int)role.Prof);
-		enter.marshal((int)role.Gender);
-		MarshalPos(enter, role);
-		MarshalInfoState(enter);
+		OctetsStreamLE enter = Command(S2C_PLAYER_ENTER_WORLD);
+		MarshalPlayerInfo(enter, role);
 		server.SendGameData(link, enter);
 
 		server.SendGameData(link, VipInfo(role));
@@ -171,6 +226,18 @@ public class ServerGameData
 		{
 			os.marshal(0);
 		}
+	}
+
+	// UEGSS2CPlayerInfo.Info
+	private static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
+	{
+		os.marshal(role.Id);
+		os.marshal((uint)0);			// faction
+		os.marshal(role.Level);
+		os.marshal((int)role.Prof);
+		os.marshal((int)role.Gender);
+		MarshalPos(os, role);
+		MarshalInfoState(os);
 	}
 
 	private static void MarshalPos(OctetsStreamLE os, ServerRole role)

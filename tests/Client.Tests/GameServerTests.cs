@@ -12,7 +12,7 @@ using Xunit;
 public class GameServerTests : IDisposable
 {
     // the client's side of one link: what GLinkClient and the login handler do, minus the game
-    class TestLink : Manager
+    internal class TestLink : Manager
     {
         Session mSession;
         BlockingCollection<Protocol> mReceived = new BlockingCollection<Protocol>();
