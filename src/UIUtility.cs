@@ -125,14 +125,7 @@ public class UIUtility
             return string.Empty;
         }
         string path = UEGlobal.GetDataMan().GetPathByID(pathId);
-        if (string.IsNullOrEmpty(path))
-        {
-            return string.Empty;
-        }
-        int start = Math.Max(path.LastIndexOf('/'), Math.Max(path.LastIndexOf('\\'), path.LastIndexOf('&'))) + 1;
-        string name = path.Substring(start);
-        int dot = name.LastIndexOf('.');
-        return dot > 0 ? name.Substring(0, dot) : name;
+        return CommonUtility.GetFileName(path, false);
     }
 
     public static string GetIconName(int pathId)
