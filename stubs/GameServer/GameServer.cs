@@ -249,10 +249,19 @@ public class GameServer : Manager
 					}
 					break;
 				default:
-					BelraVex.UELogMan.LogWarning("GameServer: protocol " + protocol.getProtocolType() + " not answered");
+					if (link.Phase != ServerLink.PHASE_IN_GAME || !OnPartProtocol(link, protocol))
+					{
+						BelraVex.UELogMan.LogWarning("GameServer: protocol " + protocol.getProtocolType() + " not answered");
+					}
 					break;
 			}
 		}
+	}
+
+	// the delivery protocols of the feature parts in the game, each answered by its own Server<Part> file; true when one took it
+	private bool OnPartProtocol(ServerLink link, Protocol protocol)
+	{
+		return false;
 	}
 
 	/// <summary>

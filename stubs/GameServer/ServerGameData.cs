@@ -43,7 +43,10 @@ public class ServerGameData
 					server.SendGameData(link, Command(S2C_UNSELECT));
 					break;
 				default:
-					BelraVex.UELogMan.LogWarning("GameServer: game command " + id + " not answered");
+					if (!OnPartCommand(server, link, id, data))
+					{
+						BelraVex.UELogMan.LogWarning("GameServer: game command " + id + " not answered");
+					}
 					break;
 			}
 		}
@@ -52,6 +55,12 @@ public class ServerGameData
 			// a command shorter than its fields: not answered
 			BelraVex.UELogMan.LogWarning("GameServer: short game command from " + link.Session.getPeerAddress());
 		}
+	}
+
+	// the commands of the feature parts, each answered by its own Server<Part> file; true when one took it
+	private static bool OnPartCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		return false;
 	}
 
 	/// <summary>
@@ -177,6 +186,12 @@ public class ServerGameData
 		server.SendGameData(link, enter);
 
 		server.SendGameData(link, VipInfo(role));
+		EnterParts(server, link);
+	}
+
+	// what each feature part's Server<Part> file sends of the role's state on entering
+	private static void EnterParts(GameServer server, ServerLink link)
+	{
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// What each job's test starts from: the game server stand-in in-process on a free port, the
+// started client pointed at it, and the Player's typed commands and screen.
+public class ClientTest : IDisposable
+{
+    protected GameServer mServer;
+    protected StringWriter mScreen = new StringWriter();
+    protected Player mPlayer;
+
+    public ClientTest()
+    {
+        GameServerSettings settings = GameServerSettings.Load(GameServerSettings.DefaultPath());
+        settings.Port = 0;
+        mServer = new GameServer(settings);
+        mServer.Start();
+
+        PlayerLoop.Reset();
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ClientTests" + Guid.NewGuid().ToString("N"));
+        Player.Start();
+        PlayerLoop.RunFrame();
+        PlayerLoop.RunFrame();
+        UEServerInfo server = UEGlobal.GetServerListMan().GetSelectServer();
+        server.Ports.Clear();
+        server.Ports.Add((ushort)mServer.Port);
+        mPlayer = new Player(mScreen);
+    }
+
+    public void Dispose()
+    {
+        PlayerLoop.Reset();
+        mServer.Stop();
+    }
+
+    // a typed command that the Player must take
+    protected void Do(string command)
+    {
+        Assert.True(mPlayer.Execute(command), command);
+    }
+
+    // what `screen` shows now
+    protected string Screen()
+    {
+        mScreen.GetStringBuilder().Clear();
+        mPlayer.Execute("screen");
+        return mScreen.ToString();
+    }
+
+    // runs frames until the screen shows the text, at most 10 seconds
+    protected string WaitFor(string text)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        string screen = Screen();
+        while (!screen.Contains(text) && DateTime.Now < end)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(10);
+            screen = Screen();
+        }
+        Assert.Contains(text, screen);
+        return screen;
+    }
+
+    // runs frames until the condition holds, at most 10 seconds
+    protected static void RunUntil(Func<bool> done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        while (!done() && DateTime.Now < end)
+        {
+            Thread.Sleep(20);
+            PlayerLoop.RunFrame();
+        }
+        Assert.True(done());
+    }
+
+    protected static void RunFrames(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Thread.Sleep(30);
+            PlayerLoop.RunFrame();
+        }
+    }
+
+    // logs in as the account, creates a role of that name and enters the world with it
+    protected void EnterWorld(string account, string name)
+    {
+        Do("type DlgLogin/_account " + account);
+        Do("type DlgLogin/_password secret");
+        Do("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+        Do("type DlgCreateRole/_nameInput " + name);
+        Do("click DlgCreateRole/_createBtn");
+        WaitFor("[DlgSelectRole]");
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+    }
+
+    // the account's first role as the server keeps it
+    protected ServerRole ServerRole(string account)
+    {
+        FieldInfo field = typeof(GameServer).GetField("mAccounts", BindingFlags.NonPublic | BindingFlags.Instance);
+        Dictionary<string, ServerAccount> accounts = (Dictionary<string, ServerAccount>)field.GetValue(mServer);
+        return accounts[account].Roles[0];
+    }
+}
