@@ -102,6 +102,11 @@ public class UEMainFrame : MonoBehaviour
 
     void Update()
     {
+        // the device's back key asks before the game is left
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            UEGlobal.GetUIMan().OpenDialog<DlgQuitGame>(false);
+        }
         BelraVexRoot.Tick();
         if (mGame != null)
         {

@@ -29,7 +29,7 @@ public class Player
     public static int Main(string[] args)
     {
         Console.OutputEncoding = Encoding.UTF8;
-        Start();
+        GameObject main = Start();
         Player player = new Player(Console.Out);
         Queue<string> lines = new Queue<string>();
         bool inputClosed = false;
@@ -44,7 +44,8 @@ public class Player
         });
         reader.IsBackground = true;
         reader.Start();
-        while (!player.mQuit && !PlayerLoop.QuitRequested)
+        // the game ends with its framework object (UEGlobal.ExitGame destroys it)
+        while (!player.mQuit && !PlayerLoop.QuitRequested && main != null)
         {
             PlayerLoop.RunFrame();
             if (Time.realtimeSinceStartup < player.mWaitUntil)
