@@ -2,9 +2,9 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A check box: keeps its checked state and shows the check mark for it. A click toggles it
-/// (unless isClickSetCheck is off, where the click callback decides) and tells the check
-/// callback.
+/// A check box: keeps its checked state and shows the check mark for it. A click calls the click
+/// callback, then toggles it (unless isClickSetCheck is off, where the click callback decides) and
+/// tells the check callback.
 /// </summary>
 public class DlgCheckBox : DlgButton
 {
@@ -43,12 +43,15 @@ public class DlgCheckBox : DlgButton
         }
     }
 
+    // The click callback runs first and the box toggles after it: the callers that set the box in
+    // their click callback set it to the opposite of the value they mean (DlgGameSettingDetail,
+    // DlgMountSealCompose), and the toggle brings it to that value.
     protected override void OnClick()
     {
+        base.OnClick();
         if (IsEnable() && isClickSetCheck)
         {
             SetChecked(!mChecked, true);
         }
-        base.OnClick();
     }
 }

@@ -18,11 +18,11 @@ public class DlgGameSetting : DlgPanel
         base.OnPostInit();
         if (MusicCheck != null)
         {
-            MusicCheck.SetOnClickCallback(OnSettingChanged);
+            MusicCheck.SetOnCheckCallback(OnSwitchChecked);
         }
         if (SoundCheck != null)
         {
-            SoundCheck.SetOnClickCallback(OnSettingChanged);
+            SoundCheck.SetOnCheckCallback(OnSwitchChecked);
         }
         if (MusicSlider != null)
         {
@@ -68,6 +68,11 @@ public class DlgGameSetting : DlgPanel
             SoundSlider.value = config.SysSet.SoundVolume;
         }
         mUpdating = false;
+    }
+
+    void OnSwitchChecked(bool isChecked)
+    {
+        OnSettingChanged();
     }
 
     void OnSettingChanged()

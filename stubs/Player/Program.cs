@@ -308,10 +308,10 @@ public class Player
             return "sprite " + ((UISprite)c).spriteName;
         if (c is UIProgressBar)
             return "progress " + ((UIProgressBar)c).value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
-        if (IsA(type, "DlgButton"))
-            return "button" + (Call(c, "IsEnable") is bool && !(bool)Call(c, "IsEnable") ? " (disabled)" : "");
         if (IsA(type, "DlgCheckBox"))
             return "checkbox " + (Call(c, "IsChecked") is bool && (bool)Call(c, "IsChecked") ? "[x]" : "[ ]");
+        if (IsA(type, "DlgButton"))
+            return "button" + (Call(c, "IsEnable") is bool && !(bool)Call(c, "IsEnable") ? " (disabled)" : "");
         return null;
     }
 
