@@ -360,7 +360,10 @@ public class GameServer : Manager
 			role.Name = name;
 			role.Gender = create.roleinfo.gender;
 			role.Prof = create.roleinfo.prof;
-			role.Level = 1;
+			role.Level = mSettings.Level;
+			role.PkValue = mSettings.PkValue;
+			role.Vital = mSettings.Vital;
+			role.Fatigue = mSettings.Fatigue;
 			role.CreateTime = now;
 			role.InstanceId = mSettings.StartInstance;
 			role.PosX = mSettings.StartX;

@@ -13,6 +13,11 @@ public class GameServerSettings
 	public float StartX;
 	public float StartY;
 	public float StartZ;
+	// HUD: a new role's level, PK value, vitality and fatigue
+	public int Level;
+	public int PkValue;
+	public int Vital;
+	public int Fatigue;
 
 	public static string DefaultPath()
 	{
@@ -39,6 +44,10 @@ public class GameServerSettings
 		settings.StartX = float.Parse(Read(root, "startX"), CultureInfo.InvariantCulture);
 		settings.StartY = float.Parse(Read(root, "startY"), CultureInfo.InvariantCulture);
 		settings.StartZ = float.Parse(Read(root, "startZ"), CultureInfo.InvariantCulture);
+		settings.Level = int.Parse(Read(root, "level"), CultureInfo.InvariantCulture);
+		settings.PkValue = int.Parse(Read(root, "pkValue"), CultureInfo.InvariantCulture);
+		settings.Vital = int.Parse(Read(root, "vital"), CultureInfo.InvariantCulture);
+		settings.Fatigue = int.Parse(Read(root, "fatigue"), CultureInfo.InvariantCulture);
 		return settings;
 	}
 

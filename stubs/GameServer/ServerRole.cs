@@ -27,6 +27,13 @@ public class ServerRole
 	public byte VipLevel;
 	public int CashAdd;			// cash charged in all, the VIP level's measure
 	public int VipGiftReceived;	// bit n: the gift of VIP level n is taken
+	// HUD: the PK mode (UENetDef.PVP_ATTACK_MODEL), PK value and level, vitality and fatigue
+	public sbyte PkMask = UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
+	public int PkValue;
+	public byte PkLevel;
+	public int Vital;
+	public int Fatigue;
+	public int FatigueClearTimes;	// clears made today
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

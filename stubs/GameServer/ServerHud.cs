@@ -1,0 +1,151 @@
+// Stand-in for the game server: the HUD and the character (PK mode and value, fatigue), answered from the role's
+// state and the records the client reads (src/Resources/Data/records.txt through the client's DataMan).
+using GNET.Common;
+
+public class ServerHud
+{
+	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_CLEAR_FATIGUE = 59;
+	public const ushort C2S_SET_PVP_MODEL = 111;			// [i8 pvpMask]
+
+	// server to client (gss2c, Cmd; the fields in the order the UEGSS2C* classes read them)
+	public const ushort S2C_PK_LEVEL_NOTIFY = 131;			// [i64 roleId][u8 pkLevel]
+	public const ushort S2C_PK_VALUE_NOTIFY = 132;			// [i64 roleId][i32 pkValue]
+	public const ushort S2C_VITAL_INFO = 222;				// [i32 vital][i16 times_today][i32 delta][u8 reason]
+	public const ushort S2C_SET_FORCE_ATTACK_RE = 236;		// [i8 froce_attack]
+	public const ushort S2C_FATIGUE_INFO = 367;			// [i32 fatigue][i32 clear_times]
+
+	// the records UEDataUtil reads by fixed id
+	private const uint VIP_CONFIG_ID = 1478;
+	private const uint FATIGUE_CONFIG_ID = 5402;
+
+	// the level from which the PK mode may change (DlgHostInfo checks it too)
+	public const int PVP_MODEL_LEVEL = 30;
+
+	private static DataMan msData;
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		switch (id)
+		{
+			case C2S_SET_PVP_MODEL:
+				OnSetPvpModel(server, link, data.unmarshal_sbyte());
+				return true;
+			case C2S_CLEAR_FATIGUE:
+				OnClearFatigue(server, link);
+				return true;
+		}
+		return false;
+	}
+
+	// the host's PK mode, value and level, its vitality and its fatigue
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		server.SendGameData(link, ForceAttack(role));
+		OctetsStreamLE level = Command(S2C_PK_LEVEL_NOTIFY);
+		level.marshal(role.Id);
+		level.marshal(role.PkLevel);
+		server.SendGameData(link, level);
+		server.SendGameData(link, PkValue(role));
+		server.SendGameData(link, VitalInfo(role, 0, 0));
+		server.SendGameData(link, FatigueInfo(role));
+	}
+
+	// the records the client reads, loaded once from the client's data (Application.dataPath)
+	public static DataMan Data()
+	{
+		if (msData == null)
+		{
+			DataMan data = new DataMan();
+			data.Init();
+			msData = data;
+		}
+		return msData;
+	}
+
+	public static T Config<T>(uint id) where T : DATA_BASE
+	{
+		DATA_TYPE type;
+		return Data().GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type) as T;
+	}
+
+	/// <summary>
+	/// From PVP_MODEL_LEVEL the mode is taken; below it the role keeps its mode. Either way the
+	/// reply carries the role's mode.
+	/// </summary>
+	private static void OnSetPvpModel(GameServer server, ServerLink link, sbyte mask)
+	{
+		ServerRole role = link.Role;
+		if (role.Level >= PVP_MODEL_LEVEL && (mask == UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE || mask == UENetDef.PVP_ATTACK_MODEL.PVPMODEL_CONSORTIA))
+		{
+			role.PkMask = mask;
+		}
+		server.SendGameData(link, ForceAttack(role));
+	}
+
+	/// <summary>
+	/// A clear takes the vitality FATIGUE_CONFIG asks for the clears already made today, while the
+	/// VIP level's clears last and there is fatigue to clear; it clears it all. A refused one
+	/// leaves the state as it was and is answered with it.
+	/// </summary>
+	private static void OnClearFatigue(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		FATIGUE_CONFIG fatigue = Config<FATIGUE_CONFIG>(FATIGUE_CONFIG_ID);
+		VIP_CONFIG vip = Config<VIP_CONFIG>(VIP_CONFIG_ID);
+		if (fatigue != null && vip != null && role.VipLevel < vip.level_conf.Length
+			&& role.FatigueClearTimes < vip.level_conf[role.VipLevel].max_fatigue_clear_times
+			&& role.FatigueClearTimes < fatigue.clear_times_cost_vital.Length
+			&& role.Fatigue > 0 && role.Vital >= fatigue.clear_times_cost_vital[role.FatigueClearTimes])
+		{
+			int cost = fatigue.clear_times_cost_vital[role.FatigueClearTimes];
+			role.Vital -= cost;
+			role.Fatigue = 0;
+			role.FatigueClearTimes++;
+			server.SendGameData(link, VitalInfo(role, -cost, (byte)VITAL_REASON.REASON_REMOVE_FATIGUE));
+		}
+		server.SendGameData(link, FatigueInfo(role));
+	}
+
+	private static OctetsStreamLE Command(ushort id)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(id);
+		return os;
+	}
+
+	private static OctetsStreamLE ForceAttack(ServerRole role)
+	{
+		OctetsStreamLE os = Command(S2C_SET_FORCE_ATTACK_RE);
+		os.marshal(role.PkMask);
+		return os;
+	}
+
+	private static OctetsStreamLE PkValue(ServerRole role)
+	{
+		OctetsStreamLE os = Command(S2C_PK_VALUE_NOTIFY);
+		os.marshal(role.Id);
+		os.marshal(role.PkValue);
+		return os;
+	}
+
+	// UEGSS2CVitalInfo; no vitality is bought here, so times_today stays 0
+	private static OctetsStreamLE VitalInfo(ServerRole role, int delta, byte reason)
+	{
+		OctetsStreamLE os = Command(S2C_VITAL_INFO);
+		os.marshal(role.Vital);
+		os.marshal((short)0);
+		os.marshal(delta);
+		os.marshal(reason);
+		return os;
+	}
+
+	private static OctetsStreamLE FatigueInfo(ServerRole role)
+	{
+		OctetsStreamLE os = Command(S2C_FATIGUE_INFO);
+		os.marshal(role.Fatigue);
+		os.marshal(role.FatigueClearTimes);
+		return os;
+	}
+}
