@@ -20,4 +20,36 @@ public class MiscTests : ClientTest
         Do("click DlgQuitGame/BtnOK");
         Assert.Null(GameObject.Find("MainFramework"));
     }
+
+    // the settings tabs of the host window: the skill groups the robot casts are check boxes, the
+    // automation switches flip the game settings, the music switch the system settings
+    [Fact]
+    public void TheSettingsSwitchAutomationAndSound()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgGameSettingMain]");
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/1");
+        WaitFor("DlgGameSettingDetail/AOESkillBtn  checkbox [x]");
+
+        UEConfig config = UEGlobal.GetConfig();
+        Do("click DlgGameSettingDetail/AOESkillBtn");
+        Do("click DlgGameSettingDetail/autoRebornBtn");
+        string screen = WaitFor("DlgGameSettingDetail/AOESkillBtn  checkbox [ ]");
+        Assert.Contains("DlgGameSettingDetail/breakSkillBtn  checkbox [x]", screen);
+        Assert.False(config.GameSet.useAOESkill);
+        Assert.False(config.GameSet.autoReborn);
+        Do("click DlgGameSettingDetail/AOESkillBtn");
+        WaitFor("DlgGameSettingDetail/AOESkillBtn  checkbox [x]");
+        Assert.True(config.GameSet.useAOESkill);
+
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/0");
+        bool music = config.SysSet.MusicOpen;
+        WaitFor("DlgGameSetting/MusicCheck  checkbox " + (music ? "[x]" : "[ ]"));
+        Do("click DlgGameSetting/MusicCheck");
+        WaitFor("DlgGameSetting/MusicCheck  checkbox " + (music ? "[ ]" : "[x]"));
+        Assert.Equal(!music, config.SysSet.MusicOpen);
+    }
 }
