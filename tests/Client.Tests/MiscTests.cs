@@ -52,4 +52,33 @@ public class MiscTests : ClientTest
         WaitFor("DlgGameSetting/MusicCheck  checkbox " + (music ? "[ ]" : "[x]"));
         Assert.Equal(!music, config.SysSet.MusicOpen);
     }
+
+    // the other tab: the camera's view and the joystick's follow; without a channel SDK (this
+    // machine's platform) the account buttons have no account to act on
+    [Fact]
+    public void TheOtherSettingsSwitchTheViewAndTheJoystick()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgGameSettingMain]");
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgPushSetting]");
+
+        UEConfig config = UEGlobal.GetConfig();
+        bool follow = config.GameSet.joyStickFollow;
+        // both switch when the touch lifts
+        Do("press DlgPushSetting/Btn3DView");
+        Do("release DlgPushSetting/Btn3DView");
+        WaitFor("DlgMain/_curViewLabel  label \"2.5D\"");
+        Do("press DlgPushSetting/BtnJoyStickFollow");
+        Do("release DlgPushSetting/BtnJoyStickFollow");
+        RunFrames(1);
+        Assert.Equal(!follow, config.GameSet.joyStickFollow);
+
+        Do("click DlgPushSetting/BtnLogout");
+        RunFrames(5);
+        Assert.Equal(UEMainFrame.CLIENT_STATE.GAMEGAME, UEMainFrame.Get().ClientState);
+    }
 }
