@@ -28,7 +28,8 @@ public class MiscTests : ClientTest
     {
         EnterWorld("tester", "Hero");
         Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
+        // sharing a screenshot needs a channel SDK, which this machine's platform has not
+        Assert.DoesNotContain("DlgHostMain/TakePhoto", WaitFor("[DlgHostMain]"));
         Do("click DlgHostMain/_tabView/_uiGridBase/2");
         WaitFor("[DlgGameSettingMain]");
         Do("click DlgGameSettingMain/_tabView/_uiGridBase/1");
