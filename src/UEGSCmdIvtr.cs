@@ -1,8 +1,23 @@
 /// <summary>
-/// Handlers for inventory commands: equipment compose and decompose results.
+/// Handlers for inventory commands: the content of the host's packs, equipment compose and
+/// decompose results.
 /// </summary>
 public class UEGSCmdIvtr
 {
+    // the whole content of one pack, on entering and after each change
+    public static int On_GSCmd_IVTR_DATA(UEGSCmd gsCmd)
+    {
+        UEGSS2CIvtrData cmd = gsCmd as UEGSS2CIvtrData;
+        UEHostPackSet packSet = UEGlobal.GetHostPackSet();
+        if (packSet == null)
+        {
+            return 2;
+        }
+        packSet.ResetPack((IVTR_TYPE)cmd.where, cmd.size, cmd.items);
+        RefreshInventory();
+        return 0;
+    }
+
     //装备合成结果
     public static int On_GSCmd_EQUIP_COMPOSE(UEGSCmd gsCmd)
     {
@@ -52,6 +67,7 @@ public class UEGSCmdIvtr
         if (dlg != null)
         {
             dlg.UpdateShow();
+            dlg.RefreshItemNum();
         }
     }
 
@@ -63,6 +79,7 @@ public class UEGSCmdIvtr
             return;
         }
 
+        handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_S2C_IVTR_DATA, On_GSCmd_IVTR_DATA);
         handler.RegisterCmdHandler(147, On_GSCmd_EQUIP_COMPOSE);
         handler.RegisterCmdHandler(148, On_GSCmd_EQUIP_DECOMPOSE);
     }

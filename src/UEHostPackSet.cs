@@ -67,7 +67,12 @@ public class UEHostPackSet
             return IVTR_TYPE.IVTR_INVALID;
         }
         DATA_TYPE dt;
-        DATA_ESSENCE essence = dataMan.GetData(tid, ID_SPACE.ID_SPACE_ESSENCE, out dt) as DATA_ESSENCE;
+        return GetPackType(dataMan.GetData(tid, ID_SPACE.ID_SPACE_ESSENCE, out dt) as DATA_ESSENCE);
+    }
+
+    // the bag of an item record; IVTR_INVALID for none
+    public static IVTR_TYPE GetPackType(DATA_ESSENCE essence)
+    {
         if (essence == null)
         {
             return IVTR_TYPE.IVTR_INVALID;

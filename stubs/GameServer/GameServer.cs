@@ -366,6 +366,7 @@ public class GameServer : Manager
 			role.PosX = mSettings.StartX;
 			role.PosY = mSettings.StartY;
 			role.PosZ = mSettings.StartZ;
+			ServerItem.NewRole(role, mSettings);
 			link.Account.Roles.Add(role);
 			re.roleinfo = role.ToNetRoleInfo();
 		}

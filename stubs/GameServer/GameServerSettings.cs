@@ -1,5 +1,6 @@
 // Stand-in for the game server: its settings, read from settings.xml beside the program.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml;
@@ -13,6 +14,12 @@ public class GameServerSettings
 	public float StartX;
 	public float StartY;
 	public float StartZ;
+	// ITEM: a new role's money, cash, bound cash, opened bag slots and bag items (tid, count)
+	public long Money;
+	public long Cash;
+	public long BindCash;
+	public int BagSize;
+	public List<int[]> BagItems = new List<int[]>();
 
 	public static string DefaultPath()
 	{
@@ -39,6 +46,14 @@ public class GameServerSettings
 		settings.StartX = float.Parse(Read(root, "startX"), CultureInfo.InvariantCulture);
 		settings.StartY = float.Parse(Read(root, "startY"), CultureInfo.InvariantCulture);
 		settings.StartZ = float.Parse(Read(root, "startZ"), CultureInfo.InvariantCulture);
+		settings.Money = long.Parse(Read(root, "money"), CultureInfo.InvariantCulture);
+		settings.Cash = long.Parse(Read(root, "cash"), CultureInfo.InvariantCulture);
+		settings.BindCash = long.Parse(Read(root, "bindCash"), CultureInfo.InvariantCulture);
+		settings.BagSize = int.Parse(Read(root, "bagSize"), CultureInfo.InvariantCulture);
+		foreach (XmlElement item in root.GetElementsByTagName("BagItem"))
+		{
+			settings.BagItems.Add(new int[] { int.Parse(Read(item, "tid"), CultureInfo.InvariantCulture), int.Parse(Read(item, "count"), CultureInfo.InvariantCulture) });
+		}
 		return settings;
 	}
 
@@ -46,7 +61,7 @@ public class GameServerSettings
 	{
 		if (!element.HasAttribute(name))
 		{
-			throw new InvalidDataException("settings: GameServer has no " + name);
+			throw new InvalidDataException("settings: " + element.Name + " has no " + name);
 		}
 		return element.GetAttribute(name);
 	}

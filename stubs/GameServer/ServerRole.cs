@@ -27,6 +27,15 @@ public class ServerRole
 	public byte VipLevel;
 	public int CashAdd;			// cash charged in all, the VIP level's measure
 	public int VipGiftReceived;	// bit n: the gift of VIP level n is taken
+	// ITEM: money, cash, bound cash and the packs by IVTR_TYPE (null a free slot); what changed since sent
+	public long Money;
+	public long Cash;
+	public long BindCash;
+	public ServerIvtrItem[][] Packs = new ServerIvtrItem[(int)IVTR_TYPE.IVTR_NUMBER][];
+	public int PacksChanged;	// bit n: pack n changed
+	public long SentMoney = -1;
+	public long SentCash = -1;
+	public long SentBindCash = -1;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
@@ -34,6 +43,100 @@ public class ServerRole
 	public bool IsGone(int now)
 	{
 		return Status == STATUS_DELETING && now >= DeleteTime + DELETE_WAIT;
+	}
+
+	/// <summary>
+	/// How many of the template the carried packs (normal, equipment-item and minion bags) hold.
+	/// </summary>
+	public int CountItem(int tid)
+	{
+		int count = 0;
+		for (int p = (int)IVTR_TYPE.IVTR_NORMAL_PACK; p <= (int)IVTR_TYPE.IVTR_MINION_PACK; p++)
+		{
+			for (int i = 0; Packs[p] != null && i < Packs[p].Length; i++)
+			{
+				if (Packs[p][i] != null && Packs[p][i].Tid == (uint)tid)
+				{
+					count += Packs[p][i].Count;
+				}
+			}
+		}
+		return count;
+	}
+
+	/// <summary>
+	/// Takes that many of the template from the carried packs, last slots first; false, and nothing
+	/// taken, when they hold fewer.
+	/// </summary>
+	public bool TakeItem(int tid, int count)
+	{
+		if (count < 0 || CountItem(tid) < count)
+		{
+			return false;
+		}
+		for (int p = (int)IVTR_TYPE.IVTR_MINION_PACK; p >= (int)IVTR_TYPE.IVTR_NORMAL_PACK && count > 0; p--)
+		{
+			for (int i = Packs[p].Length - 1; i >= 0 && count > 0; i--)
+			{
+				ServerIvtrItem item = Packs[p][i];
+				if (item == null || item.Tid != (uint)tid)
+				{
+					continue;
+				}
+				int taken = System.Math.Min(count, item.Count);
+				item.Count -= taken;
+				count -= taken;
+				if (item.Count == 0)
+				{
+					Packs[p][i] = null;
+				}
+				PacksChanged |= 1 << p;
+			}
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// Adds that many of the template to the bag its kind goes to: onto its piles up to the pile
+	/// size, then into free slots; false, and nothing added, when there is no such template or no room.
+	/// </summary>
+	public bool AddItem(int tid, int count)
+	{
+		IVTR_TYPE type = ServerItem.PackOf((uint)tid);
+		if (type == IVTR_TYPE.IVTR_INVALID || count <= 0)
+		{
+			return false;
+		}
+		ServerIvtrItem[] pack = Packs[(int)type];
+		int pile = ServerItem.PileOf((uint)tid);
+		int room = 0;
+		for (int i = 0; i < pack.Length; i++)
+		{
+			room += pack[i] == null ? pile : pack[i].Tid == (uint)tid ? System.Math.Max(pile - pack[i].Count, 0) : 0;
+		}
+		if (room < count)
+		{
+			return false;
+		}
+		// the piles first, then free slots
+		for (int pass = 0; pass < 2; pass++)
+		{
+			for (int i = 0; i < pack.Length && count > 0; i++)
+			{
+				if (pass == 1 && pack[i] == null)
+				{
+					pack[i] = new ServerIvtrItem((uint)tid, 0);
+				}
+				if (pack[i] != null && pack[i].Tid == (uint)tid && pack[i].Count < pile)
+				{
+					int added = System.Math.Min(count, pile - pack[i].Count);
+					pack[i].Count += added;
+					count -= added;
+				}
+			}
+		}
+		PacksChanged |= 1 << (int)type;
+		return true;
 	}
 
 	public NetRoleInfo ToNetRoleInfo()
