@@ -1,5 +1,6 @@
 // Stand-in for the game server: its settings, read from settings.xml beside the program.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml;
@@ -18,6 +19,12 @@ public class GameServerSettings
 	public int PkValue;
 	public int Vital;
 	public int Fatigue;
+	// ITEM: a new role's money, cash, bound cash, opened bag slots and bag items (tid, count)
+	public long Money;
+	public long Cash;
+	public long BindCash;
+	public int BagSize;
+	public List<int[]> BagItems = new List<int[]>();
 
 	public static string DefaultPath()
 	{
@@ -48,6 +55,14 @@ public class GameServerSettings
 		settings.PkValue = int.Parse(Read(root, "pkValue"), CultureInfo.InvariantCulture);
 		settings.Vital = int.Parse(Read(root, "vital"), CultureInfo.InvariantCulture);
 		settings.Fatigue = int.Parse(Read(root, "fatigue"), CultureInfo.InvariantCulture);
+		settings.Money = long.Parse(Read(root, "money"), CultureInfo.InvariantCulture);
+		settings.Cash = long.Parse(Read(root, "cash"), CultureInfo.InvariantCulture);
+		settings.BindCash = long.Parse(Read(root, "bindCash"), CultureInfo.InvariantCulture);
+		settings.BagSize = int.Parse(Read(root, "bagSize"), CultureInfo.InvariantCulture);
+		foreach (XmlElement item in root.GetElementsByTagName("BagItem"))
+		{
+			settings.BagItems.Add(new int[] { int.Parse(Read(item, "tid"), CultureInfo.InvariantCulture), int.Parse(Read(item, "count"), CultureInfo.InvariantCulture) });
+		}
 		return settings;
 	}
 
@@ -55,7 +70,7 @@ public class GameServerSettings
 	{
 		if (!element.HasAttribute(name))
 		{
-			throw new InvalidDataException("settings: GameServer has no " + name);
+			throw new InvalidDataException("settings: " + element.Name + " has no " + name);
 		}
 		return element.GetAttribute(name);
 	}
