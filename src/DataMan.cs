@@ -251,7 +251,7 @@ public class DataMan
 		entries[entry.id] = entry;
 	}
 
-	static bool WriteValues(string line, BinaryWriter bw)
+	internal static bool WriteValues(string line, BinaryWriter bw)
 	{
 		int pos = 0;
 		while (pos < line.Length)

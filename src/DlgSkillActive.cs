@@ -24,6 +24,7 @@ public class DlgSkillActive : DlgPanel
     public DlgButton UpgradeBtn;
     public DlgButton UnlockBtn;
     public DlgButton OneKeyUnlockBtn;
+    public DlgButton OneKeyUpgradeBtn;
     public BranchEffect[] BranchEffects;
     public string LevelUpSound;
     public string UnlockSound;
@@ -38,6 +39,8 @@ public class DlgSkillActive : DlgPanel
         UnlockBtn.SetOnClickCallback(OnUnlockClick);
         if (OneKeyUnlockBtn != null)
             OneKeyUnlockBtn.SetOnClickCallback(OnOneKeyUnlockClick);
+        if (OneKeyUpgradeBtn != null)
+            OneKeyUpgradeBtn.SetOnClickCallback(OnOneKeyUpgradeClick);
     }
 
     public override void OnShow()
@@ -131,6 +134,40 @@ public class DlgSkillActive : DlgPanel
         if (UEGlobal.GetSkillRuneMan() == null || !UEGlobal.GetSkillRuneMan().UnlockSkills())
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("SKILL_NOTHING_TO_UNLOCK"), DlgTipMan.MessageType.ERROR, false);
+        }
+    }
+
+    /// <summary>
+    /// One key upgrades each button's skill (buttons 0-4, as UESkillRuneMan keeps their costs) as
+    /// many levels as the host's money and level allow, one learn command a level.
+    /// </summary>
+    private void OnOneKeyUpgradeClick()
+    {
+        UESkillRuneMan runeMan = UEGlobal.GetSkillRuneMan();
+        if (runeMan == null || UEGlobal.GetHostTreasure() == null)
+        {
+            return;
+        }
+        long money = UEGlobal.GetHostTreasure().Money;
+        bool sent = false;
+        for (int btn = 0; btn < 5; btn++)
+        {
+            int skillId = runeMan.GetDefaultSkillID(GetBranch(), btn);
+            if (skillId <= 0 || runeMan.IsSkillLocked(GetBranch(), skillId))
+            {
+                continue;
+            }
+            int levelInc = 0;
+            while (runeMan.GetSkillLevel(GetBranch(), skillId) + levelInc < UESkill.GetSkillLevelMax((uint)skillId)
+                && runeMan.UpgradeCostMoney(GetBranch(), btn, ref levelInc, ref money) == OneKeyUpgradeResult.Succeed)
+            {
+                UEC2SCmd.CmdLearnSkill(skillId, false, false);
+                sent = true;
+            }
+        }
+        if (!sent)
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetString("SKILL_NOTHING_TO_UPGRADE"), DlgTipMan.MessageType.ERROR, false);
         }
     }
 

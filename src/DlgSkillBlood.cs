@@ -3,7 +3,7 @@ using BelraVex;
 
 /// <summary>
 /// The bloodline skills: each stage's base skill and runes; picking one shows its texts and
-/// level, and unlocks or upgrades it.
+/// level, and unlocks or upgrades it, or puts a spare rune in place of the one its stage uses.
 /// </summary>
 public class DlgSkillBlood : DlgPanel
 {
@@ -13,6 +13,7 @@ public class DlgSkillBlood : DlgPanel
     public UILabel _desc;
     public UILabel _costLabel;
     public DlgButton UpgradeBtn;
+    public DlgButton SwitchBtn;
     public string _effectPath;
     public string LevelUpSound;
     public string UnlockSound;
@@ -24,6 +25,8 @@ public class DlgSkillBlood : DlgPanel
         base.OnInit();
         SkillView.Init(OnCreateSkillCell, OnSelectSkillCell);
         UpgradeBtn.SetOnClickCallback(OnUpgradeClick);
+        if (SwitchBtn != null)
+            SwitchBtn.SetOnClickCallback(OnSwitchClick);
     }
 
     public override void OnShow()
@@ -77,6 +80,28 @@ public class DlgSkillBlood : DlgPanel
         if (_costLabel != null)
             _costLabel.text = (skill.IsLocked() ? skill.GetUnlockCostMoney() : skill.GetUpgradeCostMoney()).ToString();
         UpgradeBtn.SetEnable(skill.IsLocked() ? skill.CanUnlock() : skill.CanUpgrade(), true);
+        if (SwitchBtn != null)
+            SwitchBtn.SetEnable(IsSpare(skill), true);
+    }
+
+    // A learnt rune that its stage does not use (UEGSS2CSpareBloodSkills)
+    private static bool IsSpare(UESkillBlood skill)
+    {
+        return skill.IsRune() && !skill.IsLocked() && !skill.Active;
+    }
+
+    private void OnSwitchClick()
+    {
+        UESkillBlood skill = GetSkill(mSelect);
+        UESkillBloodMan man = UEGlobal.GetSkillBloodMan();
+        if (skill == null || man == null || UEGlobal.GetSession() == null || !IsSpare(skill))
+        {
+            return;
+        }
+        UEGSC2SSwitchBloodSKill cmd = new UEGSC2SSwitchBloodSKill();
+        cmd.src = man.GetRelateRune((uint)skill.GetSkillID());
+        cmd.to = (uint)skill.GetSkillID();
+        UEGlobal.GetSession().SendGameData(cmd);
     }
 
     public void UpdateShow()

@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 using UnityEngine;
 
 /// <summary>
 /// The skill tables: one SKILL_ESSENCE (what a skill is and plays) and one SKILL_LEARN (what
-/// unlocking and each upgrade cost) a skill id, read on first use from Resources/Data/skill.bytes
-/// and skill_learn.bytes: int32 count, then the records in their load_data order. Strings are an
-/// int32 byte count and UTF-16LE bytes.
+/// unlocking and each upgrade cost) a skill id, read on first use from Resources/Data/skill.txt
+/// and skill_learn.txt: the count, then the records' values in their load_data order, written as
+/// DataMan writes a record's values (a string is "text", 16 UTF-16 characters).
 /// </summary>
 public partial class SkillExpTypes
 {
@@ -154,17 +153,28 @@ public partial class SkillExpTypes
     private static BinaryReader OpenTable(string path)
     {
         TextAsset asset = Resources.Load<TextAsset>(path);
-        if (asset == null || asset.bytes == null)
+        if (asset == null || asset.text == null)
         {
             BelraVex.UELogMan.LogError("SkillExpTypes: no skill table " + path, BelraVex.LoggerFile.LF_DEFAULT);
             return null;
         }
-        return new BinaryReader(new MemoryStream(asset.bytes));
+        MemoryStream values = new MemoryStream();
+        BinaryWriter bw = new BinaryWriter(values);
+        string[] lines = asset.text.Split('\n');
+        for (int i = 0; i < lines.Length; i++)
+        {
+            string line = lines[i].Trim();
+            if (line.Length > 0 && line[0] != '#' && !DataMan.WriteValues(line, bw))
+            {
+                BelraVex.UELogMan.LogError(path + " line " + (i + 1) + ": bad values", BelraVex.LoggerFile.LF_DEFAULT);
+                return null;
+            }
+        }
+        return new BinaryReader(new MemoryStream(values.ToArray()));
     }
 
     private static string ReadString(BinaryReader br)
     {
-        int len = br.ReadInt32();
-        return len > 0 ? Encoding.Unicode.GetString(br.ReadBytes(len)) : string.Empty;
+        return CommonUtility.ReadUnicodeString(br, 16);
     }
 }

@@ -360,7 +360,7 @@ public class GameServer : Manager
 			role.Name = name;
 			role.Gender = create.roleinfo.gender;
 			role.Prof = create.roleinfo.prof;
-			role.Level = 1;
+			role.Level = mSettings.StartLevel;
 			role.CreateTime = now;
 			role.InstanceId = mSettings.StartInstance;
 			role.PosX = mSettings.StartX;

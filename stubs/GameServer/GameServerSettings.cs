@@ -20,6 +20,9 @@ public class GameServerSettings
 	public long BindCash;
 	public int BagSize;
 	public List<int[]> BagItems = new List<int[]>();
+	// SKILL: a new role's level and skills
+	public int StartLevel;
+	public string StartSkills;		// a new role's skills: "id:level id:level"
 
 	public static string DefaultPath()
 	{
@@ -54,6 +57,8 @@ public class GameServerSettings
 		{
 			settings.BagItems.Add(new int[] { int.Parse(Read(item, "tid"), CultureInfo.InvariantCulture), int.Parse(Read(item, "count"), CultureInfo.InvariantCulture) });
 		}
+		settings.StartLevel = int.Parse(Read(root, "startLevel"), CultureInfo.InvariantCulture);
+		settings.StartSkills = Read(root, "startSkills");
 		return settings;
 	}
 

@@ -60,7 +60,7 @@ public class ServerGameData
 	// the commands of the feature parts, each answered by its own Server<Part> file; true when one took it
 	private static bool OnPartCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
-		return ServerItem.OnCommand(server, link, id, data);
+		return ServerItem.OnCommand(server, link, id, data) || ServerSkill.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -175,11 +175,7 @@ public class ServerGameData
 
 		server.SendGameData(link, OwnExtProp());
 
-		// UEGSS2CHostSkillData: a new role has learned no skill yet
-		OctetsStreamLE skills = new OctetsStreamLE();
-		skills.marshal(S2C_HOST_SKILL_DATA);
-		skills.marshal(0);
-		server.SendGameData(link, skills);
+		server.SendGameData(link, ServerSkill.HostSkillData(server, role));
 
 		OctetsStreamLE enter = Command(S2C_PLAYER_ENTER_WORLD);
 		MarshalPlayerInfo(enter, role);
@@ -193,6 +189,7 @@ public class ServerGameData
 	private static void EnterParts(GameServer server, ServerLink link)
 	{
 		ServerItem.EnterWorld(server, link);
+		ServerSkill.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -1,4 +1,5 @@
 // Stand-in for the game server: one role of an account and the state the jobs read and change.
+using System.Collections.Generic;
 using GNET.Common;
 using GNET.Rpcdata;
 
@@ -36,6 +37,10 @@ public class ServerRole
 	public long SentMoney = -1;
 	public long SentCash = -1;
 	public long SentBindCash = -1;
+	// SKILL
+	public int Branch;						// the profession branch whose skill page is in use
+	public Dictionary<int, int> Skills;		// learnt skill id -> level; the settings' start skills from the first entering
+	public List<int> SpareBloodSkills = new List<int>();	// learnt bloodline runes that their stage does not use
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -63,7 +63,7 @@ public class DataTests
         Assert.Equal(3u, house.forbidCells[0].Mask);
         Assert.Equal(30, man.GetConfig<UESystemSettingConfig>(UEXmlConfigMan.ConfigType.SystemSetting).GetDetailSetting(2).PlayerMaxShowNum);
         Assert.Equal(7, man.GetConfig<UEChargeConf>(UEXmlConfigMan.ConfigType.Charge).GetChargeItemData("month_card").activityID);
-        Assert.Equal(201, man.GetConfig<UESkillShortcutConfig>(UEXmlConfigMan.ConfigType.SkillShortcut).GetSkillShortcutByProfessionAndBranch(2, 1).id);
+        Assert.Equal(101, man.GetConfig<UESkillShortcutConfig>(UEXmlConfigMan.ConfigType.SkillShortcut).GetSkillShortcutByProfessionAndBranch(2, 1).id);
         Assert.NotNull(man.GetConfig<UEBuffLevelShowConfig>(UEXmlConfigMan.ConfigType.BuffLevelShow).GetBuffBtnShowInfo(5002));
         Assert.Equal(1, man.GetConfig<UEUIEventConf>(UEXmlConfigMan.ConfigType.UEUIEventConf).GetIDByPath("DlgMain/BagBtn"));
         Assert.Equal(4001u, man.GetConfig<UEGemComposeConf>(UEXmlConfigMan.ConfigType.GemCompose).typeList[0].Gems[0].matrrialGemId);

@@ -140,7 +140,7 @@ public class GameServerTests : IDisposable
         Assert.Equal("Alice", roles[0].name.getString("UNICODE"));
         Assert.Equal(1, roles[0].gender);
         Assert.Equal(2, roles[0].prof);
-        Assert.Equal(1, roles[0].level);
+        Assert.Equal(mServer.Settings.StartLevel, roles[0].level);
         Assert.Equal(0, roles[0].status);
     }
 
