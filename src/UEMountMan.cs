@@ -212,12 +212,21 @@ public class UEMountMan
         {
             return;
         }
+        // a closed row's star is the stage that opens it (DlgMountStarCell shows it so)
+        List<Mount_UnActiveInfo> opening = hostMount.GetUnActiveList(mountID);
         for (int i = 0; i < conf.attrs.Length; i++)
         {
             MountStarCell cell = new MountStarCell();
             cell.index = i;
             cell.isActive = conf.attrs[i].is_open_attr > 0;
             cell.star = info != null && info.MountStarLevels != null && i < info.MountStarLevels.Length ? info.MountStarLevels[i] : 0;
+            for (int j = 0; !cell.isActive && opening != null && j < opening.Count; j++)
+            {
+                if (opening[j].index == i)
+                {
+                    cell.star = opening[j].activeStage;
+                }
+            }
             cell.addvalue = conf.attrs[i].incr_attr_each_up;
             cell.value = conf.attrs[i].attr_base + conf.attrs[i].incr_attr_each_up * cell.star;
             mStarsCells.Add(cell);

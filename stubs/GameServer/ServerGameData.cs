@@ -60,7 +60,7 @@ public class ServerGameData
 	// the commands of the feature parts, each answered by its own Server<Part> file; true when one took it
 	private static bool OnPartCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
-		return ServerItem.OnCommand(server, link, id, data);
+		return ServerItem.OnCommand(server, link, id, data) || ServerMount.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -193,6 +193,7 @@ public class ServerGameData
 	private static void EnterParts(GameServer server, ServerLink link)
 	{
 		ServerItem.EnterWorld(server, link);
+		ServerMount.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -1,4 +1,5 @@
 // Stand-in for the game server: one role of an account and the state the jobs read and change.
+using System.Collections.Generic;
 using GNET.Common;
 using GNET.Rpcdata;
 
@@ -36,6 +37,11 @@ public class ServerRole
 	public long SentMoney = -1;
 	public long SentCash = -1;
 	public long SentBindCash = -1;
+	// MOUNT: the unlocked mounts, the one ridden out and the one ridden now (0: none), the lent mounts' ends (server seconds)
+	public List<ServerMount.Mount> Mounts = new List<ServerMount.Mount>();
+	public int ActiveMount;
+	public int RidingMount;
+	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
