@@ -48,6 +48,11 @@ public class ServerRole
 	public int Branch;						// the profession branch whose skill page is in use
 	public Dictionary<int, int> Skills;		// learnt skill id -> level; the settings' start skills from the first entering
 	public List<int> SpareBloodSkills = new List<int>();	// learnt bloodline runes that their stage does not use
+	// MOUNT: the unlocked mounts, the one ridden out and the one ridden now (0: none), the lent mounts' ends (server seconds)
+	public List<ServerMount.Mount> Mounts = new List<ServerMount.Mount>();
+	public int ActiveMount;
+	public int RidingMount;
+	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
