@@ -46,9 +46,9 @@ public class UEHostWing
                 WingInfo.UnLock unlock = new WingInfo.UnLock();
                 unlock.id       = cmd.Info[i].tid;
                 unlock.stage    = cmd.Info[i].stage;
-                // Stage 2 marks a fully broken-through wing; any lower stage starts in BREAK and
-                // may be dropped back to UPGRADE elsewhere only by other replies.
-                unlock.state    = (cmd.Info[i].stage == 2 ? WING_STATE.WING_STATE_OK : WING_STATE.WING_STATE_BREAK);
+                // Stage 2 marks a fully broken-through wing; any lower stage is still trained
+                // (the loop below moves a full one on to BREAK).
+                unlock.state    = (cmd.Info[i].stage == 2 ? WING_STATE.WING_STATE_OK : WING_STATE.WING_STATE_UPGRADE);
                 unlock.attrValue = new int[10];
 
                 //  获取升级配置
@@ -351,12 +351,12 @@ public class UEHostWing
             WingInfo.UnLock info = new WingInfo.UnLock();
             info.id = cmd.wingID;
             info.state = WING_STATE.WING_STATE_OK;
+            info.stage = cmd.level;
             info.attrValue = new int[10];
+            WING_UPGRADE_CONFIG tmpConfig = GetUpgradeConfigByID((int)cmd.wingID);
             for (int i = 0; i < 10; i++)
             {
-                // On success the raw sub levels are stored without the per-level increment, unlike
-                // every other path that fills attrValue.
-                info.attrValue[i] = cmd.sub_level[i];
+                info.attrValue[i] = cmd.sub_level[i] * tmpConfig.attr_item[i].incr_attr_each_up;
             }
             info.bless = cmd.bless;
 

@@ -159,7 +159,7 @@ public class GameServer : Manager
 	}
 
 	// the other links whose roles are in the world of that link's instance
-	private List<ServerLink> OthersInWorld(ServerLink link)
+	public List<ServerLink> OthersInWorld(ServerLink link)
 	{
 		List<ServerLink> others = new List<ServerLink>();
 		foreach (ServerLink other in mLinks.Values)

@@ -1,4 +1,5 @@
 // Stand-in for the game server: one role of an account and the state the jobs read and change.
+using System.Collections.Generic;
 using GNET.Common;
 using GNET.Rpcdata;
 
@@ -27,6 +28,10 @@ public class ServerRole
 	public byte VipLevel;
 	public int CashAdd;			// cash charged in all, the VIP level's measure
 	public int VipGiftReceived;	// bit n: the gift of VIP level n is taken
+	// WING
+	public List<ServerWing.Wing> Wings = new List<ServerWing.Wing>();
+	public int WingId;			// the worn wing, 0 none
+	public Dictionary<int, int> WingTimeLimits = new Dictionary<int, int>();	// time-limited wing -> when its time ends (0 ended)
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
