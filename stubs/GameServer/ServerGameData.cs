@@ -63,7 +63,8 @@ public class ServerGameData
 		return ServerItem.OnCommand(server, link, id, data)
 			|| ServerHud.OnCommand(server, link, id, data)
 			|| ServerSkill.OnCommand(server, link, id, data)
-			|| ServerMount.OnCommand(server, link, id, data);
+			|| ServerMount.OnCommand(server, link, id, data)
+			|| ServerWing.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -195,6 +196,7 @@ public class ServerGameData
 		ServerHud.EnterWorld(server, link);
 		ServerSkill.EnterWorld(server, link);
 		ServerMount.EnterWorld(server, link);
+		ServerWing.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -53,6 +53,10 @@ public class ServerRole
 	public int ActiveMount;
 	public int RidingMount;
 	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
+	// WING
+	public List<ServerWing.Wing> Wings = new List<ServerWing.Wing>();
+	public int WingId;			// the worn wing, 0 none
+	public Dictionary<int, int> WingTimeLimits = new Dictionary<int, int>();	// time-limited wing -> when its time ends (0 ended)
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
