@@ -27,6 +27,9 @@ public class ServerRole
 	public byte VipLevel;
 	public int CashAdd;			// cash charged in all, the VIP level's measure
 	public int VipGiftReceived;	// bit n: the gift of VIP level n is taken
+	// HORCRUX: the unlocked artifacts and the one shown as the weapon (0 for none)
+	public System.Collections.Generic.List<ServerHorcrux.Artifact> Horcruxes = new System.Collections.Generic.List<ServerHorcrux.Artifact>();
+	public uint ActiveHorcrux;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -1,0 +1,67 @@
+using System;
+using Xunit;
+
+// The artifact page (DlgMainMenu -> DlgMinionMain's fourth tab -> DlgHorcrux) against the game
+// server stand-in: the role's artifacts sent on entering, and each command answered from them.
+public class HorcruxTests : ClientTest
+{
+    // logs in, creates the role, gives it what the test sets on the server, enters and opens the artifact page
+    private void OpenHorcrux(Action<ServerRole> setUp)
+    {
+        Do("type DlgLogin/_account tester");
+        Do("type DlgLogin/_password secret");
+        Do("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+        Do("type DlgCreateRole/_nameInput Hero");
+        Do("click DlgCreateRole/_createBtn");
+        WaitFor("[DlgSelectRole]");
+        setUp(ServerRole("tester"));
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_minionButton");
+        WaitFor("[DlgMinionMain]");
+        Do("click DlgMinionMain/_gridViewTab/_uiGridBase/3");
+        WaitFor("[DlgHorcrux]");
+    }
+
+    private static ServerHorcrux.Artifact Artifact(uint id, int stage, params byte[] stars)
+    {
+        ServerHorcrux.Artifact a = new ServerHorcrux.Artifact();
+        a.Id = id;
+        a.Stage = stage;
+        Array.Copy(stars, a.Stars, stars.Length);
+        return a;
+    }
+
+    [Fact]
+    public void TheArtifactsSentOnEnteringShowWithTheirStageAttributesAndConditions()
+    {
+        OpenHorcrux(delegate(ServerRole role)
+        {
+            role.Horcruxes.Add(Artifact(34001, 2, 1, 0, 2));
+            role.ActiveHorcrux = 34001;
+        });
+
+        string screen = WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockLVLabel  label \"Lv.2\"");
+        Assert.Contains("DlgHorcrux/HorcruxNameLabel  label \"Flame Blade\"", screen);
+        // stage 2: attack at 1 star of 10 a star, hp at 2 of 40 a star, then defence (opened at stage 2) with none
+        Assert.Contains("UpgradeChild/AttrView/_uiGridBase/0/AttrNumLabel  label \"+10\"", screen);
+        Assert.Contains("UpgradeChild/AttrView/_uiGridBase/1/AttrNumLabel  label \"+80\"", screen);
+        Assert.Contains("UpgradeChild/AttrView/_uiGridBase/2/AttrNumLabel  label \"+0\"", screen);
+        Assert.Contains("DlgHorcrux/UpgradeChild/UnActiveBtn  button", screen);
+        Assert.DoesNotContain("DlgHorcrux/LockChild", screen);
+        Assert.Equal(34001u, UEGlobal.GetHostPlayer().HorcruxId);
+
+        // a locked one shows what unlocking asks, a task among them
+        Do("click DlgHorcrux/HorScrollView/_uiGridBase/2");
+        screen = WaitFor("DlgHorcrux/HorcruxNameLabel  label \"Storm Orb\"");
+        Assert.Contains("LockChild/ConditionView/_uiGridBase/0/NumLabel  label \"0/5\"", screen);
+        Assert.Contains("LockChild/ConditionView/_uiGridBase/1/DescLabel  label \"Finish the Trial of Storms\"", screen);
+        Assert.DoesNotContain("DlgHorcrux/LockChild/UnlockBtn", screen);
+
+        Do("click DlgHorcrux/HelpBtn");
+        WaitFor("[DlgHorcruxHelp]");
+    }
+}
