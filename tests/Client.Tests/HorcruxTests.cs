@@ -64,4 +64,38 @@ public class HorcruxTests : ClientTest
         Do("click DlgHorcrux/HelpBtn");
         WaitFor("[DlgHorcruxHelp]");
     }
+
+    [Fact]
+    public void ActivateShowsAnArtifactAtItsActiveStageAsTheWeaponAndPutsItAway()
+    {
+        OpenHorcrux(delegate(ServerRole role)
+        {
+            role.Horcruxes.Add(Artifact(34001, 1));
+            role.Horcruxes.Add(Artifact(34002, 1));
+            role.Horcruxes.Add(Artifact(34003, 1));
+        });
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+
+        Do("click DlgHorcrux/UpgradeChild/ActiveBtn");
+        WaitFor("DlgHorcrux/UpgradeChild/UnActiveBtn  button");
+        Assert.Equal(34001u, host.HorcruxId);
+        Assert.Equal(34001u, ServerRole("tester").ActiveHorcrux);
+
+        // another one takes its place
+        Do("click DlgHorcrux/HorScrollView/_uiGridBase/2");
+        WaitFor("DlgHorcrux/HorcruxNameLabel  label \"Storm Orb\"");
+        Do("click DlgHorcrux/UpgradeChild/ActiveBtn");
+        RunUntil(delegate() { return host.HorcruxId == 34003; });
+        Do("click DlgHorcrux/UpgradeChild/UnActiveBtn");
+        RunUntil(delegate() { return host.HorcruxId == 0; });
+
+        // the Frost Bow shows from stage 2: the page offers no button, and the server refuses it
+        Do("click DlgHorcrux/HorScrollView/_uiGridBase/1");
+        string screen = WaitFor("DlgHorcrux/HorcruxNameLabel  label \"Frost Bow\"");
+        Assert.DoesNotContain("DlgHorcrux/UpgradeChild/ActiveBtn", screen);
+        UEC2SCmd.HorcruxActive(34002, true);
+        UEC2SCmd.HorcruxActive(34001, true);
+        RunUntil(delegate() { return host.HorcruxId == 34001; });
+        Assert.Equal(34001u, ServerRole("tester").ActiveHorcrux);
+    }
 }
