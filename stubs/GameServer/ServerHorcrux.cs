@@ -36,11 +36,21 @@ public class ServerHorcrux
 
 	private static DataMan sData;
 	private static readonly object sDataLocker = new object();
+	private static readonly Random sRandom = new Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
 		switch (id)
 		{
+			case C2S_HORCRUX_UNLOCK:
+				OnUnlock(server, link, data.unmarshal_uint());
+				return true;
+			case C2S_HORCRUX_UPGRADE:
+				OnUpgrade(server, link, data.unmarshal_uint());
+				return true;
+			case C2S_HORCRUX_BREAK:
+				OnBreak(server, link, data.unmarshal_uint());
+				return true;
 			case C2S_HORCRUX_ACTIVE:
 				uint horcruxId = data.unmarshal_uint();
 				OnActive(server, link, horcruxId, data.unmarshal_byte());
@@ -68,6 +78,162 @@ public class ServerHorcrux
 		}
 		os.marshal(role.ActiveHorcrux);
 		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// The conditions of UEHostHorcrux.GetUnlockCondition: the config's items (taken on unlocking),
+	/// its tasks and a number of unlocked artifacts at their active stage. The client reads no
+	/// refusal: a refused request is not answered.
+	/// </summary>
+	private static void OnUnlock(GameServer server, ServerLink link, uint id)
+	{
+		ServerRole role = link.Role;
+		HORCRUX_CONFIG config = Config(id);
+		if (config == null || Find(role, id) != null)
+		{
+			return;
+		}
+		for (int i = 0; i < config.unlockItems.Length; i++)
+		{
+			if (config.unlockItems[i].unlock_req_item_tid > 0 && role.CountItem((int)config.unlockItems[i].unlock_req_item_tid) < config.unlockItems[i].unlock_req_item_num)
+			{
+				return;
+			}
+		}
+		for (int i = 0; i < config.unlockTasks.Length; i++)
+		{
+			// the stand-in keeps no tasks (no command of the first commit tells the client of one): a task is never done
+			if (config.unlockTasks[i].unlock_taskId > 0 && config.unlockTasks[i].task_num > 0)
+			{
+				return;
+			}
+		}
+		int activeCount = 0;
+		for (int i = 0; i < role.Horcruxes.Count; i++)
+		{
+			HORCRUX_CONFIG other = Config(role.Horcruxes[i].Id);
+			if (other != null && role.Horcruxes[i].Stage >= other.activeStage)
+			{
+				activeCount++;
+			}
+		}
+		if (activeCount < config.unlock_req_horcrux_num)
+		{
+			return;
+		}
+		for (int i = 0; i < config.unlockItems.Length; i++)
+		{
+			if (config.unlockItems[i].unlock_req_item_tid > 0)
+			{
+				role.TakeItem((int)config.unlockItems[i].unlock_req_item_tid, (int)config.unlockItems[i].unlock_req_item_num);
+			}
+		}
+		Artifact a = new Artifact();
+		a.Id = id;
+		role.Horcruxes.Add(a);
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_HORCRUX_UNLOCK_RE);
+		os.marshal(id);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// One star more on an open attribute of the stage that has fewer than its limit (the one with
+	/// the fewest first), for the stage's gold and items. A full stage is broken through instead.
+	/// </summary>
+	private static void OnUpgrade(GameServer server, ServerLink link, uint id)
+	{
+		ServerRole role = link.Role;
+		Artifact a = Find(role, id);
+		HORCRUX_STAGE_CONFIG stage = a != null ? StageConfig(id, a.Stage) : null;
+		if (stage == null)
+		{
+			return;
+		}
+		int slot = -1;
+		for (int i = 0; i < stage.atr_items.Length; i++)
+		{
+			if (stage.atr_items[i].is_open && a.Stars[i] < stage.atr_items[i].upper_limit && (slot < 0 || a.Stars[i] < a.Stars[slot]))
+			{
+				slot = i;
+			}
+		}
+		if (slot < 0 || !Pay(role, stage.up_need_glod, stage.up_need_item_id, stage.up_need_item_num))
+		{
+			return;
+		}
+		a.Stars[slot]++;
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_HORCRUX_UPGRADE);
+		os.marshal(id);
+		MarshalStars(os, a);
+		os.marshal(slot);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// A stage whose open attributes are full and that can break (UnlockHorInfo.GetStageType) is
+	/// tried for its money and items at the role's level (a role here has no fight power): it
+	/// succeeds with the stage's ratio plus the blessing, to the next stage with no stars;
+	/// a failure adds a blessing between the stage's limits (hundredths), up to its top.
+	/// </summary>
+	private static void OnBreak(GameServer server, ServerLink link, uint id)
+	{
+		ServerRole role = link.Role;
+		Artifact a = Find(role, id);
+		HORCRUX_STAGE_CONFIG stage = a != null ? StageConfig(id, a.Stage) : null;
+		if (stage == null || !stage.can_break || StageConfig(id, a.Stage + 1) == null
+			|| stage.break_next_req_level > role.Level || stage.break_next_req_power > 0)
+		{
+			return;
+		}
+		for (int i = 0; i < stage.atr_items.Length; i++)
+		{
+			if (stage.atr_items[i].is_open && a.Stars[i] < stage.atr_items[i].upper_limit)
+			{
+				return;
+			}
+		}
+		if (!Pay(role, stage.break_next_need_money, stage.break_next_need_item_id, stage.break_next_need_item_num))
+		{
+			return;
+		}
+		bool success;
+		lock (sRandom)
+		{
+			success = sRandom.NextDouble() < stage.break_success_ratio + a.Bless;
+			if (success)
+			{
+				a.Stage++;
+				Array.Clear(a.Stars, 0, a.Stars.Length);
+				a.Bless = 0;
+			}
+			else
+			{
+				int bless = sRandom.Next(stage.break_failed_get_bless_downlimit, stage.break_failed_get_bless_uplimit + 1);
+				a.Bless = Math.Min(a.Bless + bless / 100f, stage.break_bless_top / 100f);
+			}
+		}
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_HORCRUX_BREAK);
+		os.marshal(id);
+		MarshalStars(os, a);
+		os.marshal(a.Bless);
+		os.marshal(a.Stage);
+		os.marshal(success ? 0 : 1);
+		server.SendGameData(link, os);
+	}
+
+	// takes the money and the items when the role has both
+	private static bool Pay(ServerRole role, long money, uint itemId, int itemCount)
+	{
+		if (role.Money < money || role.CountItem((int)itemId) < itemCount)
+		{
+			return false;
+		}
+		role.Money -= money;
+		role.TakeItem((int)itemId, itemCount);
+		return true;
 	}
 
 	/// <summary>
@@ -136,6 +302,18 @@ public class ServerHorcrux
 	{
 		DATA_TYPE type;
 		return id != 0 ? Data().GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type) as HORCRUX_CONFIG : null;
+	}
+
+	// stages count from 1
+	private static HORCRUX_STAGE_CONFIG StageConfig(uint id, int stage)
+	{
+		HORCRUX_CONFIG config = Config(id);
+		if (config == null || stage < 1 || stage > config.maxStage || stage > config.horcruxStageIds.Length)
+		{
+			return null;
+		}
+		DATA_TYPE type;
+		return Data().GetData(config.horcruxStageIds[stage - 1], ID_SPACE.ID_SPACE_CONFIG, out type) as HORCRUX_STAGE_CONFIG;
 	}
 
 	private static OctetsStreamLE Command(ushort id)

@@ -54,10 +54,10 @@ public class HorcruxTests : ClientTest
         Assert.DoesNotContain("DlgHorcrux/LockChild", screen);
         Assert.Equal(34001u, UEGlobal.GetHostPlayer().HorcruxId);
 
-        // a locked one shows what unlocking asks, a task among them
+        // a locked one shows what unlocking asks: the shards are there, the task is not done
         Do("click DlgHorcrux/HorScrollView/_uiGridBase/2");
         screen = WaitFor("DlgHorcrux/HorcruxNameLabel  label \"Storm Orb\"");
-        Assert.Contains("LockChild/ConditionView/_uiGridBase/0/NumLabel  label \"0/5\"", screen);
+        Assert.Contains("LockChild/ConditionView/_uiGridBase/0/NumLabel  label \"5/5\"", screen);
         Assert.Contains("LockChild/ConditionView/_uiGridBase/1/DescLabel  label \"Finish the Trial of Storms\"", screen);
         Assert.DoesNotContain("DlgHorcrux/LockChild/UnlockBtn", screen);
 
@@ -97,5 +97,39 @@ public class HorcruxTests : ClientTest
         UEC2SCmd.HorcruxActive(34001, true);
         RunUntil(delegate() { return host.HorcruxId == 34001; });
         Assert.Equal(34001u, ServerRole("tester").ActiveHorcrux);
+    }
+
+    [Fact]
+    public void UnlockTakesTheConditionsItemsAndRefusesWhatTheRoleLacks()
+    {
+        OpenHorcrux(delegate(ServerRole role) { });
+        ServerRole server = ServerRole("tester");
+        UEHostHorcrux horcrux = UEGlobal.GetHostHorcruxMan();
+
+        // the new role's 5 shards: 2 for the Flame Blade, then 3 for the Frost Bow, which asks for one artifact first
+        string screen = Screen();
+        Assert.Contains("LockChild/ConditionView/_uiGridBase/0/NumLabel  label \"5/2\"", screen);
+        Do("click DlgHorcrux/LockChild/UnlockBtn");
+        WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockLVLabel  label \"Lv.1\"");
+        Do("click DlgHorcrux/HorScrollView/_uiGridBase/1");
+        screen = WaitFor("LockChild/ConditionView/_uiGridBase/1/NumLabel  label \"1/1\"");
+        Assert.Contains("LockChild/ConditionView/_uiGridBase/0/NumLabel  label \"3/3\"", screen);
+        Do("click DlgHorcrux/LockChild/UnlockBtn");
+        WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/1/UnlockLVLabel  label \"Lv.1\"");
+        Assert.Equal(0, server.CountItem(34101));
+        RunUntil(delegate() { return UEGlobal.GetHostPackSet().GetItemNum(34101) == 0; });
+
+        // the Storm Orb also asks for a task, which the role hasn't done; with too few shards the page offers no button
+        Do("click DlgHorcrux/HorScrollView/_uiGridBase/2");
+        screen = WaitFor("LockChild/ConditionView/_uiGridBase/1/DescLabel  label \"Finish the Trial of Storms\"");
+        Assert.DoesNotContain("DlgHorcrux/LockChild/UnlockBtn", screen);
+        server.AddItem(34101, 5);
+        UEC2SCmd.HorcruxUnlock(34003);
+        UEC2SCmd.HorcruxUnlock(34001);
+        UEC2SCmd.HorcruxActive(34001, true);
+        RunUntil(delegate() { return UEGlobal.GetHostPlayer().HorcruxId == 34001; });
+        Assert.Null(horcrux.GetUnlockHorInfoById(34003));
+        Assert.Equal(2, server.Horcruxes.Count);
+        Assert.Equal(5, server.CountItem(34101));
     }
 }
