@@ -132,4 +132,38 @@ public class HorcruxTests : ClientTest
         Assert.Equal(2, server.Horcruxes.Count);
         Assert.Equal(5, server.CountItem(34101));
     }
+
+    [Fact]
+    public void UpgradeAddsAStarForTheStagesGoldAndEssenceAndRefusesWhenShort()
+    {
+        OpenHorcrux(delegate(ServerRole role)
+        {
+            role.Horcruxes.Add(Artifact(34001, 1));
+            role.Horcruxes.Add(Artifact(34002, 1));
+        });
+        ServerRole server = ServerRole("tester");
+
+        // the Flame Blade's stage 1: 100 gold and an essence a star, attack first, then hp
+        Do("click DlgHorcrux/UpgradeChild/UpgradeBtn");
+        string screen = WaitFor("UpgradeChild/AttrView/_uiGridBase/0/AttrNumLabel  label \"+10\"");
+        Assert.Contains("UpgradeChild/AttrView/_uiGridBase/1/AttrNumLabel  label \"+0\"", screen);
+        Assert.Equal(49900, server.Money);
+        Assert.Equal(5, server.CountItem(34102));
+        WaitFor("DlgHorcrux/UpgradeChild/ItemNumLabel  label \"5/1\"");
+        Do("click DlgHorcrux/UpgradeChild/UpgradeBtn");
+        // both full: the stage breaks through next
+        WaitFor("DlgHorcrux/BreakChild/BreakBtn  button");
+        Assert.Equal(new byte[] { 1, 0, 1, 0, 0, 0, 0, 0 }, server.Horcruxes[0].Stars);
+
+        // the Frost Bow: the server no longer has the essence the client still shows, and refuses
+        Do("click DlgHorcrux/HorScrollView/_uiGridBase/1");
+        WaitFor("DlgHorcrux/HorcruxNameLabel  label \"Frost Bow\"");
+        server.TakeItem(34102, 4);
+        Do("click DlgHorcrux/UpgradeChild/UpgradeBtn");
+        UEC2SCmd.HorcruxActive(34001, true);
+        RunUntil(delegate() { return UEGlobal.GetHostPlayer().HorcruxId == 34001; });
+        Assert.Equal(0, server.Horcruxes[1].Stars[5]);
+        Assert.Equal(49800, server.Money);
+        Assert.Equal(0, UEGlobal.GetHostHorcruxMan().GetUnlockHorInfoById(34002).HorcruxStars[5]);
+    }
 }
