@@ -166,4 +166,47 @@ public class HorcruxTests : ClientTest
         Assert.Equal(49800, server.Money);
         Assert.Equal(0, UEGlobal.GetHostHorcruxMan().GetUnlockHorInfoById(34002).HorcruxStars[5]);
     }
+
+    [Fact]
+    public void BreakMovesAFullStageOnAtItsRatioAndBlessingAndRefusesWhenShort()
+    {
+        OpenHorcrux(delegate(ServerRole role)
+        {
+            role.Horcruxes.Add(Artifact(34001, 1, 1, 0, 1));
+            role.Horcruxes.Add(Artifact(34002, 1, 0, 0, 0, 0, 0, 1));
+        });
+        ServerRole server = ServerRole("tester");
+
+        // the Flame Blade's stage 1 always breaks through: stage 2, its stars to fill again
+        WaitFor("DlgHorcrux/BreakChild/ProbabilityLabel  label \"Success chance 100%\"");
+        Do("click DlgHorcrux/BreakChild/BreakBtn");
+        string screen = WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockLVLabel  label \"Lv.2\"");
+        Assert.Contains("Breakthrough succeeded", screen);
+        Assert.Contains("DlgHorcrux/UpgradeChild/UpgradeBtn  button", screen);
+        Assert.Equal(0, server.Horcruxes[0].Stars[0]);
+        Assert.Equal(49800, server.Money);
+        Assert.Equal(1, server.CountItem(34103));
+
+        // the Frost Bow's never does by its ratio alone: a failure blesses it to 100%
+        Do("click DlgHorcrux/HorScrollView/_uiGridBase/1");
+        WaitFor("DlgHorcrux/BreakChild/ProbabilityLabel  label \"Success chance 0%\"");
+        Do("click DlgHorcrux/BreakChild/BreakBtn");
+        screen = WaitFor("DlgHorcrux/BreakChild/ProbabilityLabel  label \"Success chance 100%\"");
+        Assert.Contains("Breakthrough failed; your blessing grows", screen);
+        Assert.Equal(1, server.Horcruxes[1].Stage);
+        Assert.Equal(1f, server.Horcruxes[1].Bless);
+
+        // no stone left: the page refuses and offers to buy one; the server refuses too
+        screen = WaitFor("DlgHorcrux/BreakChild/ItemNumLabel  label \"0/1\"");
+        Assert.Contains("DlgHorcrux/BreakChild/BuyBtn  button", screen);
+        Do("click DlgHorcrux/BreakChild/BreakBtn");
+        WaitFor("Not enough materials to break through");
+        UEC2SCmd.HorcruxBreak(34002);
+        UEC2SCmd.HorcruxActive(34001, true);
+        RunUntil(delegate() { return UEGlobal.GetHostPlayer().HorcruxId == 34001; });
+        Assert.Equal(1, server.Horcruxes[1].Stage);
+        Assert.Equal(49700, server.Money);
+        Do("click DlgHorcrux/BreakChild/BuyBtn");
+        WaitFor("DlgGeneralItemBuy/_nameLabel  label \"[368cfd]Breakthrough Stone[-]\"");
+    }
 }
