@@ -64,7 +64,8 @@ public class ServerGameData
 			|| ServerHud.OnCommand(server, link, id, data)
 			|| ServerSkill.OnCommand(server, link, id, data)
 			|| ServerMount.OnCommand(server, link, id, data)
-			|| ServerWing.OnCommand(server, link, id, data);
+			|| ServerWing.OnCommand(server, link, id, data)
+			|| ServerHorcrux.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -197,6 +198,7 @@ public class ServerGameData
 		ServerSkill.EnterWorld(server, link);
 		ServerMount.EnterWorld(server, link);
 		ServerWing.EnterWorld(server, link);
+		ServerHorcrux.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -57,6 +57,9 @@ public class ServerRole
 	public List<ServerWing.Wing> Wings = new List<ServerWing.Wing>();
 	public int WingId;			// the worn wing, 0 none
 	public Dictionary<int, int> WingTimeLimits = new Dictionary<int, int>();	// time-limited wing -> when its time ends (0 ended)
+	// HORCRUX: the unlocked artifacts and the one shown as the weapon (0 for none)
+	public System.Collections.Generic.List<ServerHorcrux.Artifact> Horcruxes = new System.Collections.Generic.List<ServerHorcrux.Artifact>();
+	public uint ActiveHorcrux;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
