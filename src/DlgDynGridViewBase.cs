@@ -194,6 +194,13 @@ public class DlgDynGridViewBase : DlgGridViewBase
         }
     }
 
+    // UpdateView fills every cell again too (the callers redraw a list by it)
+    protected override void OnUpdateView()
+    {
+        UpdateViewOnly();
+        base.OnUpdateView();
+    }
+
     // Fills every cell again through the create callback; the selection stays.
     public void UpdateViewOnly()
     {

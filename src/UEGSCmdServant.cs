@@ -11,6 +11,13 @@ public class UEGSCmdServant
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("SERVANT_SUMMON_FAILED"), DlgTipMan.MessageType.ERROR);
         }
+        else if (cmd.summon_info != null && UEGlobal.GetHostServant() != null)
+        {
+            for (int i = 0; i < cmd.summon_info.Length; i++)
+            {
+                UEGlobal.GetHostServant().OnSummonRe(cmd.summon_info[i].tid, cmd.summon_info[i].location);
+            }
+        }
         RefreshServantDialogs();
         return 0;
     }
@@ -22,6 +29,10 @@ public class UEGSCmdServant
         if (cmd.ret != 0)
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("SERVANT_UNLOCK_LOCATION_FAILED"), DlgTipMan.MessageType.ERROR);
+        }
+        else if (UEGlobal.GetHostServant() != null)
+        {
+            UEGlobal.GetHostServant().SetSummonLocationNum(cmd.location_num);
         }
         RefreshServantDialogs();
         return 0;
@@ -35,6 +46,10 @@ public class UEGSCmdServant
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("SERVANT_UPGRADE_FAILED"), DlgTipMan.MessageType.ERROR);
         }
+        else if (UEGlobal.GetHostServant() != null)
+        {
+            UEGlobal.GetHostServant().OnServantUpgradeRe(cmd.tid, cmd.star_num);
+        }
         RefreshServantDialogs();
         return 0;
     }
@@ -42,6 +57,29 @@ public class UEGSCmdServant
     //侍从信息变化、经验、返还、外形解锁
     public static int On_GSCmd_SERVANT_CHANGE(UEGSCmd gsCmd)
     {
+        UEHostServant hostServant = UEGlobal.GetHostServant();
+        if (hostServant != null)
+        {
+            if (gsCmd is UEGSS2CServantInfoChange)
+            {
+                InfoServant info = ((UEGSS2CServantInfoChange)gsCmd).servant;
+                UEHostServant.ServantItem item = hostServant.GetServantItem(info.tid);
+                hostServant.SetServantInfo(info.tid, info.level, info.exp, info.star, item != null ? item.RateFactor : 0);
+            }
+            else if (gsCmd is UEGSS2CServantGainExp)
+            {
+                UEGSS2CServantGainExp cmd = (UEGSS2CServantGainExp)gsCmd;
+                hostServant.OnServantGainExp(cmd.tid, cmd.exp_add);
+            }
+            else if (gsCmd is UEGSS2CServantPayback)
+            {
+                hostServant.OnServantPayback(((UEGSS2CServantPayback)gsCmd).servant_tid);
+            }
+            else if (gsCmd is UEGSS2CServantUnlockShape)
+            {
+                hostServant.OnUnlockShape(((UEGSS2CServantUnlockShape)gsCmd).shape_id);
+            }
+        }
         RefreshServantDialogs();
         return 0;
     }

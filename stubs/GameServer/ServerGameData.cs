@@ -60,7 +60,7 @@ public class ServerGameData
 	// the commands of the feature parts, each answered by its own Server<Part> file; true when one took it
 	private static bool OnPartCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
-		return false;
+		return ServerServant.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -192,6 +192,7 @@ public class ServerGameData
 	// what each feature part's Server<Part> file sends of the role's state on entering
 	private static void EnterParts(GameServer server, ServerLink link)
 	{
+		ServerServant.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

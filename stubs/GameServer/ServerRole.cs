@@ -27,6 +27,9 @@ public class ServerRole
 	public byte VipLevel;
 	public int CashAdd;			// cash charged in all, the VIP level's measure
 	public int VipGiftReceived;	// bit n: the gift of VIP level n is taken
+	// SERVANT: the owned servants (null until the role first enters: settings.xml's Servant), the open summon slots
+	public System.Collections.Generic.List<ServerServant.Servant> Servants;
+	public int SummonLocationNum;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
