@@ -10,6 +10,7 @@ public class ServerServant
 {
 	// client to server (src/UEGSCmd.cs, src/UEGSC2SRefineServant.cs)
 	public const ushort C2S_SUMMON_SERVANT = 104;			// [u8 count]([u32 tid][i8 location]) x count; location -1 calls back
+	public const ushort C2S_SUMMON_LOCATION_UNLOCK = 105;
 
 	// server to client (src/UEGSS2CServantPacketHandler.cs)
 	public const ushort S2C_SERVANT_INFO_CHANGE = 212;		// InfoServant: [u32 tid][i32 level][i64 exp][u8 star][u8 state]
@@ -44,6 +45,9 @@ public class ServerServant
 		{
 			case C2S_SUMMON_SERVANT:
 				OnSummon(server, link, data);
+				return true;
+			case C2S_SUMMON_LOCATION_UNLOCK:
+				OnUnlockLocation(server, link);
 				return true;
 		}
 		return false;
@@ -181,6 +185,27 @@ public class ServerServant
 			}
 		}
 		server.SendGameData(link, SummonRe(RET_OK, changed));
+	}
+
+	/// <summary>
+	/// The next summon slot opens at its level (SERVANT_COMMNON_CONFIG) for its money; refused, the
+	/// reply gives the slots as they were.
+	/// </summary>
+	private static void OnUnlockLocation(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		SERVANT_COMMNON_CONFIG common = GetData(COMMON_CONFIG_ID) as SERVANT_COMMNON_CONFIG;
+		int next = role.SummonLocationNum;
+		if (common == null || next >= MAX_SUMMON_LOCATION || role.Level < common.summon_pos_unlock_level[next]
+			|| role.Money < common.summon_pos_unlock_price[next])
+		{
+			server.SendGameData(link, UnlockLocationRe(RET_REFUSED, role));
+			return;
+		}
+		role.Money -= common.summon_pos_unlock_price[next];
+		role.SummonLocationNum++;
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, UnlockLocationRe(RET_OK, role));
 	}
 
 	private static OctetsStreamLE Command(ushort id)

@@ -54,7 +54,8 @@ public class ServantTests : ClientTest
         RunFrames(5);
         Assert.Equal(-1, ServerRole("tester").Servants[1].Location);
         Do("click DlgServantSummon/SummonSlot/ServantFightView/_uiGridBase/0");
-        RunUntil(() => ServerRole("tester").Servants[0].Location == -1);
+        RunUntil(() => UEGlobal.GetHostServant().GetFreeSummonSlot() == 0);
+        Assert.Equal(-1, ServerRole("tester").Servants[0].Location);
         Do("click DlgServantSummon/SummonSlot/ServantFightView/_uiGridBase/2");
         WaitFor("Unlock the summon slots in order: slot 2 first.");
         Do("click DlgServantSummon/AllItemsView/_uiGridBase/1");
@@ -73,5 +74,32 @@ public class ServantTests : ClientTest
         Do("click DlgServantPropertyMain/_gridViewTab/_uiGridBase/0");
         Do("click DlgServantMain/SummonSlot/ServantFightView/_uiGridBase/0");
         WaitFor("DlgServantInfo/_nameLabel  label \"Stone Golem\"");
+    }
+
+    // the next slot opens for its money at the host's level; the one after asks level 10 (the
+    // client refuses), and the server refuses a slot that the money doesn't cover
+    [Fact]
+    public void UnlockTheNextSummonSlotForItsMoney()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_minionButton");
+        WaitFor("DlgMinionMain/GoldLabel  label \"50000\"");
+        Do("click DlgServantMain/SummonSlot/ServantFightView/_uiGridBase/1");
+        WaitFor("Unlock this summon slot for 1000 gold?");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("DlgMinionMain/GoldLabel  label \"49000\"");
+        Assert.Equal(2, UEGlobal.GetHostServant().SummonLocationNum);
+        Assert.Equal(2, ServerRole("tester").SummonLocationNum);
+
+        Do("click DlgServantMain/SummonSlot/ServantFightView/_uiGridBase/2");
+        WaitFor("Your level is too low.");
+
+        ServerRole("tester").Level = 10;
+        ServerRole("tester").Money = 4999;
+        UEC2SCmd.CmdSummonLocationUnlock();
+        WaitFor("The summon slot could not be unlocked.");
+        Assert.Equal(2, ServerRole("tester").SummonLocationNum);
+        Assert.Equal(4999, ServerRole("tester").Money);
     }
 }
