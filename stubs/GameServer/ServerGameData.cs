@@ -65,7 +65,8 @@ public class ServerGameData
 			|| ServerSkill.OnCommand(server, link, id, data)
 			|| ServerMount.OnCommand(server, link, id, data)
 			|| ServerWing.OnCommand(server, link, id, data)
-			|| ServerHorcrux.OnCommand(server, link, id, data);
+			|| ServerHorcrux.OnCommand(server, link, id, data)
+			|| ServerServant.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -199,6 +200,7 @@ public class ServerGameData
 		ServerMount.EnterWorld(server, link);
 		ServerWing.EnterWorld(server, link);
 		ServerHorcrux.EnterWorld(server, link);
+		ServerServant.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -60,6 +60,9 @@ public class ServerRole
 	// HORCRUX: the unlocked artifacts and the one shown as the weapon (0 for none)
 	public System.Collections.Generic.List<ServerHorcrux.Artifact> Horcruxes = new System.Collections.Generic.List<ServerHorcrux.Artifact>();
 	public uint ActiveHorcrux;
+	// SERVANT: the owned servants (null until the role first enters: settings.xml's Servant), the open summon slots
+	public System.Collections.Generic.List<ServerServant.Servant> Servants;
+	public int SummonLocationNum;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
