@@ -60,7 +60,7 @@ public class ServerGameData
 	// the commands of the feature parts, each answered by its own Server<Part> file; true when one took it
 	private static bool OnPartCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
-		return ServerItem.OnCommand(server, link, id, data);
+		return ServerItem.OnCommand(server, link, id, data) || ServerEcon.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>

@@ -36,6 +36,9 @@ public class ServerRole
 	public long SentMoney = -1;
 	public long SentCash = -1;
 	public long SentBindCash = -1;
+	// ECON
+	public int MidasTimes;				// golden touches on MidasDay
+	public System.DateTime MidasDay;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

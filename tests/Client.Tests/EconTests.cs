@@ -56,4 +56,74 @@ public class EconTests : ClientTest
         screen = WaitFor("DlgChargeVIP/ScrollView/_uiGridBase/2/PriNameLabel  label \"Auction tax\"");
         Assert.Contains("DlgChargeVIP/UpBtn", screen);
     }
+
+    [Fact]
+    public void FastBuyTakesBoundCashFirstForTheMissingItemsAndRefusesWhatItCannotPay()
+    {
+        EnterWorld("buyer", "Buyer");
+        ServerRole role = ServerRole("buyer");
+        long cash = role.Cash;
+        long bindCash = role.BindCash;
+
+        // the reinforce window's buy button opens it for its missing stone (10 diamonds each)
+        ((DlgItemCountSetBase)UEGlobal.GetUIMan().OpenDialog("DlgGeneralItemBuy", false)).InitData(3001, -1);
+        Do("click DlgGeneralItemBuy/_addBtn");
+        Do("click DlgGeneralItemBuy/_addBtn");
+        WaitFor("DlgGeneralItemBuy/_costAmount  label \"30\"");
+        Do("click DlgGeneralItemBuy/_sureBtn");
+        WaitFor("Spend 30 diamonds on this?");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("\"Bought\"");
+        RunUntil(() => role.CountItem(3001) == 3);
+        Assert.Equal(bindCash - 30, role.BindCash);
+        Assert.Equal(cash, role.Cash);
+        // the balances follow: bound cash 30 less
+        WaitFor("DlgGeneralItemBuy/_boundCash  label \"" + (bindCash - 30) + "\"");
+
+        // past the item's limit a buy is refused and nothing changes (99 at most)
+        UEC2SCmd.CmdFastShopping(3001, 100);
+        // more than both cashes hold: refused, as is an item with no price
+        role.BindCash = 0;
+        role.Cash = 5;
+        UEC2SCmd.CmdFastShopping(2002, 3);
+        UEC2SCmd.CmdFastShopping(3001, 1);
+        RunFrames(20);
+        Assert.Equal(3, role.CountItem(3001));
+        Assert.Equal(0, role.CountItem(2002));
+        Assert.Equal(5, role.Cash);
+    }
+
+    [Fact]
+    public void GoldenTouchTurnsTheDaysDiamondsIntoMoneyUntilTheVipTimesRunOut()
+    {
+        EnterWorld("midas", "Midas");
+        ServerRole role = ServerRole("midas");
+        long money = role.Money;
+        long total = role.Cash + role.BindCash;
+
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_minionButton");
+        WaitFor("[DlgMinionMain]");
+        Do("click DlgMinionMain/GoldButton");
+        // VIP 0 touches 5 times a day
+        WaitFor("DlgMidas/TimesLabel  label \"5/5\"");
+        Do("click DlgMidas/MidasBtn");
+        WaitFor("DlgMidas/TimesLabel  label \"4/5\"");
+        Do("click DlgMidas/MidasBtn");
+        string screen = WaitFor("DlgMidas/TimesLabel  label \"3/5\"");
+        // the first two steps of the record: 10 diamonds for 1000, then 10 for 1200
+        Assert.Contains("DlgMidas/RecordView/_uiGridBase/1/GetGoldLabel  label \"1200\"", screen);
+        WaitFor("DlgMidas/MoneyLabel  label \"" + (money + 2200) + "\"");
+        Assert.Equal(money + 2200, role.Money);
+        Assert.Equal(total - 20, role.Cash + role.BindCash);
+
+        // the day's touches are used up: the server refuses and leaves the state
+        role.MidasTimes = 5;
+        UEGlobal.GetSession().SendGameData(new UEGSC2SPlayerMidas());
+        WaitFor("DlgMidas/TimesLabel  label \"0/5\"");
+        Assert.Equal(money + 2200, role.Money);
+        screen = Screen();
+        Assert.Contains("DlgMidas/MidasBtn  button (disabled)", screen);
+    }
 }
