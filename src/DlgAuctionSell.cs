@@ -4,8 +4,9 @@ using GNET;
 
 /// <summary>
 /// The host's sales at the auction house: its listings on sale, sold (money waits) and returned
-/// (item waits), in as many slots as it has unlocked. A listing on sale can be taken off; a sold
-/// or returned one taken to the bag, and a returned one put on sale again.
+/// (item waits), in as many slots as it has unlocked, beside the bag's items that may be sold. A
+/// bag item opens the sell settings; a listing on sale can be taken off; a sold or returned one
+/// taken to the bag, and a returned one put on sale again through the sell settings.
 /// </summary>
 public class DlgAuctionSell : DlgPanel
 {
@@ -14,8 +15,10 @@ public class DlgAuctionSell : DlgPanel
     public DlgButton CloseSaleBtn;
     public DlgButton PutBagBtn;
     public DlgButton ReOpenBtn;
+    public DlgGridView BagView;
 
     private List<UEAuctionMan.AuctionInfo> mInfos = new List<UEAuctionMan.AuctionInfo>();
+    private List<int> mBagSlots = new List<int>();
     private int mSelected = -1;
 
     public override void OnPostInit()
@@ -116,6 +119,58 @@ public class DlgAuctionSell : DlgPanel
         }
         mSelected = -1;
         ShowButtons();
+        RefreshBag();
+    }
+
+    // The normal bag's items that have an auction price range.
+    void RefreshBag()
+    {
+        mBagSlots.Clear();
+        UEInventory pack = UEGlobal.GetHostPack(IVTR_TYPE.IVTR_NORMAL_PACK);
+        for (int i = 0; pack != null && i < pack.GetSize(); i++)
+        {
+            UEIvtrItem item = pack.GetItem(i);
+            DATA_TYPE dt;
+            DATA_ESSENCE essence = item != null ? UEGlobal.GetDataMan().GetData(item.Tid, ID_SPACE.ID_SPACE_ESSENCE, out dt) as DATA_ESSENCE : null;
+            if (essence != null && essence.item_prop.auction_price_max > 0)
+            {
+                mBagSlots.Add(i);
+            }
+        }
+        if (BagView != null)
+        {
+            BagView.Init(mBagSlots.Count, OnCreateBagCell, OnSelectBagCell);
+            BagView.UpdateView(-1);
+        }
+    }
+
+    UEIvtrItem BagItem(int index)
+    {
+        UEInventory pack = UEGlobal.GetHostPack(IVTR_TYPE.IVTR_NORMAL_PACK);
+        return pack != null && index >= 0 && index < mBagSlots.Count ? pack.GetItem(mBagSlots[index]) : null;
+    }
+
+    void OnCreateBagCell(DlgGridCell cell, int index)
+    {
+        DlgAwardCell award = cell as DlgAwardCell;
+        UEIvtrItem item = BagItem(index);
+        if (award != null && item != null)
+        {
+            award.InitAward(AwardType.Item, item.Count, item.Tid);
+        }
+    }
+
+    void OnSelectBagCell(DlgGridCell cell, int index)
+    {
+        UEIvtrItem item = BagItem(index);
+        if (item != null)
+        {
+            DlgAuctionSellSetting dlg = UEGlobal.GetUIMan().OpenDialog<DlgAuctionSellSetting>(false);
+            if (dlg != null)
+            {
+                dlg.SetAuctionItem(item, (int)IVTR_TYPE.IVTR_NORMAL_PACK, mBagSlots[index]);
+            }
+        }
     }
 
     void OnCreateCell(DlgGridCell cell, int index)
@@ -178,13 +233,17 @@ public class DlgAuctionSell : DlgPanel
         }
     }
 
-    // Back on sale at the same price.
+    // Back on sale, at a price the sell settings set.
     void OnReOpenClick()
     {
         UEAuctionMan.AuctionInfo info = Selected();
-        if (info != null)
+        if (info != null && info.Item != null)
         {
-            UEC2SCmd.AuctionReOpen((ushort)info.MailId, info.ItemId, (uint)info.Count, info.Price);
+            DlgAuctionSellSetting dlg = UEGlobal.GetUIMan().OpenDialog<DlgAuctionSellSetting>(false);
+            if (dlg != null)
+            {
+                dlg.SetAuctionItem(info.Item, 0, 0, true, (ushort)info.MailId);
+            }
         }
     }
 }

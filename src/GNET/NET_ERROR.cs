@@ -44,5 +44,12 @@ namespace GNET
 		premise_not_enough = 62,
 		has_team = 63,
 		queue_full = 64,
+
+		// auction house
+		ERR_AUCTION_NOT_FOUND = 70,
+		ERR_AUCTION_PRICE = 71,
+		ERR_AUCTION_BAR_FULL = 72,
+		ERR_AUCTION_NOT_ENOUGH = 73,
+		ERR_AUCTION_PACK_FULL = 74,
 	}
 }

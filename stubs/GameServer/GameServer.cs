@@ -261,7 +261,7 @@ public class GameServer : Manager
 	// the delivery protocols of the feature parts in the game, each answered by its own Server<Part> file; true when one took it
 	private bool OnPartProtocol(ServerLink link, Protocol protocol)
 	{
-		return false;
+		return ServerEcon.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>

@@ -1,11 +1,15 @@
 // Stand-in for the game server: the economy part (fast buy, exchange, random shop, auction house, VIP, charge),
 // answered from the role's stored state and the client's own records and configs.
 using System.Collections.Generic;
+using System.IO;
+using GNET;
 using GNET.Common;
+using GNET.Rpcdata;
 
 public class ServerEcon
 {
 	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_AUCTION_OP = 60;				// [u32 cmdID][u32 len][len bytes]: UEC2SCmd's AUCTION_OP_*
 	public const ushort C2S_GET_MIDAS_INFO = 61;
 	public const ushort C2S_PLAYER_MIDAS = 62;
 	public const ushort C2S_FAST_SHOPPING = 71;				// [u32 itemId][i32 amount]
@@ -15,17 +19,34 @@ public class ServerEcon
 	public const ushort S2C_MIDAS_INFO = 230;				// [i16 times_today]
 	public const ushort S2C_MIDAS_GET_MONEY = 231;			// [i32 use_cash][i32 use_bindcash][i64 get_money][i16 times_today]
 
+	// UEC2SCmd's auction sub-commands, and the mail senders of UEPrtclAuction
+	private const uint AUCTION_OP_OPEN = 1;
+	private const uint AUCTION_OP_REOPEN = 2;
+	private const uint AUCTION_OP_PUT_BAG = 3;
+	private const uint MAILBOX_SYSTEM_AUCTION_CLOSE = 3;
+	private const uint MAILBOX_AUCTION_SELLER = 5;
+	private const int AUCTION_SECONDS = 24 * 3600;			// a listing's time on sale
+	private const int AUCTION_PAGE = 8;						// listings a search page holds
+
 	// the client's record ids (UEDataUtil)
+	private const uint SPECIAL_ID_CONFIG_TID = 57;
 	private const uint VIP_CONFIG_TID = 1478;
 	private const uint MIDAS_CONFIG_TID = 2343;
 
 	private static DataMan sData;
 	private static System.Random sRandom = new System.Random();
+	// the roles with listings or auction mails, on each server: the auction house across accounts
+	private static Dictionary<GameServer, List<ServerRole>> sSellers = new Dictionary<GameServer, List<ServerRole>>();
+	private static long sNextAuctionId = 1;
+	private static int sNextMailId = 1;
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
 		switch (id)
 		{
+			case C2S_AUCTION_OP:
+				OnAuctionOP(server, link, data.unmarshal_uint(), data);
+				return true;
 			case C2S_GET_MIDAS_INFO:
 				server.SendGameData(link, MidasInfo(link.Role));
 				return true;
@@ -34,6 +55,29 @@ public class ServerEcon
 				return true;
 			case C2S_FAST_SHOPPING:
 				OnFastShopping(server, link, (int)data.unmarshal_uint(), data.unmarshal_int());
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The auction house's delivery protocols (UEPrtclAuction answers them); true when one was taken.
+	/// </summary>
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		switch (protocol.getProtocolType())
+		{
+			case AuctionOpenSelfShop.PROTOCOL_TYPE:
+				server.Send(link.Session, SelfShop(link.Role));
+				return true;
+			case AuctionClose.PROTOCOL_TYPE:
+				OnAuctionClose(server, link, ((AuctionClose)protocol).auction_id);
+				return true;
+			case AuctionListWithFilters.PROTOCOL_TYPE:
+				server.Send(link.Session, AuctionList(server, (AuctionListWithFilters)protocol));
+				return true;
+			case AuctionBid.PROTOCOL_TYPE:
+				OnAuctionBid(server, link, (AuctionBid)protocol);
 				return true;
 		}
 		return false;
@@ -78,7 +122,7 @@ public class ServerEcon
 	}
 
 	// the client's records (src/Resources/Data/records.txt), read once through its DataMan
-	private static T Record<T>(uint id) where T : DATA_BASE
+	private static DataMan Data()
 	{
 		if (sData == null)
 		{
@@ -86,8 +130,13 @@ public class ServerEcon
 			data.Init();
 			sData = data;
 		}
+		return sData;
+	}
+
+	private static T Record<T>(uint id) where T : DATA_BASE
+	{
 		DATA_TYPE type;
-		return sData.GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type) as T;
+		return Data().GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type) as T;
 	}
 
 	private static VIP_CONFIG.VipData VipData(ServerRole role)
@@ -160,6 +209,363 @@ public class ServerEcon
 			}
 		}
 		return 1;
+	}
+
+	private static int Now()
+	{
+		return (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+	}
+
+	// the roles with listings or auction mails on that server
+	private static List<ServerRole> Sellers(GameServer server)
+	{
+		List<ServerRole> sellers;
+		if (!sSellers.TryGetValue(server, out sellers))
+		{
+			sellers = new List<ServerRole>();
+			sSellers[server] = sellers;
+		}
+		return sellers;
+	}
+
+	private static void AddSeller(GameServer server, ServerRole role)
+	{
+		if (!Sellers(server).Contains(role))
+		{
+			Sellers(server).Add(role);
+		}
+	}
+
+	// UEGSC2SAuctionOP: the sub-command's fields as UEC2SCmd writes them; a short one is not answered
+	private static void OnAuctionOP(GameServer server, ServerLink link, uint op, OctetsStreamLE data)
+	{
+		byte[] content = new byte[data.unmarshal_uint()];
+		for (int i = 0; i < content.Length; i++)
+		{
+			content[i] = data.unmarshal_byte();
+		}
+		BinaryReader br = new BinaryReader(new MemoryStream(content));
+		try
+		{
+			switch (op)
+			{
+				case AUCTION_OP_OPEN:
+					OnAuctionOpen(server, link, br.ReadUInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadInt32(), br.ReadUInt32());
+					break;
+				case AUCTION_OP_REOPEN:
+					OnAuctionReOpen(server, link, br.ReadUInt16(), br.ReadUInt32(), br.ReadInt32(), br.ReadUInt32());
+					break;
+				case AUCTION_OP_PUT_BAG:
+					OnAuctionPutBag(server, link, br.ReadUInt16());
+					break;
+			}
+		}
+		catch (EndOfStreamException)
+		{
+			BelraVex.UELogMan.LogWarning("GameServer: short auction command " + op);
+		}
+	}
+
+	// the unit price lies in the item's auction range (ITEM_PROP)
+	private static bool PriceAllowed(uint tid, uint price)
+	{
+		DATA_ESSENCE essence = ServerItem.Essence(tid);
+		return essence != null && price > 0 && price >= essence.item_prop.auction_price_min && price <= essence.item_prop.auction_price_max;
+	}
+
+	// the deposit a listing of one costs, by the item's quality (SPECIAL_ID_CONFIG, as the client shows it)
+	private static long DepositFee(uint tid)
+	{
+		DATA_ESSENCE essence = ServerItem.Essence(tid);
+		SPECIAL_ID_CONFIG config = Record<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_TID);
+		int quality = essence != null ? essence.item_prop.item_quality : -1;
+		return config != null && quality >= 0 && quality < config.auction_deposit_fee.Length ? config.auction_deposit_fee[quality] : 0;
+	}
+
+	// a listing's price is the whole count's at the unit price
+	private static AuctionDetail NewListing(ServerRole seller, uint tid, int count, uint price, Octets item)
+	{
+		AuctionDetail detail = new AuctionDetail();
+		detail.auction_id = sNextAuctionId++;
+		detail.seller_roleid = seller.Id;
+		detail.info.item_id = tid;
+		detail.info.count = count;
+		detail.info.price = (uint)(price * count);
+		detail.info.item = item;
+		detail.end_time = Now() + AUCTION_SECONDS;
+		return detail;
+	}
+
+	private static Mail AuctionMail(uint sender, AuctionItemInfo item, uint money)
+	{
+		Mail mail = new Mail();
+		mail.header.id = sNextMailId++;
+		mail.header.sender = sender;
+		mail.header.send_time = Now();
+		mail.attach_item = item;
+		mail.attach_money = money;
+		return mail;
+	}
+
+	private static Mail FindMail(ServerRole role, int mailId)
+	{
+		return role.AuctionMails.Find(delegate(Mail m) { return m.header.id == mailId; });
+	}
+
+	/// <summary>
+	/// A pack slot's item goes on sale: it leaves the bag and the deposit is paid in money. The
+	/// item must stand there in that count, the price lie in its range and a sale slot be free.
+	/// </summary>
+	private static void OnAuctionOpen(GameServer server, ServerLink link, uint tid, int bag, int slot, int count, uint price)
+	{
+		ServerRole role = link.Role;
+		AuctionOpen_Re re = new AuctionOpen_Re();
+		ServerIvtrItem item = bag >= 0 && bag < role.Packs.Length && role.Packs[bag] != null && slot >= 0 && slot < role.Packs[bag].Length ? role.Packs[bag][slot] : null;
+		long fee = DepositFee(tid) * count;
+		if (item == null || item.Tid != tid || count <= 0 || count > item.Count)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_NOT_FOUND;
+		}
+		else if (!PriceAllowed(tid, price))
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_PRICE;
+		}
+		else if (role.AuctionListings.Count + role.AuctionMails.Count >= UEAuctionMan.DEFAULT_BAR_COUNT + role.AuctionBarUnlocked)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_BAR_FULL;
+		}
+		else if (role.Money < fee)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_NOT_ENOUGH;
+		}
+		else
+		{
+			role.Money -= fee;
+			item.Count -= count;
+			if (item.Count == 0)
+			{
+				role.Packs[bag][slot] = null;
+			}
+			role.PacksChanged |= 1 << bag;
+			re.auction_detail = NewListing(role, tid, count, price, new Octets(item.Detail()));
+			role.AuctionListings.Add(re.auction_detail);
+			AddSeller(server, role);
+			ServerItem.SendChanged(server, link);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// a returned item goes on sale again, all of it, at a new price; its mail gives way to the listing
+	private static void OnAuctionReOpen(GameServer server, ServerLink link, int mailId, uint tid, int count, uint price)
+	{
+		ServerRole role = link.Role;
+		AuctionReOpen_Re re = new AuctionReOpen_Re();
+		re.mail_id = mailId;
+		Mail mail = FindMail(role, mailId);
+		long fee = mail != null ? DepositFee(tid) * mail.attach_item.count : 0;
+		if (mail == null || mail.header.sender == MAILBOX_AUCTION_SELLER || mail.attach_item.item_id != tid || mail.attach_item.count != count)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_NOT_FOUND;
+		}
+		else if (!PriceAllowed(tid, price))
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_PRICE;
+		}
+		else if (role.Money < fee)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_NOT_ENOUGH;
+		}
+		else
+		{
+			role.Money -= fee;
+			role.AuctionMails.Remove(mail);
+			re.auction_detail = NewListing(role, tid, mail.attach_item.count, price, mail.attach_item.item);
+			role.AuctionListings.Add(re.auction_detail);
+			ServerItem.SendChanged(server, link);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// a mail's money (a sale) goes to the cash, its item (a return) to the bag when there is room
+	private static void OnAuctionPutBag(GameServer server, ServerLink link, int mailId)
+	{
+		ServerRole role = link.Role;
+		GetAuctionMailAttach_Re re = new GetAuctionMailAttach_Re();
+		re.mail_id = mailId;
+		Mail mail = FindMail(role, mailId);
+		if (mail == null)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_NOT_FOUND;
+		}
+		else if (mail.header.sender == MAILBOX_AUCTION_SELLER)
+		{
+			role.Cash += mail.attach_money;
+			re.have_cash = 1;
+		}
+		else if (!role.AddItem((int)mail.attach_item.item_id, mail.attach_item.count))
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_PACK_FULL;
+		}
+		if (re.retcode == 0)
+		{
+			role.AuctionMails.Remove(mail);
+			ServerItem.SendChanged(server, link);
+		}
+		server.Send(link.Session, re);
+	}
+
+	private static AuctionOpenSelfShop_Re SelfShop(ServerRole role)
+	{
+		AuctionOpenSelfShop_Re re = new AuctionOpenSelfShop_Re();
+		re.auction_bar_unlocked = role.AuctionBarUnlocked;
+		for (int i = 0; i < role.AuctionListings.Count; i++)
+		{
+			re.auction_details.Add(role.AuctionListings[i]);
+		}
+		for (int i = 0; i < role.AuctionMails.Count; i++)
+		{
+			re.auction_mails.Add(role.AuctionMails[i]);
+		}
+		return re;
+	}
+
+	// a listing taken off: the item waits in a mail
+	private static void OnAuctionClose(GameServer server, ServerLink link, long auctionId)
+	{
+		ServerRole role = link.Role;
+		AuctionClose_Re re = new AuctionClose_Re();
+		re.auction_id = auctionId;
+		AuctionDetail detail = role.AuctionListings.Find(delegate(AuctionDetail d) { return d.auction_id == auctionId; });
+		if (detail == null)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_NOT_FOUND;
+		}
+		else
+		{
+			role.AuctionListings.Remove(detail);
+			Mail mail = AuctionMail(MAILBOX_SYSTEM_AUCTION_CLOSE, detail.info, 0);
+			role.AuctionMails.Add(mail);
+			re.mail_id = mail.header.id;
+		}
+		server.Send(link.Session, re);
+	}
+
+	// whether the listing passes the search: its item's types (0 any) or a part of its name
+	private static bool Passes(AuctionDetail detail, AuctionListWithFilters p)
+	{
+		DATA_ESSENCE essence = ServerItem.Essence(detail.info.item_id);
+		if (essence == null)
+		{
+			return false;
+		}
+		if (p.search_type == (byte)UEAuctionMan.SearchType.Name)
+		{
+			string name = Data().GetNameByID(ID_SPACE.ID_SPACE_ESSENCE, detail.info.item_id);
+			return name.IndexOf(p.name.getString("UNICODE"), System.StringComparison.OrdinalIgnoreCase) >= 0;
+		}
+		return (p.main_type == 0 || p.main_type == essence.item_prop.auction_type0)
+			&& (p.sub_type == 0 || p.sub_type == essence.item_prop.auction_type1)
+			&& (p.leaf_type == 0 || p.leaf_type == essence.item_prop.auction_type2);
+	}
+
+	// the order the search asks: by price or by quality, each way
+	private static int Compare(AuctionDetail a, AuctionDetail b, AuctionListWithFilters p)
+	{
+		long diff;
+		byte way;
+		if (p.prior_type == (byte)UEAuctionMan.PRIOR_TYPE.QUALITY)
+		{
+			diff = ServerItem.Essence(a.info.item_id).item_prop.item_quality - ServerItem.Essence(b.info.item_id).item_prop.item_quality;
+			way = p.quality_sort;
+		}
+		else
+		{
+			diff = (long)a.info.price - b.info.price;
+			way = p.price_sort;
+		}
+		return way == (byte)UEAuctionMan.SORT_TYPE.HIGHT_TO_LOW ? -System.Math.Sign(diff) : System.Math.Sign(diff);
+	}
+
+	/// <summary>
+	/// The others' listings that pass the search, in its order, one page of them from begin.
+	/// </summary>
+	private static AuctionListWithFilters_Re AuctionList(GameServer server, AuctionListWithFilters p)
+	{
+		List<AuctionDetail> found = new List<AuctionDetail>();
+		List<ServerRole> sellers = Sellers(server);
+		for (int i = 0; i < sellers.Count; i++)
+		{
+			for (int j = 0; sellers[i].Id != p.roleid && j < sellers[i].AuctionListings.Count; j++)
+			{
+				if (Passes(sellers[i].AuctionListings[j], p))
+				{
+					found.Add(sellers[i].AuctionListings[j]);
+				}
+			}
+		}
+		found.Sort(delegate(AuctionDetail a, AuctionDetail b) { return Compare(a, b, p); });
+		AuctionListWithFilters_Re re = new AuctionListWithFilters_Re();
+		re.begin = p.begin;
+		re.total = (found.Count + AUCTION_PAGE - 1) / AUCTION_PAGE;
+		for (int i = p.begin * AUCTION_PAGE; i >= 0 && i < found.Count && i < (p.begin + 1) * AUCTION_PAGE; i++)
+		{
+			re.auction_details.Add(found[i]);
+		}
+		return re;
+	}
+
+	/// <summary>
+	/// A bid at the listing's price buys it: the buyer's cash pays and the item goes to its bag;
+	/// the seller's money, less the tax of its VIP level, waits in a mail, and an online seller is
+	/// told. Its own listing, another price, too little cash or no room is refused.
+	/// </summary>
+	private static void OnAuctionBid(GameServer server, ServerLink link, AuctionBid p)
+	{
+		ServerRole buyer = link.Role;
+		AuctionBid_Re re = new AuctionBid_Re();
+		re.auction_id = p.auction_id;
+		ServerRole seller = null;
+		AuctionDetail detail = null;
+		List<ServerRole> sellers = Sellers(server);
+		for (int i = 0; i < sellers.Count && detail == null; i++)
+		{
+			seller = sellers[i];
+			detail = seller.AuctionListings.Find(delegate(AuctionDetail d) { return d.auction_id == p.auction_id; });
+		}
+		if (detail == null || seller == buyer)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_NOT_FOUND;
+		}
+		else if (p.price != detail.info.price)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_PRICE;
+		}
+		else if (buyer.Cash < detail.info.price)
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_NOT_ENOUGH;
+		}
+		else if (!buyer.AddItem((int)detail.info.item_id, detail.info.count))
+		{
+			re.retcode = (int)NET_ERROR.ERR_AUCTION_PACK_FULL;
+		}
+		else
+		{
+			buyer.Cash -= detail.info.price;
+			seller.AuctionListings.Remove(detail);
+			VIP_CONFIG.VipData vip = VipData(seller);
+			uint tax = vip != null ? (uint)System.Math.Floor(detail.info.price * vip.auction_tax) : 0;
+			seller.AuctionMails.Add(AuctionMail(MAILBOX_AUCTION_SELLER, detail.info, detail.info.price - tax));
+			re.info = detail.info;
+			ServerItem.SendChanged(server, link);
+			ServerLink sellerLink = server.FindInWorld(seller.InstanceId, seller.Id);
+			if (sellerLink != null)
+			{
+				AuctionNotify notify = new AuctionNotify();
+				notify.auction_id = detail.auction_id;
+				server.Send(sellerLink.Session, notify);
+			}
+		}
+		server.Send(link.Session, re);
 	}
 
 	private static OctetsStreamLE Command(ushort id)

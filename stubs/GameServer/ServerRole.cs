@@ -39,6 +39,9 @@ public class ServerRole
 	// ECON
 	public int MidasTimes;				// golden touches on MidasDay
 	public System.DateTime MidasDay;
+	public System.Collections.Generic.List<AuctionDetail> AuctionListings = new System.Collections.Generic.List<AuctionDetail>();
+	public System.Collections.Generic.List<Mail> AuctionMails = new System.Collections.Generic.List<Mail>();	// sold (money) and returned (item)
+	public int AuctionBarUnlocked;		// sale slots unlocked beyond the first UEAuctionMan.DEFAULT_BAR_COUNT
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -126,4 +126,62 @@ public class EconTests : ClientTest
         screen = Screen();
         Assert.Contains("DlgMidas/MidasBtn  button (disabled)", screen);
     }
+
+    [Fact]
+    public void AuctionListingLeavesTheBagAndComesBackTakenOffOrRelisted()
+    {
+        EnterWorld("seller", "Seller");
+        ServerRole role = ServerRole("seller");
+        int ore = role.CountItem(30011);
+
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonAuction");
+        WaitFor("[DlgAuctionMain]");
+        Do("click DlgAuctionMain/TabView/_uiGridBase/1");
+        WaitFor("DlgAuctionSell/SlotLabel  label \"0/16\"");
+        // the bag's first sellable item: 2 of the ore at 10 each
+        Do("click DlgAuctionSell/BagView/_uiGridBase/0");
+        WaitFor("[DlgAuctionSellSetting]");
+        Do("type DlgAuctionSellSetting/CountInput 2");
+        Do("type DlgAuctionSellSetting/PriceInput 10");
+        WaitFor("DlgAuctionSellSetting/TotalPriceLabel  label \"20\"");
+        Do("click DlgAuctionSellSetting/AuctionBtn");
+        WaitFor("DlgAuctionSell/SlotLabel  label \"1/16\"");
+        Assert.Equal(ore - 2, role.CountItem(30011));
+        Assert.Single(role.AuctionListings);
+        Assert.Equal(20u, role.AuctionListings[0].info.price);
+
+        // taken off, it waits in a mail; relisted at 12 each
+        Do("click DlgAuctionSell/SellView/_uiGridBase/0");
+        Do("click DlgAuctionSell/CloseSaleBtn");
+        WaitFor("Taken off sale");
+        Assert.Single(role.AuctionMails);
+        Do("click DlgAuctionSell/SellView/_uiGridBase/0");
+        Do("click DlgAuctionSell/ReOpenBtn");
+        WaitFor("[DlgAuctionSellSetting]");
+        Do("type DlgAuctionSellSetting/PriceInput 12");
+        Do("click DlgAuctionSellSetting/ReAuctionBtn");
+        RunUntil(() => role.AuctionMails.Count == 0 && role.AuctionListings.Count == 1);
+        Assert.Equal(24u, role.AuctionListings[0].info.price);
+
+        // taken off again and back to the bag
+        WaitFor("DlgAuctionSell/SellView/_uiGridBase/0");
+        Do("click DlgAuctionSell/SellView/_uiGridBase/0");
+        Do("click DlgAuctionSell/CloseSaleBtn");
+        RunUntil(() => role.AuctionMails.Count == 1);
+        RunFrames(10);
+        Do("click DlgAuctionSell/SellView/_uiGridBase/0");
+        WaitFor("DlgAuctionSell/PutBagBtn");
+        Do("click DlgAuctionSell/PutBagBtn");
+        WaitFor("Put in the bag");
+        Assert.Equal(ore, role.CountItem(30011));
+        Assert.Empty(role.AuctionMails);
+
+        // a price past the item's range (50) is refused, and the bag keeps the ore
+        UEC2SCmd.AuctionOpen(30011, (int)IVTR_TYPE.IVTR_NORMAL_PACK, 0, 1, 51);
+        WaitFor("The price is outside what this item may sell for");
+        Assert.Equal(ore, role.CountItem(30011));
+        Assert.Empty(role.AuctionListings);
+    }
 }
