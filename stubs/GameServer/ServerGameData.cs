@@ -66,7 +66,8 @@ public class ServerGameData
 			|| ServerMount.OnCommand(server, link, id, data)
 			|| ServerWing.OnCommand(server, link, id, data)
 			|| ServerHorcrux.OnCommand(server, link, id, data)
-			|| ServerServant.OnCommand(server, link, id, data);
+			|| ServerServant.OnCommand(server, link, id, data)
+			|| ServerEcon.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
