@@ -98,7 +98,7 @@ public class GameServer : Manager
 		}
 	}
 
-	private static int Now()
+	public static int Now()
 	{
 		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 	}
@@ -261,7 +261,8 @@ public class GameServer : Manager
 	// the delivery protocols of the feature parts in the game, each answered by its own Server<Part> file; true when one took it
 	private bool OnPartProtocol(ServerLink link, Protocol protocol)
 	{
-		return ServerEcon.OnProtocol(this, link, protocol);
+		return ServerEcon.OnProtocol(this, link, protocol)
+			|| ServerHud.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>
@@ -320,7 +321,7 @@ public class GameServer : Manager
 		Send(link.Session, re);
 	}
 
-	private bool IsNameTaken(string name, int now)
+	public bool IsNameTaken(string name, int now)
 	{
 		foreach (ServerAccount account in mAccounts.Values)
 		{
@@ -360,16 +361,14 @@ public class GameServer : Manager
 			role.Name = name;
 			role.Gender = create.roleinfo.gender;
 			role.Prof = create.roleinfo.prof;
-			role.Level = mSettings.Level;
-			role.PkValue = mSettings.PkValue;
-			role.Vital = mSettings.Vital;
-			role.Fatigue = mSettings.Fatigue;
+			role.Level = 1;
 			role.CreateTime = now;
 			role.InstanceId = mSettings.StartInstance;
 			role.PosX = mSettings.StartX;
 			role.PosY = mSettings.StartY;
 			role.PosZ = mSettings.StartZ;
 			ServerItem.NewRole(role, mSettings);
+			ServerHud.NewRole(role, mSettings);
 			link.Account.Roles.Add(role);
 			re.roleinfo = role.ToNetRoleInfo();
 		}

@@ -1,5 +1,6 @@
 // Stand-in for the game server: the HUD and the character (PK mode and value, fatigue), answered from the role's
 // state and the records the client reads (src/Resources/Data/records.txt through the client's DataMan).
+using GNET;
 using GNET.Common;
 
 public class ServerHud
@@ -7,15 +8,29 @@ public class ServerHud
 	// client to server (src/UEGSCmd.cs)
 	public const ushort C2S_CLEAR_FATIGUE = 59;
 	public const ushort C2S_SET_PVP_MODEL = 111;			// [i8 pvpMask]
+	public const ushort C2S_RESET_PK_VALUE = 128;
+	public const ushort C2S_PLAYER_EQUIP_DETAIL = 206;		// [i64 id]
+	public const ushort C2S_BIND_PLAYER_INVITE = 210;		// [i64 who]
+	public const ushort C2S_BIND_PLAYER_CANCEL = 211;
+	public const ushort C2S_BIND_PLAYER_INVITE_REPLY = 217;	// [i64 inviter][i32 param: 0 agree, 1 refuse]
 
 	// server to client (gss2c, Cmd; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_PK_LEVEL_NOTIFY = 131;			// [i64 roleId][u8 pkLevel]
 	public const ushort S2C_PK_VALUE_NOTIFY = 132;			// [i64 roleId][i32 pkValue]
 	public const ushort S2C_VITAL_INFO = 222;				// [i32 vital][i16 times_today][i32 delta][u8 reason]
+	public const ushort S2C_PLAYER_BIND_INVITE = 232;		// [i64 inviter]
+	public const ushort S2C_PLAYER_BIND_INVITE_RE = 233;	// [i64 invitee][i32 param]
+	public const ushort S2C_PLAYER_BIND_START = 234;		// [i64 mover][i64 follower]
+	public const ushort S2C_PLAYER_BIND_STOP = 235;		// [i64 who]
 	public const ushort S2C_SET_FORCE_ATTACK_RE = 236;		// [i8 froce_attack]
 	public const ushort S2C_FATIGUE_INFO = 367;			// [i32 fatigue][i32 clear_times]
+	public const ushort S2C_OBJECT_IS_INVALID = 374;		// [i64 target]
+	public const ushort S2C_PLAYER_RENAME = 414;			// [i64 playerID][string newName]
+	public const ushort S2C_PLAYER_EXT_PROP = 418;			// [i64 roleid]
+	public const ushort S2C_PLAYER_INFO_FOR_OBSERVE = 419;	// [i64 roleid](UEGSS2CPlayerInfo.Info)
 
 	// the records UEDataUtil reads by fixed id
+	private const uint SPECIAL_ID_CONFIG_ID = 57;
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint FATIGUE_CONFIG_ID = 5402;
 
@@ -31,11 +46,47 @@ public class ServerHud
 			case C2S_SET_PVP_MODEL:
 				OnSetPvpModel(server, link, data.unmarshal_sbyte());
 				return true;
+			case C2S_RESET_PK_VALUE:
+				OnResetPkValue(server, link);
+				return true;
 			case C2S_CLEAR_FATIGUE:
 				OnClearFatigue(server, link);
 				return true;
+			case C2S_BIND_PLAYER_INVITE:
+				OnBindInvite(server, link, data.unmarshal_long());
+				return true;
+			case C2S_BIND_PLAYER_INVITE_REPLY:
+				OnBindInviteReply(server, link, data.unmarshal_long(), data.unmarshal_int());
+				return true;
+			case C2S_BIND_PLAYER_CANCEL:
+				OnBindCancel(server, link);
+				return true;
+			case C2S_PLAYER_EQUIP_DETAIL:
+				OnPlayerEquipDetail(server, link, data.unmarshal_long());
+				return true;
 		}
 		return false;
+	}
+
+	// the delivery protocols of the part in the game; true when one was taken
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		PlayerRename rename = protocol as PlayerRename;
+		if (rename == null)
+		{
+			return false;
+		}
+		OnPlayerRename(server, link, rename.newname.getString("UNICODE").Trim());
+		return true;
+	}
+
+	// a new role's level, PK value, vitality and fatigue from the settings
+	public static void NewRole(ServerRole role, GameServerSettings settings)
+	{
+		role.Level = settings.Level;
+		role.PkValue = settings.PkValue;
+		role.Vital = settings.Vital;
+		role.Fatigue = settings.Fatigue;
 	}
 
 	// the host's PK mode, value and level, its vitality and its fatigue
@@ -85,6 +136,49 @@ public class ServerHud
 	}
 
 	/// <summary>
+	/// The PK value is cleared for SPECIAL_ID_CONFIG's cash a point; without the cash, or with no
+	/// value, the role keeps its value and is answered with it.
+	/// </summary>
+	private static void OnResetPkValue(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG special = Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID);
+		long cost = special != null ? (long)special.cost_per_pk_point * role.PkValue : 0;
+		if (special != null && role.PkValue > 0 && role.Cash >= cost)
+		{
+			role.Cash -= cost;
+			role.PkValue = 0;
+			ServerItem.SendChanged(server, link);
+		}
+		server.SendGameData(link, PkValue(role));
+	}
+
+	/// <summary>
+	/// A new name no other role has, for SPECIAL_ID_CONFIG's rename cash: the others in the
+	/// instance are told (the client renames only other players). An empty or taken name, or too
+	/// little cash, leaves the role as it was; the client has no reply for a refused one.
+	/// </summary>
+	private static void OnPlayerRename(GameServer server, ServerLink link, string name)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG special = Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID);
+		if (special == null || name.Length == 0 || server.IsNameTaken(name, GameServer.Now()) || role.Cash < special.rename_role_cash)
+		{
+			return;
+		}
+		role.Cash -= special.rename_role_cash;
+		role.Name = name;
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_PLAYER_RENAME);
+		os.marshal(role.Id);
+		os.marshal(name);
+		foreach (ServerLink other in server.OthersInWorld(link))
+		{
+			server.SendGameData(other, os);
+		}
+	}
+
+	/// <summary>
 	/// A clear takes the vitality FATIGUE_CONFIG asks for the clears already made today, while the
 	/// VIP level's clears last and there is fatigue to clear; it clears it all. A refused one
 	/// leaves the state as it was and is answered with it.
@@ -106,6 +200,113 @@ public class ServerHud
 			server.SendGameData(link, VitalInfo(role, -cost, (byte)VITAL_REASON.REASON_REMOVE_FATIGUE));
 		}
 		server.SendGameData(link, FatigueInfo(role));
+	}
+
+	/// <summary>
+	/// Another role in the link's instance is observed: its properties are told sent, then its
+	/// appearance; any other id is answered as gone.
+	/// </summary>
+	private static void OnPlayerEquipDetail(GameServer server, ServerLink link, long id)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
+		if (target == null || target == link)
+		{
+			OctetsStreamLE invalid = Command(S2C_OBJECT_IS_INVALID);
+			invalid.marshal(id);
+			server.SendGameData(link, invalid);
+			return;
+		}
+		OctetsStreamLE prop = Command(S2C_PLAYER_EXT_PROP);
+		prop.marshal(id);
+		server.SendGameData(link, prop);
+		OctetsStreamLE info = Command(S2C_PLAYER_INFO_FOR_OBSERVE);
+		info.marshal(id);
+		ServerGameData.MarshalPlayerInfo(info, target.Role);
+		server.SendGameData(link, info);
+	}
+
+	// the level from which a player may carry or be carried (DlgTargetMenu checks it too)
+	public const int BIND_LEVEL = 28;
+
+	/// <summary>
+	/// A carry invite reaches another role in the instance that can carry and isn't bound; the
+	/// invitee's reply is awaited. Any other invite goes unanswered, as the first commit shows no
+	/// reply for it.
+	/// </summary>
+	private static void OnBindInvite(GameServer server, ServerLink link, long who)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, who);
+		if (target == null || target == link || !CanBind(link.Role) || !CanBind(target.Role))
+		{
+			return;
+		}
+		target.Role.BindInviter = link.Role.Id;
+		OctetsStreamLE os = Command(S2C_PLAYER_BIND_INVITE);
+		os.marshal(link.Role.Id);
+		server.SendGameData(target, os);
+	}
+
+	/// <summary>
+	/// The invitee's answer goes to the inviter; an agreed one binds the two (the inviter carries)
+	/// and all in the instance see it start. A reply to no invite of that inviter is dropped.
+	/// </summary>
+	private static void OnBindInviteReply(GameServer server, ServerLink link, long inviter, int param)
+	{
+		ServerRole role = link.Role;
+		ServerLink mover = server.FindInWorld(role.InstanceId, inviter);
+		if (role.BindInviter != inviter || mover == null)
+		{
+			return;
+		}
+		role.BindInviter = 0;
+		OctetsStreamLE re = Command(S2C_PLAYER_BIND_INVITE_RE);
+		re.marshal(role.Id);
+		re.marshal(param);
+		server.SendGameData(mover, re);
+		if (param != 0 || !CanBind(role) || !CanBind(mover.Role))
+		{
+			return;
+		}
+		mover.Role.BindBuddy = role.Id;
+		role.BindBuddy = mover.Role.Id;
+		OctetsStreamLE start = Command(S2C_PLAYER_BIND_START);
+		start.marshal(mover.Role.Id);
+		start.marshal(role.Id);
+		SendInWorld(server, link, start);
+	}
+
+	// either of the two ends the carry; all in the instance see both stop
+	private static void OnBindCancel(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		ServerLink buddy = server.FindInWorld(role.InstanceId, role.BindBuddy);
+		if (buddy == null)
+		{
+			return;
+		}
+		OctetsStreamLE stop = Command(S2C_PLAYER_BIND_STOP);
+		stop.marshal(role.Id);
+		OctetsStreamLE stopBuddy = Command(S2C_PLAYER_BIND_STOP);
+		stopBuddy.marshal(buddy.Role.Id);
+		role.BindBuddy = 0;
+		buddy.Role.BindBuddy = 0;
+		SendInWorld(server, link, stop);
+		SendInWorld(server, link, stopBuddy);
+	}
+
+	private static bool CanBind(ServerRole role)
+	{
+		return role.Level >= BIND_LEVEL && role.BindBuddy == 0;
+	}
+
+	// to the link's client and the others in its instance
+	private static void SendInWorld(GameServer server, ServerLink link, OctetsStreamLE command)
+	{
+		server.SendGameData(link, command);
+		foreach (ServerLink other in server.OthersInWorld(link))
+		{
+			server.SendGameData(other, command);
+		}
 	}
 
 	private static OctetsStreamLE Command(ushort id)

@@ -28,13 +28,6 @@ public class ServerRole
 	public byte VipLevel;
 	public int CashAdd;			// cash charged in all, the VIP level's measure
 	public int VipGiftReceived;	// bit n: the gift of VIP level n is taken
-	// HUD: the PK mode (UENetDef.PVP_ATTACK_MODEL), PK value and level, vitality and fatigue
-	public sbyte PkMask = UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
-	public int PkValue;
-	public byte PkLevel;
-	public int Vital;
-	public int Fatigue;
-	public int FatigueClearTimes;	// clears made today
 	// ITEM: money, cash, bound cash and the packs by IVTR_TYPE (null a free slot); what changed since sent
 	public long Money;
 	public long Cash;
@@ -69,6 +62,15 @@ public class ServerRole
 	public System.Collections.Generic.List<AuctionDetail> AuctionListings = new System.Collections.Generic.List<AuctionDetail>();
 	public System.Collections.Generic.List<Mail> AuctionMails = new System.Collections.Generic.List<Mail>();	// sold (money) and returned (item)
 	public int AuctionBarUnlocked;		// sale slots unlocked beyond the first UEAuctionMan.DEFAULT_BAR_COUNT
+	// HUD: the PK mode (UENetDef.PVP_ATTACK_MODEL), PK value and level, vitality and fatigue
+	public sbyte PkMask = UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
+	public int PkValue;
+	public byte PkLevel;
+	public int Vital;
+	public int Fatigue;
+	public int FatigueClearTimes;	// clears made today
+	public long BindBuddy;			// the role this one carries or is carried by
+	public long BindInviter;		// the role whose carry invite awaits this one's reply
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

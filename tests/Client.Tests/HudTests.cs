@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using GNET;
 using Xunit;
 
 // The HUD and the character: each job reached from DlgMain as a person reaches it, against the
@@ -31,6 +32,17 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void TheExpBarOpensTheExpHelpAndTheExpExchange()
+    {
+        EnterWorld("tester", "Hero");
+        WaitFor("DlgExpProgress/Explabel_Main  label \"0.0%\"");
+        Do("click DlgExpProgress/ExpHelpBtn");
+        WaitFor("[DlgExpHelp]");
+        Do("click DlgExpProgress/ExChangeBtn");
+        WaitFor("[DlgExchange]");
+    }
+
+    [Fact]
     public void TheHostInfoChangesThePkModeFromLevelThirtyOnly()
     {
         NewRoleLevel(30);
@@ -49,6 +61,37 @@ public class HudTests : ClientTest
         RunFrames(20);
         Assert.Contains("DlgMain/HostPlayer/_pvpModel  label \"Kill\"", Screen());
         Assert.Equal(UENetDef.PVP_ATTACK_MODEL.PVPMODEL_CONSORTIA, ServerRole("tester").PkMask);
+    }
+
+    [Fact]
+    public void ThePkValueIsClearedForCashAndARenameTakesAFreeNameOnly()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/PKValueReduceBtn");
+        Assert.Contains("Clear 3 PK points for 30 diamonds?", WaitFor("[DlgMsgBox]"));
+        // the server keeps less cash than the client shows: refused, the value stays
+        ServerRole role = ServerRole("tester");
+        role.Cash = 20;
+        Do("click DlgMsgBox/_btnYes");
+        RunFrames(20);
+        Assert.Contains("DlgHostInfo/PKValueLabel  label \"3\"", Screen());
+
+        role.Cash = 500;
+        Do("click DlgHostInfo/PKValueReduceBtn");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("DlgHostInfo/PKValueLabel  label \"0\"");
+        Assert.Equal(470, role.Cash);
+
+        // a taken name is refused; a free one costs the rename cash
+        Do("click DlgHostInfo/ChangeNameBtn");
+        Do("type DlgChangeName/NameInput hero");
+        Do("click DlgChangeName/SureBtn");
+        Do("click DlgHostInfo/ChangeNameBtn");
+        Do("type DlgChangeName/NameInput Hero2");
+        Do("click DlgChangeName/SureBtn");
+        RunUntil(delegate { return role.Name == "Hero2"; });
+        Assert.Equal(370, role.Cash);
     }
 
     [Fact]
@@ -76,5 +119,107 @@ public class HudTests : ClientTest
         RunUntil(() => UEGlobal.GetHostPlayer().Fatigue == 120);
         Assert.Equal(80, role.Vital);
         Assert.Equal(1, UEGlobal.GetHostPlayer().FatigueClearTimes);
+    }
+
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    // another account's role enters the host's instance, as another client would
+    long AnotherRoleInTheWorld()
+    {
+        GameServerTests.TestLink other = mOther;
+        other.SignIn(mServer, "other", "pw");
+        long id = other.CreateRole("Other", 1, 2).roleinfo.id;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        other.Send(select);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(id) != null; });
+        return id;
+    }
+
+    [Fact]
+    public void TabSelectsAnAttackablePlayerOnlyAndItsFrameShows()
+    {
+        NewRoleLevel(30);
+        EnterWorld("tester", "Hero");
+        long id = AnotherRoleInTheWorld();
+
+        // in peace mode the other player is not attackable: nothing is selected
+        Do("key Tab");
+        RunFrames(10);
+        Assert.Equal(0, UEGlobal.GetHostPlayer().GetSelTarget());
+
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/_peaceChangeBtn");
+        WaitFor("DlgMain/HostPlayer/_pvpModel  label \"Kill\"");
+        Do("click DlgMain/_tabButton");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().GetSelTarget() == id; });
+        string screen = WaitFor("DlgTargetMain/NormalTarget/_lv  label \"Lv.30\"");
+        Assert.Contains("DlgTargetMain/NormalTarget/Icon  sprite prof_icon_2", screen);
+    }
+
+    [Fact]
+    public void TheTargetMenuObservesAPlayerInSightAndComparesTheStats()
+    {
+        EnterWorld("tester", "Hero");
+        long id = AnotherRoleInTheWorld();
+        // a tap on the player selects it
+        Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(id));
+        WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+        Do("click DlgTargetMenu/_observeBtn");
+        string screen = WaitFor("[DlgObservePlayerProp]");
+        Assert.Contains("DlgObserveMain/LevelLabel  label \"" + mServer.Settings.Level + "\"", screen);
+        Assert.Contains("DlgObservePlayerProp/_gridView/_uiGrid/1/Value1  label \"0-0\"", screen);
+
+        // a player out of sight is answered as gone: nothing opens
+        UEGlobal.GetUIMan().CloseDialog<DlgObserveMain>();
+        UEObserveMan.Get().ObservePlayerId = 12345;
+        UEC2SCmd.CmdPlayerEquipDetail(12345);
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgObserveMain]", Screen());
+    }
+
+    // the other client sends a game command
+    void OtherSends(UEGSCmd command)
+    {
+        LineData data = new LineData();
+        data.command_data = command.Marshal();
+        mOther.Send(data);
+    }
+
+    // the host asks to carry the selected player; the other client answers
+    void CarryInviteAnswered(long id, int param)
+    {
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        Do("click DlgTargetMenu/_hugBtn");
+        RunUntil(delegate { return ServerRole("other").BindInviter == UEGlobal.GetHostPlayerID(); });
+        UEGSC2SBindPlayerInviteReply reply = new UEGSC2SBindPlayerInviteReply();
+        reply.inviter = UEGlobal.GetHostPlayerID();
+        reply.param = param;
+        OtherSends(reply);
+    }
+
+    [Fact]
+    public void TheHostCarriesAPlayerWhoAgreesAndReleasesItFromTheMainHud()
+    {
+        NewRoleLevel(30);
+        EnterWorld("tester", "Hero");
+        long id = AnotherRoleInTheWorld();
+        Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(id));
+        WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
+
+        CarryInviteAnswered(id, 1);
+        WaitFor("refused");
+        Assert.Equal(0, ServerRole("tester").BindBuddy);
+
+        CarryInviteAnswered(id, 0);
+        RunUntil(delegate { return ServerRole("tester").BindBuddy == id; });
+        WaitFor("DlgMain/ReleaseHug  button");
+        Do("click DlgMain/ReleaseHug");
+        WaitFor("[DlgMsgBox]");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().BindMode == UEPlayerDef.BIND_MODE.BIND_NONE; });
+        Assert.Equal(0, ServerRole("other").BindBuddy);
     }
 }
