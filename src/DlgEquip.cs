@@ -1,9 +1,8 @@
 /// <summary>
-/// The host's worn equipment (DlgEquipmentPanel), with a button to the equipment screens.
+/// The host's worn equipment, beside the bag, with a button to the equipment screens.
 /// </summary>
-public class DlgEquip : DlgPanel
+public class DlgEquip : DlgEquipmentPanel
 {
-    public DlgEquipmentPanel _equipPanel;
     public DlgButton _equipMainBtn;
 
     public override void OnInit()

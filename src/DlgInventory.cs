@@ -212,6 +212,7 @@ public class DlgInventory : DlgPanel
     {
         base.OnShow();
         RefreshItemNum();
+        UEGlobal.GetUIMan().OpenDialog<DlgEquip>(false);
     }
 
     private void OnSelectPageCallback(DlgGridCell cell, int index)
@@ -675,6 +676,7 @@ public class DlgInventory : DlgPanel
     public override void OnClose()
     {
         base.OnClose();
+        UEGlobal.GetUIMan().CloseDialog<DlgEquip>();
         if (UEGlobal.GetConfig() != null)
         {
             // Saves the last tab, so OnInit reopens the dialog on the same bag.

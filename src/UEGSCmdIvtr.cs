@@ -69,6 +69,11 @@ public class UEGSCmdIvtr
             dlg.UpdateShow();
             dlg.RefreshItemNum();
         }
+        DlgEquip equip = UEGlobal.GetUIMan().GetDialog<DlgEquip>();
+        if (equip != null)
+        {
+            equip.UpdateItemCell();
+        }
     }
 
     // 注册

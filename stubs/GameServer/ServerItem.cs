@@ -48,18 +48,24 @@ public class ServerIvtrItem
 
 public class ServerItem
 {
+	// client to server (src/UEGSC2S*.cs)
+	public const ushort C2S_USE_ITEM = 240;					// [u8 where][i16 index][u32 tid]
+	public const ushort C2S_ARRANGE_INVENTORY = 241;		// [u8 where]
+	public const ushort C2S_EXPAND_PACK = 245;				// [u8 where][i16 count]
+
 	// server to client (UEGSCmdOpcode, gss2c)
 	public const ushort S2C_GET_MONEY = 458;				// [i64 amount][i64 capacity]
 	public const ushort S2C_HOST_CASH = 360;				// [i64 amount]
 	public const ushort S2C_HOST_BIND_CASH = 359;			// [i32 amount]
 	public const ushort S2C_IVTR_DATA = 465;				// [u8 where][i32 size] per slot [u32 tid] and, not 0, [u32 expire][i32 count][u32 bind][i32 n][n bytes detail]
 
+	public const uint SPECIAL_ID_CONFIG_ID = 57;			// UEDataUtil.SPECIAL_ID_CONFIG_TID
 	public const long MONEY_CAPACITY = 2000000000L;		// the most money a role carries
 
 	private static DataMan sData;
 
 	// the client's records (src/Resources/Data/records.txt), read once through its DataMan
-	public static DATA_ESSENCE Essence(uint tid)
+	public static DATA_BASE Record(uint id, ID_SPACE space)
 	{
 		lock (typeof(ServerItem))
 		{
@@ -70,8 +76,13 @@ public class ServerItem
 				sData = data;
 			}
 			DATA_TYPE type;
-			return sData.GetData(tid, ID_SPACE.ID_SPACE_ESSENCE, out type) as DATA_ESSENCE;
+			return sData.GetData(id, space, out type);
 		}
+	}
+
+	public static DATA_ESSENCE Essence(uint tid)
+	{
+		return Record(tid, ID_SPACE.ID_SPACE_ESSENCE) as DATA_ESSENCE;
 	}
 
 	// the bag a template goes to, as the client's; IVTR_INVALID for no such template
@@ -112,7 +123,122 @@ public class ServerItem
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
-		return false;
+		ServerRole role = link.Role;
+		switch (id)
+		{
+			case C2S_USE_ITEM:
+				UseItem(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_uint());
+				break;
+			case C2S_ARRANGE_INVENTORY:
+				Arrange(role, data.unmarshal_byte());
+				break;
+			case C2S_EXPAND_PACK:
+				ExpandPack(role, data.unmarshal_byte(), data.unmarshal_short());
+				break;
+			default:
+				return false;
+		}
+		SendChanged(server, link);
+		return true;
+	}
+
+	// the carried bag or worn equipment of that IVTR_TYPE, else null
+	public static ServerIvtrItem[] Pack(ServerRole role, int where)
+	{
+		return where >= (int)IVTR_TYPE.IVTR_NORMAL_PACK && where <= (int)IVTR_TYPE.IVTR_EQUIPMENT ? role.Packs[where] : null;
+	}
+
+	// the item in that slot if it is of that template, else null
+	public static ServerIvtrItem Find(ServerRole role, int where, int index, uint tid)
+	{
+		ServerIvtrItem[] pack = Pack(role, where);
+		return pack != null && index >= 0 && index < pack.Length && pack[index] != null && pack[index].Tid == tid ? pack[index] : null;
+	}
+
+	/// <summary>
+	/// Using a worn piece takes it off into a free slot of the equipment bag; using one in the bag
+	/// puts it on in the slot of its equip mask (what was worn there goes to its bag slot), when the
+	/// role's level is enough. Other items have no use here: the state stays as it was.
+	/// </summary>
+	private static void UseItem(ServerRole role, int where, int index, uint tid)
+	{
+		ServerIvtrItem item = Find(role, where, index, tid);
+		EQUIPMENT_ESSENCE essence = Essence(tid) as EQUIPMENT_ESSENCE;
+		if (item == null || essence == null)
+		{
+			return;
+		}
+		ServerIvtrItem[] worn = role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT];
+		ServerIvtrItem[] bag = role.Packs[(int)IVTR_TYPE.IVTR_EQUIP_PACK];
+		if (where == (int)IVTR_TYPE.IVTR_EQUIPMENT)
+		{
+			int free = System.Array.IndexOf(bag, null);
+			if (free >= 0)
+			{
+				bag[free] = item;
+				worn[index] = null;
+				role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_EQUIP_PACK | 1 << (int)IVTR_TYPE.IVTR_EQUIPMENT;
+			}
+			return;
+		}
+		int slot = (int)UEIvtrDef.GetEquipSlot(essence.equip_mask);
+		if (where != (int)IVTR_TYPE.IVTR_EQUIP_PACK || slot < 0 || slot >= worn.Length || role.Level < essence.require_level)
+		{
+			return;
+		}
+		bag[index] = worn[slot];
+		worn[slot] = item;
+		role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_EQUIP_PACK | 1 << (int)IVTR_TYPE.IVTR_EQUIPMENT;
+	}
+
+	// a carried bag's items to its front, by template, piles of a template merged up to the pile size
+	private static void Arrange(ServerRole role, int where)
+	{
+		if (where < (int)IVTR_TYPE.IVTR_NORMAL_PACK || where > (int)IVTR_TYPE.IVTR_MINION_PACK)
+		{
+			return;
+		}
+		ServerIvtrItem[] pack = role.Packs[where];
+		List<ServerIvtrItem> items = new List<ServerIvtrItem>();
+		for (int i = 0; i < pack.Length; i++)
+		{
+			if (pack[i] == null)
+			{
+				continue;
+			}
+			ServerIvtrItem item = pack[i];
+			ServerIvtrItem pile = items.Find(delegate(ServerIvtrItem x) { return x.Tid == item.Tid && x.Count < PileOf(x.Tid); });
+			if (pile != null)
+			{
+				int moved = System.Math.Min(item.Count, PileOf(pile.Tid) - pile.Count);
+				pile.Count += moved;
+				item.Count -= moved;
+			}
+			if (item.Count > 0)
+			{
+				items.Add(item);
+			}
+		}
+		items.Sort(delegate(ServerIvtrItem a, ServerIvtrItem b) { return a.Tid.CompareTo(b.Tid); });
+		System.Array.Clear(pack, 0, pack.Length);
+		items.CopyTo(pack);
+		role.PacksChanged |= 1 << where;
+	}
+
+	/// <summary>
+	/// Opens count more slots of a carried bag, up to SPECIAL_ID_CONFIG.max_pack_size, for one
+	/// expand_pack_cost_item a slot; too few of them or past the most leaves the bag as it was.
+	/// </summary>
+	private static void ExpandPack(ServerRole role, int where, int count)
+	{
+		SPECIAL_ID_CONFIG config = Record(SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		if (config == null || where < (int)IVTR_TYPE.IVTR_NORMAL_PACK || where > (int)IVTR_TYPE.IVTR_MINION_PACK || count <= 0
+			|| role.Packs[where].Length + count > config.max_pack_size || !role.TakeItem(config.expand_pack_cost_item, count))
+		{
+			return;
+		}
+		System.Array.Resize(ref role.Packs[where], role.Packs[where].Length + count);
+		role.PacksChanged |= 1 << where;
 	}
 
 	/// <summary>

@@ -14,9 +14,49 @@ public class ItemTests : ClientTest
         WaitFor("DlgInventory/_girdView/_uiGridBase/0/_nameLabel  label \"Bronze Sword\"");
         string screen = WaitFor("DlgInventory/_treasure/MoneyLabel  label \"50000\"");
         Assert.Contains("DlgInventory/_girdView/_uiGridBase/1/_nameLabel  label \"Bronze Helmet\"", screen);
-        Assert.Contains("DlgInventory/_tabView/_uiGridBase/2/_count  label \"2/24\"", screen);
+        Assert.Contains("DlgInventory/_tabView/_uiGridBase/2/_count  label \"3/24\"", screen);
         Assert.Contains("DlgInventory/_treasure/CashLabel  label \"500\"", screen);
         Assert.Contains("DlgInventory/_treasure/BindCashLabel  label \"300\"", screen);
         Assert.Equal(6, UEGlobal.GetHostPackSet().GetItemNum(30021));
+    }
+
+    [Fact]
+    public void UsingEquipmentWearsItAndOtherItemsStayWhileArrangeSortsAndUnlockOpensSlots()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        Do("click DlgMain/BagBtn");
+        WaitFor("_uiGridBase/1/_nameLabel  label \"Bronze Helmet\"");
+
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        Do("click DlgInventory/_useBtn");
+        WaitFor("DlgEquip/EquipView/_uiGrid/0/_nameLabel  label \"Bronze Sword\"");
+        Do("click DlgInventory/_girdView/_uiGridBase/1");
+        Do("click DlgInventory/_useBtn");
+        string screen = WaitFor("DlgEquip/EquipView/_uiGrid/1/_nameLabel  label \"Bronze Helmet\"");
+        Assert.Contains("DlgInventory/_tabView/_uiGridBase/0/_count  label \"0/24\"", screen);
+
+        // the items bag: ore has no use; arranging sorts it by template
+        Do("click DlgInventory/_tabView/_uiGridBase/2");
+        WaitFor("_uiGridBase/0/_nameLabel  label \"Emerald I\"");
+        Do("click DlgInventory/_girdView/_uiGridBase/1");
+        Do("click DlgInventory/_useBtn");
+        Do("click DlgInventory/_arrangeBtn");
+        WaitFor("_uiGridBase/0/_nameLabel  label \"Bronze Ore\"");
+        Assert.Equal(5, role.CountItem(30011));
+
+        // two slots more for two of the three expanders; then three more than the one left is refused
+        Do("click DlgInventory/_curPageView/_uiGrid/1");
+        Do("click DlgInventory/_girdView/_uiGridBase/1");
+        Do("click DlgInventoryUnlock/_sureBtn");
+        WaitFor("DlgInventory/_tabView/_uiGridBase/2/_count  label \"3/26\"");
+        Assert.Equal(1, UEGlobal.GetHostPackSet().GetItemNum(30031));
+        UEGSC2SExpandPack expand = new UEGSC2SExpandPack();
+        expand.where = (byte)IVTR_TYPE.IVTR_NORMAL_PACK;
+        expand.count = 3;
+        UEGlobal.GetSession().SendGameData(expand);
+        RunFrames(10);
+        Assert.Equal(26, role.Packs[(int)IVTR_TYPE.IVTR_NORMAL_PACK].Length);
+        Assert.Equal(1, role.CountItem(30031));
     }
 }
