@@ -15,9 +15,12 @@ public class HorcruxTests : ClientTest
         Do("type DlgCreateRole/_nameInput Hero");
         Do("click DlgCreateRole/_createBtn");
         WaitFor("[DlgSelectRole]");
-        setUp(ServerRole("tester"));
+        ServerRole role = ServerRole("tester");
+        setUp(role);
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
+        // the bag and money come before the artifacts
+        RunUntil(delegate() { return UEGlobal.GetHostHorcruxMan().UnlockHorList.Count == role.Horcruxes.Count && UEGlobal.GetHostTreasure().Money >= 0; });
         Do("click DlgMain/_openMainButtons");
         WaitFor("[DlgMainMenu]");
         Do("click DlgMainMenu/_minionButton");
