@@ -41,6 +41,11 @@ public class ServerRole
 	public int Branch;						// the profession branch whose skill page is in use
 	public Dictionary<int, int> Skills;		// learnt skill id -> level; the settings' start skills from the first entering
 	public List<int> SpareBloodSkills = new List<int>();	// learnt bloodline runes that their stage does not use
+	public int PerfusionType;				// the skill type (a skill button) that blood perfusion pours into
+	public int PerfusionValue;				// the fused value waiting to be poured
+	public int PerfusionRefreshTime;		// when the perfused type was last switched, server seconds
+	public int[] PerfusionAddon = new int[5];	// by skill type: the addon poured into it
+	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -10,10 +10,12 @@ public class ServerSkill
 	public const ushort C2S_LEARN_SKILL = 202;				// [i32 skill_id][u8 is_rune][u8 is_league]
 	public const ushort C2S_UNLOCK_SKILL = 212;				// [i32 skill_id]
 	public const ushort C2S_SWITCH_BLOOD_SKILL = 132;		// [u32 src][u32 to]
+	public const ushort C2S_BLOOD_PERFUSION = 191;			// [i32 op][i32 skill_type]
 
 	// server to client (gss2c / UEGSCmdOpcode)
 	public const ushort S2C_SPARE_BLOOD_SKILLS = 262;		// [i32 count]([i32 id][i32 level]) x count
 	public const ushort S2C_HOST_LEARN_SKILL = 347;			// [i32 ret][u16 skill_id][u8 real_level][u8 base_level]
+	public const ushort S2C_BLOOD_PERFUSION_INFO = 480;		// [i32 cur_skill_type][i32 choose_skill_addon][i32 choose_skill_perfusion_times][i32 choose_skill_type][i32 cur_perfusion_value][i32 last_refresh_skill_time]
 	public const ushort S2C_BRANCH_DATA = 482;				// [i32 branch][i32 count]([u16 skill_id][u8 base_level]) x count [i32 4](u16 active rune skill)
 
 	private const int RET_OK = 0;
@@ -21,6 +23,13 @@ public class ServerSkill
 	private const int SKILL_CLASS_ACTIVE = 0;				// SKILL_ESSENCE.skill_class
 	private const int RUNE_SKILL_TYPES = 4;					// UESkillRuneMan.SelfBranchSkillData.active_rune_skill
 	private const uint SPECIAL_ID_CONFIG_ID = 57;			// UEDataUtil.SPECIAL_ID_CONFIG_TID
+	private const uint BLOOD_PERFUSION_CONFIG_ID = 10603;	// the id DlgSkillPerfusion reads
+	// DlgSkillPerfusion.PerFusionOperationType (Query 0: the state only)
+	private const int PERFUSION_SWITCH = 1;
+	private const int PERFUSION_FUSE = 2;
+	private const int PERFUSION_PERFUSE = 3;
+
+	private static System.Random sRandom = new System.Random();
 
 	// the client's records (src/Resources/Data/records.txt), read on first use
 	private static DataMan sData;
@@ -34,6 +43,9 @@ public class ServerSkill
 				return true;
 			case C2S_UNLOCK_SKILL:
 				OnLearnSkill(server, link, data.unmarshal_int(), true);
+				return true;
+			case C2S_BLOOD_PERFUSION:
+				OnBloodPerfusion(server, link, data.unmarshal_int(), data.unmarshal_int());
 				return true;
 			case C2S_SWITCH_BLOOD_SKILL:
 				OnSwitchBloodSkill(server, link, (int)data.unmarshal_uint(), (int)data.unmarshal_uint());
@@ -124,8 +136,7 @@ public class ServerSkill
 		return os;
 	}
 
-	// the role's profession's class record, as UEDataUtil.GetCharacterClassConfig finds it
-	private static CHARACTER_CLASS_CONFIG ClassConfig(ServerRole role)
+	private static DATA_BASE Record(uint id)
 	{
 		if (sData == null)
 		{
@@ -134,12 +145,18 @@ public class ServerSkill
 			sData = data;
 		}
 		DATA_TYPE type;
-		SPECIAL_ID_CONFIG ids = sData.GetData(SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG, out type) as SPECIAL_ID_CONFIG;
+		return sData.GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type);
+	}
+
+	// the role's profession's class record, as UEDataUtil.GetCharacterClassConfig finds it
+	private static CHARACTER_CLASS_CONFIG ClassConfig(ServerRole role)
+	{
+		SPECIAL_ID_CONFIG ids = Record(SPECIAL_ID_CONFIG_ID) as SPECIAL_ID_CONFIG;
 		if (ids == null || role.Prof <= 0 || role.Prof >= ids.character_class_conf_id.Length)
 		{
 			return null;
 		}
-		return sData.GetData(ids.character_class_conf_id[role.Prof], ID_SPACE.ID_SPACE_CONFIG, out type) as CHARACTER_CLASS_CONFIG;
+		return Record(ids.character_class_conf_id[role.Prof]) as CHARACTER_CLASS_CONFIG;
 	}
 
 	/// <summary>
@@ -257,5 +274,99 @@ public class ServerSkill
 		}
 		role.Money -= money;
 		return itemCount <= 0 || role.TakeItem(itemId, itemCount);
+	}
+
+	/// <summary>
+	/// Blood perfusion, by the perfusion record: a query shows a skill type's state; switching makes
+	/// another type the perfused one for the switch cost; fusing fills the role's perfusion value by
+	/// 1 to max_random_fuse_value for materials and money that grow with the type's perfusion level
+	/// and times; perfusing pours the value into the type's addon. A request the state does not
+	/// allow changes nothing. Each is answered with the state of the type asked about. The perfused
+	/// type's period (refresh_skill_type_interval) starts again once it has passed.
+	/// </summary>
+	private static void OnBloodPerfusion(GameServer server, ServerLink link, int op, int skillType)
+	{
+		ServerRole role = link.Role;
+		BLOOD_PERFUSION_CONFIG conf = Record(BLOOD_PERFUSION_CONFIG_ID) as BLOOD_PERFUSION_CONFIG;
+		if (conf == null)
+		{
+			return;
+		}
+		if (skillType < 0 || skillType >= role.PerfusionAddon.Length)
+		{
+			skillType = role.PerfusionType;
+		}
+		// the perfused type's period starts again when its refresh interval has passed
+		int now = (int)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		if (now >= role.PerfusionRefreshTime + conf.refresh_skill_type_interval)
+		{
+			role.PerfusionRefreshTime = now;
+		}
+		int maxAddon = conf.fillingLevelUps[conf.fillingLevelUps.Length - 1].max_addon;
+		int addon = role.PerfusionAddon[skillType];
+		int times = role.PerfusionTimes[skillType];
+		if (op == PERFUSION_SWITCH && skillType != role.PerfusionType
+			&& role.CountItem(conf.switchCost[0].id) >= conf.switchCost[0].num && role.TakeItem(conf.switchCost[0].id, conf.switchCost[0].num))
+		{
+			role.PerfusionType = skillType;
+			role.PerfusionRefreshTime = now;
+		}
+		else if (op == PERFUSION_FUSE && skillType == role.PerfusionType && role.PerfusionValue < conf.max_filling_value && addon < maxAddon)
+		{
+			int level = PerfusionLevel(conf, addon);
+			int column = System.Math.Max(role.Prof - 1, 0) * 2 + System.Math.Max(role.Branch - 1, 0);
+			int[] counts = new int[2];
+			bool enough = true;
+			for (int i = 0; i < counts.Length; i++)
+			{
+				counts[i] = PerfusionCost(conf.costItems[i].num, conf, i, times, level);
+				enough &= role.CountItem(conf.costItems[i].id[column]) >= counts[i];
+			}
+			long money = PerfusionCost(conf.perfusion_cost_money, conf, 2, times, level);
+			if (enough && role.Money >= money)
+			{
+				for (int i = 0; i < counts.Length; i++)
+				{
+					role.TakeItem(conf.costItems[i].id[column], counts[i]);
+				}
+				role.Money -= money;
+				role.PerfusionValue = System.Math.Min(role.PerfusionValue + sRandom.Next(1, conf.max_random_fuse_value + 1), conf.max_filling_value);
+			}
+		}
+		else if (op == PERFUSION_PERFUSE && skillType == role.PerfusionType && role.PerfusionValue > 0 && addon < maxAddon)
+		{
+			role.PerfusionAddon[skillType] = System.Math.Min(addon + role.PerfusionValue, maxAddon);
+			role.PerfusionTimes[skillType]++;
+			role.PerfusionValue = 0;
+		}
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_BLOOD_PERFUSION_INFO);
+		os.marshal(role.PerfusionType);
+		os.marshal(role.PerfusionAddon[skillType]);
+		os.marshal(role.PerfusionTimes[skillType]);
+		os.marshal(skillType);
+		os.marshal(role.PerfusionValue);
+		os.marshal(role.PerfusionRefreshTime);
+		server.SendGameData(link, os);
+	}
+
+	// the 1-based level whose addon cap is the first at or above the value (DlgSkillPerfusion.GetPerfusionLevel)
+	private static int PerfusionLevel(BLOOD_PERFUSION_CONFIG conf, int addon)
+	{
+		for (int i = 0; i < conf.fillingLevelUps.Length; i++)
+		{
+			if (addon <= conf.fillingLevelUps[i].max_addon)
+			{
+				return i + 1;
+			}
+		}
+		return conf.fillingLevelUps.Length;
+	}
+
+	// a fuse's cost (index 0, 1 the materials, 2 the money) as DlgSkillPerfusion shows it
+	private static int PerfusionCost(int baseCost, BLOOD_PERFUSION_CONFIG conf, int index, int times, int level)
+	{
+		return BelraVex.UEMathUtil.RoundToInt(1.0f * baseCost * (1 + conf.filling_times_coefficient[index] * times + conf.filling_level_coefficient[index] * level));
 	}
 }

@@ -110,4 +110,44 @@ public class SkillTests : ClientTest
         WaitFor("DlgSkillBlood/SwitchBtn  button (disabled)");
         Assert.Equal(new int[] { 31202 }, role.SpareBloodSkills.ToArray());
     }
+
+    [Fact]
+    public void BloodPerfusionFusesPoursAndSwitchesForItsCostsAndRefusesAnotherSkillThanThePerfusedOne()
+    {
+        EnterWorld("skills4", "Hero");
+        ServerRole role = ServerRole("skills4");
+        long money = role.Money;
+        int essences = role.CountItem(31901);
+        int crystals = role.CountItem(31902);
+        OpenSkills();
+        Do("click DlgSkillMain/_gridViewTab/_uiGridBase/2");
+        Do("click DlgSkillPerfusionTab/tabView/_uiGridBase/1");
+        WaitFor("DlgSkillPerfusion/skillName_Label  label \"Heavy Strike\"");
+
+        // a fuse at level 1, never perfused, takes 2 * 1.5 essences, 1 * 1.5 crystals and 500 * 1.5
+        Do("click DlgSkillPerfusion/skillFuse_Btn");
+        RunUntil(() => role.PerfusionValue > 0);
+        Assert.Equal(essences - 3, role.CountItem(31901));
+        Assert.Equal(crystals - 2, role.CountItem(31902));
+        Assert.Equal(money - 750, role.Money);
+        int value = role.PerfusionValue;
+        WaitFor("DlgSkillPerfusion/skillCurPerfusionValue_Label  label \"Fused: " + value + "\"");
+
+        // pouring puts the value into Heavy Strike (once the fuse has played)
+        RunFrames(50);
+        Do("click DlgSkillPerfusion/skillPerfusion_Btn");
+        WaitFor("DlgSkillPerfusion/skillPerfusionTimes_Label  label \"Perfused 1 times\"");
+        Assert.Equal(value, role.PerfusionAddon[0]);
+        Assert.Equal(0, role.PerfusionValue);
+
+        // Whirlwind is not the perfused skill: only switching is offered, for a seal
+        RunFrames(40);
+        Do("click DlgSkillPerfusion/_gridViewSkill/_uiGrid/1");
+        Assert.Contains("DlgSkillPerfusion/skillFuse_Btn  button (disabled)", WaitFor("DlgSkillPerfusion/skillName_Label  label \"Whirlwind\""));
+        UEC2SCmd.SkillPerfusion(2, 1);
+        Do("click DlgSkillPerfusion/skillSwitch_Btn");
+        RunUntil(() => role.PerfusionType == 1);
+        Assert.Equal(2, role.CountItem(31903));
+        Assert.Equal(money - 750, role.Money);
+    }
 }
