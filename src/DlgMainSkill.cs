@@ -2,13 +2,15 @@ using UnityEngine;
 
 /// <summary>
 /// The skill buttons of the main screen: one a shortcut button, showing the skill due on it and
-/// its cool-down; a press casts it.
+/// its cool-down; a press casts it, and a combo chain shows its steps (DlgSkillSequence).
 /// </summary>
 public class DlgMainSkill : DlgChild
 {
     public DlgButton[] SkillBtns;
     public UISprite[] SkillIcons;
     public UISprite[] CoolDownMasks;
+
+    private bool mEnable = true;
 
     public override void OnInit()
     {
@@ -27,6 +29,8 @@ public class DlgMainSkill : DlgChild
     protected override void Tick()
     {
         base.Tick();
+        // the skill due on a button follows the learnt skills and the combo chain
+        UpdateSkillBtnState(mEnable);
         UEHostCoolTime coolTime = UEGlobal.GetCoolTimeMan();
         for (int i = 0; coolTime != null && CoolDownMasks != null && i < CoolDownMasks.Length; i++)
         {
@@ -44,6 +48,7 @@ public class DlgMainSkill : DlgChild
     /// </summary>
     public void UpdateSkillBtnState(bool enable)
     {
+        mEnable = enable;
         for (int i = 0; SkillBtns != null && i < SkillBtns.Length; i++)
         {
             UESkill skill = UEGlobal.GetActiveSkillID(i);
@@ -61,10 +66,16 @@ public class DlgMainSkill : DlgChild
     private void OnSkillBtnClick(int btnId)
     {
         UESkill skill = UEGlobal.GetActiveSkillID(btnId);
-        UEHostUserSkill userSkill = UEGlobal.GetHostUserSkill();
-        if (skill != null && userSkill != null)
+        UEShortcutSkill shortcut = UEShortcutMan.Get().GetNormalSCSet().GetShortcut(btnId) as UEShortcutSkill;
+        if (skill == null || shortcut == null)
         {
-            userSkill.ApplySkillShortcut(skill.ID, true);
+            return;
+        }
+        shortcut.Execute();
+        DlgSkillSequence sequence = UEGlobal.GetUIMan().GetDialog<DlgSkillSequence>();
+        if (sequence != null)
+        {
+            sequence.ShowSkillSeq(shortcut, skill.ID);
         }
     }
 }

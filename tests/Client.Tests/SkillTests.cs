@@ -103,7 +103,7 @@ public class SkillTests : ClientTest
         Do("click DlgSkillBlood/SkillView/_uiGrid/2");
         Do("click DlgSkillBlood/UpgradeBtn");
         RunUntil(() => role.SpareBloodSkills.Contains(31203));
-        Assert.Contains("DlgSkillBlood/SwitchBtn  button\n", WaitFor("DlgSkillBlood/_lv  label \"1/5\"").Replace("\r", ""));
+        Assert.Contains("DlgSkillBlood/SwitchBtn  button\n", WaitFor("DlgSkillBlood/_lv  label \"1/5\""));
 
         // switching puts Stone in use and Rage aside
         Do("click DlgSkillBlood/SwitchBtn");
@@ -149,5 +149,23 @@ public class SkillTests : ClientTest
         RunUntil(() => role.PerfusionType == 1);
         Assert.Equal(2, role.CountItem(31903));
         Assert.Equal(money - 750, role.Money);
+    }
+
+    [Fact]
+    public void TheHudsSkillButtonsCastTheLearntSkillsAndTheNormalAttackChainsIntoACombo()
+    {
+        EnterWorld("skills5", "Hero");
+
+        // Whirlwind, button 1, is not learnt yet
+        string screen = WaitFor("DlgMain/MainSkill/Skill0/Icon  sprite heavy_strike\n");
+        Assert.Contains("DlgMain/MainSkill/Skill1  button (disabled)", screen);
+
+        // each press casts the step due and the chain's strip marks the steps done
+        Do("click DlgMain/MainSkill/Skill0");
+        WaitFor("DlgMain/MainSkill/Skill0/Icon  sprite heavy_strike2");
+        Do("click DlgMain/MainSkill/Skill0");
+        screen = WaitFor("DlgMain/MainSkill/Skill0/Icon  sprite heavy_strike3");
+        Assert.Contains("DlgMain/SkillSequence/_skillGridView/_uiGridBase/1/_finishIndexSp  sprite Main_Skillsequence_GoldTwo", screen);
+        Assert.Contains("DlgMain/SkillSequence/_skillGridView/_uiGridBase/2/_unfinishIndexSp  sprite Main_Skillsequence_GrayThree", screen);
     }
 }
