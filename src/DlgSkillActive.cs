@@ -3,8 +3,9 @@ using BelraVex;
 
 /// <summary>
 /// The active skills of the host's branch: one cell a rune slot; picking one shows its texts and
-/// level, and unlocks or upgrades it; one key unlocks every skill that can be. Plays the upgrade
-/// effect and sounds the server's answers ask for.
+/// level, and unlocks or upgrades it; one key unlocks every skill that can be, another upgrades
+/// them; the branch switch opens from here. Plays the upgrade effect and sounds the server's
+/// answers ask for.
 /// </summary>
 public class DlgSkillActive : DlgPanel
 {
@@ -25,6 +26,8 @@ public class DlgSkillActive : DlgPanel
     public DlgButton UnlockBtn;
     public DlgButton OneKeyUnlockBtn;
     public DlgButton OneKeyUpgradeBtn;
+    public DlgButton SwitchProfBtn;
+    public DlgSkillTabCell BranchTab;
     public BranchEffect[] BranchEffects;
     public string LevelUpSound;
     public string UnlockSound;
@@ -41,6 +44,8 @@ public class DlgSkillActive : DlgPanel
             OneKeyUnlockBtn.SetOnClickCallback(OnOneKeyUnlockClick);
         if (OneKeyUpgradeBtn != null)
             OneKeyUpgradeBtn.SetOnClickCallback(OnOneKeyUpgradeClick);
+        if (SwitchProfBtn != null)
+            SwitchProfBtn.SetOnClickCallback(OnSwitchProfClick);
     }
 
     public override void OnShow()
@@ -107,6 +112,8 @@ public class DlgSkillActive : DlgPanel
 
     public void UpdateShow()
     {
+        if (BranchTab != null && UEGlobal.GetHostPlayer() != null)
+            BranchTab.Init(GetBranch());
         SkillView.UpdateView(mSelect);
         ShowDetail();
     }
@@ -169,6 +176,12 @@ public class DlgSkillActive : DlgPanel
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("SKILL_NOTHING_TO_UPGRADE"), DlgTipMan.MessageType.ERROR, false);
         }
+    }
+
+    // The branch switch, whose page this becomes once the server has switched
+    private void OnSwitchProfClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgSwitchProf>(false);
     }
 
     // The branch's upgrade effect on the cell of that skill

@@ -12,6 +12,11 @@ public class UEGSCmdSkillRune
         {
             runeMan.OnCmdBranchData(cmd);
         }
+        DlgSkillActive dlg = UEGlobal.GetUIMan().GetDialog<DlgSkillActive>();
+        if (dlg != null && dlg.IsShow())
+        {
+            dlg.UpdateShow();
+        }
         return 0;
     }
 

@@ -152,26 +152,7 @@ public class ServerGameData
 		pos.marshal(role.InstanceId);
 		server.SendGameData(link, pos);
 
-		// UEGSS2CSelfInfo
-		OctetsStreamLE self = new OctetsStreamLE();
-		self.marshal(S2C_SELF_INFO);
-		self.marshal(role.Id);
-		self.marshal((uint)0);			// faction
-		MarshalInfoState(self);
-		self.marshal(0f);				// exp_enhance_ratio
-		self.marshal(role.Level);
-		self.marshal(role.Exp);
-		self.marshal(0);				// pkLevel
-		self.marshal((int)role.Prof);
-		self.marshal(0);				// branch
-		self.marshal((uint)0);			// flowers
-		self.marshal((byte)0);			// help_sacrifice_time
-		self.marshal(0L);				// spouseId
-		self.marshal(0);				// marry_status
-		self.marshal(0);				// server_state
-		self.marshal((uint)0);			// skinId
-		MarshalPos(self, role);
-		server.SendGameData(link, self);
+		server.SendGameData(link, SelfInfo(role));
 
 		server.SendGameData(link, OwnExtProp());
 
@@ -183,6 +164,30 @@ public class ServerGameData
 
 		server.SendGameData(link, VipInfo(role));
 		EnterParts(server, link);
+	}
+
+	// UEGSS2CSelfInfo: the host's own info, sent on entering and when its branch changes
+	public static OctetsStreamLE SelfInfo(ServerRole role)
+	{
+		OctetsStreamLE self = new OctetsStreamLE();
+		self.marshal(S2C_SELF_INFO);
+		self.marshal(role.Id);
+		self.marshal((uint)0);			// faction
+		MarshalInfoState(self);
+		self.marshal(0f);				// exp_enhance_ratio
+		self.marshal(role.Level);
+		self.marshal(role.Exp);
+		self.marshal(0);				// pkLevel
+		self.marshal((int)role.Prof);
+		self.marshal(role.Branch);
+		self.marshal((uint)0);			// flowers
+		self.marshal((byte)0);			// help_sacrifice_time
+		self.marshal(0L);				// spouseId
+		self.marshal(0);				// marry_status
+		self.marshal(0);				// server_state
+		self.marshal((uint)0);			// skinId
+		MarshalPos(self, role);
+		return self;
 	}
 
 	// what each feature part's Server<Part> file sends of the role's state on entering

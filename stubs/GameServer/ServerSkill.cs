@@ -11,6 +11,7 @@ public class ServerSkill
 	public const ushort C2S_UNLOCK_SKILL = 212;				// [i32 skill_id]
 	public const ushort C2S_SWITCH_BLOOD_SKILL = 132;		// [u32 src][u32 to]
 	public const ushort C2S_BLOOD_PERFUSION = 191;			// [i32 op][i32 skill_type]
+	public const ushort C2S_SWITCH_BRANCH = 244;			// [i32 branch]
 
 	// server to client (gss2c / UEGSCmdOpcode)
 	public const ushort S2C_SPARE_BLOOD_SKILLS = 262;		// [i32 count]([i32 id][i32 level]) x count
@@ -22,6 +23,7 @@ public class ServerSkill
 	private const int RET_REFUSED = 1;						// the client leaves its skills as they were
 	private const int SKILL_CLASS_ACTIVE = 0;				// SKILL_ESSENCE.skill_class
 	private const int RUNE_SKILL_TYPES = 4;					// UESkillRuneMan.SelfBranchSkillData.active_rune_skill
+	private const int BRANCH_COUNT = 2;						// a profession's branches, 1 and 2 (0 its base: UEPlayerUtil.GetProfRealBranch)
 	private const uint SPECIAL_ID_CONFIG_ID = 57;			// UEDataUtil.SPECIAL_ID_CONFIG_TID
 	private const uint BLOOD_PERFUSION_CONFIG_ID = 10603;	// the id DlgSkillPerfusion reads
 	// DlgSkillPerfusion.PerFusionOperationType (Query 0: the state only)
@@ -46,6 +48,9 @@ public class ServerSkill
 				return true;
 			case C2S_BLOOD_PERFUSION:
 				OnBloodPerfusion(server, link, data.unmarshal_int(), data.unmarshal_int());
+				return true;
+			case C2S_SWITCH_BRANCH:
+				OnSwitchBranch(server, link, data.unmarshal_int());
 				return true;
 			case C2S_SWITCH_BLOOD_SKILL:
 				OnSwitchBloodSkill(server, link, (int)data.unmarshal_uint(), (int)data.unmarshal_uint());
@@ -93,7 +98,30 @@ public class ServerSkill
 	/// </summary>
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
+		server.SendGameData(link, BranchData(link.Role));
+		server.SendGameData(link, SpareBloodSkills(link.Role));
+	}
+
+	/// <summary>
+	/// Another branch of the profession: the host's info with it, and its skill page, which shows
+	/// the skills the role has learnt. The branch the role is on, or none of the profession's, is
+	/// left as it was.
+	/// </summary>
+	private static void OnSwitchBranch(GameServer server, ServerLink link, int branch)
+	{
 		ServerRole role = link.Role;
+		if (branch < 1 || branch > BRANCH_COUNT || branch == role.Branch)
+		{
+			return;
+		}
+		role.Branch = branch;
+		server.SendGameData(link, ServerGameData.SelfInfo(role));
+		server.SendGameData(link, BranchData(role));
+	}
+
+	// the branch's learnt active skills, no rune chosen on any button: each shows its own skill
+	private static OctetsStreamLE BranchData(ServerRole role)
+	{
 		List<int> active = new List<int>();
 		foreach (KeyValuePair<int, int> skill in role.Skills)
 		{
@@ -112,14 +140,12 @@ public class ServerSkill
 			os.marshal((ushort)active[i]);
 			os.marshal((byte)role.Skills[active[i]]);
 		}
-		// no rune chosen on any button: each shows its own skill
 		os.marshal(RUNE_SKILL_TYPES);
 		for (int i = 0; i < RUNE_SKILL_TYPES; i++)
 		{
 			os.marshal((ushort)0);
 		}
-		server.SendGameData(link, os);
-		server.SendGameData(link, SpareBloodSkills(role));
+		return os;
 	}
 
 	// the bloodline runes the role has learnt and its stages do not use

@@ -168,4 +168,32 @@ public class SkillTests : ClientTest
         Assert.Contains("DlgMain/SkillSequence/_skillGridView/_uiGridBase/1/_finishIndexSp  sprite Main_Skillsequence_GoldTwo", screen);
         Assert.Contains("DlgMain/SkillSequence/_skillGridView/_uiGridBase/2/_unfinishIndexSp  sprite Main_Skillsequence_GrayThree", screen);
     }
+
+    [Fact]
+    public void TheBranchSwitchesToTheOtherBranchOfTheProfessionAndNotToOneItHasNot()
+    {
+        EnterWorld("skills6", "Hero");
+        ServerRole role = ServerRole("skills6");
+        OpenSkills();
+        WaitFor("DlgSkillActive/BranchTab/_name  label \"Warrior\"");
+
+        // no such branch: left as it was
+        UEGSC2SSwitchBranch wrong = new UEGSC2SSwitchBranch();
+        wrong.branch = 3;
+        UEGlobal.GetSession().SendGameData(wrong);
+        RunFrames(10);
+        Assert.Equal(0, role.Branch);
+
+        Do("click DlgSkillActive/SwitchProfBtn");
+        WaitFor("DlgSwitchProf/_nameRight  label \"Guardian\"");
+        Do("click DlgSwitchProf/_chooseRightBtn");
+        WaitFor("DlgSkillActive/BranchTab/_name  label \"Warrior: Guardian\"");
+        Assert.Equal(2, role.Branch);
+        Assert.Equal(2, UEGlobal.GetHostPlayer().Branch);
+
+        // the page of the new branch shows the learnt skills; its own branch is not offered again
+        Assert.Contains("DlgSkillActive/_lv  label \"1\"", Screen());
+        Do("click DlgSkillActive/SwitchProfBtn");
+        WaitFor("DlgSwitchProf/_chooseRightBtn  button (disabled)");
+    }
 }
