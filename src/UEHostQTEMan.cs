@@ -73,6 +73,11 @@ public class UEHostQTEMan
         mStage = -1;
         ClearButtons();
         mDlg = UEGlobal.GetUIMan().OpenDialog<DlgQTE>();
+        // the button the stages copy is a template only
+        if (mDlg != null && mDlg._qteBtnObj != null)
+        {
+            mDlg._qteBtnObj.SetActive(false);
+        }
     }
 
     /// <summary>
@@ -96,6 +101,7 @@ public class UEHostQTEMan
                 continue;
             }
             GameObject go = NGUITools.AddChild(mDlg._qteBtnParent, mDlg._qteBtnObj);
+            go.name = "Btn" + i;
             go.transform.localPosition = new Vector3(stage.btns[i].posX, stage.btns[i].posY, 0);
             go.SetActive(false);
             QTEButton qb = new QTEButton();

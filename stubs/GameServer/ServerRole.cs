@@ -46,6 +46,8 @@ public class ServerRole
 	public int PerfusionRefreshTime;		// when the perfused type was last switched, server seconds
 	public int[] PerfusionAddon = new int[5];	// by skill type: the addon poured into it
 	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
+	public int QTEStep = -1;				// in a QTE: 0 its enter skill is due, n the trigger skill of stage n; -1 none
+	public long QTEBoss;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -12,10 +12,13 @@ public class ServerSkill
 	public const ushort C2S_SWITCH_BLOOD_SKILL = 132;		// [u32 src][u32 to]
 	public const ushort C2S_BLOOD_PERFUSION = 191;			// [i32 op][i32 skill_type]
 	public const ushort C2S_SWITCH_BRANCH = 244;			// [i32 branch]
+	public const ushort C2S_CAST_SKILL = 242;				// [i32 skill_id][i64 target][u8 force_attack][f32 x y z]
 
 	// server to client (gss2c / UEGSCmdOpcode)
 	public const ushort S2C_SPARE_BLOOD_SKILLS = 262;		// [i32 count]([i32 id][i32 level]) x count
 	public const ushort S2C_HOST_LEARN_SKILL = 347;			// [i32 ret][u16 skill_id][u8 real_level][u8 base_level]
+	public const ushort S2C_STOP_SKILL = 348;				// [i64 who][i32 skill_id]
+	public const ushort S2C_PLAYER_QTE_NOTIFY = 354;		// [bool is_enter][i64 boss_id]
 	public const ushort S2C_BLOOD_PERFUSION_INFO = 480;		// [i32 cur_skill_type][i32 choose_skill_addon][i32 choose_skill_perfusion_times][i32 choose_skill_type][i32 cur_perfusion_value][i32 last_refresh_skill_time]
 	public const ushort S2C_BRANCH_DATA = 482;				// [i32 branch][i32 count]([u16 skill_id][u8 base_level]) x count [i32 4](u16 active rune skill)
 
@@ -49,6 +52,8 @@ public class ServerSkill
 			case C2S_BLOOD_PERFUSION:
 				OnBloodPerfusion(server, link, data.unmarshal_int(), data.unmarshal_int());
 				return true;
+			case C2S_CAST_SKILL:
+				return OnCastSkill(server, link, data.unmarshal_int());
 			case C2S_SWITCH_BRANCH:
 				OnSwitchBranch(server, link, data.unmarshal_int());
 				return true;
@@ -394,5 +399,53 @@ public class ServerSkill
 	private static int PerfusionCost(int baseCost, BLOOD_PERFUSION_CONFIG conf, int index, int times, int level)
 	{
 		return BelraVex.UEMathUtil.RoundToInt(1.0f * baseCost * (1 + conf.filling_times_coefficient[index] * times + conf.filling_level_coefficient[index] * level));
+	}
+
+	/// <summary>
+	/// The host comes to a boss that breaks into a QTE (the world's combat calls this when the host
+	/// fights one): PLAYER_QTE_NOTIFY; the host's casts of the QTE's skills are then answered here.
+	/// </summary>
+	public static void StartQTE(GameServer server, ServerLink link, long bossId)
+	{
+		link.Role.QTEStep = 0;
+		link.Role.QTEBoss = bossId;
+		server.SendGameData(link, QTENotify(true, bossId));
+	}
+
+	private static OctetsStreamLE QTENotify(bool enter, long bossId)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_PLAYER_QTE_NOTIFY);
+		os.marshal(enter);
+		os.marshal(bossId);
+		return os;
+	}
+
+	/// <summary>
+	/// A cast during a QTE, judged by the profession's class record: the skill due (the enter skill,
+	/// then each stage's trigger skill) ends at once (STOP_SKILL), which shows the next stage; after
+	/// the last stage the QTE ends. Any other cast is not the QTE's: false.
+	/// </summary>
+	private static bool OnCastSkill(GameServer server, ServerLink link, int skillId)
+	{
+		ServerRole role = link.Role;
+		CHARACTER_CLASS_CONFIG conf = role.QTEStep >= 0 ? ClassConfig(role) : null;
+		int stages = conf != null ? System.Math.Min(conf.qte_stage_num, conf.qte_stage.Length) : 0;
+		if (conf == null || skillId != (role.QTEStep == 0 ? conf.qte_enter_skill_id : conf.qte_stage[role.QTEStep - 1].trigger_skill_id))
+		{
+			return false;
+		}
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_STOP_SKILL);
+		os.marshal(role.Id);
+		os.marshal(skillId);
+		server.SendGameData(link, os);
+		role.QTEStep++;
+		if (role.QTEStep > stages)
+		{
+			role.QTEStep = -1;
+			server.SendGameData(link, QTENotify(false, role.QTEBoss));
+		}
+		return true;
 	}
 }

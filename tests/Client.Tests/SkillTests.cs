@@ -196,4 +196,35 @@ public class SkillTests : ClientTest
         Do("click DlgSkillActive/SwitchProfBtn");
         WaitFor("DlgSwitchProf/_chooseRightBtn  button (disabled)");
     }
+
+    [Fact]
+    public void AQteShowsEachStagesButtonsAndEndsWhenTheyAreAllPressedOrOneRunsOut()
+    {
+        EnterWorld("skills7", "Hero");
+        ServerRole role = ServerRole("skills7");
+        ServerLink link = mServer.FindInWorld(role.InstanceId, role.Id);
+
+        // the world's combat breaks into a QTE: the enter skill is cast and answered, and the first
+        // stage shows its two buttons
+        ServerSkill.StartQTE(mServer, link, 99);
+        WaitFor("DlgQTE/_qteBtnParent/Btn1/_btn  button");
+        Do("click DlgQTE/_qteBtnParent/Btn0/_btn");
+        Do("click DlgQTE/_qteBtnParent/Btn1/_btn");
+
+        // its trigger skill is answered, and the second stage shows three
+        WaitFor("DlgQTE/_qteBtnParent/Btn2/_btn  button");
+        Assert.Equal(2, role.QTEStep);
+        Do("click DlgQTE/_qteBtnParent/Btn0/_btn");
+        WaitFor("DlgQTE/_qteBtnParent/Btn1/_btn  button");
+        Do("click DlgQTE/_qteBtnParent/Btn1/_btn");
+        WaitFor("DlgQTE/_qteBtnParent/Btn2/_btn  button");
+        Do("click DlgQTE/_qteBtnParent/Btn2/_btn");
+        RunUntil(() => role.QTEStep == -1 && !Screen().Contains("[DlgQTE]"));
+
+        // a button left to run out ends the next QTE at the client; the server still waits for its trigger
+        ServerSkill.StartQTE(mServer, link, 99);
+        WaitFor("DlgQTE/_qteBtnParent/Btn1/_btn  button");
+        RunUntil(() => !Screen().Contains("[DlgQTE]"));
+        Assert.Equal(1, role.QTEStep);
+    }
 }
