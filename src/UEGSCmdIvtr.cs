@@ -1,10 +1,13 @@
+using System.Collections.Generic;
+
 /// <summary>
 /// Handlers for inventory commands: the content of the host's packs, equipment compose and
 /// decompose results.
 /// </summary>
 public class UEGSCmdIvtr
 {
-    // the whole content of one pack, on entering and after each change
+    // the whole content of one pack, on entering and after each change; an item still of its
+    // slot's template is updated in place, so the dialogs holding it show the change
     public static int On_GSCmd_IVTR_DATA(UEGSCmd gsCmd)
     {
         UEGSS2CIvtrData cmd = gsCmd as UEGSS2CIvtrData;
@@ -13,7 +16,32 @@ public class UEGSCmdIvtr
         {
             return 2;
         }
-        packSet.ResetPack((IVTR_TYPE)cmd.where, cmd.size, cmd.items);
+        UEInventory pack = packSet.GetPack((IVTR_TYPE)cmd.where);
+        List<UEIvtrItem> items = new List<UEIvtrItem>();
+        for (int i = 0; i < cmd.size; i++)
+        {
+            UEIvtrItem item = pack != null ? pack.GetItem(i, false) : null;
+            byte[] detail = cmd.tids[i] != 0 && cmd.details[i].Length > 0 ? cmd.details[i] : null;
+            if (cmd.tids[i] == 0)
+            {
+                item = null;
+            }
+            else if (item != null && item.Tid == cmd.tids[i])
+            {
+                item.Count = cmd.counts[i];
+                item.SetItemInfo(detail);
+            }
+            else
+            {
+                item = UEIvtrItem.CreateItem(cmd.tids[i], cmd.expires[i], cmd.counts[i], detail);
+            }
+            if (item != null)
+            {
+                item.BindState = cmd.bindStates[i];
+            }
+            items.Add(item);
+        }
+        packSet.ResetPack((IVTR_TYPE)cmd.where, cmd.size, items);
         RefreshInventory();
         return 0;
     }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using GNET.Common;
 
 /// <summary>
@@ -10,7 +9,11 @@ public class UEGSS2CIvtrData : UEGSCmd
 {
 	public byte where;
 	public int size;
-	public List<UEIvtrItem> items = new List<UEIvtrItem>();
+	public uint[] tids;
+	public uint[] expires;
+	public int[] counts;
+	public uint[] bindStates;
+	public byte[][] details;
 
 	public UEGSS2CIvtrData()
 		: base((int)UEGSCmdOpcode.GSCMD_S2C_IVTR_DATA)
@@ -22,25 +25,25 @@ public class UEGSS2CIvtrData : UEGSCmd
 		base.UnMarshal(os);
 		where = os.unmarshal_byte();
 		size = os.unmarshal_int();
-		items.Clear();
+		if (size < 0)
+		{
+			throw new MarshalException();
+		}
+		tids = new uint[size];
+		expires = new uint[size];
+		counts = new int[size];
+		bindStates = new uint[size];
+		details = new byte[size][];
 		for (int i = 0; i < size; i++)
 		{
-			uint tid = os.unmarshal_uint();
-			if (tid == 0)
+			tids[i] = os.unmarshal_uint();
+			if (tids[i] != 0)
 			{
-				items.Add(null);
-				continue;
+				expires[i] = os.unmarshal_uint();
+				counts[i] = os.unmarshal_int();
+				bindStates[i] = os.unmarshal_uint();
+				details[i] = os.unmarshal_bytes();
 			}
-			uint expire = os.unmarshal_uint();
-			int count = os.unmarshal_int();
-			uint bindState = os.unmarshal_uint();
-			byte[] detail = os.unmarshal_bytes();
-			UEIvtrItem item = UEIvtrItem.CreateItem(tid, expire, count, detail.Length > 0 ? detail : null);
-			if (item != null)
-			{
-				item.BindState = bindState;
-			}
-			items.Add(item);
 		}
 	}
 }

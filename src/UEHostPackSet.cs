@@ -56,7 +56,8 @@ public class UEHostPackSet
     }
 
     /// <summary>
-    /// The bag an item of tid goes to: equipment to the equipment bag, servant stones and minion
+    /// The bag an item of tid goes to: equipment and its reinforce stones (DlgEquipReinforce counts
+    /// them there) to the equipment bag, servant stones and minion
     /// materials to the minion bag, the rest to the normal bag.
     /// </summary>
     public IVTR_TYPE GetPackType(uint tid)
@@ -77,7 +78,7 @@ public class UEHostPackSet
         {
             return IVTR_TYPE.IVTR_INVALID;
         }
-        if (essence is EQUIPMENT_ESSENCE)
+        if (essence is EQUIPMENT_ESSENCE || essence is ENHANCE_ITEM_ESSENCE)
         {
             return IVTR_TYPE.IVTR_EQUIP_PACK;
         }

@@ -52,17 +52,20 @@ public class ServerItem
 	public const ushort C2S_USE_ITEM = 240;					// [u8 where][i16 index][u32 tid]
 	public const ushort C2S_ARRANGE_INVENTORY = 241;		// [u8 where]
 	public const ushort C2S_EXPAND_PACK = 245;				// [u8 where][i16 count]
+	public const ushort C2S_REINFORCE = 213;				// [u16 index][i32 tid]
 
 	// server to client (UEGSCmdOpcode, gss2c)
 	public const ushort S2C_GET_MONEY = 458;				// [i64 amount][i64 capacity]
 	public const ushort S2C_HOST_CASH = 360;				// [i64 amount]
 	public const ushort S2C_HOST_BIND_CASH = 359;			// [i32 amount]
+	public const ushort S2C_PLAYER_REINFORCE_RESULT = 461;	// [i32 op_result][i32 item_index]
 	public const ushort S2C_IVTR_DATA = 465;				// [u8 where][i32 size] per slot [u32 tid] and, not 0, [u32 expire][i32 count][u32 bind][i32 n][n bytes detail]
 
 	public const uint SPECIAL_ID_CONFIG_ID = 57;			// UEDataUtil.SPECIAL_ID_CONFIG_TID
 	public const long MONEY_CAPACITY = 2000000000L;		// the most money a role carries
 
 	private static DataMan sData;
+	private static System.Random sRandom = new System.Random();
 
 	// the client's records (src/Resources/Data/records.txt), read once through its DataMan
 	public static DATA_BASE Record(uint id, ID_SPACE space)
@@ -124,6 +127,7 @@ public class ServerItem
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
 		ServerRole role = link.Role;
+		OctetsStreamLE result = null;			// the job's reply, sent after the changes it made
 		switch (id)
 		{
 			case C2S_USE_ITEM:
@@ -135,10 +139,17 @@ public class ServerItem
 			case C2S_EXPAND_PACK:
 				ExpandPack(role, data.unmarshal_byte(), data.unmarshal_short());
 				break;
+			case C2S_REINFORCE:
+				result = Reinforce(role, data.unmarshal_ushort(), data.unmarshal_int());
+				break;
 			default:
 				return false;
 		}
 		SendChanged(server, link);
+		if (result != null)
+		{
+			server.SendGameData(link, result);
+		}
 		return true;
 	}
 
@@ -189,6 +200,35 @@ public class ServerItem
 		bag[index] = worn[slot];
 		worn[slot] = item;
 		role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_EQUIP_PACK | 1 << (int)IVTR_TYPE.IVTR_EQUIPMENT;
+	}
+
+	/// <summary>
+	/// Reinforces a worn piece one level: the cost of the next level is in the entry of the current
+	/// one of its ENHANCE_RATIO_CONFIG (stones and money, taken either way), and the chance is the
+	/// one the client shows (UEIvtrEquip: fewer levels left to the cap, less likely). No such piece,
+	/// the cap reached, or too few stones or money is refused with the state as it was.
+	/// </summary>
+	private static OctetsStreamLE Reinforce(ServerRole role, int index, int tid)
+	{
+		ServerIvtrItem item = Find(role, (int)IVTR_TYPE.IVTR_EQUIPMENT, index, (uint)tid);
+		EQUIPMENT_ESSENCE essence = Essence((uint)tid) as EQUIPMENT_ESSENCE;
+		ENHANCE_RATIO_CONFIG ratio = essence != null ? Record(essence.id_enhance_data_conf, ID_SPACE.ID_SPACE_CONFIG) as ENHANCE_RATIO_CONFIG : null;
+		bool done = false;
+		if (item != null && ratio != null && item.ReinforceLevel < essence.max_enhance_level)
+		{
+			ENHANCE_RATIO_CONFIG.ENHANCE_DATA_CONFIG cost = ratio.data_conf[item.ReinforceLevel];
+			if (role.Money >= cost.enhance_item_money && role.TakeItem((int)cost.enhance_item_id1, (int)cost.enhance_item_num))
+			{
+				role.Money -= cost.enhance_item_money;
+				done = sRandom.NextDouble() < 1.0 - (double)item.ReinforceLevel / (essence.max_enhance_level + 1);
+				item.ReinforceLevel += done ? 1 : 0;
+				role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_EQUIPMENT;
+			}
+		}
+		OctetsStreamLE os = Command(S2C_PLAYER_REINFORCE_RESULT);
+		os.marshal(done ? 0 : 1);
+		os.marshal(index);
+		return os;
 	}
 
 	// a carried bag's items to its front, by template, piles of a template merged up to the pile size

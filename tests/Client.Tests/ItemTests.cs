@@ -25,16 +25,8 @@ public class ItemTests : ClientTest
     {
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
-        Do("click DlgMain/BagBtn");
-        WaitFor("_uiGridBase/1/_nameLabel  label \"Bronze Helmet\"");
-
-        Do("click DlgInventory/_girdView/_uiGridBase/0");
-        Do("click DlgInventory/_useBtn");
-        WaitFor("DlgEquip/EquipView/_uiGrid/0/_nameLabel  label \"Bronze Sword\"");
-        Do("click DlgInventory/_girdView/_uiGridBase/1");
-        Do("click DlgInventory/_useBtn");
-        string screen = WaitFor("DlgEquip/EquipView/_uiGrid/1/_nameLabel  label \"Bronze Helmet\"");
-        Assert.Contains("DlgInventory/_tabView/_uiGridBase/0/_count  label \"0/24\"", screen);
+        WearSwordAndHelmet();
+        WaitFor("DlgInventory/_tabView/_uiGridBase/0/_count  label \"1/24\"");
 
         // the items bag: ore has no use; arranging sorts it by template
         Do("click DlgInventory/_tabView/_uiGridBase/2");
@@ -58,5 +50,44 @@ public class ItemTests : ClientTest
         RunFrames(10);
         Assert.Equal(26, role.Packs[(int)IVTR_TYPE.IVTR_NORMAL_PACK].Length);
         Assert.Equal(1, role.CountItem(30031));
+    }
+
+    [Fact]
+    public void ReinforceRaisesAWornPieceForItsStonesAndMoneyAndRefusesWithoutThem()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        WearSwordAndHelmet();
+        Do("click DlgEquip/_equipMainBtn");
+
+        Do("click DlgEquipReinforce/_reinforceBtn");
+        WaitFor("DlgEquipReinforce/_currentReinforceLv  label \"+1 / +5\"");
+        Do("click DlgEquipReinforce/_equipGridView/_uiGrid/1");
+        Do("click DlgEquipReinforce/_reinforceBtn");
+        WaitFor("DlgEquipReinforce/_equipGridView/_uiGrid/1/_reinforce  label \"+1\"");
+        Assert.Equal(48000, role.Money);
+
+        // +1 to +2 costs two stones, one is left: the client refuses; the server refuses an empty slot
+        Do("click DlgEquipReinforce/_equipGridView/_uiGrid/0");
+        Do("click DlgEquipReinforce/_reinforceBtn");
+        WaitFor("Not enough Bronze Reinforce Stone.");
+        UEC2SCmd.UEGSC2SReinforce(5, 30001);
+        WaitFor("The reinforce failed.");
+        Assert.Equal(1, role.CountItem(30041));
+        Assert.Equal(48000, role.Money);
+        Assert.Equal(1, role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0].ReinforceLevel);
+    }
+
+    // from the bag, the new role wears its sword and helmet
+    void WearSwordAndHelmet()
+    {
+        Do("click DlgMain/BagBtn");
+        WaitFor("_uiGridBase/1/_nameLabel  label \"Bronze Helmet\"");
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        Do("click DlgInventory/_useBtn");
+        WaitFor("DlgEquip/EquipView/_uiGrid/0/_nameLabel  label \"Bronze Sword\"");
+        Do("click DlgInventory/_girdView/_uiGridBase/1");
+        Do("click DlgInventory/_useBtn");
+        WaitFor("DlgEquip/EquipView/_uiGrid/1/_nameLabel  label \"Bronze Helmet\"");
     }
 }
