@@ -6,5 +6,8 @@ namespace GNET
 	public enum GS_ERROR
 	{
 		ERR_SUCCESS = 0,
+		ERR_NOT_ENOUGH_ITEM = 1,
+		ERR_NOT_ENOUGH_MONEY = 2,
+		ERR_INVALID_OPERATION = 3,
 	}
 }

@@ -53,18 +53,21 @@ public class ServerItem
 	public const ushort C2S_ARRANGE_INVENTORY = 241;		// [u8 where]
 	public const ushort C2S_EXPAND_PACK = 245;				// [u8 where][i16 count]
 	public const ushort C2S_REINFORCE = 213;				// [u16 index][i32 tid]
+	public const ushort C2S_GEM_COMPOSE = 79;				// [u32 gem_tid: the material][u8 flag: 0 normal, 1 cash]
 
 	// server to client (UEGSCmdOpcode, gss2c)
 	public const ushort S2C_GET_MONEY = 458;				// [i64 amount][i64 capacity]
 	public const ushort S2C_HOST_CASH = 360;				// [i64 amount]
 	public const ushort S2C_HOST_BIND_CASH = 359;			// [i32 amount]
 	public const ushort S2C_PLAYER_REINFORCE_RESULT = 461;	// [i32 op_result][i32 item_index]
+	public const ushort S2C_COMPOSE_GEM_RESULT = 370;		// [i32 result: GS_ERROR]
 	public const ushort S2C_IVTR_DATA = 465;				// [u8 where][i32 size] per slot [u32 tid] and, not 0, [u32 expire][i32 count][u32 bind][i32 n][n bytes detail]
 
 	public const uint SPECIAL_ID_CONFIG_ID = 57;			// UEDataUtil.SPECIAL_ID_CONFIG_TID
 	public const long MONEY_CAPACITY = 2000000000L;		// the most money a role carries
 
 	private static DataMan sData;
+	private static UEXmlConfigMan sConfigs = new UEXmlConfigMan();
 	private static System.Random sRandom = new System.Random();
 
 	// the client's records (src/Resources/Data/records.txt), read once through its DataMan
@@ -141,6 +144,9 @@ public class ServerItem
 				break;
 			case C2S_REINFORCE:
 				result = Reinforce(role, data.unmarshal_ushort(), data.unmarshal_int());
+				break;
+			case C2S_GEM_COMPOSE:
+				result = Result(S2C_COMPOSE_GEM_RESULT, ComposeGem(role, data.unmarshal_uint(), data.unmarshal_byte() != 0));
 				break;
 			default:
 				return false;
@@ -228,6 +234,58 @@ public class ServerItem
 		OctetsStreamLE os = Command(S2C_PLAYER_REINFORCE_RESULT);
 		os.marshal(done ? 0 : 1);
 		os.marshal(index);
+		return os;
+	}
+
+	/// <summary>
+	/// Makes one gem of the material's composed_id from its compose_need_essence gems and its
+	/// compose_need_money, at its compose_lvl_lmt; with cash the missing material gems are bought at
+	/// the client's ItemPriceConfig price, bound cash first.
+	/// </summary>
+	private static GNET.GS_ERROR ComposeGem(ServerRole role, uint material, bool cash)
+	{
+		GEM_ESSENCE gem = Essence(material) as GEM_ESSENCE;
+		if (gem == null || gem.composed_id == 0 || role.Level < gem.compose_lvl_lmt)
+		{
+			return GNET.GS_ERROR.ERR_INVALID_OPERATION;
+		}
+		int have = System.Math.Min(role.CountItem((int)material), gem.compose_need_essence);
+		long price = cash ? (long)(gem.compose_need_essence - have) * Prices().GetPrice((int)material) : 0;
+		if (!cash && have < gem.compose_need_essence)
+		{
+			return GNET.GS_ERROR.ERR_NOT_ENOUGH_ITEM;
+		}
+		if (role.Money < gem.compose_need_money || role.BindCash + role.Cash < price)
+		{
+			return GNET.GS_ERROR.ERR_NOT_ENOUGH_MONEY;
+		}
+		role.TakeItem((int)material, have);
+		if (!role.AddItem(gem.composed_id, 1))
+		{
+			role.AddItem((int)material, have);
+			return GNET.GS_ERROR.ERR_INVALID_OPERATION;
+		}
+		role.Money -= gem.compose_need_money;
+		long bound = System.Math.Min(role.BindCash, price);
+		role.BindCash -= bound;
+		role.Cash -= price - bound;
+		return GNET.GS_ERROR.ERR_SUCCESS;
+	}
+
+	// the client's diamond prices of items (LoaclConfig/ItemPriceConfig.xml)
+	private static UEItemPriceConf Prices()
+	{
+		lock (typeof(ServerItem))
+		{
+			return sConfigs.GetConfig<UEItemPriceConf>(UEXmlConfigMan.ConfigType.ItemPrice);
+		}
+	}
+
+	// a result command that carries only a GS_ERROR
+	private static OctetsStreamLE Result(ushort id, GNET.GS_ERROR error)
+	{
+		OctetsStreamLE os = Command(id);
+		os.marshal((int)error);
 		return os;
 	}
 

@@ -78,6 +78,42 @@ public class ItemTests : ClientTest
         Assert.Equal(1, role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0].ReinforceLevel);
     }
 
+    [Fact]
+    public void GemComposeMakesTheNextGemFromThreeAndBuysTheMissingOnesWithCash()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        Do("click DlgMain/BagBtn");
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipStrengthen/_gemBtn");
+        Do("click DlgGemMain/_gridViewTab/_uiGridBase/1");
+
+        // six Emerald I make two Emerald II
+        Do("click DlgGemCompose/GemFoldingView/_uiGridBase/1/_gemGridView/_uiGrid/0");
+        Do("click DlgGemCompose/ComposeBtn");
+        WaitFor("DlgGemCompose/MaterialGemView/_uiGrid/0/_num  label \"1/1\"");
+        Do("click DlgGemCompose/ComposeBtn");
+        WaitFor("DlgGemCompose/MaterialGemView/_uiGrid/0/_num  label \"0/1\"");
+        Assert.Equal(2, role.CountItem(30022));
+        Assert.Equal(48000, role.Money);
+
+        // Emerald III from two Emerald II: refused, then made paying 15 bound diamonds for the third
+        Do("click DlgGemCompose/GemFoldingView/_uiGridBase/1/_gemGridView/_uiGrid/1");
+        Do("click DlgGemCompose/ComposeBtn");
+        WaitFor("No gems to compose.");
+        Do("click DlgGemCompose/CashBtn");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate() { return role.CountItem(30023) == 1; });
+        Assert.Equal(0, role.CountItem(30022));
+        Assert.Equal(285, role.BindCash);
+        Assert.Equal(45000, role.Money);
+
+        // a gem that makes nothing is refused by the server
+        UEC2SCmd.GemCompose(30023, DlgGemCompose.GEM_COMPOSE_TYPE.Normal);
+        WaitFor("That can't be done.");
+        Assert.Equal(45000, role.Money);
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
