@@ -227,4 +227,23 @@ public class SkillTests : ClientTest
         RunUntil(() => !Screen().Contains("[DlgQTE]"));
         Assert.Equal(1, role.QTEStep);
     }
+
+    [Fact]
+    public void TheServerRefusesLearningWithoutTheMoneyOrTheBooksAndUnlockingALearntSkill()
+    {
+        EnterWorld("skills8", "Hero");
+        ServerRole role = ServerRole("skills8");
+        role.Money = 50;
+        role.TakeItem(SKILL_BOOK, role.CountItem(SKILL_BOOK));
+
+        UEC2SCmd.CmdUnlockSkill(31011);                // 100 to unlock
+        UEC2SCmd.CmdLearnSkill(31001, false, false);   // a book to upgrade
+        UEC2SCmd.CmdUnlockSkill(31101);                // learnt already
+        UEC2SCmd.CmdLearnSkill(31101, false, false);   // 20, no book: taken
+        RunUntil(() => role.Skills[31101] == 2);
+
+        Assert.False(role.Skills.ContainsKey(31011));
+        Assert.Equal(1, role.Skills[31001]);
+        Assert.Equal(30, role.Money);
+    }
 }
