@@ -99,7 +99,7 @@ public class ServerSkill
 
 	/// <summary>
 	/// On entering, after the host is in the world: its branch's active skills (the rune pages
-	/// read them).
+	/// read them) and its spare bloodline runes.
 	/// </summary>
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
