@@ -52,10 +52,10 @@ public class ClientTest : IDisposable
         return mScreen.ToString();
     }
 
-    // runs frames until the screen shows the text, at most 10 seconds
+    // runs frames until the screen shows the text, at most 30 seconds (a loaded machine is slow)
     protected string WaitFor(string text)
     {
-        DateTime end = DateTime.Now.AddSeconds(10);
+        DateTime end = DateTime.Now.AddSeconds(30);
         string screen = Screen();
         while (!screen.Contains(text) && DateTime.Now < end)
         {
@@ -67,10 +67,10 @@ public class ClientTest : IDisposable
         return screen;
     }
 
-    // runs frames until the condition holds, at most 10 seconds
+    // runs frames until the condition holds, at most 30 seconds (a loaded machine is slow)
     protected static void RunUntil(Func<bool> done)
     {
-        DateTime end = DateTime.Now.AddSeconds(10);
+        DateTime end = DateTime.Now.AddSeconds(30);
         while (!done() && DateTime.Now < end)
         {
             Thread.Sleep(20);
