@@ -8,16 +8,21 @@ public class ServerWing
 {
 	// client to server (src/UEGSCmd.cs, UEGSC2SWingQuenching*.cs)
 	public const ushort C2S_WING_UNLOCK = 118;				// [u32 wingID]
+	public const ushort C2S_WING_TRAIN = 119;				// [u32 wingID]
+	public const ushort C2S_WING_UPGRADE = 120;				// [u32 wingID] the breakthrough
 	public const ushort C2S_PLAYER_WING = 121;				// [u32 wingID][u8 oper]
 	public const ushort C2S_WING_TIME_LIMIT_ACTIVE = 122;	// [u32 wingID]
 
 	// server to client (gss2c; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_WING_INFO = 245;				// [i32 worn][u8 go_ahead][u8 purpose][i16 num](Wing) x num
+	public const ushort S2C_WING_TRAIN_RE = 246;			// [i32 wingID][u8 slot][i32 x 10 sub_level][i32 item_index]
+	public const ushort S2C_WING_UPGRADE_RE = 247;			// [i32 wingID][u8 failed][u8 stage][i32 x 10 sub_level][i32 bless]
 	public const ushort S2C_PLAYER_WING = 361;				// [i32 role id][i32 wingID]
 	public const ushort S2C_WING_TIME_LIMIT_INFO = 362;		// [i32 num]([i32 wingID][i32 end stamp]) x num
 
 	public const byte STAGE_DONE = 2;		// UEHostWing: stage 2 is a wing broken through, ready to wear
 	private const int ATTRS = 10;			// WING_UPGRADE_CONFIG.ATTR_NUM
+	private const float SURE = 10000f;		// active_need_item_ratio of a sure breakthrough
 
 	// one wing of the role (UEGSS2CWingInfo.WingInfo)
 	public class Wing
@@ -31,6 +36,7 @@ public class ServerWing
 
 	private static object sLock = new object();
 	private static DataMan sData;
+	private static Random sRandom = new Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -38,6 +44,12 @@ public class ServerWing
 		{
 			case C2S_WING_UNLOCK:
 				OnUnlock(server, link, data.unmarshal_int());
+				return true;
+			case C2S_WING_TRAIN:
+				OnTrain(server, link, data.unmarshal_int());
+				return true;
+			case C2S_WING_UPGRADE:
+				OnBreak(server, link, data.unmarshal_int());
 				return true;
 			case C2S_PLAYER_WING:
 				int wingId = data.unmarshal_int();
@@ -105,6 +117,98 @@ public class ServerWing
 		wing.Tid = tid;
 		role.Wings.Add(wing);
 		server.SendGameData(link, WingInfo(role, (byte)WING_CMD_TYPE.E_WING_CMD_OPEN, new List<Wing>() { wing }));
+	}
+
+	/// <summary>
+	/// Training takes the money and the material row that item_index names, raises one open
+	/// attribute that is not full by one step and names the next row; a full, complete or missing
+	/// wing, or too little money or material, is refused with no reply.
+	/// </summary>
+	private static void OnTrain(GameServer server, ServerLink link, int tid)
+	{
+		ServerRole role = link.Role;
+		Wing wing = Find(role, tid);
+		WING_UPGRADE_CONFIG upgrade = wing != null ? Upgrade(tid) : null;
+		if (upgrade == null || IsDone(wing) || IsFull(wing, upgrade))
+		{
+			return;
+		}
+		WING_UPGRADE_CONFIG.UpgradeItem row = upgrade.up_req_item[wing.ItemIndex];
+		if (role.Money < upgrade.up_need_money || role.CountItem(row.up_req_item_tid) < row.up_req_item_num)
+		{
+			return;
+		}
+		role.Money -= upgrade.up_need_money;
+		role.TakeItem(row.up_req_item_tid, row.up_req_item_num);
+
+		List<int> open = new List<int>();
+		for (int i = 0; i < ATTRS; i++)
+		{
+			if (upgrade.attr_item[i].is_open_attr > 0 && wing.SubLevel[i] < upgrade.attr_item[i].times)
+			{
+				open.Add(i);
+			}
+		}
+		int slot = open[sRandom.Next(open.Count)];
+		wing.SubLevel[slot]++;
+		// the next material row that names an item, in turn
+		for (int i = 1; i <= upgrade.up_req_item.Length; i++)
+		{
+			int next = (wing.ItemIndex + i) % upgrade.up_req_item.Length;
+			if (upgrade.up_req_item[next].up_req_item_tid > 0)
+			{
+				wing.ItemIndex = next;
+				break;
+			}
+		}
+
+		// the packs and money first, so the page shows the counts left when the answer redraws it
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_WING_TRAIN_RE);
+		os.marshal(tid);
+		os.marshal((byte)slot);
+		MarshalSubLevels(os, wing);
+		os.marshal(wing.ItemIndex);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// The breakthrough of a fully trained wing takes its stones and money; it succeeds at the
+	/// record's ratio, or surely once the blessing has reached its limit. A failure adds to the
+	/// blessing; success makes the wing complete (stage 2). Refused with no reply otherwise.
+	/// </summary>
+	private static void OnBreak(GameServer server, ServerLink link, int tid)
+	{
+		ServerRole role = link.Role;
+		Wing wing = Find(role, tid);
+		WING_UPGRADE_CONFIG upgrade = wing != null ? Upgrade(tid) : null;
+		if (upgrade == null || IsDone(wing) || !IsFull(wing, upgrade)
+			|| role.Money < upgrade.active_need_money || role.CountItem((int)upgrade.active_need_item_id) < upgrade.active_need_item_num)
+		{
+			return;
+		}
+		role.Money -= upgrade.active_need_money;
+		role.TakeItem((int)upgrade.active_need_item_id, upgrade.active_need_item_num);
+
+		bool succeed = wing.Bless >= upgrade.bless_limit || sRandom.NextDouble() * SURE < upgrade.active_need_item_ratio;
+		if (succeed)
+		{
+			wing.Stage = STAGE_DONE;
+			wing.Bless = 0;
+		}
+		else
+		{
+			wing.Bless = Math.Min(upgrade.bless_limit, wing.Bless + sRandom.Next(upgrade.incr_bless_down_limit, upgrade.incr_bless_up_limit + 1));
+		}
+
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_WING_UPGRADE_RE);
+		os.marshal(tid);
+		os.marshal((byte)(succeed ? 0 : 1));
+		os.marshal(wing.Stage);
+		MarshalSubLevels(os, wing);
+		os.marshal(wing.Bless);
+		server.SendGameData(link, os);
 	}
 
 	/// <summary>
@@ -212,6 +316,25 @@ public class ServerWing
 	private static bool IsDone(Wing wing)
 	{
 		return wing != null && wing.Stage == STAGE_DONE;
+	}
+
+	// every open attribute trained its times (attr_max_num = incr_attr_each_up x times)
+	private static bool IsFull(Wing wing, WING_UPGRADE_CONFIG upgrade)
+	{
+		for (int i = 0; i < ATTRS; i++)
+		{
+			if (upgrade.attr_item[i].is_open_attr > 0 && wing.SubLevel[i] < upgrade.attr_item[i].times)
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	private static WING_UPGRADE_CONFIG Upgrade(int tid)
+	{
+		WING_CONFIG config = Record<WING_CONFIG>(tid);
+		return config != null ? Record<WING_UPGRADE_CONFIG>((int)config.upgrade_tid) : null;
 	}
 
 	// a config record of the client's data (src/Resources/Data/records.txt)

@@ -21,8 +21,9 @@ public class WingTests : ClientTest
         WaitFor("[DlgWing]");
     }
 
-    // logs in and creates the role, gives it these complete wings on the server, then enters
-    void EnterWorldWithWings(string account, params int[] wings)
+    // logs in and creates the role, gives it these wings on the server, trained full (stage 0, ready
+    // for the breakthrough) or complete (stage 2), then enters
+    void EnterWorldWithWings(string account, byte stage, params int[] wings)
     {
         Do("type DlgLogin/_account " + account);
         Do("type DlgLogin/_password secret");
@@ -33,13 +34,23 @@ public class WingTests : ClientTest
         WaitFor("[DlgSelectRole]");
         foreach (int tid in wings)
         {
-            ServerWing.Wing wing = new ServerWing.Wing();
-            wing.Tid = tid;
-            wing.Stage = ServerWing.STAGE_DONE;
-            ServerRole(account).Wings.Add(wing);
+            ServerRole(account).Wings.Add(FullWing(tid, stage));
         }
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
+    }
+
+    static ServerWing.Wing FullWing(int tid, byte stage)
+    {
+        ServerWing.Wing wing = new ServerWing.Wing();
+        wing.Tid = tid;
+        wing.Stage = stage;
+        WING_UPGRADE_CONFIG upgrade = UEDataUtil.GetWingUpgradeConfig(UEDataUtil.GetWingConfig((uint)tid).upgrade_tid);
+        for (int i = 0; i < wing.SubLevel.Length; i++)
+        {
+            wing.SubLevel[i] = upgrade.attr_item[i].times;
+        }
+        return wing;
     }
 
     [Fact]
@@ -70,6 +81,74 @@ public class WingTests : ClientTest
     }
 
     [Fact]
+    public void TrainingTakesTheMaterialRowsInTurnAndRaisesTheAttributesToFull()
+    {
+        EnterWorld("tester", "Hero");
+        OpenWings();
+        Do("click DlgWing/ScrollView/_uiGridBase/0");
+        Do("click DlgWing/UnlockBtn");
+        WaitFor("Wings unlocked");
+        ServerRole role = ServerRole("tester");
+        ServerWing.Wing wing = role.Wings[0];
+
+        // five steps fill the Azure Wings (2 + 2 + 1), taking a Wing Feather, then a Bright
+        // Feather, in turn, and 100 gold each; the page follows the bag
+        UEHostWing hostWing = UEGlobal.GetHostUser().HostWing;
+        for (int step = 1; step <= 5; step++)
+        {
+            UEHostWing.WingInfo.UnLock before = hostWing.GetUnlockInfo(AZURE);
+            Do("click DlgWing/UpgradeBtn");
+            RunUntil(delegate { return hostWing.GetUnlockInfo(AZURE) != before; });
+        }
+        Assert.Equal(new int[] { 2, 2, 1 }, new int[] { wing.SubLevel[0], wing.SubLevel[1], wing.SubLevel[2] });
+        Assert.Equal(8 - 3, role.CountItem(33501));
+        Assert.Equal(3 - 2, role.CountItem(33502));
+        Assert.Equal(50000 - 500, role.Money);
+        WaitFor("DlgWing/BreakStone  label \"4/1\"");
+        Assert.Equal(WING_STATE.WING_STATE_BREAK, hostWing.GetUnlockInfo(AZURE).state);
+
+        // full: no more training; the answers come in order
+        UEC2SCmd.CmdWingUpgrade(AZURE);
+        UEC2SCmd.CmdWingTimeLimitActive(STORM);
+        RunUntil(delegate { return hostWing.GetActiveTimeStamp(STORM) > 0; });
+        Assert.Equal(5, wing.SubLevel[0] + wing.SubLevel[1] + wing.SubLevel[2]);
+        Assert.Equal(50000 - 500, role.Money);
+    }
+
+    [Fact]
+    public void TheBreakthroughFailsAddingBlessingUntilItsLimitThenCompletesTheWing()
+    {
+        EnterWorldWithWings("tester", 0, AZURE, EMBER);
+        OpenWings();
+        Do("click DlgWing/ScrollView/_uiGridBase/0");
+        WaitFor("Blessing 0");
+        ServerRole role = ServerRole("tester");
+
+        // the Azure Wings' record gives no chance but the blessing: +50 a failure, sure at 100
+        Do("click DlgWing/BreakBtn");
+        WaitFor("Blessing 50");
+        Do("click DlgWing/BreakBtn");
+        WaitFor("Blessing 100");
+        Do("click DlgWing/BreakBtn");
+        WaitFor("Breakthrough! The wings are complete");
+        Assert.Equal(ServerWing.STAGE_DONE, role.Wings[0].Stage);
+        Assert.Equal(4 - 3, role.CountItem(33511));
+        Assert.Equal(50000 - 3 * 500, role.Money);
+        // the first complete wing is worn at once
+        RunUntil(delegate { return role.WingId == AZURE; });
+        WaitFor("DlgWing/SwitchLabel  label \"Worn\"");
+
+        // no stone left: the Ember Wings' breakthrough is refused and nothing is taken
+        role.TakeItem(33511, 1);
+        UEC2SCmd.CmdWingBreak(EMBER);
+        UEC2SCmd.CmdWingTimeLimitActive(STORM);
+        RunUntil(delegate { return UEGlobal.GetHostUser().HostWing.GetActiveTimeStamp(STORM) > 0; });
+        Assert.Equal(0, role.Wings[1].Bless);
+        Assert.Equal(0, role.Wings[1].Stage);
+        Assert.Equal(50000 - 3 * 500, role.Money);
+    }
+
+    [Fact]
     public void ATimeLimitedWingIsLentOnceForTheRecordsTimeAndWornWhileItLasts()
     {
         EnterWorld("tester", "Hero");
@@ -93,7 +172,7 @@ public class WingTests : ClientTest
     [Fact]
     public void TheWornWingIsSwitchedAtThePageAndSeenByTheOthersInTheInstance()
     {
-        EnterWorldWithWings("tester", AZURE, EMBER);
+        EnterWorldWithWings("tester", ServerWing.STAGE_DONE, AZURE, EMBER);
         OpenWings();
         Do("click DlgWing/ScrollView/_uiGridBase/1");
         WaitFor("DlgWing/SwitchLabel  label \"Wear\"");
@@ -106,10 +185,7 @@ public class WingTests : ClientTest
         GameServerTests.TestLink other = new GameServerTests.TestLink();
         other.SignIn(mServer, "other", "pw");
         long id = other.CreateRole("Other", 1, 2).roleinfo.id;
-        ServerWing.Wing azure = new ServerWing.Wing();
-        azure.Tid = AZURE;
-        azure.Stage = ServerWing.STAGE_DONE;
-        ServerRole("other").Wings.Add(azure);
+        ServerRole("other").Wings.Add(FullWing(AZURE, ServerWing.STAGE_DONE));
         SelectRole select = new SelectRole();
         select.roleid = id;
         other.Send(select);
