@@ -12,6 +12,8 @@ public class ServerWing
 	public const ushort C2S_WING_UPGRADE = 120;				// [u32 wingID] the breakthrough
 	public const ushort C2S_PLAYER_WING = 121;				// [u32 wingID][u8 oper]
 	public const ushort C2S_WING_TIME_LIMIT_ACTIVE = 122;	// [u32 wingID]
+	public const ushort C2S_WING_QUENCHING = 190;			// [i32 wingTid][i32 point][i32 x 5 element units][bool typeOnly]
+	public const ushort C2S_WING_QUENCHING_CONFIRM = 193;	// [i32 wingTid][i32 point][bool save]
 
 	// server to client (gss2c; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_WING_INFO = 245;				// [i32 worn][u8 go_ahead][u8 purpose][i16 num](Wing) x num
@@ -19,6 +21,16 @@ public class ServerWing
 	public const ushort S2C_WING_UPGRADE_RE = 247;			// [i32 wingID][u8 failed][u8 stage][i32 x 10 sub_level][i32 bless]
 	public const ushort S2C_PLAYER_WING = 361;				// [i32 role id][i32 wingID]
 	public const ushort S2C_WING_TIME_LIMIT_INFO = 362;		// [i32 num]([i32 wingID][i32 end stamp]) x num
+	public const ushort S2C_WINGQUENCH_RE = 363;			// [i32 wingTid][i32 point][i32 success][i32 type][i32 value]
+	public const ushort S2C_WINGQUENCH_RESULT_CONFIRM_RE = 364;	// [i32 wingTid][i32 point][i32 type][i32 value][bool saved]
+
+	// WINGQUENCH_RE's success, as the client reads it: a result rolled, the roll failed, a result
+	// held from before (sent on entering)
+	private const int QUENCH_ROLLED = 0;
+	private const int QUENCH_FAILED = 1;
+	private const int QUENCH_HELD = 2;
+	// the element materials of a quench by QuenchingPointAttr (DlgWingRefinement.materialIDs)
+	private static readonly int[] ELEMENT_ITEMS = new int[] { 1881, 1882, 1883, 1884, 1885 };
 
 	public const byte STAGE_DONE = 2;		// UEHostWing: stage 2 is a wing broken through, ready to wear
 	private const int ATTRS = 10;			// WING_UPGRADE_CONFIG.ATTR_NUM
@@ -32,6 +44,8 @@ public class ServerWing
 		public int[] SubLevel = new int[ATTRS];
 		public int Bless;
 		public int ItemIndex;
+		public List<int[]> Points = new List<int[]>();	// the quenched points: { type, value }
+		public int[] Held;								// a rolled result not yet kept or dropped: { point, type, value }
 	}
 
 	private static object sLock = new object();
@@ -57,6 +71,21 @@ public class ServerWing
 				return true;
 			case C2S_WING_TIME_LIMIT_ACTIVE:
 				OnTimeLimitActive(server, link, data.unmarshal_int());
+				return true;
+			case C2S_WING_QUENCHING:
+				int quenchTid = data.unmarshal_int();
+				int point = data.unmarshal_int();
+				int[] units = new int[ELEMENT_ITEMS.Length];
+				for (int i = 0; i < units.Length; i++)
+				{
+					units[i] = data.unmarshal_int();
+				}
+				OnQuench(server, link, quenchTid, point, units, data.unmarshal_boolean());
+				return true;
+			case C2S_WING_QUENCHING_CONFIRM:
+				int confirmTid = data.unmarshal_int();
+				int confirmPoint = data.unmarshal_int();
+				OnQuenchConfirm(server, link, confirmTid, confirmPoint, data.unmarshal_boolean());
 				return true;
 		}
 		return false;
@@ -87,6 +116,13 @@ public class ServerWing
 			}
 		}
 		server.SendGameData(link, WingInfo(role, (byte)WING_CMD_TYPE.E_WING_CMD_SYNC, role.Wings));
+		foreach (Wing wing in role.Wings)
+		{
+			if (wing.Held != null)
+			{
+				server.SendGameData(link, QuenchRe(wing, wing.Held[0], QUENCH_HELD, wing.Held[1], wing.Held[2]));
+			}
+		}
 		if (role.WingTimeLimits.Count > 0)
 		{
 			OctetsStreamLE os = Command(S2C_WING_TIME_LIMIT_INFO);
@@ -265,6 +301,109 @@ public class ServerWing
 		server.SendGameData(link, os);
 	}
 
+	/// <summary>
+	/// Quenching a point of a complete wing: the next point or one quenched before (typeOnly: only
+	/// its type changes). It takes the fee, the record's consumed item and the element materials
+	/// given; each unit adds suc_prob_uint (type_only_suc_prob_uint) to the chance. A success draws
+	/// the type by the units of each element and the value from the record's quality bands, and
+	/// holds it until the role keeps or drops it. Refused with no answer: another result held, a
+	/// point not open, no material, or too little money or items.
+	/// </summary>
+	private static void OnQuench(GameServer server, ServerLink link, int tid, int point, int[] units, bool typeOnly)
+	{
+		ServerRole role = link.Role;
+		Wing wing = Find(role, tid);
+		WING_CONFIG config = Record<WING_CONFIG>(tid);
+		WING_QUENCHING_CONFIG quench = config != null ? Record<WING_QUENCHING_CONFIG>((int)config.quenching_tid) : null;
+		if (quench == null || !IsDone(wing) || wing.Held != null || point < 0 || point > wing.Points.Count
+			|| point >= quench.quench_point_count || (typeOnly && point == wing.Points.Count))
+		{
+			return;
+		}
+		int fee = typeOnly ? quench.type_only_fee : quench.fee;
+		int total = 0;
+		for (int i = 0; i < units.Length; i++)
+		{
+			if (units[i] < 0 || role.CountItem(ELEMENT_ITEMS[i]) < units[i])
+			{
+				return;
+			}
+			total += units[i];
+		}
+		if (total == 0 || role.Money < fee || role.CountItem(quench.consumeItemTid) < quench.consumeItemNum)
+		{
+			return;
+		}
+		role.Money -= fee;
+		role.TakeItem(quench.consumeItemTid, quench.consumeItemNum);
+		for (int i = 0; i < units.Length; i++)
+		{
+			role.TakeItem(ELEMENT_ITEMS[i], units[i]);
+		}
+		ServerItem.SendChanged(server, link);
+
+		float chance = total * (typeOnly ? quench.type_only_suc_prob_uint : quench.suc_prob_uint);
+		if (sRandom.NextDouble() >= chance)
+		{
+			server.SendGameData(link, QuenchRe(wing, point, QUENCH_FAILED, 0, 0));
+			return;
+		}
+		int type = 0;
+		for (int pick = sRandom.Next(total); pick >= units[type]; type++)
+		{
+			pick -= units[type];
+		}
+		WING_QUENCHING_CONFIG.QuenchingQuality[] bands = quench.quenchingQualities;
+		int value = typeOnly ? wing.Points[point][1] : sRandom.Next(bands[0].lowerLimit, bands[bands.Length - 1].upperLimit + 1);
+		wing.Held = new int[] { point, type, value };
+		server.SendGameData(link, QuenchRe(wing, point, QUENCH_ROLLED, type, value));
+	}
+
+	/// <summary>
+	/// The held result of that point is kept (the point takes it; the next point is opened) or
+	/// dropped; with none held for the point there is no answer.
+	/// </summary>
+	private static void OnQuenchConfirm(GameServer server, ServerLink link, int tid, int point, bool save)
+	{
+		Wing wing = Find(link.Role, tid);
+		if (wing == null || wing.Held == null || wing.Held[0] != point)
+		{
+			return;
+		}
+		int[] held = wing.Held;
+		wing.Held = null;
+		if (save)
+		{
+			int[] result = new int[] { held[1], held[2] };
+			if (point == wing.Points.Count)
+			{
+				wing.Points.Add(result);
+			}
+			else
+			{
+				wing.Points[point] = result;
+			}
+		}
+		OctetsStreamLE os = Command(S2C_WINGQUENCH_RESULT_CONFIRM_RE);
+		os.marshal(tid);
+		os.marshal(point);
+		os.marshal(held[1]);
+		os.marshal(held[2]);
+		os.marshal(save);
+		server.SendGameData(link, os);
+	}
+
+	private static OctetsStreamLE QuenchRe(Wing wing, int point, int success, int type, int value)
+	{
+		OctetsStreamLE os = Command(S2C_WINGQUENCH_RE);
+		os.marshal(wing.Tid);
+		os.marshal(point);
+		os.marshal(success);
+		os.marshal(type);
+		os.marshal(value);
+		return os;
+	}
+
 	// UEGSS2CWingInfo of these wings of the role
 	private static OctetsStreamLE WingInfo(ServerRole role, byte purpose, List<Wing> wings)
 	{
@@ -281,7 +420,12 @@ public class ServerWing
 			os.marshal(wing.Bless);
 			os.marshal(wing.ItemIndex);
 			os.marshal(0);				// quench_suc_times
-			os.marshal(0);				// quench_point_conut
+			os.marshal(wing.Points.Count);
+			foreach (int[] point in wing.Points)
+			{
+				os.marshal(point[0]);
+				os.marshal(point[1]);
+			}
 		}
 		return os;
 	}

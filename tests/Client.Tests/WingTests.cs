@@ -197,6 +197,61 @@ public class WingTests : ClientTest
         other.Close();
     }
 
+    [Fact]
+    public void QuenchingRollsAPointFromTheElementsGivenAndHoldsItUntilKeptOrDropped()
+    {
+        EnterWorldWithWings("tester", ServerWing.STAGE_DONE, AZURE);
+        OpenWings();
+        Do("click DlgWingMain/wing_Tab/_uiGridBase/1");
+        WaitFor("[DlgWingRefinement]");
+        Do("click DlgWingRefinement/Help_Btn");
+        WaitFor("[DlgWingHelp]");
+        ServerRole role = ServerRole("tester");
+        ServerWing.Wing wing = role.Wings[0];
+
+        // the first point with four Water Essences (25% each): a sure Water result, kept
+        Do("click DlgWingRefinement/QuenchingPointParent_Node/QuenchingPointPrefab_Prefab(Clone)");
+        Do("click DlgWingRefinement/ItemGridView/_uiGrid/Material0");
+        for (int i = 0; i < 4; i++)
+        {
+            Do("click DlgWingRefinement/ItemGridView/_uiGrid/Material0/Ops/Increase");
+        }
+        WaitFor("Chance 100%");
+        Do("click DlgWingRefinement/Quenching_Btn");
+        WaitFor("Quenched: keep or drop the result");
+        Assert.Equal(0, role.CountItem(1881));
+        Assert.Equal(4 - 1, role.CountItem(33521));
+        Assert.Equal(50000 - 200, role.Money);
+        Assert.Empty(wing.Points);
+        int value = wing.Held[2];
+        Do("click DlgWingRefinement/QuenchingResultSave_Btn");
+        RunUntil(delegate { return UEGlobal.GetHostUser().HostWing.GetWinginfo(AZURE).quench_point_conut == 1; });
+        Assert.Equal(new int[] { (int)QuenchingPointAttr.Water, value }, wing.Points[0]);
+        WaitFor("DlgWingRefinement/QuenchingAttr_TopNode/Attr0/Name  label \"Water\"");
+
+        // the next point with four Fire Essences, dropped: the point stays open
+        Do("click DlgWingRefinement/QuenchingPointParent_Node/QuenchingPointPrefab_Prefab(Clone)");
+        Do("click DlgWingRefinement/NextQuenchingPoint_Btn");
+        Do("click DlgWingRefinement/ItemGridView/_uiGrid/Material1");
+        for (int i = 0; i < 4; i++)
+        {
+            Do("click DlgWingRefinement/ItemGridView/_uiGrid/Material1/Ops/Increase");
+        }
+        Do("click DlgWingRefinement/Quenching_Btn");
+        RunUntil(delegate { return wing.Held != null; });
+        Assert.Equal(new int[] { 1, (int)QuenchingPointAttr.Fire }, new int[] { wing.Held[0], wing.Held[1] });
+        Do("click DlgWingRefinement/QuenchingResultGiveUp_Btn");
+        RunUntil(delegate { return wing.Held == null; });
+        Assert.Single(wing.Points);
+
+        // no Water Essence left: refused, nothing taken; the answers come in order
+        UEC2SCmd.WingQuenchingApply(AZURE, 1, new int[] { 4, 0, 0, 0, 0 }, false);
+        UEC2SCmd.CmdWingTimeLimitActive(STORM);
+        RunUntil(delegate { return UEGlobal.GetHostUser().HostWing.GetActiveTimeStamp(STORM) > 0; });
+        Assert.Null(wing.Held);
+        Assert.Equal(4 - 2, role.CountItem(33521));
+    }
+
     static void Wear(GameServerTests.TestLink link, int wingId)
     {
         UEGSC2SPlayerWing cmd = new UEGSC2SPlayerWing();
