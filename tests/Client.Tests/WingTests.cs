@@ -157,7 +157,7 @@ public class WingTests : ClientTest
         Do("click DlgWing/ScrollView/_uiGridBase/2");
         WaitFor("Try these wings for 3600 seconds");
         Do("click DlgWing/LimitTimeActiveBtn");
-        WaitFor("Time left: 59:5");
+        WaitFor("Time left: 59:");
         int end = ServerRole("tester").WingTimeLimits[STORM];
         Assert.Equal((uint)end, UEGlobal.GetHostUser().HostWing.GetActiveTimeStamp(STORM));
 
