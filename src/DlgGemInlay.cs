@@ -20,8 +20,6 @@ public class DlgGemInlay : DlgPanel
     {
         base.OnInit();
         _equipGridView.Init(OnCreateEquipCell, OnSelectEquipCell);
-        _slotGridView.Init(OnCreateSlotCell, OnSelectSlotCell);
-        _gemGridView.Init(OnCreateGemCell, OnSelectGemCell);
     }
 
     public override void OnShow()
@@ -79,8 +77,9 @@ public class DlgGemInlay : DlgPanel
                 mGemSlots.Add(i);
             }
         }
-        _slotGridView.UpdateView(-1);
-        _gemGridView.UpdateView(-1);
+        // a simple grid fills its cells when it is inited
+        _slotGridView.Init(OnCreateSlotCell, OnSelectSlotCell);
+        _gemGridView.Init(OnCreateGemCell, OnSelectGemCell);
     }
 
     private void OnCreateSlotCell(DlgGridCell cell, int index)
@@ -94,6 +93,9 @@ public class DlgGemInlay : DlgPanel
             return;
         }
         uint gem = index < equip.Gems.Count ? equip.Gems[index] : 0;
+        DlgEquipItemSlot socket = cell.GetComponent<DlgEquipItemSlot>();
+        if (socket != null)
+            socket.SetGem(gem);
         if (item != null)
         {
             if (gem != 0)

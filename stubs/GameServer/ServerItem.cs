@@ -53,6 +53,8 @@ public class ServerItem
 	public const ushort C2S_ARRANGE_INVENTORY = 241;		// [u8 where]
 	public const ushort C2S_EXPAND_PACK = 245;				// [u8 where][i16 count]
 	public const ushort C2S_REINFORCE = 213;				// [u16 index][i32 tid]
+	public const ushort C2S_GEM_INLAY = 77;					// [u8 equip_location][i16 equip_index][i16 gem_index: normal bag slot][u8 slot]
+	public const ushort C2S_GEM_UNLAY = 78;					// [u8 location][i16 index][u8 slot]
 	public const ushort C2S_GEM_COMPOSE = 79;				// [u32 gem_tid: the material][u8 flag: 0 normal, 1 cash]
 
 	// server to client (UEGSCmdOpcode, gss2c)
@@ -60,6 +62,8 @@ public class ServerItem
 	public const ushort S2C_HOST_CASH = 360;				// [i64 amount]
 	public const ushort S2C_HOST_BIND_CASH = 359;			// [i32 amount]
 	public const ushort S2C_PLAYER_REINFORCE_RESULT = 461;	// [i32 op_result][i32 item_index]
+	public const ushort S2C_INLAY_GEM_RESULT = 368;			// [i32 index][i32 result][i32 gem_Index][i32 slot]
+	public const ushort S2C_REMOVE_GEM_REUSLT = 369;		// [i32 index][i32 result][i32 slot][i32 packSlot]
 	public const ushort S2C_COMPOSE_GEM_RESULT = 370;		// [i32 result: GS_ERROR]
 	public const ushort S2C_IVTR_DATA = 465;				// [u8 where][i32 size] per slot [u32 tid] and, not 0, [u32 expire][i32 count][u32 bind][i32 n][n bytes detail]
 
@@ -144,6 +148,12 @@ public class ServerItem
 				break;
 			case C2S_REINFORCE:
 				result = Reinforce(role, data.unmarshal_ushort(), data.unmarshal_int());
+				break;
+			case C2S_GEM_INLAY:
+				result = InlayGem(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_short(), data.unmarshal_byte());
+				break;
+			case C2S_GEM_UNLAY:
+				result = UnlayGem(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_byte());
 				break;
 			case C2S_GEM_COMPOSE:
 				result = Result(S2C_COMPOSE_GEM_RESULT, ComposeGem(role, data.unmarshal_uint(), data.unmarshal_byte() != 0));
@@ -234,6 +244,73 @@ public class ServerItem
 		OctetsStreamLE os = Command(S2C_PLAYER_REINFORCE_RESULT);
 		os.marshal(done ? 0 : 1);
 		os.marshal(index);
+		return os;
+	}
+
+	// the piece in that slot of the bag or the body, else null
+	private static ServerIvtrItem FindEquip(ServerRole role, int where, int index)
+	{
+		ServerIvtrItem[] pack = Pack(role, where);
+		ServerIvtrItem item = pack != null && index >= 0 && index < pack.Length ? pack[index] : null;
+		return item != null && Essence(item.Tid) is EQUIPMENT_ESSENCE ? item : null;
+	}
+
+	/// <summary>
+	/// A gem of the normal bag into an empty socket of a piece (one of its gem_slot_num) that its
+	/// equip mask fits, at the gem's inlay_lvl_lmt and for its inlay_lvl_money.
+	/// </summary>
+	private static OctetsStreamLE InlayGem(ServerRole role, int where, int index, int gemIndex, int slot)
+	{
+		ServerIvtrItem equip = FindEquip(role, where, index);
+		ServerIvtrItem[] bag = role.Packs[(int)IVTR_TYPE.IVTR_NORMAL_PACK];
+		ServerIvtrItem gemItem = gemIndex >= 0 && gemIndex < bag.Length ? bag[gemIndex] : null;
+		GEM_ESSENCE gem = gemItem != null ? Essence(gemItem.Tid) as GEM_ESSENCE : null;
+		GNET.GS_ERROR error = GNET.GS_ERROR.ERR_INVALID_OPERATION;
+		if (equip != null && gem != null && slot < ((EQUIPMENT_ESSENCE)Essence(equip.Tid)).gem_slot_num
+			&& (gem.equip_mask & ((EQUIPMENT_ESSENCE)Essence(equip.Tid)).equip_mask) != 0 && role.Level >= gem.inlay_lvl_lmt
+			&& (slot >= equip.Gems.Count || equip.Gems[slot] == 0))
+		{
+			error = role.Money < gem.inlay_lvl_money ? GNET.GS_ERROR.ERR_NOT_ENOUGH_MONEY : GNET.GS_ERROR.ERR_SUCCESS;
+		}
+		if (error == GNET.GS_ERROR.ERR_SUCCESS)
+		{
+			role.Money -= gem.inlay_lvl_money;
+			while (equip.Gems.Count <= slot)
+			{
+				equip.Gems.Add(0);
+			}
+			equip.Gems[slot] = gemItem.Tid;
+			bag[gemIndex] = --gemItem.Count > 0 ? gemItem : null;
+			role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_NORMAL_PACK | 1 << where;
+		}
+		OctetsStreamLE os = Command(S2C_INLAY_GEM_RESULT);
+		os.marshal(index);
+		os.marshal((int)error);
+		os.marshal(gemIndex);
+		os.marshal(slot);
+		return os;
+	}
+
+	// a socket's gem back to the normal bag, for its uninlay_lvl_money
+	private static OctetsStreamLE UnlayGem(ServerRole role, int where, int index, int slot)
+	{
+		ServerIvtrItem equip = FindEquip(role, where, index);
+		uint tid = equip != null && slot >= 0 && slot < equip.Gems.Count ? equip.Gems[slot] : 0;
+		GEM_ESSENCE gem = Essence(tid) as GEM_ESSENCE;
+		GNET.GS_ERROR error = gem == null ? GNET.GS_ERROR.ERR_INVALID_OPERATION
+			: role.Money < gem.uninlay_lvl_money ? GNET.GS_ERROR.ERR_NOT_ENOUGH_MONEY
+			: !role.AddItem((int)tid, 1) ? GNET.GS_ERROR.ERR_INVALID_OPERATION : GNET.GS_ERROR.ERR_SUCCESS;
+		if (error == GNET.GS_ERROR.ERR_SUCCESS)
+		{
+			role.Money -= gem.uninlay_lvl_money;
+			equip.Gems[slot] = 0;
+			role.PacksChanged |= 1 << where;
+		}
+		OctetsStreamLE os = Command(S2C_REMOVE_GEM_REUSLT);
+		os.marshal(index);
+		os.marshal((int)error);
+		os.marshal(slot);
+		os.marshal(error == GNET.GS_ERROR.ERR_SUCCESS ? System.Array.FindLastIndex(role.Packs[(int)IVTR_TYPE.IVTR_NORMAL_PACK], delegate(ServerIvtrItem x) { return x != null && x.Tid == tid; }) : -1);
 		return os;
 	}
 

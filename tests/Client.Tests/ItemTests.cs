@@ -114,6 +114,38 @@ public class ItemTests : ClientTest
         Assert.Equal(45000, role.Money);
     }
 
+    [Fact]
+    public void GemsGoIntoTheSocketsOfAPieceTheyFitAndComeOutBackToTheBag()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        WearSwordAndHelmet();
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipStrengthen/_gemBtn");
+
+        // the sword's two sockets take two Emerald I; a third finds them full
+        Do("click DlgGemInlay/_gemGridView/_uiGrid/0");
+        WaitFor("DlgGemInlay/_slotGridView/_uiGrid/0/_nameLabel  label \"Emerald I\"");
+        Do("click DlgGemInlay/_gemGridView/_uiGrid/0");
+        WaitFor("DlgGemInlay/_slotGridView/_uiGrid/1/_nameLabel  label \"Emerald I\"");
+        Do("click DlgGemInlay/_gemGridView/_uiGrid/0");
+        WaitFor("Every socket holds a gem.");
+        Do("click DlgGemInlay/_slotGridView/_uiGrid/1");
+        WaitFor("Gem removed.");
+        Assert.Equal(5, role.CountItem(30021));
+        Assert.Equal(49750, role.Money);
+
+        // an emerald does not fit the helmet
+        UEGSC2SGemInlay inlay = new UEGSC2SGemInlay();
+        inlay.equip_location = (byte)IVTR_TYPE.IVTR_EQUIPMENT;
+        inlay.equip_index = 1;
+        inlay.gem_index = 0;
+        inlay.slot = 0;
+        UEGlobal.GetSession().SendGameData(inlay);
+        WaitFor("That can't be done.");
+        Assert.Equal(5, role.CountItem(30021));
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
