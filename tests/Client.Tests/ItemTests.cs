@@ -78,6 +78,74 @@ public class ItemTests : ClientTest
         Assert.Equal(1, role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0].ReinforceLevel);
     }
 
+    [Fact]
+    public void GemComposeMakesTheNextGemFromThreeAndBuysTheMissingOnesWithCash()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        Do("click DlgMain/BagBtn");
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipStrengthen/_gemBtn");
+        Do("click DlgGemMain/_gridViewTab/_uiGridBase/1");
+
+        // six Emerald I make two Emerald II
+        Do("click DlgGemCompose/GemFoldingView/_uiGridBase/1/_gemGridView/_uiGrid/0");
+        Do("click DlgGemCompose/ComposeBtn");
+        WaitFor("DlgGemCompose/MaterialGemView/_uiGrid/0/_num  label \"1/1\"");
+        Do("click DlgGemCompose/ComposeBtn");
+        WaitFor("DlgGemCompose/MaterialGemView/_uiGrid/0/_num  label \"0/1\"");
+        Assert.Equal(2, role.CountItem(30022));
+        Assert.Equal(48000, role.Money);
+
+        // Emerald III from two Emerald II: refused, then made paying 15 bound diamonds for the third
+        Do("click DlgGemCompose/GemFoldingView/_uiGridBase/1/_gemGridView/_uiGrid/1");
+        Do("click DlgGemCompose/ComposeBtn");
+        WaitFor("No gems to compose.");
+        Do("click DlgGemCompose/CashBtn");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate() { return role.CountItem(30023) == 1; });
+        Assert.Equal(0, role.CountItem(30022));
+        Assert.Equal(285, role.BindCash);
+        Assert.Equal(45000, role.Money);
+
+        // a gem that makes nothing is refused by the server
+        UEC2SCmd.GemCompose(30023, DlgGemCompose.GEM_COMPOSE_TYPE.Normal);
+        WaitFor("That can't be done.");
+        Assert.Equal(45000, role.Money);
+    }
+
+    [Fact]
+    public void GemsGoIntoTheSocketsOfAPieceTheyFitAndComeOutBackToTheBag()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        WearSwordAndHelmet();
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipStrengthen/_gemBtn");
+
+        // the sword's two sockets take two Emerald I; a third finds them full
+        Do("click DlgGemInlay/_gemGridView/_uiGrid/0");
+        WaitFor("DlgGemInlay/_slotGridView/_uiGrid/0/_nameLabel  label \"Emerald I\"");
+        Do("click DlgGemInlay/_gemGridView/_uiGrid/0");
+        WaitFor("DlgGemInlay/_slotGridView/_uiGrid/1/_nameLabel  label \"Emerald I\"");
+        Do("click DlgGemInlay/_gemGridView/_uiGrid/0");
+        WaitFor("Every socket holds a gem.");
+        Do("click DlgGemInlay/_slotGridView/_uiGrid/1");
+        WaitFor("Gem removed.");
+        Assert.Equal(5, role.CountItem(30021));
+        Assert.Equal(49750, role.Money);
+
+        // an emerald does not fit the helmet
+        UEGSC2SGemInlay inlay = new UEGSC2SGemInlay();
+        inlay.equip_location = (byte)IVTR_TYPE.IVTR_EQUIPMENT;
+        inlay.equip_index = 1;
+        inlay.gem_index = 0;
+        inlay.slot = 0;
+        UEGlobal.GetSession().SendGameData(inlay);
+        WaitFor("That can't be done.");
+        Assert.Equal(5, role.CountItem(30021));
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
