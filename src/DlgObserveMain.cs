@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Observing another player: their name, level and profession (UEObserveMan), with their
-/// properties against the host's (DlgObservePlayerProp, a part of this window).
+/// properties against the host's (DlgObservePlayerProp, opened with this window).
 /// </summary>
 public class DlgObserveMain : DlgPanel
 {
@@ -29,5 +29,6 @@ public class DlgObserveMain : DlgPanel
                 UEUITools.SetSpriteName(ProfSprite, UEPlayerUtil.GetProfIcon(man.DemoInfo.prof), UEUITools.SpriteSetType.None);
             }
         }
+        UEGlobal.GetUIMan().OpenDialog<DlgObservePlayerProp>(false);
     }
 }

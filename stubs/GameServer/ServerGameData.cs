@@ -245,7 +245,7 @@ public class ServerGameData
 	}
 
 	// UEGSS2CPlayerInfo.Info
-	private static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
+	public static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
 	{
 		os.marshal(role.Id);
 		os.marshal((uint)0);			// faction

@@ -7,6 +7,7 @@ public class ServerHud
 	// client to server (src/UEGSCmd.cs)
 	public const ushort C2S_CLEAR_FATIGUE = 59;
 	public const ushort C2S_SET_PVP_MODEL = 111;			// [i8 pvpMask]
+	public const ushort C2S_PLAYER_EQUIP_DETAIL = 206;		// [i64 id]
 
 	// server to client (gss2c, Cmd; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_PK_LEVEL_NOTIFY = 131;			// [i64 roleId][u8 pkLevel]
@@ -14,6 +15,9 @@ public class ServerHud
 	public const ushort S2C_VITAL_INFO = 222;				// [i32 vital][i16 times_today][i32 delta][u8 reason]
 	public const ushort S2C_SET_FORCE_ATTACK_RE = 236;		// [i8 froce_attack]
 	public const ushort S2C_FATIGUE_INFO = 367;			// [i32 fatigue][i32 clear_times]
+	public const ushort S2C_OBJECT_IS_INVALID = 374;		// [i64 target]
+	public const ushort S2C_PLAYER_EXT_PROP = 418;			// [i64 roleid]
+	public const ushort S2C_PLAYER_INFO_FOR_OBSERVE = 419;	// [i64 roleid](UEGSS2CPlayerInfo.Info)
 
 	// the records UEDataUtil reads by fixed id
 	private const uint VIP_CONFIG_ID = 1478;
@@ -33,6 +37,9 @@ public class ServerHud
 				return true;
 			case C2S_CLEAR_FATIGUE:
 				OnClearFatigue(server, link);
+				return true;
+			case C2S_PLAYER_EQUIP_DETAIL:
+				OnPlayerEquipDetail(server, link, data.unmarshal_long());
 				return true;
 		}
 		return false;
@@ -106,6 +113,29 @@ public class ServerHud
 			server.SendGameData(link, VitalInfo(role, -cost, (byte)VITAL_REASON.REASON_REMOVE_FATIGUE));
 		}
 		server.SendGameData(link, FatigueInfo(role));
+	}
+
+	/// <summary>
+	/// Another role in the link's instance is observed: its properties are told sent, then its
+	/// appearance; any other id is answered as gone.
+	/// </summary>
+	private static void OnPlayerEquipDetail(GameServer server, ServerLink link, long id)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
+		if (target == null || target == link)
+		{
+			OctetsStreamLE invalid = Command(S2C_OBJECT_IS_INVALID);
+			invalid.marshal(id);
+			server.SendGameData(link, invalid);
+			return;
+		}
+		OctetsStreamLE prop = Command(S2C_PLAYER_EXT_PROP);
+		prop.marshal(id);
+		server.SendGameData(link, prop);
+		OctetsStreamLE info = Command(S2C_PLAYER_INFO_FOR_OBSERVE);
+		info.marshal(id);
+		ServerGameData.MarshalPlayerInfo(info, target.Role);
+		server.SendGameData(link, info);
 	}
 
 	private static OctetsStreamLE Command(ushort id)

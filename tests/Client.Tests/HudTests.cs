@@ -1,5 +1,6 @@
 using System;
 using System.Reflection;
+using GNET;
 using Xunit;
 
 // The HUD and the character: each job reached from DlgMain as a person reaches it, against the
@@ -76,5 +77,62 @@ public class HudTests : ClientTest
         RunUntil(() => UEGlobal.GetHostPlayer().Fatigue == 120);
         Assert.Equal(80, role.Vital);
         Assert.Equal(1, UEGlobal.GetHostPlayer().FatigueClearTimes);
+    }
+
+    // another account's role enters the host's instance, as another client would
+    long AnotherRoleInTheWorld()
+    {
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        long id = other.CreateRole("Other", 1, 2).roleinfo.id;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        other.Send(select);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(id) != null; });
+        return id;
+    }
+
+    [Fact]
+    public void TabSelectsAnAttackablePlayerOnlyAndItsFrameShows()
+    {
+        NewRoleLevel(30);
+        EnterWorld("tester", "Hero");
+        long id = AnotherRoleInTheWorld();
+
+        // in peace mode the other player is not attackable: nothing is selected
+        Do("key Tab");
+        RunFrames(10);
+        Assert.Equal(0, UEGlobal.GetHostPlayer().GetSelTarget());
+
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/_peaceChangeBtn");
+        WaitFor("DlgMain/HostPlayer/_pvpModel  label \"Kill\"");
+        Do("click DlgMain/_tabButton");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().GetSelTarget() == id; });
+        string screen = WaitFor("DlgTargetMain/NormalTarget/_lv  label \"Lv.30\"");
+        Assert.Contains("DlgTargetMain/NormalTarget/Icon  sprite prof_icon_2", screen);
+    }
+
+    [Fact]
+    public void TheTargetMenuObservesAPlayerInSightAndComparesTheStats()
+    {
+        EnterWorld("tester", "Hero");
+        long id = AnotherRoleInTheWorld();
+        // a tap on the player selects it
+        Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(id));
+        WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+        Do("click DlgTargetMenu/_observeBtn");
+        string screen = WaitFor("[DlgObservePlayerProp]");
+        Assert.Contains("DlgObserveMain/LevelLabel  label \"1\"", screen);
+        Assert.Contains("DlgObservePlayerProp/_gridView/_uiGrid/1/Value1  label \"0-0\"", screen);
+
+        // a player out of sight is answered as gone: nothing opens
+        UEGlobal.GetUIMan().CloseDialog<DlgObserveMain>();
+        UEObserveMan.Get().ObservePlayerId = 12345;
+        UEC2SCmd.CmdPlayerEquipDetail(12345);
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgObserveMain]", Screen());
     }
 }
