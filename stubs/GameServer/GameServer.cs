@@ -360,15 +360,14 @@ public class GameServer : Manager
 			role.Name = name;
 			role.Gender = create.roleinfo.gender;
 			role.Prof = create.roleinfo.prof;
-			role.Level = mSettings.Level;
-			role.PkValue = mSettings.PkValue;
-			role.Vital = mSettings.Vital;
-			role.Fatigue = mSettings.Fatigue;
+			role.Level = 1;
 			role.CreateTime = now;
 			role.InstanceId = mSettings.StartInstance;
 			role.PosX = mSettings.StartX;
 			role.PosY = mSettings.StartY;
 			role.PosZ = mSettings.StartZ;
+			ServerItem.NewRole(role, mSettings);
+			ServerHud.NewRole(role, mSettings);
 			link.Account.Roles.Add(role);
 			re.roleinfo = role.ToNetRoleInfo();
 		}

@@ -45,6 +45,15 @@ public class ServerHud
 		return false;
 	}
 
+	// a new role's level, PK value, vitality and fatigue from the settings
+	public static void NewRole(ServerRole role, GameServerSettings settings)
+	{
+		role.Level = settings.Level;
+		role.PkValue = settings.PkValue;
+		role.Vital = settings.Vital;
+		role.Fatigue = settings.Fatigue;
+	}
+
 	// the host's PK mode, value and level, its vitality and its fatigue
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
