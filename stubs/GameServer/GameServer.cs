@@ -98,7 +98,7 @@ public class GameServer : Manager
 		}
 	}
 
-	private static int Now()
+	public static int Now()
 	{
 		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 	}
@@ -159,7 +159,7 @@ public class GameServer : Manager
 	}
 
 	// the other links whose roles are in the world of that link's instance
-	private List<ServerLink> OthersInWorld(ServerLink link)
+	public List<ServerLink> OthersInWorld(ServerLink link)
 	{
 		List<ServerLink> others = new List<ServerLink>();
 		foreach (ServerLink other in mLinks.Values)
@@ -261,7 +261,7 @@ public class GameServer : Manager
 	// the delivery protocols of the feature parts in the game, each answered by its own Server<Part> file; true when one took it
 	private bool OnPartProtocol(ServerLink link, Protocol protocol)
 	{
-		return false;
+		return ServerHud.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>
@@ -320,7 +320,7 @@ public class GameServer : Manager
 		Send(link.Session, re);
 	}
 
-	private bool IsNameTaken(string name, int now)
+	public bool IsNameTaken(string name, int now)
 	{
 		foreach (ServerAccount account in mAccounts.Values)
 		{

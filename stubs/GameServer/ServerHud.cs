@@ -1,5 +1,6 @@
 // Stand-in for the game server: the HUD and the character (PK mode and value, fatigue), answered from the role's
 // state and the records the client reads (src/Resources/Data/records.txt through the client's DataMan).
+using GNET;
 using GNET.Common;
 
 public class ServerHud
@@ -7,6 +8,7 @@ public class ServerHud
 	// client to server (src/UEGSCmd.cs)
 	public const ushort C2S_CLEAR_FATIGUE = 59;
 	public const ushort C2S_SET_PVP_MODEL = 111;			// [i8 pvpMask]
+	public const ushort C2S_RESET_PK_VALUE = 128;
 	public const ushort C2S_PLAYER_EQUIP_DETAIL = 206;		// [i64 id]
 
 	// server to client (gss2c, Cmd; the fields in the order the UEGSS2C* classes read them)
@@ -16,10 +18,12 @@ public class ServerHud
 	public const ushort S2C_SET_FORCE_ATTACK_RE = 236;		// [i8 froce_attack]
 	public const ushort S2C_FATIGUE_INFO = 367;			// [i32 fatigue][i32 clear_times]
 	public const ushort S2C_OBJECT_IS_INVALID = 374;		// [i64 target]
+	public const ushort S2C_PLAYER_RENAME = 414;			// [i64 playerID][string newName]
 	public const ushort S2C_PLAYER_EXT_PROP = 418;			// [i64 roleid]
 	public const ushort S2C_PLAYER_INFO_FOR_OBSERVE = 419;	// [i64 roleid](UEGSS2CPlayerInfo.Info)
 
 	// the records UEDataUtil reads by fixed id
+	private const uint SPECIAL_ID_CONFIG_ID = 57;
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint FATIGUE_CONFIG_ID = 5402;
 
@@ -35,6 +39,9 @@ public class ServerHud
 			case C2S_SET_PVP_MODEL:
 				OnSetPvpModel(server, link, data.unmarshal_sbyte());
 				return true;
+			case C2S_RESET_PK_VALUE:
+				OnResetPkValue(server, link);
+				return true;
 			case C2S_CLEAR_FATIGUE:
 				OnClearFatigue(server, link);
 				return true;
@@ -43,6 +50,18 @@ public class ServerHud
 				return true;
 		}
 		return false;
+	}
+
+	// the delivery protocols of the part in the game; true when one was taken
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		PlayerRename rename = protocol as PlayerRename;
+		if (rename == null)
+		{
+			return false;
+		}
+		OnPlayerRename(server, link, rename.newname.getString("UNICODE").Trim());
+		return true;
 	}
 
 	// a new role's level, PK value, vitality and fatigue from the settings
@@ -98,6 +117,49 @@ public class ServerHud
 			role.PkMask = mask;
 		}
 		server.SendGameData(link, ForceAttack(role));
+	}
+
+	/// <summary>
+	/// The PK value is cleared for SPECIAL_ID_CONFIG's cash a point; without the cash, or with no
+	/// value, the role keeps its value and is answered with it.
+	/// </summary>
+	private static void OnResetPkValue(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG special = Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID);
+		long cost = special != null ? (long)special.cost_per_pk_point * role.PkValue : 0;
+		if (special != null && role.PkValue > 0 && role.Cash >= cost)
+		{
+			role.Cash -= cost;
+			role.PkValue = 0;
+			ServerItem.SendChanged(server, link);
+		}
+		server.SendGameData(link, PkValue(role));
+	}
+
+	/// <summary>
+	/// A new name no other role has, for SPECIAL_ID_CONFIG's rename cash: the others in the
+	/// instance are told (the client renames only other players). An empty or taken name, or too
+	/// little cash, leaves the role as it was; the client has no reply for a refused one.
+	/// </summary>
+	private static void OnPlayerRename(GameServer server, ServerLink link, string name)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG special = Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID);
+		if (special == null || name.Length == 0 || server.IsNameTaken(name, GameServer.Now()) || role.Cash < special.rename_role_cash)
+		{
+			return;
+		}
+		role.Cash -= special.rename_role_cash;
+		role.Name = name;
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_PLAYER_RENAME);
+		os.marshal(role.Id);
+		os.marshal(name);
+		foreach (ServerLink other in server.OthersInWorld(link))
+		{
+			server.SendGameData(other, os);
+		}
 	}
 
 	/// <summary>

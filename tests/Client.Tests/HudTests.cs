@@ -53,6 +53,37 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void ThePkValueIsClearedForCashAndARenameTakesAFreeNameOnly()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/PKValueReduceBtn");
+        Assert.Contains("Clear 3 PK points for 30 diamonds?", WaitFor("[DlgMsgBox]"));
+        // the server keeps less cash than the client shows: refused, the value stays
+        ServerRole role = ServerRole("tester");
+        role.Cash = 20;
+        Do("click DlgMsgBox/_btnYes");
+        RunFrames(20);
+        Assert.Contains("DlgHostInfo/PKValueLabel  label \"3\"", Screen());
+
+        role.Cash = 500;
+        Do("click DlgHostInfo/PKValueReduceBtn");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("DlgHostInfo/PKValueLabel  label \"0\"");
+        Assert.Equal(470, role.Cash);
+
+        // a taken name is refused; a free one costs the rename cash
+        Do("click DlgHostInfo/ChangeNameBtn");
+        Do("type DlgChangeName/NameInput hero");
+        Do("click DlgChangeName/SureBtn");
+        Do("click DlgHostInfo/ChangeNameBtn");
+        Do("type DlgChangeName/NameInput Hero2");
+        Do("click DlgChangeName/SureBtn");
+        RunUntil(delegate { return role.Name == "Hero2"; });
+        Assert.Equal(370, role.Cash);
+    }
+
+    [Fact]
     public void FatigueIsClearedForVitalityWhileTheVipLevelsClearsLast()
     {
         EnterWorld("tester", "Hero");
