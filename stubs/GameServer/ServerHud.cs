@@ -10,11 +10,18 @@ public class ServerHud
 	public const ushort C2S_SET_PVP_MODEL = 111;			// [i8 pvpMask]
 	public const ushort C2S_RESET_PK_VALUE = 128;
 	public const ushort C2S_PLAYER_EQUIP_DETAIL = 206;		// [i64 id]
+	public const ushort C2S_BIND_PLAYER_INVITE = 210;		// [i64 who]
+	public const ushort C2S_BIND_PLAYER_CANCEL = 211;
+	public const ushort C2S_BIND_PLAYER_INVITE_REPLY = 217;	// [i64 inviter][i32 param: 0 agree, 1 refuse]
 
 	// server to client (gss2c, Cmd; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_PK_LEVEL_NOTIFY = 131;			// [i64 roleId][u8 pkLevel]
 	public const ushort S2C_PK_VALUE_NOTIFY = 132;			// [i64 roleId][i32 pkValue]
 	public const ushort S2C_VITAL_INFO = 222;				// [i32 vital][i16 times_today][i32 delta][u8 reason]
+	public const ushort S2C_PLAYER_BIND_INVITE = 232;		// [i64 inviter]
+	public const ushort S2C_PLAYER_BIND_INVITE_RE = 233;	// [i64 invitee][i32 param]
+	public const ushort S2C_PLAYER_BIND_START = 234;		// [i64 mover][i64 follower]
+	public const ushort S2C_PLAYER_BIND_STOP = 235;		// [i64 who]
 	public const ushort S2C_SET_FORCE_ATTACK_RE = 236;		// [i8 froce_attack]
 	public const ushort S2C_FATIGUE_INFO = 367;			// [i32 fatigue][i32 clear_times]
 	public const ushort S2C_OBJECT_IS_INVALID = 374;		// [i64 target]
@@ -44,6 +51,15 @@ public class ServerHud
 				return true;
 			case C2S_CLEAR_FATIGUE:
 				OnClearFatigue(server, link);
+				return true;
+			case C2S_BIND_PLAYER_INVITE:
+				OnBindInvite(server, link, data.unmarshal_long());
+				return true;
+			case C2S_BIND_PLAYER_INVITE_REPLY:
+				OnBindInviteReply(server, link, data.unmarshal_long(), data.unmarshal_int());
+				return true;
+			case C2S_BIND_PLAYER_CANCEL:
+				OnBindCancel(server, link);
 				return true;
 			case C2S_PLAYER_EQUIP_DETAIL:
 				OnPlayerEquipDetail(server, link, data.unmarshal_long());
@@ -207,6 +223,90 @@ public class ServerHud
 		info.marshal(id);
 		ServerGameData.MarshalPlayerInfo(info, target.Role);
 		server.SendGameData(link, info);
+	}
+
+	// the level from which a player may carry or be carried (DlgTargetMenu checks it too)
+	public const int BIND_LEVEL = 28;
+
+	/// <summary>
+	/// A carry invite reaches another role in the instance that can carry and isn't bound; the
+	/// invitee's reply is awaited. Any other invite goes unanswered, as the first commit shows no
+	/// reply for it.
+	/// </summary>
+	private static void OnBindInvite(GameServer server, ServerLink link, long who)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, who);
+		if (target == null || target == link || !CanBind(link.Role) || !CanBind(target.Role))
+		{
+			return;
+		}
+		target.Role.BindInviter = link.Role.Id;
+		OctetsStreamLE os = Command(S2C_PLAYER_BIND_INVITE);
+		os.marshal(link.Role.Id);
+		server.SendGameData(target, os);
+	}
+
+	/// <summary>
+	/// The invitee's answer goes to the inviter; an agreed one binds the two (the inviter carries)
+	/// and all in the instance see it start. A reply to no invite of that inviter is dropped.
+	/// </summary>
+	private static void OnBindInviteReply(GameServer server, ServerLink link, long inviter, int param)
+	{
+		ServerRole role = link.Role;
+		ServerLink mover = server.FindInWorld(role.InstanceId, inviter);
+		if (role.BindInviter != inviter || mover == null)
+		{
+			return;
+		}
+		role.BindInviter = 0;
+		OctetsStreamLE re = Command(S2C_PLAYER_BIND_INVITE_RE);
+		re.marshal(role.Id);
+		re.marshal(param);
+		server.SendGameData(mover, re);
+		if (param != 0 || !CanBind(role) || !CanBind(mover.Role))
+		{
+			return;
+		}
+		mover.Role.BindBuddy = role.Id;
+		role.BindBuddy = mover.Role.Id;
+		OctetsStreamLE start = Command(S2C_PLAYER_BIND_START);
+		start.marshal(mover.Role.Id);
+		start.marshal(role.Id);
+		SendInWorld(server, link, start);
+	}
+
+	// either of the two ends the carry; all in the instance see both stop
+	private static void OnBindCancel(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		ServerLink buddy = server.FindInWorld(role.InstanceId, role.BindBuddy);
+		if (buddy == null)
+		{
+			return;
+		}
+		OctetsStreamLE stop = Command(S2C_PLAYER_BIND_STOP);
+		stop.marshal(role.Id);
+		OctetsStreamLE stopBuddy = Command(S2C_PLAYER_BIND_STOP);
+		stopBuddy.marshal(buddy.Role.Id);
+		role.BindBuddy = 0;
+		buddy.Role.BindBuddy = 0;
+		SendInWorld(server, link, stop);
+		SendInWorld(server, link, stopBuddy);
+	}
+
+	private static bool CanBind(ServerRole role)
+	{
+		return role.Level >= BIND_LEVEL && role.BindBuddy == 0;
+	}
+
+	// to the link's client and the others in its instance
+	private static void SendInWorld(GameServer server, ServerLink link, OctetsStreamLE command)
+	{
+		server.SendGameData(link, command);
+		foreach (ServerLink other in server.OthersInWorld(link))
+		{
+			server.SendGameData(other, command);
+		}
 	}
 
 	private static OctetsStreamLE Command(ushort id)

@@ -43,6 +43,8 @@ public class ServerRole
 	public int Vital;
 	public int Fatigue;
 	public int FatigueClearTimes;	// clears made today
+	public long BindBuddy;			// the role this one carries or is carried by
+	public long BindInviter;		// the role whose carry invite awaits this one's reply
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

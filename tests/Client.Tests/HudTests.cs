@@ -110,10 +110,12 @@ public class HudTests : ClientTest
         Assert.Equal(1, UEGlobal.GetHostPlayer().FatigueClearTimes);
     }
 
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
     // another account's role enters the host's instance, as another client would
     long AnotherRoleInTheWorld()
     {
-        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        GameServerTests.TestLink other = mOther;
         other.SignIn(mServer, "other", "pw");
         long id = other.CreateRole("Other", 1, 2).roleinfo.id;
         SelectRole select = new SelectRole();
@@ -165,5 +167,48 @@ public class HudTests : ClientTest
         UEC2SCmd.CmdPlayerEquipDetail(12345);
         RunFrames(20);
         Assert.DoesNotContain("[DlgObserveMain]", Screen());
+    }
+
+    // the other client sends a game command
+    void OtherSends(UEGSCmd command)
+    {
+        LineData data = new LineData();
+        data.command_data = command.Marshal();
+        mOther.Send(data);
+    }
+
+    // the host asks to carry the selected player; the other client answers
+    void CarryInviteAnswered(long id, int param)
+    {
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        Do("click DlgTargetMenu/_hugBtn");
+        RunUntil(delegate { return ServerRole("other").BindInviter == UEGlobal.GetHostPlayerID(); });
+        UEGSC2SBindPlayerInviteReply reply = new UEGSC2SBindPlayerInviteReply();
+        reply.inviter = UEGlobal.GetHostPlayerID();
+        reply.param = param;
+        OtherSends(reply);
+    }
+
+    [Fact]
+    public void TheHostCarriesAPlayerWhoAgreesAndReleasesItFromTheMainHud()
+    {
+        NewRoleLevel(30);
+        EnterWorld("tester", "Hero");
+        long id = AnotherRoleInTheWorld();
+        Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(id));
+        WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
+
+        CarryInviteAnswered(id, 1);
+        WaitFor("refused");
+        Assert.Equal(0, ServerRole("tester").BindBuddy);
+
+        CarryInviteAnswered(id, 0);
+        RunUntil(delegate { return ServerRole("tester").BindBuddy == id; });
+        WaitFor("DlgMain/ReleaseHug  button");
+        Do("click DlgMain/ReleaseHug");
+        WaitFor("[DlgMsgBox]");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().BindMode == UEPlayerDef.BIND_MODE.BIND_NONE; });
+        Assert.Equal(0, ServerRole("other").BindBuddy);
     }
 }
