@@ -32,6 +32,17 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void TheExpBarOpensTheExpHelpAndTheExpExchange()
+    {
+        EnterWorld("tester", "Hero");
+        WaitFor("DlgExpProgress/Explabel_Main  label \"0.0%\"");
+        Do("click DlgExpProgress/ExpHelpBtn");
+        WaitFor("[DlgExpHelp]");
+        Do("click DlgExpProgress/ExChangeBtn");
+        WaitFor("[DlgExchange]");
+    }
+
+    [Fact]
     public void TheHostInfoChangesThePkModeFromLevelThirtyOnly()
     {
         NewRoleLevel(30);
