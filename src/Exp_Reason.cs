@@ -1,8 +1,8 @@
 /// <summary>
-/// Why experience was gained.
+/// Why experience was gained: the reasons UEGSS2CReceiveExp.ReasonType carries.
 /// </summary>
 public enum Exp_Reason
 {
-	TASK = 1,
-	EXPCOMPENSATION = 2,
+	TASK = UEGSS2CReceiveExp.ReasonType.TASK,
+	EXPCOMPENSATION = UEGSS2CReceiveExp.ReasonType.COMPENSATE_EXP,
 }

@@ -15,6 +15,7 @@ public class ServerHud
 	public const ushort C2S_BIND_PLAYER_INVITE_REPLY = 217;	// [i64 inviter][i32 param: 0 agree, 1 refuse]
 
 	// server to client (gss2c, Cmd; the fields in the order the UEGSS2C* classes read them)
+	public const ushort S2C_RECEIVE_EXP = 31;				// [i32 exp][u8 expType][u8 reason][i32 param]([f32 x][f32 z] for a kill)
 	public const ushort S2C_PK_LEVEL_NOTIFY = 131;			// [i64 roleId][u8 pkLevel]
 	public const ushort S2C_PK_VALUE_NOTIFY = 132;			// [i64 roleId][i32 pkValue]
 	public const ushort S2C_VITAL_INFO = 222;				// [i32 vital][i16 times_today][i32 delta][u8 reason]
@@ -25,14 +26,17 @@ public class ServerHud
 	public const ushort S2C_SET_FORCE_ATTACK_RE = 236;		// [i8 froce_attack]
 	public const ushort S2C_FATIGUE_INFO = 367;			// [i32 fatigue][i32 clear_times]
 	public const ushort S2C_OBJECT_IS_INVALID = 374;		// [i64 target]
+	public const ushort S2C_PLAYER_LEVEL_UP = 402;			// [i64 idPlayer][i32 LV]
 	public const ushort S2C_PLAYER_RENAME = 414;			// [i64 playerID][string newName]
 	public const ushort S2C_PLAYER_EXT_PROP = 418;			// [i64 roleid]
 	public const ushort S2C_PLAYER_INFO_FOR_OBSERVE = 419;	// [i64 roleid](UEGSS2CPlayerInfo.Info)
+	public const ushort S2C_SET_EXP = 459;					// [i32 exp][i64 storeExp]
 
 	// the records UEDataUtil reads by fixed id
 	private const uint SPECIAL_ID_CONFIG_ID = 57;
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint FATIGUE_CONFIG_ID = 5402;
+	private const byte EXP_TYPE_CURRENT = 0;				// UEGSS2CReceiveExp.ExpType
 
 	// the level from which the PK mode may change (DlgHostInfo checks it too)
 	public const int PVP_MODEL_LEVEL = 30;
@@ -133,6 +137,46 @@ public class ServerHud
 			role.PkMask = mask;
 		}
 		server.SendGameData(link, ForceAttack(role));
+	}
+
+	/// <summary>
+	/// Experience the role gains (a kill, a task, an award: the world's and the other parts' handlers
+	/// call this): the role rises a level each time it has the PLAYER_LEVELEXP_CONFIG need of its
+	/// level, the others in the instance see the level-ups, and the client gets the gain, the
+	/// level-ups and the experience left. A kill's gain (UEGSS2CReceiveExp.ReasonType.KILL_MONSTER)
+	/// also carries where the monster fell.
+	/// </summary>
+	public static void GiveExp(GameServer server, ServerLink link, int exp, byte reason, int param, float x, float z)
+	{
+		ServerRole role = link.Role;
+		OctetsStreamLE receive = Command(S2C_RECEIVE_EXP);
+		receive.marshal(exp);
+		receive.marshal(EXP_TYPE_CURRENT);
+		receive.marshal(reason);
+		receive.marshal(param);
+		if (reason == UEGSS2CReceiveExp.ReasonType.KILL_MONSTER)
+		{
+			receive.marshal(x);
+			receive.marshal(z);
+		}
+		server.SendGameData(link, receive);
+
+		role.Exp += exp;
+		PLAYER_LEVELEXP_CONFIG levels = Config<PLAYER_LEVELEXP_CONFIG>(Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID).player_levelexp_conf_id);
+		while (role.Level + 1 < levels.player_levels.Length && levels.player_levels[role.Level].need_exp > 0 && role.Exp >= levels.player_levels[role.Level].need_exp)
+		{
+			role.Exp -= (int)levels.player_levels[role.Level].need_exp;
+			role.Level++;
+			OctetsStreamLE up = Command(S2C_PLAYER_LEVEL_UP);
+			up.marshal(role.Id);
+			up.marshal(role.Level);
+			SendInWorld(server, link, up);
+		}
+
+		OctetsStreamLE set = Command(S2C_SET_EXP);
+		set.marshal(role.Exp);
+		set.marshal(0L);				// storeExp: none is stored here
+		server.SendGameData(link, set);
 	}
 
 	/// <summary>

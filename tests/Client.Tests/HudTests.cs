@@ -43,6 +43,18 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void ExpFromTheServerRaisesLevelsByTheLevelRecords()
+    {
+        EnterWorld("tester", "Hero");
+        ServerLink link = mServer.FindInWorld(ServerRole("tester").InstanceId, UEGlobal.GetHostPlayerID());
+        // a task's award: 348 to reach level 2, then 722 to reach level 3
+        ServerHud.GiveExp(mServer, link, 1100, (byte)Exp_Reason.TASK, 0, 0, 0);
+        WaitFor("DlgLevelUp/LevelLabel  label \"3\"");
+        WaitFor("DlgExpProgress/Explabel_Main  label \"2.4%\"");
+        Assert.Equal(30, ServerRole("tester").Exp);
+    }
+
+    [Fact]
     public void TheHostInfoChangesThePkModeFromLevelThirtyOnly()
     {
         NewRoleLevel(30);
