@@ -12,10 +12,12 @@ public class ServerHud
 	public const ushort C2S_PLAYER_EQUIP_DETAIL = 206;		// [i64 id]
 	public const ushort C2S_BIND_PLAYER_INVITE = 210;		// [i64 who]
 	public const ushort C2S_BIND_PLAYER_CANCEL = 211;
+	public const ushort C2S_RESSURECT = 214;				// [i32 type: 1 free, 0 paid]
 	public const ushort C2S_BIND_PLAYER_INVITE_REPLY = 217;	// [i64 inviter][i32 param: 0 agree, 1 refuse]
 
 	// server to client (gss2c, Cmd; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_RECEIVE_EXP = 31;				// [i32 exp][u8 expType][u8 reason][i32 param]([f32 x][f32 z] for a kill)
+	public const ushort S2C_HOST_RESURRECT_INFO = 149;		// [i32 dead_count][i32 resurrect_delay][i32 instance_reborn_times]
 	public const ushort S2C_PK_LEVEL_NOTIFY = 131;			// [i64 roleId][u8 pkLevel]
 	public const ushort S2C_PK_VALUE_NOTIFY = 132;			// [i64 roleId][i32 pkValue]
 	public const ushort S2C_VITAL_INFO = 222;				// [i32 vital][i16 times_today][i32 delta][u8 reason]
@@ -24,8 +26,10 @@ public class ServerHud
 	public const ushort S2C_PLAYER_BIND_START = 234;		// [i64 mover][i64 follower]
 	public const ushort S2C_PLAYER_BIND_STOP = 235;		// [i64 who]
 	public const ushort S2C_SET_FORCE_ATTACK_RE = 236;		// [i8 froce_attack]
+	public const ushort S2C_NOTIFY_HOST_DIED = 342;		// [i64 idKiller][bool autoRevive]
 	public const ushort S2C_FATIGUE_INFO = 367;			// [i32 fatigue][i32 clear_times]
 	public const ushort S2C_OBJECT_IS_INVALID = 374;		// [i64 target]
+	public const ushort S2C_PLAYER_REVIVE = 401;			// [i64 idPlayer][i32 sReviveType][f32 x][f32 y][f32 z]
 	public const ushort S2C_PLAYER_LEVEL_UP = 402;			// [i64 idPlayer][i32 LV]
 	public const ushort S2C_PLAYER_RENAME = 414;			// [i64 playerID][string newName]
 	public const ushort S2C_PLAYER_EXT_PROP = 418;			// [i64 roleid]
@@ -36,6 +40,8 @@ public class ServerHud
 	private const uint SPECIAL_ID_CONFIG_ID = 57;
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint FATIGUE_CONFIG_ID = 5402;
+	private const uint RESURRECT_TIME_CONFIG_ID = 2583;		// DlgRevive's
+	private const int REVIVE_FREE = 1;
 	private const byte EXP_TYPE_CURRENT = 0;				// UEGSS2CReceiveExp.ExpType
 
 	// the level from which the PK mode may change (DlgHostInfo checks it too)
@@ -58,6 +64,9 @@ public class ServerHud
 				return true;
 			case C2S_BIND_PLAYER_INVITE:
 				OnBindInvite(server, link, data.unmarshal_long());
+				return true;
+			case C2S_RESSURECT:
+				OnRessurect(server, link, data.unmarshal_int());
 				return true;
 			case C2S_BIND_PLAYER_INVITE_REPLY:
 				OnBindInviteReply(server, link, data.unmarshal_long(), data.unmarshal_int());
@@ -177,6 +186,83 @@ public class ServerHud
 		set.marshal(role.Exp);
 		set.marshal(0L);				// storeExp: none is stored here
 		server.SendGameData(link, set);
+	}
+
+	/// <summary>
+	/// The role dies (the world's combat calls this): it is told who killed it, how many times it
+	/// has died and how long the free revive waits (RESURRECT_TIME_CONFIG by the death count).
+	/// </summary>
+	public static void Kill(GameServer server, ServerLink link, long killer)
+	{
+		ServerRole role = link.Role;
+		role.Dead = true;
+		role.DeadTime = GameServer.Now();
+		if (role.DeadCount < RESURRECT_STEPS)
+		{
+			role.DeadCount++;
+		}
+		OctetsStreamLE died = Command(S2C_NOTIFY_HOST_DIED);
+		died.marshal(killer);
+		died.marshal(false);			// autoRevive
+		server.SendGameData(link, died);
+		OctetsStreamLE info = Command(S2C_HOST_RESURRECT_INFO);
+		info.marshal(role.DeadCount);
+		info.marshal(ResurrectStep(role).resurrect_wait_time);
+		info.marshal(0);				// instance_reborn_times
+		server.SendGameData(link, info);
+	}
+
+	private const int RESURRECT_STEPS = 10;					// RESURRECT_TIME_CONFIG.ResurrectList
+
+	private static RESURRECT_TIME_CONFIG.ResurrectData ResurrectStep(ServerRole role)
+	{
+		return Config<RESURRECT_TIME_CONFIG>(RESURRECT_TIME_CONFIG_ID).ResurrectList[role.DeadCount - 1];
+	}
+
+	/// <summary>
+	/// A dead role revives where it fell: free once the wait of its death count has passed, or
+	/// paid at once with the step's items when the bag holds them, else its price in bound cash,
+	/// else in cash. All in the instance see it; a refused one leaves the role dead.
+	/// </summary>
+	private static void OnRessurect(GameServer server, ServerLink link, int type)
+	{
+		ServerRole role = link.Role;
+		if (!role.Dead)
+		{
+			return;
+		}
+		RESURRECT_TIME_CONFIG.ResurrectData step = ResurrectStep(role);
+		if (type == REVIVE_FREE)
+		{
+			if (GameServer.Now() - role.DeadTime < step.resurrect_wait_time)
+			{
+				return;
+			}
+		}
+		else if (!role.TakeItem((int)step.resurrect_item_tid, (int)step.resurrect_item_num))
+		{
+			if (role.BindCash >= step.resurrect_cash_price)
+			{
+				role.BindCash -= step.resurrect_cash_price;
+			}
+			else if (role.Cash >= step.resurrect_cash_price)
+			{
+				role.Cash -= step.resurrect_cash_price;
+			}
+			else
+			{
+				return;
+			}
+		}
+		role.Dead = false;
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE revive = Command(S2C_PLAYER_REVIVE);
+		revive.marshal(role.Id);
+		revive.marshal(type);
+		revive.marshal(role.PosX);
+		revive.marshal(role.PosY);
+		revive.marshal(role.PosZ);
+		SendInWorld(server, link, revive);
 	}
 
 	/// <summary>

@@ -45,6 +45,9 @@ public class ServerRole
 	public int FatigueClearTimes;	// clears made today
 	public long BindBuddy;			// the role this one carries or is carried by
 	public long BindInviter;		// the role whose carry invite awaits this one's reply
+	public bool Dead;
+	public int DeadTime;			// when it died, server seconds
+	public int DeadCount;			// deaths counted for the revive's wait and price (up to 10)
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

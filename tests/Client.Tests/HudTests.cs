@@ -55,6 +55,43 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void ADeadHostRevivesPaidWithAnItemOrCashOrFreeAfterTheWait()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        ServerLink link = mServer.FindInWorld(role.InstanceId, UEGlobal.GetHostPlayerID());
+        role.AddItem(37001, 1);
+        ServerItem.SendChanged(mServer, link);
+
+        // the first death: the paid revive takes the charm the bag holds
+        ServerHud.Kill(mServer, link, 0);
+        string screen = WaitFor("DlgRevive/DiamondLabel  label \"1\"");
+        Assert.Contains("DlgRevive/FreeBtn  button (disabled)", screen);
+        Do("click DlgRevive/PayBtn");
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        Assert.Equal(0, role.CountItem(37001));
+        Assert.Equal(300, role.BindCash);
+
+        // the second: no charm left, so 20 bound cash
+        ServerHud.Kill(mServer, link, 0);
+        WaitFor("DlgRevive/DiamondLabel  label \"20\"");
+        Do("click DlgRevive/PayBtn");
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        Assert.Equal(280, role.BindCash);
+
+        // the third: a free revive before the wait is refused
+        ServerHud.Kill(mServer, link, 0);
+        WaitFor("[DlgRevive]");
+        UEC2SCmd.UEGSC2SRessurect(1);
+        RunFrames(20);
+        Assert.True(UEGlobal.GetHostPlayer().IsDead());
+        role.DeadTime -= 15;
+        UEC2SCmd.UEGSC2SRessurect(1);
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        Assert.False(role.Dead);
+    }
+
+    [Fact]
     public void TheHostInfoChangesThePkModeFromLevelThirtyOnly()
     {
         NewRoleLevel(30);
