@@ -1,5 +1,6 @@
-// Stand-in for the game server: the HUD and the character (PK mode and value, fatigue), answered from the role's
-// state and the records the client reads (src/Resources/Data/records.txt through the client's DataMan).
+// Stand-in for the game server: the HUD and the character (PK mode and value, rename, fatigue, observing, carrying,
+// experience and level-ups, death and revive), answered from the role's state and the records the client reads
+// (src/Resources/Data/records.txt through the client's DataMan).
 using GNET;
 using GNET.Common;
 
@@ -17,9 +18,9 @@ public class ServerHud
 
 	// server to client (gss2c, Cmd; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_RECEIVE_EXP = 31;				// [i32 exp][u8 expType][u8 reason][i32 param]([f32 x][f32 z] for a kill)
-	public const ushort S2C_HOST_RESURRECT_INFO = 149;		// [i32 dead_count][i32 resurrect_delay][i32 instance_reborn_times]
 	public const ushort S2C_PK_LEVEL_NOTIFY = 131;			// [i64 roleId][u8 pkLevel]
 	public const ushort S2C_PK_VALUE_NOTIFY = 132;			// [i64 roleId][i32 pkValue]
+	public const ushort S2C_HOST_RESURRECT_INFO = 149;		// [i32 dead_count][i32 resurrect_delay][i32 instance_reborn_times]
 	public const ushort S2C_VITAL_INFO = 222;				// [i32 vital][i16 times_today][i32 delta][u8 reason]
 	public const ushort S2C_PLAYER_BIND_INVITE = 232;		// [i64 inviter]
 	public const ushort S2C_PLAYER_BIND_INVITE_RE = 233;	// [i64 invitee][i32 param]
@@ -36,16 +37,19 @@ public class ServerHud
 	public const ushort S2C_PLAYER_INFO_FOR_OBSERVE = 419;	// [i64 roleid](UEGSS2CPlayerInfo.Info)
 	public const ushort S2C_SET_EXP = 459;					// [i32 exp][i64 storeExp]
 
-	// the records UEDataUtil reads by fixed id
+	// the records the client reads by fixed id (UEDataUtil, DlgRevive)
 	private const uint SPECIAL_ID_CONFIG_ID = 57;
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint FATIGUE_CONFIG_ID = 5402;
-	private const uint RESURRECT_TIME_CONFIG_ID = 2583;		// DlgRevive's
+	private const uint RESURRECT_TIME_CONFIG_ID = 2583;
+	private const int RESURRECT_STEPS = 10;					// RESURRECT_TIME_CONFIG.ResurrectList
 	private const int REVIVE_FREE = 1;
 	private const byte EXP_TYPE_CURRENT = 0;				// UEGSS2CReceiveExp.ExpType
 
 	// the level from which the PK mode may change (DlgHostInfo checks it too)
 	public const int PVP_MODEL_LEVEL = 30;
+	// the level from which a player may carry or be carried (DlgTargetMenu checks it too)
+	public const int BIND_LEVEL = 28;
 
 	private static DataMan msData;
 
@@ -212,8 +216,6 @@ public class ServerHud
 		server.SendGameData(link, info);
 	}
 
-	private const int RESURRECT_STEPS = 10;					// RESURRECT_TIME_CONFIG.ResurrectList
-
 	private static RESURRECT_TIME_CONFIG.ResurrectData ResurrectStep(ServerRole role)
 	{
 		return Config<RESURRECT_TIME_CONFIG>(RESURRECT_TIME_CONFIG_ID).ResurrectList[role.DeadCount - 1];
@@ -354,9 +356,6 @@ public class ServerHud
 		ServerGameData.MarshalPlayerInfo(info, target.Role);
 		server.SendGameData(link, info);
 	}
-
-	// the level from which a player may carry or be carried (DlgTargetMenu checks it too)
-	public const int BIND_LEVEL = 28;
 
 	/// <summary>
 	/// A carry invite reaches another role in the instance that can carry and isn't bound; the
