@@ -193,6 +193,20 @@ public class ServerHud
 	}
 
 	/// <summary>
+	/// An NPC starts a talk with the role (the world's NPCs and the task part call this): its
+	/// local-channel line "$dialog&lt;talk id&gt;" opens the client's full-screen dialogue on the
+	/// TALK_PROC steps of that id.
+	/// </summary>
+	public static void NpcTalk(GameServer server, ServerLink link, long npcId, uint talkId)
+	{
+		ChatMessage chat = new ChatMessage();
+		chat.channel = (byte)UENetDef.ChatChannel.LOCAL;
+		chat.src_roleid = npcId;
+		chat.msg = Octets.wrap("$dialog" + talkId, "UNICODE");
+		server.Send(link.Session, chat);
+	}
+
+	/// <summary>
 	/// The role dies (the world's combat calls this): it is told who killed it, how many times it
 	/// has died and how long the free revive waits (RESURRECT_TIME_CONFIG by the death count).
 	/// </summary>

@@ -92,6 +92,25 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void AnNpcsTalkOpensTheFullScreenDialogueUntilItsEnd()
+    {
+        EnterWorld("tester", "Hero");
+        ServerLink link = mServer.FindInWorld(ServerRole("tester").InstanceId, UEGlobal.GetHostPlayerID());
+        long npc = UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT | 7;
+        // a talk the records lack opens nothing
+        ServerHud.NpcTalk(mServer, link, npc, 99);
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgFSDialog]", Screen());
+
+        ServerHud.NpcTalk(mServer, link, npc, 1);
+        string screen = WaitFor("DlgFSDialog/content  label \"Welcome, traveller. The town gate is to the north.\"");
+        Assert.Contains("DlgFSDialog/LeftTalker/talkerNameLeft  label \"Guide\"", screen);
+        Do("click DlgFSDialog/_endTalkBtn");
+        RunFrames(10);
+        Assert.DoesNotContain("[DlgFSDialog]", Screen());
+    }
+
+    [Fact]
     public void TheHostInfoChangesThePkModeFromLevelThirtyOnly()
     {
         NewRoleLevel(30);
