@@ -968,7 +968,7 @@ public class UEHostMount
         {
             return;
         }
-        //成功
+        //失败
         if (cmd.result == 1)
         {
             // This branch works on a fresh copy holding the server's stars, while the stored entry
@@ -995,7 +995,7 @@ public class UEHostMount
                 dialog.ShowMsgTip(DlgMount.TipType.UpgradeFail);
             }
         }
-        //失败 更新右
+        //成功 更新右
         else if (cmd.result == 0)
         {
             MountInfo.UnLockMount data = new MountInfo.UnLockMount();
@@ -1086,7 +1086,7 @@ public class UEHostMount
 
         if (data != null)
         {
-            //成功
+            //失败
             if (cmd.result == 1)
             {
                 DlgMount dialog = UEGlobal.GetUIMan().GetDialog<DlgMount>();
@@ -1094,13 +1094,13 @@ public class UEHostMount
                 {
 
                     dialog.FireBreakEffect();
-                    dialog.EffectFly(cmd.bless);// 祝福值减
+                    dialog.EffectFly(cmd.bless);// 祝福值
                     dialog.UpdatePage(data, 0);
 
-                    dialog.ShowMsgTip(DlgMount.TipType.Break);
+                    dialog.ShowMsgTip(DlgMount.TipType.BreakFail);
                 }
             }
-            //失败
+            //成功
             else if (cmd.result == 0)
             {
                 int MountNumAfterBreak = GetCanMountNum();

@@ -1,5 +1,6 @@
 // Stand-in for the game server: the MOUNT part's game commands (unlock, stars, stages, lent mounts,
-// riding), answered from the role's stored mounts and the MOUNT_* records the client reads.
+// riding, mount equipment and its slots), answered from the role's stored mounts, its bag and the
+// MOUNT_* records the client reads.
 using System;
 using System.Collections.Generic;
 using GNET.Common;
@@ -12,15 +13,25 @@ public class ServerMount
 	public const ushort C2S_MOUNT_BREAK = 109;				// [i32 tid]
 	public const ushort C2S_MOUNT_RIDE = 110;				// [i32 tid][u8 ride: 0 off, 1 on, 2 ride out]
 	public const ushort C2S_MOUNT_TIME_LIMIT_ACTIVE = 117;	// [u32 tid]
+	public const ushort C2S_MOUNT_EQUIP = 140;				// [i32 tid][u8 pack][i16 index][i32 slot]
+	public const ushort C2S_MOUNT_UNLOAD_EQUIP = 141;		// [i32 tid][i32 slot]
+	public const ushort C2S_MOUNT_EQUIP_EMPOWER = 142;		// [u8 pack][i32 num][u16 index x num]
+	public const ushort C2S_MOUNT_EQUIP_UPGRADE = 143;		// [i32 tid][i32 slot]
+	public const ushort C2S_MOUNT_EQUIP_SLOT_CULTIVATE = 188;	// [i32 tid][i32 slot]
 
 	// server to client (gss2c; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_MOUNT_INFO = 225;				// [i32 tid][i32 switch_tid][u8 readnext]([i16 num](Mount) x num)
 	public const ushort S2C_MOUNT_UPGRADE = 226;			// [i32 tid][u8 slot][u8 result: 0 a star rose][u8 x8 stars]
-	public const ushort S2C_MOUNT_BREAK = 227;				// [i32 tid][u8 result: 1 broken through][u8 level][u8 x8 stars][i32 bless]
+	public const ushort S2C_MOUNT_BREAK = 227;				// [i32 tid][u8 result: 0 broken through][u8 level][u8 x8 stars][i32 bless]
 	public const ushort S2C_MOUNT_RIDE = 228;				// [i64 role][i32 tid][u8 level][u8 type: 0 off, 1 on][u8 active]
 	public const ushort S2C_MOUNT_TIME_LIMIT_ACTIVE = 244;	// [i16 num]([u32 tid][i64 end]) x num
 	public const ushort S2C_MOUNT_UNLOCK = 258;				// [i32 switch_tid][i32 tid][u8 level][u8 x8 stars][i32 bless]
+	public const ushort S2C_MOUNT_EQUIP = 263;				// [i32 tid][i32 slot][i32 equip][i16 index]
+	public const ushort S2C_MOUNT_UNLOAD_EQUIP = 264;		// [i32 tid][i32 slot]
 	public const ushort S2C_MOUNT_EQUIP_INFO = 265;			// [u32 power][i16 num]([i32 tid][i32 slots]([i32 equip][i32 cultivate][i32 quality]) x slots) x num
+	public const ushort S2C_MOUNT_EQUIP_EMPOWER = 268;		// [u32 power]
+	public const ushort S2C_MOUNT_EQUIP_UPGRADE = 269;		// [i32 tid][i32 slot][i32 equip][u32 power]
+	public const ushort S2C_MOUNT_EQUIP_SLOT_CULTIVATE = 378;	// [i32 quality][i32 cultivate][i32 tid][i32 slot]
 	public const ushort S2C_UPDATE_SELF_SPEED = 353;		// [f32 run][f32 mount][i32 fly]
 
 	public const int STARS = 8;						// MOUNT_STAGE_CONFIG.MOUNT_ATTR.ATTR_NUM
@@ -66,6 +77,33 @@ public class ServerMount
 			case C2S_MOUNT_TIME_LIMIT_ACTIVE:
 				OnTimeLimitActive(server, link, (int)data.unmarshal_uint());
 				return true;
+			case C2S_MOUNT_EQUIP:
+				tid = data.unmarshal_int();
+				byte pack = data.unmarshal_byte();
+				short index = data.unmarshal_short();
+				OnEquip(server, link, tid, pack, index, data.unmarshal_int());
+				return true;
+			case C2S_MOUNT_UNLOAD_EQUIP:
+				tid = data.unmarshal_int();
+				OnUnloadEquip(server, link, tid, data.unmarshal_int());
+				return true;
+			case C2S_MOUNT_EQUIP_EMPOWER:
+				pack = data.unmarshal_byte();
+				ushort[] indexes = new ushort[data.unmarshal_int()];
+				for (int i = 0; i < indexes.Length; i++)
+				{
+					indexes[i] = data.unmarshal_ushort();
+				}
+				OnEmpower(server, link, pack, indexes);
+				return true;
+			case C2S_MOUNT_EQUIP_UPGRADE:
+				tid = data.unmarshal_int();
+				OnEquipUpgrade(server, link, tid, data.unmarshal_int());
+				return true;
+			case C2S_MOUNT_EQUIP_SLOT_CULTIVATE:
+				tid = data.unmarshal_int();
+				OnSlotCultivate(server, link, tid, data.unmarshal_int());
+				return true;
 		}
 		return false;
 	}
@@ -94,7 +132,7 @@ public class ServerMount
 		server.SendGameData(link, info);
 
 		OctetsStreamLE equips = Command(S2C_MOUNT_EQUIP_INFO);
-		equips.marshal((uint)0);
+		equips.marshal(role.MountEquipPower);
 		equips.marshal((short)role.Mounts.Count);
 		for (int i = 0; i < role.Mounts.Count; i++)
 		{
@@ -226,9 +264,9 @@ public class ServerMount
 	/// <summary>
 	/// A mount with full stars below its top stage, on a stage that can break, breaks through with
 	/// the stage's money and stones: at once when its blessing is full, else by the stage's chance; a
-	/// failed try adds blessing. A break through starts the next stage with no stars and no blessing.
-	/// A refused one (stars not full, the host's level too low, too little money or stones) is
-	/// answered as not broken, with nothing taken.
+	/// failed try adds blessing (result 1). A break through (result 0) starts the next stage with no
+	/// stars and no blessing. A refused one (stars not full, the host's level too low, too little
+	/// money or stones) is answered as not broken, with nothing taken.
 	/// </summary>
 	private static void OnBreak(GameServer server, ServerLink link, int tid)
 	{
@@ -239,7 +277,7 @@ public class ServerMount
 		{
 			return;
 		}
-		byte result = 0;
+		byte result = 1;
 		if (mount.Level < MaxStage(tid) && stage.can_break == 1 && StarsFull(mount, stage) && role.Level >= stage.break_next_req_level
 			&& Pay(server, link, stage.break_next_need_money, (int)stage.break_next_need_item_id, stage.break_next_need_item_num))
 		{
@@ -248,7 +286,7 @@ public class ServerMount
 				mount.Level++;
 				mount.Stars = new byte[STARS];
 				mount.Bless = 0;
-				result = 1;
+				result = 0;
 			}
 			else
 			{
@@ -340,6 +378,146 @@ public class ServerMount
 		}
 		role.MountTimeLimits[tid] = Now() + (long)conf.time_limit * DAY;
 		server.SendGameData(link, TimeLimits(role, new List<int>(new int[] { tid })));
+	}
+
+	/// <summary>
+	/// Puts a mount equipment of the bag in a slot of an unlocked mount that reached the equipment's
+	/// stage, when the slot's quality is not below the equipment's, for the equipment's money; one
+	/// already in the slot goes back to the bag. A refused one is not answered.
+	/// </summary>
+	private static void OnEquip(GameServer server, ServerLink link, int tid, byte pack, short index, int slot)
+	{
+		ServerRole role = link.Role;
+		Mount mount = FindMount(role, tid);
+		ServerIvtrItem item = pack < role.Packs.Length && role.Packs[pack] != null && index >= 0 && index < role.Packs[pack].Length ? role.Packs[pack][index] : null;
+		MOUNT_EQUIP_ESSENCE equip = item != null ? ServerItem.Essence(item.Tid) as MOUNT_EQUIP_ESSENCE : null;
+		if (mount == null || equip == null || slot < 0 || slot >= SLOTS || mount.Level < equip.limit_level
+			|| mount.Qualities[slot] < equip.item_prop.item_quality || role.Money < equip.load_money)
+		{
+			return;
+		}
+		if (mount.Equips[slot] > 0 && !role.AddItem(mount.Equips[slot], 1))
+		{
+			return;
+		}
+		role.Money -= equip.load_money;
+		role.TakeItem((int)item.Tid, 1);
+		mount.Equips[slot] = (int)item.Tid;
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_MOUNT_EQUIP);
+		os.marshal(tid);
+		os.marshal(slot);
+		os.marshal(mount.Equips[slot]);
+		os.marshal(index);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// Takes a slot's equipment back to the bag for its money; refused unanswered when the slot is
+	/// empty, the money short or the bag full.
+	/// </summary>
+	private static void OnUnloadEquip(GameServer server, ServerLink link, int tid, int slot)
+	{
+		ServerRole role = link.Role;
+		Mount mount = FindMount(role, tid);
+		MOUNT_EQUIP_ESSENCE equip = mount != null && slot >= 0 && slot < SLOTS ? ServerItem.Essence((uint)mount.Equips[slot]) as MOUNT_EQUIP_ESSENCE : null;
+		if (equip == null || role.Money < equip.unload_money || !role.AddItem(mount.Equips[slot], 1))
+		{
+			return;
+		}
+		role.Money -= equip.unload_money;
+		mount.Equips[slot] = 0;
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_MOUNT_UNLOAD_EQUIP);
+		os.marshal(tid);
+		os.marshal(slot);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// Uses up the mount equipment in those bag slots: each adds the power its levels took (the
+	/// need_exp of its upgrade record up to its level) to the role's equipment power. Slots that hold
+	/// no mount equipment add nothing.
+	/// </summary>
+	private static void OnEmpower(GameServer server, ServerLink link, byte pack, ushort[] indexes)
+	{
+		ServerRole role = link.Role;
+		for (int i = 0; i < indexes.Length; i++)
+		{
+			ServerIvtrItem item = pack < role.Packs.Length && role.Packs[pack] != null && indexes[i] < role.Packs[pack].Length ? role.Packs[pack][indexes[i]] : null;
+			MOUNT_EQUIP_ESSENCE equip = item != null ? ServerItem.Essence(item.Tid) as MOUNT_EQUIP_ESSENCE : null;
+			MOUNT_EQUIP_UPGRADE_CONFIG conf = equip != null ? Config<MOUNT_EQUIP_UPGRADE_CONFIG>(equip.upgrade_id) : null;
+			if (conf == null)
+			{
+				continue;
+			}
+			uint power = 0;
+			for (int j = 0; j <= equip.level && j < conf.need_exp.Length; j++)
+			{
+				power += (uint)conf.need_exp[j];
+			}
+			role.MountEquipPower += power * (uint)item.Count;
+			role.TakeItem((int)item.Tid, item.Count);
+		}
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_MOUNT_EQUIP_EMPOWER);
+		os.marshal(role.MountEquipPower);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// Raises a slot's equipment to its next level for the power its level needs; refused unanswered
+	/// at its top level or with too little power.
+	/// </summary>
+	private static void OnEquipUpgrade(GameServer server, ServerLink link, int tid, int slot)
+	{
+		ServerRole role = link.Role;
+		Mount mount = FindMount(role, tid);
+		MOUNT_EQUIP_ESSENCE equip = mount != null && slot >= 0 && slot < SLOTS ? ServerItem.Essence((uint)mount.Equips[slot]) as MOUNT_EQUIP_ESSENCE : null;
+		MOUNT_EQUIP_UPGRADE_CONFIG conf = equip != null ? Config<MOUNT_EQUIP_UPGRADE_CONFIG>(equip.upgrade_id) : null;
+		if (conf == null || equip.next_level_tid <= 0 || equip.level >= equip.max_level || equip.level < 0 || equip.level >= conf.need_exp.Length
+			|| role.MountEquipPower < conf.need_exp[equip.level])
+		{
+			return;
+		}
+		role.MountEquipPower -= (uint)conf.need_exp[equip.level];
+		mount.Equips[slot] = equip.next_level_tid;
+		OctetsStreamLE os = Command(S2C_MOUNT_EQUIP_UPGRADE);
+		os.marshal(tid);
+		os.marshal(slot);
+		os.marshal(mount.Equips[slot]);
+		os.marshal(role.MountEquipPower);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// Cultivates a slot one step of its record (MOUNT_CONFIG.mount_slot's upgrade_cfg_id): the
+	/// step's two items are taken, and the slot's quality becomes the step's level if higher.
+	/// Refused unanswered past the last step or with too few items.
+	/// </summary>
+	private static void OnSlotCultivate(GameServer server, ServerLink link, int tid, int slot)
+	{
+		ServerRole role = link.Role;
+		Mount mount = FindMount(role, tid);
+		MOUNT_CONFIG mountConf = Config<MOUNT_CONFIG>(tid);
+		MOUNT_EQUIP_SLOT_UPGRADE_CONFIG conf = mount != null && slot >= 0 && slot < SLOTS ? Config<MOUNT_EQUIP_SLOT_UPGRADE_CONFIG>(mountConf.mount_slot[slot].upgrade_cfg_id) : null;
+		int step = conf != null ? mount.Cultivates[slot] : -1;
+		if (step < 0 || step >= conf.cultivate_size || step >= conf.info.Length
+			|| role.CountItem(conf.info[step].id) < conf.info[step].num || role.CountItem(conf.info[step].id2) < conf.info[step].num2)
+		{
+			return;
+		}
+		role.TakeItem(conf.info[step].id, conf.info[step].num);
+		role.TakeItem(conf.info[step].id2, conf.info[step].num2);
+		ServerItem.SendChanged(server, link);
+		mount.Cultivates[slot]++;
+		mount.Qualities[slot] = Math.Max(mount.Qualities[slot], conf.info[step].level);
+		OctetsStreamLE os = Command(S2C_MOUNT_EQUIP_SLOT_CULTIVATE);
+		os.marshal(mount.Qualities[slot]);
+		os.marshal(mount.Cultivates[slot]);
+		os.marshal(tid);
+		os.marshal(slot);
+		server.SendGameData(link, os);
 	}
 
 	private static OctetsStreamLE TimeLimits(ServerRole role, List<int> tids)

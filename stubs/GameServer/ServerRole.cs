@@ -42,6 +42,7 @@ public class ServerRole
 	public int ActiveMount;
 	public int RidingMount;
 	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
+	public uint MountEquipPower;	// what empowered mount equipment gave, spent on upgrading it
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

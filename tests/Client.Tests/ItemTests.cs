@@ -14,7 +14,7 @@ public class ItemTests : ClientTest
         WaitFor("DlgInventory/_girdView/_uiGridBase/0/_nameLabel  label \"Bronze Sword\"");
         string screen = WaitFor("DlgInventory/_treasure/MoneyLabel  label \"50000\"");
         Assert.Contains("DlgInventory/_girdView/_uiGridBase/1/_nameLabel  label \"Bronze Helmet\"", screen);
-        Assert.Contains("DlgInventory/_tabView/_uiGridBase/2/_count  label \"2/24\"", screen);
+        Assert.Contains("DlgInventory/_tabView/_uiGridBase/2/_count  label \"7/24\"", screen);
         Assert.Contains("DlgInventory/_treasure/CashLabel  label \"500\"", screen);
         Assert.Contains("DlgInventory/_treasure/BindCashLabel  label \"300\"", screen);
         Assert.Equal(6, UEGlobal.GetHostPackSet().GetItemNum(30021));

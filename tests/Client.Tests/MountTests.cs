@@ -11,6 +11,8 @@ public class MountTests : ClientTest
     const int TOKEN = 32101;
     const int UPGRADE_STONE = 32111;
     const int BREAK_STONE = 32112;
+    const int SEAL = 32701;         // blue, stage 1
+    const int PURPLE_SEAL = 32711;  // purple, stage 2
 
     // enters the world and opens the mount page through the main menu and the companion hub
     ServerRole OpenMount(string account)
@@ -108,7 +110,7 @@ public class MountTests : ClientTest
         role.Money = 100;
         int stones = role.CountItem(BREAK_STONE);
         Do("click DlgMount/BreakBtn");
-        RunFrames(10);
+        WaitFor("The breakthrough failed; the blessing grows.");
         Assert.Equal(1, steed.Level);
         Assert.Equal(stones, role.CountItem(BREAK_STONE));
 
@@ -168,6 +170,50 @@ public class MountTests : ClientTest
         Do("click DlgMain/MountBtn");
         RunUntil(() => host.MountID == 0);
         Assert.Equal(0, role.RidingMount);
+    }
+
+    [Fact]
+    public void ASealGoesInASlotOfItsQualityAndComesBackToTheBag()
+    {
+        ServerRole role = UnlockSteed("m6");
+        long money = role.Money;
+        // slot 1 is blue: the blue seal fits for its money
+        Do("click DlgMount/MountEquipSlotGridView/_uiGridBase/1");
+        WaitFor("DlgMount/mountEquipSelectTip/dlgScrollView/_uiGridBase/0/Item/_nameLabel  label \"Blue Seal I\"");
+        Do("click DlgMount/mountEquipSelectTip/dlgScrollView/_uiGridBase/0");
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == SEAL);
+        Assert.Equal(1, role.CountItem(SEAL));
+        Assert.Equal(money - 100, role.Money);
+        Do("click DlgMount/mountEquipSelectTip/BeBackBtn");
+        Do("click DlgMount/ScrollView/_uiGridBase/1");
+        Do("click DlgMount/ScrollView/_uiGridBase/0");
+        WaitFor("DlgMount/MountEquipSlotGridView/_uiGridBase/1/_icon  sprite blue_seal");
+
+        // slot 0 is white, below the seal (the client offers none there); the purple seal needs
+        // stage 2: both refused
+        UEC2SCmd.MountLoadEquip(STEED, 0, IndexInBag(SEAL), 0);
+        UEC2SCmd.MountLoadEquip(STEED, 0, IndexInBag(PURPLE_SEAL), 2);
+        RunFrames(10);
+        Assert.Equal(new int[] { 0, SEAL, 0 }, ServerMount.FindMount(role, STEED).Equips);
+
+        Do("click DlgMount/MountEquipSlotGridView/_uiGridBase/1/RemoveBtn");
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == 0);
+        Assert.Equal(2, role.CountItem(SEAL));
+        Assert.Equal(money - 150, role.Money);
+    }
+
+    // the normal bag's slot of an item
+    static int IndexInBag(int tid)
+    {
+        UEInventory pack = UEGlobal.GetHostPack(IVTR_TYPE.IVTR_NORMAL_PACK);
+        for (int i = 0; i < pack.GetSize(); i++)
+        {
+            if (pack.GetItem(i, false) != null && pack.GetItem(i, false).Tid == tid)
+            {
+                return i;
+            }
+        }
+        return -1;
     }
 
     // the server's link of a role in the world
