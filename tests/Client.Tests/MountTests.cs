@@ -13,6 +13,8 @@ public class MountTests : ClientTest
     const int BREAK_STONE = 32112;
     const int SEAL = 32701;         // blue, stage 1
     const int PURPLE_SEAL = 32711;  // purple, stage 2
+    const int ORANGE_SEAL = 32721;
+    const int JADE = 32121;         // a slot's cultivation material
 
     // enters the world and opens the mount page through the main menu and the companion hub
     ServerRole OpenMount(string account)
@@ -214,6 +216,64 @@ public class MountTests : ClientTest
             }
         }
         return -1;
+    }
+
+    [Fact]
+    public void EmpoweringUsesUpBagSealsAndItsPowerUpgradesAWornSeal()
+    {
+        ServerRole role = UnlockSteed("m7");
+        UEC2SCmd.MountLoadEquip(STEED, 0, IndexInBag(SEAL), 1);
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == SEAL);
+
+        // the other blue seal and an orange one: 150 + 150 power, the orange one asked about first
+        Do("click DlgMountSecondPage/_tabView/_uiGridBase/1");
+        Do("click DlgMountSeal/EmPowerBtn");
+        WaitFor("DlgMountSealCompose/dlgScrollView/_uiGridBase/2/Item/_nameLabel  label \"Orange Seal\"");
+        Do("click DlgMountSealCompose/dlgScrollView/_uiGridBase/0");
+        Do("click DlgMountSealCompose/dlgScrollView/_uiGridBase/2");
+        WaitFor("DlgMountSealCompose/powerLabel  label \"300\"");
+        Do("click DlgMountSealCompose/EmpowerBtn");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(() => UEGlobal.GetHostMount().MountequipPower == 300);
+        Assert.Equal(0, role.CountItem(SEAL));
+        Assert.Equal(1, role.CountItem(ORANGE_SEAL));
+
+        // level 1 to 2 takes 100, 2 to 3 takes 200; the third is at its top
+        Do("click DlgMountSeal/LeftScrollView/_uiGridBase/0");
+        Do("click DlgMountSeal/MountEquipSlotGridView/_uiGridBase/1");
+        Do("click DlgMountSeal/UpgradeBtn");
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == SEAL + 1);
+        Assert.Equal(200u, role.MountEquipPower);
+        UEC2SCmd.MountEquipUpgrade(STEED, 1);
+        UEC2SCmd.MountEquipUpgrade(STEED, 1);
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == SEAL + 2);
+        RunFrames(10);
+        Assert.Equal(SEAL + 2, ServerMount.FindMount(role, STEED).Equips[1]);
+        Assert.Equal(0u, role.MountEquipPower);
+    }
+
+    [Fact]
+    public void CultivatingASlotTakesEachStepsMaterialsAndRaisesItsQuality()
+    {
+        ServerRole role = UnlockSteed("m8");
+        Do("click DlgMountSecondPage/_tabView/_uiGridBase/2");
+        WaitFor("DlgMountSealUpgrade/MountSealUpgradeItemNum_Label  label \"6/1\"");
+        Do("click DlgMountSealUpgrade/MountSealUpgrade_Btn");
+        WaitFor("The slot grows.");
+        ServerMount.Mount steed = ServerMount.FindMount(role, STEED);
+        Assert.Equal(1, steed.Cultivates[0]);
+        Assert.Equal(2, steed.Qualities[0]);
+        Assert.Equal(5, role.CountItem(JADE));
+
+        // the second step raises the slot to blue; with the jade gone the third is refused
+        UEC2SCmd.MountEquipSlotUpgrade(STEED, 0);
+        WaitFor("The slot's quality rises!");
+        Assert.Equal(3, steed.Qualities[0]);
+        role.TakeItem(JADE, role.CountItem(JADE));
+        UEC2SCmd.MountEquipSlotUpgrade(STEED, 0);
+        RunFrames(10);
+        Assert.Equal(2, steed.Cultivates[0]);
+        Assert.Equal(2, UEGlobal.GetHostMount().GetUnlockMountInfo(STEED).cultivate_num[0]);
     }
 
     // the server's link of a role in the world
