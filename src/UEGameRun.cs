@@ -93,6 +93,7 @@ public class UEGameRun
         mCamCtrlMan.SetCurCamCtrl(UECameraCtrl.CTRL_TYPE.GAME, true);
 
         UEGlobal.GetUIMan().OpenDialog<DlgMain>();
+        UEGlobal.GetUIMan().OpenDialog<DlgTargetMain>();
         UEGlobal.GetUIMan().OpenDialog<DlgJoystick>();
         UEGlobal.GetUIMan().OpenDialog<DlgLoading>(false);
     }

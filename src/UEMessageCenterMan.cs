@@ -77,6 +77,11 @@ public class UEMessageCenterMan
             Answer(mMessages[0], false);
         }
         RefreshDialogs();
+        // an invitation pops up for its answer
+        if (type == MessageType.Invite)
+        {
+            UEGlobal.GetUIMan().OpenDialog<DlgInviteMessage>(false);
+        }
     }
 
     // The host answers a message: it leaves the centre and its callback runs.

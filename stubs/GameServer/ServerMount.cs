@@ -1,5 +1,5 @@
 // Stand-in for the game server: the MOUNT part's game commands (unlock, stars, stages, lent mounts,
-// riding, mount equipment and its slots), answered from the role's stored mounts, its bag and the
+// riding, mount equipment and its slots, shared rides), answered from the role's stored mounts, its bag and the
 // MOUNT_* records the client reads.
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,11 @@ public class ServerMount
 	public const ushort C2S_MOUNT_EQUIP_EMPOWER = 142;		// [u8 pack][i32 num][u16 index x num]
 	public const ushort C2S_MOUNT_EQUIP_UPGRADE = 143;		// [i32 tid][i32 slot]
 	public const ushort C2S_MOUNT_EQUIP_SLOT_CULTIVATE = 188;	// [i32 tid][i32 slot]
+	public const ushort C2S_BIND_RIDE_INVITE = 148;			// [i64 who]
+	public const ushort C2S_BIND_RIDE_INVITE_REPLY = 149;	// [i64 who][i32 param: 0 yes]
+	public const ushort C2S_BIND_RIDE_APPLY = 151;			// [i64 who]
+	public const ushort C2S_BIND_RIDE_APPLY_REPLY = 152;	// [i64 who][i32 param: 0 yes]
+	public const ushort C2S_BIND_RIDE_CANCEL = 153;
 
 	// server to client (gss2c; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_MOUNT_INFO = 225;				// [i32 tid][i32 switch_tid][u8 readnext]([i16 num](Mount) x num)
@@ -32,6 +37,12 @@ public class ServerMount
 	public const ushort S2C_MOUNT_EQUIP_EMPOWER = 268;		// [u32 power]
 	public const ushort S2C_MOUNT_EQUIP_UPGRADE = 269;		// [i32 tid][i32 slot][i32 equip][u32 power]
 	public const ushort S2C_MOUNT_EQUIP_SLOT_CULTIVATE = 378;	// [i32 quality][i32 cultivate][i32 tid][i32 slot]
+	public const ushort S2C_MOUNT_RIDE_INVITE = 275;		// [i64 who]
+	public const ushort S2C_MOUNT_RIDE_INVITE_REPLY = 276;	// [i64 who][i32 param]
+	public const ushort S2C_MOUNT_RIDE_JOIN = 277;			// [i64 leader][i64 member][u8 seat]
+	public const ushort S2C_MOUNT_RIDE_APPLY = 278;			// [i64 who]
+	public const ushort S2C_MOUNT_RIDE_APPLY_REPLY = 279;	// [i64 who][i32 param]
+	public const ushort S2C_MOUNT_RIDE_CANCEL = 281;		// [i64 leader: 0 the leader left][i64 member][u8 seat]
 	public const ushort S2C_UPDATE_SELF_SPEED = 353;		// [f32 run][f32 mount][i32 fly]
 
 	public const int STARS = 8;						// MOUNT_STAGE_CONFIG.MOUNT_ATTR.ATTR_NUM
@@ -104,18 +115,38 @@ public class ServerMount
 				tid = data.unmarshal_int();
 				OnSlotCultivate(server, link, tid, data.unmarshal_int());
 				return true;
+			case C2S_BIND_RIDE_INVITE:
+				OnBindRideAsk(server, link, link, server.FindInWorld(link.Role.InstanceId, data.unmarshal_long()), S2C_MOUNT_RIDE_INVITE);
+				return true;
+			case C2S_BIND_RIDE_APPLY:
+				OnBindRideAsk(server, link, server.FindInWorld(link.Role.InstanceId, data.unmarshal_long()), link, S2C_MOUNT_RIDE_APPLY);
+				return true;
+			case C2S_BIND_RIDE_INVITE_REPLY:
+				long who = data.unmarshal_long();
+				ServerLink leader = server.FindInWorld(link.Role.InstanceId, who);
+				OnBindRideAnswer(server, link, leader, leader, link, data.unmarshal_int(), S2C_MOUNT_RIDE_INVITE_REPLY);
+				return true;
+			case C2S_BIND_RIDE_APPLY_REPLY:
+				who = data.unmarshal_long();
+				OnBindRideAnswer(server, link, server.FindInWorld(link.Role.InstanceId, who), link, server.FindInWorld(link.Role.InstanceId, who), data.unmarshal_int(), S2C_MOUNT_RIDE_APPLY_REPLY);
+				return true;
+			case C2S_BIND_RIDE_CANCEL:
+				OnBindRideCancel(server, link);
+				return true;
 		}
 		return false;
 	}
 
 	/// <summary>
 	/// On entering: the role's mounts and the one ridden out, their equipment, and the lent mounts.
-	/// The role enters on foot.
+	/// The role enters on foot, sharing no ride.
 	/// </summary>
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		ServerRole role = link.Role;
 		role.RidingMount = 0;
+		role.BindRideLeader = 0;
+		role.BindRideAsks.Clear();
 		OctetsStreamLE info = Command(S2C_MOUNT_INFO);
 		info.marshal(0);
 		info.marshal(role.ActiveMount);
@@ -518,6 +549,118 @@ public class ServerMount
 		os.marshal(tid);
 		os.marshal(slot);
 		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// An invite (the leader asks) or an application (the member asks) to share the leader's ride:
+	/// passed to the one who answers, when the leader rides a mount of more than one seat with a
+	/// seat free and the member is on foot. Any other is refused unanswered.
+	/// </summary>
+	private static void OnBindRideAsk(GameServer server, ServerLink asker, ServerLink leader, ServerLink member, ushort id)
+	{
+		if (leader == null || member == null || leader == member || FreeSeat(server, leader) < 0
+			|| member.Role.RidingMount != 0 || member.Role.BindRideLeader != 0)
+		{
+			return;
+		}
+		ServerLink answerer = asker == leader ? member : leader;
+		answerer.Role.BindRideAsks.Add(asker.Role.Id);
+		OctetsStreamLE os = Command(id);
+		os.marshal(asker.Role.Id);
+		server.SendGameData(answerer, os);
+	}
+
+	/// <summary>
+	/// The answer to an invite or application that waits: the asker is told, and a yes seats the
+	/// member behind the leader while a seat is still free; all in the instance see it.
+	/// </summary>
+	private static void OnBindRideAnswer(GameServer server, ServerLink answerer, ServerLink asker, ServerLink leader, ServerLink member, int param, ushort id)
+	{
+		if (asker == null || !answerer.Role.BindRideAsks.Remove(asker.Role.Id))
+		{
+			return;
+		}
+		OctetsStreamLE os = Command(id);
+		os.marshal(answerer.Role.Id);
+		os.marshal(param);
+		server.SendGameData(asker, os);
+		int seat = FreeSeat(server, leader);
+		if (param != 0 || seat < 0 || member.Role.RidingMount != 0 || member.Role.BindRideLeader != 0)
+		{
+			return;
+		}
+		member.Role.BindRideLeader = leader.Role.Id;
+		member.Role.BindRideSeat = (byte)seat;
+		SendBindRide(server, member, S2C_MOUNT_RIDE_JOIN, leader.Role.Id, member.Role.Id, (byte)seat);
+	}
+
+	/// <summary>
+	/// A member leaves its seat; a leader ends the shared ride, and all its members leave.
+	/// </summary>
+	private static void OnBindRideCancel(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		if (role.BindRideLeader != 0)
+		{
+			SendBindRide(server, link, S2C_MOUNT_RIDE_CANCEL, role.BindRideLeader, role.Id, role.BindRideSeat);
+			role.BindRideLeader = 0;
+			return;
+		}
+		List<ServerLink> members = Members(server, link);
+		for (int i = 0; i < members.Count; i++)
+		{
+			members[i].Role.BindRideLeader = 0;
+		}
+		if (members.Count > 0)
+		{
+			SendBindRide(server, link, S2C_MOUNT_RIDE_CANCEL, 0, role.Id, 0);
+		}
+	}
+
+	private static void SendBindRide(GameServer server, ServerLink link, ushort id, long leader, long member, byte seat)
+	{
+		OctetsStreamLE os = Command(id);
+		os.marshal(leader);
+		os.marshal(member);
+		os.marshal(seat);
+		server.SendGameData(link, os);
+		List<ServerLink> others = server.OthersInWorld(link);
+		for (int i = 0; i < others.Count; i++)
+		{
+			server.SendGameData(others[i], os);
+		}
+	}
+
+	// the first seat behind the leader's that no member holds on the mount it rides; -1 when none
+	private static int FreeSeat(GameServer server, ServerLink leader)
+	{
+		MOUNT_CONFIG conf = Config<MOUNT_CONFIG>(leader.Role.RidingMount);
+		if (conf == null || leader.Role.BindRideLeader != 0)
+		{
+			return -1;
+		}
+		List<ServerLink> members = Members(server, leader);
+		for (int seat = 1; seat < conf.link_limit; seat++)
+		{
+			bool taken = false;
+			for (int i = 0; i < members.Count; i++)
+			{
+				taken |= members[i].Role.BindRideSeat == seat;
+			}
+			if (!taken)
+			{
+				return seat;
+			}
+		}
+		return -1;
+	}
+
+	// the roles seated on the leader's mount
+	private static List<ServerLink> Members(GameServer server, ServerLink leader)
+	{
+		List<ServerLink> members = server.OthersInWorld(leader);
+		members.RemoveAll(delegate(ServerLink other) { return other.Role.BindRideLeader != leader.Role.Id; });
+		return members;
 	}
 
 	private static OctetsStreamLE TimeLimits(ServerRole role, List<int> tids)

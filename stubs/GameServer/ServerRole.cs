@@ -43,6 +43,9 @@ public class ServerRole
 	public int RidingMount;
 	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
 	public uint MountEquipPower;	// what empowered mount equipment gave, spent on upgrading it
+	public long BindRideLeader;		// whose mount the role shares (0: none), and its seat there
+	public byte BindRideSeat;
+	public List<long> BindRideAsks = new List<long>();	// the roles whose invite or application to share a ride waits for this role's answer
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

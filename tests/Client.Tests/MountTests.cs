@@ -1,4 +1,6 @@
 using System;
+using GNET;
+using GNET.Common;
 using Xunit;
 
 // Mounts: unlocked, raised, lent and ridden at DlgMount, which the companion hub's mount tab
@@ -274,6 +276,99 @@ public class MountTests : ClientTest
         RunFrames(10);
         Assert.Equal(2, steed.Cultivates[0]);
         Assert.Equal(2, UEGlobal.GetHostMount().GetUnlockMountInfo(STEED).cultivate_num[0]);
+    }
+
+    [Fact]
+    public void ASharedRideIsAskedForOrOfferedAnsweredAtTheMessageCentreAndLeft()
+    {
+        // the host at level 28 on the two-seat steed, beside another level-28 role on foot
+        Do("type DlgLogin/_account s1");
+        Do("type DlgLogin/_password secret");
+        Do("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+        Do("type DlgCreateRole/_nameInput Leader");
+        Do("click DlgCreateRole/_createBtn");
+        WaitFor("[DlgSelectRole]");
+        ServerRole hostRole = ServerRole("s1");
+        hostRole.Level = 28;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        UEC2SCmd.CmdMountUnlock(STEED);
+        WaitFor("DlgMain/MountBtn  button");
+        Do("click DlgMain/MountBtn");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        RunUntil(() => host.MountID == STEED);
+
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "s2", "pw");
+        long id = other.CreateRole("Member", 1, 2).roleinfo.id;
+        ServerRole otherRole = ServerRole("s2");
+        otherRole.Level = 28;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        other.Send(select);
+        Assert.Equal(0, other.Receive<SelectRole_Re>().retcode);
+        RunUntil(() => UEGlobal.GetElsePlayer(id) != null);
+
+        // it asks to share the host's ride; the host agrees in the pop-up and it takes the second seat
+        SendCommand(other, new UEGSC2SBindRideApply { who = host.CID });
+        // (its name is not known to the client: the id stands for it)
+        WaitFor("DlgInviteMessage/MessageLabel  label \"" + id + " asks to share your ride.\"");
+        Do("click DlgInviteMessage/AcceptBtn");
+        OctetsStreamLE reply = ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_APPLY_REPLY);
+        Assert.Equal(host.CID, reply.unmarshal_long());
+        Assert.Equal(0, reply.unmarshal_int());
+        RunUntil(() => UEGlobal.GetElsePlayer(id).MultiMountLeader == host.CID);
+        Assert.Equal(1, otherRole.BindRideSeat);
+        // seated already: asking again is refused
+        SendCommand(other, new UEGSC2SBindRideApply { who = host.CID });
+        RunFrames(10);
+        Assert.Empty(hostRole.BindRideAsks);
+
+        // the host gets off: the shared ride ends
+        Do("click DlgMain/MountBtn");
+        RunUntil(() => otherRole.BindRideLeader == 0 && host.MountID == 0);
+
+        // now it rides and invites the host: refused once, then taken
+        otherRole.Mounts.Add(new ServerMount.Mount { Id = STEED });
+        SendCommand(other, new UEGSC2SMountRide { tid = STEED, ride = 1 });
+        SendCommand(other, new UEGSC2SBindRideInvite { who = host.CID });
+        WaitFor("DlgInviteMessage/MessageLabel  label \"" + id + " invites you to share their ride.\"");
+        Do("click DlgInviteMessage/RefuseBtn");
+        reply = ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_INVITE_REPLY);
+        Assert.Equal(host.CID, reply.unmarshal_long());
+        Assert.Equal(1, reply.unmarshal_int());
+        SendCommand(other, new UEGSC2SBindRideInvite { who = host.CID });
+        WaitFor("[DlgInviteMessage]");
+        Do("click DlgInviteMessage/AcceptBtn");
+        RunUntil(() => host.MultiMountLeader == id);
+        Assert.Equal(id, hostRole.BindRideLeader);
+
+        // its rider gets off
+        SendCommand(other, new UEGSC2SBindRideCancle());
+        RunUntil(() => hostRole.BindRideLeader == 0);
+        other.Close();
+    }
+
+    static void SendCommand(GameServerTests.TestLink link, UEGSCmd cmd)
+    {
+        LineData data = new LineData();
+        data.command_data = cmd.Marshal();
+        link.Send(data);
+    }
+
+    // the fields of the next game command of that id the link receives
+    static OctetsStreamLE ReceiveCommand(GameServerTests.TestLink link, ushort id)
+    {
+        while (true)
+        {
+            LineData data = link.Receive<LineData>();
+            data.command_data.position(0);
+            if (data.command_data.unmarshal_ushort() == id)
+            {
+                return data.command_data;
+            }
+        }
     }
 
     // the server's link of a role in the world
