@@ -24,7 +24,8 @@ public class DlgEquipDecompose : DlgPanel
     {
         base.OnShow();
         mChecked.Clear();
-        _equipGridView.UpdateView(-1);
+        // a simple grid fills its cells when it is inited
+        _equipGridView.Init(OnCreateEquipCell, OnSelectEquipCell);
         Refresh();
     }
 
@@ -114,7 +115,8 @@ public class DlgEquipDecompose : DlgPanel
         cmd.equips = equips.ToArray();
         session.SendGameData(cmd);
         mChecked.Clear();
-        _equipGridView.UpdateView(-1);
+        // a simple grid fills its cells when it is inited
+        _equipGridView.Init(OnCreateEquipCell, OnSelectEquipCell);
         Refresh();
     }
 }

@@ -86,6 +86,11 @@ public class UEGSCmdIvtr
             UEGlobal.ShowNotify(UEGlobal.GetString("EQUIP_DECOMPOSE_FAILED"), DlgTipMan.MessageType.ERROR);
         }
         RefreshInventory();
+        DlgEquipDecompose decompose = UEGlobal.GetUIMan().GetDialog<DlgEquipDecompose>();
+        if (decompose != null && decompose.IsShow())
+        {
+            decompose.OnShow();
+        }
         return 0;
     }
 

@@ -53,6 +53,7 @@ public class ServerItem
 	public const ushort C2S_ARRANGE_INVENTORY = 241;		// [u8 where]
 	public const ushort C2S_EXPAND_PACK = 245;				// [u8 where][i16 count]
 	public const ushort C2S_REINFORCE = 213;				// [u16 index][i32 tid]
+	public const ushort C2S_DECOMPOSE_EQUIP = 25;			// [u16 count]([i16 index][u32 tid]) x count: equipment bag slots
 	public const ushort C2S_GEM_INLAY = 77;					// [u8 equip_location][i16 equip_index][i16 gem_index: normal bag slot][u8 slot]
 	public const ushort C2S_GEM_UNLAY = 78;					// [u8 location][i16 index][u8 slot]
 	public const ushort C2S_GEM_COMPOSE = 79;				// [u32 gem_tid: the material][u8 flag: 0 normal, 1 cash]
@@ -62,6 +63,7 @@ public class ServerItem
 	public const ushort S2C_HOST_CASH = 360;				// [i64 amount]
 	public const ushort S2C_HOST_BIND_CASH = 359;			// [i32 amount]
 	public const ushort S2C_PLAYER_REINFORCE_RESULT = 461;	// [i32 op_result][i32 item_index]
+	public const ushort S2C_EQUIP_DECOMPOSE = 148;			// [i16 result], when 0 [i16 count]([u32 tid][u32 count]) x count
 	public const ushort S2C_INLAY_GEM_RESULT = 368;			// [i32 index][i32 result][i32 gem_Index][i32 slot]
 	public const ushort S2C_REMOVE_GEM_REUSLT = 369;		// [i32 index][i32 result][i32 slot][i32 packSlot]
 	public const ushort S2C_COMPOSE_GEM_RESULT = 370;		// [i32 result: GS_ERROR]
@@ -148,6 +150,9 @@ public class ServerItem
 				break;
 			case C2S_REINFORCE:
 				result = Reinforce(role, data.unmarshal_ushort(), data.unmarshal_int());
+				break;
+			case C2S_DECOMPOSE_EQUIP:
+				result = DecomposeEquip(role, data);
 				break;
 			case C2S_GEM_INLAY:
 				result = InlayGem(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_short(), data.unmarshal_byte());
@@ -244,6 +249,59 @@ public class ServerItem
 		OctetsStreamLE os = Command(S2C_PLAYER_REINFORCE_RESULT);
 		os.marshal(done ? 0 : 1);
 		os.marshal(index);
+		return os;
+	}
+
+	/// <summary>
+	/// Breaks pieces of the equipment bag into their EQUIPMENT_DECOMPOSE_CONFIG outputs (a count
+	/// from min to max each), for their money_decompose; a slot not holding a piece that decomposes,
+	/// or too little money, refuses them all.
+	/// </summary>
+	private static OctetsStreamLE DecomposeEquip(ServerRole role, OctetsStreamLE data)
+	{
+		ServerIvtrItem[] bag = role.Packs[(int)IVTR_TYPE.IVTR_EQUIP_PACK];
+		List<int> slots = new List<int>();
+		long money = 0;
+		bool refused = false;
+		for (int i = data.unmarshal_ushort(); i > 0; i--)
+		{
+			int index = data.unmarshal_short();
+			ServerIvtrItem item = Find(role, (int)IVTR_TYPE.IVTR_EQUIP_PACK, index, data.unmarshal_uint());
+			EQUIPMENT_ESSENCE essence = item != null ? Essence(item.Tid) as EQUIPMENT_ESSENCE : null;
+			refused |= essence == null || essence.decompose_conf_id == 0 || slots.Contains(index);
+			money += essence != null ? essence.money_decompose : 0;
+			slots.Add(index);
+		}
+		OctetsStreamLE os = Command(S2C_EQUIP_DECOMPOSE);
+		if (refused || slots.Count == 0 || role.Money < money)
+		{
+			os.marshal((short)1);
+			return os;
+		}
+		role.Money -= money;
+		Dictionary<int, int> products = new Dictionary<int, int>();
+		for (int i = 0; i < slots.Count; i++)
+		{
+			EQUIPMENT_DECOMPOSE_CONFIG config = Record(((EQUIPMENT_ESSENCE)Essence(bag[slots[i]].Tid)).decompose_conf_id, ID_SPACE.ID_SPACE_CONFIG) as EQUIPMENT_DECOMPOSE_CONFIG;
+			bag[slots[i]] = null;
+			for (int j = 0; config != null && j < config.output_items.Length; j++)
+			{
+				EQUIPMENT_DECOMPOSE_CONFIG.OUTPUT_ITEM output = config.output_items[j];
+				int count = output.item_id != 0 ? sRandom.Next(output.item_count_min, output.item_count_max + 1) : 0;
+				if (count > 0 && role.AddItem(output.item_id, count))
+				{
+					products[output.item_id] = (products.ContainsKey(output.item_id) ? products[output.item_id] : 0) + count;
+				}
+			}
+		}
+		role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_EQUIP_PACK;
+		os.marshal((short)0);
+		os.marshal((short)products.Count);
+		foreach (KeyValuePair<int, int> product in products)
+		{
+			os.marshal((uint)product.Key);
+			os.marshal((uint)product.Value);
+		}
 		return os;
 	}
 

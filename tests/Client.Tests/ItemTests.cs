@@ -146,6 +146,38 @@ public class ItemTests : ClientTest
         Assert.Equal(5, role.CountItem(30021));
     }
 
+    [Fact]
+    public void DecomposeBreaksTheTickedPiecesOfTheBagIntoTheirMaterials()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        Do("click DlgMain/BagBtn");
+        Do("click DlgInventory/_decompseBtn");
+        WaitFor("DlgEquipDecompose/_equipGridView/_uiGrid/1/_nameLabel  label \"Bronze Helmet\"");
+
+        // the stones do not decompose: no tick
+        Do("click DlgEquipDecompose/_equipGridView/_uiGrid/2");
+        Do("click DlgEquipDecompose/_equipGridView/_uiGrid/0");
+        Do("click DlgEquipDecompose/_equipGridView/_uiGrid/1");
+        WaitFor("DlgEquipDecompose/_costLabel  label \"1000\"");
+        Do("click DlgEquipDecompose/_decomposeBtn");
+        string screen = WaitFor("You got [Bronze Ore] x4.");
+        Assert.DoesNotContain("Bronze Sword", screen);
+        Assert.Equal(9, role.CountItem(30011));
+        Assert.Equal(49000, role.Money);
+
+        // the server refuses a slot that holds no piece
+        UEGSC2SDecomposeEquip cmd = new UEGSC2SDecomposeEquip();
+        UEGSC2SDecomposeEquip.EQUIP stones = new UEGSC2SDecomposeEquip.EQUIP();
+        stones.index = 2;
+        stones.tid = 30041;
+        cmd.equip_count = 1;
+        cmd.equips = new UEGSC2SDecomposeEquip.EQUIP[] { stones };
+        UEGlobal.GetSession().SendGameData(cmd);
+        WaitFor("The decompose failed.");
+        Assert.Equal(3, role.CountItem(30041));
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
