@@ -325,9 +325,12 @@ public class MountTests : ClientTest
         RunFrames(10);
         Assert.Empty(hostRole.BindRideAsks);
 
-        // the host gets off: the shared ride ends
+        // the host gets off: the shared ride ends, and the other role sees it get off
         Do("click DlgMain/MountBtn");
         RunUntil(() => otherRole.BindRideLeader == 0 && host.MountID == 0);
+        reply = ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE);
+        Assert.Equal(host.CID, reply.unmarshal_long());
+        Assert.Equal(STEED, reply.unmarshal_int());
 
         // now it rides and invites the host: refused once, then taken
         otherRole.Mounts.Add(new ServerMount.Mount { Id = STEED });
