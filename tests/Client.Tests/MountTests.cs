@@ -91,6 +91,10 @@ public class MountTests : ClientTest
         Assert.Equal(2, steed.Stars[0]);
         Assert.Equal(2, steed.Stars[2]);
         Assert.Equal(10000 - 3 * 100, role.Money);
+
+        // out of stones: they can be bought
+        Do("click DlgMount/BuyUpgradeStone");
+        WaitFor("[DlgGeneralItemBuy]");
     }
 
     [Fact]
