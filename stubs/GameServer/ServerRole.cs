@@ -46,6 +46,10 @@ public class ServerRole
 	public int ActiveMount;
 	public int RidingMount;
 	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
+	public uint MountEquipPower;	// what empowered mount equipment gave, spent on upgrading it
+	public long BindRideLeader;		// whose mount the role shares (0: none), and its seat there
+	public byte BindRideSeat;
+	public List<long> BindRideAsks = new List<long>();	// the roles whose invite or application to share a ride waits for this role's answer
 	// WING
 	public List<ServerWing.Wing> Wings = new List<ServerWing.Wing>();
 	public int WingId;			// the worn wing, 0 none
