@@ -153,7 +153,11 @@ public class DlgMainMenu : DlgPanel
 
     void OnLotteryClick()
     {
-        OpenFeature<DlgLottery>();
+        DlgLottery dlg = OpenFeature<DlgLottery>();
+        if (dlg != null)
+        {
+            dlg.ShowLotteryType(DlgLottery.SHOW_LOTTERY_TYPE.LUCK);
+        }
     }
 
     void OnPVPClick()

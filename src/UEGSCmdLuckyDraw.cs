@@ -7,6 +7,10 @@ public class UEGSCmdLuckyDraw
     //抽奖数据
     public static int On_GSCmd_LUCKY_DRAW_DATA(UEGSCmd gsCmd)
     {
+        if (UEGlobal.GetLottery() != null)
+        {
+            UEGlobal.GetLottery().SetLuckyDrawData(gsCmd as UEGSS2CLuckyDrawData);
+        }
         DlgLottery dlg = UEGlobal.GetUIMan().GetDialog<DlgLottery>();
         if (dlg != null)
         {
@@ -18,6 +22,10 @@ public class UEGSCmdLuckyDraw
     //抽奖结果
     public static int On_GSCmd_LUCKY_DRAW_RESULT(UEGSCmd gsCmd)
     {
+        if (UEGlobal.GetLottery() != null)
+        {
+            UEGlobal.GetLottery().SetLuckyDrawResult(gsCmd as UEGSS2CLuckyDrawResult);
+        }
         DlgLottery dlg = UEGlobal.GetUIMan().GetDialog<DlgLottery>();
         if (dlg != null)
         {

@@ -9,10 +9,15 @@ using GNET.Common;
 public class ServerServant
 {
 	// client to server (src/UEGSCmd.cs, src/UEGSC2SRefineServant.cs)
+	public const ushort C2S_QUERY_LUCKY_DRAW_DATA = 38;
+	public const ushort C2S_LUCKY_DRAW = 39;				// [u8 fund_type][u8 draw_type: 0 one, 1 ten]
 	public const ushort C2S_SUMMON_SERVANT = 104;			// [u8 count]([u32 tid][i8 location]) x count; location -1 calls back
 	public const ushort C2S_SUMMON_LOCATION_UNLOCK = 105;
 
-	// server to client (src/UEGSS2CServantPacketHandler.cs)
+	// server to client (src/UEGSS2CPacketHandler.cs, src/UEGSS2CServantPacketHandler.cs)
+	public const ushort S2C_LUCKY_DRAW_DATA = 145;			// 8 x ([u8 free_draw_times][i32 next_free_draw_timestamp]), 8 x [i32 limit]
+	public const ushort S2C_LUCKY_DRAW_RESULT = 146;		// [u8 fund_type][u8 count]([i32 id][u16 count][i16 index]) x count
+															// [u8 free_single_draw_times][i32 next_free_timestamp][i32 one_times_limit_left][i32 ten_times_limit_left]
 	public const ushort S2C_SERVANT_INFO_CHANGE = 212;		// InfoServant: [u32 tid][i32 level][i64 exp][u8 star][u8 state]
 	public const ushort S2C_SERVANT_UNLOCK_SUMMON_LOCATION_RE = 215;	// [i16 ret][u8 location_num]
 	public const ushort S2C_SERVANT_SUMMON_RE = 216;		// [i16 ret][u8 count]([u32 tid][i8 location]) x count
@@ -23,6 +28,13 @@ public class ServerServant
 	// the client's SERVANT_COMMNON_CONFIG id (UEDataUtil) and UEServantDef.MAX_SUMMON_LOCATION
 	private const uint COMMON_CONFIG_ID = 1122;
 	private const int MAX_SUMMON_LOCATION = 5;
+	// the LOTTERY_CONFIG of each of the client's UELottery.FUND_TYPE (UEDataUtil), and the draws of UELottery.DRAW_TYPE
+	private static readonly uint[] LOTTERY_CONFIG_IDS = { 1476, 1477, 5725, 5724, 8618, 8843, 10563, 10564 };
+	private const int FUND_MONEY = 0;
+	private const int FUND_CASH = 1;
+	private const int FUND_MONEY_MOUNT = 4;
+	private const int FUND_CASH_MOUNT = 5;
+	private const int DRAW_TEN = 1;
 
 	/// <summary>
 	/// A servant the role owns.
@@ -38,6 +50,7 @@ public class ServerServant
 
 	private static DataMan sData;
 	private static readonly object sDataLock = new object();
+	private static readonly Random sRandom = new Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -48,6 +61,12 @@ public class ServerServant
 				return true;
 			case C2S_SUMMON_LOCATION_UNLOCK:
 				OnUnlockLocation(server, link);
+				return true;
+			case C2S_QUERY_LUCKY_DRAW_DATA:
+				server.SendGameData(link, LuckyDrawData(link.Role));
+				return true;
+			case C2S_LUCKY_DRAW:
+				OnLuckyDraw(server, link, data.unmarshal_byte(), data.unmarshal_byte());
 				return true;
 		}
 		return false;
@@ -77,6 +96,7 @@ public class ServerServant
 			}
 		}
 		server.SendGameData(link, SummonRe(RET_OK, summoned));
+		server.SendGameData(link, LuckyDrawData(role));
 	}
 
 	// a new role's servants and open summon slots: the Servant element of settings.xml
@@ -206,6 +226,145 @@ public class ServerServant
 		role.SummonLocationNum++;
 		ServerItem.SendChanged(server, link);
 		server.SendGameData(link, UnlockLocationRe(RET_OK, role));
+	}
+
+	/// <summary>
+	/// One or ten draws of a fund type's LOTTERY_CONFIG at random by the awards' odds (those of the
+	/// role's level and profession), paid in its currency (gold or diamonds); what is drawn joins
+	/// the role: items to the bag, a servant it lacks to its servants, else that servant's stones.
+	/// A draw the money doesn't cover, past its limit or of no record is refused: no reply.
+	/// </summary>
+	private static void OnLuckyDraw(GameServer server, ServerLink link, int fund, int draw)
+	{
+		ServerRole role = link.Role;
+		LOTTERY_CONFIG conf = fund < LOTTERY_CONFIG_IDS.Length ? GetData(LOTTERY_CONFIG_IDS[fund]) as LOTTERY_CONFIG : null;
+		if (conf == null || role.Level < conf.require_level)
+		{
+			return;
+		}
+		bool ten = draw == DRAW_TEN;
+		int cost = ten ? conf.cost_ten_time : conf.cost_one_time;
+		int limit = ten ? conf.ten_times_limit : conf.one_times_limit;
+		int[] draws = ten ? role.LuckyDrawTen : role.LuckyDrawOne;
+		bool money = fund == FUND_MONEY || fund == FUND_MONEY_MOUNT;
+		bool cash = fund == FUND_CASH || fund == FUND_CASH_MOUNT;
+		if ((!money && !cash) || (money ? role.Money : role.Cash) < cost || (limit > 0 && draws[fund] >= limit))
+		{
+			return;
+		}
+		List<int> odds = new List<int>();
+		float total = 0;
+		for (int i = 0; i < conf.awards.Length; i++)
+		{
+			LOTTERY_CONFIG.Award award = conf.awards[i];
+			if (award.tid != 0 && award.prob > 0 && role.Level >= award.min_level_required
+				&& (award.max_level_required <= 0 || role.Level <= award.max_level_required)
+				&& (award.prof_mask == 0 || (award.prof_mask & (1u << role.Prof)) != 0))
+			{
+				odds.Add(i);
+				total += award.prob;
+			}
+		}
+		if (odds.Count == 0)
+		{
+			return;
+		}
+		if (money)
+		{
+			role.Money -= cost;
+		}
+		else
+		{
+			role.Cash -= cost;
+		}
+		draws[fund]++;
+
+		OctetsStreamLE result = Command(S2C_LUCKY_DRAW_RESULT);
+		int count = ten ? 10 : 1;
+		result.marshal((byte)fund);
+		result.marshal((byte)count);
+		for (int n = 0; n < count; n++)
+		{
+			double roll;
+			lock (sRandom)
+			{
+				roll = sRandom.NextDouble() * total;
+			}
+			int index = odds[odds.Count - 1];
+			for (int i = 0; i < odds.Count; i++)
+			{
+				roll -= conf.awards[odds[i]].prob;
+				if (roll < 0)
+				{
+					index = odds[i];
+					break;
+				}
+			}
+			LOTTERY_CONFIG.Award award = conf.awards[index];
+			GiveAward(server, link, award);
+			result.marshal((int)award.tid);
+			result.marshal((ushort)award.num);
+			result.marshal((short)index);
+		}
+		result.marshal((byte)0);				// free_single_draw_times: the records give no free draws
+		result.marshal(0);						// next_free_timestamp
+		result.marshal(LimitLeft(conf.one_times_limit, role.LuckyDrawOne[fund]));
+		result.marshal(LimitLeft(conf.ten_times_limit, role.LuckyDrawTen[fund]));
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, result);
+	}
+
+	// an item to the bag; a servant the role lacks joins it, one it has gives the stones of its first star
+	private static void GiveAward(GameServer server, ServerLink link, LOTTERY_CONFIG.Award award)
+	{
+		ServerRole role = link.Role;
+		bool given;
+		if (award.type == (int)DATA_CONFIG.LottertAwardType.SERVANT)
+		{
+			given = AddServant(role, award.tid);
+			if (given)
+			{
+				server.SendGameData(link, InfoChange(FindServant(role, award.tid)));
+			}
+			else
+			{
+				SERVANT_CONFIG conf = GetData(award.tid) as SERVANT_CONFIG;
+				SERVANT_COMMNON_CONFIG common = GetData(COMMON_CONFIG_ID) as SERVANT_COMMNON_CONFIG;
+				given = conf != null && common != null && conf.init_star >= 1
+					&& role.AddItem((int)conf.stone_id, common.star_conf[conf.init_star - 1].cost_stone_num);
+			}
+		}
+		else
+		{
+			given = role.AddItem((int)award.tid, award.num);
+		}
+		if (!given)
+		{
+			BelraVex.UELogMan.LogWarning("GameServer: lucky draw award " + award.tid + " not given (no room)");
+		}
+	}
+
+	// draws left under a limit; 0 when the record sets none
+	private static int LimitLeft(int limit, int used)
+	{
+		return limit > 0 ? Math.Max(limit - used, 0) : 0;
+	}
+
+	// UEGSS2CLuckyDrawData: no free draws; the draws left of each fund type's single-draw limit
+	private static OctetsStreamLE LuckyDrawData(ServerRole role)
+	{
+		OctetsStreamLE os = Command(S2C_LUCKY_DRAW_DATA);
+		for (int i = 0; i < LOTTERY_CONFIG_IDS.Length; i++)
+		{
+			os.marshal((byte)0);
+			os.marshal(0);
+		}
+		for (int i = 0; i < LOTTERY_CONFIG_IDS.Length; i++)
+		{
+			LOTTERY_CONFIG conf = GetData(LOTTERY_CONFIG_IDS[i]) as LOTTERY_CONFIG;
+			os.marshal(conf != null ? LimitLeft(conf.one_times_limit, role.LuckyDrawOne[i]) : 0);
+		}
+		return os;
 	}
 
 	private static OctetsStreamLE Command(ushort id)

@@ -102,4 +102,63 @@ public class ServantTests : ClientTest
         Assert.Equal(2, ServerRole("tester").SummonLocationNum);
         Assert.Equal(4999, ServerRole("tester").Money);
     }
+
+    // the main menu's lottery: a gold single draw takes its gold and shows what the server drew;
+    // a diamond ten-draw that the diamonds don't cover is refused, a single one is made
+    [Fact]
+    public void LuckyDrawTakesTheChosenCurrency()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonLottery");
+        WaitFor("DlgLottery/CashTenLottery/CostLabel  label \"900\"");
+        Do("click DlgLottery/MoneyOneLottery/LotteryBtn");
+        string screen = WaitFor("[DlgLotteryResult]");
+        Assert.Equal(48000, ServerRole("tester").Money);
+        UEGSS2CLuckyDrawResult.Item drawn = UEGlobal.GetLottery().ResultItems[0];
+        Assert.Single(UEGlobal.GetLottery().ResultItems);
+        Assert.Contains("DlgLotteryResult/ResultView/_uiGrid/0/_nameLabel", screen);
+        Assert.DoesNotContain("DlgLotteryResult/ResultView/_uiGrid/1/", screen);
+        Assert.Equal(drawn.id, (int)UEDataUtil.GetMoneyLotteryConfig().awards[drawn.index].tid);
+
+        Do("click DlgLottery/CashTenLottery/LotteryBtn");
+        RunFrames(10);
+        Assert.Equal(500, ServerRole("tester").Cash);
+        Do("click DlgLottery/CashOneLottery/LotteryBtn");
+        RunUntil(() => UEGlobal.GetLottery().LastFundType == UELottery.FUND_TYPE.CASH && ServerRole("tester").Cash == 400);
+    }
+
+    // ten-draws until servants come: each is shown in turn, and they join the host's servants
+    [Fact]
+    public void DrawnServantsAreShownOneAtATime()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole("tester").Money = 1000000;
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonLottery");
+        WaitFor("[DlgLottery]");
+        UELottery lottery = UEGlobal.GetLottery();
+        for (int i = 0; i < 8 && lottery.WaitShowServant.Count == 0; i++)
+        {
+            UEGSS2CLuckyDrawResult.Item[] before = lottery.ResultItems;
+            Do("click DlgLottery/MoneyTenLottery/LotteryBtn");
+            RunUntil(() => lottery.ResultItems != before);
+            Assert.Equal(10, lottery.ResultItems.Length);
+        }
+        List<UELottery.WaitServant> shown = new List<UELottery.WaitServant>(lottery.WaitShowServant);
+        Assert.NotEmpty(shown);
+        WaitFor("DlgLotteryServant/NameLabel  label \"" + shown[0].Servant.GetName() + "\"");
+        for (int i = 1; i < shown.Count; i++)
+        {
+            Do("click DlgLotteryServant/EndBtn");
+            Assert.Contains("DlgLotteryServant/NameLabel  label \"" + shown[i].Servant.GetName() + "\"", Screen());
+        }
+        Do("click DlgLotteryServant/EndBtn");
+        RunUntil(() => !Screen().Contains("[DlgLotteryServant]"));
+        for (int i = 0; i < shown.Count; i++)
+        {
+            Assert.NotNull(UEGlobal.GetHostServant().GetServantItem(shown[i].Servant.GetID()));
+        }
+        Assert.Equal(ServerRole("tester").Servants.Count, UEGlobal.GetHostServant().GetActivedServants().Count);
+    }
 }
