@@ -63,6 +63,12 @@ public class DlgServantInfo : DlgPanel
             _refineBtn.SetEnable(item.IsActive, true);
     }
 
+    // the shown servant again, after its state changed
+    public void Refresh()
+    {
+        UpdateView(mItem);
+    }
+
     private void OnUpgradeClick()
     {
         UESession session = UEGlobal.GetSession();

@@ -96,6 +96,16 @@ public class UEGSCmdServant
         {
             dlgSlot.UpdateView();
         }
+        DlgServantInfo dlgInfo = UEGlobal.GetUIMan().GetDialog<DlgServantInfo>();
+        if (dlgInfo != null && dlgInfo.IsShow())
+        {
+            dlgInfo.Refresh();
+        }
+        DlgServantShape dlgShape = UEGlobal.GetUIMan().GetDialog<DlgServantShape>();
+        if (dlgShape != null && dlgShape.IsShow())
+        {
+            dlgShape.OnShow();
+        }
     }
 
     // 注册

@@ -493,8 +493,7 @@ public class UEHostServant
         }
         item.Exp += expAdd;
         SERVANT_LEVELEXP_CONFIG conf = UEDataUtil.GetServantLevelExpConfig();
-        int maxLevel = UEGlobal.GetHostPlayerLevel();
-        while (conf != null && item.Level < conf.need_exp.Length && item.Level < maxLevel
+        while (conf != null && item.Level < conf.need_exp.Length
             && conf.need_exp[item.Level] > 0 && item.Exp >= conf.need_exp[item.Level])
         {
             item.Exp -= conf.need_exp[item.Level];

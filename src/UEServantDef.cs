@@ -7,8 +7,6 @@ public class UEServantDef
     public const int MAX_SUMMON_LOCATION = 5;
     // Star levels a servant can reach
     public const int MAX_STAR = 5;
-    // The SERVANT_REFINE_CONFIG record, beside the common (1122) and level (1123) configs
-    public const uint SERVANT_REFINE_CONFIG_TID = 1124;
 
     // Orders of the servant list; the summon dialog's tabs are 1 to 5
     public enum SORT_TYPE

@@ -33,9 +33,7 @@ public class UEServantUitl
     /// </summary>
     public static float MaxRateFactor()
     {
-        DataMan dataMan = UEGlobal.GetDataMan();
-        DATA_TYPE dt;
-        SERVANT_REFINE_CONFIG conf = dataMan != null ? dataMan.GetData(UEServantDef.SERVANT_REFINE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG, out dt) as SERVANT_REFINE_CONFIG : null;
+        SERVANT_REFINE_CONFIG conf = UEDataUtil.GetServantRefineConfig();
         float max = 1.0f;
         for (int i = 0; conf != null && i < conf.quality_factor.Length; i++)
         {

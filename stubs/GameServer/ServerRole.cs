@@ -39,6 +39,8 @@ public class ServerRole
 	// SERVANT: the owned servants (null until the role first enters: settings.xml's Servant), the open summon slots
 	public System.Collections.Generic.List<ServerServant.Servant> Servants;
 	public int SummonLocationNum;
+	public System.Collections.Generic.List<uint> ServantShapes = new System.Collections.Generic.List<uint>();	// unlocked shapes
+	public uint ServantActiveShape;		// the shape whose luck skill is active
 	public int[] LuckyDrawOne = new int[8];	// single and ten draws made of each lottery fund type
 	public int[] LuckyDrawTen = new int[8];
 

@@ -11,22 +11,32 @@ public class ServerServant
 	// client to server (src/UEGSCmd.cs, src/UEGSC2SRefineServant.cs)
 	public const ushort C2S_QUERY_LUCKY_DRAW_DATA = 38;
 	public const ushort C2S_LUCKY_DRAW = 39;				// [u8 fund_type][u8 draw_type: 0 one, 1 ten]
+	public const ushort C2S_REFINE_SERVANT = 92;			// [u32 tid]
+	public const ushort C2S_FEED_SERVANT = 102;				// [u32 tid][u32 stoneTid][i16 num]
+	public const ushort C2S_UNLOCK_SERVANT_SHAPE = 103;		// [u32 shape]
 	public const ushort C2S_SUMMON_SERVANT = 104;			// [u8 count]([u32 tid][i8 location]) x count; location -1 calls back
 	public const ushort C2S_SUMMON_LOCATION_UNLOCK = 105;
+	public const ushort C2S_SERVANT_UPGRADE = 106;			// [u32 tid]
+	public const ushort C2S_ACTIVE_SERVANT_SKILL = 129;		// [u32 shape]
 
 	// server to client (src/UEGSS2CPacketHandler.cs, src/UEGSS2CServantPacketHandler.cs)
 	public const ushort S2C_LUCKY_DRAW_DATA = 145;			// 8 x ([u8 free_draw_times][i32 next_free_draw_timestamp]), 8 x [i32 limit]
 	public const ushort S2C_LUCKY_DRAW_RESULT = 146;		// [u8 fund_type][u8 count]([i32 id][u16 count][i16 index]) x count
 															// [u8 free_single_draw_times][i32 next_free_timestamp][i32 one_times_limit_left][i32 ten_times_limit_left]
 	public const ushort S2C_SERVANT_INFO_CHANGE = 212;		// InfoServant: [u32 tid][i32 level][i64 exp][u8 star][u8 state]
+	public const ushort S2C_SERVANT_GAIN_EXP = 213;			// [u32 tid][i64 exp_add]
 	public const ushort S2C_SERVANT_UNLOCK_SUMMON_LOCATION_RE = 215;	// [i16 ret][u8 location_num]
 	public const ushort S2C_SERVANT_SUMMON_RE = 216;		// [i16 ret][u8 count]([u32 tid][i8 location]) x count
+	public const ushort S2C_SERVANT_UPGRADE_RE = 217;		// [i16 ret][u32 tid][u8 star_num]
+	public const ushort S2C_SERVANT_UNLOCK_SHAPE = 218;		// [u32 shape_id]
 
 	private const short RET_OK = 0;
 	private const short RET_REFUSED = 1;
 
-	// the client's SERVANT_COMMNON_CONFIG id (UEDataUtil) and UEServantDef.MAX_SUMMON_LOCATION
+	// the client's SERVANT_COMMNON_CONFIG, SERVANT_LEVELEXP_CONFIG and SERVANT_REFINE_CONFIG ids (UEDataUtil) and UEServantDef.MAX_SUMMON_LOCATION
 	private const uint COMMON_CONFIG_ID = 1122;
+	private const uint LEVELEXP_CONFIG_ID = 1123;
+	private const uint REFINE_CONFIG_ID = 9723;
 	private const int MAX_SUMMON_LOCATION = 5;
 	// the LOTTERY_CONFIG of each of the client's UELottery.FUND_TYPE (UEDataUtil), and the draws of UELottery.DRAW_TYPE
 	private static readonly uint[] LOTTERY_CONFIG_IDS = { 1476, 1477, 5725, 5724, 8618, 8843, 10563, 10564 };
@@ -46,6 +56,7 @@ public class ServerServant
 		public long Exp;
 		public int Star;
 		public int Location = -1;		// its summon slot, -1 when not out
+		public float RateFactor = 1;	// refined growth (SERVANT_REFINE_CONFIG)
 	}
 
 	private static DataMan sData;
@@ -61,6 +72,21 @@ public class ServerServant
 				return true;
 			case C2S_SUMMON_LOCATION_UNLOCK:
 				OnUnlockLocation(server, link);
+				return true;
+			case C2S_FEED_SERVANT:
+				OnFeed(server, link, data.unmarshal_uint(), data.unmarshal_uint(), data.unmarshal_short());
+				return true;
+			case C2S_SERVANT_UPGRADE:
+				OnUpgrade(server, link, data.unmarshal_uint());
+				return true;
+			case C2S_REFINE_SERVANT:
+				OnRefine(server, link, data.unmarshal_uint());
+				return true;
+			case C2S_UNLOCK_SERVANT_SHAPE:
+				OnUnlockShape(server, link, data.unmarshal_uint());
+				return true;
+			case C2S_ACTIVE_SERVANT_SKILL:
+				OnActiveSkill(link.Role, data.unmarshal_uint());
 				return true;
 			case C2S_QUERY_LUCKY_DRAW_DATA:
 				server.SendGameData(link, LuckyDrawData(link.Role));
@@ -96,6 +122,10 @@ public class ServerServant
 			}
 		}
 		server.SendGameData(link, SummonRe(RET_OK, summoned));
+		for (int i = 0; i < role.ServantShapes.Count; i++)
+		{
+			server.SendGameData(link, UnlockShape(role.ServantShapes[i]));
+		}
 		server.SendGameData(link, LuckyDrawData(role));
 	}
 
@@ -229,6 +259,144 @@ public class ServerServant
 	}
 
 	/// <summary>
+	/// Feeding exp stones (the three of SERVANT_COMMNON_CONFIG, each giving its material_param):
+	/// the stones are taken and the servant rises a level each time its experience reaches the
+	/// level table's need. Not owned, not such a stone or too few: no reply, nothing taken.
+	/// </summary>
+	private static void OnFeed(GameServer server, ServerLink link, uint tid, uint stoneTid, int num)
+	{
+		ServerRole role = link.Role;
+		Servant servant = FindServant(role, tid);
+		SERVANT_COMMNON_CONFIG common = GetData(COMMON_CONFIG_ID) as SERVANT_COMMNON_CONFIG;
+		SERVANT_LEVELEXP_CONFIG levels = GetData(LEVELEXP_CONFIG_ID) as SERVANT_LEVELEXP_CONFIG;
+		MINION_MATERIAL_ESSENCE stone = ServerItem.Essence(stoneTid) as MINION_MATERIAL_ESSENCE;
+		if (servant == null || common == null || levels == null || stone == null || num <= 0
+			|| (stoneTid != common.servant_exp_stone_id1 && stoneTid != common.servant_exp_stone_id2 && stoneTid != common.servant_exp_stone_id3)
+			|| !role.TakeItem((int)stoneTid, num))
+		{
+			return;
+		}
+		long exp = (long)(stone.material_param * num * common.exp_scale);
+		servant.Exp += exp;
+		while (servant.Level < levels.need_exp.Length && levels.need_exp[servant.Level] > 0 && servant.Exp >= levels.need_exp[servant.Level])
+		{
+			servant.Exp -= levels.need_exp[servant.Level];
+			servant.Level++;
+		}
+		ServerItem.SendChanged(server, link);
+		OctetsStreamLE os = Command(S2C_SERVANT_GAIN_EXP);
+		os.marshal(tid);
+		os.marshal(exp);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// A star more for the stones the star costs (SERVANT_COMMNON_CONFIG); refused (ret 1) at the
+	/// top star or with too few stones.
+	/// </summary>
+	private static void OnUpgrade(GameServer server, ServerLink link, uint tid)
+	{
+		ServerRole role = link.Role;
+		Servant servant = FindServant(role, tid);
+		SERVANT_CONFIG conf = GetData(tid) as SERVANT_CONFIG;
+		SERVANT_COMMNON_CONFIG common = GetData(COMMON_CONFIG_ID) as SERVANT_COMMNON_CONFIG;
+		short ret = RET_REFUSED;
+		if (servant != null && conf != null && common != null && servant.Star >= 0 && servant.Star < common.star_conf.Length
+			&& common.star_conf[servant.Star].cost_stone_num > 0 && role.TakeItem((int)conf.stone_id, common.star_conf[servant.Star].cost_stone_num))
+		{
+			servant.Star++;
+			ret = RET_OK;
+			ServerItem.SendChanged(server, link);
+		}
+		OctetsStreamLE os = Command(S2C_SERVANT_UPGRADE_RE);
+		os.marshal(ret);
+		os.marshal(tid);
+		os.marshal((byte)(servant != null ? servant.Star : 0));
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// Refining takes the servant's refine tools and draws its growth factor by the weights of
+	/// SERVANT_REFINE_CONFIG. No packet of the client carries the factor: the reply is the servant's
+	/// info. Too few tools: no reply, nothing taken.
+	/// </summary>
+	private static void OnRefine(GameServer server, ServerLink link, uint tid)
+	{
+		ServerRole role = link.Role;
+		Servant servant = FindServant(role, tid);
+		SERVANT_CONFIG conf = GetData(tid) as SERVANT_CONFIG;
+		SERVANT_REFINE_CONFIG refine = GetData(REFINE_CONFIG_ID) as SERVANT_REFINE_CONFIG;
+		if (servant == null || conf == null || refine == null || !role.TakeItem(conf.refine_tool_id, conf.refine_tool_num))
+		{
+			return;
+		}
+		float total = 0;
+		for (int i = 0; i < refine.cfgs.Length; i++)
+		{
+			total += refine.cfgs[i].weight;
+		}
+		double roll = Roll(total);
+		for (int i = 0; i < refine.cfgs.Length; i++)
+		{
+			roll -= refine.cfgs[i].weight;
+			if (refine.cfgs[i].weight > 0 && roll < 0)
+			{
+				servant.RateFactor = refine.cfgs[i].factor_sum;
+				break;
+			}
+		}
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, InfoChange(servant));
+	}
+
+	/// <summary>
+	/// A shape opens when the role's servants meet each of its SERVANT_SHAPE_CONFIG requirements
+	/// (servant, level, star). Refused: no reply.
+	/// </summary>
+	private static void OnUnlockShape(GameServer server, ServerLink link, uint shapeId)
+	{
+		ServerRole role = link.Role;
+		SERVANT_SHAPE_CONFIG shape = GetData(shapeId) as SERVANT_SHAPE_CONFIG;
+		if (shape == null || role.ServantShapes.Contains(shapeId))
+		{
+			return;
+		}
+		bool any = false;
+		for (int i = 0; i < shape.servant_requires.Length; i++)
+		{
+			SERVANT_SHAPE_CONFIG.SERVANT_REQ req = shape.servant_requires[i];
+			if (req.req_unlock_servant_id == 0)
+			{
+				continue;
+			}
+			Servant servant = FindServant(role, req.req_unlock_servant_id);
+			if (servant == null || servant.Level < req.req_servant_level || servant.Star < req.req_servant_star)
+			{
+				return;
+			}
+			any = true;
+		}
+		if (any)
+		{
+			role.ServantShapes.Add(shapeId);
+			server.SendGameData(link, UnlockShape(shapeId));
+		}
+	}
+
+	/// <summary>
+	/// The luck skill of an unlocked shape becomes the role's. No packet of the client answers it:
+	/// the state is kept, and nothing is sent.
+	/// </summary>
+	private static void OnActiveSkill(ServerRole role, uint shapeId)
+	{
+		SERVANT_SHAPE_CONFIG shape = GetData(shapeId) as SERVANT_SHAPE_CONFIG;
+		if (shape != null && shape.luck_skill_id != 0 && role.ServantShapes.Contains(shapeId))
+		{
+			role.ServantActiveShape = shapeId;
+		}
+	}
+
+	/// <summary>
 	/// One or ten draws of a fund type's LOTTERY_CONFIG at random by the awards' odds (those of the
 	/// role's level and profession), paid in its currency (gold or diamonds); what is drawn joins
 	/// the role: items to the bag, a servant it lacks to its servants, else that servant's stones.
@@ -285,11 +453,7 @@ public class ServerServant
 		result.marshal((byte)count);
 		for (int n = 0; n < count; n++)
 		{
-			double roll;
-			lock (sRandom)
-			{
-				roll = sRandom.NextDouble() * total;
-			}
+			double roll = Roll(total);
 			int index = odds[odds.Count - 1];
 			for (int i = 0; i < odds.Count; i++)
 			{
@@ -344,6 +508,15 @@ public class ServerServant
 		}
 	}
 
+	// a point at random in [0, total), where the odds of the choices add up to total
+	private static double Roll(float total)
+	{
+		lock (sRandom)
+		{
+			return sRandom.NextDouble() * total;
+		}
+	}
+
 	// draws left under a limit; 0 when the record sets none
 	private static int LimitLeft(int limit, int used)
 	{
@@ -382,6 +555,13 @@ public class ServerServant
 		os.marshal(servant.Exp);
 		os.marshal((byte)servant.Star);
 		os.marshal((byte)0);			// state
+		return os;
+	}
+
+	private static OctetsStreamLE UnlockShape(uint shapeId)
+	{
+		OctetsStreamLE os = Command(S2C_SERVANT_UNLOCK_SHAPE);
+		os.marshal(shapeId);
 		return os;
 	}
 

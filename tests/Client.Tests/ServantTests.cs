@@ -161,4 +161,56 @@ public class ServantTests : ClientTest
         }
         Assert.Equal(ServerRole("tester").Servants.Count, UEGlobal.GetHostServant().GetActivedServants().Count);
     }
+
+    // a servant's details: fed exp stones it rises a level, its stones buy a star, refining takes
+    // the jade (a second is refused for lack of it); its level opens a shape, whose luck skill is
+    // then activated; a shape whose servant the host lacks stays locked
+    [Fact]
+    public void FeedUpgradeRefineAndUnlockAShape()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_minionButton");
+        Do("click DlgServantPropertyMain/_gridViewTab/_uiGridBase/2");
+        WaitFor("DlgServantShape/_requireLabel  label \"Fox Spirit: level 2, 1 stars");
+        Do("click DlgServantShape/_unlockBtn");
+        RunFrames(5);
+        Assert.Empty(ServerRole("tester").ServantShapes);
+
+        Do("click DlgServantPropertyMain/_gridViewTab/_uiGridBase/0");
+        Do("click DlgServantMain/ServantView/_uiGridBase/0");
+        WaitFor("DlgServantInfo/_levelLabel  label \"Lv.1\"");
+        Do("click DlgServantInfo/_feedBtn");
+        WaitFor("DlgServantExpStone/Stone1/_countLabel  label \"10\"");
+        Do("click DlgServantExpStone/_addBtn");
+        Do("click DlgServantExpStone/_addBtn");
+        Do("click DlgServantExpStone/_feedBtn");
+        WaitFor("DlgServantInfo/_levelLabel  label \"Lv.2\"");
+        Assert.Equal(50, ServerRole("tester").Servants[0].Exp);
+        Assert.Equal(7, ServerRole("tester").CountItem(35201));
+
+        Assert.DoesNotContain("DlgServantInfo/Stars/2", Screen());
+        Do("click DlgServantInfo/_upgradeBtn");
+        string screen = WaitFor("DlgServantInfo/Stars/2");
+        Assert.Contains("DlgServantInfo/_attackLabel  label \"66\"", screen);
+        Assert.Equal(10, ServerRole("tester").CountItem(35101));
+
+        Do("click DlgServantInfo/_refineBtn");
+        RunUntil(() => UEGlobal.GetHostPackSet().GetItemNum(35301) == 0);
+        Assert.Equal(0, ServerRole("tester").CountItem(35301));
+        Do("click DlgServantInfo/_refineBtn");
+        WaitFor("Not enough refining items.");
+
+        Do("click DlgServantInfo/CloseButton");
+        Do("click DlgServantPropertyMain/_gridViewTab/_uiGridBase/2");
+        Do("click DlgServantShape/_unlockBtn");
+        WaitFor("DlgServantShape/_activeSkillBtn");
+        Assert.True(UEGlobal.GetHostServant().IsShapeUnlocked(35401));
+        Do("click DlgServantShape/_activeSkillBtn");
+        RunUntil(() => ServerRole("tester").ServantActiveShape == 35401);
+        Do("click DlgServantShape/ShapeView/_uiGrid/1");
+        Do("click DlgServantShape/_unlockBtn");
+        RunFrames(5);
+        Assert.Single(ServerRole("tester").ServantShapes);
+    }
 }
