@@ -32,7 +32,7 @@ public class ServantTests : ClientTest
         WaitFor("[DlgMidas]");
     }
 
-    // the owned servants go into the open slot and back, the other takes the freed slot; a closed
+    // the owned servants go into the open slot by the chosen order and back, the other takes the freed slot; a closed
     // slot is refused by the client (unlock in order) and by the server (no reply changes the
     // state); a summoned servant's slot opens its details
     [Fact]
@@ -45,35 +45,37 @@ public class ServantTests : ClientTest
         Do("click DlgServantPropertyMain/_gridViewTab/_uiGridBase/1");
         WaitFor("DlgServantSummon/AllItemsView/_uiGridBase/1/_icon  sprite stone_golem");
 
+        // the sort chosen under the fight button summons the best by it: the Golem has more HP
         const string slot0 = "DlgServantSummon/SummonSlot/ServantFightView/_uiGridBase/0/_icon  sprite ";
-        Do("click DlgServantSummon/AllItemsView/_uiGridBase/0");
-        WaitFor(slot0 + "fox_spirit");
-        Assert.Equal(0, ServerRole("tester").Servants[0].Location);
-        // no free slot: the client sends nothing
+        Do("click DlgServantSummon/FightBtn");
+        Do("click DlgServantSummon/SortView/_uiGridBase/4");
+        WaitFor(slot0 + "stone_golem");
+        Assert.Equal(0, ServerRole("tester").Servants[1].Location);
+        // now listed Golem, Fox; no free slot: the client sends nothing
         Do("click DlgServantSummon/AllItemsView/_uiGridBase/1");
         RunFrames(5);
-        Assert.Equal(-1, ServerRole("tester").Servants[1].Location);
+        Assert.Equal(-1, ServerRole("tester").Servants[0].Location);
         Do("click DlgServantSummon/SummonSlot/ServantFightView/_uiGridBase/0");
         RunUntil(() => UEGlobal.GetHostServant().GetFreeSummonSlot() == 0);
-        Assert.Equal(-1, ServerRole("tester").Servants[0].Location);
+        Assert.Equal(-1, ServerRole("tester").Servants[1].Location);
         Do("click DlgServantSummon/SummonSlot/ServantFightView/_uiGridBase/2");
         WaitFor("Unlock the summon slots in order: slot 2 first.");
         Do("click DlgServantSummon/AllItemsView/_uiGridBase/1");
-        WaitFor(slot0 + "stone_golem");
+        WaitFor(slot0 + "fox_spirit");
 
         // a closed slot asked for anyway
         UEGSC2SSummonServant cmd = new UEGSC2SSummonServant();
         cmd.count = 1;
         cmd.summon_info = new UEGSC2SSummonServant.SUMMON_INFO[1];
-        cmd.summon_info[0].tid = 35001;
+        cmd.summon_info[0].tid = 35002;
         cmd.summon_info[0].location = 3;
         UEGlobal.GetSession().SendGameData(cmd);
         WaitFor("The servant could not be summoned.");
-        Assert.Equal(-1, ServerRole("tester").Servants[0].Location);
+        Assert.Equal(-1, ServerRole("tester").Servants[1].Location);
 
         Do("click DlgServantPropertyMain/_gridViewTab/_uiGridBase/0");
         Do("click DlgServantMain/SummonSlot/ServantFightView/_uiGridBase/0");
-        WaitFor("DlgServantInfo/_nameLabel  label \"Stone Golem\"");
+        WaitFor("DlgServantInfo/_nameLabel  label \"Fox Spirit\"");
     }
 
     // the next slot opens for its money at the host's level; the one after asks level 10 (the
