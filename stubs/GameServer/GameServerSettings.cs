@@ -14,12 +14,19 @@ public class GameServerSettings
 	public float StartX;
 	public float StartY;
 	public float StartZ;
+	// HUD: a new role's level, PK value, vitality and fatigue
+	public int Level;
+	public int PkValue;
+	public int Vital;
+	public int Fatigue;
 	// ITEM: a new role's money, cash, bound cash, opened bag slots and bag items (tid, count)
 	public long Money;
 	public long Cash;
 	public long BindCash;
 	public int BagSize;
 	public List<int[]> BagItems = new List<int[]>();
+	// SKILL: a new role's skills
+	public string StartSkills;		// a new role's skills: "id:level id:level"
 
 	public static string DefaultPath()
 	{
@@ -46,6 +53,10 @@ public class GameServerSettings
 		settings.StartX = float.Parse(Read(root, "startX"), CultureInfo.InvariantCulture);
 		settings.StartY = float.Parse(Read(root, "startY"), CultureInfo.InvariantCulture);
 		settings.StartZ = float.Parse(Read(root, "startZ"), CultureInfo.InvariantCulture);
+		settings.Level = int.Parse(Read(root, "level"), CultureInfo.InvariantCulture);
+		settings.PkValue = int.Parse(Read(root, "pkValue"), CultureInfo.InvariantCulture);
+		settings.Vital = int.Parse(Read(root, "vital"), CultureInfo.InvariantCulture);
+		settings.Fatigue = int.Parse(Read(root, "fatigue"), CultureInfo.InvariantCulture);
 		settings.Money = long.Parse(Read(root, "money"), CultureInfo.InvariantCulture);
 		settings.Cash = long.Parse(Read(root, "cash"), CultureInfo.InvariantCulture);
 		settings.BindCash = long.Parse(Read(root, "bindCash"), CultureInfo.InvariantCulture);
@@ -54,6 +65,7 @@ public class GameServerSettings
 		{
 			settings.BagItems.Add(new int[] { int.Parse(Read(item, "tid"), CultureInfo.InvariantCulture), int.Parse(Read(item, "count"), CultureInfo.InvariantCulture) });
 		}
+		settings.StartSkills = Read(root, "startSkills");
 		return settings;
 	}
 

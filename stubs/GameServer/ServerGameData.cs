@@ -60,7 +60,14 @@ public class ServerGameData
 	// the commands of the feature parts, each answered by its own Server<Part> file; true when one took it
 	private static bool OnPartCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
-		return ServerItem.OnCommand(server, link, id, data) || ServerServant.OnCommand(server, link, id, data);
+		return ServerItem.OnCommand(server, link, id, data)
+			|| ServerHud.OnCommand(server, link, id, data)
+			|| ServerSkill.OnCommand(server, link, id, data)
+			|| ServerMount.OnCommand(server, link, id, data)
+			|| ServerWing.OnCommand(server, link, id, data)
+			|| ServerHorcrux.OnCommand(server, link, id, data)
+			|| ServerServant.OnCommand(server, link, id, data)
+			|| ServerEcon.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -175,11 +182,7 @@ public class ServerGameData
 
 		server.SendGameData(link, OwnExtProp());
 
-		// UEGSS2CHostSkillData: a new role has learned no skill yet
-		OctetsStreamLE skills = new OctetsStreamLE();
-		skills.marshal(S2C_HOST_SKILL_DATA);
-		skills.marshal(0);
-		server.SendGameData(link, skills);
+		server.SendGameData(link, ServerSkill.HostSkillData(server, role));
 
 		OctetsStreamLE enter = Command(S2C_PLAYER_ENTER_WORLD);
 		MarshalPlayerInfo(enter, role);
@@ -193,6 +196,11 @@ public class ServerGameData
 	private static void EnterParts(GameServer server, ServerLink link)
 	{
 		ServerItem.EnterWorld(server, link);
+		ServerHud.EnterWorld(server, link);
+		ServerSkill.EnterWorld(server, link);
+		ServerMount.EnterWorld(server, link);
+		ServerWing.EnterWorld(server, link);
+		ServerHorcrux.EnterWorld(server, link);
 		ServerServant.EnterWorld(server, link);
 	}
 
@@ -246,7 +254,7 @@ public class ServerGameData
 	}
 
 	// UEGSS2CPlayerInfo.Info
-	private static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
+	public static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
 	{
 		os.marshal(role.Id);
 		os.marshal((uint)0);			// faction

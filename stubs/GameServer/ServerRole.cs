@@ -1,4 +1,5 @@
 // Stand-in for the game server: one role of an account and the state the jobs read and change.
+using System.Collections.Generic;
 using GNET.Common;
 using GNET.Rpcdata;
 
@@ -36,6 +37,22 @@ public class ServerRole
 	public long SentMoney = -1;
 	public long SentCash = -1;
 	public long SentBindCash = -1;
+	// SKILL
+	public int Branch;						// the profession branch whose skill page is in use
+	public Dictionary<int, int> Skills;		// learnt skill id -> level; the settings' start skills from the first entering
+	public List<int> SpareBloodSkills = new List<int>();	// learnt bloodline runes that their stage does not use
+	// MOUNT: the unlocked mounts, the one ridden out and the one ridden now (0: none), the lent mounts' ends (server seconds)
+	public List<ServerMount.Mount> Mounts = new List<ServerMount.Mount>();
+	public int ActiveMount;
+	public int RidingMount;
+	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
+	// WING
+	public List<ServerWing.Wing> Wings = new List<ServerWing.Wing>();
+	public int WingId;			// the worn wing, 0 none
+	public Dictionary<int, int> WingTimeLimits = new Dictionary<int, int>();	// time-limited wing -> when its time ends (0 ended)
+	// HORCRUX: the unlocked artifacts and the one shown as the weapon (0 for none)
+	public System.Collections.Generic.List<ServerHorcrux.Artifact> Horcruxes = new System.Collections.Generic.List<ServerHorcrux.Artifact>();
+	public uint ActiveHorcrux;
 	// SERVANT: the owned servants (null until the role first enters: settings.xml's Servant), the open summon slots
 	public System.Collections.Generic.List<ServerServant.Servant> Servants;
 	public int SummonLocationNum;
@@ -43,6 +60,21 @@ public class ServerRole
 	public uint ServantActiveShape;		// the shape whose luck skill is active
 	public int[] LuckyDrawOne = new int[8];	// single and ten draws made of each lottery fund type
 	public int[] LuckyDrawTen = new int[8];
+	// ECON
+	public int MidasTimes;				// golden touches on MidasDay
+	public System.DateTime MidasDay;
+	public System.Collections.Generic.List<AuctionDetail> AuctionListings = new System.Collections.Generic.List<AuctionDetail>();
+	public System.Collections.Generic.List<Mail> AuctionMails = new System.Collections.Generic.List<Mail>();	// sold (money) and returned (item)
+	public int AuctionBarUnlocked;		// sale slots unlocked beyond the first UEAuctionMan.DEFAULT_BAR_COUNT
+	// HUD: the PK mode (UENetDef.PVP_ATTACK_MODEL), PK value and level, vitality and fatigue
+	public sbyte PkMask = UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
+	public int PkValue;
+	public byte PkLevel;
+	public int Vital;
+	public int Fatigue;
+	public int FatigueClearTimes;	// clears made today
+	public long BindBuddy;			// the role this one carries or is carried by
+	public long BindInviter;		// the role whose carry invite awaits this one's reply
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

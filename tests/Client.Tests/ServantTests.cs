@@ -83,6 +83,8 @@ public class ServantTests : ClientTest
     [Fact]
     public void UnlockTheNextSummonSlotForItsMoney()
     {
+        // a role of level 1, below the third slot's level
+        mServer.Settings.Level = 1;
         EnterWorld("tester", "Hero");
         Do("click DlgMain/_openMainButtons");
         Do("click DlgMainMenu/_minionButton");
@@ -97,7 +99,7 @@ public class ServantTests : ClientTest
         Do("click DlgServantMain/SummonSlot/ServantFightView/_uiGridBase/2");
         WaitFor("Your level is too low.");
 
-        ServerRole("tester").Level = 10;
+        ServerRole("tester").Level = 20;
         ServerRole("tester").Money = 4999;
         UEC2SCmd.CmdSummonLocationUnlock();
         WaitFor("The summon slot could not be unlocked.");
