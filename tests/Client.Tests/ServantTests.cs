@@ -108,7 +108,8 @@ public class ServantTests : ClientTest
     }
 
     // the main menu's lottery: a gold single draw takes its gold and shows what the server drew;
-    // a diamond ten-draw that the diamonds don't cover is refused, a single one is made
+    // a diamond ten-draw that the diamonds don't cover is refused, a single one is made; the mount
+    // page opens the mount draws
     [Fact]
     public void LuckyDrawTakesTheChosenCurrency()
     {
@@ -130,6 +131,16 @@ public class ServantTests : ClientTest
         Assert.Equal(500, ServerRole("tester").Cash);
         Do("click DlgLottery/CashOneLottery/LotteryBtn");
         RunUntil(() => UEGlobal.GetLottery().LastFundType == UELottery.FUND_TYPE.CASH && ServerRole("tester").Cash == 400);
+
+        // the mount page's lottery button shows the mount draws
+        Do("click DlgLottery/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_minionButton");
+        Do("click DlgMinionMain/_gridViewTab/_uiGridBase/1");
+        Do("click DlgMount/ButtonLottery");
+        WaitFor("DlgLottery/MountCashOneLottery/CostLabel  label \"150\"");
+        Do("click DlgLottery/MountCashOneLottery/LotteryBtn");
+        RunUntil(() => ServerRole("tester").Cash == 250);
     }
 
     // ten-draws until servants come: each is shown in turn, and they join the host's servants
