@@ -99,7 +99,8 @@ public class ServerServant
 	}
 
 	/// <summary>
-	/// On entering: each owned servant, the open summon slots, and who stands in them.
+	/// On entering: each owned servant, the open summon slots, who stands in them, the unlocked
+	/// shapes, and the lucky draws' data. A role's first entering gives it its settings.xml servants.
 	/// </summary>
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
@@ -176,18 +177,23 @@ public class ServerServant
 		return null;
 	}
 
-	// a record of the client's data (ID_SPACE_CONFIG or ESSENCE); null when there is none
-	private static DATA_BASE GetData(uint id, ID_SPACE space = ID_SPACE.ID_SPACE_CONFIG)
+	// a config record of the client's data; null when there is none
+	private static DATA_BASE GetData(uint id)
 	{
 		lock (sDataLock)
 		{
 			if (sData == null)
 			{
-				sData = new DataMan();
-				sData.Init();
+				// kept once read: a server started before the client's data path is set reads again
+				DataMan data = new DataMan();
+				if (!data.Init())
+				{
+					return null;
+				}
+				sData = data;
 			}
 			DATA_TYPE type;
-			return sData.GetData(id, space, out type);
+			return sData.GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type);
 		}
 	}
 
