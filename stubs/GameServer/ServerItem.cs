@@ -81,12 +81,13 @@ public class ServerItem
 	{
 		lock (typeof(ServerItem))
 		{
-			if (sData == null)
+			// kept once it has read them (a server started before the client's data path is set has not)
+			DataMan data = sData ?? new DataMan();
+			if (sData == null && !data.Init())
 			{
-				DataMan data = new DataMan();
-				data.Init();
-				sData = data;
+				return null;
 			}
+			sData = data;
 			DATA_TYPE type;
 			return sData.GetData(id, space, out type);
 		}

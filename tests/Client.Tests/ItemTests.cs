@@ -178,6 +178,23 @@ public class ItemTests : ClientTest
         Assert.Equal(3, role.CountItem(30041));
     }
 
+    [Fact]
+    public void TheWornEquipmentShowsBesideTheBagAndOpensTheEquipmentScreens()
+    {
+        EnterWorld("tester", "Hero");
+        WearSwordAndHelmet();
+
+        Do("click DlgEquip/EquipView/_uiGrid/1");
+        Do("click DlgEquip/InventoryBtn");
+        string screen = WaitFor("DlgEquipHover/_nameLabel");
+        Assert.Contains("Defence 20", screen);
+        Assert.Contains("DlgEquip/SelectNameLabel", screen);
+        Do("click DlgEquip/_equipMainBtn");
+        screen = WaitFor("[DlgEquipReinforce]");
+        Assert.Contains("DlgEquipMain/_gridViewTab/_uiGridBase/5", screen);
+        Assert.Contains("label \"Forge\"", screen);
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
