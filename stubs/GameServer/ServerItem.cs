@@ -14,10 +14,16 @@ public class ServerIvtrItem
 	public List<uint> Gems = new List<uint>();
 	public List<uint> Addons = new List<uint>();
 
+	// a new piece gets its addon_num attribute lines
 	public ServerIvtrItem(uint tid, int count)
 	{
 		Tid = tid;
 		Count = count;
+		EQUIPMENT_ESSENCE essence = ServerItem.Essence(tid) as EQUIPMENT_ESSENCE;
+		for (int i = 0; essence != null && i < essence.addon_num; i++)
+		{
+			Addons.Add(ServerItem.RollAddon(essence));
+		}
 	}
 
 	// UEIvtrEquip.SetItemInfo's detail data; other items have none
@@ -53,6 +59,7 @@ public class ServerItem
 	public const ushort C2S_ARRANGE_INVENTORY = 241;		// [u8 where]
 	public const ushort C2S_EXPAND_PACK = 245;				// [u8 where][i16 count]
 	public const ushort C2S_REINFORCE = 213;				// [u16 index][i32 tid]
+	public const ushort C2S_REFINE_EQUIP = 196;				// UEGCmdDef.C2SRefineEquip: [i8 packType][u16 index][u8 refineIndex][u8 flag: 0 an attribute line]
 	public const ushort C2S_DECOMPOSE_EQUIP = 25;			// [u16 count]([i16 index][u32 tid]) x count: equipment bag slots
 	public const ushort C2S_GEM_INLAY = 77;					// [u8 equip_location][i16 equip_index][i16 gem_index: normal bag slot][u8 slot]
 	public const ushort C2S_GEM_UNLAY = 78;					// [u8 location][i16 index][u8 slot]
@@ -66,7 +73,8 @@ public class ServerItem
 	public const ushort S2C_EQUIP_DECOMPOSE = 148;			// [i16 result], when 0 [i16 count]([u32 tid][u32 count]) x count
 	public const ushort S2C_INLAY_GEM_RESULT = 368;			// [i32 index][i32 result][i32 gem_Index][i32 slot]
 	public const ushort S2C_REMOVE_GEM_REUSLT = 369;		// [i32 index][i32 result][i32 slot][i32 packSlot]
-	public const ushort S2C_COMPOSE_GEM_RESULT = 370;		// [i32 result: GS_ERROR]
+	public const ushort S2C_COMPOSE_GEM_RESULT = 370;
+	public const ushort S2C_REFINE_RESULT = 371;			// [i32 result: GS_ERROR]		// [i32 result: GS_ERROR]
 	public const ushort S2C_IVTR_DATA = 465;				// [u8 where][i32 size] per slot [u32 tid] and, not 0, [u32 expire][i32 count][u32 bind][i32 n][n bytes detail]
 
 	public const uint SPECIAL_ID_CONFIG_ID = 57;			// UEDataUtil.SPECIAL_ID_CONFIG_TID
@@ -151,6 +159,9 @@ public class ServerItem
 				break;
 			case C2S_REINFORCE:
 				result = Reinforce(role, data.unmarshal_ushort(), data.unmarshal_int());
+				break;
+			case C2S_REFINE_EQUIP:
+				result = Result(S2C_REFINE_RESULT, RefineEquip(role, data.unmarshal_sbyte(), data.unmarshal_ushort(), data.unmarshal_byte(), data.unmarshal_byte()));
 				break;
 			case C2S_DECOMPOSE_EQUIP:
 				result = DecomposeEquip(role, data);
@@ -251,6 +262,44 @@ public class ServerItem
 		os.marshal(done ? 0 : 1);
 		os.marshal(index);
 		return os;
+	}
+
+	// one attribute line of the piece's first storage (ADDON_STORAGE_CONFIG), by the packages' rates
+	public static uint RollAddon(EQUIPMENT_ESSENCE essence)
+	{
+		ADDON_STORAGE_CONFIG storage = Record(essence.id_prop_storage[0], ID_SPACE.ID_SPACE_CONFIG) as ADDON_STORAGE_CONFIG;
+		double roll = sRandom.NextDouble();
+		for (int i = 0; storage != null && i < storage.num && i < storage.packages.Length; i++)
+		{
+			roll -= storage.packages[i].package_rate;
+			if (roll < 0 || i == storage.num - 1)
+			{
+				return (uint)storage.packages[i].id_package;
+			}
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// Polishes a piece: one of its attribute lines rolled again from its storage, for its
+	/// refine_slot_money. The sockets' refine (flag 1) changes nothing the item carries: refused.
+	/// </summary>
+	private static GNET.GS_ERROR RefineEquip(ServerRole role, int where, int index, int line, int flag)
+	{
+		ServerIvtrItem item = FindEquip(role, where, index);
+		EQUIPMENT_ESSENCE essence = item != null ? Essence(item.Tid) as EQUIPMENT_ESSENCE : null;
+		if (essence == null || flag != 0 || line >= item.Addons.Count)
+		{
+			return GNET.GS_ERROR.ERR_INVALID_OPERATION;
+		}
+		if (role.Money < essence.refine_slot_money)
+		{
+			return GNET.GS_ERROR.ERR_NOT_ENOUGH_MONEY;
+		}
+		role.Money -= essence.refine_slot_money;
+		item.Addons[line] = RollAddon(essence);
+		role.PacksChanged |= 1 << where;
+		return GNET.GS_ERROR.ERR_SUCCESS;
 	}
 
 	/// <summary>

@@ -195,6 +195,35 @@ public class ItemTests : ClientTest
         Assert.Contains("label \"Forge\"", screen);
     }
 
+    [Fact]
+    public void PolishRollsAnAttributeLineOfAWornPieceAgainForItsMoney()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        WearSwordAndHelmet();
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipMain/_gridViewTab/_uiGridBase/4");
+        WaitFor("DlgEquipPolish/_previewLabel  label \"Damage +15");
+
+        string[] lines = { "Damage +15", "Defence +10", "HP +60", "Dodge +8" };
+        Do("click DlgEquipPolish/_polishBtn");
+        WaitFor("Polished!");
+        uint sword = role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0].Addons[0];
+        WaitFor("DlgEquipPolish/_propLabel  label \"" + lines[sword - 30941]);
+        Do("click DlgEquipPolish/_equipGridView/_uiGrid/1");
+        Do("click DlgEquipPolish/_polishBtn");
+        RunUntil(delegate() { return role.Money == 49400; });
+
+        // a line the piece does not have
+        UEGCMD.UEGSC2SRefineEquip refine = new UEGCMD.UEGSC2SRefineEquip();
+        refine.packType = (sbyte)IVTR_TYPE.IVTR_EQUIPMENT;
+        refine.index = 0;
+        refine.refineIndex = 3;
+        UEGlobal.GetSession().SendGameData(refine);
+        WaitFor("That can't be done.");
+        Assert.Equal(49400, role.Money);
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
