@@ -109,7 +109,8 @@ public class DlgEquipUpgrade : DlgPanel
         if (_maxTip != null)
             _maxTip.SetActive(equip != null && !canGoUp);
         _upgradeBtn.SetEnable(canGoUp, true);
-        _materialGridView.UpdateView(-1);
+        // a simple grid fills its cells when it is inited
+        _materialGridView.Init(OnCreateMaterialCell);
     }
 
     private void OnUpgradeClick()

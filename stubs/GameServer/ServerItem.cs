@@ -60,6 +60,7 @@ public class ServerItem
 	public const ushort C2S_EXPAND_PACK = 245;				// [u8 where][i16 count]
 	public const ushort C2S_REINFORCE = 213;				// [u16 index][i32 tid]
 	public const ushort C2S_REFINE_EQUIP = 196;				// UEGCmdDef.C2SRefineEquip: [i8 packType][u16 index][u8 refineIndex][u8 flag: 0 an attribute line]
+	public const ushort C2S_UPGRADE_EQUIP = 158;			// [u8 inventory_type][i16 equip_index][i32 equip_id]
 	public const ushort C2S_DECOMPOSE_EQUIP = 25;			// [u16 count]([i16 index][u32 tid]) x count: equipment bag slots
 	public const ushort C2S_GEM_INLAY = 77;					// [u8 equip_location][i16 equip_index][i16 gem_index: normal bag slot][u8 slot]
 	public const ushort C2S_GEM_UNLAY = 78;					// [u8 location][i16 index][u8 slot]
@@ -70,6 +71,7 @@ public class ServerItem
 	public const ushort S2C_HOST_CASH = 360;				// [i64 amount]
 	public const ushort S2C_HOST_BIND_CASH = 359;			// [i32 amount]
 	public const ushort S2C_PLAYER_REINFORCE_RESULT = 461;	// [i32 op_result][i32 item_index]
+	public const ushort S2C_UPGRADE_EQUIP_RE = 462;			// [i32 inventoryIndex][i32 slot][i32 level]
 	public const ushort S2C_EQUIP_DECOMPOSE = 148;			// [i16 result], when 0 [i16 count]([u32 tid][u32 count]) x count
 	public const ushort S2C_INLAY_GEM_RESULT = 368;			// [i32 index][i32 result][i32 gem_Index][i32 slot]
 	public const ushort S2C_REMOVE_GEM_REUSLT = 369;		// [i32 index][i32 result][i32 slot][i32 packSlot]
@@ -146,6 +148,7 @@ public class ServerItem
 	{
 		ServerRole role = link.Role;
 		OctetsStreamLE result = null;			// the job's reply, sent after the changes it made
+		bool resultFirst = false;				// or before them, where the client compares the item with its new state
 		switch (id)
 		{
 			case C2S_USE_ITEM:
@@ -163,6 +166,10 @@ public class ServerItem
 			case C2S_REFINE_EQUIP:
 				result = Result(S2C_REFINE_RESULT, RefineEquip(role, data.unmarshal_sbyte(), data.unmarshal_ushort(), data.unmarshal_byte(), data.unmarshal_byte()));
 				break;
+			case C2S_UPGRADE_EQUIP:
+				result = UpgradeEquip(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_int());
+				resultFirst = true;
+				break;
 			case C2S_DECOMPOSE_EQUIP:
 				result = DecomposeEquip(role, data);
 				break;
@@ -178,8 +185,12 @@ public class ServerItem
 			default:
 				return false;
 		}
+		if (result != null && resultFirst)
+		{
+			server.SendGameData(link, result);
+		}
 		SendChanged(server, link);
-		if (result != null)
+		if (result != null && !resultFirst)
 		{
 			server.SendGameData(link, result);
 		}
@@ -261,6 +272,42 @@ public class ServerItem
 		OctetsStreamLE os = Command(S2C_PLAYER_REINFORCE_RESULT);
 		os.marshal(done ? 0 : 1);
 		os.marshal(index);
+		return os;
+	}
+
+	/// <summary>
+	/// Upgrades a piece one level (up to its upgrade_max) for the materials and money of that level
+	/// in its UPGRADE_EQUIP_CONFIG, taken either way, with that level's chance; the answer carries
+	/// the level it stands at (unchanged when refused or failed).
+	/// </summary>
+	private static OctetsStreamLE UpgradeEquip(ServerRole role, int where, int index, int tid)
+	{
+		ServerIvtrItem item = Find(role, where, index, (uint)tid);
+		EQUIPMENT_ESSENCE essence = item != null ? Essence(item.Tid) as EQUIPMENT_ESSENCE : null;
+		UPGRADE_EQUIP_CONFIG config = essence != null && essence.can_upgrade ? Record(essence.upgrade_config_id, ID_SPACE.ID_SPACE_CONFIG) as UPGRADE_EQUIP_CONFIG : null;
+		if (config != null && item.UpgradeLevel < essence.upgrade_max && role.Money >= config.all_upgrade_momey[item.UpgradeLevel])
+		{
+			UPGRADE_EQUIP_CONFIG.material_item[] materials = config.all_upgrage_material[item.UpgradeLevel].material;
+			bool enough = true;
+			for (int i = 0; i < materials.Length; i++)
+			{
+				enough &= role.CountItem((int)materials[i].itemId) >= materials[i].itemNum;
+			}
+			for (int i = 0; enough && i < materials.Length; i++)
+			{
+				role.TakeItem((int)materials[i].itemId, (int)materials[i].itemNum);
+			}
+			if (enough)
+			{
+				role.Money -= config.all_upgrade_momey[item.UpgradeLevel];
+				item.UpgradeLevel += sRandom.NextDouble() < config.all_upgrade_ratio[item.UpgradeLevel] ? 1 : 0;
+				role.PacksChanged |= 1 << where;
+			}
+		}
+		OctetsStreamLE os = Command(S2C_UPGRADE_EQUIP_RE);
+		os.marshal(where);
+		os.marshal(index);
+		os.marshal(item != null ? item.UpgradeLevel : 0);
 		return os;
 	}
 

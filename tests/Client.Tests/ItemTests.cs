@@ -224,6 +224,39 @@ public class ItemTests : ClientTest
         Assert.Equal(49400, role.Money);
     }
 
+    [Fact]
+    public void UpgradeRaisesAWornPieceForItsLevelsMaterialsAndMoney()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        WearSwordAndHelmet();
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("DlgEquipUpgrade/_ratioLabel  label \"100%\"");
+
+        Do("click DlgEquipUpgrade/_upgradeBtn");
+        WaitFor("DlgEquipUpgrade/_levelLabel  label \"1\"");
+        Do("click DlgEquipUpgrade/_equipGridView/_uiGrid/1");
+        Do("click DlgEquipUpgrade/_upgradeBtn");
+        WaitFor("Upgraded!");
+        RunUntil(delegate() { return role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][1].UpgradeLevel == 1; });
+        Assert.Equal(1, role.CountItem(30011));
+        Assert.Equal(48000, role.Money);
+
+        // two ore for the sword's next level, one is left: refused by the client, and by the server
+        Do("click DlgEquipUpgrade/_equipGridView/_uiGrid/0");
+        Do("click DlgEquipUpgrade/_upgradeBtn");
+        UEGSC2SUpgradeEquip upgrade = new UEGSC2SUpgradeEquip();
+        upgrade.inventory_type = (byte)IVTR_TYPE.IVTR_EQUIPMENT;
+        upgrade.equip_index = 0;
+        upgrade.equip_id = 30001;
+        UEGlobal.GetSession().SendGameData(upgrade);
+        RunFrames(20);
+        Assert.Equal(1, role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0].UpgradeLevel);
+        Assert.Equal(1, role.CountItem(30011));
+        Assert.Equal(48000, role.Money);
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
