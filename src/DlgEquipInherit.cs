@@ -109,7 +109,9 @@ public class DlgEquipInherit : DlgPanel
         mAssistIndex = -1;
         if (IsShow())
         {
-            _assistGridView.UpdateView(-1);
+            // a simple grid fills its cells when it is inited
+            _equipGridView.Init(OnCreateEquipCell, OnSelectEquipCell);
+            _assistGridView.Init(OnCreateAssistCell, OnSelectAssistCell);
             Refresh();
         }
     }

@@ -61,7 +61,8 @@ public class ServerItem
 	public const ushort C2S_REINFORCE = 213;				// [u16 index][i32 tid]
 	public const ushort C2S_REFINE_EQUIP = 196;				// UEGCmdDef.C2SRefineEquip: [i8 packType][u16 index][u8 refineIndex][u8 flag: 0 an attribute line]
 	public const ushort C2S_UPGRADE_EQUIP = 158;			// [u8 inventory_type][i16 equip_index][i32 equip_id]
-	public const ushort C2S_DECOMPOSE_EQUIP = 25;			// [u16 count]([i16 index][u32 tid]) x count: equipment bag slots
+	public const ushort C2S_DECOMPOSE_EQUIP = 25;
+	public const ushort C2S_MERGE_EQUIP = 27;				// [i16 equip_index][u32 equip_id][i16 material_index][u32 material_id][u8 slot: the material's pack]			// [u16 count]([i16 index][u32 tid]) x count: equipment bag slots
 	public const ushort C2S_GEM_INLAY = 77;					// [u8 equip_location][i16 equip_index][i16 gem_index: normal bag slot][u8 slot]
 	public const ushort C2S_GEM_UNLAY = 78;					// [u8 location][i16 index][u8 slot]
 	public const ushort C2S_GEM_COMPOSE = 79;				// [u32 gem_tid: the material][u8 flag: 0 normal, 1 cash]
@@ -77,6 +78,7 @@ public class ServerItem
 	public const ushort S2C_REMOVE_GEM_REUSLT = 369;		// [i32 index][i32 result][i32 slot][i32 packSlot]
 	public const ushort S2C_COMPOSE_GEM_RESULT = 370;
 	public const ushort S2C_REFINE_RESULT = 371;			// [i32 result: GS_ERROR]		// [i32 result: GS_ERROR]
+	public const ushort S2C_ME_RESULT = 464;				// [i32 result: GS_ERROR][i32 main_equip_index][i32 assist_equip_index]
 	public const ushort S2C_IVTR_DATA = 465;				// [u8 where][i32 size] per slot [u32 tid] and, not 0, [u32 expire][i32 count][u32 bind][i32 n][n bytes detail]
 
 	public const uint SPECIAL_ID_CONFIG_ID = 57;			// UEDataUtil.SPECIAL_ID_CONFIG_TID
@@ -169,6 +171,9 @@ public class ServerItem
 			case C2S_UPGRADE_EQUIP:
 				result = UpgradeEquip(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_int());
 				resultFirst = true;
+				break;
+			case C2S_MERGE_EQUIP:
+				result = MergeEquip(role, data.unmarshal_short(), data.unmarshal_uint(), data.unmarshal_short(), data.unmarshal_uint(), data.unmarshal_byte());
 				break;
 			case C2S_DECOMPOSE_EQUIP:
 				result = DecomposeEquip(role, data);
@@ -308,6 +313,32 @@ public class ServerItem
 		os.marshal(where);
 		os.marshal(index);
 		os.marshal(item != null ? item.UpgradeLevel : 0);
+		return os;
+	}
+
+	/// <summary>
+	/// Inherit: a worn piece takes the reinforce level of a piece of the same equip mask (one that
+	/// can_be_merged, reinforced higher) from a bag, which is used up.
+	/// </summary>
+	private static OctetsStreamLE MergeEquip(ServerRole role, int mainIndex, uint mainTid, int assistIndex, uint assistTid, int assistPack)
+	{
+		ServerIvtrItem main = Find(role, (int)IVTR_TYPE.IVTR_EQUIPMENT, mainIndex, mainTid);
+		ServerIvtrItem assist = assistPack != (int)IVTR_TYPE.IVTR_EQUIPMENT ? Find(role, assistPack, assistIndex, assistTid) : null;
+		EQUIPMENT_ESSENCE mainEssence = main != null ? Essence(main.Tid) as EQUIPMENT_ESSENCE : null;
+		EQUIPMENT_ESSENCE assistEssence = assist != null ? Essence(assist.Tid) as EQUIPMENT_ESSENCE : null;
+		GNET.GS_ERROR error = GNET.GS_ERROR.ERR_INVALID_OPERATION;
+		if (mainEssence != null && assistEssence != null && mainEssence.can_be_merged && assistEssence.can_be_merged
+			&& mainEssence.equip_mask == assistEssence.equip_mask && assist.ReinforceLevel > main.ReinforceLevel)
+		{
+			main.ReinforceLevel = System.Math.Min(assist.ReinforceLevel, (int)mainEssence.max_enhance_level);
+			role.Packs[assistPack][assistIndex] = null;
+			role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_EQUIPMENT | 1 << assistPack;
+			error = GNET.GS_ERROR.ERR_SUCCESS;
+		}
+		OctetsStreamLE os = Command(S2C_ME_RESULT);
+		os.marshal((int)error);
+		os.marshal(mainIndex);
+		os.marshal(assistIndex);
 		return os;
 	}
 

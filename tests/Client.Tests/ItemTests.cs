@@ -26,7 +26,7 @@ public class ItemTests : ClientTest
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
         WearSwordAndHelmet();
-        WaitFor("DlgInventory/_tabView/_uiGridBase/0/_count  label \"1/24\"");
+        WaitFor("DlgInventory/_tabView/_uiGridBase/0/_count  label \"2/24\"");
 
         // the items bag: ore has no use; arranging sorts it by template
         Do("click DlgInventory/_tabView/_uiGridBase/2");
@@ -162,7 +162,7 @@ public class ItemTests : ClientTest
         WaitFor("DlgEquipDecompose/_costLabel  label \"1000\"");
         Do("click DlgEquipDecompose/_decomposeBtn");
         string screen = WaitFor("You got [Bronze Ore] x4.");
-        Assert.DoesNotContain("Bronze Sword", screen);
+        Assert.DoesNotContain("_uiGrid/0/_nameLabel  label \"Bronze Sword\"", screen);
         Assert.Equal(9, role.CountItem(30011));
         Assert.Equal(49000, role.Money);
 
@@ -255,6 +255,46 @@ public class ItemTests : ClientTest
         Assert.Equal(1, role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0].UpgradeLevel);
         Assert.Equal(1, role.CountItem(30011));
         Assert.Equal(48000, role.Money);
+    }
+
+    [Fact]
+    public void InheritGivesAWornPieceTheReinforceOfTheSameKindOfPieceInTheBag()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        WearSwordAndHelmet();
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipReinforce/_reinforceBtn");
+        WaitFor("DlgEquipReinforce/_currentReinforceLv  label \"+1 / +5\"");
+        // the bag's second sword is worn; the +1 one goes to its slot
+        Do("click DlgMain/BagBtn");
+        Do("click DlgInventory/_girdView/_uiGridBase/3");
+        Do("click DlgInventory/_useBtn");
+        RunUntil(delegate()
+        {
+            UEIvtrEquip inBag = UEGlobal.GetHostPack(IVTR_TYPE.IVTR_EQUIP_PACK).GetItem(3, false) as UEIvtrEquip;
+            return inBag != null && inBag.EquipProp.reinforceLv == 1;
+        });
+
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipMain/_gridViewTab/_uiGridBase/3");
+        WaitFor("DlgEquipInherit/_assistGridView/_uiGrid/3/_reinforce  label \"+1\"");
+        Do("click DlgEquipInherit/_assistGridView/_uiGrid/3");
+        Do("click DlgEquipInherit/_inheritBtn");
+        WaitFor("Inherited!");
+        WaitFor("DlgEquipInherit/_equipGridView/_uiGrid/0/_reinforce  label \"+1\"");
+        Assert.Null(role.Packs[(int)IVTR_TYPE.IVTR_EQUIP_PACK][3]);
+
+        // the helmet can't take a sword's reinforce
+        UEGSC2SMergeEquip merge = new UEGSC2SMergeEquip();
+        merge.equip_index = 1;
+        merge.equip_id = 30002;
+        merge.material_index = 0;
+        merge.material_id = 30001;
+        merge.slot = (byte)IVTR_TYPE.IVTR_EQUIPMENT;
+        UEGlobal.GetSession().SendGameData(merge);
+        WaitFor("That can't be done.");
+        Assert.Equal(1, role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0].ReinforceLevel);
     }
 
     // from the bag, the new role wears its sword and helmet
