@@ -90,7 +90,8 @@ public class DlgEquipRecast : DlgPanel
         if (_costLabel != null)
             _costLabel.text = conf != null ? conf.needMoney.ToString() : string.Empty;
         _recastBtn.SetEnable(conf != null, true);
-        _materialGridView.UpdateView(-1);
+        // a simple grid fills its cells when it is inited
+        _materialGridView.Init(OnCreateMaterialCell);
     }
 
     private void OnRecastClick()

@@ -13,6 +13,7 @@ public class ServerIvtrItem
 	public int UpgradeLevel;
 	public List<uint> Gems = new List<uint>();
 	public List<uint> Addons = new List<uint>();
+	public List<uint> RecastAddons;			// a recast's lines, waiting to be kept or dropped
 
 	// a new piece gets its addon_num attribute lines
 	public ServerIvtrItem(uint tid, int count)
@@ -61,6 +62,8 @@ public class ServerItem
 	public const ushort C2S_REINFORCE = 213;				// [u16 index][i32 tid]
 	public const ushort C2S_REFINE_EQUIP = 196;				// UEGCmdDef.C2SRefineEquip: [i8 packType][u16 index][u8 refineIndex][u8 flag: 0 an attribute line]
 	public const ushort C2S_UPGRADE_EQUIP = 158;			// [u8 inventory_type][i16 equip_index][i32 equip_id]
+	public const ushort C2S_CASTING_EQUIP = 161;			// [u8 inventory_type][i16 equip_index][i32 equip_id]
+	public const ushort C2S_CONFIRM_CASTING_EQUIP = 162;	// [u8 inventory_type][i16 equip_index][i32 equip_id][bool isSave]
 	public const ushort C2S_DECOMPOSE_EQUIP = 25;
 	public const ushort C2S_MERGE_EQUIP = 27;				// [i16 equip_index][u32 equip_id][i16 material_index][u32 material_id][u8 slot: the material's pack]			// [u16 count]([i16 index][u32 tid]) x count: equipment bag slots
 	public const ushort C2S_GEM_INLAY = 77;					// [u8 equip_location][i16 equip_index][i16 gem_index: normal bag slot][u8 slot]
@@ -78,6 +81,7 @@ public class ServerItem
 	public const ushort S2C_REMOVE_GEM_REUSLT = 369;		// [i32 index][i32 result][i32 slot][i32 packSlot]
 	public const ushort S2C_COMPOSE_GEM_RESULT = 370;
 	public const ushort S2C_REFINE_RESULT = 371;			// [i32 result: GS_ERROR]		// [i32 result: GS_ERROR]
+	public const ushort S2C_CASTING_EQUIP_RE = 463;			// [i32 inventoryIndex][i32 slot][bool recastRe: true a recast waits, false settled]
 	public const ushort S2C_ME_RESULT = 464;				// [i32 result: GS_ERROR][i32 main_equip_index][i32 assist_equip_index]
 	public const ushort S2C_IVTR_DATA = 465;				// [u8 where][i32 size] per slot [u32 tid] and, not 0, [u32 expire][i32 count][u32 bind][i32 n][n bytes detail]
 
@@ -171,6 +175,12 @@ public class ServerItem
 			case C2S_UPGRADE_EQUIP:
 				result = UpgradeEquip(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_int());
 				resultFirst = true;
+				break;
+			case C2S_CASTING_EQUIP:
+				result = CastEquip(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_int(), false, false);
+				break;
+			case C2S_CONFIRM_CASTING_EQUIP:
+				result = CastEquip(role, data.unmarshal_byte(), data.unmarshal_short(), data.unmarshal_int(), true, data.unmarshal_boolean());
 				break;
 			case C2S_MERGE_EQUIP:
 				result = MergeEquip(role, data.unmarshal_short(), data.unmarshal_uint(), data.unmarshal_short(), data.unmarshal_uint(), data.unmarshal_byte());
@@ -313,6 +323,55 @@ public class ServerItem
 		os.marshal(where);
 		os.marshal(index);
 		os.marshal(item != null ? item.UpgradeLevel : 0);
+		return os;
+	}
+
+	/// <summary>
+	/// Recast: all attribute lines of a piece rolled again for the materials and money of its
+	/// CASTING_EQUIP_CONFIG; the new lines wait until the confirm keeps (save) or drops them. A piece
+	/// without a recast, too few materials or money, or no recast waiting: no answer, the state as it was.
+	/// </summary>
+	private static OctetsStreamLE CastEquip(ServerRole role, int where, int index, int tid, bool confirm, bool save)
+	{
+		ServerIvtrItem item = Find(role, where, index, (uint)tid);
+		EQUIPMENT_ESSENCE essence = item != null ? Essence(item.Tid) as EQUIPMENT_ESSENCE : null;
+		CASTING_EQUIP_CONFIG config = essence != null ? Record(essence.casting_tmpl_id, ID_SPACE.ID_SPACE_CONFIG) as CASTING_EQUIP_CONFIG : null;
+		if (config == null || (confirm && item.RecastAddons == null))
+		{
+			return null;
+		}
+		if (confirm)
+		{
+			item.Addons = save ? item.RecastAddons : item.Addons;
+			item.RecastAddons = null;
+			role.PacksChanged |= 1 << where;
+		}
+		else
+		{
+			bool enough = role.Money >= config.needMoney;
+			for (int i = 0; i < config.materials.Length; i++)
+			{
+				enough &= role.CountItem((int)config.materials[i].itemId) >= config.materials[i].itemNum;
+			}
+			for (int i = 0; enough && i < config.materials.Length; i++)
+			{
+				role.TakeItem((int)config.materials[i].itemId, (int)config.materials[i].itemNum);
+			}
+			if (!enough)
+			{
+				return null;
+			}
+			role.Money -= config.needMoney;
+			item.RecastAddons = new List<uint>();
+			for (int i = 0; i < item.Addons.Count; i++)
+			{
+				item.RecastAddons.Add(RollAddon(essence));
+			}
+		}
+		OctetsStreamLE os = Command(S2C_CASTING_EQUIP_RE);
+		os.marshal(where);
+		os.marshal(index);
+		os.marshal(!confirm);
 		return os;
 	}
 

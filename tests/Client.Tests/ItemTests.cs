@@ -297,6 +297,46 @@ public class ItemTests : ClientTest
         Assert.Equal(1, role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0].ReinforceLevel);
     }
 
+    [Fact]
+    public void RecastRollsAllLinesAgainAndTheConfirmKeepsOrDropsThem()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        WearSwordAndHelmet();
+        ServerIvtrItem sword = role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][0];
+        ServerIvtrItem helmet = role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT][1];
+        uint helmetLine = helmet.Addons[0];
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipMain/_gridViewTab/_uiGridBase/2");
+        WaitFor("DlgEquipRecast/_costLabel  label \"1500\"");
+
+        Do("click DlgEquipRecast/_recastBtn");
+        WaitFor("[DlgEquipRecastConfirm]");
+        uint swordLine = sword.RecastAddons[0];
+        Do("click DlgEquipRecastConfirm/_saveBtn");
+        RunUntil(delegate() { return sword.RecastAddons == null; });
+        Assert.Equal(swordLine, sword.Addons[0]);
+
+        Do("click DlgEquipRecast/_equipGridView/_uiGrid/1");
+        Do("click DlgEquipRecast/_recastBtn");
+        WaitFor("[DlgEquipRecastConfirm]");
+        Do("click DlgEquipRecastConfirm/_cancelBtn");
+        RunUntil(delegate() { return helmet.RecastAddons == null; });
+        Assert.Equal(helmetLine, helmet.Addons[0]);
+        Assert.Equal(47000, role.Money);
+        Assert.Equal(3, role.CountItem(30011));
+
+        // no recast waits: the confirm leaves the helmet as it is
+        UEGSC2SConfirmCastingEquip confirm = new UEGSC2SConfirmCastingEquip();
+        confirm.inventory_type = (byte)IVTR_TYPE.IVTR_EQUIPMENT;
+        confirm.equip_index = 1;
+        confirm.equip_id = 30002;
+        confirm.isSave = true;
+        UEGlobal.GetSession().SendGameData(confirm);
+        RunFrames(10);
+        Assert.Equal(helmetLine, helmet.Addons[0]);
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
