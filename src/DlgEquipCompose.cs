@@ -53,6 +53,8 @@ public class DlgEquipCompose : DlgPanel
             mEquips = new List<EQUIPMENT_ESSENCE>();
         }
         mSelected = null;
+        // a simple grid fills its cells when it is inited
+        _equipGridView.Init(OnCreateEquipCell, OnSelectEquipCell);
         _equipGridView.UpdateView(mEquips.Count > 0 ? 0 : -1);
         Refresh();
     }
@@ -102,7 +104,7 @@ public class DlgEquipCompose : DlgPanel
         if (_costLabel != null)
             _costLabel.text = mSelected != null ? mSelected.money_compose.ToString() : string.Empty;
         _composeBtn.SetEnable(mSelected != null && (mainEnough || altEnough) && moneyEnough, true);
-        _materialGridView.UpdateView(-1);
+        _materialGridView.Init(OnCreateMaterialCell);
     }
 
     private void OnComposeClick()

@@ -64,6 +64,7 @@ public class ServerItem
 	public const ushort C2S_UPGRADE_EQUIP = 158;			// [u8 inventory_type][i16 equip_index][i32 equip_id]
 	public const ushort C2S_CASTING_EQUIP = 161;			// [u8 inventory_type][i16 equip_index][i32 equip_id]
 	public const ushort C2S_CONFIRM_CASTING_EQUIP = 162;	// [u8 inventory_type][i16 equip_index][i32 equip_id][bool isSave]
+	public const ushort C2S_COMPOSE_EQUIP = 24;				// [u32 equip_tid][u8 item_count][u32 item] x item_count: the materials spent
 	public const ushort C2S_DECOMPOSE_EQUIP = 25;
 	public const ushort C2S_MERGE_EQUIP = 27;				// [i16 equip_index][u32 equip_id][i16 material_index][u32 material_id][u8 slot: the material's pack]			// [u16 count]([i16 index][u32 tid]) x count: equipment bag slots
 	public const ushort C2S_GEM_INLAY = 77;					// [u8 equip_location][i16 equip_index][i16 gem_index: normal bag slot][u8 slot]
@@ -76,6 +77,7 @@ public class ServerItem
 	public const ushort S2C_HOST_BIND_CASH = 359;			// [i32 amount]
 	public const ushort S2C_PLAYER_REINFORCE_RESULT = 461;	// [i32 op_result][i32 item_index]
 	public const ushort S2C_UPGRADE_EQUIP_RE = 462;			// [i32 inventoryIndex][i32 slot][i32 level]
+	public const ushort S2C_EQUIP_COMPOSE = 147;			// [i16 result][u32 equip_tid]
 	public const ushort S2C_EQUIP_DECOMPOSE = 148;			// [i16 result], when 0 [i16 count]([u32 tid][u32 count]) x count
 	public const ushort S2C_INLAY_GEM_RESULT = 368;			// [i32 index][i32 result][i32 gem_Index][i32 slot]
 	public const ushort S2C_REMOVE_GEM_REUSLT = 369;		// [i32 index][i32 result][i32 slot][i32 packSlot]
@@ -184,6 +186,9 @@ public class ServerItem
 				break;
 			case C2S_MERGE_EQUIP:
 				result = MergeEquip(role, data.unmarshal_short(), data.unmarshal_uint(), data.unmarshal_short(), data.unmarshal_uint(), data.unmarshal_byte());
+				break;
+			case C2S_COMPOSE_EQUIP:
+				result = ComposeEquip(role, data);
 				break;
 			case C2S_DECOMPOSE_EQUIP:
 				result = DecomposeEquip(role, data);
@@ -437,6 +442,49 @@ public class ServerItem
 		item.Addons[line] = RollAddon(essence);
 		role.PacksChanged |= 1 << where;
 		return GNET.GS_ERROR.ERR_SUCCESS;
+	}
+
+	/// <summary>
+	/// Makes a piece from its EQUIPMENT_COMPOSE_CONFIG: each required item, or its alternative
+	/// where the client spends that, and its money_compose; anything short refuses it (result 1).
+	/// </summary>
+	private static OctetsStreamLE ComposeEquip(ServerRole role, OctetsStreamLE data)
+	{
+		uint tid = data.unmarshal_uint();
+		List<uint> spent = new List<uint>();
+		for (int i = data.unmarshal_byte(); i > 0; i--)
+		{
+			spent.Add(data.unmarshal_uint());
+		}
+		EQUIPMENT_ESSENCE essence = Essence(tid) as EQUIPMENT_ESSENCE;
+		EQUIPMENT_COMPOSE_CONFIG config = essence != null ? Record(essence.compose_conf_id, ID_SPACE.ID_SPACE_CONFIG) as EQUIPMENT_COMPOSE_CONFIG : null;
+		List<int[]> costs = new List<int[]>();
+		bool enough = config != null && role.Money >= essence.money_compose;
+		for (int i = 0; enough && i < config.require_items.Length; i++)
+		{
+			EQUIPMENT_COMPOSE_CONFIG.REQUIRE_ITEM req = config.require_items[i];
+			bool alternative = req.alternative_item_id > 0 && spent.Contains((uint)req.alternative_item_id) && !spent.Contains((uint)req.item_id);
+			int item = alternative ? req.alternative_item_id : req.item_id;
+			int count = alternative ? req.alternative_item_count : req.item_count;
+			enough = item <= 0 || count <= 0 || role.CountItem(item) >= count;
+			costs.Add(new int[] { item, count });
+		}
+		if (enough && role.AddItem((int)tid, 1))
+		{
+			for (int i = 0; i < costs.Count; i++)
+			{
+				role.TakeItem(costs[i][0], System.Math.Max(costs[i][1], 0));
+			}
+			role.Money -= essence.money_compose;
+		}
+		else
+		{
+			enough = false;
+		}
+		OctetsStreamLE os = Command(S2C_EQUIP_COMPOSE);
+		os.marshal((short)(enough ? 0 : 1));
+		os.marshal(tid);
+		return os;
 	}
 
 	/// <summary>

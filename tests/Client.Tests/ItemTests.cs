@@ -337,6 +337,37 @@ public class ItemTests : ClientTest
         Assert.Equal(helmetLine, helmet.Addons[0]);
     }
 
+    [Fact]
+    public void ComposeMakesAPieceOfTheLevelFromItsMaterialsAndMoney()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        Do("click DlgMain/BagBtn");
+        Do("click DlgEquip/_equipMainBtn");
+        Do("click DlgEquipMain/_gridViewTab/_uiGridBase/5");
+        WaitFor("DlgEquipCompose/_nameLabel  label \"Bronze Sword\"");
+
+        Do("click DlgEquipCompose/_composeBtn");
+        WaitFor("You got [Bronze Sword].");
+        Do("click DlgEquipCompose/_equipGridView/_uiGrid/1");
+        Do("click DlgEquipCompose/_composeBtn");
+        WaitFor("You got [Bronze Helmet].");
+        Assert.Equal(3, role.CountItem(30001));
+        Assert.Equal(2, role.CountItem(30002));
+        Assert.Equal(1, role.CountItem(30011));
+        Assert.Equal(48400, role.Money);
+
+        // one ore is left: the client holds the button back, the server refuses what is no piece
+        Do("click DlgEquipCompose/_equipGridView/_uiGrid/0");
+        WaitFor("DlgEquipCompose/_composeBtn  button (disabled)");
+        UEGSC2SComposeEquip compose = new UEGSC2SComposeEquip();
+        compose.equip_tid = 30041;
+        compose.items = new uint[0];
+        UEGlobal.GetSession().SendGameData(compose);
+        WaitFor("The compose failed.");
+        Assert.Equal(48400, role.Money);
+    }
+
     // from the bag, the new role wears its sword and helmet
     void WearSwordAndHelmet()
     {
