@@ -4,8 +4,9 @@ using GNET;
 using GNET.Rpcdata;
 
 /// <summary>
-/// Buying at the auction house: a page of the listings that pass the filters (UEAuctionMan's
-/// search), paging, and buying the chosen listing at its price (AuctionBid).
+/// Buying at the auction house: the item types to search by (DlgAuctionType), the name search
+/// and the sort settings, a page of the listings that pass the filters (UEAuctionMan's search),
+/// paging, and buying the chosen listing at its price (AuctionBid).
 /// </summary>
 public class DlgAuctionFilter : DlgPanel
 {
@@ -15,6 +16,9 @@ public class DlgAuctionFilter : DlgPanel
     public DlgButton BuyBtn;
     public DlgButton PrevBtn;
     public DlgButton NextBtn;
+    public DlgGridView TypeView;
+    public DlgButton SearchBtn;
+    public DlgButton SortBtn;
 
     private List<AuctionDetail> mDetails = new List<AuctionDetail>();
     private int mSelected = -1;
@@ -34,6 +38,47 @@ public class DlgAuctionFilter : DlgPanel
         {
             NextBtn.SetOnClickCallback(OnNextClick);
         }
+        if (SearchBtn != null)
+        {
+            SearchBtn.SetOnClickCallback(OnSearchClick);
+        }
+        if (SortBtn != null)
+        {
+            SortBtn.SetOnClickCallback(OnSortClick);
+        }
+        if (TypeView != null)
+        {
+            TypeView.Init(UIDataUtil.GetLstAuctionType().Count, OnCreateType, OnSelectType);
+            TypeView.UpdateView(-1);
+        }
+    }
+
+    void OnCreateType(DlgGridCell cell, int index)
+    {
+        DlgAuctionType type = cell.GetComponent<DlgAuctionType>();
+        if (type != null)
+        {
+            type.InitInfo(UIDataUtil.GetLstAuctionType()[index]);
+        }
+    }
+
+    void OnSelectType(DlgGridCell cell, int index)
+    {
+        DlgAuctionType type = cell.GetComponent<DlgAuctionType>();
+        if (type != null)
+        {
+            type.Select();
+        }
+    }
+
+    void OnSearchClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgAuctionSearch>(false);
+    }
+
+    void OnSortClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgAuctionSortSetting>(false);
     }
 
     public override void OnShow()

@@ -468,17 +468,18 @@ public class ServerEcon
 			&& (p.leaf_type == 0 || p.leaf_type == essence.item_prop.auction_type2);
 	}
 
-	// the order the search asks: by price or by quality, each way
+	// the order the search asks: by price or by quality, each way; the records give items no use
+	// level, so that order leaves them as listed
 	private static int Compare(AuctionDetail a, AuctionDetail b, AuctionListWithFilters p)
 	{
-		long diff;
-		byte way;
+		long diff = 0;
+		byte way = p.level_sort;
 		if (p.prior_type == (byte)UEAuctionMan.PRIOR_TYPE.QUALITY)
 		{
 			diff = ServerItem.Essence(a.info.item_id).item_prop.item_quality - ServerItem.Essence(b.info.item_id).item_prop.item_quality;
 			way = p.quality_sort;
 		}
-		else
+		else if (p.prior_type == (byte)UEAuctionMan.PRIOR_TYPE.PRICE)
 		{
 			diff = (long)a.info.price - b.info.price;
 			way = p.price_sort;

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Threading;
+using GNET;
 using UnityEngine;
 using Xunit;
 
@@ -183,5 +185,93 @@ public class EconTests : ClientTest
         WaitFor("The price is outside what this item may sell for");
         Assert.Equal(ore, role.CountItem(30011));
         Assert.Empty(role.AuctionListings);
+    }
+
+    // an auction sub-command as UEC2SCmd writes it, sent on another role's link
+    static void SendAuctionOP(GameServerTests.TestLink link, uint op, params uint[] fields)
+    {
+        MemoryStream ms = new MemoryStream();
+        BinaryWriter bw = new BinaryWriter(ms);
+        for (int i = 0; i < fields.Length; i++)
+        {
+            bw.Write(fields[i]);
+        }
+        UEGSC2SAuctionOP cmd = new UEGSC2SAuctionOP();
+        cmd.cmdID = op;
+        cmd.content = ms.ToArray();
+        cmd.len = (uint)cmd.content.Length;
+        LineData data = new LineData();
+        data.command_data = cmd.Marshal();
+        link.Send(data);
+    }
+
+    // the normal bag's slot that holds the template
+    static uint SlotOf(ServerRole role, uint tid)
+    {
+        ServerIvtrItem[] pack = role.Packs[(int)IVTR_TYPE.IVTR_NORMAL_PACK];
+        return (uint)Array.FindIndex(pack, delegate(ServerIvtrItem item) { return item != null && item.Tid == tid; });
+    }
+
+    [Fact]
+    public void AuctionBuyerFiltersSortsAndBuysAnotherRolesListingAndTheSellerGetsTheMoney()
+    {
+        // another role lists 2 ore at 10 each and 3 emeralds at 30 each
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "merchant", "pw");
+        SelectRole select = new SelectRole();
+        select.roleid = other.CreateRole("Merchant", 1, 2).roleinfo.id;
+        other.Send(select);
+        ServerRole seller = ServerRole("merchant");
+        RunUntil(() => seller.InstanceId != 0 && seller.Packs[(int)IVTR_TYPE.IVTR_NORMAL_PACK] != null);
+        SendAuctionOP(other, 1, 30011, (uint)IVTR_TYPE.IVTR_NORMAL_PACK, SlotOf(seller, 30011), 2, 10);
+        SendAuctionOP(other, 1, 30021, (uint)IVTR_TYPE.IVTR_NORMAL_PACK, SlotOf(seller, 30021), 3, 30);
+        RunUntil(() => seller.AuctionListings.Count == 2);
+        long sellerCash = seller.Cash;
+
+        EnterWorld("bidder", "Bidder");
+        ServerRole buyer = ServerRole("bidder");
+        long cash = buyer.Cash;
+        int gems = buyer.CountItem(30021);
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonAuction");
+        // all types, cheapest first
+        string screen = WaitFor("DlgAuctionFilter/ListView/_uiGridBase/1/itemCell/_nameLabel  label \"Emerald I\"");
+        Assert.Contains("DlgAuctionFilter/ListView/_uiGridBase/0/itemCell/_nameLabel  label \"Bronze Ore\"", screen);
+        // the gems only
+        Do("click DlgAuctionFilter/TypeView/_uiGridBase/3");
+        screen = WaitFor("DlgAuctionFilter/ListView/_uiGridBase/0/itemCell/_nameLabel  label \"Emerald I\"");
+        Assert.DoesNotContain("DlgAuctionFilter/ListView/_uiGridBase/1", screen);
+        // all again, dearest first
+        Do("click DlgAuctionFilter/TypeView/_uiGridBase/0");
+        WaitFor("DlgAuctionFilter/ListView/_uiGridBase/1");
+        Do("click DlgAuctionFilter/SortBtn");
+        WaitFor("[DlgAuctionSortSetting]");
+        Do("click DlgAuctionSortSetting/PriceH2LCheck");
+        Do("click DlgAuctionSortSetting/OkBtn");
+        screen = WaitFor("DlgAuctionFilter/ListView/_uiGridBase/1/itemCell/_nameLabel  label \"Bronze Ore\"");
+
+        // the emeralds at 90: the buyer's cash pays, the gems go to its bag
+        Do("click DlgAuctionFilter/ListView/_uiGridBase/0");
+        WaitFor("DlgAuctionFilter/PriceLabel  label \"90\"");
+        Do("click DlgAuctionFilter/BuyBtn");
+        WaitFor("Bought at auction");
+        RunUntil(() => buyer.CountItem(30021) == gems + 3);
+        Assert.Equal(cash - 90, buyer.Cash);
+        Assert.Single(seller.AuctionListings);
+        // the seller's 90 less the VIP 0 tax of 10% waits in a mail, then goes to its cash
+        Assert.Equal(81u, seller.AuctionMails[0].attach_money);
+        SendAuctionOP(other, 3, (uint)seller.AuctionMails[0].header.id);
+        RunUntil(() => seller.Cash == sellerCash + 81);
+
+        // the ore with too little cash on the server: refused, nothing moves
+        buyer.Cash = 5;
+        WaitFor("DlgAuctionFilter/ListView/_uiGridBase/0/itemCell/_nameLabel  label \"Bronze Ore\"");
+        Do("click DlgAuctionFilter/ListView/_uiGridBase/0");
+        Do("click DlgAuctionFilter/BuyBtn");
+        WaitFor("Not enough to pay for this");
+        Assert.Single(seller.AuctionListings);
+        Assert.Equal(5, buyer.Cash);
+        other.Close();
     }
 }
