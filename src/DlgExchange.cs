@@ -2,8 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The exchange shops: the shop list (the exchange rows of type 0), the chosen shop's goods with
-/// their daily limits, and the token the shop takes. Exchanging sends UEGSC2SPlayerExchange.
+/// The exchange shops: the shop list (the exchange rows of type 0), the chosen shop's goods (its
+/// exchange entries) with their daily limits, and the token the shop takes. Exchanging sends
+/// UEGSC2SPlayerExchange with the entry.
 /// </summary>
 public class DlgExchange : DlgPanel
 {
@@ -130,12 +131,15 @@ public class DlgExchange : DlgPanel
         UpdateLimitItem();
     }
 
+    // A store's goods are exchange entries (ITEM_EXCHANGE_CONFIG): each shows the item and count it gives.
     void OnCreateItem(DlgGridCell cell, int index)
     {
         DlgAwardCell award = cell as DlgAwardCell;
-        if (award != null && index < mItems.Count)
+        DATA_TYPE dt;
+        ITEM_EXCHANGE_CONFIG entry = index < mItems.Count ? UEGlobal.GetDataMan().GetData((uint)mItems[index], ID_SPACE.ID_SPACE_CONFIG, out dt) as ITEM_EXCHANGE_CONFIG : null;
+        if (award != null && entry != null)
         {
-            award.InitAward(AwardType.Item, 1, (uint)mItems[index]);
+            award.InitAward(AwardType.Item, entry.item_count, entry.item_id);
         }
     }
 

@@ -7,6 +7,7 @@ public class UEDailyExchangeLimitMan
     public bool Init()
     {
         limitItems = new System.Collections.Generic.Dictionary<uint, limititeminfo>();
+        TryGetSomeLimitItemInfoFromExchangeStore();
 
         return true;
     }

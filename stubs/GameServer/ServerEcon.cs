@@ -13,11 +13,13 @@ public class ServerEcon
 	public const ushort C2S_GET_MIDAS_INFO = 61;
 	public const ushort C2S_PLAYER_MIDAS = 62;
 	public const ushort C2S_FAST_SHOPPING = 71;				// [u32 itemId][i32 amount]
+	public const ushort C2S_PLAYER_EXCHANGE = 123;			// [i32 store_tid][i32 item_tid]: an exchange entry of the store
 
 	// server to client (src/gss2c.cs)
 	public const ushort S2C_FAST_SHOPPING_RE = 154;			// [i32 id][u32 count]
 	public const ushort S2C_MIDAS_INFO = 230;				// [i16 times_today]
 	public const ushort S2C_MIDAS_GET_MONEY = 231;			// [i32 use_cash][i32 use_bindcash][i64 get_money][i16 times_today]
+	public const ushort S2C_EXCHANGE_LIMIT_ITEM_INFO = 284;	// [i32 n]([i32 id][i32 count][i32 limit]) x n
 
 	// UEC2SCmd's auction sub-commands, and the mail senders of UEPrtclAuction
 	private const uint AUCTION_OP_OPEN = 1;
@@ -53,11 +55,22 @@ public class ServerEcon
 			case C2S_PLAYER_MIDAS:
 				OnPlayerMidas(server, link);
 				return true;
+			case C2S_PLAYER_EXCHANGE:
+				OnPlayerExchange(server, link, (uint)data.unmarshal_int(), (uint)data.unmarshal_int());
+				return true;
 			case C2S_FAST_SHOPPING:
 				OnFastShopping(server, link, (int)data.unmarshal_uint(), data.unmarshal_int());
 				return true;
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// On entering: today's exchanges of the limited entries.
+	/// </summary>
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		server.SendGameData(link, ExchangeLimits(link.Role));
 	}
 
 	/// <summary>
@@ -143,6 +156,85 @@ public class ServerEcon
 	{
 		VIP_CONFIG config = Record<VIP_CONFIG>(VIP_CONFIG_TID);
 		return config != null && role.VipLevel < config.level_conf.Length ? config.level_conf[role.VipLevel] : null;
+	}
+
+	// the role's exchanges of each limited entry today; a new day starts with none
+	private static Dictionary<uint, int> ExchangesToday(ServerRole role)
+	{
+		if (role.ExchangeDay != System.DateTime.UtcNow.Date)
+		{
+			role.ExchangeDay = System.DateTime.UtcNow.Date;
+			role.ExchangeCounts.Clear();
+		}
+		return role.ExchangeCounts;
+	}
+
+	// UEGSS2CExchangeLimitItemInfo: each limited entry exchanged today, with its limit
+	private static OctetsStreamLE ExchangeLimits(ServerRole role)
+	{
+		Dictionary<uint, int> counts = ExchangesToday(role);
+		OctetsStreamLE os = Command(S2C_EXCHANGE_LIMIT_ITEM_INFO);
+		os.marshal(counts.Count);
+		foreach (KeyValuePair<uint, int> pair in counts)
+		{
+			os.marshal((int)pair.Key);
+			os.marshal(pair.Value);
+			os.marshal(role.ExchangeLimits[pair.Key]);
+		}
+		return os;
+	}
+
+	/// <summary>
+	/// An entry of the store is exchanged as its record says: the role's level in range, the cost
+	/// items, money and cash (bound cash first) taken, the item given, once more today for a store's
+	/// limited entry. A request the state does not allow leaves it as it was, unanswered.
+	/// </summary>
+	private static void OnPlayerExchange(GameServer server, ServerLink link, uint storeTid, uint entryTid)
+	{
+		ServerRole role = link.Role;
+		EXCHANGE_STORE_CONFIG store = Record<EXCHANGE_STORE_CONFIG>(storeTid);
+		ITEM_EXCHANGE_CONFIG entry = Record<ITEM_EXCHANGE_CONFIG>(entryTid);
+		if (store == null || entry == null || System.Array.FindIndex(store.store_items, delegate(EXCHANGE_STORE_CONFIG.StroeItem i) { return i.item_id == entryTid; }) < 0
+			|| (entry.require_player_level_min > 0 && role.Level < entry.require_player_level_min)
+			|| (entry.require_player_level_max > 0 && role.Level > entry.require_player_level_max))
+		{
+			return;
+		}
+		DAILY_EXCHANGE_LIMIT_ITEM_CONFIG limit = Record<DAILY_EXCHANGE_LIMIT_ITEM_CONFIG>((uint)store.daily_limit_item_tid);
+		bool limited = limit != null && limit.item_tid == entryTid;
+		int today;
+		ExchangesToday(role).TryGetValue(entryTid, out today);
+		if ((limited && today >= limit.limit_times) || role.Money < entry.cost_money || role.BindCash + role.Cash < entry.cost_cash)
+		{
+			return;
+		}
+		for (int i = 0; i < entry.cost_items.Length; i++)
+		{
+			if (entry.cost_items[i].id != 0 && role.CountItem((int)entry.cost_items[i].id) < entry.cost_items[i].count)
+			{
+				return;
+			}
+		}
+		if (!role.AddItem((int)entry.item_id, entry.item_count))
+		{
+			return;
+		}
+		for (int i = 0; i < entry.cost_items.Length; i++)
+		{
+			if (entry.cost_items[i].id != 0)
+			{
+				role.TakeItem((int)entry.cost_items[i].id, entry.cost_items[i].count);
+			}
+		}
+		role.Money -= entry.cost_money;
+		PayCash(role, entry.cost_cash);
+		ServerItem.SendChanged(server, link);
+		if (limited)
+		{
+			role.ExchangeCounts[entryTid] = today + 1;
+			role.ExchangeLimits[entryTid] = limit.limit_times;
+			server.SendGameData(link, ExchangeLimits(role));
+		}
 	}
 
 	// the golden touches of today; a new day starts at none

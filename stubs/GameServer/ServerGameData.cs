@@ -193,6 +193,7 @@ public class ServerGameData
 	private static void EnterParts(GameServer server, ServerLink link)
 	{
 		ServerItem.EnterWorld(server, link);
+		ServerEcon.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -42,6 +42,9 @@ public class ServerRole
 	public System.Collections.Generic.List<AuctionDetail> AuctionListings = new System.Collections.Generic.List<AuctionDetail>();
 	public System.Collections.Generic.List<Mail> AuctionMails = new System.Collections.Generic.List<Mail>();	// sold (money) and returned (item)
 	public int AuctionBarUnlocked;		// sale slots unlocked beyond the first UEAuctionMan.DEFAULT_BAR_COUNT
+	public System.Collections.Generic.Dictionary<uint, int> ExchangeCounts = new System.Collections.Generic.Dictionary<uint, int>();	// limited exchange entry -> times on ExchangeDay
+	public System.Collections.Generic.Dictionary<uint, int> ExchangeLimits = new System.Collections.Generic.Dictionary<uint, int>();	// its times a day
+	public System.DateTime ExchangeDay;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

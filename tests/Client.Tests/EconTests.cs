@@ -274,4 +274,39 @@ public class EconTests : ClientTest
         Assert.Equal(5, buyer.Cash);
         other.Close();
     }
+
+    [Fact]
+    public void ExchangeStoresTakeTheEntrysCostsWithinTheDailyLimit()
+    {
+        EnterWorld("trader", "Trader");
+        ServerRole role = ServerRole("trader");
+        long diamonds = role.Cash + role.BindCash;
+        int ore = role.CountItem(30011);
+        int emeralds = role.CountItem(30021);
+
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonExchange");
+        WaitFor("DlgExchange/TypeInfo/NameLabel  label \"Diamond Store\"");
+        // a reinforce stone for 15 diamonds, twice a day
+        Do("click DlgExchange/ItemView/_uiGridBase/0");
+        WaitFor("DlgExchange/LimitLabel  label \"2/2\"");
+        Do("click DlgExchange/ExchangeBtn");
+        WaitFor("DlgExchange/LimitLabel  label \"1/2\"");
+        Do("click DlgExchange/ExchangeBtn");
+        WaitFor("DlgExchange/LimitLabel  label \"0/2\"");
+        // the third is past the day's limit: refused
+        Do("click DlgExchange/ExchangeBtn");
+        RunFrames(10);
+        Assert.Equal(2, role.CountItem(3001));
+        Assert.Equal(diamonds - 30, role.Cash + role.BindCash);
+
+        // the ore store: an emerald for 2 ore, its token the ore the bag holds
+        Do("click DlgExchange/ShopView/_uiGridBase/1");
+        WaitFor("DlgExchange/TypeInfo/MoneyLabel  label \"" + ore + "\"");
+        Do("click DlgExchange/ItemView/_uiGridBase/0");
+        Do("click DlgExchange/ExchangeBtn");
+        RunUntil(() => role.CountItem(30021) == emeralds + 1);
+        Assert.Equal(ore - 2, role.CountItem(30011));
+    }
 }
