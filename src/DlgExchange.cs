@@ -131,12 +131,20 @@ public class DlgExchange : DlgPanel
         UpdateLimitItem();
     }
 
-    // A store's goods are exchange entries (ITEM_EXCHANGE_CONFIG): each shows the item and count it gives.
     void OnCreateItem(DlgGridCell cell, int index)
+    {
+        if (index < mItems.Count)
+        {
+            InitEntryCell(cell, (uint)mItems[index]);
+        }
+    }
+
+    // A store's goods are exchange entries (ITEM_EXCHANGE_CONFIG): each shows the item and count it gives.
+    public static void InitEntryCell(DlgGridCell cell, uint entryTid)
     {
         DlgAwardCell award = cell as DlgAwardCell;
         DATA_TYPE dt;
-        ITEM_EXCHANGE_CONFIG entry = index < mItems.Count ? UEGlobal.GetDataMan().GetData((uint)mItems[index], ID_SPACE.ID_SPACE_CONFIG, out dt) as ITEM_EXCHANGE_CONFIG : null;
+        ITEM_EXCHANGE_CONFIG entry = UEGlobal.GetDataMan().GetData(entryTid, ID_SPACE.ID_SPACE_CONFIG, out dt) as ITEM_EXCHANGE_CONFIG;
         if (award != null && entry != null)
         {
             award.InitAward(AwardType.Item, entry.item_count, entry.item_id);

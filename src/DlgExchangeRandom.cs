@@ -87,10 +87,9 @@ public class DlgExchangeRandom : DlgPanel
 
     void OnCreateItem(DlgGridCell cell, int index)
     {
-        DlgAwardCell award = cell as DlgAwardCell;
-        if (award != null && mItems != null && index < mItems.Length)
+        if (mItems != null && index < mItems.Length)
         {
-            award.InitAward(AwardType.Item, 1, mItems[index]);
+            DlgExchange.InitEntryCell(cell, mItems[index]);
         }
     }
 

@@ -13,10 +13,12 @@ public class ServerEcon
 	public const ushort C2S_GET_MIDAS_INFO = 61;
 	public const ushort C2S_PLAYER_MIDAS = 62;
 	public const ushort C2S_FAST_SHOPPING = 71;				// [u32 itemId][i32 amount]
+	public const ushort C2S_REFRESH_RANDOM_STORE = 88;		// [i32 store_id]
 	public const ushort C2S_PLAYER_EXCHANGE = 123;			// [i32 store_tid][i32 item_tid]: an exchange entry of the store
 
 	// server to client (src/gss2c.cs)
 	public const ushort S2C_FAST_SHOPPING_RE = 154;			// [i32 id][u32 count]
+	public const ushort S2C_RANDOM_STORE_DATA = 188;		// [u8 isTimeUpRefresh][u32 n]([u32 store_id][u32 m]([u32 entry]) x m) x n
 	public const ushort S2C_MIDAS_INFO = 230;				// [i16 times_today]
 	public const ushort S2C_MIDAS_GET_MONEY = 231;			// [i32 use_cash][i32 use_bindcash][i64 get_money][i16 times_today]
 	public const ushort S2C_EXCHANGE_LIMIT_ITEM_INFO = 284;	// [i32 n]([i32 id][i32 count][i32 limit]) x n
@@ -36,6 +38,7 @@ public class ServerEcon
 	private const uint MIDAS_CONFIG_TID = 2343;
 
 	private static DataMan sData;
+	private static List<uint> sRandomStores;
 	private static System.Random sRandom = new System.Random();
 	// the roles with listings or auction mails, on each server: the auction house across accounts
 	private static Dictionary<GameServer, List<ServerRole>> sSellers = new Dictionary<GameServer, List<ServerRole>>();
@@ -55,6 +58,9 @@ public class ServerEcon
 			case C2S_PLAYER_MIDAS:
 				OnPlayerMidas(server, link);
 				return true;
+			case C2S_REFRESH_RANDOM_STORE:
+				OnRefreshRandomStore(server, link, (uint)data.unmarshal_int());
+				return true;
 			case C2S_PLAYER_EXCHANGE:
 				OnPlayerExchange(server, link, (uint)data.unmarshal_int(), (uint)data.unmarshal_int());
 				return true;
@@ -71,6 +77,7 @@ public class ServerEcon
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		server.SendGameData(link, ExchangeLimits(link.Role));
+		server.SendGameData(link, RandomStoreData(link.Role, RollDueRandomStores(link.Role)));
 	}
 
 	/// <summary>
@@ -194,7 +201,16 @@ public class ServerEcon
 		ServerRole role = link.Role;
 		EXCHANGE_STORE_CONFIG store = Record<EXCHANGE_STORE_CONFIG>(storeTid);
 		ITEM_EXCHANGE_CONFIG entry = Record<ITEM_EXCHANGE_CONFIG>(entryTid);
-		if (store == null || entry == null || System.Array.FindIndex(store.store_items, delegate(EXCHANGE_STORE_CONFIG.StroeItem i) { return i.item_id == entryTid; }) < 0
+		bool dueRoll = store != null && store.is_random_store != 0 && RollDueRandomStores(role);
+		List<uint> rolled;
+		bool offered = store != null && (store.is_random_store != 0
+			? role.RandomStores.TryGetValue(storeTid, out rolled) && rolled.Contains(entryTid)
+			: System.Array.FindIndex(store.store_items, delegate(EXCHANGE_STORE_CONFIG.StroeItem i) { return i.item_id == entryTid; }) >= 0);
+		if (dueRoll)
+		{
+			server.SendGameData(link, RandomStoreData(role, true));
+		}
+		if (!offered || entry == null
 			|| (entry.require_player_level_min > 0 && role.Level < entry.require_player_level_min)
 			|| (entry.require_player_level_max > 0 && role.Level > entry.require_player_level_max))
 		{
@@ -229,12 +245,131 @@ public class ServerEcon
 		role.Money -= entry.cost_money;
 		PayCash(role, entry.cost_cash);
 		ServerItem.SendChanged(server, link);
+		if (store.is_random_store != 0)
+		{
+			// a random store's goods are sold once
+			role.RandomStores[storeTid].Remove(entryTid);
+			server.SendGameData(link, RandomStoreData(role, false));
+		}
 		if (limited)
 		{
 			role.ExchangeCounts[entryTid] = today + 1;
 			role.ExchangeLimits[entryTid] = limit.limit_times;
 			server.SendGameData(link, ExchangeLimits(role));
 		}
+	}
+
+	// the random stores: the exchange rows of type 1 in the client's UI data
+	private static List<uint> RandomStores()
+	{
+		if (sRandomStores == null)
+		{
+			List<uint> stores = new List<uint>();
+			List<UIDataExchange> rows = new UIDataMan().GetDataList<UIDataExchange>(UIDataType.Exchange);
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (rows[i].type == 1)
+				{
+					stores.Add((uint)rows[i].shop_tid);
+				}
+			}
+			sRandomStores = stores;
+		}
+		return sRandomStores;
+	}
+
+	// the day's refresh slot: one every random_store_refresh_interval seconds from midnight (UTC), one a day without
+	private static long RandomStoreSlot()
+	{
+		SPECIAL_ID_CONFIG config = Record<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_TID);
+		long seconds = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		int interval = config != null && config.random_store_refresh_interval > 0 ? config.random_store_refresh_interval : 24 * 3600;
+		return seconds / (24 * 3600) * (24 * 3600 / interval) + seconds % (24 * 3600) / interval;
+	}
+
+	// random_item_count of the store's entries, drawn by weight without repeats
+	private static void RollRandomStore(ServerRole role, uint storeTid)
+	{
+		EXCHANGE_STORE_CONFIG store = Record<EXCHANGE_STORE_CONFIG>(storeTid);
+		List<EXCHANGE_STORE_CONFIG.StroeItem> pool = new List<EXCHANGE_STORE_CONFIG.StroeItem>();
+		for (int i = 0; store != null && i < store.store_items.Length; i++)
+		{
+			if (store.store_items[i].item_id != 0 && store.store_items[i].item_weight > 0)
+			{
+				pool.Add(store.store_items[i]);
+			}
+		}
+		List<uint> rolled = new List<uint>();
+		while (store != null && rolled.Count < store.random_item_count && pool.Count > 0)
+		{
+			int total = 0;
+			for (int i = 0; i < pool.Count; i++)
+			{
+				total += pool[i].item_weight;
+			}
+			int roll = sRandom.Next(total);
+			int pick = 0;
+			while (roll >= pool[pick].item_weight)
+			{
+				roll -= pool[pick].item_weight;
+				pick++;
+			}
+			rolled.Add((uint)pool[pick].item_id);
+			pool.RemoveAt(pick);
+		}
+		role.RandomStores[storeTid] = rolled;
+	}
+
+	// a refresh time passed since the last roll: each random store is rolled anew; whether it was
+	private static bool RollDueRandomStores(ServerRole role)
+	{
+		long slot = RandomStoreSlot();
+		if (role.RandomStoreSlot == slot)
+		{
+			return false;
+		}
+		role.RandomStoreSlot = slot;
+		List<uint> stores = RandomStores();
+		for (int i = 0; i < stores.Count; i++)
+		{
+			RollRandomStore(role, stores[i]);
+		}
+		return true;
+	}
+
+	private static OctetsStreamLE RandomStoreData(ServerRole role, bool timeUp)
+	{
+		OctetsStreamLE os = Command(S2C_RANDOM_STORE_DATA);
+		os.marshal((byte)(timeUp ? 1 : 0));
+		os.marshal((uint)role.RandomStores.Count);
+		foreach (KeyValuePair<uint, List<uint>> store in role.RandomStores)
+		{
+			os.marshal(store.Key);
+			os.marshal((uint)store.Value.Count);
+			for (int i = 0; i < store.Value.Count; i++)
+			{
+				os.marshal(store.Value[i]);
+			}
+		}
+		return os;
+	}
+
+	/// <summary>
+	/// A paid refresh rolls the random store anew for its reset price in cash, bound cash first;
+	/// too little cash or no such random store leaves it as it was.
+	/// </summary>
+	private static void OnRefreshRandomStore(GameServer server, ServerLink link, uint storeTid)
+	{
+		ServerRole role = link.Role;
+		EXCHANGE_STORE_CONFIG store = Record<EXCHANGE_STORE_CONFIG>(storeTid);
+		if (store == null || store.is_random_store == 0 || role.BindCash + role.Cash < store.mannual_reset_privce)
+		{
+			return;
+		}
+		PayCash(role, store.mannual_reset_privce);
+		RollRandomStore(role, storeTid);
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, RandomStoreData(role, false));
 	}
 
 	// the golden touches of today; a new day starts at none

@@ -309,4 +309,45 @@ public class EconTests : ClientTest
         RunUntil(() => role.CountItem(30021) == emeralds + 1);
         Assert.Equal(ore - 2, role.CountItem(30011));
     }
+
+    [Fact]
+    public void RandomShopRollsTwoGoodsRefreshesForDiamondsAndSellsEachOnce()
+    {
+        EnterWorld("lucky", "Lucky");
+        ServerRole role = ServerRole("lucky");
+        long diamonds = role.Cash + role.BindCash;
+
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonExchange");
+        WaitFor("[DlgExchangeMain]");
+        Do("click DlgExchangeMain/_gridViewTab/_uiGridBase/1");
+        // two of the lucky store's three entries, rolled on entering
+        WaitFor("DlgExchangeRandom/ItemView/_uiGridBase/1");
+        Assert.Equal(2, role.RandomStores[36003].Count);
+
+        // a refresh for 20 diamonds rolls two again
+        Do("click DlgExchangeRandom/RefreshBtn");
+        WaitFor("DlgExchangeRandom/TypeInfo/MoneyLabel  label \"" + (diamonds - 20) + "\"");
+        Assert.Equal(2, role.RandomStores[36003].Count);
+
+        // the first goods bought: given as its entry says, and gone from the shop
+        DATA_TYPE dt;
+        ITEM_EXCHANGE_CONFIG entry = UEGlobal.GetDataMan().GetData(role.RandomStores[36003][0], ID_SPACE.ID_SPACE_CONFIG, out dt) as ITEM_EXCHANGE_CONFIG;
+        int had = role.CountItem((int)entry.item_id);
+        Do("click DlgExchangeRandom/ItemView/_uiGridBase/0");
+        Do("click DlgExchangeRandom/ExchangeBtn");
+        RunUntil(() => role.CountItem((int)entry.item_id) == had + entry.item_count);
+        WaitFor("DlgExchangeRandom/ItemView/_uiGridBase/0");
+        Assert.Single(role.RandomStores[36003]);
+        Assert.DoesNotContain("DlgExchangeRandom/ItemView/_uiGridBase/1", Screen());
+
+        // no diamonds left: the refresh is refused and the goods stay
+        role.Cash = 0;
+        role.BindCash = 0;
+        uint left = role.RandomStores[36003][0];
+        Do("click DlgExchangeRandom/RefreshBtn");
+        RunFrames(10);
+        Assert.Equal(new uint[] { left }, role.RandomStores[36003]);
+    }
 }
