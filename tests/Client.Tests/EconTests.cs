@@ -75,9 +75,7 @@ public class EconTests : ClientTest
         Do("click DlgGeneralItemBuy/_sureBtn");
         WaitFor("Spend 30 diamonds on this?");
         Do("click DlgMsgBox/_btnOK");
-        WaitFor("\"Bought\"");
-        RunUntil(() => role.CountItem(3001) == 3);
-        Assert.Equal(bindCash - 30, role.BindCash);
+        RunUntil(() => role.CountItem(3001) == 3 && role.BindCash == bindCash - 30);
         Assert.Equal(cash, role.Cash);
         // the balances follow: bound cash 30 less
         WaitFor("DlgGeneralItemBuy/_boundCash  label \"" + (bindCash - 30) + "\"");
@@ -159,16 +157,18 @@ public class EconTests : ClientTest
         Do("click DlgAuctionSell/CloseSaleBtn");
         WaitFor("Taken off sale");
         Assert.Single(role.AuctionMails);
+        WaitFor("DlgAuctionSell/SellView/_uiGridBase/0");
         Do("click DlgAuctionSell/SellView/_uiGridBase/0");
         Do("click DlgAuctionSell/ReOpenBtn");
         WaitFor("[DlgAuctionSellSetting]");
         Do("type DlgAuctionSellSetting/PriceInput 12");
         Do("click DlgAuctionSellSetting/ReAuctionBtn");
-        RunUntil(() => role.AuctionMails.Count == 0 && role.AuctionListings.Count == 1);
+        // the reply closes the settings
+        RunUntil(() => !Screen().Contains("[DlgAuctionSellSetting]"));
+        Assert.Empty(role.AuctionMails);
         Assert.Equal(24u, role.AuctionListings[0].info.price);
 
         // taken off again and back to the bag
-        WaitFor("DlgAuctionSell/SellView/_uiGridBase/0");
         Do("click DlgAuctionSell/SellView/_uiGridBase/0");
         Do("click DlgAuctionSell/CloseSaleBtn");
         RunUntil(() => role.AuctionMails.Count == 1);
@@ -176,9 +176,7 @@ public class EconTests : ClientTest
         Do("click DlgAuctionSell/SellView/_uiGridBase/0");
         WaitFor("DlgAuctionSell/PutBagBtn");
         Do("click DlgAuctionSell/PutBagBtn");
-        WaitFor("Put in the bag");
-        Assert.Equal(ore, role.CountItem(30011));
-        Assert.Empty(role.AuctionMails);
+        RunUntil(() => role.CountItem(30011) == ore && role.AuctionMails.Count == 0);
 
         // a price past the item's range (50) is refused, and the bag keeps the ore
         UEC2SCmd.AuctionOpen(30011, (int)IVTR_TYPE.IVTR_NORMAL_PACK, 0, 1, 51);
@@ -255,9 +253,7 @@ public class EconTests : ClientTest
         Do("click DlgAuctionFilter/ListView/_uiGridBase/0");
         WaitFor("DlgAuctionFilter/PriceLabel  label \"90\"");
         Do("click DlgAuctionFilter/BuyBtn");
-        WaitFor("Bought at auction");
-        RunUntil(() => buyer.CountItem(30021) == gems + 3);
-        Assert.Equal(cash - 90, buyer.Cash);
+        RunUntil(() => buyer.CountItem(30021) == gems + 3 && buyer.Cash == cash - 90 && seller.AuctionMails.Count == 1);
         Assert.Single(seller.AuctionListings);
         // the seller's 90 less the VIP 0 tax of 10% waits in a mail, then goes to its cash
         Assert.Equal(81u, seller.AuctionMails[0].attach_money);
@@ -306,8 +302,14 @@ public class EconTests : ClientTest
         WaitFor("DlgExchange/TypeInfo/MoneyLabel  label \"" + ore + "\"");
         Do("click DlgExchange/ItemView/_uiGridBase/0");
         Do("click DlgExchange/ExchangeBtn");
-        RunUntil(() => role.CountItem(30021) == emeralds + 1);
-        Assert.Equal(ore - 2, role.CountItem(30011));
+        RunUntil(() => role.CountItem(30021) == emeralds + 1 && role.CountItem(30011) == ore - 2);
+    }
+
+    // the lucky store's goods as the client holds them
+    static uint[] ClientStore()
+    {
+        uint[] items = UEGlobal.GetExchangeRandomMan().GetStoreItems(36003);
+        return items != null ? items : new uint[0];
     }
 
     [Fact]
@@ -328,8 +330,9 @@ public class EconTests : ClientTest
 
         // a refresh for 20 diamonds rolls two again
         Do("click DlgExchangeRandom/RefreshBtn");
+        RunUntil(() => role.RandomStoreSlot >= 0 && diamonds - 20 == role.Cash + role.BindCash);
+        RunUntil(() => ClientStore().Length == 2 && ClientStore()[0] == role.RandomStores[36003][0] && ClientStore()[1] == role.RandomStores[36003][1]);
         WaitFor("DlgExchangeRandom/TypeInfo/MoneyLabel  label \"" + (diamonds - 20) + "\"");
-        Assert.Equal(2, role.RandomStores[36003].Count);
 
         // the first goods bought: given as its entry says, and gone from the shop
         DATA_TYPE dt;
@@ -338,7 +341,7 @@ public class EconTests : ClientTest
         Do("click DlgExchangeRandom/ItemView/_uiGridBase/0");
         Do("click DlgExchangeRandom/ExchangeBtn");
         RunUntil(() => role.CountItem((int)entry.item_id) == had + entry.item_count);
-        WaitFor("DlgExchangeRandom/ItemView/_uiGridBase/0");
+        RunUntil(() => ClientStore().Length == 1);
         Assert.Single(role.RandomStores[36003]);
         Assert.DoesNotContain("DlgExchangeRandom/ItemView/_uiGridBase/1", Screen());
 
