@@ -372,6 +372,56 @@ public class ServerEcon
 		server.SendGameData(link, RandomStoreData(role, false));
 	}
 
+	/// <summary>
+	/// A VIP level's gift: its price (VIP_CONFIG award_gift_price) in cash, bound cash first, and
+	/// its awards (the client's UI data BatchAward row award_content_id: -2 money, -1 bound cash,
+	/// else items; of the role's profession or any) given; false, and nothing taken, when the cash
+	/// is short or the items find no room.
+	/// </summary>
+	public static bool PayVipGift(GameServer server, ServerLink link, int level)
+	{
+		ServerRole role = link.Role;
+		VIP_CONFIG config = Record<VIP_CONFIG>(VIP_CONFIG_TID);
+		if (config == null || level >= config.level_conf.Length || role.BindCash + role.Cash < config.level_conf[level].award_gift_price)
+		{
+			return false;
+		}
+		UIDataBatchAward gift = new UIDataMan().GetData(UIDataType.BatchAward, config.level_conf[level].award_content_id) as UIDataBatchAward;
+		int[] ids = gift != null ? new int[] { gift.award_id1, gift.award_id2, gift.award_id3, gift.award_id4, gift.award_id5 } : new int[0];
+		int[] counts = gift != null ? new int[] { gift.award_mount1, gift.award_mount2, gift.award_mount3, gift.award_mount4, gift.award_mount5 } : new int[0];
+		int[] profs = gift != null ? new int[] { gift.award_prof1, gift.award_prof2, gift.award_prof3, gift.award_prof4, gift.award_prof5 } : new int[0];
+		List<int> given = new List<int>();
+		for (int i = 0; i < ids.Length; i++)
+		{
+			if (ids[i] > 0 && counts[i] > 0 && (profs[i] == 0 || profs[i] == role.Prof))
+			{
+				if (!role.AddItem(ids[i], counts[i]))
+				{
+					for (int j = 0; j < given.Count; j++)
+					{
+						role.TakeItem(ids[given[j]], counts[given[j]]);
+					}
+					return false;
+				}
+				given.Add(i);
+			}
+		}
+		PayCash(role, config.level_conf[level].award_gift_price);
+		for (int i = 0; i < ids.Length; i++)
+		{
+			if (ids[i] == -2)
+			{
+				role.Money += counts[i];
+			}
+			else if (ids[i] == -1)
+			{
+				role.BindCash += counts[i];
+			}
+		}
+		ServerItem.SendChanged(server, link);
+		return true;
+	}
+
 	// the golden touches of today; a new day starts at none
 	private static int MidasTimes(ServerRole role)
 	{

@@ -64,13 +64,13 @@ public class ServerGameData
 	}
 
 	/// <summary>
-	/// The gift of a level up to the role's VIP level is taken once; a refused one is answered with
-	/// the state unchanged, which the client shows as it is.
+	/// The gift of a level up to the role's VIP level is bought once, at its price; a refused one is
+	/// answered with the state unchanged, which the client shows as it is.
 	/// </summary>
 	private static void OnBuyVipGift(GameServer server, ServerLink link, byte level)
 	{
 		ServerRole role = link.Role;
-		if (level >= 1 && level <= role.VipLevel && level < 32 && (role.VipGiftReceived & (1 << level)) == 0)
+		if (level >= 1 && level <= role.VipLevel && level < 32 && (role.VipGiftReceived & (1 << level)) == 0 && ServerEcon.PayVipGift(server, link, level))
 		{
 			role.VipGiftReceived |= 1 << level;
 		}

@@ -353,4 +353,38 @@ public class EconTests : ClientTest
         RunFrames(10);
         Assert.Equal(new uint[] { left }, role.RandomStores[36003]);
     }
+
+    [Fact]
+    public void VipGiftIsBoughtAtItsPriceForItsAwardsAndRefusedWhenTheCashIsShort()
+    {
+        CreateRole("giver", "Giver");
+        ServerRole role = ServerRole("giver");
+        role.VipLevel = 2;
+        Enter();
+        long money = role.Money;
+        long bindCash = role.BindCash;
+        int stones = role.CountItem(3001);
+
+        OpenChargeTab(2);
+        WaitFor("DlgVIPGift/ScrollView/_uiGridBase/0/TitleLabel  label \"VIP 1 gift pack\"");
+        // VIP 1's gift: 60 diamonds for 5000 money and 2 reinforce stones (a confirm box first when it asks)
+        Do("click DlgVIPGift/ScrollView/_uiGridBase/0/BuyGiftBtn");
+        if (UEFunctionSwtich.Get().CheckFuncSwitch(UEFunctionSwtich.FUNC_TYPE.FUNC_CASHPAY_DOUBLECHECK))
+        {
+            WaitFor("[DlgMsgBox]");
+            Do("click DlgMsgBox/_btnOK");
+        }
+        RunUntil(() => UEGlobal.GetVipInfo().VipGiftReceived == 1u << 1);
+        Assert.Equal(money + 5000, role.Money);
+        Assert.Equal(bindCash - 60, role.BindCash);
+        Assert.Equal(stones + 2, role.CountItem(3001));
+
+        // VIP 2's with no cash left on the server: refused, the gift stays to buy
+        role.Cash = 0;
+        role.BindCash = 0;
+        UEC2SCmd.BuyVipGift(2);
+        RunFrames(20);
+        Assert.Equal(1u << 1, UEGlobal.GetVipInfo().VipGiftReceived);
+        Assert.Equal(stones + 2, role.CountItem(3001));
+    }
 }
