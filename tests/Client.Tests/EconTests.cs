@@ -387,4 +387,22 @@ public class EconTests : ClientTest
         Assert.Equal(1u << 1, UEGlobal.GetVipInfo().VipGiftReceived);
         Assert.Equal(stones + 2, role.CountItem(3001));
     }
+
+    [Fact]
+    public void TopUpListsTheChargeRowsAndTheStoreStandInAnswersUnpaid()
+    {
+        EnterWorld("payer", "Payer");
+        ServerRole role = ServerRole("payer");
+        long cash = role.Cash;
+
+        OpenChargeTab(0);
+        WaitFor("DlgCharge/ProductView/_uiGridBase/1/Label  label \"300 Diamonds 4.99\"");
+        Do("click DlgCharge/ProductView/_uiGridBase/1");
+        WaitFor("DlgCharge/InfoLabel  label \"300 diamonds\"");
+        Do("click DlgCharge/BuyBtn");
+        WaitFor("The store did not take the payment");
+        RunFrames(10);
+        Assert.Equal(cash, role.Cash);
+        Assert.Equal(0, role.CashAdd);
+    }
 }
