@@ -367,6 +367,7 @@ public class GameServer : Manager
 			role.PosY = mSettings.StartY;
 			role.PosZ = mSettings.StartZ;
 			ServerItem.NewRole(role, mSettings);
+			ServerEcon.NewRole(role, mSettings);
 			link.Account.Roles.Add(role);
 			re.roleinfo = role.ToNetRoleInfo();
 		}

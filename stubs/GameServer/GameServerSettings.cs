@@ -19,6 +19,7 @@ public class GameServerSettings
 	public long Cash;
 	public long BindCash;
 	public int BagSize;
+	public int CashAdd;			// ECON: a new role's cash charged in all
 	public List<int[]> BagItems = new List<int[]>();
 
 	public static string DefaultPath()
@@ -50,6 +51,7 @@ public class GameServerSettings
 		settings.Cash = long.Parse(Read(root, "cash"), CultureInfo.InvariantCulture);
 		settings.BindCash = long.Parse(Read(root, "bindCash"), CultureInfo.InvariantCulture);
 		settings.BagSize = int.Parse(Read(root, "bagSize"), CultureInfo.InvariantCulture);
+		settings.CashAdd = int.Parse(Read(root, "cashAdd"), CultureInfo.InvariantCulture);
 		foreach (XmlElement item in root.GetElementsByTagName("BagItem"))
 		{
 			settings.BagItems.Add(new int[] { int.Parse(Read(item, "tid"), CultureInfo.InvariantCulture), int.Parse(Read(item, "count"), CultureInfo.InvariantCulture) });

@@ -72,6 +72,22 @@ public class ServerEcon
 	}
 
 	/// <summary>
+	/// A new role: the settings' cash charged in all, and the VIP level it reaches (VIP_CONFIG need_charge).
+	/// </summary>
+	public static void NewRole(ServerRole role, GameServerSettings settings)
+	{
+		role.CashAdd = settings.CashAdd;
+		VIP_CONFIG config = Record<VIP_CONFIG>(VIP_CONFIG_TID);
+		for (int i = 0; config != null && i < config.level_conf.Length; i++)
+		{
+			if (config.level_conf[i].need_charge <= role.CashAdd)
+			{
+				role.VipLevel = (byte)i;
+			}
+		}
+	}
+
+	/// <summary>
 	/// On entering: today's exchanges of the limited entries.
 	/// </summary>
 	public static void EnterWorld(GameServer server, ServerLink link)
