@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using GNET;
 using UnityEngine;
@@ -127,6 +128,14 @@ public class EconTests : ClientTest
         Assert.Contains("DlgMidas/MidasBtn  button (disabled)", screen);
     }
 
+    // the path of the list's cell whose item has that name
+    string CellNamed(string list, string name)
+    {
+        Match match = Regex.Match(WaitFor("itemCell/_nameLabel  label \"" + name + "\""), Regex.Escape(list) + "/_uiGridBase/(\\d+)/itemCell/_nameLabel  label \"" + Regex.Escape(name) + "\"");
+        Assert.True(match.Success, name);
+        return list + "/_uiGridBase/" + match.Groups[1].Value;
+    }
+
     [Fact]
     public void AuctionListingLeavesTheBagAndComesBackTakenOffOrRelisted()
     {
@@ -140,8 +149,8 @@ public class EconTests : ClientTest
         WaitFor("[DlgAuctionMain]");
         Do("click DlgAuctionMain/TabView/_uiGridBase/1");
         WaitFor("DlgAuctionSell/SlotLabel  label \"0/16\"");
-        // the bag's first sellable item: 2 of the ore at 10 each
-        Do("click DlgAuctionSell/BagView/_uiGridBase/0");
+        // the ore among the bag's sellable items: 2 of it at 10 each
+        Do("click " + CellNamed("DlgAuctionSell/BagView", "Bronze Ore"));
         WaitFor("[DlgAuctionSellSetting]");
         Do("type DlgAuctionSellSetting/CountInput 2");
         Do("type DlgAuctionSellSetting/PriceInput 10");
@@ -179,7 +188,7 @@ public class EconTests : ClientTest
         RunUntil(() => role.CountItem(30011) == ore && role.AuctionMails.Count == 0);
 
         // a price past the item's range (50) is refused, and the bag keeps the ore
-        UEC2SCmd.AuctionOpen(30011, (int)IVTR_TYPE.IVTR_NORMAL_PACK, 0, 1, 51);
+        UEC2SCmd.AuctionOpen(30011, (int)IVTR_TYPE.IVTR_NORMAL_PACK, SlotOf(role, 30011), 1, 51);
         WaitFor("The price is outside what this item may sell for");
         Assert.Equal(ore, role.CountItem(30011));
         Assert.Empty(role.AuctionListings);
