@@ -63,33 +63,43 @@ public class EconTests : ClientTest
     [Fact]
     public void FastBuyTakesBoundCashFirstForTheMissingItemsAndRefusesWhatItCannotPay()
     {
+        // a new role without reinforce stones
+        mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] == 30041; });
         EnterWorld("buyer", "Buyer");
         ServerRole role = ServerRole("buyer");
         long cash = role.Cash;
         long bindCash = role.BindCash;
+        Do("click DlgMain/BagBtn");
+        WaitFor("DlgInventory/_girdView/_uiGridBase/0/_nameLabel  label \"Bronze Sword\"");
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        Do("click DlgInventory/_useBtn");
+        WaitFor("DlgEquip/EquipView/_uiGrid/0/_nameLabel  label \"Bronze Sword\"");
+        Do("click DlgEquip/_equipMainBtn");
 
-        // the reinforce window's buy button opens it for its missing stone (10 diamonds each)
-        ((DlgItemCountSetBase)UEGlobal.GetUIMan().OpenDialog("DlgGeneralItemBuy", false)).InitData(3001, -1);
+        // the reinforce page's buy button opens it for the missing stone (8 diamonds each)
+        Do("click DlgEquipReinforce/_buyBtn");
+        WaitFor("[DlgGeneralItemBuy]");
         Do("click DlgGeneralItemBuy/_addBtn");
         Do("click DlgGeneralItemBuy/_addBtn");
-        WaitFor("DlgGeneralItemBuy/_costAmount  label \"30\"");
+        WaitFor("DlgGeneralItemBuy/_costAmount  label \"24\"");
         Do("click DlgGeneralItemBuy/_sureBtn");
-        WaitFor("Spend 30 diamonds on this?");
+        WaitFor("Spend 24 diamonds on this?");
         Do("click DlgMsgBox/_btnOK");
-        RunUntil(() => role.CountItem(3001) == 3 && role.BindCash == bindCash - 30);
+        RunUntil(() => role.CountItem(30041) == 3 && role.BindCash == bindCash - 24);
         Assert.Equal(cash, role.Cash);
-        // the balances follow: bound cash 30 less
-        WaitFor("DlgGeneralItemBuy/_boundCash  label \"" + (bindCash - 30) + "\"");
+        // the balances follow: bound cash 24 less
+        WaitFor("DlgGeneralItemBuy/_boundCash  label \"" + (bindCash - 24) + "\"");
 
         // past the item's limit a buy is refused and nothing changes (99 at most)
-        UEC2SCmd.CmdFastShopping(3001, 100);
-        // more than both cashes hold: refused, as is an item with no price
+        UEC2SCmd.CmdFastShopping(30041, 100);
+        // an item with no price, and more than both cashes hold: refused
+        UEC2SCmd.CmdFastShopping(2001, 1);
         role.BindCash = 0;
         role.Cash = 5;
         UEC2SCmd.CmdFastShopping(2002, 3);
-        UEC2SCmd.CmdFastShopping(3001, 1);
         RunFrames(20);
-        Assert.Equal(3, role.CountItem(3001));
+        Assert.Equal(3, role.CountItem(30041));
+        Assert.Equal(0, role.CountItem(2001));
         Assert.Equal(0, role.CountItem(2002));
         Assert.Equal(5, role.Cash);
     }
