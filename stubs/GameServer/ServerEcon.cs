@@ -22,6 +22,8 @@ public class ServerEcon
 	public const ushort S2C_MIDAS_INFO = 230;				// [i16 times_today]
 	public const ushort S2C_MIDAS_GET_MONEY = 231;			// [i32 use_cash][i32 use_bindcash][i64 get_money][i16 times_today]
 	public const ushort S2C_EXCHANGE_LIMIT_ITEM_INFO = 284;	// [i32 n]([i32 id][i32 count][i32 limit]) x n
+	public const ushort S2C_LONG_COOLDOWN_DATA = 365;		// [i32 n]([i32 id][u16 cd_type][u16 count][i32 timestamp]) x n
+	public const ushort S2C_SET_LONG_COOLDOWN = 366;		// [i32 timestamp][i32 id][u16 cd_type][u16 count]
 
 	// UEC2SCmd's auction sub-commands, and the mail senders of UEPrtclAuction
 	private const uint AUCTION_OP_OPEN = 1;
@@ -94,6 +96,7 @@ public class ServerEcon
 	{
 		server.SendGameData(link, ExchangeLimits(link.Role));
 		server.SendGameData(link, RandomStoreData(link.Role, RollDueRandomStores(link.Role)));
+		server.SendGameData(link, LongCoolDowns(link.Role));
 	}
 
 	/// <summary>
@@ -267,12 +270,68 @@ public class ServerEcon
 			role.RandomStores[storeTid].Remove(entryTid);
 			server.SendGameData(link, RandomStoreData(role, false));
 		}
+		if (entry.is_limited != 0)
+		{
+			server.SendGameData(link, CountLimitedExchange(role, entryTid, entry.reset_type));
+		}
 		if (limited)
 		{
 			role.ExchangeCounts[entryTid] = today + 1;
 			role.ExchangeLimits[entryTid] = limit.limit_times;
 			server.SendGameData(link, ExchangeLimits(role));
 		}
+	}
+
+	// a limited entry's exchanges still count in their period (day, week or month, as the client's UETimeUtil; forever)
+	private static bool CoolDownLasts(UEHostCoolTime.LongCoolDown cool, int now)
+	{
+		switch ((UEHostCoolTime.LongCoolDownCdType)cool.Cd_type)
+		{
+			case UEHostCoolTime.LongCoolDownCdType.CD_TYPE_DAY:
+				return UETimeUtil.InSameDay(cool.timestamp, now);
+			case UEHostCoolTime.LongCoolDownCdType.CD_TYPE_WEEK:
+				return UETimeUtil.InSameWeek(cool.timestamp, now);
+			case UEHostCoolTime.LongCoolDownCdType.CD_TYPE_MONTH:
+				return UETimeUtil.InSameMonth(cool.timestamp, now);
+		}
+		return true;
+	}
+
+	// UEGSS2CLongCoolDown: the limited entries exchanged in their period
+	private static OctetsStreamLE LongCoolDowns(ServerRole role)
+	{
+		List<UEHostCoolTime.LongCoolDown> cools = role.ExchangeCoolDowns.FindAll(delegate(UEHostCoolTime.LongCoolDown c) { return CoolDownLasts(c, Now()); });
+		OctetsStreamLE os = Command(S2C_LONG_COOLDOWN_DATA);
+		os.marshal(cools.Count);
+		for (int i = 0; i < cools.Count; i++)
+		{
+			os.marshal(cools[i].Id);
+			os.marshal(cools[i].Cd_type);
+			os.marshal(cools[i].Exchange_Count);
+			os.marshal(cools[i].timestamp);
+		}
+		return os;
+	}
+
+	// one more exchange of a limited entry (ITEM_EXCHANGE_CONFIG is_limited) in the period of its reset_type
+	private static OctetsStreamLE CountLimitedExchange(ServerRole role, uint entryTid, int resetType)
+	{
+		UEHostCoolTime.LongCoolDown cool = role.ExchangeCoolDowns.Find(delegate(UEHostCoolTime.LongCoolDown c) { return c.Id == (int)entryTid; });
+		if (cool == null)
+		{
+			cool = new UEHostCoolTime.LongCoolDown();
+			cool.Id = (int)entryTid;
+			role.ExchangeCoolDowns.Add(cool);
+		}
+		cool.Cd_type = (ushort)resetType;
+		cool.Exchange_Count = (ushort)(CoolDownLasts(cool, Now()) ? cool.Exchange_Count + 1 : 1);
+		cool.timestamp = Now();
+		OctetsStreamLE os = Command(S2C_SET_LONG_COOLDOWN);
+		os.marshal(cool.timestamp);
+		os.marshal(cool.Id);
+		os.marshal(cool.Cd_type);
+		os.marshal(cool.Exchange_Count);
+		return os;
 	}
 
 	// the random stores: the exchange rows of type 1 in the client's UI data

@@ -45,6 +45,7 @@ public class ServerRole
 	public System.Collections.Generic.Dictionary<uint, int> ExchangeCounts = new System.Collections.Generic.Dictionary<uint, int>();	// limited exchange entry -> times on ExchangeDay
 	public System.Collections.Generic.Dictionary<uint, int> ExchangeLimits = new System.Collections.Generic.Dictionary<uint, int>();	// its times a day
 	public System.DateTime ExchangeDay;
+	public System.Collections.Generic.List<UEHostCoolTime.LongCoolDown> ExchangeCoolDowns = new System.Collections.Generic.List<UEHostCoolTime.LongCoolDown>();	// limited exchange entries: times in their period
 	public System.Collections.Generic.Dictionary<uint, System.Collections.Generic.List<uint>> RandomStores = new System.Collections.Generic.Dictionary<uint, System.Collections.Generic.List<uint>>();	// random store -> its rolled entries
 	public long RandomStoreSlot = -1;	// the refresh slot they were rolled in
 

@@ -308,6 +308,9 @@ public class EconTests : ClientTest
         WaitFor("DlgExchange/LimitLabel  label \"2/2\"");
         Do("click DlgExchange/ExchangeBtn");
         WaitFor("DlgExchange/LimitLabel  label \"1/2\"");
+        // its count of the day (a long cool-down) redraws the store and its token balance
+        WaitFor("DlgExchange/TypeInfo/MoneyLabel  label \"" + (diamonds - 15) + "\"");
+        Assert.Equal(1, UEGlobal.GetCoolTimeMan().LongCoolDownMap[36101].Exchange_Count);
         Do("click DlgExchange/ExchangeBtn");
         WaitFor("DlgExchange/LimitLabel  label \"0/2\"");
         // the third is past the day's limit: refused
