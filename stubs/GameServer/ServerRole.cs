@@ -70,6 +70,12 @@ public class ServerRole
 	public System.Collections.Generic.List<AuctionDetail> AuctionListings = new System.Collections.Generic.List<AuctionDetail>();
 	public System.Collections.Generic.List<Mail> AuctionMails = new System.Collections.Generic.List<Mail>();	// sold (money) and returned (item)
 	public int AuctionBarUnlocked;		// sale slots unlocked beyond the first UEAuctionMan.DEFAULT_BAR_COUNT
+	public System.Collections.Generic.Dictionary<uint, int> ExchangeCounts = new System.Collections.Generic.Dictionary<uint, int>();	// limited exchange entry -> times on ExchangeDay
+	public System.Collections.Generic.Dictionary<uint, int> ExchangeLimits = new System.Collections.Generic.Dictionary<uint, int>();	// its times a day
+	public System.DateTime ExchangeDay;
+	public System.Collections.Generic.List<UEHostCoolTime.LongCoolDown> ExchangeCoolDowns = new System.Collections.Generic.List<UEHostCoolTime.LongCoolDown>();	// limited exchange entries: times in their period
+	public System.Collections.Generic.Dictionary<uint, System.Collections.Generic.List<uint>> RandomStores = new System.Collections.Generic.Dictionary<uint, System.Collections.Generic.List<uint>>();	// random store -> its rolled entries
+	public long RandomStoreSlot = -1;	// the refresh slot they were rolled in
 	// HUD: the PK mode (UENetDef.PVP_ATTACK_MODEL), PK value and level, vitality and fatigue
 	public sbyte PkMask = UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
 	public int PkValue;
