@@ -34,8 +34,6 @@ public class ServerHorcrux
 		public float Bless;
 	}
 
-	private static DataMan sData;
-	private static readonly object sDataLocker = new object();
 	private static readonly Random sRandom = new Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
@@ -284,24 +282,9 @@ public class ServerHorcrux
 		return null;
 	}
 
-	// the records, read once through the client's own DataMan
-	private static DataMan Data()
-	{
-		lock (sDataLocker)
-		{
-			if (sData == null)
-			{
-				sData = new DataMan();
-				sData.Init();
-			}
-			return sData;
-		}
-	}
-
 	private static HORCRUX_CONFIG Config(uint id)
 	{
-		DATA_TYPE type;
-		return id != 0 ? Data().GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type) as HORCRUX_CONFIG : null;
+		return id != 0 ? ServerItem.Record(id, ID_SPACE.ID_SPACE_CONFIG) as HORCRUX_CONFIG : null;
 	}
 
 	// stages count from 1
@@ -312,8 +295,7 @@ public class ServerHorcrux
 		{
 			return null;
 		}
-		DATA_TYPE type;
-		return Data().GetData(config.horcruxStageIds[stage - 1], ID_SPACE.ID_SPACE_CONFIG, out type) as HORCRUX_STAGE_CONFIG;
+		return ServerItem.Record(config.horcruxStageIds[stage - 1], ID_SPACE.ID_SPACE_CONFIG) as HORCRUX_STAGE_CONFIG;
 	}
 
 	private static OctetsStreamLE Command(ushort id)

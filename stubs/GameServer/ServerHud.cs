@@ -51,7 +51,6 @@ public class ServerHud
 	// the level from which a player may carry or be carried (DlgTargetMenu checks it too)
 	public const int BIND_LEVEL = 28;
 
-	private static DataMan msData;
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -120,22 +119,10 @@ public class ServerHud
 		server.SendGameData(link, FatigueInfo(role));
 	}
 
-	// the records the client reads, loaded once from the client's data (Application.dataPath)
-	public static DataMan Data()
-	{
-		if (msData == null)
-		{
-			DataMan data = new DataMan();
-			data.Init();
-			msData = data;
-		}
-		return msData;
-	}
-
+	// a record the client reads (ServerItem.Record loads them once)
 	public static T Config<T>(uint id) where T : DATA_BASE
 	{
-		DATA_TYPE type;
-		return Data().GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type) as T;
+		return ServerItem.Record(id, ID_SPACE.ID_SPACE_CONFIG) as T;
 	}
 
 	/// <summary>

@@ -65,7 +65,6 @@ public class ServerMount
 		public int[] Qualities = new int[SLOTS];
 	}
 
-	private static DataMan sData;
 	private static Random sRandom = new Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
@@ -767,16 +766,7 @@ public class ServerMount
 	// a config record of the client's records.txt, read through its DataMan
 	private static T Config<T>(int id) where T : class
 	{
-		lock (sRandom)
-		{
-			if (sData == null)
-			{
-				sData = new DataMan();
-				sData.Init();
-			}
-			DATA_TYPE type;
-			return sData.GetData((uint)id, ID_SPACE.ID_SPACE_CONFIG, out type) as T;
-		}
+		return ServerItem.Record((uint)id, ID_SPACE.ID_SPACE_CONFIG) as T;
 	}
 
 	private static void MarshalStars(OctetsStreamLE os, Mount mount)

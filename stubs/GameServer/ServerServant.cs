@@ -59,8 +59,6 @@ public class ServerServant
 		public float RateFactor = 1;	// refined growth (SERVANT_REFINE_CONFIG)
 	}
 
-	private static DataMan sData;
-	private static readonly object sDataLock = new object();
 	private static readonly Random sRandom = new Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
@@ -180,21 +178,7 @@ public class ServerServant
 	// a config record of the client's data; null when there is none
 	private static DATA_BASE GetData(uint id)
 	{
-		lock (sDataLock)
-		{
-			if (sData == null)
-			{
-				// kept once read: a server started before the client's data path is set reads again
-				DataMan data = new DataMan();
-				if (!data.Init())
-				{
-					return null;
-				}
-				sData = data;
-			}
-			DATA_TYPE type;
-			return sData.GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type);
-		}
+		return ServerItem.Record(id, ID_SPACE.ID_SPACE_CONFIG);
 	}
 
 	/// <summary>

@@ -37,7 +37,6 @@ public class ServerSkill
 	private static System.Random sRandom = new System.Random();
 
 	// the client's records (src/Resources/Data/records.txt), read on first use
-	private static DataMan sData;
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -169,14 +168,7 @@ public class ServerSkill
 
 	private static DATA_BASE Record(uint id)
 	{
-		if (sData == null)
-		{
-			DataMan data = new DataMan();
-			data.Init();
-			sData = data;
-		}
-		DATA_TYPE type;
-		return sData.GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type);
+		return ServerItem.Record(id, ID_SPACE.ID_SPACE_CONFIG);
 	}
 
 	// the role's profession's class record, as UEDataUtil.GetCharacterClassConfig finds it

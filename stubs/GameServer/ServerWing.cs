@@ -48,8 +48,6 @@ public class ServerWing
 		public int[] Held;								// a rolled result not yet kept or dropped: { point, type, value }
 	}
 
-	private static object sLock = new object();
-	private static DataMan sData;
 	private static Random sRandom = new Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
@@ -484,15 +482,6 @@ public class ServerWing
 	// a config record of the client's data (src/Resources/Data/records.txt)
 	private static T Record<T>(int id) where T : DATA_BASE
 	{
-		lock (sLock)
-		{
-			if (sData == null)
-			{
-				sData = new DataMan();
-				sData.Init();
-			}
-			DATA_TYPE type;
-			return sData.GetData((uint)id, ID_SPACE.ID_SPACE_CONFIG, out type) as T;
-		}
+		return ServerItem.Record((uint)id, ID_SPACE.ID_SPACE_CONFIG) as T;
 	}
 }

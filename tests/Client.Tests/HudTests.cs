@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using GNET;
 using Xunit;
 
@@ -27,8 +26,7 @@ public class HudTests : ClientTest
     // the level a new role starts at (settings.xml's level)
     void NewRoleLevel(int level)
     {
-        FieldInfo field = typeof(GameServer).GetField("mSettings", BindingFlags.NonPublic | BindingFlags.Instance);
-        ((GameServerSettings)field.GetValue(mServer)).Level = level;
+        mServer.Settings.Level = level;
     }
 
     [Fact]
