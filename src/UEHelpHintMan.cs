@@ -19,7 +19,7 @@ public class UEHelpHintMan
 
     const string HELP_INFO_FILE = "LoaclConfig/HelpHintConf";
     const string HELP_EVENT_FILE = "LoaclConfig/HelpEventConf";
-    const float CNT_UNIT = 0.1f;         // DelayStartCnt and TimeOutCnt count tenths of a second
+    const float CNT_UNIT = 100f;         // DelayStartCnt and TimeOutCnt count tenths of a second; Tick gets milliseconds
 
     UEHelpInfoConf mInfoConf = null;
     UEHelpEventConf mEventConf = null;

@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -81,5 +82,33 @@ public class MiscTests : ClientTest
         Do("click DlgPushSetting/BtnLogout");
         RunFrames(5);
         Assert.Equal(UEMainFrame.CLIENT_STATE.GAMEGAME, UEMainFrame.Get().ClientState);
+    }
+
+    // the level-ups the server sends raise the hints HelpEventConf names: a tap ends one and brings
+    // its follow-up, a timed one closes by itself
+    [Fact]
+    public void ALevelUpShowsItsNewbieHintAndItsFollowUp()
+    {
+        EnterWorld("tester", "Hero");
+        ServerLink link = mServer.FindInWorld(ServerRole("tester").InstanceId, UEGlobal.GetHostPlayerID());
+        ServerHud.GiveExp(mServer, link, NeedExp(10), (byte)Exp_Reason.TASK, 0, 0, 0);
+        WaitFor("DlgHelpHint/HintLabel  label \"Level 11: the skill window (main menu) has new skills to learn.\"");
+        Do("click DlgHelpHint/HintBtn");
+        WaitFor("DlgHelpHint/HintLabel  label \"Skill books from the bag raise a learnt skill.\"");
+        Do("click DlgHelpHint/HintBtn");
+        RunUntil(delegate { return !Screen().Contains("[DlgHelpHint]"); });
+
+        ServerHud.GiveExp(mServer, link, NeedExp(11), (byte)Exp_Reason.TASK, 0, 0, 0);
+        WaitFor("DlgHelpHint/HintLabel  label \"Level 12: the companion window holds your mounts and wings.\"");
+        DateTime shown = DateTime.Now;
+        RunUntil(delegate { return !Screen().Contains("[DlgHelpHint]"); });
+        Assert.True(DateTime.Now - shown > TimeSpan.FromSeconds(2.5), "closed after " + (DateTime.Now - shown));
+    }
+
+    // the experience that takes a role from the level to the next
+    static int NeedExp(int level)
+    {
+        SPECIAL_ID_CONFIG ids = ServerHud.Config<SPECIAL_ID_CONFIG>(ServerItem.SPECIAL_ID_CONFIG_ID);
+        return (int)ServerHud.Config<PLAYER_LEVELEXP_CONFIG>(ids.player_levelexp_conf_id).player_levels[level].need_exp;
     }
 }
