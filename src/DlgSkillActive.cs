@@ -3,8 +3,9 @@ using BelraVex;
 
 /// <summary>
 /// The active skills of the host's branch: one cell a rune slot; picking one shows its texts and
-/// level, and unlocks or upgrades it; one key unlocks every skill that can be. Plays the upgrade
-/// effect and sounds the server's answers ask for.
+/// level, and unlocks or upgrades it; one key unlocks every skill that can be, another upgrades
+/// them; the branch switch opens from here. Plays the upgrade effect and sounds the server's
+/// answers ask for.
 /// </summary>
 public class DlgSkillActive : DlgPanel
 {
@@ -24,6 +25,9 @@ public class DlgSkillActive : DlgPanel
     public DlgButton UpgradeBtn;
     public DlgButton UnlockBtn;
     public DlgButton OneKeyUnlockBtn;
+    public DlgButton OneKeyUpgradeBtn;
+    public DlgButton SwitchProfBtn;
+    public DlgSkillTabCell BranchTab;
     public BranchEffect[] BranchEffects;
     public string LevelUpSound;
     public string UnlockSound;
@@ -38,6 +42,10 @@ public class DlgSkillActive : DlgPanel
         UnlockBtn.SetOnClickCallback(OnUnlockClick);
         if (OneKeyUnlockBtn != null)
             OneKeyUnlockBtn.SetOnClickCallback(OnOneKeyUnlockClick);
+        if (OneKeyUpgradeBtn != null)
+            OneKeyUpgradeBtn.SetOnClickCallback(OnOneKeyUpgradeClick);
+        if (SwitchProfBtn != null)
+            SwitchProfBtn.SetOnClickCallback(OnSwitchProfClick);
     }
 
     public override void OnShow()
@@ -104,6 +112,8 @@ public class DlgSkillActive : DlgPanel
 
     public void UpdateShow()
     {
+        if (BranchTab != null && UEGlobal.GetHostPlayer() != null)
+            BranchTab.Init(GetBranch());
         SkillView.UpdateView(mSelect);
         ShowDetail();
     }
@@ -132,6 +142,46 @@ public class DlgSkillActive : DlgPanel
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("SKILL_NOTHING_TO_UNLOCK"), DlgTipMan.MessageType.ERROR, false);
         }
+    }
+
+    /// <summary>
+    /// One key upgrades each button's skill (buttons 0-4, as UESkillRuneMan keeps their costs) as
+    /// many levels as the host's money and level allow, one learn command a level.
+    /// </summary>
+    private void OnOneKeyUpgradeClick()
+    {
+        UESkillRuneMan runeMan = UEGlobal.GetSkillRuneMan();
+        if (runeMan == null || UEGlobal.GetHostTreasure() == null)
+        {
+            return;
+        }
+        long money = UEGlobal.GetHostTreasure().Money;
+        bool sent = false;
+        for (int btn = 0; btn < 5; btn++)
+        {
+            int skillId = runeMan.GetDefaultSkillID(GetBranch(), btn);
+            if (skillId <= 0 || runeMan.IsSkillLocked(GetBranch(), skillId))
+            {
+                continue;
+            }
+            int levelInc = 0;
+            while (runeMan.GetSkillLevel(GetBranch(), skillId) + levelInc < UESkill.GetSkillLevelMax((uint)skillId)
+                && runeMan.UpgradeCostMoney(GetBranch(), btn, ref levelInc, ref money) == OneKeyUpgradeResult.Succeed)
+            {
+                UEC2SCmd.CmdLearnSkill(skillId, false, false);
+                sent = true;
+            }
+        }
+        if (!sent)
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetString("SKILL_NOTHING_TO_UPGRADE"), DlgTipMan.MessageType.ERROR, false);
+        }
+    }
+
+    // The branch switch, whose page this becomes once the server has switched
+    private void OnSwitchProfClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgSwitchProf>(false);
     }
 
     // The branch's upgrade effect on the cell of that skill

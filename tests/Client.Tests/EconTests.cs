@@ -10,6 +10,14 @@ using Xunit;
 // fast buy of a missing item, against the game server stand-in.
 public class EconTests : ClientTest
 {
+    // a new role's bag holds only the ITEM part's items of settings.xml, whatever the other parts
+    // add, by template: the ore first in the items bag
+    public EconTests()
+    {
+        mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] / 1000 != 30; });
+        mServer.Settings.BagItems.Sort(delegate(int[] a, int[] b) { return a[0].CompareTo(b[0]); });
+    }
+
     // logs in and creates the role; the test sets its stored state before entering with it
     void CreateRole(string account, string name)
     {

@@ -5,6 +5,12 @@ using Xunit;
 // (stubs/GameServer/settings.xml) and what the jobs change in them.
 public class ItemTests : ClientTest
 {
+    // a new role's bag holds only the ITEM part's items of settings.xml, whatever the other parts add
+    public ItemTests()
+    {
+        mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] / 1000 != 30; });
+    }
+
     [Fact]
     public void TheBagsAndMoneyOfANewRoleArriveOnEntering()
     {
