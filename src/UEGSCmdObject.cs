@@ -1,6 +1,6 @@
 /// <summary>
-/// Handlers for commands about world objects (hits and buffs); the host player applies those
-/// aimed at it.
+/// Handlers for commands about world objects (hits, buffs, moves, leaving sight); the host player
+/// applies those aimed at it.
 /// </summary>
 public class UEGSCmdObject
 {
@@ -28,6 +28,45 @@ public class UEGSCmdObject
         return 0;
     }
 
+    // Another object moves: its FSM walks it to the server's position (EVENT_MOVE with ServMove)
+    public static int On_GSCmd_OBJECT_MOVE(UEGSCmd gsCmd)
+    {
+        UEGSS2CObjectMove cmd = gsCmd as UEGSS2CObjectMove;
+        UEObject obj = UEGlobal.GetObject(cmd.id);
+        UEObjFSM fsm = null;
+        if (obj is UEElsePlayer)
+        {
+            ((UEElsePlayer)obj).MoveInfo.MoveFlags = cmd.move_flags;
+            fsm = ((UEElsePlayer)obj).FSM;
+        }
+        else if (obj is UENPC)
+        {
+            fsm = ((UENPC)obj).FSM;
+        }
+        if (fsm == null)
+        {
+            return 0;
+        }
+        obj.SetServerPos(cmd.pos);
+        fsm.Param.ServMove.DestPos = cmd.pos;
+        fsm.Param.ServMove.DestDir = BelraVex.UEMathUtil.DecompressDirH(cmd.dir);
+        fsm.Param.ServMove.TimeCnt = cmd.use_time;
+        fsm.Param.ServMove.MoveSpeed = cmd.speed;
+        fsm.OnEvent(EVENT_ID.EVENT_MOVE);
+        return 0;
+    }
+
+    // An object leaves sight: its manager lets it go
+    public static int On_GSCmd_OBJECT_LEAVE_SLICE(UEGSCmd gsCmd)
+    {
+        UEGSS2CObjectLeaveSlice cmd = gsCmd as UEGSS2CObjectLeaveSlice;
+        if (UENetDef.IsPlayerID(cmd.id) && UEGlobal.GetPlayerMan() != null)
+        {
+            UEGlobal.GetPlayerMan().ElsePlayerLeave(cmd.id);
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegistGSCmdObject(UEGSCmdHandler handler)
     {
@@ -38,5 +77,7 @@ public class UEGSCmdObject
 
         handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_OBJECT_BE_ATTACKED, On_GSCmd_OBJECT_BE_ATTACKED);
         handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_OBJECT_BUFF_NOTIFY, On_GSCmd_OBJECT_BUFF_NOTIFY);
+        handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_OBJECT_MOVE, On_GSCmd_OBJECT_MOVE);
+        handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_OBJECT_LEAVE_SLICE, On_GSCmd_OBJECT_LEAVE_SLICE);
     }
 }

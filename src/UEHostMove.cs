@@ -119,10 +119,30 @@ public class UEHostMove
         }
         LastSevStop = stop;
         LastSevSpecial = special;
+        SendMoveStamp();
         mStampTime = 0;
         if (stop)
         {
             mMoveTime = 0;
         }
+    }
+
+    // Tells the server the stamp just taken
+    private void SendMoveStamp()
+    {
+        UESession session = UEGlobal.GetSession();
+        if (session == null)
+        {
+            return;
+        }
+        UEGSC2SPlayerMove cmd = new UEGSC2SPlayerMove();
+        cmd.pos_x = LastSevPos.x;
+        cmd.pos_y = LastSevPos.y;
+        cmd.pos_z = LastSevPos.z;
+        cmd.dir = UEMathUtil.CompressDirH(LastSevDir);
+        cmd.use_time = (ushort)System.Math.Min(mStampTime, ushort.MaxValue);
+        cmd.speed = mHost.GetMoveSpeed();
+        cmd.move_flags = (byte)((LastSevStop ? 32 : 0) | (int)LastSevSpecial);
+        session.SendGameData(cmd);
     }
 }

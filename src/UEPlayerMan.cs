@@ -54,6 +54,17 @@ public class UEPlayerMan : UEManager
         return player;
     }
 
+    // A player going out of sight: released and forgotten
+    public void ElsePlayerLeave(long cid)
+    {
+        UEElsePlayer player;
+        if (mPlayerDict.TryGetValue(cid, out player))
+        {
+            mPlayerDict.Remove(cid);
+            player.Release();
+        }
+    }
+
     public UEPlayer GetPlayer(long cid, uint bornStamp = 0, bool onlyAlive = false)
     {
         UEHostPlayer host = UEGlobal.GetHostPlayer();

@@ -76,6 +76,13 @@ namespace BelraVex
             return new Vector3(Mathf.Cos(rad), 0.0f, Mathf.Sin(rad));
         }
 
+        // the byte DecompressDirH reads for a direction, its height left out
+        public static byte CompressDirH(Vector3 dir)
+        {
+            float rad = (float)System.Math.Atan2(dir.z, dir.x);
+            return (byte)(Mathf.RoundToInt(rad * 256.0f / (Mathf.PI * 2.0f)) & 0xFF);
+        }
+
         public static float Magnitude(Vector3 v)
         {
             return Mathf.Sqrt(v.x * v.x + v.y * v.y + v.z * v.z);

@@ -67,7 +67,8 @@ public class ServerGameData
 			|| ServerWing.OnCommand(server, link, id, data)
 			|| ServerHorcrux.OnCommand(server, link, id, data)
 			|| ServerServant.OnCommand(server, link, id, data)
-			|| ServerEcon.OnCommand(server, link, id, data);
+			|| ServerEcon.OnCommand(server, link, id, data)
+			|| ServerWorld.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -121,8 +122,8 @@ public class ServerGameData
 	}
 
 	/// <summary>
-	/// A role leaves its instance. The client has no command that takes another player out of
-	/// sight; the object-invalid one is what it reads for an object that is gone.
+	/// A role leaves its instance: it is no one's target any more (object-invalid) and leaves the
+	/// others' sight.
 	/// </summary>
 	public static void LeaveOthers(GameServer server, ServerRole role, List<ServerLink> others)
 	{
@@ -132,6 +133,7 @@ public class ServerGameData
 			os.marshal(role.Id);
 			server.SendGameData(others[i], os);
 		}
+		ServerWorld.LeaveSight(server, role.Id, others);
 	}
 
 	private static OctetsStreamLE VipInfo(ServerRole role)
