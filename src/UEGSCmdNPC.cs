@@ -1,5 +1,6 @@
 /// <summary>
-/// Handlers for NPC commands: the camera focus on an NPC for a while.
+/// Handlers for NPC commands: NPCs and monsters coming into sight, the camera focus on an NPC for a
+/// while.
 /// </summary>
 public class UEGSCmdNPC
 {
@@ -16,6 +17,17 @@ public class UEGSCmdNPC
         return 0;
     }
 
+    // NPC进入视野
+    public static int On_GSCmd_NPC_ENTER_SLICE(UEGSCmd gsCmd)
+    {
+        UENPCMan npcMan = UEGlobal.GetNPCMan();
+        if (npcMan != null)
+        {
+            npcMan.NPCEnter(gsCmd as UEGSS2CNPCEnter);
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegistGSCmdNPC(UEGSCmdHandler handler)
     {
@@ -25,5 +37,6 @@ public class UEGSCmdNPC
         }
 
         handler.RegisterCmdHandler(158, On_GSCmd_CAMERA_CTRL_START);
+        handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_NPC_ENTER_SLICE, On_GSCmd_NPC_ENTER_SLICE);
     }
 }

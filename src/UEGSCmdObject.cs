@@ -64,6 +64,10 @@ public class UEGSCmdObject
         {
             UEGlobal.GetPlayerMan().ElsePlayerLeave(cmd.id);
         }
+        else if (UENetDef.IsNPCID(cmd.id) && UEGlobal.GetNPCMan() != null)
+        {
+            UEGlobal.GetNPCMan().NPCLeave(cmd.id);
+        }
         return 0;
     }
 

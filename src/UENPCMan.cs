@@ -20,6 +20,38 @@ public class UENPCMan : UEManager
         return mNPCDict;
     }
 
+    // An NPC coming into sight: created, or placed again when already known
+    public UENPC NPCEnter(UEGSS2CNPCEnter info)
+    {
+        UENPC npc;
+        if (!mNPCDict.TryGetValue(info.nid, out npc))
+        {
+            npc = new UENPC(this);
+            npc.NID = info.nid;
+            npc.BornStamp = masterWorld != null ? masterWorld.GetBornStamp() : 0;
+            npc.TID = info.tid;
+            npc.ObjTransform.gameObject.name = "NPC_" + info.nid;
+            mNPCDict.Add(info.nid, npc);
+        }
+        npc.SetPos(info.pos);
+        npc.SetServerPos(info.pos);
+        npc.SetDir(BelraVex.UEMathUtil.DecompressDirH(info.dir));
+        npc.CurHP = info.hp;
+        npc.MaxHP = info.max_hp;
+        return npc;
+    }
+
+    // An NPC going out of sight: released and forgotten
+    public void NPCLeave(long nid)
+    {
+        UENPC npc;
+        if (mNPCDict.TryGetValue(nid, out npc))
+        {
+            mNPCDict.Remove(nid);
+            npc.Release();
+        }
+    }
+
     public UENPC GetNPC(long nid, uint bornStamp = 0, bool onlyAlive = false)
     {
         UENPC npc;

@@ -27,6 +27,10 @@ public class GameServerSettings
 	public List<int[]> BagItems = new List<int[]>();
 	// SKILL: a new role's skills
 	public string StartSkills;		// a new role's skills: "id:level id:level"
+	// WORLD: a new role's HP and the damage of its skills; the NPCs and monsters of the instances
+	public int Hp;
+	public int SkillDamage;
+	public List<ServerWorld.Npc> Npcs = new List<ServerWorld.Npc>();
 
 	public static string DefaultPath()
 	{
@@ -66,6 +70,24 @@ public class GameServerSettings
 			settings.BagItems.Add(new int[] { int.Parse(Read(item, "tid"), CultureInfo.InvariantCulture), int.Parse(Read(item, "count"), CultureInfo.InvariantCulture) });
 		}
 		settings.StartSkills = Read(root, "startSkills");
+		XmlElement world = root["World"];
+		settings.Hp = int.Parse(Read(world, "hp"), CultureInfo.InvariantCulture);
+		settings.SkillDamage = int.Parse(Read(world, "skillDamage"), CultureInfo.InvariantCulture);
+		foreach (XmlElement npc in world.GetElementsByTagName("Npc"))
+		{
+			ServerWorld.Npc n = new ServerWorld.Npc();
+			n.Instance = int.Parse(Read(npc, "instance"), CultureInfo.InvariantCulture);
+			n.Tid = uint.Parse(Read(npc, "tid"), CultureInfo.InvariantCulture);
+			n.X = float.Parse(Read(npc, "x"), CultureInfo.InvariantCulture);
+			n.Y = float.Parse(Read(npc, "y"), CultureInfo.InvariantCulture);
+			n.Z = float.Parse(Read(npc, "z"), CultureInfo.InvariantCulture);
+			n.MaxHp = int.Parse(Read(npc, "hp"), CultureInfo.InvariantCulture);
+			n.Damage = int.Parse(Read(npc, "damage"), CultureInfo.InvariantCulture);
+			n.Exp = int.Parse(Read(npc, "exp"), CultureInfo.InvariantCulture);
+			n.Drop = uint.Parse(Read(npc, "drop"), CultureInfo.InvariantCulture);
+			n.Talk = uint.Parse(Read(npc, "talk"), CultureInfo.InvariantCulture);
+			settings.Npcs.Add(n);
+		}
 		return settings;
 	}
 

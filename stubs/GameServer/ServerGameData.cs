@@ -85,11 +85,12 @@ public class ServerGameData
 		server.SendGameData(link, VipInfo(role));
 	}
 
-	// a role in the link's instance is selected; any other id is answered as gone
+	// a role in the link's instance, or an NPC it sees, is selected; any other id is answered as gone
 	private static void OnSelectTarget(GameServer server, ServerLink link, long id)
 	{
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
-		OctetsStreamLE os = Command(target != null && target != link ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
+		bool found = (target != null && target != link) || ServerWorld.FindNpc(link.Role, id) != null;
+		OctetsStreamLE os = Command(found ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
 		os.marshal(id);
 		server.SendGameData(link, os);
 	}
@@ -209,6 +210,7 @@ public class ServerGameData
 		ServerWing.EnterWorld(server, link);
 		ServerHorcrux.EnterWorld(server, link);
 		ServerServant.EnterWorld(server, link);
+		ServerWorld.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -71,6 +71,10 @@ public class ServerRole
 	public int FatigueClearTimes;	// clears made today
 	public long BindBuddy;			// the role this one carries or is carried by
 	public long BindInviter;		// the role whose carry invite awaits this one's reply
+	// WORLD: the role's HP, and the NPCs and monsters it sees (each role fights its own)
+	public int Hp;
+	public int MaxHp;
+	public List<ServerWorld.Npc> Npcs;
 	public int PerfusionType;				// the skill type (a skill button) that blood perfusion pours into
 	public int PerfusionValue;				// the fused value waiting to be poured
 	public int PerfusionRefreshTime;		// when the perfused type was last switched, server seconds

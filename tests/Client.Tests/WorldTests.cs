@@ -5,7 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // In the world: the joystick held and dragged moves the host over the flat ground where the
-// server put it, the game camera follows, and letting go stops the host.
+// server put it, the game camera follows, and letting go stops the host. The NPCs and monsters
+// of the instance appear where the server's settings place them.
 public class WorldTests : ClientTest
 {
     static Vector3 CameraPos()
@@ -70,5 +71,32 @@ public class WorldTests : ClientTest
 
         Assert.Equal(stopped, host.GetPos());
         Assert.NotNull(host.FSM.GetCurStateAs_Stand());
+    }
+
+    // the NPC of the settings' entry i as the client sees it
+    static UENPC Npc(int i)
+    {
+        return UEGlobal.GetNPC((UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | (long)(i + 1));
+    }
+
+    [Fact]
+    public void TheInstancesNpcsAndMonstersAppearAndAreSelected()
+    {
+        EnterWorld("tester", "Hero");
+        RunUntil(delegate { return Npc(2) != null; });
+        ServerWorld.Npc wolf = mServer.Settings.Npcs[0];
+        Assert.Equal(new Vector3(wolf.X, wolf.Y, wolf.Z), Npc(0).GetPos());
+        Assert.Equal("Grey Wolf", Npc(0).Name);
+        Assert.True(Npc(0).IsMonster());
+        Assert.True(Npc(1).IsBoss());
+        Assert.False(Npc(2).IsMonster());
+        Assert.Equal(wolf.MaxHp, Npc(0).CurHP);
+
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        Assert.True(host.UCSelectTarget(Npc(0).NID));
+        RunUntil(delegate { return host.GetSelTarget() == Npc(0).NID; });
+        WaitFor("Grey Wolf");
+        Assert.True(host.UCSelectTarget(Npc(1).NID));
+        WaitFor("DlgTargetMain/BossTarget/_hpBar/_hpLabel  label \"2000/2000\"");
     }
 }
