@@ -1,5 +1,6 @@
 /// <summary>
-/// Handlers for commands about altars (sacrifice matters): a helper's arrival is announced.
+/// Handlers for commands about matters: mines, drops and money coming into sight; at altars
+/// (sacrifice matters) a helper's arrival is announced.
 /// </summary>
 public class UEGSCmdMatter
 {
@@ -22,6 +23,17 @@ public class UEGSCmdMatter
         return 0;
     }
 
+    // 物品进入视野
+    public static int On_GSCmd_MATTER_ENTER_SLICE(UEGSCmd gsCmd)
+    {
+        UEMatterMan matterMan = UEGlobal.GetMatterMan();
+        if (matterMan != null)
+        {
+            matterMan.MatterEnter((gsCmd as UEGSS2CMatterEnter).info);
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegistGSCmdMatter(UEGSCmdHandler handler)
     {
@@ -31,5 +43,6 @@ public class UEGSCmdMatter
         }
 
         handler.RegisterCmdHandler(179, On_GSCmd_SACRIFICE_RE);
+        handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_MATTER_ENTER_SLICE, On_GSCmd_MATTER_ENTER_SLICE);
     }
 }

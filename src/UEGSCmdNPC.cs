@@ -1,6 +1,6 @@
 /// <summary>
-/// Handlers for NPC commands: NPCs and monsters coming into sight, the camera focus on an NPC for a
-/// while.
+/// Handlers for NPC commands: NPCs and monsters coming into sight and dying, the camera focus on an
+/// NPC for a while.
 /// </summary>
 public class UEGSCmdNPC
 {
@@ -28,6 +28,20 @@ public class UEGSCmdNPC
         return 0;
     }
 
+    // NPC死亡
+    public static int On_GSCmd_NPC_DIED(UEGSCmd gsCmd)
+    {
+        UEGSS2CNPCDied cmd = gsCmd as UEGSS2CNPCDied;
+        UENPC npc = UEGlobal.GetNPC(cmd.nid);
+        if (npc != null)
+        {
+            npc.CurHP = 0;
+            npc.DieInSight = true;
+            npc.FSM.OnEvent(EVENT_ID.EVENT_DEAD);
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegistGSCmdNPC(UEGSCmdHandler handler)
     {
@@ -38,5 +52,6 @@ public class UEGSCmdNPC
 
         handler.RegisterCmdHandler(158, On_GSCmd_CAMERA_CTRL_START);
         handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_NPC_ENTER_SLICE, On_GSCmd_NPC_ENTER_SLICE);
+        handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_NPC_DIED, On_GSCmd_NPC_DIED);
     }
 }

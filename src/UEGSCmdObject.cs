@@ -9,9 +9,15 @@ public class UEGSCmdObject
     {
         UEGSS2CObjBeAttacked cmd = gsCmd as UEGSS2CObjBeAttacked;
         UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        UENPC npc = UEGlobal.GetNPC(cmd.victim);
         if (hostPlayer != null && cmd.victim == hostPlayer.CID)
         {
             hostPlayer.OnCmd_ObjectBeAttacked(cmd);
+        }
+        else if (npc != null)
+        {
+            npc.CurHP = System.Math.Max(npc.CurHP - cmd.damage, 0);
+            UEObjectUtil.ShowDamageInfo(cmd.attacker, cmd.victim, cmd.damage, cmd.flags);
         }
         return 0;
     }
@@ -67,6 +73,10 @@ public class UEGSCmdObject
         else if (UENetDef.IsNPCID(cmd.id) && UEGlobal.GetNPCMan() != null)
         {
             UEGlobal.GetNPCMan().NPCLeave(cmd.id);
+        }
+        else if (UENetDef.IsMatterID(cmd.id) && UEGlobal.GetMatterMan() != null)
+        {
+            UEGlobal.GetMatterMan().MatterLeave(cmd.id);
         }
         return 0;
     }

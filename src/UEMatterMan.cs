@@ -20,6 +20,41 @@ public class UEMatterMan : UEMatterMineMan
         return mMatterDict;
     }
 
+    // A matter coming into sight, made by its kind (InfoMatter.type)
+    public UEMatter MatterEnter(InfoMatter info)
+    {
+        UEMatter matter;
+        if (mMatterDict.TryGetValue(info.mid, out matter))
+        {
+            return matter;
+        }
+        if (info.type == 0)
+            matter = new UEMatterMine(this);
+        else if (info.type == 1)
+            matter = new UEMatterDynObj(this);
+        else if (info.type == 16)
+            matter = new UEMatterMoney(this);
+        else
+            matter = new UEMatterItem(this);
+        matter.BornStamp = masterWorld != null ? masterWorld.GetBornStamp() : 0;
+        if (!matter.Init(info))
+        {
+            BelraVex.UELogMan.LogError("matter init failed: " + info.mid);
+        }
+        mMatterDict.Add(info.mid, matter);
+        return matter;
+    }
+
+    // A matter going out of sight: it disappears and is released on the next tick
+    public void MatterLeave(long mid)
+    {
+        UEMatter matter;
+        if (mMatterDict.TryGetValue(mid, out matter))
+        {
+            matter.Disappear();
+        }
+    }
+
     public UEMatter GetMatter(long mid, uint bornStamp = 0)
     {
         UEMatter matter;

@@ -1,19 +1,41 @@
 // Stand-in for the game server: the world (the host's moves kept and told to the others in its instance,
 // objects leaving sight, the NPCs and monsters of the instance from settings.xml), answered from the roles'
-// stored state.
+// stored state: a skill cast at a monster hurts it by the settings' skill damage, kills it and drops its
+// drop table's items, which the role picks up by walking onto them; a monster strikes back and can kill it.
 using System.Collections.Generic;
 using GNET.Common;
 
 public class ServerWorld
 {
 	// client to server (src/UEGSC2SPlayerMove.cs)
+	public const ushort C2S_CAST_SKILL = 242;				// [i32 skill_id][i64 target][u8 force_attack][f32 x y z]
 	public const ushort C2S_PLAYER_MOVE = 246;				// [f32 x][f32 y][f32 z][u8 dir][u16 use_time][f32 speed][u8 move_flags]
 
 	// server to client (UEGSCmdOpcode; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_OBJECT_MOVE = 488;				// [i64 id][f32 x][f32 y][f32 z][u8 dir][u16 use_time][f32 speed][u32 move_flags]
 	public const ushort S2C_OBJECT_LEAVE_SLICE = 489;		// [i64 id]
 	public const ushort S2C_NPC_ENTER_SLICE = 490;			// [i64 nid][u32 tid][f32 x][f32 y][f32 z][u8 dir][i32 hp][i32 max_hp]
+	public const ushort S2C_NPC_DIED = 491;					// [i64 nid][i64 killer]
+	public const ushort S2C_MATTER_ENTER_SLICE = 492;		// [i64 mid][u32 tid][i32 type][f32 x][f32 y][f32 z][u8 sdir]
+	public const ushort S2C_OBJECT_BE_ATTACKED = 485;		// [i32 skill][i32 damage][i64 attacker][i32 flags][i64 victim][i32 actAni][i32 attack_stage]
+	public const ushort S2C_NOTIFY_HOST_DIED = 342;		// [i64 idKiller][bool autoRevive]
 	public const ushort S2C_SELF_INFO_0 = 457;				// [i32 hp][i32 maxHp][i32 mp][i32 maxMp][i32 level][i32 xp][i32 maxXp][i32 fight]
+
+	private const int MATTER_ITEM = 2;						// InfoMatter.type of a dropped item
+	private const float PICKUP_RANGE = 1.5f;				// m: a drop this near where the role stops is picked up
+
+	private static System.Random sRandom = new System.Random();
+
+	// a dropped item lying where its monster fell
+	public class Matter
+	{
+		public long Id;
+		public uint Tid;
+		public int Count;
+		public float X;
+		public float Y;
+		public float Z;
+	}
 
 	/// <summary>
 	/// An NPC or monster as settings.xml places it in an instance; each role gets its own copy, by
@@ -50,6 +72,10 @@ public class ServerWorld
 		{
 			case C2S_PLAYER_MOVE:
 				OnPlayerMove(server, link, data);
+				return true;
+			case C2S_CAST_SKILL:
+				data.position(2);		// the skill part may have read the skill id
+				OnCastSkill(server, link, data.unmarshal_int(), data.unmarshal_long());
 				return true;
 		}
 		return false;
@@ -88,6 +114,109 @@ public class ServerWorld
 			os.marshal((uint)flags);
 			server.SendGameData(others[i], os);
 		}
+		if ((flags & 32) != 0)
+		{
+			Pickup(server, link);
+		}
+	}
+
+	// the drops near where the role stopped go to its bag, while it has room
+	private static void Pickup(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		for (int i = role.Matters.Count - 1; i >= 0; i--)
+		{
+			Matter matter = role.Matters[i];
+			float dx = matter.X - role.PosX;
+			float dz = matter.Z - role.PosZ;
+			if (dx * dx + dz * dz <= PICKUP_RANGE * PICKUP_RANGE && role.AddItem((int)matter.Tid, matter.Count))
+			{
+				role.Matters.RemoveAt(i);
+				LeaveSight(server, matter.Id, new List<ServerLink> { link });
+				ServerItem.SendChanged(server, link);
+			}
+		}
+	}
+
+	/// <summary>
+	/// A skill cast at a living monster the role sees: it loses the settings' skill damage; at no
+	/// HP it dies and drops its drop table's items where it fell, else it strikes back and the role,
+	/// at no HP, dies. A dead role, another target or an NPC that is no monster is not answered.
+	/// </summary>
+	private static void OnCastSkill(GameServer server, ServerLink link, int skill, long target)
+	{
+		ServerRole role = link.Role;
+		Npc npc = FindNpc(role, target);
+		if (role.Hp <= 0 || npc == null || !(ServerItem.Record(npc.Tid, ID_SPACE.ID_SPACE_CONFIG) is MONSTER_CONFIG))
+		{
+			return;
+		}
+		int damage = System.Math.Min(server.Settings.SkillDamage, npc.Hp);
+		npc.Hp -= damage;
+		server.SendGameData(link, BeAttacked(skill, damage, role.Id, npc.Id));
+		if (npc.Hp > 0)
+		{
+			damage = System.Math.Min(npc.Damage, role.Hp);
+			role.Hp -= damage;
+			server.SendGameData(link, BeAttacked(0, damage, npc.Id, role.Id));
+			if (role.Hp == 0)
+			{
+				OctetsStreamLE died = Command(S2C_NOTIFY_HOST_DIED);
+				died.marshal(npc.Id);
+				died.marshal(false);			// autoRevive
+				server.SendGameData(link, died);
+			}
+			return;
+		}
+		OctetsStreamLE os = Command(S2C_NPC_DIED);
+		os.marshal(npc.Id);
+		os.marshal(role.Id);
+		server.SendGameData(link, os);
+		DROPTABLE_CONFIG drops = ServerItem.Record(npc.Drop, ID_SPACE.ID_SPACE_CONFIG) as DROPTABLE_CONFIG;
+		for (int i = 0; drops != null && i < drops.drop_items.Length; i++)
+		{
+			if (drops.drop_items[i].item_id != 0 && sRandom.NextDouble() < drops.drop_items[i].probability)
+			{
+				Drop(server, link, npc, drops.drop_items[i].item_id, drops.drop_items[i].item_num);
+			}
+		}
+	}
+
+	// an item falls beside the monster, in the role's sight
+	private static void Drop(GameServer server, ServerLink link, Npc npc, uint tid, int count)
+	{
+		ServerRole role = link.Role;
+		Matter matter = new Matter();
+		matter.Id = (UENetDef.OBJ_KIND_MATTER << UENetDef.OBJ_KIND_SHIFT) | (long)(++role.MattersMade);
+		matter.Tid = tid;
+		matter.Count = count;
+		matter.X = npc.X + 0.5f * (role.Matters.Count % 3);
+		matter.Y = npc.Y;
+		matter.Z = npc.Z;
+		role.Matters.Add(matter);
+		OctetsStreamLE os = Command(S2C_MATTER_ENTER_SLICE);
+		os.marshal(matter.Id);
+		os.marshal(matter.Tid);
+		os.marshal(MATTER_ITEM);
+		os.marshal(matter.X);
+		os.marshal(matter.Y);
+		os.marshal(matter.Z);
+		os.marshal((byte)0);			// sdir
+		server.SendGameData(link, os);
+	}
+
+	// UEGSS2CObjBeAttacked: a plain hit, no flags
+	private static OctetsStreamLE BeAttacked(int skill, int damage, long attacker, long victim)
+	{
+		OctetsStreamLE os = Command(S2C_OBJECT_BE_ATTACKED);
+		os.marshal(skill);
+		os.marshal(damage);
+		os.marshal(attacker);
+		os.marshal(0);					// flags
+		os.marshal(victim);
+		os.marshal(0);					// actAni
+		os.marshal(0);					// attack_stage
+		return os;
 	}
 
 	/// <summary>

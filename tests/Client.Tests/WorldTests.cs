@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UnityEngine;
@@ -98,5 +99,75 @@ public class WorldTests : ClientTest
         WaitFor("Grey Wolf");
         Assert.True(host.UCSelectTarget(Npc(1).NID));
         WaitFor("DlgTargetMain/BossTarget/_hpBar/_hpLabel  label \"2000/2000\"");
+    }
+
+    // the host casts its first shortcut skill at the selected monster
+    void Strike()
+    {
+        WaitFor("DlgMain/MainSkill/Skill0  button\n");
+        Do("click DlgMain/MainSkill/Skill0");
+    }
+
+    [Fact]
+    public void AMonsterAttackedLosesHpDiesAndDropsWhatTheHostPicksUp()
+    {
+        mServer.Settings.SkillDamage = 150;
+        EnterWorld("tester", "Hero");
+        RunUntil(delegate { return Npc(0) != null; });
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        UENPC wolf = Npc(0);
+        Assert.True(host.UCSelectTarget(wolf.NID));
+        RunUntil(delegate { return host.GetSelTarget() == wolf.NID; });
+
+        Strike();
+        WaitFor("DlgTargetMain/NormalTarget/_hpBar/_hpLabel  label \"150/300\"");
+        // it strikes back
+        RunUntil(delegate { return host.CurHP == mServer.Settings.Hp - mServer.Settings.Npcs[0].Damage; });
+
+        Strike();
+        RunUntil(delegate { return wolf.IsDead(); });
+        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 1; });
+
+        // the host walks onto the drop: the ore goes to its bag
+        ServerRole role = ServerRole("tester");
+        int ore = role.CountItem(30011);
+        UEMatter drop = new List<UEMatter>(UEGlobal.GetMatterMan().GetMatterDict().Values)[0];
+        UEGSC2SPlayerMove move = new UEGSC2SPlayerMove();
+        move.pos_x = drop.GetPos().x;
+        move.pos_z = drop.GetPos().z;
+        move.move_flags = 32;
+        UEGlobal.GetSession().SendGameData(move);
+        RunUntil(delegate { return role.CountItem(30011) == ore + 2; });
+        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 0; });
+    }
+
+    [Fact]
+    public void TheWolfKingStrikesBackUntilTheHostDiesAndADeadHostStrikesNoMore()
+    {
+        EnterWorld("tester", "Hero");
+        RunUntil(delegate { return Npc(1) != null; });
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        UENPC king = Npc(1);
+        Assert.True(host.UCSelectTarget(king.NID));
+        RunUntil(delegate { return host.GetSelTarget() == king.NID; });
+        ServerRole role = ServerRole("tester");
+
+        // 600 HP, 250 a strike back: the third strike kills the host
+        for (int i = 1; i <= 3; i++)
+        {
+            Strike();
+            int hp = System.Math.Max(mServer.Settings.Hp - i * mServer.Settings.Npcs[1].Damage, 0);
+            RunUntil(delegate { return role.Hp == hp && host.CurHP == hp; });
+        }
+        WaitFor("[DlgRevive]");
+        Assert.Contains("Wolf King", Screen());
+        Assert.True(host.IsDead());
+
+        // the dead host's cast is not answered: the king keeps its HP
+        int kingHp = king.CurHP;
+        host.skillHandeler.CastSkill(31001, false, king.NID, false);
+        RunFrames(10);
+        Assert.Equal(kingHp, king.CurHP);
+        Assert.Equal(kingHp, role.Npcs[1].Hp);
     }
 }
