@@ -31,6 +31,7 @@ public class GameServerSettings
 	public int Hp;
 	public int SkillDamage;
 	public List<ServerWorld.Npc> Npcs = new List<ServerWorld.Npc>();
+	public List<ServerWorld.Matter> Mines = new List<ServerWorld.Matter>();
 
 	public static string DefaultPath()
 	{
@@ -87,6 +88,16 @@ public class GameServerSettings
 			n.Drop = uint.Parse(Read(npc, "drop"), CultureInfo.InvariantCulture);
 			n.Talk = uint.Parse(Read(npc, "talk"), CultureInfo.InvariantCulture);
 			settings.Npcs.Add(n);
+		}
+		foreach (XmlElement mine in world.GetElementsByTagName("Mine"))
+		{
+			ServerWorld.Matter m = new ServerWorld.Matter();
+			m.Instance = int.Parse(Read(mine, "instance"), CultureInfo.InvariantCulture);
+			m.Tid = uint.Parse(Read(mine, "tid"), CultureInfo.InvariantCulture);
+			m.X = float.Parse(Read(mine, "x"), CultureInfo.InvariantCulture);
+			m.Y = float.Parse(Read(mine, "y"), CultureInfo.InvariantCulture);
+			m.Z = float.Parse(Read(mine, "z"), CultureInfo.InvariantCulture);
+			settings.Mines.Add(m);
 		}
 		return settings;
 	}

@@ -75,7 +75,8 @@ public class ServerRole
 	public int Hp;
 	public int MaxHp;
 	public List<ServerWorld.Npc> Npcs;
-	public List<ServerWorld.Matter> Matters = new List<ServerWorld.Matter>();	// the drops lying in its sight
+	public List<ServerWorld.Matter> Matters = new List<ServerWorld.Matter>();	// the mines and drops in its sight
+	public long Gathering;		// the mine it gathers, 0 none
 	public int MattersMade;		// the drops made so far, which number their ids
 	public int PerfusionType;				// the skill type (a skill button) that blood perfusion pours into
 	public int PerfusionValue;				// the fused value waiting to be poured

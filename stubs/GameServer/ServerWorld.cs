@@ -9,6 +9,7 @@ public class ServerWorld
 {
 	// client to server (src/UEGSC2SPlayerMove.cs)
 	public const ushort C2S_CAST_SKILL = 242;				// [i32 skill_id][i64 target][u8 force_attack][f32 x y z]
+	public const ushort C2S_GATHER_MATTER = 199;			// [i64 mid][u32 task_id][u32 task_id2]
 	public const ushort C2S_PLAYER_MOVE = 246;				// [f32 x][f32 y][f32 z][u8 dir][u16 use_time][f32 speed][u8 move_flags]
 
 	// server to client (UEGSCmdOpcode; the fields in the order the UEGSS2C* classes read them)
@@ -19,17 +20,22 @@ public class ServerWorld
 	public const ushort S2C_MATTER_ENTER_SLICE = 492;		// [i64 mid][u32 tid][i32 type][f32 x][f32 y][f32 z][u8 sdir]
 	public const ushort S2C_OBJECT_BE_ATTACKED = 485;		// [i32 skill][i32 damage][i64 attacker][i32 flags][i64 victim][i32 actAni][i32 attack_stage]
 	public const ushort S2C_NOTIFY_HOST_DIED = 342;		// [i64 idKiller][bool autoRevive]
-	public const ushort S2C_SELF_INFO_0 = 457;				// [i32 hp][i32 maxHp][i32 mp][i32 maxMp][i32 level][i32 xp][i32 maxXp][i32 fight]
+	public const ushort S2C_SELF_INFO_0 = 457;
+	public const ushort S2C_PLAYER_GATHER_OP_START = 407;	// [i32 use_time_in_sec][i64 mid][i64 pid]
+	public const ushort S2C_PLAYER_GATHER_END = 409;		// [i64 pid]				// [i32 hp][i32 maxHp][i32 mp][i32 maxMp][i32 level][i32 xp][i32 maxXp][i32 fight]
 
-	private const int MATTER_ITEM = 2;						// InfoMatter.type of a dropped item
+	private const int MATTER_MINE = 0;						// InfoMatter.type of a mine
+	private const int MATTER_ITEM = 2;						// and of a dropped item
 	private const float PICKUP_RANGE = 1.5f;				// m: a drop this near where the role stops is picked up
 
 	private static System.Random sRandom = new System.Random();
 
-	// a dropped item lying where its monster fell
+	// a mine of the settings, or a dropped item lying where its monster fell
 	public class Matter
 	{
 		public long Id;
+		public int Instance;
+		public int Type;		// InfoMatter.type: 0 a mine, 2 an item
 		public uint Tid;
 		public int Count;
 		public float X;
@@ -76,6 +82,9 @@ public class ServerWorld
 			case C2S_CAST_SKILL:
 				data.position(2);		// the skill part may have read the skill id
 				OnCastSkill(server, link, data.unmarshal_int(), data.unmarshal_long());
+				return true;
+			case C2S_GATHER_MATTER:
+				OnGatherMatter(server, link, data.unmarshal_long());
 				return true;
 		}
 		return false;
@@ -129,7 +138,7 @@ public class ServerWorld
 			Matter matter = role.Matters[i];
 			float dx = matter.X - role.PosX;
 			float dz = matter.Z - role.PosZ;
-			if (dx * dx + dz * dz <= PICKUP_RANGE * PICKUP_RANGE && role.AddItem((int)matter.Tid, matter.Count))
+			if (matter.Type == MATTER_ITEM && matter.Instance == role.InstanceId && dx * dx + dz * dz <= PICKUP_RANGE * PICKUP_RANGE && role.AddItem((int)matter.Tid, matter.Count))
 			{
 				role.Matters.RemoveAt(i);
 				LeaveSight(server, matter.Id, new List<ServerLink> { link });
@@ -172,37 +181,102 @@ public class ServerWorld
 		os.marshal(npc.Id);
 		os.marshal(role.Id);
 		server.SendGameData(link, os);
-		DROPTABLE_CONFIG drops = ServerItem.Record(npc.Drop, ID_SPACE.ID_SPACE_CONFIG) as DROPTABLE_CONFIG;
-		for (int i = 0; drops != null && i < drops.drop_items.Length; i++)
+		List<int[]> items = RollDrops(npc.Drop);
+		for (int i = 0; i < items.Count; i++)
 		{
-			if (drops.drop_items[i].item_id != 0 && sRandom.NextDouble() < drops.drop_items[i].probability)
-			{
-				Drop(server, link, npc, drops.drop_items[i].item_id, drops.drop_items[i].item_num);
-			}
+			// an item falls beside the monster, in the role's sight
+			Matter matter = AddMatter(role, role.InstanceId, MATTER_ITEM, (uint)items[i][0], items[i][1], npc.X + 0.5f * i, npc.Y, npc.Z);
+			server.SendGameData(link, MatterEnter(matter));
 		}
 	}
 
-	// an item falls beside the monster, in the role's sight
-	private static void Drop(GameServer server, ServerLink link, Npc npc, uint tid, int count)
+	// a matter of the role, numbered in the order they were made
+	private static Matter AddMatter(ServerRole role, int instance, int type, uint tid, int count, float x, float y, float z)
 	{
-		ServerRole role = link.Role;
 		Matter matter = new Matter();
 		matter.Id = (UENetDef.OBJ_KIND_MATTER << UENetDef.OBJ_KIND_SHIFT) | (long)(++role.MattersMade);
+		matter.Instance = instance;
+		matter.Type = type;
 		matter.Tid = tid;
 		matter.Count = count;
-		matter.X = npc.X + 0.5f * (role.Matters.Count % 3);
-		matter.Y = npc.Y;
-		matter.Z = npc.Z;
+		matter.X = x;
+		matter.Y = y;
+		matter.Z = z;
 		role.Matters.Add(matter);
+		return matter;
+	}
+
+	// UEGSS2CMatterEnter
+	private static OctetsStreamLE MatterEnter(Matter matter)
+	{
 		OctetsStreamLE os = Command(S2C_MATTER_ENTER_SLICE);
 		os.marshal(matter.Id);
 		os.marshal(matter.Tid);
-		os.marshal(MATTER_ITEM);
+		os.marshal(matter.Type);
 		os.marshal(matter.X);
 		os.marshal(matter.Y);
 		os.marshal(matter.Z);
 		os.marshal((byte)0);			// sdir
+		return os;
+	}
+
+	// the items of a drop table that its probabilities roll: (tid, count) pairs
+	private static List<int[]> RollDrops(uint dropTable)
+	{
+		List<int[]> items = new List<int[]>();
+		DROPTABLE_CONFIG drops = ServerItem.Record(dropTable, ID_SPACE.ID_SPACE_CONFIG) as DROPTABLE_CONFIG;
+		for (int i = 0; drops != null && i < drops.drop_items.Length; i++)
+		{
+			if (drops.drop_items[i].item_id != 0 && sRandom.NextDouble() < drops.drop_items[i].probability)
+			{
+				items.Add(new int[] { (int)drops.drop_items[i].item_id, drops.drop_items[i].item_num });
+			}
+		}
+		return items;
+	}
+
+	/// <summary>
+	/// The role gathers a mine it sees and stands near (the mine's stop_gather_dist): it gathers for
+	/// the mine's time_min seconds (GATHER_OP_START), then the items of the mine's drop tables go to
+	/// its bag (GATHER_END) and the mine is gone. A dead role, a busy one, another matter or one too
+	/// far is not answered.
+	/// </summary>
+	private static void OnGatherMatter(GameServer server, ServerLink link, long mid)
+	{
+		ServerRole role = link.Role;
+		Matter mine = role.Matters.Find(delegate(Matter m) { return m.Id == mid && m.Type == MATTER_MINE && m.Instance == role.InstanceId; });
+		MINE_CONFIG conf = mine != null ? ServerItem.Record(mine.Tid, ID_SPACE.ID_SPACE_CONFIG) as MINE_CONFIG : null;
+		if (conf == null || role.Hp <= 0 || role.Gathering != 0
+			|| (mine.X - role.PosX) * (mine.X - role.PosX) + (mine.Z - role.PosZ) * (mine.Z - role.PosZ) > conf.stop_gather_dist * conf.stop_gather_dist)
+		{
+			return;
+		}
+		role.Gathering = mid;
+		OctetsStreamLE os = Command(S2C_PLAYER_GATHER_OP_START);
+		os.marshal((int)conf.time_min);
+		os.marshal(mid);
+		os.marshal(role.Id);
 		server.SendGameData(link, os);
+		System.Threading.Timer timer = null;
+		timer = new System.Threading.Timer(delegate(object state)
+		{
+			timer.Dispose();
+			role.Gathering = 0;
+			role.Matters.Remove(mine);
+			for (int i = 0; i < conf.drop_table.Length; i++)
+			{
+				List<int[]> items = RollDrops(conf.drop_table[i]);
+				for (int j = 0; j < items.Count; j++)
+				{
+					role.AddItem(items[j][0], items[j][1]);
+				}
+			}
+			OctetsStreamLE end = Command(S2C_PLAYER_GATHER_END);
+			end.marshal(role.Id);
+			server.SendGameData(link, end);
+			ServerItem.SendChanged(server, link);
+			LeaveSight(server, mid, new List<ServerLink> { link });
+		}, null, conf.time_min * 1000, System.Threading.Timeout.Infinite);
 	}
 
 	// UEGSS2CObjBeAttacked: a plain hit, no flags
@@ -235,6 +309,11 @@ public class ServerWorld
 			{
 				role.Npcs.Add(npcs[i].Copy((UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | (long)(i + 1)));
 			}
+			for (int i = 0; i < server.Settings.Mines.Count; i++)
+			{
+				Matter mine = server.Settings.Mines[i];
+				AddMatter(role, mine.Instance, MATTER_MINE, mine.Tid, 0, mine.X, mine.Y, mine.Z);
+			}
 		}
 		server.SendGameData(link, SelfInfo0(role));
 		for (int i = 0; i < role.Npcs.Count; i++)
@@ -254,6 +333,13 @@ public class ServerWorld
 			os.marshal(npc.Hp);
 			os.marshal(npc.MaxHp);
 			server.SendGameData(link, os);
+		}
+		for (int i = 0; i < role.Matters.Count; i++)
+		{
+			if (role.Matters[i].Instance == role.InstanceId)
+			{
+				server.SendGameData(link, MatterEnter(role.Matters[i]));
+			}
 		}
 	}
 

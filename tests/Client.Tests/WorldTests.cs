@@ -101,6 +101,12 @@ public class WorldTests : ClientTest
         WaitFor("DlgTargetMain/BossTarget/_hpBar/_hpLabel  label \"2000/2000\"");
     }
 
+    // the dropped items in sight
+    static List<UEMatter> Drops()
+    {
+        return new List<UEMatter>(UEGlobal.GetMatterMan().GetMatterDict().Values).FindAll(delegate(UEMatter m) { return m.IsItem(); });
+    }
+
     // the host casts its first shortcut skill at the selected monster
     void Strike()
     {
@@ -126,19 +132,14 @@ public class WorldTests : ClientTest
 
         Strike();
         RunUntil(delegate { return wolf.IsDead(); });
-        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 1; });
+        RunUntil(delegate { return Drops().Count == 1; });
 
         // the host walks onto the drop: the ore goes to its bag
         ServerRole role = ServerRole("tester");
         int ore = role.CountItem(30011);
-        UEMatter drop = new List<UEMatter>(UEGlobal.GetMatterMan().GetMatterDict().Values)[0];
-        UEGSC2SPlayerMove move = new UEGSC2SPlayerMove();
-        move.pos_x = drop.GetPos().x;
-        move.pos_z = drop.GetPos().z;
-        move.move_flags = 32;
-        UEGlobal.GetSession().SendGameData(move);
+        HostStandsAt(Drops()[0].GetPos());
         RunUntil(delegate { return role.CountItem(30011) == ore + 2; });
-        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 0; });
+        RunUntil(delegate { return Drops().Count == 0; });
     }
 
     [Fact]
@@ -169,5 +170,38 @@ public class WorldTests : ClientTest
         RunFrames(10);
         Assert.Equal(kingHp, king.CurHP);
         Assert.Equal(kingHp, role.Npcs[1].Hp);
+    }
+
+    // the host stands at pos, as the server is told by its stop
+    static void HostStandsAt(Vector3 pos)
+    {
+        UEGlobal.GetHostPlayer().SetPos(pos);
+        UEGSC2SPlayerMove move = new UEGSC2SPlayerMove();
+        move.pos_x = pos.x;
+        move.pos_y = pos.y;
+        move.pos_z = pos.z;
+        move.move_flags = 32;
+        UEGlobal.GetSession().SendGameData(move);
+    }
+
+    [Fact]
+    public void TheHostGathersAMineItStandsByIntoItsBag()
+    {
+        EnterWorld("tester", "Hero");
+        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 2; });
+        ServerRole role = ServerRole("tester");
+        int ore = role.CountItem(30011);
+        UEMatterMine vein = UEGlobal.GetMatterMan().FindNearestMine(38030, false);
+        Assert.Equal("Bronze Vein", vein.GetMatterName());
+
+        // away from the veins nothing is gathered
+        RunFrames(20);
+        Assert.Equal(0, role.Gathering);
+
+        HostStandsAt(vein.GetPos());
+        RunUntil(delegate { return role.Gathering == vein.MID; });
+        RunUntil(delegate { return role.CountItem(30011) == ore + 3; });
+        RunUntil(delegate { return UEGlobal.GetMatter(vein.MID) == null && UEGlobal.GetMatterMan().GetMatterDict().Count == 1; });
+        Assert.Equal(0, role.Gathering);
     }
 }
