@@ -85,7 +85,7 @@ public class ServerGameData
 		server.SendGameData(link, VipInfo(role));
 	}
 
-	// a role in the link's instance, or an NPC it sees, is selected; any other id is answered as gone
+	// a role in the link's instance, or an NPC it sees (whose talk starts), is selected; any other id is answered as gone
 	private static void OnSelectTarget(GameServer server, ServerLink link, long id)
 	{
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
@@ -93,6 +93,7 @@ public class ServerGameData
 		OctetsStreamLE os = Command(found ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
 		os.marshal(id);
 		server.SendGameData(link, os);
+		ServerWorld.TalkTo(server, link, id);
 	}
 
 	private static OctetsStreamLE Command(ushort id)

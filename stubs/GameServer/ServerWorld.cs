@@ -19,7 +19,6 @@ public class ServerWorld
 	public const ushort S2C_NPC_DIED = 491;					// [i64 nid][i64 killer]
 	public const ushort S2C_MATTER_ENTER_SLICE = 492;		// [i64 mid][u32 tid][i32 type][f32 x][f32 y][f32 z][u8 sdir]
 	public const ushort S2C_OBJECT_BE_ATTACKED = 485;		// [i32 skill][i32 damage][i64 attacker][i32 flags][i64 victim][i32 actAni][i32 attack_stage]
-	public const ushort S2C_NOTIFY_HOST_DIED = 342;		// [i64 idKiller][bool autoRevive]
 	public const ushort S2C_SELF_INFO_0 = 457;
 	public const ushort S2C_PLAYER_GATHER_OP_START = 407;	// [i32 use_time_in_sec][i64 mid][i64 pid]
 	public const ushort S2C_PLAYER_GATHER_END = 409;		// [i64 pid]				// [i32 hp][i32 maxHp][i32 mp][i32 maxMp][i32 level][i32 xp][i32 maxXp][i32 fight]
@@ -149,14 +148,15 @@ public class ServerWorld
 
 	/// <summary>
 	/// A skill cast at a living monster the role sees: it loses the settings' skill damage; at no
-	/// HP it dies and drops its drop table's items where it fell, else it strikes back and the role,
-	/// at no HP, dies. A dead role, another target or an NPC that is no monster is not answered.
+	/// HP it dies, gives its experience and drops its drop table's items where it fell, else it
+	/// strikes back and the role, at no HP, dies (ServerHud.Kill). A dead role, another target or an
+	/// NPC that is no monster is not answered.
 	/// </summary>
 	private static void OnCastSkill(GameServer server, ServerLink link, int skill, long target)
 	{
 		ServerRole role = link.Role;
 		Npc npc = FindNpc(role, target);
-		if (role.Hp <= 0 || npc == null || !(ServerItem.Record(npc.Tid, ID_SPACE.ID_SPACE_CONFIG) is MONSTER_CONFIG))
+		if (role.Dead || role.Hp <= 0 || npc == null || !(ServerItem.Record(npc.Tid, ID_SPACE.ID_SPACE_CONFIG) is MONSTER_CONFIG))
 		{
 			return;
 		}
@@ -170,10 +170,7 @@ public class ServerWorld
 			server.SendGameData(link, BeAttacked(0, damage, npc.Id, role.Id));
 			if (role.Hp == 0)
 			{
-				OctetsStreamLE died = Command(S2C_NOTIFY_HOST_DIED);
-				died.marshal(npc.Id);
-				died.marshal(false);			// autoRevive
-				server.SendGameData(link, died);
+				ServerHud.Kill(server, link, npc.Id);
 			}
 			return;
 		}
@@ -181,6 +178,10 @@ public class ServerWorld
 		os.marshal(npc.Id);
 		os.marshal(role.Id);
 		server.SendGameData(link, os);
+		if (npc.Exp > 0)
+		{
+			ServerHud.GiveExp(server, link, npc.Exp, UEGSS2CReceiveExp.ReasonType.KILL_MONSTER, (int)npc.Tid, npc.X, npc.Z);
+		}
 		List<int[]> items = RollDrops(npc.Drop);
 		for (int i = 0; i < items.Count; i++)
 		{
@@ -341,6 +342,23 @@ public class ServerWorld
 				server.SendGameData(link, MatterEnter(role.Matters[i]));
 			}
 		}
+	}
+
+	// the role selected an NPC it sees: one with a talk starts it
+	public static void TalkTo(GameServer server, ServerLink link, long id)
+	{
+		Npc npc = FindNpc(link.Role, id);
+		if (npc != null && npc.Talk != 0)
+		{
+			ServerHud.NpcTalk(server, link, npc.Id, npc.Talk);
+		}
+	}
+
+	// the role revived (ServerHud): at full HP again
+	public static void Revived(GameServer server, ServerLink link)
+	{
+		link.Role.Hp = link.Role.MaxHp;
+		server.SendGameData(link, SelfInfo0(link.Role));
 	}
 
 	// the NPC of that id the role sees, or null

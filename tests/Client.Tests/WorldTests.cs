@@ -81,7 +81,7 @@ public class WorldTests : ClientTest
     }
 
     [Fact]
-    public void TheInstancesNpcsAndMonstersAppearAndAreSelected()
+    public void TheInstancesNpcsAndMonstersAppearAreSelectedAndAnNpcTalks()
     {
         EnterWorld("tester", "Hero");
         RunUntil(delegate { return Npc(2) != null; });
@@ -99,6 +99,10 @@ public class WorldTests : ClientTest
         WaitFor("Grey Wolf");
         Assert.True(host.UCSelectTarget(Npc(1).NID));
         WaitFor("DlgTargetMain/BossTarget/_hpBar/_hpLabel  label \"2000/2000\"");
+
+        // the village elder talks when selected
+        Assert.True(host.UCSelectTarget(Npc(2).NID));
+        WaitFor("DlgFSDialog/content  label \"Welcome, traveller. The town gate is to the north.\"");
     }
 
     // the dropped items in sight
@@ -130,12 +134,15 @@ public class WorldTests : ClientTest
         // it strikes back
         RunUntil(delegate { return host.CurHP == mServer.Settings.Hp - mServer.Settings.Npcs[0].Damage; });
 
+        ServerRole role = ServerRole("tester");
+        int exp = role.Exp;
         Strike();
         RunUntil(delegate { return wolf.IsDead(); });
+        // its experience
+        RunUntil(delegate { return role.Exp == exp + mServer.Settings.Npcs[0].Exp; });
         RunUntil(delegate { return Drops().Count == 1; });
 
         // the host walks onto the drop: the ore goes to its bag
-        ServerRole role = ServerRole("tester");
         int ore = role.CountItem(30011);
         HostStandsAt(Drops()[0].GetPos());
         RunUntil(delegate { return role.CountItem(30011) == ore + 2; });
@@ -143,7 +150,7 @@ public class WorldTests : ClientTest
     }
 
     [Fact]
-    public void TheWolfKingStrikesBackUntilTheHostDiesAndADeadHostStrikesNoMore()
+    public void TheWolfKingStrikesBackUntilTheHostDiesAndADeadHostStrikesNoMoreUntilRevived()
     {
         EnterWorld("tester", "Hero");
         RunUntil(delegate { return Npc(1) != null; });
@@ -170,6 +177,10 @@ public class WorldTests : ClientTest
         RunFrames(10);
         Assert.Equal(kingHp, king.CurHP);
         Assert.Equal(kingHp, role.Npcs[1].Hp);
+
+        // revived, at full HP
+        Do("click DlgRevive/PayBtn");
+        RunUntil(delegate { return !host.IsDead() && role.Hp == mServer.Settings.Hp && host.CurHP == mServer.Settings.Hp; });
     }
 
     // the host stands at pos, as the server is told by its stop
