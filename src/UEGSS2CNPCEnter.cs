@@ -1,7 +1,7 @@
 using GNET.Common;
 
 /// <summary>
-/// An NPC or monster comes into sight: its id, template, position, facing and HP.
+/// An NPC or monster comes into sight: its id, template, position, facing, HP and faction.
 /// </summary>
 public class UEGSS2CNPCEnter : UEGSCmd
 {
@@ -11,6 +11,7 @@ public class UEGSS2CNPCEnter : UEGSCmd
 	public byte dir;
 	public int hp;
 	public int max_hp;
+	public uint faction;
 
 	public UEGSS2CNPCEnter()
 		: base((int)UEGSCmdOpcode.GSCMD_NPC_ENTER_SLICE)
@@ -28,5 +29,6 @@ public class UEGSS2CNPCEnter : UEGSCmd
 		dir = os.unmarshal_byte();
 		hp = os.unmarshal_int();
 		max_hp = os.unmarshal_int();
+		faction = os.unmarshal_uint();
 	}
 }

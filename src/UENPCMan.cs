@@ -38,6 +38,7 @@ public class UENPCMan : UEManager
         npc.SetDir(BelraVex.UEMathUtil.DecompressDirH(info.dir));
         npc.CurHP = info.hp;
         npc.MaxHP = info.max_hp;
+        npc.CampMask = info.faction;
         return npc;
     }
 

@@ -285,7 +285,7 @@ public class UEObject
         return IsCanBeSeenByTheMainCam(0f, 0f);
     }
 
-    // Inside the main camera's view, the screen shrunk by the margins (in screen fractions);
+    // Inside the main camera's view, the screen shrunk by the margins (in pixels);
     // without a camera nothing is culled
     public bool IsCanBeSeenByTheMainCam(float marginX, float marginY)
     {
@@ -299,9 +299,7 @@ public class UEObject
         {
             return false;
         }
-        float x = sp.x / Screen.width;
-        float y = sp.y / Screen.height;
-        return x >= marginX && x <= 1f - marginX && y >= marginY && y <= 1f - marginY;
+        return sp.x >= marginX && sp.x <= Screen.width - marginX && sp.y >= marginY && sp.y <= Screen.height - marginY;
     }
 
     //------------------------------------ resources

@@ -87,6 +87,7 @@ public class GameServerSettings
 			n.Exp = int.Parse(Read(npc, "exp"), CultureInfo.InvariantCulture);
 			n.Drop = uint.Parse(Read(npc, "drop"), CultureInfo.InvariantCulture);
 			n.Talk = uint.Parse(Read(npc, "talk"), CultureInfo.InvariantCulture);
+			n.Faction = uint.Parse(Read(npc, "faction"), CultureInfo.InvariantCulture);
 			settings.Npcs.Add(n);
 		}
 		foreach (XmlElement mine in world.GetElementsByTagName("Mine"))

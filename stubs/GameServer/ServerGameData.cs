@@ -21,6 +21,7 @@ public class ServerGameData
 	public const ushort S2C_SELF_INFO = 452;
 	public const ushort S2C_PLAYER_ENTER_WORLD = 454;
 
+	private const uint PLAYER_FACTION = 1;					// the players' faction bit (ENEMY_FACTION_CONFIG): monsters are their enemies
 	private const byte HOST_POS_REASON_ENTER = 0;			// the client counts reason 0 as a map enter
 	private const float RUN_SPEED = 5f;						// m/s, the speed the client's run action is made for (UEPlayerUtil)
 	private const int ELEMENTS = 5;							// Element_Type: the size of the element arrays
@@ -183,7 +184,7 @@ public class ServerGameData
 		OctetsStreamLE self = new OctetsStreamLE();
 		self.marshal(S2C_SELF_INFO);
 		self.marshal(role.Id);
-		self.marshal((uint)0);			// faction
+		self.marshal(PLAYER_FACTION);	// faction
 		MarshalInfoState(self);
 		self.marshal(0f);				// exp_enhance_ratio
 		self.marshal(role.Level);
@@ -267,7 +268,7 @@ public class ServerGameData
 	public static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
 	{
 		os.marshal(role.Id);
-		os.marshal((uint)0);			// faction
+		os.marshal(PLAYER_FACTION);		// faction
 		os.marshal(role.Level);
 		os.marshal((int)role.Prof);
 		os.marshal((int)role.Gender);

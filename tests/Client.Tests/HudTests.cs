@@ -209,6 +209,7 @@ public class HudTests : ClientTest
     public void TabSelectsAnAttackablePlayerOnlyAndItsFrameShows()
     {
         NewRoleLevel(30);
+        mServer.Settings.Npcs.Clear();		// no monsters to tab to
         EnterWorld("tester", "Hero");
         long id = AnotherRoleInTheWorld();
 

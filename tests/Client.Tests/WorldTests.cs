@@ -126,7 +126,8 @@ public class WorldTests : ClientTest
         RunUntil(delegate { return Npc(0) != null; });
         UEHostPlayer host = UEGlobal.GetHostPlayer();
         UENPC wolf = Npc(0);
-        Assert.True(host.UCSelectTarget(wolf.NID));
+        // Tab picks the nearest monster
+        Do("click DlgMain/_tabButton");
         RunUntil(delegate { return host.GetSelTarget() == wolf.NID; });
 
         Strike();
