@@ -1,7 +1,7 @@
 using GNET.Common;
 
 /// <summary>
-/// An NPC or monster comes into sight: its id, template, position, facing, HP and faction.
+/// An NPC or monster comes into sight: its id, template, position, facing, HP, faction and level.
 /// </summary>
 public class UEGSS2CNPCEnter : UEGSCmd
 {
@@ -12,6 +12,7 @@ public class UEGSS2CNPCEnter : UEGSCmd
 	public int hp;
 	public int max_hp;
 	public uint faction;
+	public int level;
 
 	public UEGSS2CNPCEnter()
 		: base((int)UEGSCmdOpcode.GSCMD_NPC_ENTER_SLICE)
@@ -30,5 +31,6 @@ public class UEGSS2CNPCEnter : UEGSCmd
 		hp = os.unmarshal_int();
 		max_hp = os.unmarshal_int();
 		faction = os.unmarshal_uint();
+		level = os.unmarshal_int();
 	}
 }

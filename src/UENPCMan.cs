@@ -39,6 +39,7 @@ public class UENPCMan : UEManager
         npc.CurHP = info.hp;
         npc.MaxHP = info.max_hp;
         npc.CampMask = info.faction;
+        npc.Level = info.level;
         return npc;
     }
 

@@ -88,6 +88,7 @@ public class GameServerSettings
 			n.Drop = uint.Parse(Read(npc, "drop"), CultureInfo.InvariantCulture);
 			n.Talk = uint.Parse(Read(npc, "talk"), CultureInfo.InvariantCulture);
 			n.Faction = uint.Parse(Read(npc, "faction"), CultureInfo.InvariantCulture);
+			n.Level = int.Parse(Read(npc, "level"), CultureInfo.InvariantCulture);
 			settings.Npcs.Add(n);
 		}
 		foreach (XmlElement mine in world.GetElementsByTagName("Mine"))

@@ -15,7 +15,7 @@ public class ServerWorld
 	// server to client (UEGSCmdOpcode; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_OBJECT_MOVE = 488;				// [i64 id][f32 x][f32 y][f32 z][u8 dir][u16 use_time][f32 speed][u32 move_flags]
 	public const ushort S2C_OBJECT_LEAVE_SLICE = 489;		// [i64 id]
-	public const ushort S2C_NPC_ENTER_SLICE = 490;			// [i64 nid][u32 tid][f32 x][f32 y][f32 z][u8 dir][i32 hp][i32 max_hp][u32 faction]
+	public const ushort S2C_NPC_ENTER_SLICE = 490;			// [i64 nid][u32 tid][f32 x][f32 y][f32 z][u8 dir][i32 hp][i32 max_hp][u32 faction][i32 level]
 	public const ushort S2C_NPC_DIED = 491;					// [i64 nid][i64 killer]
 	public const ushort S2C_MATTER_ENTER_SLICE = 492;		// [i64 mid][u32 tid][i32 type][f32 x][f32 y][f32 z][u8 sdir]
 	public const ushort S2C_OBJECT_BE_ATTACKED = 485;		// [i32 skill][i32 damage][i64 attacker][i32 flags][i64 victim][i32 actAni][i32 attack_stage]
@@ -61,6 +61,7 @@ public class ServerWorld
 		public uint Drop;		// DROPTABLE_CONFIG id
 		public uint Talk;		// TALK_PROC id
 		public uint Faction;	// its faction bits (2 the monsters')
+		public int Level;
 
 		// this NPC as one role sees it: its own id, at full HP
 		public Npc Copy(long id)
@@ -335,6 +336,7 @@ public class ServerWorld
 			os.marshal(npc.Hp);
 			os.marshal(npc.MaxHp);
 			os.marshal(npc.Faction);
+			os.marshal(npc.Level);
 			server.SendGameData(link, os);
 		}
 		for (int i = 0; i < role.Matters.Count; i++)

@@ -98,7 +98,7 @@ public class WorldTests : ClientTest
         RunUntil(delegate { return host.GetSelTarget() == Npc(0).NID; });
         WaitFor("Grey Wolf");
         Assert.True(host.UCSelectTarget(Npc(1).NID));
-        WaitFor("DlgTargetMain/BossTarget/_hpBar/_hpLabel  label \"2000/2000\"");
+        Assert.Contains("DlgTargetMain/BossTarget/_lv  label \"Lv.12\"", WaitFor("DlgTargetMain/BossTarget/_hpBar/_hpLabel  label \"2000/2000\""));
 
         // the village elder talks when selected
         Assert.True(host.UCSelectTarget(Npc(2).NID));
