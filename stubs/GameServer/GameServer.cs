@@ -369,6 +369,7 @@ public class GameServer : Manager
 			role.PosZ = mSettings.StartZ;
 			ServerItem.NewRole(role, mSettings);
 			ServerHud.NewRole(role, mSettings);
+			ServerEcon.NewRole(role, mSettings);
 			link.Account.Roles.Add(role);
 			re.roleinfo = role.ToNetRoleInfo();
 		}

@@ -13,11 +13,17 @@ public class ServerEcon
 	public const ushort C2S_GET_MIDAS_INFO = 61;
 	public const ushort C2S_PLAYER_MIDAS = 62;
 	public const ushort C2S_FAST_SHOPPING = 71;				// [u32 itemId][i32 amount]
+	public const ushort C2S_REFRESH_RANDOM_STORE = 88;		// [i32 store_id]
+	public const ushort C2S_PLAYER_EXCHANGE = 123;			// [i32 store_tid][i32 item_tid]: an exchange entry of the store
 
 	// server to client (src/gss2c.cs)
 	public const ushort S2C_FAST_SHOPPING_RE = 154;			// [i32 id][u32 count]
+	public const ushort S2C_RANDOM_STORE_DATA = 188;		// [u8 isTimeUpRefresh][u32 n]([u32 store_id][u32 m]([u32 entry]) x m) x n
 	public const ushort S2C_MIDAS_INFO = 230;				// [i16 times_today]
 	public const ushort S2C_MIDAS_GET_MONEY = 231;			// [i32 use_cash][i32 use_bindcash][i64 get_money][i16 times_today]
+	public const ushort S2C_EXCHANGE_LIMIT_ITEM_INFO = 284;	// [i32 n]([i32 id][i32 count][i32 limit]) x n
+	public const ushort S2C_LONG_COOLDOWN_DATA = 365;		// [i32 n]([i32 id][u16 cd_type][u16 count][i32 timestamp]) x n
+	public const ushort S2C_SET_LONG_COOLDOWN = 366;		// [i32 timestamp][i32 id][u16 cd_type][u16 count]
 
 	// UEC2SCmd's auction sub-commands, and the mail senders of UEPrtclAuction
 	private const uint AUCTION_OP_OPEN = 1;
@@ -34,6 +40,7 @@ public class ServerEcon
 	private const uint MIDAS_CONFIG_TID = 2343;
 
 	private static DataMan sData;
+	private static List<uint> sRandomStores;
 	private static System.Random sRandom = new System.Random();
 	// the roles with listings or auction mails, on each server: the auction house across accounts
 	private static Dictionary<GameServer, List<ServerRole>> sSellers = new Dictionary<GameServer, List<ServerRole>>();
@@ -53,11 +60,43 @@ public class ServerEcon
 			case C2S_PLAYER_MIDAS:
 				OnPlayerMidas(server, link);
 				return true;
+			case C2S_REFRESH_RANDOM_STORE:
+				OnRefreshRandomStore(server, link, (uint)data.unmarshal_int());
+				return true;
+			case C2S_PLAYER_EXCHANGE:
+				OnPlayerExchange(server, link, (uint)data.unmarshal_int(), (uint)data.unmarshal_int());
+				return true;
 			case C2S_FAST_SHOPPING:
 				OnFastShopping(server, link, (int)data.unmarshal_uint(), data.unmarshal_int());
 				return true;
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// A new role: the settings' cash charged in all, and the VIP level it reaches (VIP_CONFIG need_charge).
+	/// </summary>
+	public static void NewRole(ServerRole role, GameServerSettings settings)
+	{
+		role.CashAdd = settings.CashAdd;
+		VIP_CONFIG config = Record<VIP_CONFIG>(VIP_CONFIG_TID);
+		for (int i = 0; config != null && i < config.level_conf.Length; i++)
+		{
+			if (config.level_conf[i].need_charge <= role.CashAdd)
+			{
+				role.VipLevel = (byte)i;
+			}
+		}
+	}
+
+	/// <summary>
+	/// On entering: today's exchanges of the limited entries.
+	/// </summary>
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		server.SendGameData(link, ExchangeLimits(link.Role));
+		server.SendGameData(link, RandomStoreData(link.Role, RollDueRandomStores(link.Role)));
+		server.SendGameData(link, LongCoolDowns(link.Role));
 	}
 
 	/// <summary>
@@ -143,6 +182,319 @@ public class ServerEcon
 	{
 		VIP_CONFIG config = Record<VIP_CONFIG>(VIP_CONFIG_TID);
 		return config != null && role.VipLevel < config.level_conf.Length ? config.level_conf[role.VipLevel] : null;
+	}
+
+	// the role's exchanges of each limited entry today; a new day starts with none
+	private static Dictionary<uint, int> ExchangesToday(ServerRole role)
+	{
+		if (role.ExchangeDay != System.DateTime.UtcNow.Date)
+		{
+			role.ExchangeDay = System.DateTime.UtcNow.Date;
+			role.ExchangeCounts.Clear();
+		}
+		return role.ExchangeCounts;
+	}
+
+	// UEGSS2CExchangeLimitItemInfo: each limited entry exchanged today, with its limit
+	private static OctetsStreamLE ExchangeLimits(ServerRole role)
+	{
+		Dictionary<uint, int> counts = ExchangesToday(role);
+		OctetsStreamLE os = Command(S2C_EXCHANGE_LIMIT_ITEM_INFO);
+		os.marshal(counts.Count);
+		foreach (KeyValuePair<uint, int> pair in counts)
+		{
+			os.marshal((int)pair.Key);
+			os.marshal(pair.Value);
+			os.marshal(role.ExchangeLimits[pair.Key]);
+		}
+		return os;
+	}
+
+	/// <summary>
+	/// An entry of the store is exchanged as its record says: the role's level in range, the cost
+	/// items, money and cash (bound cash first) taken, the item given, once more today for a store's
+	/// limited entry. A request the state does not allow leaves it as it was, unanswered.
+	/// </summary>
+	private static void OnPlayerExchange(GameServer server, ServerLink link, uint storeTid, uint entryTid)
+	{
+		ServerRole role = link.Role;
+		EXCHANGE_STORE_CONFIG store = Record<EXCHANGE_STORE_CONFIG>(storeTid);
+		ITEM_EXCHANGE_CONFIG entry = Record<ITEM_EXCHANGE_CONFIG>(entryTid);
+		bool dueRoll = store != null && store.is_random_store != 0 && RollDueRandomStores(role);
+		List<uint> rolled;
+		bool offered = store != null && (store.is_random_store != 0
+			? role.RandomStores.TryGetValue(storeTid, out rolled) && rolled.Contains(entryTid)
+			: System.Array.FindIndex(store.store_items, delegate(EXCHANGE_STORE_CONFIG.StroeItem i) { return i.item_id == entryTid; }) >= 0);
+		if (dueRoll)
+		{
+			server.SendGameData(link, RandomStoreData(role, true));
+		}
+		if (!offered || entry == null
+			|| (entry.require_player_level_min > 0 && role.Level < entry.require_player_level_min)
+			|| (entry.require_player_level_max > 0 && role.Level > entry.require_player_level_max))
+		{
+			return;
+		}
+		DAILY_EXCHANGE_LIMIT_ITEM_CONFIG limit = Record<DAILY_EXCHANGE_LIMIT_ITEM_CONFIG>((uint)store.daily_limit_item_tid);
+		bool limited = limit != null && limit.item_tid == entryTid;
+		int today;
+		ExchangesToday(role).TryGetValue(entryTid, out today);
+		if ((limited && today >= limit.limit_times) || role.Money < entry.cost_money || role.BindCash + role.Cash < entry.cost_cash)
+		{
+			return;
+		}
+		for (int i = 0; i < entry.cost_items.Length; i++)
+		{
+			if (entry.cost_items[i].id != 0 && role.CountItem((int)entry.cost_items[i].id) < entry.cost_items[i].count)
+			{
+				return;
+			}
+		}
+		if (!role.AddItem((int)entry.item_id, entry.item_count))
+		{
+			return;
+		}
+		for (int i = 0; i < entry.cost_items.Length; i++)
+		{
+			if (entry.cost_items[i].id != 0)
+			{
+				role.TakeItem((int)entry.cost_items[i].id, entry.cost_items[i].count);
+			}
+		}
+		role.Money -= entry.cost_money;
+		PayCash(role, entry.cost_cash);
+		ServerItem.SendChanged(server, link);
+		if (store.is_random_store != 0)
+		{
+			// a random store's goods are sold once
+			role.RandomStores[storeTid].Remove(entryTid);
+			server.SendGameData(link, RandomStoreData(role, false));
+		}
+		if (entry.is_limited != 0)
+		{
+			server.SendGameData(link, CountLimitedExchange(role, entryTid, entry.reset_type));
+		}
+		if (limited)
+		{
+			role.ExchangeCounts[entryTid] = today + 1;
+			role.ExchangeLimits[entryTid] = limit.limit_times;
+			server.SendGameData(link, ExchangeLimits(role));
+		}
+	}
+
+	// a limited entry's exchanges still count in their period (day, week or month, as the client's UETimeUtil; forever)
+	private static bool CoolDownLasts(UEHostCoolTime.LongCoolDown cool, int now)
+	{
+		switch ((UEHostCoolTime.LongCoolDownCdType)cool.Cd_type)
+		{
+			case UEHostCoolTime.LongCoolDownCdType.CD_TYPE_DAY:
+				return UETimeUtil.InSameDay(cool.timestamp, now);
+			case UEHostCoolTime.LongCoolDownCdType.CD_TYPE_WEEK:
+				return UETimeUtil.InSameWeek(cool.timestamp, now);
+			case UEHostCoolTime.LongCoolDownCdType.CD_TYPE_MONTH:
+				return UETimeUtil.InSameMonth(cool.timestamp, now);
+		}
+		return true;
+	}
+
+	// UEGSS2CLongCoolDown: the limited entries exchanged in their period
+	private static OctetsStreamLE LongCoolDowns(ServerRole role)
+	{
+		List<UEHostCoolTime.LongCoolDown> cools = role.ExchangeCoolDowns.FindAll(delegate(UEHostCoolTime.LongCoolDown c) { return CoolDownLasts(c, Now()); });
+		OctetsStreamLE os = Command(S2C_LONG_COOLDOWN_DATA);
+		os.marshal(cools.Count);
+		for (int i = 0; i < cools.Count; i++)
+		{
+			os.marshal(cools[i].Id);
+			os.marshal(cools[i].Cd_type);
+			os.marshal(cools[i].Exchange_Count);
+			os.marshal(cools[i].timestamp);
+		}
+		return os;
+	}
+
+	// one more exchange of a limited entry (ITEM_EXCHANGE_CONFIG is_limited) in the period of its reset_type
+	private static OctetsStreamLE CountLimitedExchange(ServerRole role, uint entryTid, int resetType)
+	{
+		UEHostCoolTime.LongCoolDown cool = role.ExchangeCoolDowns.Find(delegate(UEHostCoolTime.LongCoolDown c) { return c.Id == (int)entryTid; });
+		if (cool == null)
+		{
+			cool = new UEHostCoolTime.LongCoolDown();
+			cool.Id = (int)entryTid;
+			role.ExchangeCoolDowns.Add(cool);
+		}
+		cool.Cd_type = (ushort)resetType;
+		cool.Exchange_Count = (ushort)(CoolDownLasts(cool, Now()) ? cool.Exchange_Count + 1 : 1);
+		cool.timestamp = Now();
+		OctetsStreamLE os = Command(S2C_SET_LONG_COOLDOWN);
+		os.marshal(cool.timestamp);
+		os.marshal(cool.Id);
+		os.marshal(cool.Cd_type);
+		os.marshal(cool.Exchange_Count);
+		return os;
+	}
+
+	// the random stores: the exchange rows of type 1 in the client's UI data
+	private static List<uint> RandomStores()
+	{
+		if (sRandomStores == null)
+		{
+			List<uint> stores = new List<uint>();
+			List<UIDataExchange> rows = new UIDataMan().GetDataList<UIDataExchange>(UIDataType.Exchange);
+			for (int i = 0; i < rows.Count; i++)
+			{
+				if (rows[i].type == 1)
+				{
+					stores.Add((uint)rows[i].shop_tid);
+				}
+			}
+			sRandomStores = stores;
+		}
+		return sRandomStores;
+	}
+
+	// the day's refresh slot: one every random_store_refresh_interval seconds from midnight (UTC), one a day without
+	private static long RandomStoreSlot()
+	{
+		SPECIAL_ID_CONFIG config = Record<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_TID);
+		long seconds = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		int interval = config != null && config.random_store_refresh_interval > 0 ? config.random_store_refresh_interval : 24 * 3600;
+		return seconds / (24 * 3600) * (24 * 3600 / interval) + seconds % (24 * 3600) / interval;
+	}
+
+	// random_item_count of the store's entries, drawn by weight without repeats
+	private static void RollRandomStore(ServerRole role, uint storeTid)
+	{
+		EXCHANGE_STORE_CONFIG store = Record<EXCHANGE_STORE_CONFIG>(storeTid);
+		List<EXCHANGE_STORE_CONFIG.StroeItem> pool = new List<EXCHANGE_STORE_CONFIG.StroeItem>();
+		for (int i = 0; store != null && i < store.store_items.Length; i++)
+		{
+			if (store.store_items[i].item_id != 0 && store.store_items[i].item_weight > 0)
+			{
+				pool.Add(store.store_items[i]);
+			}
+		}
+		List<uint> rolled = new List<uint>();
+		while (store != null && rolled.Count < store.random_item_count && pool.Count > 0)
+		{
+			int total = 0;
+			for (int i = 0; i < pool.Count; i++)
+			{
+				total += pool[i].item_weight;
+			}
+			int roll = sRandom.Next(total);
+			int pick = 0;
+			while (roll >= pool[pick].item_weight)
+			{
+				roll -= pool[pick].item_weight;
+				pick++;
+			}
+			rolled.Add((uint)pool[pick].item_id);
+			pool.RemoveAt(pick);
+		}
+		role.RandomStores[storeTid] = rolled;
+	}
+
+	// a refresh time passed since the last roll: each random store is rolled anew; whether it was
+	private static bool RollDueRandomStores(ServerRole role)
+	{
+		long slot = RandomStoreSlot();
+		if (role.RandomStoreSlot == slot)
+		{
+			return false;
+		}
+		role.RandomStoreSlot = slot;
+		List<uint> stores = RandomStores();
+		for (int i = 0; i < stores.Count; i++)
+		{
+			RollRandomStore(role, stores[i]);
+		}
+		return true;
+	}
+
+	private static OctetsStreamLE RandomStoreData(ServerRole role, bool timeUp)
+	{
+		OctetsStreamLE os = Command(S2C_RANDOM_STORE_DATA);
+		os.marshal((byte)(timeUp ? 1 : 0));
+		os.marshal((uint)role.RandomStores.Count);
+		foreach (KeyValuePair<uint, List<uint>> store in role.RandomStores)
+		{
+			os.marshal(store.Key);
+			os.marshal((uint)store.Value.Count);
+			for (int i = 0; i < store.Value.Count; i++)
+			{
+				os.marshal(store.Value[i]);
+			}
+		}
+		return os;
+	}
+
+	/// <summary>
+	/// A paid refresh rolls the random store anew for its reset price in cash, bound cash first;
+	/// too little cash or no such random store leaves it as it was.
+	/// </summary>
+	private static void OnRefreshRandomStore(GameServer server, ServerLink link, uint storeTid)
+	{
+		ServerRole role = link.Role;
+		EXCHANGE_STORE_CONFIG store = Record<EXCHANGE_STORE_CONFIG>(storeTid);
+		if (store == null || store.is_random_store == 0 || role.BindCash + role.Cash < store.mannual_reset_privce)
+		{
+			return;
+		}
+		PayCash(role, store.mannual_reset_privce);
+		RollRandomStore(role, storeTid);
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, RandomStoreData(role, false));
+	}
+
+	/// <summary>
+	/// A VIP level's gift: its price (VIP_CONFIG award_gift_price) in cash, bound cash first, and
+	/// its awards (the client's UI data BatchAward row award_content_id: -2 money, -1 bound cash,
+	/// else items; of the role's profession or any) given; false, and nothing taken, when the cash
+	/// is short or the items find no room.
+	/// </summary>
+	public static bool PayVipGift(GameServer server, ServerLink link, int level)
+	{
+		ServerRole role = link.Role;
+		VIP_CONFIG config = Record<VIP_CONFIG>(VIP_CONFIG_TID);
+		if (config == null || level >= config.level_conf.Length || role.BindCash + role.Cash < config.level_conf[level].award_gift_price)
+		{
+			return false;
+		}
+		UIDataBatchAward gift = new UIDataMan().GetData(UIDataType.BatchAward, config.level_conf[level].award_content_id) as UIDataBatchAward;
+		int[] ids = gift != null ? new int[] { gift.award_id1, gift.award_id2, gift.award_id3, gift.award_id4, gift.award_id5 } : new int[0];
+		int[] counts = gift != null ? new int[] { gift.award_mount1, gift.award_mount2, gift.award_mount3, gift.award_mount4, gift.award_mount5 } : new int[0];
+		int[] profs = gift != null ? new int[] { gift.award_prof1, gift.award_prof2, gift.award_prof3, gift.award_prof4, gift.award_prof5 } : new int[0];
+		List<int> given = new List<int>();
+		for (int i = 0; i < ids.Length; i++)
+		{
+			if (ids[i] > 0 && counts[i] > 0 && (profs[i] == 0 || profs[i] == role.Prof))
+			{
+				if (!role.AddItem(ids[i], counts[i]))
+				{
+					for (int j = 0; j < given.Count; j++)
+					{
+						role.TakeItem(ids[given[j]], counts[given[j]]);
+					}
+					return false;
+				}
+				given.Add(i);
+			}
+		}
+		PayCash(role, config.level_conf[level].award_gift_price);
+		for (int i = 0; i < ids.Length; i++)
+		{
+			if (ids[i] == -2)
+			{
+				role.Money += counts[i];
+			}
+			else if (ids[i] == -1)
+			{
+				role.BindCash += counts[i];
+			}
+		}
+		ServerItem.SendChanged(server, link);
+		return true;
 	}
 
 	// the golden touches of today; a new day starts at none
@@ -468,17 +820,18 @@ public class ServerEcon
 			&& (p.leaf_type == 0 || p.leaf_type == essence.item_prop.auction_type2);
 	}
 
-	// the order the search asks: by price or by quality, each way
+	// the order the search asks: by price or by quality, each way; the records give items no use
+	// level, so that order leaves them as listed
 	private static int Compare(AuctionDetail a, AuctionDetail b, AuctionListWithFilters p)
 	{
-		long diff;
-		byte way;
+		long diff = 0;
+		byte way = p.level_sort;
 		if (p.prior_type == (byte)UEAuctionMan.PRIOR_TYPE.QUALITY)
 		{
 			diff = ServerItem.Essence(a.info.item_id).item_prop.item_quality - ServerItem.Essence(b.info.item_id).item_prop.item_quality;
 			way = p.quality_sort;
 		}
-		else
+		else if (p.prior_type == (byte)UEAuctionMan.PRIOR_TYPE.PRICE)
 		{
 			diff = (long)a.info.price - b.info.price;
 			way = p.price_sort;
