@@ -1,7 +1,8 @@
 // Stand-in for the game server: the world (the host's moves kept and told to the others in its instance,
 // objects leaving sight, the NPCs and monsters of the instance from settings.xml), answered from the roles'
 // stored state: a skill cast at a monster hurts it by the settings' skill damage, kills it and drops its
-// drop table's items, which the role picks up by walking onto them; a monster strikes back and can kill it.
+// drop table's items, which the role picks up by walking onto them; a monster strikes back and can kill it;
+// the settings' mines are gathered into the bag (the gather's end comes from a timer thread).
 using System.Collections.Generic;
 using GNET.Common;
 
