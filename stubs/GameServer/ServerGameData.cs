@@ -21,6 +21,7 @@ public class ServerGameData
 	public const ushort S2C_SELF_INFO = 452;
 	public const ushort S2C_PLAYER_ENTER_WORLD = 454;
 
+	private const uint PLAYER_FACTION = 1;					// the players' faction bit (ENEMY_FACTION_CONFIG): monsters are their enemies
 	private const byte HOST_POS_REASON_ENTER = 0;			// the client counts reason 0 as a map enter
 	private const float RUN_SPEED = 5f;						// m/s, the speed the client's run action is made for (UEPlayerUtil)
 	private const int ELEMENTS = 5;							// Element_Type: the size of the element arrays
@@ -67,7 +68,8 @@ public class ServerGameData
 			|| ServerWing.OnCommand(server, link, id, data)
 			|| ServerHorcrux.OnCommand(server, link, id, data)
 			|| ServerServant.OnCommand(server, link, id, data)
-			|| ServerEcon.OnCommand(server, link, id, data);
+			|| ServerEcon.OnCommand(server, link, id, data)
+			|| ServerWorld.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -84,13 +86,15 @@ public class ServerGameData
 		server.SendGameData(link, VipInfo(role));
 	}
 
-	// a role in the link's instance is selected; any other id is answered as gone
+	// a role in the link's instance, or an NPC it sees (whose talk starts), is selected; any other id is answered as gone
 	private static void OnSelectTarget(GameServer server, ServerLink link, long id)
 	{
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
-		OctetsStreamLE os = Command(target != null && target != link ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
+		bool found = (target != null && target != link) || ServerWorld.FindNpc(link.Role, id) != null;
+		OctetsStreamLE os = Command(found ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
 		os.marshal(id);
 		server.SendGameData(link, os);
+		ServerWorld.TalkTo(server, link, id);
 	}
 
 	private static OctetsStreamLE Command(ushort id)
@@ -121,8 +125,8 @@ public class ServerGameData
 	}
 
 	/// <summary>
-	/// A role leaves its instance. The client has no command that takes another player out of
-	/// sight; the object-invalid one is what it reads for an object that is gone.
+	/// A role leaves its instance: it is no one's target any more (object-invalid) and leaves the
+	/// others' sight.
 	/// </summary>
 	public static void LeaveOthers(GameServer server, ServerRole role, List<ServerLink> others)
 	{
@@ -132,6 +136,7 @@ public class ServerGameData
 			os.marshal(role.Id);
 			server.SendGameData(others[i], os);
 		}
+		ServerWorld.LeaveSight(server, role.Id, others);
 	}
 
 	private static OctetsStreamLE VipInfo(ServerRole role)
@@ -179,7 +184,7 @@ public class ServerGameData
 		OctetsStreamLE self = new OctetsStreamLE();
 		self.marshal(S2C_SELF_INFO);
 		self.marshal(role.Id);
-		self.marshal((uint)0);			// faction
+		self.marshal(PLAYER_FACTION);	// faction
 		MarshalInfoState(self);
 		self.marshal(0f);				// exp_enhance_ratio
 		self.marshal(role.Level);
@@ -208,6 +213,7 @@ public class ServerGameData
 		ServerHorcrux.EnterWorld(server, link);
 		ServerServant.EnterWorld(server, link);
 		ServerEcon.EnterWorld(server, link);
+		ServerWorld.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips
@@ -263,7 +269,7 @@ public class ServerGameData
 	public static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
 	{
 		os.marshal(role.Id);
-		os.marshal((uint)0);			// faction
+		os.marshal(PLAYER_FACTION);		// faction
 		os.marshal(role.Level);
 		os.marshal((int)role.Prof);
 		os.marshal((int)role.Gender);

@@ -258,6 +258,7 @@ public class ServerHud
 			}
 		}
 		role.Dead = false;
+		ServerWorld.Revived(server, link);
 		ServerItem.SendChanged(server, link);
 		OctetsStreamLE revive = Command(S2C_PLAYER_REVIVE);
 		revive.marshal(role.Id);
