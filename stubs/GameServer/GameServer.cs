@@ -32,6 +32,12 @@ public class GameServer : Manager
 		get { return mSettings; }
 	}
 
+	// held while a link's protocol is handled; what changes the state at another time holds it too
+	public object Locker
+	{
+		get { return mLocker; }
+	}
+
 	/// <summary>
 	/// Listens on the settings' address and port (port 0 takes a free one, then Port tells it).
 	/// </summary>

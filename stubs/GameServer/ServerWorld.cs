@@ -265,22 +265,36 @@ public class ServerWorld
 		timer = new System.Threading.Timer(delegate(object state)
 		{
 			timer.Dispose();
-			role.Gathering = 0;
-			role.Matters.Remove(mine);
-			for (int i = 0; i < conf.drop_table.Length; i++)
+			lock (server.Locker)
 			{
-				List<int[]> items = RollDrops(conf.drop_table[i]);
-				for (int j = 0; j < items.Count; j++)
+				// a role that has left no longer gathers
+				if (link.Role == role)
 				{
-					role.AddItem(items[j][0], items[j][1]);
+					EndGather(server, link, mine, conf);
 				}
 			}
-			OctetsStreamLE end = Command(S2C_PLAYER_GATHER_END);
-			end.marshal(role.Id);
-			server.SendGameData(link, end);
-			ServerItem.SendChanged(server, link);
-			LeaveSight(server, mid, new List<ServerLink> { link });
 		}, null, conf.time_min * 1000, System.Threading.Timeout.Infinite);
+	}
+
+	// the gathering's time is over: the mine's drops go to the bag and the mine is gone
+	private static void EndGather(GameServer server, ServerLink link, Matter mine, MINE_CONFIG conf)
+	{
+		ServerRole role = link.Role;
+		role.Gathering = 0;
+		role.Matters.Remove(mine);
+		for (int i = 0; i < conf.drop_table.Length; i++)
+		{
+			List<int[]> items = RollDrops(conf.drop_table[i]);
+			for (int j = 0; j < items.Count; j++)
+			{
+				role.AddItem(items[j][0], items[j][1]);
+			}
+		}
+		OctetsStreamLE end = Command(S2C_PLAYER_GATHER_END);
+		end.marshal(role.Id);
+		server.SendGameData(link, end);
+		ServerItem.SendChanged(server, link);
+		LeaveSight(server, mine.Id, new List<ServerLink> { link });
 	}
 
 	// UEGSS2CObjBeAttacked: a plain hit, no flags
