@@ -1,4 +1,4 @@
-// Stand-in for the Trident SDK (sign-in, in-game notices, Growthy logs): signed in on this machine, no notices, logs kept locally.
+// Stand-in for the Trident SDK (sign-in, in-game notices, Growthy logs): signed in on this machine, no notices, logs written to a local file.
 using System;
 using System.Collections.Generic;
 
@@ -233,7 +233,8 @@ namespace Trident
 
     /// <summary>
     /// The Growthy log service: events wait in a queue until flushed; with no log server here a
-    /// flush drops them. The last profile sent is kept.
+    /// flush writes them to growthy.log in the persistent folder, a line each (category, tab,
+    /// event). The last profile sent is kept.
     /// </summary>
     public class GrowthyService
     {
@@ -247,6 +248,13 @@ namespace Trident
 
         public void flushCustomizedEvents()
         {
+            using (System.IO.StreamWriter log = System.IO.File.AppendText(System.IO.Path.Combine(UnityEngine.Application.persistentDataPath, "growthy.log")))
+            {
+                for (int i = 0; i < mPending.Count; i++)
+                {
+                    log.WriteLine(mPending[i].Key + "\t" + mPending[i].Value);
+                }
+            }
             mPending.Clear();
         }
 

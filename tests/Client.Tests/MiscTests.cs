@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -110,5 +111,19 @@ public class MiscTests : ClientTest
     {
         SPECIAL_ID_CONFIG ids = ServerHud.Config<SPECIAL_ID_CONFIG>(ServerItem.SPECIAL_ID_CONFIG_ID);
         return (int)ServerHud.Config<PLAYER_LEVELEXP_CONFIG>(ids.player_levelexp_conf_id).player_levels[level].need_exp;
+    }
+
+    // the analytics events go to the log service, which writes them to a file here: entering the
+    // world is a play event of the map entered, with the account
+    [Fact]
+    public void EnteringTheWorldIsLoggedAsAnAnalyticsEvent()
+    {
+        string log = Path.Combine(Application.persistentDataPath, "growthy.log");
+        Assert.False(File.Exists(log));
+        EnterWorld("tester", "Hero");
+        RunUntil(delegate { return File.Exists(log) && File.ReadAllText(log).Contains("PLAYEND\t"); });
+        string line = Array.Find(File.ReadAllLines(log), delegate(string l) { return l.StartsWith("PLAYEND\t"); });
+        Assert.Contains("\"L_TAG\":\"MAP_ENTER\"", line);
+        Assert.Contains("\"L_MID\":\"tester\"", line);
     }
 }
