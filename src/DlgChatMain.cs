@@ -119,10 +119,18 @@ public class DlgChatMain : DlgPanel
         {
             OpenSub<DlgChatFriend>();
         }
-        else if (mSubDlg != null)
+        else
         {
-            mSubDlg.Close();
-            mSubDlg = null;
+            if (mSubDlg != null)
+            {
+                mSubDlg.Close();
+                mSubDlg = null;
+            }
+            // the friends' conversation took the input; a channel sends from this one again
+            if (UEGlobal.GetChatMan() != null)
+            {
+                UEGlobal.GetChatMan().SetInput(Input);
+            }
         }
         RefreshOutput();
     }

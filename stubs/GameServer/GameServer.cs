@@ -158,6 +158,20 @@ public class GameServer : Manager
 		return null;
 	}
 
+	// the links whose roles are in the world, in any instance
+	public List<ServerLink> InGame()
+	{
+		List<ServerLink> links = new List<ServerLink>();
+		foreach (ServerLink link in mLinks.Values)
+		{
+			if (link.Phase == ServerLink.PHASE_IN_GAME)
+			{
+				links.Add(link);
+			}
+		}
+		return links;
+	}
+
 	// the other links whose roles are in the world of that link's instance
 	public List<ServerLink> OthersInWorld(ServerLink link)
 	{
@@ -262,7 +276,8 @@ public class GameServer : Manager
 	private bool OnPartProtocol(ServerLink link, Protocol protocol)
 	{
 		return ServerEcon.OnProtocol(this, link, protocol)
-			|| ServerHud.OnProtocol(this, link, protocol);
+			|| ServerHud.OnProtocol(this, link, protocol)
+			|| ServerSocial.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>

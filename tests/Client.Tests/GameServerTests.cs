@@ -34,9 +34,14 @@ public class GameServerTests : IDisposable
 
         public T Receive<T>() where T : Protocol
         {
+            return Assert.IsType<T>(ReceiveAny());
+        }
+
+        public Protocol ReceiveAny()
+        {
             Protocol p;
-            Assert.True(mReceived.TryTake(out p, 5000), "no " + typeof(T).Name + " from the server");
-            return Assert.IsType<T>(p);
+            Assert.True(mReceived.TryTake(out p, 5000), "nothing from the server");
+            return p;
         }
 
         public void Close()

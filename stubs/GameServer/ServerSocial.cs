@@ -1,0 +1,93 @@
+// Stand-in for the game server: the social part (chat), relayed between the roles in the world and
+// answered from their stored state and the client's own records.
+using System.Collections.Generic;
+using GNET;
+using GNET.Common;
+
+public class ServerSocial
+{
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		switch (protocol.getProtocolType())
+		{
+			case PublicChat.PROTOCOL_TYPE:
+				return OnPublicChat(server, link, (PublicChat)protocol);
+			case PrivateChat.PROTOCOL_TYPE:
+				OnPrivateChat(server, link, (PrivateChat)protocol);
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A world line costs SPECIAL_ID_CONFIG.world_chat_cost_money and goes to every role in the
+	/// world with the speaker's name (WorldChat); a local line goes to the roles in the speaker's
+	/// instance (ChatMessage). Too little money is refused (PublicChat_Re) and nothing is taken.
+	/// The other channels (team, league, cross) are not taken here.
+	/// </summary>
+	private static bool OnPublicChat(GameServer server, ServerLink link, PublicChat chat)
+	{
+		ServerRole role = link.Role;
+		PublicChat_Re re = new PublicChat_Re();
+		if (chat.channel == (byte)UENetDef.ChatChannel.WORLD)
+		{
+			SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+			long cost = config != null ? config.world_chat_cost_money : 0;
+			if (role.Money < cost)
+			{
+				re.retcode = (int)NET_ERROR.ERR_CHAT_NOT_ENOUGH_MONEY;
+				server.Send(link.Session, re);
+				return true;
+			}
+			role.Money -= cost;
+			ServerItem.SendChanged(server, link);
+			WorldChat world = new WorldChat();
+			world.channel = chat.channel;
+			world.emotion = chat.emotion;
+			world.roleid = role.Id;
+			world.name = Octets.wrap(role.Name, "UNICODE");
+			world.msg = chat.msg;
+			world.data = new Octets();
+			world.src_vip = role.VipLevel;
+			server.Send(link.Session, re);
+			foreach (ServerLink other in server.InGame())
+			{
+				server.Send(other.Session, world);
+			}
+			return true;
+		}
+		if (chat.channel == (byte)UENetDef.ChatChannel.LOCAL)
+		{
+			ChatMessage local = new ChatMessage();
+			local.channel = chat.channel;
+			local.emotion = chat.emotion;
+			local.src_roleid = role.Id;
+			local.msg = chat.msg;
+			local.data = new Octets();
+			local.src_vip = role.VipLevel;
+			server.Send(link.Session, re);
+			server.Send(link.Session, local);
+			foreach (ServerLink other in server.OthersInWorld(link))
+			{
+				server.Send(other.Session, local);
+			}
+			return true;
+		}
+		return false;
+	}
+
+	// a line to one role in the world, with the speaker's stored name; a role not in the world does not get it
+	private static void OnPrivateChat(GameServer server, ServerLink link, PrivateChat chat)
+	{
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role.Id == chat.dst_roleid && other != link)
+			{
+				chat.src_roleid = link.Role.Id;
+				chat.src_name = Octets.wrap(link.Role.Name, "UNICODE");
+				chat.src_vip = link.Role.VipLevel;
+				server.Send(other.Session, chat);
+			}
+		}
+	}
+}
