@@ -54,20 +54,26 @@ public class UEFriendMan
         mFriends.Clear();
         for (int i = 0; infos != null && i < infos.Count; i++)
         {
-            FriendInfo info = infos[i] as FriendInfo;
-            FRIEND f = new FRIEND();
-            f.id = info.roleid;
-            f.name = UEDataUtil.UnmarshalString(info.name);
-            f.level = info.level;
-            f.prof = info.prof;
-            f.gender = info.gender;
-            f.online = info.blonline != 0;
-            f.isTwoWay = info.bltwoway != 0;
-            f.lineId = info.line_id;
-            f.worldTid = info.world_tid;
-            f.accountId = UEDataUtil.UnmarshalString(info.accountid);
-            mFriends.Add(f);
+            AddFriend(infos[i] as FriendInfo);
         }
+    }
+
+    // A friend added (AddFriend_Re) or listed; one already held is replaced.
+    public void AddFriend(FriendInfo info)
+    {
+        FRIEND f = new FRIEND();
+        f.id = info.roleid;
+        f.name = UEDataUtil.UnmarshalString(info.name);
+        f.level = info.level;
+        f.prof = info.prof;
+        f.gender = info.gender;
+        f.online = info.blonline != 0;
+        f.isTwoWay = info.bltwoway != 0;
+        f.lineId = info.line_id;
+        f.worldTid = info.world_tid;
+        f.accountId = UEDataUtil.UnmarshalString(info.accountid);
+        mFriends.RemoveAll(delegate(FRIEND old) { return old.id == f.id; });
+        mFriends.Add(f);
     }
 
     public void SetTempFriends(RpcDataVector<TempFriendInfo> infos)

@@ -34,15 +34,31 @@ public class UEPlayerInfoCache
         {
             return;
         }
-        UEPlayerInfo info;
-        if (!mInfos.TryGetValue(member.roleid, out info))
-        {
-            info = new UEPlayerInfo();
-            mInfos.Add(member.roleid, info);
-        }
+        UEPlayerInfo info = Info(member.roleid);
         info.prof = member.prof;
         info.gender = member.gender;
         CachePlayerName(member.roleid, member.name.getString("UNICODE"));
+    }
+
+    public void CachePlayerInfo(ElsePlayerBaseInfo baseInfo)
+    {
+        UEPlayerInfo info = Info(baseInfo.id);
+        info.prof = baseInfo.prof;
+        info.gender = baseInfo.gender;
+        info.leagueID = baseInfo.league_id;
+        CachePlayerName(baseInfo.id, UEDataUtil.UnmarshalString(baseInfo.name));
+    }
+
+    // the player's info, added when not yet kept
+    private UEPlayerInfo Info(long cid)
+    {
+        UEPlayerInfo info;
+        if (!mInfos.TryGetValue(cid, out info))
+        {
+            info = new UEPlayerInfo();
+            mInfos.Add(cid, info);
+        }
+        return info;
     }
 
     // keepOld leaves a name already known as it is

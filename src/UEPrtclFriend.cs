@@ -24,6 +24,7 @@ public class UEPrtclFriend
         if (CheckRetcode(p.retcode) && p.friendinfo != null)
         {
             string name = UEDataUtil.UnmarshalString(p.friendinfo.name);
+            UEGlobal.GetFriendMan().AddFriend(p.friendinfo);
             UEGlobal.ShowNotify(string.Format(UEGlobal.GetString("FRIEND_ADD_SUCCESS"), name), DlgTipMan.MessageType.SUCCES);
         }
         return 0;
@@ -66,6 +67,25 @@ public class UEPrtclFriend
         return 0;
     }
 
+    // other players' base info: their names (on their heads, in the target, menus and chat) and what the cache keeps
+    private static int On_Protocol_GetPlayerBaseInfo_Re(GNET.Protocol protocol)
+    {
+        GetPlayerBaseInfo_Re p = protocol as GetPlayerBaseInfo_Re;
+        for (int i = 0; i < p.playerlist.Count; i++)
+        {
+            ElsePlayerBaseInfo info = p.playerlist[i] as ElsePlayerBaseInfo;
+            UEGlobal.GetPlayerInfoCache().CachePlayerInfo(info);
+            UEElsePlayer player = UEGlobal.GetElsePlayer(info.id);
+            if (player != null)
+            {
+                player.Name = UEDataUtil.UnmarshalString(info.name);
+                player.RenameTime = info.rename_time;
+                player.BaseInfoReady = true;
+            }
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegisterPrtclFriend(GNET.ProtocolHandler handler)
     {
@@ -74,6 +94,7 @@ public class UEPrtclFriend
             return;
         }
 
+        handler.RegisterHandler(GetPlayerBaseInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetPlayerBaseInfo_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(AddFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriend_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(AddFriendResponse.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriendResponse, (int)PrtclState.GAME));
         handler.RegisterHandler(AddToBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddToBlackList_Re, (int)PrtclState.GAME));

@@ -54,5 +54,8 @@ namespace GNET
 
 		// chat
 		ERR_CHAT_NOT_ENOUGH_MONEY = 80,
+
+		// friends
+		ERR_FRIEND_EXIST = 81,
 	}
 }

@@ -158,6 +158,24 @@ public class GameServer : Manager
 		return null;
 	}
 
+	/// <summary>
+	/// The role of any account that has that id, or null.
+	/// </summary>
+	public ServerRole FindRole(long roleId)
+	{
+		foreach (ServerAccount account in mAccounts.Values)
+		{
+			foreach (ServerRole role in account.Roles)
+			{
+				if (role.Id == roleId)
+				{
+					return role;
+				}
+			}
+		}
+		return null;
+	}
+
 	// the links whose roles are in the world, in any instance
 	public List<ServerLink> InGame()
 	{

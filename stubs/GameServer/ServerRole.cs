@@ -78,6 +78,8 @@ public class ServerRole
 	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
 	public int QTEStep = -1;				// in a QTE: 0 its enter skill is due, n the trigger skill of stage n; -1 none
 	public long QTEBoss;
+	// SOCIAL
+	public List<long> Friends = new List<long>();	// the roles this one has added as friends
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -3,6 +3,7 @@
 using System.Collections.Generic;
 using GNET;
 using GNET.Common;
+using GNET.Rpcdata;
 
 public class ServerSocial
 {
@@ -15,8 +16,36 @@ public class ServerSocial
 			case PrivateChat.PROTOCOL_TYPE:
 				OnPrivateChat(server, link, (PrivateChat)protocol);
 				return true;
+			case AddFriend.PROTOCOL_TYPE:
+				OnAddFriend(server, link, ((AddFriend)protocol).dst_roleid);
+				return true;
+			case GetPlayerBaseInfo.PROTOCOL_TYPE:
+				server.Send(link.Session, BaseInfo(server, ((GetPlayerBaseInfo)protocol).playerlist));
+				return true;
 		}
 		return false;
+	}
+
+	// the stored name, gender, profession and branch of each role asked for that exists
+	private static GetPlayerBaseInfo_Re BaseInfo(GameServer server, LongVector roles)
+	{
+		GetPlayerBaseInfo_Re re = new GetPlayerBaseInfo_Re();
+		for (int i = 0; i < roles.Count; i++)
+		{
+			ServerRole role = server.FindRole(roles[i]);
+			if (role != null)
+			{
+				ElsePlayerBaseInfo info = new ElsePlayerBaseInfo();
+				info.id = role.Id;
+				info.name = Octets.wrap(role.Name, "UNICODE");
+				info.rename_time = 1;		// named when created (the client shows a name only then)
+				info.gender = role.Gender;
+				info.prof = role.Prof;
+				info.branch = (byte)role.Branch;
+				re.playerlist.Add(info);
+			}
+		}
+		return re;
 	}
 
 	/// <summary>
@@ -89,5 +118,55 @@ public class ServerSocial
 				server.Send(other.Session, chat);
 			}
 		}
+	}
+
+	/// <summary>
+	/// A role adds another as its friend: AddFriend_Re with the friend's info, two-way when the
+	/// other has added it too, and the other, in the world, is told (AddFriendResponse). Itself,
+	/// no such role or one already its friend is refused with the state as it was.
+	/// </summary>
+	private static void OnAddFriend(GameServer server, ServerLink link, long friendId)
+	{
+		ServerRole role = link.Role;
+		ServerRole friend = server.FindRole(friendId);
+		AddFriend_Re re = new AddFriend_Re();
+		re.src_roleid = role.Id;
+		if (friend == null || friend == role)
+		{
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NOT_FOUND;
+		}
+		else if (role.Friends.Contains(friendId))
+		{
+			re.retcode = (int)NET_ERROR.ERR_FRIEND_EXIST;
+		}
+		else
+		{
+			role.Friends.Add(friendId);
+			ServerLink other = null;
+			foreach (ServerLink inGame in server.InGame())
+			{
+				if (inGame.Role == friend)
+				{
+					other = inGame;
+				}
+			}
+			FriendInfo info = new FriendInfo();
+			info.roleid = friend.Id;
+			info.name = Octets.wrap(friend.Name, "UNICODE");
+			info.level = (byte)friend.Level;
+			info.prof = friend.Prof;
+			info.gender = friend.Gender;
+			info.blonline = (sbyte)(other != null ? 1 : 0);
+			info.bltwoway = (sbyte)(friend.Friends.Contains(role.Id) ? 1 : 0);
+			re.friendinfo = info;
+			if (other != null)
+			{
+				AddFriendResponse response = new AddFriendResponse();
+				response.src_roleid = role.Id;
+				response.dst_roleid = friend.Id;
+				server.Send(other.Session, response);
+			}
+		}
+		server.Send(link.Session, re);
 	}
 }

@@ -73,4 +73,46 @@ public class SocialTests : ClientTest
         WaitFor("Not enough money to speak on the world channel");
         Assert.Equal(config.world_chat_cost_money - 1, ServerRole("tester").Money);
     }
+
+    // the host selects the other role and opens the menu on it
+    void OpenTargetMenu(long other)
+    {
+        UEGlobal.GetHostPlayer().UCSelectTarget(other);
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Other\"");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+    }
+
+    [Fact]
+    public void AFriendAddedFromTheTargetMenuIsListedAndMessagedAndAddingTwiceIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_friendInviteBtn");
+        WaitFor("Other is now your friend.");
+        Assert.Equal(UEGlobal.GetHostPlayerID(), OtherReceives<AddFriendResponse>().src_roleid);
+
+        // the other adds the host back: both ways now, and the host is told
+        AddFriend add = new AddFriend();
+        add.dst_roleid = UEGlobal.GetHostPlayerID();
+        mOther.Send(add);
+        Assert.Equal(1, OtherReceives<AddFriend_Re>().friendinfo.bltwoway);
+        WaitFor("Other added you as a friend.");
+
+        // listed among the friends, where a line goes to it
+        Do("click DlgMain/FriendBtn");
+        WaitFor("DlgChatFriend/FriendView/_uiGridBase/0/Label  label \"Other\"");
+        Do("click DlgChatFriend/FriendView/_uiGridBase/0");
+        Do("type DlgChatFriend/Input see you");
+        Do("click DlgChatFriend/SendBtn");
+        Assert.Equal("see you", OtherReceives<PrivateChat>().msg.getString("UNICODE"));
+        WaitFor("DlgChatFriend/ContentLabel  label \"Me:see you");
+
+        // added twice: refused, still one friend
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_friendInviteBtn");
+        WaitFor("This player is already your friend");
+        Assert.Single(ServerRole("tester").Friends);
+    }
 }
