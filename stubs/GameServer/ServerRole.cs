@@ -80,6 +80,7 @@ public class ServerRole
 	public long QTEBoss;
 	// SOCIAL
 	public List<long> Friends = new List<long>();	// the roles this one has added as friends
+	public List<Mail> Mails = new List<Mail>();		// mails from other roles
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -7,6 +7,8 @@ using GNET.Rpcdata;
 
 public class ServerSocial
 {
+	private static int sNextMailId = 1;
+
 	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
 	{
 		switch (protocol.getProtocolType())
@@ -18,6 +20,9 @@ public class ServerSocial
 				return true;
 			case AddFriend.PROTOCOL_TYPE:
 				OnAddFriend(server, link, ((AddFriend)protocol).dst_roleid);
+				return true;
+			case PlayerSendMail.PROTOCOL_TYPE:
+				OnPlayerSendMail(server, link, (PlayerSendMail)protocol);
 				return true;
 			case GetPlayerBaseInfo.PROTOCOL_TYPE:
 				server.Send(link.Session, BaseInfo(server, ((GetPlayerBaseInfo)protocol).playerlist));
@@ -168,5 +173,66 @@ public class ServerSocial
 			}
 		}
 		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A mail to another role costs SPECIAL_ID_CONFIG.send_mail_cost_money; its one attachment (a
+	/// count of the bag slot's item) moves from the sender's bag into the mail, which the receiver
+	/// keeps unread, and an online receiver is told (AnnounceNewMail). No such receiver, too little
+	/// money or an attachment the slot does not hold leaves the state as it was (the client has no
+	/// answer to read).
+	/// </summary>
+	private static void OnPlayerSendMail(GameServer server, ServerLink link, PlayerSendMail p)
+	{
+		ServerRole role = link.Role;
+		ServerRole receiver = server.FindRole(p.receiver);
+		SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		long cost = config != null ? config.send_mail_cost_money : 0;
+		ServerIvtrItem[] pack = ServerItem.Pack(role, p.pack);
+		ServerIvtrItem item = p.slot >= 0 && pack != null && p.slot < pack.Length ? pack[p.slot] : null;
+		if (receiver == null || receiver == role || role.Money < cost || (p.slot >= 0 && (item == null || p.count <= 0 || p.count > item.Count)))
+		{
+			return;
+		}
+		role.Money -= cost;
+		Mail mail = new Mail();
+		mail.header.id = sNextMailId++;
+		mail.header.sndr_roleid = role.Id;
+		mail.header.sndr_name = Octets.wrap(role.Name, "UNICODE");
+		mail.header.send_time = GameServer.Now();
+		mail.header.attribute = MAIL_ATTRIBUTE.UNREAD;
+		mail.context = p.context;
+		if (item != null)
+		{
+			mail.header.attribute |= MAIL_ATTRIBUTE.ATTACH_OBJ;
+			mail.attach_item.item_id = item.Tid;
+			mail.attach_item.count = p.count;
+			mail.attach_item.item = new Octets(item.Detail());
+			item.Count -= p.count;
+			if (item.Count == 0)
+			{
+				pack[p.slot] = null;
+			}
+			role.PacksChanged |= 1 << p.pack;
+		}
+		receiver.Mails.Add(mail);
+		ServerItem.SendChanged(server, link);
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role == receiver)
+			{
+				AnnounceNewMail announce = new AnnounceNewMail();
+				announce.roleid = receiver.Id;
+				foreach (Mail kept in receiver.Mails)
+				{
+					if ((kept.header.attribute & MAIL_ATTRIBUTE.UNREAD) != 0)
+					{
+						announce.unread_count++;
+						announce.mail_ids.Add((ushort)kept.header.id);
+					}
+				}
+				server.Send(other.Session, announce);
+			}
+		}
 	}
 }

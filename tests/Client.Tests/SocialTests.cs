@@ -115,4 +115,35 @@ public class SocialTests : ClientTest
         WaitFor("This player is already your friend");
         Assert.Single(ServerRole("tester").Friends);
     }
+
+    [Fact]
+    public void AMailFromTheTargetMenuTakesItsCostAndMovesItsItemToTheOther()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_mailBtn");
+        WaitFor("DlgMailEdit/ReciverNameInput  input \"Other\"");
+        Do("type DlgMailEdit/MailContentInput for you");
+        Do("click DlgMailEdit/AddAttachBtn");
+        WaitFor("[DlgInventory]");
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        WaitFor("DlgMailEdit/ItemBtn  button");
+        ServerRole role = ServerRole("tester");
+        long money = role.Money;
+        Do("click DlgMailEdit/SendBtn");
+        AnnounceNewMail announce = OtherReceives<AnnounceNewMail>();
+        Assert.Equal(1, announce.unread_count);
+        GNET.Rpcdata.Mail mail = ServerRole("other").Mails[0];
+        Assert.Equal(30001u, mail.attach_item.item_id);
+        Assert.Equal("for you", mail.context.getString("UNICODE"));
+        Assert.Equal(0, role.CountItem(30001));
+        RunUntil(delegate { return UEGlobal.GetHostTreasure().Money == money - 50; });
+
+        // sent again, the slot no longer holds the sword: refused, nothing taken
+        Do("click DlgMailEdit/SendBtn");
+        RunFrames(20);
+        Assert.Single(ServerRole("other").Mails);
+        Assert.Equal(money - 50, role.Money);
+    }
 }
