@@ -76,6 +76,11 @@ public class UEMessageCenterMan
         {
             Answer(mMessages[0], false);
         }
+        // an invitation pops up to be answered
+        if (type == MessageType.Invite)
+        {
+            UEGlobal.GetUIMan().OpenDialog<DlgInviteMessage>(false);
+        }
         RefreshDialogs();
     }
 

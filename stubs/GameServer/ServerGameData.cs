@@ -67,7 +67,8 @@ public class ServerGameData
 			|| ServerWing.OnCommand(server, link, id, data)
 			|| ServerHorcrux.OnCommand(server, link, id, data)
 			|| ServerServant.OnCommand(server, link, id, data)
-			|| ServerEcon.OnCommand(server, link, id, data);
+			|| ServerEcon.OnCommand(server, link, id, data)
+			|| ServerSocial.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>

@@ -81,6 +81,8 @@ public class ServerRole
 	// SOCIAL
 	public List<long> Friends = new List<long>();	// the roles this one has added as friends
 	public List<Mail> Mails = new List<Mail>();		// mails from other roles
+	public long DuelInviter;		// the role whose duel request awaits this one's reply
+	public long DuelTarget;			// the role this one is preparing to duel
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

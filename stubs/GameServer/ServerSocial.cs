@@ -7,7 +7,83 @@ using GNET.Rpcdata;
 
 public class ServerSocial
 {
+	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_DUEL_REQUEST = 89;				// [i64 target]
+	public const ushort C2S_DUEL_REPLY = 90;				// [i64 target][i32 reply: 1 agrees]
+
+	// server to client (src/DuelActions.cs)
+	public const ushort S2C_DUEL_RECV_REQUEST = 191;		// [i64 player_id]
+	public const ushort S2C_DUEL_REJECT_REQUEST = 192;		// [i64 player_id]
+	public const ushort S2C_DUEL_PREPARE = 193;				// [i64 player_id][i32 delay]
+
+	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (the stand-in starts none: fighting is the world's)
+
 	private static int sNextMailId = 1;
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		switch (id)
+		{
+			case C2S_DUEL_REQUEST:
+				OnDuelRequest(server, link, data.unmarshal_long());
+				return true;
+			case C2S_DUEL_REPLY:
+				OnDuelReply(server, link, data.unmarshal_long(), data.unmarshal_int());
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A duel request reaches a role in the requester's instance when both are at
+	/// SPECIAL_ID_CONFIG.player_duel_level_req and neither is in a duel; any other is not answered.
+	/// </summary>
+	private static void OnDuelRequest(GameServer server, ServerLink link, long targetId)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, targetId);
+		SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		int level = config != null ? config.player_duel_level_req : 0;
+		if (target == null || target == link || link.Role.Level < level || target.Role.Level < level
+			|| link.Role.DuelTarget != 0 || target.Role.DuelTarget != 0)
+		{
+			return;
+		}
+		target.Role.DuelInviter = link.Role.Id;
+		server.SendGameData(target, PlayerCommand(S2C_DUEL_RECV_REQUEST, link.Role.Id));
+	}
+
+	// the requested role agrees (both prepare) or refuses (the requester is told); a reply to no request is not answered
+	private static void OnDuelReply(GameServer server, ServerLink link, long inviterId, int reply)
+	{
+		ServerLink inviter = server.FindInWorld(link.Role.InstanceId, inviterId);
+		if (inviter == null || link.Role.DuelInviter != inviterId)
+		{
+			return;
+		}
+		link.Role.DuelInviter = 0;
+		if (reply != 1)
+		{
+			server.SendGameData(inviter, PlayerCommand(S2C_DUEL_REJECT_REQUEST, link.Role.Id));
+			return;
+		}
+		link.Role.DuelTarget = inviterId;
+		inviter.Role.DuelTarget = link.Role.Id;
+		OctetsStreamLE prepare = PlayerCommand(S2C_DUEL_PREPARE, inviterId);
+		prepare.marshal(DUEL_PREPARE_SECONDS);
+		server.SendGameData(link, prepare);
+		prepare = PlayerCommand(S2C_DUEL_PREPARE, link.Role.Id);
+		prepare.marshal(DUEL_PREPARE_SECONDS);
+		server.SendGameData(inviter, prepare);
+	}
+
+	// a game command naming a player
+	private static OctetsStreamLE PlayerCommand(ushort id, long playerId)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(id);
+		os.marshal(playerId);
+		return os;
+	}
 
 	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
 	{

@@ -5,9 +5,15 @@ using Xunit;
 
 // The social part: each job reached from DlgMain as a person reaches it, with a second role on
 // another account (a test link) beside the Player's host, against the game server stand-in.
-public class SocialTests : ClientTest
+public class SocialTests : ClientTest, IDisposable
 {
     GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    public new void Dispose()
+    {
+        mOther.Close();
+        base.Dispose();
+    }
 
     // the second role enters the world; its id
     long OtherEnters(string name)
@@ -145,5 +151,55 @@ public class SocialTests : ClientTest
         RunFrames(20);
         Assert.Single(ServerRole("other").Mails);
         Assert.Equal(money - 50, role.Money);
+    }
+
+    // the other client sends a game command
+    void OtherSends(UEGSCmd command)
+    {
+        LineData data = new LineData();
+        data.command_data = command.Marshal();
+        mOther.Send(data);
+    }
+
+    // whether the other client gets that game command, past the others
+    bool OtherReceivesCommand(int id)
+    {
+        for (int i = 0; i < 100; i++)
+        {
+            byte[] command = OtherReceives<LineData>().command_data.getBytes();
+            if ((command[0] | command[1] << 8) == id)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    [Fact]
+    public void ADuelRequestedFromTheTargetMenuIsRefusedAndTheOthersRequestPopsUpAndIsAccepted()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_pkInviteBtn");
+        Assert.True(OtherReceivesCommand(191));
+        UEGSC2SDuelReply refuse = new UEGSC2SDuelReply();
+        refuse.target = UEGlobal.GetHostPlayerID();
+        OtherSends(refuse);
+        WaitFor("Other refused the duel.");
+
+        // a reply to no request is not answered
+        OtherSends(refuse);
+        RunFrames(10);
+        Assert.Equal(0, ServerRole("tester").DuelTarget);
+
+        UEGSC2SDuelRequest request = new UEGSC2SDuelRequest();
+        request.target = UEGlobal.GetHostPlayerID();
+        OtherSends(request);
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other challenges you to a duel.\"");
+        Do("click DlgInviteMessage/AcceptBtn");
+        WaitFor("[DlgDuelPrepare]");
+        Assert.True(OtherReceivesCommand(193));
+        Assert.Equal(other, ServerRole("tester").DuelTarget);
     }
 }
