@@ -82,6 +82,11 @@ public class UEMessageCenterMan
             UEGlobal.GetUIMan().OpenDialog<DlgInviteMessage>(false);
         }
         RefreshDialogs();
+        // an invitation pops up for its answer
+        if (type == MessageType.Invite)
+        {
+            UEGlobal.GetUIMan().OpenDialog<DlgInviteMessage>(false);
+        }
     }
 
     // The host answers a message: it leaves the centre and its callback runs.

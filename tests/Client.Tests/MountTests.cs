@@ -1,4 +1,6 @@
 using System;
+using GNET;
+using GNET.Common;
 using Xunit;
 
 // Mounts: unlocked, raised, lent and ridden at DlgMount, which the companion hub's mount tab
@@ -11,6 +13,10 @@ public class MountTests : ClientTest
     const int TOKEN = 32101;
     const int UPGRADE_STONE = 32111;
     const int BREAK_STONE = 32112;
+    const int SEAL = 32701;         // blue, stage 1
+    const int PURPLE_SEAL = 32711;  // purple, stage 2
+    const int ORANGE_SEAL = 32721;
+    const int JADE = 32121;         // a slot's cultivation material
 
     // enters the world and opens the mount page through the main menu and the companion hub
     ServerRole OpenMount(string account)
@@ -85,6 +91,10 @@ public class MountTests : ClientTest
         Assert.Equal(2, steed.Stars[0]);
         Assert.Equal(2, steed.Stars[2]);
         Assert.Equal(10000 - 3 * 100, role.Money);
+
+        // out of stones: they can be bought
+        Do("click DlgMount/BuyUpgradeStone");
+        WaitFor("[DlgGeneralItemBuy]");
     }
 
     [Fact]
@@ -108,7 +118,7 @@ public class MountTests : ClientTest
         role.Money = 100;
         int stones = role.CountItem(BREAK_STONE);
         Do("click DlgMount/BreakBtn");
-        RunFrames(10);
+        WaitFor("The breakthrough failed; the blessing grows.");
         Assert.Equal(1, steed.Level);
         Assert.Equal(stones, role.CountItem(BREAK_STONE));
 
@@ -168,6 +178,204 @@ public class MountTests : ClientTest
         Do("click DlgMain/MountBtn");
         RunUntil(() => host.MountID == 0);
         Assert.Equal(0, role.RidingMount);
+    }
+
+    [Fact]
+    public void ASealGoesInASlotOfItsQualityAndComesBackToTheBag()
+    {
+        ServerRole role = UnlockSteed("m6");
+        long money = role.Money;
+        // slot 1 is blue: the blue seal fits for its money
+        Do("click DlgMount/MountEquipSlotGridView/_uiGridBase/1");
+        WaitFor("DlgMount/mountEquipSelectTip/dlgScrollView/_uiGridBase/0/Item/_nameLabel  label \"Blue Seal I\"");
+        Do("click DlgMount/mountEquipSelectTip/dlgScrollView/_uiGridBase/0");
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == SEAL);
+        Assert.Equal(1, role.CountItem(SEAL));
+        Assert.Equal(money - 100, role.Money);
+        Do("click DlgMount/mountEquipSelectTip/BeBackBtn");
+        Do("click DlgMount/ScrollView/_uiGridBase/1");
+        Do("click DlgMount/ScrollView/_uiGridBase/0");
+        WaitFor("DlgMount/MountEquipSlotGridView/_uiGridBase/1/_icon  sprite blue_seal");
+
+        // slot 0 is white, below the seal (the client offers none there); the purple seal needs
+        // stage 2: both refused
+        UEC2SCmd.MountLoadEquip(STEED, 0, IndexInBag(SEAL), 0);
+        UEC2SCmd.MountLoadEquip(STEED, 0, IndexInBag(PURPLE_SEAL), 2);
+        RunFrames(10);
+        Assert.Equal(new int[] { 0, SEAL, 0 }, ServerMount.FindMount(role, STEED).Equips);
+
+        Do("click DlgMount/MountEquipSlotGridView/_uiGridBase/1/RemoveBtn");
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == 0);
+        Assert.Equal(2, role.CountItem(SEAL));
+        Assert.Equal(money - 150, role.Money);
+    }
+
+    // the normal bag's slot of an item
+    static int IndexInBag(int tid)
+    {
+        UEInventory pack = UEGlobal.GetHostPack(IVTR_TYPE.IVTR_NORMAL_PACK);
+        for (int i = 0; i < pack.GetSize(); i++)
+        {
+            if (pack.GetItem(i, false) != null && pack.GetItem(i, false).Tid == tid)
+            {
+                return i;
+            }
+        }
+        return -1;
+    }
+
+    [Fact]
+    public void EmpoweringUsesUpBagSealsAndItsPowerUpgradesAWornSeal()
+    {
+        ServerRole role = UnlockSteed("m7");
+        UEC2SCmd.MountLoadEquip(STEED, 0, IndexInBag(SEAL), 1);
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == SEAL);
+
+        // the other blue seal and an orange one: 150 + 150 power, the orange one asked about first
+        Do("click DlgMountSecondPage/_tabView/_uiGridBase/1");
+        Do("click DlgMountSeal/EmPowerBtn");
+        WaitFor("DlgMountSealCompose/dlgScrollView/_uiGridBase/2/Item/_nameLabel  label \"Orange Seal\"");
+        Do("click DlgMountSealCompose/dlgScrollView/_uiGridBase/0");
+        Do("click DlgMountSealCompose/dlgScrollView/_uiGridBase/2");
+        WaitFor("DlgMountSealCompose/powerLabel  label \"300\"");
+        Do("click DlgMountSealCompose/EmpowerBtn");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(() => UEGlobal.GetHostMount().MountequipPower == 300);
+        Assert.Equal(0, role.CountItem(SEAL));
+        Assert.Equal(1, role.CountItem(ORANGE_SEAL));
+
+        // level 1 to 2 takes 100, 2 to 3 takes 200; the third is at its top
+        Do("click DlgMountSeal/LeftScrollView/_uiGridBase/0");
+        Do("click DlgMountSeal/MountEquipSlotGridView/_uiGridBase/1");
+        Do("click DlgMountSeal/UpgradeBtn");
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == SEAL + 1);
+        Assert.Equal(200u, role.MountEquipPower);
+        UEC2SCmd.MountEquipUpgrade(STEED, 1);
+        UEC2SCmd.MountEquipUpgrade(STEED, 1);
+        RunUntil(() => UEGlobal.GetHostMount().GetMountEquipIdBySlotPos(STEED, 1) == SEAL + 2);
+        RunFrames(10);
+        Assert.Equal(SEAL + 2, ServerMount.FindMount(role, STEED).Equips[1]);
+        Assert.Equal(0u, role.MountEquipPower);
+    }
+
+    [Fact]
+    public void CultivatingASlotTakesEachStepsMaterialsAndRaisesItsQuality()
+    {
+        ServerRole role = UnlockSteed("m8");
+        Do("click DlgMountSecondPage/_tabView/_uiGridBase/2");
+        WaitFor("DlgMountSealUpgrade/MountSealUpgradeItemNum_Label  label \"6/1\"");
+        Do("click DlgMountSealUpgrade/MountSealUpgrade_Btn");
+        WaitFor("The slot grows.");
+        ServerMount.Mount steed = ServerMount.FindMount(role, STEED);
+        Assert.Equal(1, steed.Cultivates[0]);
+        Assert.Equal(2, steed.Qualities[0]);
+        Assert.Equal(5, role.CountItem(JADE));
+
+        // the second step raises the slot to blue; with the jade gone the third is refused
+        UEC2SCmd.MountEquipSlotUpgrade(STEED, 0);
+        WaitFor("The slot's quality rises!");
+        Assert.Equal(3, steed.Qualities[0]);
+        role.TakeItem(JADE, role.CountItem(JADE));
+        UEC2SCmd.MountEquipSlotUpgrade(STEED, 0);
+        RunFrames(10);
+        Assert.Equal(2, steed.Cultivates[0]);
+        Assert.Equal(2, UEGlobal.GetHostMount().GetUnlockMountInfo(STEED).cultivate_num[0]);
+    }
+
+    [Fact]
+    public void ASharedRideIsAskedForOrOfferedAnsweredAtTheMessageCentreAndLeft()
+    {
+        // the host at level 28 on the two-seat steed, beside another level-28 role on foot
+        Do("type DlgLogin/_account s1");
+        Do("type DlgLogin/_password secret");
+        Do("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+        Do("type DlgCreateRole/_nameInput Leader");
+        Do("click DlgCreateRole/_createBtn");
+        WaitFor("[DlgSelectRole]");
+        ServerRole hostRole = ServerRole("s1");
+        hostRole.Level = 28;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        UEC2SCmd.CmdMountUnlock(STEED);
+        WaitFor("DlgMain/MountBtn  button");
+        Do("click DlgMain/MountBtn");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        RunUntil(() => host.MountID == STEED);
+
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "s2", "pw");
+        long id = other.CreateRole("Member", 1, 2).roleinfo.id;
+        ServerRole otherRole = ServerRole("s2");
+        otherRole.Level = 28;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        other.Send(select);
+        Assert.Equal(0, other.Receive<SelectRole_Re>().retcode);
+        RunUntil(() => UEGlobal.GetElsePlayer(id) != null);
+
+        // it asks to share the host's ride; the host agrees in the pop-up and it takes the second seat
+        SendCommand(other, new UEGSC2SBindRideApply { who = host.CID });
+        // (its name is not known to the client: the id stands for it)
+        WaitFor("DlgInviteMessage/MessageLabel  label \"" + id + " asks to share your ride.\"");
+        Do("click DlgInviteMessage/AcceptBtn");
+        OctetsStreamLE reply = ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_APPLY_REPLY);
+        Assert.Equal(host.CID, reply.unmarshal_long());
+        Assert.Equal(0, reply.unmarshal_int());
+        RunUntil(() => UEGlobal.GetElsePlayer(id).MultiMountLeader == host.CID);
+        Assert.Equal(1, otherRole.BindRideSeat);
+        // seated already: asking again is refused
+        SendCommand(other, new UEGSC2SBindRideApply { who = host.CID });
+        RunFrames(10);
+        Assert.Empty(hostRole.BindRideAsks);
+
+        // the host gets off: the shared ride ends, and the other role sees it get off
+        Do("click DlgMain/MountBtn");
+        RunUntil(() => otherRole.BindRideLeader == 0 && host.MountID == 0);
+        reply = ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE);
+        Assert.Equal(host.CID, reply.unmarshal_long());
+        Assert.Equal(STEED, reply.unmarshal_int());
+
+        // now it rides and invites the host: refused once, then taken
+        otherRole.Mounts.Add(new ServerMount.Mount { Id = STEED });
+        SendCommand(other, new UEGSC2SMountRide { tid = STEED, ride = 1 });
+        SendCommand(other, new UEGSC2SBindRideInvite { who = host.CID });
+        WaitFor("DlgInviteMessage/MessageLabel  label \"" + id + " invites you to share their ride.\"");
+        Do("click DlgInviteMessage/RefuseBtn");
+        reply = ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_INVITE_REPLY);
+        Assert.Equal(host.CID, reply.unmarshal_long());
+        Assert.Equal(1, reply.unmarshal_int());
+        SendCommand(other, new UEGSC2SBindRideInvite { who = host.CID });
+        WaitFor("[DlgInviteMessage]");
+        Do("click DlgInviteMessage/AcceptBtn");
+        RunUntil(() => host.MultiMountLeader == id);
+        Assert.Equal(id, hostRole.BindRideLeader);
+
+        // its rider gets off
+        SendCommand(other, new UEGSC2SBindRideCancle());
+        RunUntil(() => hostRole.BindRideLeader == 0);
+        other.Close();
+    }
+
+    static void SendCommand(GameServerTests.TestLink link, UEGSCmd cmd)
+    {
+        LineData data = new LineData();
+        data.command_data = cmd.Marshal();
+        link.Send(data);
+    }
+
+    // the fields of the next game command of that id the link receives
+    static OctetsStreamLE ReceiveCommand(GameServerTests.TestLink link, ushort id)
+    {
+        while (true)
+        {
+            LineData data = link.Receive<LineData>();
+            data.command_data.position(0);
+            if (data.command_data.unmarshal_ushort() == id)
+            {
+                return data.command_data;
+            }
+        }
     }
 
     // the server's link of a role in the world
