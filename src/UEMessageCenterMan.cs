@@ -76,11 +76,6 @@ public class UEMessageCenterMan
         {
             Answer(mMessages[0], false);
         }
-        // an invitation pops up to be answered
-        if (type == MessageType.Invite)
-        {
-            UEGlobal.GetUIMan().OpenDialog<DlgInviteMessage>(false);
-        }
         RefreshDialogs();
         // an invitation pops up for its answer
         if (type == MessageType.Invite)

@@ -316,8 +316,7 @@ public class MountTests : ClientTest
 
         // it asks to share the host's ride; the host agrees in the pop-up and it takes the second seat
         SendCommand(other, new UEGSC2SBindRideApply { who = host.CID });
-        // (its name is not known to the client: the id stands for it)
-        WaitFor("DlgInviteMessage/MessageLabel  label \"" + id + " asks to share your ride.\"");
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Member asks to share your ride.\"");
         Do("click DlgInviteMessage/AcceptBtn");
         OctetsStreamLE reply = ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_APPLY_REPLY);
         Assert.Equal(host.CID, reply.unmarshal_long());
@@ -340,7 +339,7 @@ public class MountTests : ClientTest
         otherRole.Mounts.Add(new ServerMount.Mount { Id = STEED });
         SendCommand(other, new UEGSC2SMountRide { tid = STEED, ride = 1 });
         SendCommand(other, new UEGSC2SBindRideInvite { who = host.CID });
-        WaitFor("DlgInviteMessage/MessageLabel  label \"" + id + " invites you to share their ride.\"");
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Member invites you to share their ride.\"");
         Do("click DlgInviteMessage/RefuseBtn");
         reply = ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_INVITE_REPLY);
         Assert.Equal(host.CID, reply.unmarshal_long());

@@ -137,13 +137,14 @@ public class SocialTests : ClientTest, IDisposable
         WaitFor("DlgMailEdit/ItemBtn  button");
         ServerRole role = ServerRole("tester");
         long money = role.Money;
+        int swords = role.CountItem(30001);
         Do("click DlgMailEdit/SendBtn");
         AnnounceNewMail announce = OtherReceives<AnnounceNewMail>();
         Assert.Equal(1, announce.unread_count);
         GNET.Rpcdata.Mail mail = ServerRole("other").Mails[0];
         Assert.Equal(30001u, mail.attach_item.item_id);
         Assert.Equal("for you", mail.context.getString("UNICODE"));
-        Assert.Equal(0, role.CountItem(30001));
+        Assert.Equal(swords - 1, role.CountItem(30001));
         RunUntil(delegate { return UEGlobal.GetHostTreasure().Money == money - 50; });
 
         // sent again, the slot no longer holds the sword: refused, nothing taken
