@@ -100,6 +100,7 @@ public class ServerRole
 	public List<Mail> Mails = new List<Mail>();		// mails from other roles
 	public long DuelInviter;		// the role whose duel request awaits this one's reply
 	public long DuelTarget;			// the role this one is preparing to duel
+	public int Flowers;				// flowers received in all
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -10,11 +10,13 @@ public class ServerSocial
 	// client to server (src/UEGSCmd.cs)
 	public const ushort C2S_DUEL_REQUEST = 89;				// [i64 target]
 	public const ushort C2S_DUEL_REPLY = 90;				// [i64 target][i32 reply: 1 agrees]
+	public const ushort C2S_SEND_FLOWERS = 126;				// [i64 target][i32 num]
 
 	// server to client (src/DuelActions.cs)
 	public const ushort S2C_DUEL_RECV_REQUEST = 191;		// [i64 player_id]
 	public const ushort S2C_DUEL_REJECT_REQUEST = 192;		// [i64 player_id]
 	public const ushort S2C_DUEL_PREPARE = 193;				// [i64 player_id][i32 delay]
+	public const ushort S2C_RECEIVE_FLOWERS = 376;			// [i32 total_flowers][i32 recv_flowers][string sender_name]
 
 	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (the stand-in starts none: fighting is the world's)
 
@@ -29,6 +31,9 @@ public class ServerSocial
 				return true;
 			case C2S_DUEL_REPLY:
 				OnDuelReply(server, link, data.unmarshal_long(), data.unmarshal_int());
+				return true;
+			case C2S_SEND_FLOWERS:
+				OnSendFlowers(server, link, data.unmarshal_long(), data.unmarshal_int());
 				return true;
 		}
 		return false;
@@ -74,6 +79,36 @@ public class ServerSocial
 		prepare = PlayerCommand(S2C_DUEL_PREPARE, link.Role.Id);
 		prepare.marshal(DUEL_PREPARE_SECONDS);
 		server.SendGameData(inviter, prepare);
+	}
+
+	/// <summary>
+	/// One of SPECIAL_ID_CONFIG's send_flowers amounts of its flower_item_id leaves the sender's bag
+	/// for another role, which counts them; in the world it is told (RECEIVE_FLOWERS). Too few
+	/// flowers, another amount or no such role leaves the state as it was, unanswered.
+	/// </summary>
+	private static void OnSendFlowers(GameServer server, ServerLink link, long targetId, int num)
+	{
+		ServerRole target = server.FindRole(targetId);
+		SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		if (target == null || target == link.Role || config == null || num <= 0 || System.Array.IndexOf(config.send_flowers, num) < 0
+			|| !link.Role.TakeItem(config.flower_item_id, num))
+		{
+			return;
+		}
+		target.Flowers += num;
+		ServerItem.SendChanged(server, link);
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role == target)
+			{
+				OctetsStreamLE os = new OctetsStreamLE();
+				os.marshal(S2C_RECEIVE_FLOWERS);
+				os.marshal(target.Flowers);
+				os.marshal(num);
+				os.marshal(link.Role.Name);
+				server.SendGameData(other, os);
+			}
+		}
 	}
 
 	// a game command naming a player

@@ -203,4 +203,29 @@ public class SocialTests : ClientTest, IDisposable
         Assert.True(OtherReceivesCommand(193));
         Assert.Equal(other, ServerRole("tester").DuelTarget);
     }
+
+    [Fact]
+    public void FlowersFromTheOtherRoleLeaveItsBagAndReachTheHostAndTooManyAreRefused()
+    {
+        EnterWorld("tester", "Hero");
+        OtherEnters("Other");
+        ServerRole giver = ServerRole("other");
+        SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+        giver.AddItem(config.flower_item_id, 10);
+
+        UEGSC2SSendFlowers send = new UEGSC2SSendFlowers();
+        send.target = UEGlobal.GetHostPlayerID();
+        send.num = config.send_flowers[1];
+        OtherSends(send);
+        WaitFor("DlgFlowerReceive/TipLabel  label \"Other gave you 9 roses.\"");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().Flowers == 9; });
+        Assert.Equal(1, giver.CountItem(config.flower_item_id));
+
+        // more than it holds: refused, nothing taken
+        send.num = config.send_flowers[2];
+        OtherSends(send);
+        RunFrames(20);
+        Assert.Equal(1, giver.CountItem(config.flower_item_id));
+        Assert.Equal(9, ServerRole("tester").Flowers);
+    }
 }
