@@ -51,5 +51,11 @@ namespace GNET
 		ERR_AUCTION_BAR_FULL = 72,
 		ERR_AUCTION_NOT_ENOUGH = 73,
 		ERR_AUCTION_PACK_FULL = 74,
+
+		// chat
+		ERR_CHAT_NOT_ENOUGH_MONEY = 80,
+
+		// friends
+		ERR_FRIEND_EXIST = 81,
 	}
 }

@@ -69,7 +69,8 @@ public class ServerGameData
 			|| ServerHorcrux.OnCommand(server, link, id, data)
 			|| ServerServant.OnCommand(server, link, id, data)
 			|| ServerEcon.OnCommand(server, link, id, data)
-			|| ServerWorld.OnCommand(server, link, id, data);
+			|| ServerWorld.OnCommand(server, link, id, data)
+			|| ServerSocial.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>

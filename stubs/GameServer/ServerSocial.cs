@@ -1,0 +1,349 @@
+// Stand-in for the game server: the social part (chat), relayed between the roles in the world and
+// answered from their stored state and the client's own records.
+using System.Collections.Generic;
+using GNET;
+using GNET.Common;
+using GNET.Rpcdata;
+
+public class ServerSocial
+{
+	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_DUEL_REQUEST = 89;				// [i64 target]
+	public const ushort C2S_DUEL_REPLY = 90;				// [i64 target][i32 reply: 1 agrees]
+	public const ushort C2S_SEND_FLOWERS = 126;				// [i64 target][i32 num]
+
+	// server to client (src/DuelActions.cs)
+	public const ushort S2C_DUEL_RECV_REQUEST = 191;		// [i64 player_id]
+	public const ushort S2C_DUEL_REJECT_REQUEST = 192;		// [i64 player_id]
+	public const ushort S2C_DUEL_PREPARE = 193;				// [i64 player_id][i32 delay]
+	public const ushort S2C_RECEIVE_FLOWERS = 376;			// [i32 total_flowers][i32 recv_flowers][string sender_name]
+
+	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (the stand-in starts none: fighting is the world's)
+
+	private static int sNextMailId = 1;
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		switch (id)
+		{
+			case C2S_DUEL_REQUEST:
+				OnDuelRequest(server, link, data.unmarshal_long());
+				return true;
+			case C2S_DUEL_REPLY:
+				OnDuelReply(server, link, data.unmarshal_long(), data.unmarshal_int());
+				return true;
+			case C2S_SEND_FLOWERS:
+				OnSendFlowers(server, link, data.unmarshal_long(), data.unmarshal_int());
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// A duel request reaches a role in the requester's instance when both are at
+	/// SPECIAL_ID_CONFIG.player_duel_level_req and neither is in a duel; any other is not answered.
+	/// </summary>
+	private static void OnDuelRequest(GameServer server, ServerLink link, long targetId)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, targetId);
+		SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		int level = config != null ? config.player_duel_level_req : 0;
+		if (target == null || target == link || link.Role.Level < level || target.Role.Level < level
+			|| link.Role.DuelTarget != 0 || target.Role.DuelTarget != 0)
+		{
+			return;
+		}
+		target.Role.DuelInviter = link.Role.Id;
+		server.SendGameData(target, PlayerCommand(S2C_DUEL_RECV_REQUEST, link.Role.Id));
+	}
+
+	// the requested role agrees (both prepare) or refuses (the requester is told); a reply to no request is not answered
+	private static void OnDuelReply(GameServer server, ServerLink link, long inviterId, int reply)
+	{
+		ServerLink inviter = server.FindInWorld(link.Role.InstanceId, inviterId);
+		if (inviter == null || link.Role.DuelInviter != inviterId)
+		{
+			return;
+		}
+		link.Role.DuelInviter = 0;
+		if (reply != 1)
+		{
+			server.SendGameData(inviter, PlayerCommand(S2C_DUEL_REJECT_REQUEST, link.Role.Id));
+			return;
+		}
+		link.Role.DuelTarget = inviterId;
+		inviter.Role.DuelTarget = link.Role.Id;
+		OctetsStreamLE prepare = PlayerCommand(S2C_DUEL_PREPARE, inviterId);
+		prepare.marshal(DUEL_PREPARE_SECONDS);
+		server.SendGameData(link, prepare);
+		prepare = PlayerCommand(S2C_DUEL_PREPARE, link.Role.Id);
+		prepare.marshal(DUEL_PREPARE_SECONDS);
+		server.SendGameData(inviter, prepare);
+	}
+
+	/// <summary>
+	/// One of SPECIAL_ID_CONFIG's send_flowers amounts of its flower_item_id leaves the sender's bag
+	/// for another role, which counts them; in the world it is told (RECEIVE_FLOWERS). Too few
+	/// flowers, another amount or no such role leaves the state as it was, unanswered.
+	/// </summary>
+	private static void OnSendFlowers(GameServer server, ServerLink link, long targetId, int num)
+	{
+		ServerRole target = server.FindRole(targetId);
+		SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		if (target == null || target == link.Role || config == null || num <= 0 || System.Array.IndexOf(config.send_flowers, num) < 0
+			|| !link.Role.TakeItem(config.flower_item_id, num))
+		{
+			return;
+		}
+		target.Flowers += num;
+		ServerItem.SendChanged(server, link);
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role == target)
+			{
+				OctetsStreamLE os = new OctetsStreamLE();
+				os.marshal(S2C_RECEIVE_FLOWERS);
+				os.marshal(target.Flowers);
+				os.marshal(num);
+				os.marshal(link.Role.Name);
+				server.SendGameData(other, os);
+			}
+		}
+	}
+
+	// a game command naming a player
+	private static OctetsStreamLE PlayerCommand(ushort id, long playerId)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(id);
+		os.marshal(playerId);
+		return os;
+	}
+
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		switch (protocol.getProtocolType())
+		{
+			case PublicChat.PROTOCOL_TYPE:
+				return OnPublicChat(server, link, (PublicChat)protocol);
+			case PrivateChat.PROTOCOL_TYPE:
+				OnPrivateChat(server, link, (PrivateChat)protocol);
+				return true;
+			case AddFriend.PROTOCOL_TYPE:
+				OnAddFriend(server, link, ((AddFriend)protocol).dst_roleid);
+				return true;
+			case PlayerSendMail.PROTOCOL_TYPE:
+				OnPlayerSendMail(server, link, (PlayerSendMail)protocol);
+				return true;
+			case GetPlayerBaseInfo.PROTOCOL_TYPE:
+				server.Send(link.Session, BaseInfo(server, ((GetPlayerBaseInfo)protocol).playerlist));
+				return true;
+		}
+		return false;
+	}
+
+	// the stored name, gender, profession and branch of each role asked for that exists
+	private static GetPlayerBaseInfo_Re BaseInfo(GameServer server, LongVector roles)
+	{
+		GetPlayerBaseInfo_Re re = new GetPlayerBaseInfo_Re();
+		for (int i = 0; i < roles.Count; i++)
+		{
+			ServerRole role = server.FindRole(roles[i]);
+			if (role != null)
+			{
+				ElsePlayerBaseInfo info = new ElsePlayerBaseInfo();
+				info.id = role.Id;
+				info.name = Octets.wrap(role.Name, "UNICODE");
+				info.rename_time = 1;		// named when created (the client shows a name only then)
+				info.gender = role.Gender;
+				info.prof = role.Prof;
+				info.branch = (byte)role.Branch;
+				re.playerlist.Add(info);
+			}
+		}
+		return re;
+	}
+
+	/// <summary>
+	/// A world line costs SPECIAL_ID_CONFIG.world_chat_cost_money and goes to every role in the
+	/// world with the speaker's name (WorldChat); a local line goes to the roles in the speaker's
+	/// instance (ChatMessage). Too little money is refused (PublicChat_Re) and nothing is taken.
+	/// The other channels (team, league, cross) are not taken here.
+	/// </summary>
+	private static bool OnPublicChat(GameServer server, ServerLink link, PublicChat chat)
+	{
+		ServerRole role = link.Role;
+		PublicChat_Re re = new PublicChat_Re();
+		if (chat.channel == (byte)UENetDef.ChatChannel.WORLD)
+		{
+			SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+			long cost = config != null ? config.world_chat_cost_money : 0;
+			if (role.Money < cost)
+			{
+				re.retcode = (int)NET_ERROR.ERR_CHAT_NOT_ENOUGH_MONEY;
+				server.Send(link.Session, re);
+				return true;
+			}
+			role.Money -= cost;
+			ServerItem.SendChanged(server, link);
+			WorldChat world = new WorldChat();
+			world.channel = chat.channel;
+			world.emotion = chat.emotion;
+			world.roleid = role.Id;
+			world.name = Octets.wrap(role.Name, "UNICODE");
+			world.msg = chat.msg;
+			world.data = new Octets();
+			world.src_vip = role.VipLevel;
+			server.Send(link.Session, re);
+			foreach (ServerLink other in server.InGame())
+			{
+				server.Send(other.Session, world);
+			}
+			return true;
+		}
+		if (chat.channel == (byte)UENetDef.ChatChannel.LOCAL)
+		{
+			ChatMessage local = new ChatMessage();
+			local.channel = chat.channel;
+			local.emotion = chat.emotion;
+			local.src_roleid = role.Id;
+			local.msg = chat.msg;
+			local.data = new Octets();
+			local.src_vip = role.VipLevel;
+			server.Send(link.Session, re);
+			server.Send(link.Session, local);
+			foreach (ServerLink other in server.OthersInWorld(link))
+			{
+				server.Send(other.Session, local);
+			}
+			return true;
+		}
+		return false;
+	}
+
+	// a line to one role in the world, with the speaker's stored name; a role not in the world does not get it
+	private static void OnPrivateChat(GameServer server, ServerLink link, PrivateChat chat)
+	{
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role.Id == chat.dst_roleid && other != link)
+			{
+				chat.src_roleid = link.Role.Id;
+				chat.src_name = Octets.wrap(link.Role.Name, "UNICODE");
+				chat.src_vip = link.Role.VipLevel;
+				server.Send(other.Session, chat);
+			}
+		}
+	}
+
+	/// <summary>
+	/// A role adds another as its friend: AddFriend_Re with the friend's info, two-way when the
+	/// other has added it too, and the other, in the world, is told (AddFriendResponse). Itself,
+	/// no such role or one already its friend is refused with the state as it was.
+	/// </summary>
+	private static void OnAddFriend(GameServer server, ServerLink link, long friendId)
+	{
+		ServerRole role = link.Role;
+		ServerRole friend = server.FindRole(friendId);
+		AddFriend_Re re = new AddFriend_Re();
+		re.src_roleid = role.Id;
+		if (friend == null || friend == role)
+		{
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NOT_FOUND;
+		}
+		else if (role.Friends.Contains(friendId))
+		{
+			re.retcode = (int)NET_ERROR.ERR_FRIEND_EXIST;
+		}
+		else
+		{
+			role.Friends.Add(friendId);
+			ServerLink other = null;
+			foreach (ServerLink inGame in server.InGame())
+			{
+				if (inGame.Role == friend)
+				{
+					other = inGame;
+				}
+			}
+			FriendInfo info = new FriendInfo();
+			info.roleid = friend.Id;
+			info.name = Octets.wrap(friend.Name, "UNICODE");
+			info.level = (byte)friend.Level;
+			info.prof = friend.Prof;
+			info.gender = friend.Gender;
+			info.blonline = (sbyte)(other != null ? 1 : 0);
+			info.bltwoway = (sbyte)(friend.Friends.Contains(role.Id) ? 1 : 0);
+			re.friendinfo = info;
+			if (other != null)
+			{
+				AddFriendResponse response = new AddFriendResponse();
+				response.src_roleid = role.Id;
+				response.dst_roleid = friend.Id;
+				server.Send(other.Session, response);
+			}
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A mail to another role costs SPECIAL_ID_CONFIG.send_mail_cost_money; its one attachment (a
+	/// count of the bag slot's item) moves from the sender's bag into the mail, which the receiver
+	/// keeps unread, and an online receiver is told (AnnounceNewMail). No such receiver, too little
+	/// money or an attachment the slot does not hold leaves the state as it was (the client has no
+	/// answer to read).
+	/// </summary>
+	private static void OnPlayerSendMail(GameServer server, ServerLink link, PlayerSendMail p)
+	{
+		ServerRole role = link.Role;
+		ServerRole receiver = server.FindRole(p.receiver);
+		SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		long cost = config != null ? config.send_mail_cost_money : 0;
+		ServerIvtrItem[] pack = ServerItem.Pack(role, p.pack);
+		ServerIvtrItem item = p.slot >= 0 && pack != null && p.slot < pack.Length ? pack[p.slot] : null;
+		if (receiver == null || receiver == role || role.Money < cost || (p.slot >= 0 && (item == null || p.count <= 0 || p.count > item.Count)))
+		{
+			return;
+		}
+		role.Money -= cost;
+		Mail mail = new Mail();
+		mail.header.id = sNextMailId++;
+		mail.header.sndr_roleid = role.Id;
+		mail.header.sndr_name = Octets.wrap(role.Name, "UNICODE");
+		mail.header.send_time = GameServer.Now();
+		mail.header.attribute = MAIL_ATTRIBUTE.UNREAD;
+		mail.context = p.context;
+		if (item != null)
+		{
+			mail.header.attribute |= MAIL_ATTRIBUTE.ATTACH_OBJ;
+			mail.attach_item.item_id = item.Tid;
+			mail.attach_item.count = p.count;
+			mail.attach_item.item = new Octets(item.Detail());
+			item.Count -= p.count;
+			if (item.Count == 0)
+			{
+				pack[p.slot] = null;
+			}
+			role.PacksChanged |= 1 << p.pack;
+		}
+		receiver.Mails.Add(mail);
+		ServerItem.SendChanged(server, link);
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role == receiver)
+			{
+				AnnounceNewMail announce = new AnnounceNewMail();
+				announce.roleid = receiver.Id;
+				foreach (Mail kept in receiver.Mails)
+				{
+					if ((kept.header.attribute & MAIL_ATTRIBUTE.UNREAD) != 0)
+					{
+						announce.unread_count++;
+						announce.mail_ids.Add((ushort)kept.header.id);
+					}
+				}
+				server.Send(other.Session, announce);
+			}
+		}
+	}
+}

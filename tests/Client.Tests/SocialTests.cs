@@ -1,0 +1,231 @@
+using System;
+using GNET;
+using GNET.Common;
+using Xunit;
+
+// The social part: each job reached from DlgMain as a person reaches it, with a second role on
+// another account (a test link) beside the Player's host, against the game server stand-in.
+public class SocialTests : ClientTest, IDisposable
+{
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    public new void Dispose()
+    {
+        mOther.Close();
+        base.Dispose();
+    }
+
+    // the second role enters the world; its id
+    long OtherEnters(string name)
+    {
+        mOther.SignIn(mServer, "other", "pw");
+        long id = mOther.CreateRole(name, 1, 2).roleinfo.id;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        mOther.Send(select);
+        Assert.Equal(0, mOther.Receive<SelectRole_Re>().retcode);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(id) != null; });
+        return id;
+    }
+
+    // the next protocol of that type the second role gets, past the others
+    T OtherReceives<T>() where T : Protocol
+    {
+        for (int i = 0; i < 100; i++)
+        {
+            T p = mOther.ReceiveAny() as T;
+            if (p != null)
+            {
+                return p;
+            }
+        }
+        throw new Exception("no " + typeof(T).Name);
+    }
+
+    [Fact]
+    public void WorldChatCostsMoneyAndReachesTheOtherRoleAndAPrivateLineComesBack()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        long money = ServerRole("tester").Money;
+
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatMain/ChannelTab/_uiGridBase/1");
+        Do("type DlgChatMain/Input hello all");
+        Do("click DlgChatMain/SendBtn");
+        WaitFor("[World][-]Me:hello all");
+        SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+        Assert.Equal(money - config.world_chat_cost_money, ServerRole("tester").Money);
+        WorldChat heard = OtherReceives<WorldChat>();
+        Assert.Equal("Hero", heard.name.getString("UNICODE"));
+
+        // the other role speaks on the world channel and privately
+        PublicChat chat = new PublicChat();
+        chat.channel = (byte)UENetDef.ChatChannel.WORLD;
+        chat.msg = Octets.wrap("hi Hero", "UNICODE");
+        mOther.Send(chat);
+        WaitFor("Other:hi Hero");
+        PrivateChat line = new PrivateChat();
+        line.dst_roleid = UEGlobal.GetHostPlayerID();
+        line.msg = Octets.wrap("just you", "UNICODE");
+        mOther.Send(line);
+        RunUntil(delegate { return UEGlobal.GetChatMan().GetFriendMsgs(other) != null && UEGlobal.GetChatMan().GetFriendMsgs(other).Count == 1; });
+
+        // too little money: the server refuses and takes nothing
+        ServerRole("tester").Money = config.world_chat_cost_money - 1;
+        RunFrames(70);
+        Do("type DlgChatMain/Input again");
+        Do("click DlgChatMain/SendBtn");
+        WaitFor("Not enough money to speak on the world channel");
+        Assert.Equal(config.world_chat_cost_money - 1, ServerRole("tester").Money);
+    }
+
+    // the host selects the other role and opens the menu on it
+    void OpenTargetMenu(long other)
+    {
+        UEGlobal.GetHostPlayer().UCSelectTarget(other);
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Other\"");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+    }
+
+    [Fact]
+    public void AFriendAddedFromTheTargetMenuIsListedAndMessagedAndAddingTwiceIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_friendInviteBtn");
+        WaitFor("Other is now your friend.");
+        Assert.Equal(UEGlobal.GetHostPlayerID(), OtherReceives<AddFriendResponse>().src_roleid);
+
+        // the other adds the host back: both ways now, and the host is told
+        AddFriend add = new AddFriend();
+        add.dst_roleid = UEGlobal.GetHostPlayerID();
+        mOther.Send(add);
+        Assert.Equal(1, OtherReceives<AddFriend_Re>().friendinfo.bltwoway);
+        WaitFor("Other added you as a friend.");
+
+        // listed among the friends, where a line goes to it
+        Do("click DlgMain/FriendBtn");
+        WaitFor("DlgChatFriend/FriendView/_uiGridBase/0/Label  label \"Other\"");
+        Do("click DlgChatFriend/FriendView/_uiGridBase/0");
+        Do("type DlgChatFriend/Input see you");
+        Do("click DlgChatFriend/SendBtn");
+        Assert.Equal("see you", OtherReceives<PrivateChat>().msg.getString("UNICODE"));
+        WaitFor("DlgChatFriend/ContentLabel  label \"Me:see you");
+
+        // added twice: refused, still one friend
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_friendInviteBtn");
+        WaitFor("This player is already your friend");
+        Assert.Single(ServerRole("tester").Friends);
+    }
+
+    [Fact]
+    public void AMailFromTheTargetMenuTakesItsCostAndMovesItsItemToTheOther()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_mailBtn");
+        WaitFor("DlgMailEdit/ReciverNameInput  input \"Other\"");
+        Do("type DlgMailEdit/MailContentInput for you");
+        Do("click DlgMailEdit/AddAttachBtn");
+        WaitFor("[DlgInventory]");
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        WaitFor("DlgMailEdit/ItemBtn  button");
+        ServerRole role = ServerRole("tester");
+        long money = role.Money;
+        int swords = role.CountItem(30001);
+        Do("click DlgMailEdit/SendBtn");
+        AnnounceNewMail announce = OtherReceives<AnnounceNewMail>();
+        Assert.Equal(1, announce.unread_count);
+        GNET.Rpcdata.Mail mail = ServerRole("other").Mails[0];
+        Assert.Equal(30001u, mail.attach_item.item_id);
+        Assert.Equal("for you", mail.context.getString("UNICODE"));
+        Assert.Equal(swords - 1, role.CountItem(30001));
+        RunUntil(delegate { return UEGlobal.GetHostTreasure().Money == money - 50; });
+
+        // sent again, the slot no longer holds the sword: refused, nothing taken
+        Do("click DlgMailEdit/SendBtn");
+        RunFrames(20);
+        Assert.Single(ServerRole("other").Mails);
+        Assert.Equal(money - 50, role.Money);
+    }
+
+    // the other client sends a game command
+    void OtherSends(UEGSCmd command)
+    {
+        LineData data = new LineData();
+        data.command_data = command.Marshal();
+        mOther.Send(data);
+    }
+
+    // whether the other client gets that game command, past the others
+    bool OtherReceivesCommand(int id)
+    {
+        for (int i = 0; i < 100; i++)
+        {
+            byte[] command = OtherReceives<LineData>().command_data.getBytes();
+            if ((command[0] | command[1] << 8) == id)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    [Fact]
+    public void ADuelRequestedFromTheTargetMenuIsRefusedAndTheOthersRequestPopsUpAndIsAccepted()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_pkInviteBtn");
+        Assert.True(OtherReceivesCommand(191));
+        UEGSC2SDuelReply refuse = new UEGSC2SDuelReply();
+        refuse.target = UEGlobal.GetHostPlayerID();
+        OtherSends(refuse);
+        WaitFor("Other refused the duel.");
+
+        // a reply to no request is not answered
+        OtherSends(refuse);
+        RunFrames(10);
+        Assert.Equal(0, ServerRole("tester").DuelTarget);
+
+        UEGSC2SDuelRequest request = new UEGSC2SDuelRequest();
+        request.target = UEGlobal.GetHostPlayerID();
+        OtherSends(request);
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other challenges you to a duel.\"");
+        Do("click DlgInviteMessage/AcceptBtn");
+        WaitFor("[DlgDuelPrepare]");
+        Assert.True(OtherReceivesCommand(193));
+        Assert.Equal(other, ServerRole("tester").DuelTarget);
+    }
+
+    [Fact]
+    public void FlowersFromTheOtherRoleLeaveItsBagAndReachTheHostAndTooManyAreRefused()
+    {
+        EnterWorld("tester", "Hero");
+        OtherEnters("Other");
+        ServerRole giver = ServerRole("other");
+        SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+        giver.AddItem(config.flower_item_id, 10);
+
+        UEGSC2SSendFlowers send = new UEGSC2SSendFlowers();
+        send.target = UEGlobal.GetHostPlayerID();
+        send.num = config.send_flowers[1];
+        OtherSends(send);
+        WaitFor("DlgFlowerReceive/TipLabel  label \"Other gave you 9 roses.\"");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().Flowers == 9; });
+        Assert.Equal(1, giver.CountItem(config.flower_item_id));
+
+        // more than it holds: refused, nothing taken
+        send.num = config.send_flowers[2];
+        OtherSends(send);
+        RunFrames(20);
+        Assert.Equal(1, giver.CountItem(config.flower_item_id));
+        Assert.Equal(9, ServerRole("tester").Flowers);
+    }
+}
