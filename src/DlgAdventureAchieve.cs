@@ -63,6 +63,7 @@ public class DlgAdventureAchieve : DlgPanel
 
     private List<InnerData> mCategories = new List<InnerData>();
     private List<AchievementDetailParam> mContents = new List<AchievementDetailParam>();
+    private SubCategory mShownSub;
 
     public override void OnPostInit()
     {
@@ -160,6 +161,7 @@ public class DlgAdventureAchieve : DlgPanel
 
     void ShowSubCategory(SubCategory sub)
     {
+        mShownSub = sub;
         mContents.Clear();
         for (int i = 0; sub != null && i < sub.achievementList.Count; i++)
         {
@@ -215,6 +217,20 @@ public class DlgAdventureAchieve : DlgPanel
     void OnGetAward(uint taskID)
     {
         UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, taskID);
+    }
+
+    // The host's tasks changed: the counts and the shown achievements again.
+    public void Refresh()
+    {
+        BuildCategories();
+        if (CategoryView != null)
+        {
+            CategoryView.Init(mCategories.Count, OnCreateCategory, OnSelectCategory);
+        }
+        if (mShownSub != null && mShownSub.achievementList.Count > 0)
+        {
+            FocusOnTask((uint)mShownSub.achievementList[0]);
+        }
     }
 
     // Shows the sub-category that holds the achievement.

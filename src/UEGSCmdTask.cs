@@ -1,9 +1,45 @@
 /// <summary>
-/// Registration point for task commands. The server of this tree sends none, so no handler is
-/// registered; UEGSCmdHandler calls it with the other modules.
+/// The task commands: the host's tasks (UEGSS2CTaskData) fill UEHostTask, and the open task
+/// screens show them again.
 /// </summary>
 public class UEGSCmdTask
 {
+    public static int On_GSCmd_TASK_DATA(UEGSCmd gsCmd)
+    {
+        UEGSS2CTaskData cmd = gsCmd as UEGSS2CTaskData;
+        UEHostTask hostTask = UEGlobal.GetHostTaskMan();
+        if (hostTask == null)
+        {
+            return 0;
+        }
+        hostTask.Clear();
+        for (int i = 0; i < cmd.finishIds.Length; i++)
+        {
+            hostTask.SetTaskCompleteCount(cmd.finishIds[i], cmd.finishCounts[i]);
+        }
+        for (int i = 0; i < cmd.tasks.Length; i++)
+        {
+            UETaskDef.ActiveTask task = new UETaskDef.ActiveTask();
+            task.taskId = cmd.tasks[i].taskId;
+            task.progress = cmd.tasks[i].progress;
+            task.finished = cmd.tasks[i].finished != 0;
+            task.quality = cmd.tasks[i].quality;
+            for (int j = 0; j < cmd.tasks[i].subTargets.size; j++)
+            {
+                task.subTargetIDList.Add(cmd.tasks[i].subTargets.tagsIndex[j]);
+            }
+            hostTask.AddActiveTask(task);
+        }
+        hostTask.WipeoutWeekTaskTime = cmd.wipeoutWeekTaskTime;
+
+        DlgAdventureAchieve achieve = UEGlobal.GetUIMan().GetDialog<DlgAdventureAchieve>();
+        if (achieve != null && achieve.IsShow())
+        {
+            achieve.Refresh();
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegistGSCmdTask(UEGSCmdHandler handler)
     {
@@ -11,5 +47,6 @@ public class UEGSCmdTask
         {
             return;
         }
+        handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_S2C_TASK_DATA, new UEGSCmdHandler.GSCmdHandler(On_GSCmd_TASK_DATA));
     }
 }

@@ -143,14 +143,14 @@ public class UETaskMan
         return task != null ? GetTaskDesStringByID(task.taskDesc, taskID) : string.Empty;
     }
 
-    // The name by its string id; a task with no name string shows its id.
+    // The name by its text id; a task with no name text shows its id.
     public string GetTaskNameStringByID(uint nameID, uint taskID)
     {
         if (nameID == 0)
         {
             return taskID.ToString();
         }
-        return UEGlobal.GetString(nameID.ToString());
+        return UEGlobal.GetDataMan().GetTextByID(nameID);
     }
 
     public string GetTaskNameStringByID(uint nameID, int taskID)
@@ -158,10 +158,10 @@ public class UETaskMan
         return GetTaskNameStringByID(nameID, (uint)taskID);
     }
 
-    // The description by its string id; "{0}" in it takes the parameter.
+    // The description by its text id; "{0}" in it takes the parameter.
     public string GetTaskDesStringByID(uint desID, uint param)
     {
-        string des = UEGlobal.GetString(desID.ToString());
+        string des = UEGlobal.GetDataMan().GetTextByID(desID);
         return des.Contains("{0}") ? string.Format(des, param) : des;
     }
 

@@ -1,0 +1,43 @@
+using Xunit;
+
+// Progression, reached as a person reaches it: the main menu's adventure window and its tabs, answered
+// by the game server stand-in from the role's tasks (settings.xml's Task) and the task table.
+public class ProgTests : ClientTest
+{
+    const uint FIRST_STEPS = 39001;     // done: 10 points and 500 exp wait
+    const uint SEASONED = 39002;        // done: 20 points
+    const uint COLLECTOR = 39003;       // 2 of 5
+
+    [Fact]
+    public void AchievementsAreClaimedOnceWhenDoneAndRefusedBeforeThen()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_adventureButton");
+        WaitFor("[DlgAdventureMain]");
+        Do("click DlgAdventureMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("label \"First Steps\"");
+        Assert.Contains("_uiGridBase/0/_progressLabel  label \"0/3\"", Screen());
+
+        Do("click DlgAdventureAchieve/ContentView/_uiGridBase/0/_getAwardBtn");
+        WaitFor("_uiGridBase/0/_progressLabel  label \"1/3\"");
+        Do("click DlgAdventureAchieve/ContentView/_uiGridBase/1/_getAwardBtn");
+        WaitFor("_uiGridBase/0/_progressLabel  label \"2/3\"");
+        ServerRole role = ServerRole("tester");
+        Assert.Equal(30, role.AchievementPoint);
+        Assert.Equal(1, role.TaskFinishCounts[SEASONED]);
+        Assert.DoesNotContain("ContentView/_uiGridBase/0/_getAwardBtn", Screen());
+        Assert.True(UEGlobal.GetHostTaskMan().IsTaskComplete(FIRST_STEPS));
+
+        // a claimed one and one not done are refused: the tasks come back as they were
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, FIRST_STEPS);
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, COLLECTOR);
+        RunFrames(20);
+        Assert.Equal(30, role.AchievementPoint);
+        Assert.Equal(1, role.TaskFinishCounts[FIRST_STEPS]);
+        Assert.False(role.TaskFinishCounts.ContainsKey(COLLECTOR));
+        Assert.Equal(2, UEGlobal.GetHostTaskMan().GetActiveTaskByID(COLLECTOR).progress);
+        Assert.Equal(30, UEGlobal.GetHostPlayer().Achievement);
+    }
+}
