@@ -61,7 +61,7 @@ public class DlgAdventureLevel : DlgPanel
         return (uint)(mRank == AdventureStarRank.Gold ? lst[index].hard_id : lst[index].simple_id);
     }
 
-    void Refresh()
+    public void Refresh()
     {
         List<UIDataAdventure> lst = UIDataUtil.GetLstAdventure();
         if (LevelView != null)

@@ -37,6 +37,11 @@ public class UEGSCmdTask
         {
             achieve.Refresh();
         }
+        DlgAdventureLevel adventure = UEGlobal.GetUIMan().GetDialog<DlgAdventureLevel>();
+        if (adventure != null && adventure.IsShow())
+        {
+            adventure.Refresh();
+        }
         return 0;
     }
 

@@ -10,7 +10,9 @@ public class ServerProg
 	// client to server (src/UEGSCmd.cs)
 	public const ushort C2S_TASK_NOTIFY = 215;				// [i32 type (UETaskMan.TASK_NOTIFY_TYPE)][u32 task_id]
 
-	// server to client (UEGSCmdOpcode, Cmd)
+	// server to client (gss2c, UEGSCmdOpcode, Cmd)
+	public const ushort S2C_PLAYER_REPUTATION = 138;		// [i32 x 64 reputation][u8 x 8 flag]
+	public const ushort S2C_PLAYER_CHANGE_REPUTATION = 139;	// [i32 index][i32 new_reputation][u8 isnotify]
 	public const ushort S2C_SET_EXP = 459;					// [i32 exp][i64 storeExp]
 	public const ushort S2C_TASK_DATA = 466;				// UEGSS2CTaskData
 	public const ushort S2C_ACHIEVEMENT_POINT = 415;		// [i64 playerID][i32 achievementPoint]
@@ -25,6 +27,9 @@ public class ServerProg
 		public uint Quality;
 		public List<uint> SubTargets = new List<uint>();
 	}
+
+	private const int REPUTATIONS = 64;
+	private const int REPUTATION_FLAGS = 8;
 
 	private static UETaskMan sTasks;
 	private static readonly object sTasksLock = new object();
@@ -52,6 +57,31 @@ public class ServerProg
 		}
 		server.SendGameData(link, TaskData(role));
 		server.SendGameData(link, AchievementPoint(role));
+		OctetsStreamLE reputation = Command(S2C_PLAYER_REPUTATION);
+		for (int i = 0; i < REPUTATIONS; i++)
+		{
+			reputation.marshal(i == (int)UEHostDef.ReputationIndex.PLAYER_REPU_ADVENTURE_LEVEL ? role.AdventureLevel : 0);
+		}
+		for (int i = 0; i < REPUTATION_FLAGS; i++)
+		{
+			reputation.marshal((byte)0);
+		}
+		server.SendGameData(link, reputation);
+	}
+
+	// the adventure level whose normal or gold task this is (the client's UIData/Adventure rows), 0 for none
+	private static int AdventureLevelOf(uint taskId)
+	{
+		string[] lines = UnityEngine.Resources.Load<UnityEngine.TextAsset>(UIDataMan.DATA_PATH + UIDataType.Adventure).text.Split('\n');
+		for (int i = 1; i < lines.Length; i++)
+		{
+			string[] cols = lines[i].Split('\t');
+			if (cols.Length > 4 && (cols[3].Trim() == taskId.ToString() || cols[4].Trim() == taskId.ToString()))
+			{
+				return int.Parse(cols[1], CultureInfo.InvariantCulture);
+			}
+		}
+		return 0;
 	}
 
 	// a new role's tasks: settings.xml's Task elements (id, progress)
@@ -89,7 +119,8 @@ public class ServerProg
 	}
 
 	/// <summary>
-	/// Claiming a done task's award gives its exp and achievement points once and takes the task off;
+	/// Claiming a done task's award gives its exp and achievement points once and takes the task off
+	/// (an adventure level's task raises the role's adventure level to it);
 	/// a task not taken or not done is refused: the role's tasks are sent as they are.
 	/// </summary>
 	private static void OnTaskNotify(GameServer server, ServerLink link, int type, uint taskId)
@@ -110,6 +141,15 @@ public class ServerProg
 			exp.marshal(0L);
 			server.SendGameData(link, exp);
 			server.SendGameData(link, AchievementPoint(role));
+			if (AdventureLevelOf(taskId) > role.AdventureLevel)
+			{
+				role.AdventureLevel = AdventureLevelOf(taskId);
+				OctetsStreamLE change = Command(S2C_PLAYER_CHANGE_REPUTATION);
+				change.marshal((int)UEHostDef.ReputationIndex.PLAYER_REPU_ADVENTURE_LEVEL);
+				change.marshal(role.AdventureLevel);
+				change.marshal((byte)1);
+				server.SendGameData(link, change);
+			}
 		}
 		server.SendGameData(link, TaskData(role));
 	}

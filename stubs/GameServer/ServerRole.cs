@@ -71,10 +71,11 @@ public class ServerRole
 	public int FatigueClearTimes;	// clears made today
 	public long BindBuddy;			// the role this one carries or is carried by
 	public long BindInviter;		// the role whose carry invite awaits this one's reply
-	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, weekly sweeps made
+	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made
 	public Dictionary<uint, ServerProg.Task> Tasks;
 	public Dictionary<uint, int> TaskFinishCounts = new Dictionary<uint, int>();
 	public int AchievementPoint;
+	public int AdventureLevel;
 	public int WipeoutWeekTaskTime;
 
 	/// <summary>

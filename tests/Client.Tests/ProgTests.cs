@@ -40,4 +40,30 @@ public class ProgTests : ClientTest
         Assert.Equal(2, UEGlobal.GetHostTaskMan().GetActiveTaskByID(COLLECTOR).progress);
         Assert.Equal(30, UEGlobal.GetHostPlayer().Achievement);
     }
+
+    [Fact]
+    public void ClaimingAnAdventureLevelsTaskRaisesTheAdventureLevelToIt()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_adventureButton");
+        WaitFor("label \"Adventure Lv2 (claim)\"");
+        Do("click DlgAdventureLevel/LevelView/_uiGridBase/1");
+        Do("click DlgAdventureLevel/GetAwardBtn");
+        WaitFor("label \"Adventure Lv2 (done)\"");
+        Assert.Equal(2, UEGlobal.GetHostAdventureLv());
+        Do("click DlgAdventureLevel/LevelView/_uiGridBase/0");
+        Do("click DlgAdventureLevel/GetAwardBtn");
+        WaitFor("label \"Adventure Lv1 (done)\"");
+        Assert.Equal(2, ServerRole("tester").AdventureLevel);
+
+        // the gold star of level 1 is one of three: no award button, and the server refuses it
+        Do("click DlgAdventureLevel/RankTab/_uiGridBase/1");
+        WaitFor("label \"Adventure Lv1 (in progress)\"");
+        Assert.DoesNotContain("DlgAdventureLevel/GetAwardBtn", Screen());
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, 39012);
+        RunFrames(20);
+        Assert.False(ServerRole("tester").TaskFinishCounts.ContainsKey(39012));
+    }
 }
