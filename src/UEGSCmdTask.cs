@@ -42,6 +42,11 @@ public class UEGSCmdTask
         {
             adventure.Refresh();
         }
+        DlgDailyTask daily = UEGlobal.GetUIMan().GetDialog<DlgDailyTask>();
+        if (daily != null && daily.IsShow())
+        {
+            daily.RefreshData(UETaskUIMan.TASK_DATELY_TYPE.Daily);
+        }
         return 0;
     }
 

@@ -119,7 +119,7 @@ public class ServerProg
 	}
 
 	/// <summary>
-	/// Claiming a done task's award gives its exp and achievement points once and takes the task off
+	/// Claiming a done task's award (a daily task's through COMPLETE_TASK_ACT) gives its exp and achievement points once and takes the task off
 	/// (an adventure level's task raises the role's adventure level to it);
 	/// a task not taken or not done is refused: the role's tasks are sent as they are.
 	/// </summary>
@@ -127,7 +127,7 @@ public class ServerProg
 	{
 		ServerRole role = link.Role;
 		Task task;
-		if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.GET_REWARD && role.Tasks.TryGetValue(taskId, out task) && IsDone(task))
+		if ((type == (int)UETaskMan.TASK_NOTIFY_TYPE.GET_REWARD || type == (int)UETaskMan.TASK_NOTIFY_TYPE.COMPLETE_TASK_ACT) && role.Tasks.TryGetValue(taskId, out task) && IsDone(task))
 		{
 			UETaskDef.UETask temp = Template(taskId);
 			role.Tasks.Remove(taskId);

@@ -66,4 +66,33 @@ public class ProgTests : ClientTest
         RunFrames(20);
         Assert.False(ServerRole("tester").TaskFinishCounts.ContainsKey(39012));
     }
+
+    [Fact]
+    public void DoneDailyTasksAreClaimedAndOneStillOpenIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_dailyTaskButton");
+        WaitFor("[DlgTaskMain]");
+        Do("click DlgTaskMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("label \"Morning Patrol\"");
+
+        Do("click DlgDailyTask/_dailyTaskScollView/_uiGridBase/0/_getAwardBtn");
+        WaitFor("_progressLabel  label \"(1/3)\"");
+        Assert.Contains("_uiGridBase/0/_name  label \"Herb Run\"", Screen());
+        Do("click DlgDailyTask/_dailyTaskScollView/_uiGridBase/0/_getAwardBtn");
+        WaitFor("_progressLabel  label \"(2/3)\"");
+        ServerRole role = ServerRole("tester");
+        Assert.Equal(1, role.TaskFinishCounts[39032]);
+        Assert.Equal(500, role.Exp);
+
+        // the wolf hunt is 1 of 3: it can only be gone to, and the server refuses its claim
+        Assert.DoesNotContain("_uiGridBase/0/_getAwardBtn", Screen());
+        Assert.Contains("_uiGridBase/0/_moreInfoBtn", Screen());
+        UEC2SCmd.UEGSC2STaskNotify((int)UETaskMan.TASK_NOTIFY_TYPE.COMPLETE_TASK_ACT, 39033);
+        RunFrames(20);
+        Assert.False(role.TaskFinishCounts.ContainsKey(39033));
+        Assert.Equal(500, role.Exp);
+    }
 }
