@@ -12,9 +12,13 @@ public class UEGSCmdTask
         {
             return 0;
         }
-        hostTask.Clear();
+        // a task finished since the last data leaves the host (which keeps a bounty's last state)
         for (int i = 0; i < cmd.finishIds.Length; i++)
         {
+            if (cmd.finishCounts[i] > hostTask.GetTaskCompleteCount(cmd.finishIds[i]) && hostTask.GetActiveTaskByID(cmd.finishIds[i]) != null)
+            {
+                hostTask.RemoveActiveTask(cmd.finishIds[i], true);
+            }
             hostTask.SetTaskCompleteCount(cmd.finishIds[i], cmd.finishCounts[i]);
         }
         for (int i = 0; i < cmd.tasks.Length; i++)
@@ -41,6 +45,11 @@ public class UEGSCmdTask
         if (adventure != null && adventure.IsShow())
         {
             adventure.Refresh();
+        }
+        DlgBountyTask bounty = UEGlobal.GetUIMan().GetDialog<DlgBountyTask>();
+        if (bounty != null && bounty.IsShow())
+        {
+            bounty.Refresh();
         }
         DlgDailyTask daily = UEGlobal.GetUIMan().GetDialog<DlgDailyTask>();
         if (daily != null && daily.IsShow())

@@ -33,6 +33,7 @@ public class ServerProg
 
 	private static UETaskMan sTasks;
 	private static readonly object sTasksLock = new object();
+	private static readonly System.Random sRandom = new System.Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -96,7 +97,27 @@ public class ServerProg
 			task.Id = uint.Parse(element.GetAttribute("id"), CultureInfo.InvariantCulture);
 			task.Progress = int.Parse(element.GetAttribute("progress"), CultureInfo.InvariantCulture);
 			role.Tasks[task.Id] = task;
+			if (Template(task.Id) != null && Template(task.Id).taskType == UETaskDef.TASKTYPE.BOUNTY)
+			{
+				RollBounty(task);
+			}
 		}
+	}
+
+	// a bounty gets a quality (D-S) and one of the board's targets (UETaskMan.GetBountyTarget) by chance
+	private static void RollBounty(Task task)
+	{
+		int targets = 0;
+		lock (sTasksLock)
+		{
+			while (sTasks.GetBountyTarget(targets) != null)
+			{
+				targets++;
+			}
+		}
+		task.Quality = (uint)sRandom.Next((int)UETaskDef.TaskQuality.S + 1);
+		task.SubTargets.Clear();
+		task.SubTargets.Add((uint)sRandom.Next(System.Math.Max(targets, 1)));
 	}
 
 	public static UETaskDef.UETask Template(uint id)
@@ -119,39 +140,115 @@ public class ServerProg
 	}
 
 	/// <summary>
-	/// Claiming a done task's award (a daily task's through COMPLETE_TASK_ACT) gives its exp and achievement points once and takes the task off
-	/// (an adventure level's task raises the role's adventure level to it);
-	/// a task not taken or not done is refused: the role's tasks are sent as they are.
+	/// A done task's award is claimed (a daily task's through COMPLETE_TASK_ACT), the bounty board
+	/// refreshed, or a bounty not done swept (its award at once); a request the role's state does not
+	/// allow is refused: the role's tasks are sent as they are.
 	/// </summary>
 	private static void OnTaskNotify(GameServer server, ServerLink link, int type, uint taskId)
 	{
 		ServerRole role = link.Role;
 		Task task;
-		if ((type == (int)UETaskMan.TASK_NOTIFY_TYPE.GET_REWARD || type == (int)UETaskMan.TASK_NOTIFY_TYPE.COMPLETE_TASK_ACT) && role.Tasks.TryGetValue(taskId, out task) && IsDone(task))
+		role.Tasks.TryGetValue(taskId, out task);
+		if ((type == (int)UETaskMan.TASK_NOTIFY_TYPE.GET_REWARD || type == (int)UETaskMan.TASK_NOTIFY_TYPE.COMPLETE_TASK_ACT) && task != null && IsDone(task))
 		{
-			UETaskDef.UETask temp = Template(taskId);
-			role.Tasks.Remove(taskId);
-			int count;
-			role.TaskFinishCounts.TryGetValue(taskId, out count);
-			role.TaskFinishCounts[taskId] = count + 1;
-			role.AchievementPoint += temp.achievementPoint;
-			role.Exp += (int)temp.expAward;
-			OctetsStreamLE exp = Command(S2C_SET_EXP);
-			exp.marshal(role.Exp);
-			exp.marshal(0L);
-			server.SendGameData(link, exp);
-			server.SendGameData(link, AchievementPoint(role));
-			if (AdventureLevelOf(taskId) > role.AdventureLevel)
-			{
-				role.AdventureLevel = AdventureLevelOf(taskId);
-				OctetsStreamLE change = Command(S2C_PLAYER_CHANGE_REPUTATION);
-				change.marshal((int)UEHostDef.ReputationIndex.PLAYER_REPU_ADVENTURE_LEVEL);
-				change.marshal(role.AdventureLevel);
-				change.marshal((byte)1);
-				server.SendGameData(link, change);
-			}
+			Claim(server, link, taskId);
+		}
+		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.DO_REFRESH)
+		{
+			RefreshBounties(server, link);
+		}
+		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.WIPEOUT && task != null && !IsDone(task) && Template(taskId).taskType == UETaskDef.TASKTYPE.BOUNTY && PayWipeout(server, link))
+		{
+			Claim(server, link, taskId);
 		}
 		server.SendGameData(link, TaskData(role));
+	}
+
+	/// <summary>
+	/// The bounties not done yet get a new quality and target, for one refresh item or else
+	/// SPECIAL_ID_CONFIG's refresh cash (bound cash first); refused (left as they were) when all are
+	/// done or the role has neither.
+	/// </summary>
+	private static void RefreshBounties(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG conf = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		List<Task> open = new List<Task>();
+		foreach (Task task in role.Tasks.Values)
+		{
+			if (Template(task.Id).taskType == UETaskDef.TASKTYPE.BOUNTY && !IsDone(task))
+			{
+				open.Add(task);
+			}
+		}
+		if (open.Count == 0 || !(role.TakeItem((int)conf.refresh_bounty_task_tid, 1) || PayCash(role, conf.refresh_bounty_task_cash)))
+		{
+			return;
+		}
+		for (int i = 0; i < open.Count; i++)
+		{
+			RollBounty(open[i]);
+		}
+		ServerItem.SendChanged(server, link);
+	}
+
+	// bound cash if it is enough, else cash; false, and nothing taken, when neither is
+	private static bool PayCash(ServerRole role, long cost)
+	{
+		if (role.BindCash >= cost)
+		{
+			role.BindCash -= cost;
+			return true;
+		}
+		if (role.Cash >= cost)
+		{
+			role.Cash -= cost;
+			return true;
+		}
+		return false;
+	}
+
+	// a bounty's sweep: SPECIAL_ID_CONFIG's seals (fewer at its VIP level), or its cash from that VIP level on
+	private static bool PayWipeout(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG conf = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		bool vip = role.VipLevel >= conf.wipeout_bounty_task_min_vip_level;
+		if (!role.TakeItem(conf.wipeout_bounty_task_item_id, vip ? conf.wipeout_bounty_swap_item_vip : conf.wipeout_bounty_swap_item_novip)
+			&& !(vip && PayCash(role, conf.wipeout_bounty_task_cash)))
+		{
+			return false;
+		}
+		ServerItem.SendChanged(server, link);
+		return true;
+	}
+
+	// the task's award: its exp and achievement points once, the task off and counted finished; an
+	// adventure level's task raises the role's adventure level to it
+	private static void Claim(GameServer server, ServerLink link, uint taskId)
+	{
+		ServerRole role = link.Role;
+		UETaskDef.UETask temp = Template(taskId);
+		role.Tasks.Remove(taskId);
+		int count;
+		role.TaskFinishCounts.TryGetValue(taskId, out count);
+		role.TaskFinishCounts[taskId] = count + 1;
+		role.AchievementPoint += temp.achievementPoint;
+		role.Exp += (int)temp.expAward;
+		OctetsStreamLE exp = Command(S2C_SET_EXP);
+		exp.marshal(role.Exp);
+		exp.marshal(0L);
+		server.SendGameData(link, exp);
+		server.SendGameData(link, AchievementPoint(role));
+		if (AdventureLevelOf(taskId) > role.AdventureLevel)
+		{
+			role.AdventureLevel = AdventureLevelOf(taskId);
+			OctetsStreamLE change = Command(S2C_PLAYER_CHANGE_REPUTATION);
+			change.marshal((int)UEHostDef.ReputationIndex.PLAYER_REPU_ADVENTURE_LEVEL);
+			change.marshal(role.AdventureLevel);
+			change.marshal((byte)1);
+			server.SendGameData(link, change);
+		}
 	}
 
 	private static OctetsStreamLE Command(ushort id)

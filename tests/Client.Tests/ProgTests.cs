@@ -95,4 +95,37 @@ public class ProgTests : ClientTest
         Assert.False(role.TaskFinishCounts.ContainsKey(39033));
         Assert.Equal(500, role.Exp);
     }
+
+    [Fact]
+    public void BountiesAreClaimedSweptWithSealsAndTheBoardRefreshedWithAScroll()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_activeButton");
+        WaitFor("label \"Bounty Board\"");
+        Do("click DlgActivity/ActivityView/_uiGridBase/2");
+        WaitFor("[DlgBountyTask]");
+        ServerRole role = ServerRole("tester");
+
+        // the first is done: its award; the second is swept for the 2 seals a role below VIP 3 pays
+        Do("click DlgBountyTask/_scrollView/_uiGridBase/0/_getRewardBtn");
+        WaitFor("label \"Bounties done: 1\"");
+        Do("click DlgBountyTask/_scrollView/_uiGridBase/1/WipeoutItemBtn");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("label \"Bounties done: 2\"");
+        Assert.Equal(0, role.CountItem(39502));
+        Assert.Equal(1, role.TaskFinishCounts[39022]);
+
+        // no seals left and no VIP: the third can't be swept, and the server refuses it
+        Assert.DoesNotContain("_uiGridBase/2/WipeoutItemBtn", Screen());
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Wipeout, 39023);
+
+        // the refresh takes the scroll and gives the open bounty a new roll
+        Do("click DlgBountyTask/_refreshBtn");
+        RunUntil(delegate { return role.CountItem(39501) == 0; });
+        Assert.False(role.TaskFinishCounts.ContainsKey(39023));
+        Assert.True(role.Tasks.ContainsKey(39023));
+        Assert.Equal(mServer.Settings.BindCash, role.BindCash);
+    }
 }
