@@ -56,6 +56,12 @@ public class UEGSCmdTask
         {
             daily.RefreshData(UETaskUIMan.TASK_DATELY_TYPE.Daily);
         }
+        DlgWeeklyTask weekly = UEGlobal.GetUIMan().GetDialog<DlgWeeklyTask>();
+        if (weekly != null && weekly.IsShow())
+        {
+            weekly.RefreshData(UETaskUIMan.TASK_DATELY_TYPE.Weekly);
+            weekly.RefreshWipeoutInfo();
+        }
         return 0;
     }
 

@@ -8,6 +8,7 @@ using GNET.Common;
 public class ServerProg
 {
 	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_WIPEOUT_WEEK_TASK = 187;		// [i32 taskId]
 	public const ushort C2S_TASK_NOTIFY = 215;				// [i32 type (UETaskMan.TASK_NOTIFY_TYPE)][u32 task_id]
 
 	// server to client (gss2c, UEGSCmdOpcode, Cmd)
@@ -41,6 +42,9 @@ public class ServerProg
 		{
 			case C2S_TASK_NOTIFY:
 				OnTaskNotify(server, link, data.unmarshal_int(), data.unmarshal_uint());
+				return true;
+			case C2S_WIPEOUT_WEEK_TASK:
+				OnWipeoutWeekTask(server, link, (uint)data.unmarshal_int());
 				return true;
 		}
 		return false;
@@ -160,6 +164,32 @@ public class ServerProg
 		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.WIPEOUT && task != null && !IsDone(task) && Template(taskId).taskType == UETaskDef.TASKTYPE.BOUNTY && PayWipeout(server, link))
 		{
 			Claim(server, link, taskId);
+		}
+		server.SendGameData(link, TaskData(role));
+	}
+
+	/// <summary>
+	/// A weekly task not done is finished at once, its award as a claim, for the items that the
+	/// client's WIPEOUT_WEEK_TASK_CONFIG names, and counted among the week's quick finishes (the home's
+	/// livability limit is the HOME part's); refused (the tasks as they were) when short or not listed.
+	/// </summary>
+	private static void OnWipeoutWeekTask(GameServer server, ServerLink link, uint taskId)
+	{
+		ServerRole role = link.Role;
+		WIPEOUT_WEEK_TASK_CONFIG conf = ServerItem.Record(UEDataUtil.WIPEOUT_WEEK_TASK_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as WIPEOUT_WEEK_TASK_CONFIG;
+		Task task;
+		if (conf != null && role.Tasks.TryGetValue(taskId, out task) && !IsDone(task) && Template(taskId).taskType == UETaskDef.TASKTYPE.WEEKLYTASK)
+		{
+			for (int i = 0; i < conf.taskInfos.Length; i++)
+			{
+				if (conf.taskInfos[i].task_id == taskId && role.TakeItem((int)conf.taskInfos[i].item_tid, conf.taskInfos[i].item_num))
+				{
+					role.WipeoutWeekTaskTime++;
+					ServerItem.SendChanged(server, link);
+					Claim(server, link, taskId);
+					break;
+				}
+			}
 		}
 		server.SendGameData(link, TaskData(role));
 	}

@@ -128,4 +128,31 @@ public class ProgTests : ClientTest
         Assert.True(role.Tasks.ContainsKey(39023));
         Assert.Equal(mServer.Settings.BindCash, role.BindCash);
     }
+
+    [Fact]
+    public void WeeklyTasksAreClaimedAndFinishedAtOnceForTheLedgersTheRecordNames()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_dailyTaskButton");
+        WaitFor("[DlgTaskMain]");
+        Do("click DlgTaskMain/_gridViewTab/_uiGridBase/2");
+        WaitFor("label \"City Guard\"");
+        Do("click DlgWeeklyTask/_dailyTaskScollView/_uiGridBase/0/_getAwardBtn");
+        WaitFor("_progressLabel  label \"(1/3)\"");
+
+        // the supply line (2 of 5) finishes at once for 2 ledgers; the elite hunt's 3 are short
+        // (the sweep button asks for the home's livability, which the HOME part keeps)
+        ServerRole role = ServerRole("tester");
+        UEC2SCmd.WipeoutWeekTask(39042);
+        WaitFor("_progressLabel  label \"(2/3)\"");
+        Assert.Equal(0, role.CountItem(39503));
+        Assert.Equal(1, UEGlobal.GetHostTaskMan().WipeoutWeekTaskTime);
+        UEC2SCmd.WipeoutWeekTask(39043);
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, 39043);
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().GetActiveTaskByID(39043) != null && role.TaskFinishCounts.Count == 2; });
+        Assert.Equal(1, role.WipeoutWeekTaskTime);
+        Assert.Equal(1300, role.Exp);
+    }
 }
