@@ -56,6 +56,11 @@ public class UEGSCmdTask
         {
             daily.RefreshData(UETaskUIMan.TASK_DATELY_TYPE.Daily);
         }
+        DlgFeederTask feeder = UEGlobal.GetUIMan().GetDialog<DlgFeederTask>();
+        if (feeder != null && feeder.IsShow())
+        {
+            feeder.OnShow();
+        }
         DlgWeeklyTask weekly = UEGlobal.GetUIMan().GetDialog<DlgWeeklyTask>();
         if (weekly != null && weekly.IsShow())
         {

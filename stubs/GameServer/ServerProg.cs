@@ -136,6 +136,14 @@ public class ServerProg
 		}
 	}
 
+	// finished as often as the record allows (0: no limit)
+	private static bool IsFinishedOut(ServerRole role, uint taskId)
+	{
+		int count;
+		role.TaskFinishCounts.TryGetValue(taskId, out count);
+		return Template(taskId).maxFinishCount > 0 && count >= Template(taskId).maxFinishCount;
+	}
+
 	// a task's goal is met when its progress reaches the record's count (what the client shows as its most)
 	private static bool IsDone(Task task)
 	{
@@ -144,7 +152,8 @@ public class ServerProg
 	}
 
 	/// <summary>
-	/// A done task's award is claimed (a daily task's through COMPLETE_TASK_ACT), the bounty board
+	/// A done task's award is claimed (a daily task's through COMPLETE_TASK_ACT), a task not held and
+	/// not finished as often as its record allows taken, the bounty board
 	/// refreshed, or a bounty not done swept (its award at once); a request the role's state does not
 	/// allow is refused: the role's tasks are sent as they are.
 	/// </summary>
@@ -156,6 +165,12 @@ public class ServerProg
 		if ((type == (int)UETaskMan.TASK_NOTIFY_TYPE.GET_REWARD || type == (int)UETaskMan.TASK_NOTIFY_TYPE.COMPLETE_TASK_ACT) && task != null && IsDone(task))
 		{
 			Claim(server, link, taskId);
+		}
+		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.ACCEPT && task == null && Template(taskId) != null && !IsFinishedOut(role, taskId))
+		{
+			task = new Task();
+			task.Id = taskId;
+			role.Tasks[taskId] = task;
 		}
 		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.DO_REFRESH)
 		{

@@ -155,4 +155,33 @@ public class ProgTests : ClientTest
         Assert.Equal(1, role.WipeoutWeekTaskTime);
         Assert.Equal(1300, role.Exp);
     }
+
+    [Fact]
+    public void AGuideTaskIsTakenOnceAndItsAwardClaimed()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_dailyTaskButton");
+        WaitFor("[DlgTaskMain]");
+        Do("click DlgTaskMain/_gridViewTab/_uiGridBase/0");
+        WaitFor("label \"Second Errand\"");
+        Do("click DlgFeederTask/TaskView/_uiGridBase/1");
+        WaitFor("label \"Fetch the mail from the post.\"");
+        Do("click DlgFeederTask/AcceptBtn");
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().GetActiveTaskByID(39052) != null; });
+        ServerRole role = ServerRole("tester");
+        Assert.Equal(0, role.Tasks[39052].Progress);
+
+        Do("click DlgFeederTask/TaskView/_uiGridBase/0");
+        Do("click DlgFeederTask/GetAwardBtn");
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().IsTaskComplete(39051); });
+
+        // finished as often as it can be: taking it again is refused
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Accept, 39051);
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Accept, 39052);
+        RunFrames(20);
+        Assert.False(role.Tasks.ContainsKey(39051));
+        Assert.Equal(1, role.TaskFinishCounts[39051]);
+    }
 }
