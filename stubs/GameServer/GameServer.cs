@@ -158,6 +158,31 @@ public class GameServer : Manager
 		return null;
 	}
 
+	// the links whose roles are in the world
+	public List<ServerLink> InWorld()
+	{
+		List<ServerLink> links = new List<ServerLink>();
+		foreach (ServerLink link in mLinks.Values)
+		{
+			if (link.Phase == ServerLink.PHASE_IN_GAME)
+			{
+				links.Add(link);
+			}
+		}
+		return links;
+	}
+
+	// every role of every account (PROG's rankings and server stage are computed from them)
+	public List<ServerRole> AllRoles()
+	{
+		List<ServerRole> roles = new List<ServerRole>();
+		foreach (ServerAccount account in mAccounts.Values)
+		{
+			roles.AddRange(account.Roles);
+		}
+		return roles;
+	}
+
 	// the other links whose roles are in the world of that link's instance
 	public List<ServerLink> OthersInWorld(ServerLink link)
 	{

@@ -15,6 +15,7 @@ public class ServerProg
 	public const ushort S2C_PLAYER_REPUTATION = 138;		// [i32 x 64 reputation][u8 x 8 flag]
 	public const ushort S2C_PLAYER_CHANGE_REPUTATION = 139;	// [i32 index][i32 new_reputation][u8 isnotify]
 	public const ushort S2C_SET_EXP = 459;					// [i32 exp][i64 storeExp]
+	public const ushort S2C_SERVER_STAGE_CHANGE = 460;		// [i32 new_server_stage][i32 online_change][f32 exp_enhance_ratio]
 	public const ushort S2C_TASK_DATA = 466;				// UEGSS2CTaskData
 	public const ushort S2C_ACHIEVEMENT_POINT = 415;		// [i64 playerID][i32 achievementPoint]
 
@@ -32,6 +33,7 @@ public class ServerProg
 	private const int REPUTATIONS = 64;
 	private const int REPUTATION_FLAGS = 8;
 
+	private static readonly Dictionary<GameServer, int> sStages = new Dictionary<GameServer, int>();	// each server's stage, 0 at its start
 	private static UETaskMan sTasks;
 	private static readonly object sTasksLock = new object();
 	private static readonly System.Random sRandom = new System.Random();
@@ -72,6 +74,54 @@ public class ServerProg
 			reputation.marshal((byte)0);
 		}
 		server.SendGameData(link, reputation);
+		SendStage(server, link);
+	}
+
+	/// <summary>
+	/// The server's stage is the last of ServerProgressConfig's stages (8578) whose top_n highest roles
+	/// of all average its level. The entering role is sent it; when it moved, everyone in the world is,
+	/// as news (online_change 1). The exp bonus is the stage's for a role within its levels.
+	/// </summary>
+	private static void SendStage(GameServer server, ServerLink link)
+	{
+		ServerProgressConfig conf = ServerItem.Record(UEDataUtil.SERVER_PROGRESS_ID, ID_SPACE.ID_SPACE_CONFIG) as ServerProgressConfig;
+		List<ServerRole> roles = server.AllRoles();
+		roles.Sort(delegate (ServerRole a, ServerRole b) { return b.Level.CompareTo(a.Level); });
+		int stage = 0;
+		for (int i = 0; conf != null && i < conf.progress.Length && conf.progress[i].top_n > 0 && conf.progress[i].top_n <= roles.Count; i++)
+		{
+			int sum = 0;
+			for (int j = 0; j < conf.progress[i].top_n; j++)
+			{
+				sum += roles[j].Level;
+			}
+			if (sum < conf.progress[i].top_arerage_level * conf.progress[i].top_n)
+			{
+				break;
+			}
+			stage = i;
+		}
+		int old;
+		lock (sStages)
+		{
+			sStages.TryGetValue(server, out old);
+			sStages[server] = stage;
+		}
+		List<ServerLink> links = stage != old ? server.InWorld() : new List<ServerLink>();
+		if (!links.Contains(link))
+		{
+			links.Add(link);
+		}
+		for (int i = 0; i < links.Count; i++)
+		{
+			ServerProgressConfig.ServerProgress progress = conf != null ? conf.progress[stage] : null;
+			int level = links[i].Role.Level;
+			OctetsStreamLE os = Command(S2C_SERVER_STAGE_CHANGE);
+			os.marshal(stage);
+			os.marshal(stage != old ? 1 : 0);
+			os.marshal(progress != null && level >= progress.exp_bonus_level_min && level <= progress.exp_bonus_level_max ? progress.exp_bonus_ratio : 0f);
+			server.SendGameData(links[i], os);
+		}
 	}
 
 	// the adventure level whose normal or gold task this is (the client's UIData/Adventure rows), 0 for none

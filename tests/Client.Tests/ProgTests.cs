@@ -184,4 +184,22 @@ public class ProgTests : ClientTest
         Assert.False(role.Tasks.ContainsKey(39051));
         Assert.Equal(1, role.TaskFinishCounts[39051]);
     }
+
+    [Fact]
+    public void ARoleOfTheNextStagesLevelMovesTheServerOnWithNews()
+    {
+        // stage II (ServerProgressConfig) wants its top role at level 20 on average
+        mServer.Settings.Level = 20;
+        EnterWorld("tester", "Hero");
+        WaitFor("label \"Stage II: the roads open\"");
+        Assert.Equal(1, UEGlobal.GetHostPlayer().ServerStage);
+        Assert.Equal(1.2f, UEGlobal.GetHostPlayer().ServerExpRatio);
+
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonRanks");
+        WaitFor("[DlgRanksMain]");
+        Do("click DlgRanksMain/TabView/_uiGridBase/1");
+        WaitFor("DlgServerLevel/NextBtn");
+    }
 }
