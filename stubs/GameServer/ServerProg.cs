@@ -1,5 +1,6 @@
-// Stand-in for the game server: a role's progression (tasks and achievements), answered from its stored state
-// and the client's task table (src/Resources/Data/tasks.txt, read through the client's UETaskMan).
+// Stand-in for the game server: a role's progression (tasks, achievements, adventure level, titles) and the server's
+// stage, answered from the stored state, the client's task table (src/Resources/Data/tasks.txt, read through its
+// UETaskMan), UIData rows and records.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Xml;
@@ -8,6 +9,7 @@ using GNET.Common;
 public class ServerProg
 {
 	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_TITLE_SELECT = 73;				// [u8 op: 0 show, 1 hide][i32 title]
 	public const ushort C2S_WIPEOUT_WEEK_TASK = 187;		// [i32 taskId]
 	public const ushort C2S_TASK_NOTIFY = 215;				// [i32 type (UETaskMan.TASK_NOTIFY_TYPE)][u32 task_id]
 
@@ -18,6 +20,8 @@ public class ServerProg
 	public const ushort S2C_SERVER_STAGE_CHANGE = 460;		// [i32 new_server_stage][i32 online_change][f32 exp_enhance_ratio]
 	public const ushort S2C_TASK_DATA = 466;				// UEGSS2CTaskData
 	public const ushort S2C_ACHIEVEMENT_POINT = 415;		// [i64 playerID][i32 achievementPoint]
+	public const ushort S2C_TITLE_LIST = 420;				// [i32 cur_title][i32 count]([i32 title][i32 expire_time]) x count
+	public const ushort S2C_CHANGE_TITLE = 423;				// [i64 who][i32 title]
 
 	/// <summary>
 	/// A task the role has taken.
@@ -44,6 +48,9 @@ public class ServerProg
 		{
 			case C2S_TASK_NOTIFY:
 				OnTaskNotify(server, link, data.unmarshal_int(), data.unmarshal_uint());
+				return true;
+			case C2S_TITLE_SELECT:
+				OnTitleSelect(server, link, data.unmarshal_byte(), data.unmarshal_int());
 				return true;
 			case C2S_WIPEOUT_WEEK_TASK:
 				OnWipeoutWeekTask(server, link, (uint)data.unmarshal_int());
@@ -75,6 +82,45 @@ public class ServerProg
 		}
 		server.SendGameData(link, reputation);
 		SendStage(server, link);
+		OctetsStreamLE titles = Command(S2C_TITLE_LIST);
+		titles.marshal(role.CurTitle);
+		titles.marshal(role.Titles.Count);
+		foreach (KeyValuePair<int, int> title in role.Titles)
+		{
+			titles.marshal(title.Key);
+			titles.marshal(title.Value);
+		}
+		server.SendGameData(link, titles);
+	}
+
+	/// <summary>
+	/// A held title is shown (op 0), or the shown one hidden (op 1): the role and the others in its
+	/// instance get PLAYER_CHANGE_TITLE. A title not held, or hiding one not shown, is not answered.
+	/// </summary>
+	private static void OnTitleSelect(GameServer server, ServerLink link, byte op, int title)
+	{
+		ServerRole role = link.Role;
+		if (op == 0 && role.Titles.ContainsKey(title))
+		{
+			role.CurTitle = title;
+		}
+		else if (op == 1 && role.CurTitle == title && title != 0)
+		{
+			role.CurTitle = 0;
+		}
+		else
+		{
+			return;
+		}
+		List<ServerLink> links = server.OthersInWorld(link);
+		links.Add(link);
+		for (int i = 0; i < links.Count; i++)
+		{
+			OctetsStreamLE os = Command(S2C_CHANGE_TITLE);
+			os.marshal(role.Id);
+			os.marshal(role.CurTitle);
+			server.SendGameData(links[i], os);
+		}
 	}
 
 	/// <summary>
@@ -139,7 +185,7 @@ public class ServerProg
 		return 0;
 	}
 
-	// a new role's tasks: settings.xml's Task elements (id, progress)
+	// a new role's tasks and titles: settings.xml's Task (id, progress) and Title (id) elements
 	private static void NewRole(ServerRole role)
 	{
 		role.Tasks = new Dictionary<uint, Task>();
@@ -155,6 +201,10 @@ public class ServerProg
 			{
 				RollBounty(task);
 			}
+		}
+		foreach (XmlElement element in doc["GameServer"].GetElementsByTagName("Title"))
+		{
+			role.Titles[int.Parse(element.GetAttribute("id"), CultureInfo.InvariantCulture)] = 0;
 		}
 	}
 

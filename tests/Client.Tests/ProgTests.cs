@@ -202,4 +202,34 @@ public class ProgTests : ClientTest
         Do("click DlgRanksMain/TabView/_uiGridBase/1");
         WaitFor("DlgServerLevel/NextBtn");
     }
+
+    [Fact]
+    public void AHeldTitleIsShownAndHiddenAndOneNotHeldIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonTitle");
+        WaitFor("label \"Dragonslayer\"");
+
+        Do("click DlgAdventureName/TitleView/_uiGridBase/1");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("CurTitleLabel  label \"Pathfinder\"");
+        Do("click DlgAdventureName/TitleView/_uiGridBase/0");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("CurTitleLabel  label \"Wanderer\"");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("CurTitleLabel  label \"\"");
+        Assert.Equal(0, ServerRole("tester").CurTitle);
+
+        // the dragonslayer is not held: the page names how it is earned, and the server refuses it
+        Do("click DlgAdventureName/TitleView/_uiGridBase/2");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("Slay the dragon to earn it.");
+        UEGSC2STitleSelect cmd = new UEGSC2STitleSelect();
+        cmd.title = 39063;
+        UEGlobal.GetSession().SendGameData(cmd);
+        RunFrames(20);
+        Assert.Equal(0, ServerRole("tester").CurTitle);
+    }
 }
