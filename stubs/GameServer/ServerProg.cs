@@ -15,6 +15,7 @@ public class ServerProg
 
 	// server to client (gss2c, UEGSCmdOpcode, Cmd)
 	public const ushort S2C_PLAYER_REPUTATION = 138;		// [i32 x 64 reputation][u8 x 8 flag]
+	public const ushort S2C_PLAYER_UNLOCK_SKIN = 356;		// [u32 skin_id][i32 end_time]
 	public const ushort S2C_PLAYER_CHANGE_REPUTATION = 139;	// [i32 index][i32 new_reputation][u8 isnotify]
 	public const ushort S2C_SET_EXP = 459;					// [i32 exp][i64 storeExp]
 	public const ushort S2C_SERVER_STAGE_CHANGE = 460;		// [i32 new_server_stage][i32 online_change][f32 exp_enhance_ratio]
@@ -91,6 +92,7 @@ public class ServerProg
 			titles.marshal(title.Value);
 		}
 		server.SendGameData(link, titles);
+		SendSkins(server, link);
 	}
 
 	/// <summary>
@@ -170,19 +172,70 @@ public class ServerProg
 		}
 	}
 
+	// the rows of one of the client's UIData tables (src/Resources/UIData), split into columns, the header left out
+	private static List<string[]> UIDataRows(UIDataType type)
+	{
+		List<string[]> rows = new List<string[]>();
+		string[] lines = UnityEngine.Resources.Load<UnityEngine.TextAsset>(UIDataMan.DATA_PATH + type).text.Replace("\r", string.Empty).Split('\n');
+		for (int i = 1; i < lines.Length; i++)
+		{
+			if (lines[i].Length > 0 && lines[i][0] != '#')
+			{
+				rows.Add(lines[i].Split('\t'));
+			}
+		}
+		return rows;
+	}
+
 	// the adventure level whose normal or gold task this is (the client's UIData/Adventure rows), 0 for none
 	private static int AdventureLevelOf(uint taskId)
 	{
-		string[] lines = UnityEngine.Resources.Load<UnityEngine.TextAsset>(UIDataMan.DATA_PATH + UIDataType.Adventure).text.Split('\n');
-		for (int i = 1; i < lines.Length; i++)
+		List<string[]> rows = UIDataRows(UIDataType.Adventure);
+		for (int i = 0; i < rows.Count; i++)
 		{
-			string[] cols = lines[i].Split('\t');
-			if (cols.Length > 4 && (cols[3].Trim() == taskId.ToString() || cols[4].Trim() == taskId.ToString()))
+			if (rows[i].Length > 4 && (rows[i][3].Trim() == taskId.ToString() || rows[i][4].Trim() == taskId.ToString()))
 			{
-				return int.Parse(cols[1], CultureInfo.InvariantCulture);
+				return int.Parse(rows[i][1], CultureInfo.InvariantCulture);
 			}
 		}
 		return 0;
+	}
+
+	/// <summary>
+	/// The skins of the client's UIData/Skin rows: a fashion of equipment (SKIN_CONFIG unlock_type 1) whose
+	/// every piece the role carries is unlocked for good; each of the role's skins is sent as
+	/// PLAYER_UNLOCK_SKIN. (PLAYER_SKIN_DATA would mark the client's data all ready, which unlocks its rune
+	/// skills by themselves; the first commit has no command that unlocks or wears a skin at the client's asking.)
+	/// </summary>
+	private static void SendSkins(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		List<string[]> rows = UIDataRows(UIDataType.Skin);
+		for (int i = 0; i < rows.Count; i++)
+		{
+			uint tid = uint.Parse(rows[i][1], CultureInfo.InvariantCulture);
+			SKIN_CONFIG conf = ServerItem.Record(tid, ID_SPACE.ID_SPACE_CONFIG) as SKIN_CONFIG;
+			if (conf == null || conf.unlock_type != 1 || role.Skins.Contains(tid))
+			{
+				continue;
+			}
+			bool all = true;
+			for (int j = 0; j < conf.unlock_equip_ids.Length; j++)
+			{
+				all = all && (conf.unlock_equip_ids[j] == 0 || role.CountItem((int)conf.unlock_equip_ids[j]) > 0);
+			}
+			if (all)
+			{
+				role.Skins.Add(tid);
+			}
+		}
+		for (int i = 0; i < role.Skins.Count; i++)
+		{
+			OctetsStreamLE unlock = Command(S2C_PLAYER_UNLOCK_SKIN);
+			unlock.marshal(role.Skins[i]);
+			unlock.marshal(0);
+			server.SendGameData(link, unlock);
+		}
 	}
 
 	// a new role's tasks and titles: settings.xml's Task (id, progress) and Title (id) elements

@@ -71,7 +71,7 @@ public class ServerRole
 	public int FatigueClearTimes;	// clears made today
 	public long BindBuddy;			// the role this one carries or is carried by
 	public long BindInviter;		// the role whose carry invite awaits this one's reply
-	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made, titles held (id -> expiry, 0 none) and the one shown
+	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made, titles held (id -> expiry, 0 none) and the one shown, skins unlocked
 	public Dictionary<uint, ServerProg.Task> Tasks;
 	public Dictionary<uint, int> TaskFinishCounts = new Dictionary<uint, int>();
 	public int AchievementPoint;
@@ -79,6 +79,7 @@ public class ServerRole
 	public int WipeoutWeekTaskTime;
 	public Dictionary<int, int> Titles = new Dictionary<int, int>();
 	public int CurTitle;
+	public List<uint> Skins = new List<uint>();
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

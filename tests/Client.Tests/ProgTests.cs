@@ -232,4 +232,22 @@ public class ProgTests : ClientTest
         RunFrames(20);
         Assert.Equal(0, ServerRole("tester").CurTitle);
     }
+
+    [Fact]
+    public void AFashionWhoseEquipmentTheRoleCarriesIsUnlockedOnEntering()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonSkin");
+        WaitFor("label \"Bronze Guard\"");
+        Do("click DlgSkin/_scrollView/_uiGridBase/0");
+        WaitFor("Detail/StateLabel  label \"Unlocked\"");
+
+        // the steel guard also wants an Emerald II, which a new role lacks
+        Do("click DlgSkin/_scrollView/_uiGridBase/1");
+        WaitFor("Detail/StateLabel  label \"Hold every piece to unlock\"");
+        Assert.Equal(new uint[] { 39071 }, ServerRole("tester").Skins.ToArray());
+        Assert.False(UEGlobal.GetUserSkin().IsSkinUnlock(39072));
+    }
 }
