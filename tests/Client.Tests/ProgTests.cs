@@ -250,4 +250,33 @@ public class ProgTests : ClientTest
         Assert.Equal(new uint[] { 39071 }, ServerRole("tester").Skins.ToArray());
         Assert.False(UEGlobal.GetUserSkin().IsSkinUnlock(39072));
     }
+
+    [Fact]
+    public void TheBadgesOnTheMenuPathShowWhileAnAchievementWaitsAndGoWhenItIsClaimed()
+    {
+        Do("type DlgLogin/_account tester");
+        Do("type DlgLogin/_password secret");
+        Do("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+        Do("type DlgCreateRole/_nameInput Hero");
+        Do("click DlgCreateRole/_createBtn");
+        WaitFor("[DlgSelectRole]");
+        ServerRole role = ServerRole("tester");
+        role.Tasks = new System.Collections.Generic.Dictionary<uint, ServerProg.Task>();
+        ServerProg.Task task = new ServerProg.Task();
+        task.Id = FIRST_STEPS;
+        task.Progress = 1;
+        role.Tasks[task.Id] = task;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/_openMainButtons/YellowPoint");
+
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/_adventureButton/YellowPoint");
+        Assert.DoesNotContain("DlgMainMenu/_dailyTaskButton/YellowPoint", Screen());
+        Do("click DlgMainMenu/_adventureButton");
+        Do("click DlgAdventureMain/_gridViewTab/_uiGridBase/1");
+        Do("click DlgAdventureAchieve/ContentView/_uiGridBase/0/_getAwardBtn");
+        RunUntil(delegate { return !Screen().Contains("_openMainButtons/YellowPoint"); });
+        Assert.Equal(10, role.AchievementPoint);
+    }
 }
