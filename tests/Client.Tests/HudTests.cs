@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using GNET;
 using Xunit;
 
@@ -27,8 +26,7 @@ public class HudTests : ClientTest
     // the level a new role starts at (settings.xml's level)
     void NewRoleLevel(int level)
     {
-        FieldInfo field = typeof(GameServer).GetField("mSettings", BindingFlags.NonPublic | BindingFlags.Instance);
-        ((GameServerSettings)field.GetValue(mServer)).Level = level;
+        mServer.Settings.Level = level;
     }
 
     [Fact]
@@ -40,6 +38,75 @@ public class HudTests : ClientTest
         WaitFor("[DlgExpHelp]");
         Do("click DlgExpProgress/ExChangeBtn");
         WaitFor("[DlgExchange]");
+    }
+
+    [Fact]
+    public void ExpFromTheServerRaisesLevelsByTheLevelRecords()
+    {
+        NewRoleLevel(1);
+        EnterWorld("tester", "Hero");
+        ServerLink link = mServer.FindInWorld(ServerRole("tester").InstanceId, UEGlobal.GetHostPlayerID());
+        // a task's award: 348 to reach level 2, then 722 to reach level 3
+        ServerHud.GiveExp(mServer, link, 1100, (byte)Exp_Reason.TASK, 0, 0, 0);
+        WaitFor("DlgLevelUp/LevelLabel  label \"3\"");
+        WaitFor("DlgExpProgress/Explabel_Main  label \"2.4%\"");
+        Assert.Equal(30, ServerRole("tester").Exp);
+    }
+
+    [Fact]
+    public void ADeadHostRevivesPaidWithAnItemOrCashOrFreeAfterTheWait()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        ServerLink link = mServer.FindInWorld(role.InstanceId, UEGlobal.GetHostPlayerID());
+        role.AddItem(37001, 1);
+        ServerItem.SendChanged(mServer, link);
+
+        // the first death: the paid revive takes the charm the bag holds
+        ServerHud.Kill(mServer, link, 0);
+        string screen = WaitFor("DlgRevive/DiamondLabel  label \"1\"");
+        Assert.Contains("DlgRevive/FreeBtn  button (disabled)", screen);
+        Do("click DlgRevive/PayBtn");
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        Assert.Equal(0, role.CountItem(37001));
+        Assert.Equal(300, role.BindCash);
+
+        // the second: no charm left, so 20 bound cash
+        ServerHud.Kill(mServer, link, 0);
+        WaitFor("DlgRevive/DiamondLabel  label \"20\"");
+        Do("click DlgRevive/PayBtn");
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        Assert.Equal(280, role.BindCash);
+
+        // the third: a free revive before the wait is refused
+        ServerHud.Kill(mServer, link, 0);
+        WaitFor("[DlgRevive]");
+        UEC2SCmd.UEGSC2SRessurect(1);
+        RunFrames(20);
+        Assert.True(UEGlobal.GetHostPlayer().IsDead());
+        role.DeadTime -= 15;
+        UEC2SCmd.UEGSC2SRessurect(1);
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        Assert.False(role.Dead);
+    }
+
+    [Fact]
+    public void AnNpcsTalkOpensTheFullScreenDialogueUntilItsEnd()
+    {
+        EnterWorld("tester", "Hero");
+        ServerLink link = mServer.FindInWorld(ServerRole("tester").InstanceId, UEGlobal.GetHostPlayerID());
+        long npc = UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT | 7;
+        // a talk the records lack opens nothing
+        ServerHud.NpcTalk(mServer, link, npc, 99);
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgFSDialog]", Screen());
+
+        ServerHud.NpcTalk(mServer, link, npc, 1);
+        string screen = WaitFor("DlgFSDialog/content  label \"Welcome, traveller. The town gate is to the north.\"");
+        Assert.Contains("DlgFSDialog/LeftTalker/talkerNameLeft  label \"Guide\"", screen);
+        Do("click DlgFSDialog/_endTalkBtn");
+        RunFrames(10);
+        Assert.DoesNotContain("[DlgFSDialog]", Screen());
     }
 
     [Fact]

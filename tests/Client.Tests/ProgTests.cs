@@ -268,15 +268,21 @@ public class ProgTests : ClientTest
         task.Progress = 1;
         role.Tasks[task.Id] = task;
         Do("click DlgSelectRole/_enterGame");
-        WaitFor("DlgMain/_openMainButtons/YellowPoint");
+        WaitFor("DlgMain/_openMainButtons/");
 
+        // the menu button's badge (the red of another part's may stand over the yellow), then the adventure's
         Do("click DlgMain/_openMainButtons");
         WaitFor("DlgMainMenu/_adventureButton/YellowPoint");
         Assert.DoesNotContain("DlgMainMenu/_dailyTaskButton/YellowPoint", Screen());
         Do("click DlgMainMenu/_adventureButton");
         Do("click DlgAdventureMain/_gridViewTab/_uiGridBase/1");
         Do("click DlgAdventureAchieve/ContentView/_uiGridBase/0/_getAwardBtn");
-        RunUntil(delegate { return !Screen().Contains("_openMainButtons/YellowPoint"); });
+        RunUntil(delegate { return role.AchievementPoint == 10; });
+        Do("click DlgAdventureMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/_adventureButton  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/_adventureButton/YellowPoint", Screen());
         Assert.Equal(10, role.AchievementPoint);
     }
 }

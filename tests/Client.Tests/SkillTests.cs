@@ -103,11 +103,147 @@ public class SkillTests : ClientTest
         Do("click DlgSkillBlood/SkillView/_uiGrid/2");
         Do("click DlgSkillBlood/UpgradeBtn");
         RunUntil(() => role.SpareBloodSkills.Contains(31203));
-        Assert.Contains("DlgSkillBlood/SwitchBtn  button\n", WaitFor("DlgSkillBlood/_lv  label \"1/5\"").Replace("\r", ""));
+        Assert.Contains("DlgSkillBlood/SwitchBtn  button\n", WaitFor("DlgSkillBlood/_lv  label \"1/5\""));
 
         // switching puts Stone in use and Rage aside
         Do("click DlgSkillBlood/SwitchBtn");
         WaitFor("DlgSkillBlood/SwitchBtn  button (disabled)");
         Assert.Equal(new int[] { 31202 }, role.SpareBloodSkills.ToArray());
+    }
+
+    [Fact]
+    public void BloodPerfusionFusesPoursAndSwitchesForItsCostsAndRefusesAnotherSkillThanThePerfusedOne()
+    {
+        EnterWorld("skills4", "Hero");
+        ServerRole role = ServerRole("skills4");
+        long money = role.Money;
+        int essences = role.CountItem(31901);
+        int crystals = role.CountItem(31902);
+        OpenSkills();
+        Do("click DlgSkillMain/_gridViewTab/_uiGridBase/2");
+        Do("click DlgSkillPerfusionTab/tabView/_uiGridBase/1");
+        WaitFor("DlgSkillPerfusion/skillName_Label  label \"Heavy Strike\"");
+
+        // a fuse at level 1, never perfused, takes 2 * 1.5 essences, 1 * 1.5 crystals and 500 * 1.5
+        Do("click DlgSkillPerfusion/skillFuse_Btn");
+        RunUntil(() => role.PerfusionValue > 0);
+        Assert.Equal(essences - 3, role.CountItem(31901));
+        Assert.Equal(crystals - 2, role.CountItem(31902));
+        Assert.Equal(money - 750, role.Money);
+        int value = role.PerfusionValue;
+        WaitFor("DlgSkillPerfusion/skillCurPerfusionValue_Label  label \"Fused: " + value + "\"");
+
+        // pouring puts the value into Heavy Strike (once the fuse has played)
+        RunFrames(50);
+        Do("click DlgSkillPerfusion/skillPerfusion_Btn");
+        WaitFor("DlgSkillPerfusion/skillPerfusionTimes_Label  label \"Perfused 1 times\"");
+        Assert.Equal(value, role.PerfusionAddon[0]);
+        Assert.Equal(0, role.PerfusionValue);
+
+        // Whirlwind is not the perfused skill: only switching is offered, for a seal
+        RunFrames(40);
+        Do("click DlgSkillPerfusion/_gridViewSkill/_uiGrid/1");
+        Assert.Contains("DlgSkillPerfusion/skillFuse_Btn  button (disabled)", WaitFor("DlgSkillPerfusion/skillName_Label  label \"Whirlwind\""));
+        UEC2SCmd.SkillPerfusion(2, 1);
+        Do("click DlgSkillPerfusion/skillSwitch_Btn");
+        RunUntil(() => role.PerfusionType == 1);
+        Assert.Equal(2, role.CountItem(31903));
+        Assert.Equal(money - 750, role.Money);
+    }
+
+    [Fact]
+    public void TheHudsSkillButtonsCastTheLearntSkillsAndTheNormalAttackChainsIntoACombo()
+    {
+        EnterWorld("skills5", "Hero");
+
+        // Whirlwind, button 1, is not learnt yet
+        string screen = WaitFor("DlgMain/MainSkill/Skill0/Icon  sprite heavy_strike\n");
+        Assert.Contains("DlgMain/MainSkill/Skill1  button (disabled)", screen);
+
+        // each press casts the step due and the chain's strip marks the steps done
+        Do("click DlgMain/MainSkill/Skill0");
+        WaitFor("DlgMain/MainSkill/Skill0/Icon  sprite heavy_strike2");
+        Do("click DlgMain/MainSkill/Skill0");
+        screen = WaitFor("DlgMain/MainSkill/Skill0/Icon  sprite heavy_strike3");
+        Assert.Contains("DlgMain/SkillSequence/_skillGridView/_uiGridBase/1/_finishIndexSp  sprite Main_Skillsequence_GoldTwo", screen);
+        Assert.Contains("DlgMain/SkillSequence/_skillGridView/_uiGridBase/2/_unfinishIndexSp  sprite Main_Skillsequence_GrayThree", screen);
+    }
+
+    [Fact]
+    public void TheBranchSwitchesToTheOtherBranchOfTheProfessionAndNotToOneItHasNot()
+    {
+        EnterWorld("skills6", "Hero");
+        ServerRole role = ServerRole("skills6");
+        OpenSkills();
+        WaitFor("DlgSkillActive/BranchTab/_name  label \"Warrior\"");
+
+        // no such branch: left as it was
+        UEGSC2SSwitchBranch wrong = new UEGSC2SSwitchBranch();
+        wrong.branch = 3;
+        UEGlobal.GetSession().SendGameData(wrong);
+        RunFrames(10);
+        Assert.Equal(0, role.Branch);
+
+        Do("click DlgSkillActive/SwitchProfBtn");
+        WaitFor("DlgSwitchProf/_nameRight  label \"Guardian\"");
+        Do("click DlgSwitchProf/_chooseRightBtn");
+        WaitFor("DlgSkillActive/BranchTab/_name  label \"Warrior: Guardian\"");
+        Assert.Equal(2, role.Branch);
+        Assert.Equal(2, UEGlobal.GetHostPlayer().Branch);
+
+        // the page of the new branch shows the learnt skills; its own branch is not offered again
+        Assert.Contains("DlgSkillActive/_lv  label \"1\"", Screen());
+        Do("click DlgSkillActive/SwitchProfBtn");
+        WaitFor("DlgSwitchProf/_chooseRightBtn  button (disabled)");
+    }
+
+    [Fact]
+    public void AQteShowsEachStagesButtonsAndEndsWhenTheyAreAllPressedOrOneRunsOut()
+    {
+        EnterWorld("skills7", "Hero");
+        ServerRole role = ServerRole("skills7");
+        ServerLink link = mServer.FindInWorld(role.InstanceId, role.Id);
+
+        // the world's combat breaks into a QTE: the enter skill is cast and answered, and the first
+        // stage shows its two buttons
+        ServerSkill.StartQTE(mServer, link, 99);
+        WaitFor("DlgQTE/_qteBtnParent/Btn1/_btn  button");
+        Do("click DlgQTE/_qteBtnParent/Btn0/_btn");
+        Do("click DlgQTE/_qteBtnParent/Btn1/_btn");
+
+        // its trigger skill is answered, and the second stage shows three
+        WaitFor("DlgQTE/_qteBtnParent/Btn2/_btn  button");
+        Assert.Equal(2, role.QTEStep);
+        Do("click DlgQTE/_qteBtnParent/Btn0/_btn");
+        WaitFor("DlgQTE/_qteBtnParent/Btn1/_btn  button");
+        Do("click DlgQTE/_qteBtnParent/Btn1/_btn");
+        WaitFor("DlgQTE/_qteBtnParent/Btn2/_btn  button");
+        Do("click DlgQTE/_qteBtnParent/Btn2/_btn");
+        RunUntil(() => role.QTEStep == -1 && !Screen().Contains("[DlgQTE]"));
+
+        // a button left to run out ends the next QTE at the client; the server still waits for its trigger
+        ServerSkill.StartQTE(mServer, link, 99);
+        WaitFor("DlgQTE/_qteBtnParent/Btn1/_btn  button");
+        RunUntil(() => !Screen().Contains("[DlgQTE]"));
+        Assert.Equal(1, role.QTEStep);
+    }
+
+    [Fact]
+    public void TheServerRefusesLearningWithoutTheMoneyOrTheBooksAndUnlockingALearntSkill()
+    {
+        EnterWorld("skills8", "Hero");
+        ServerRole role = ServerRole("skills8");
+        role.Money = 50;
+        role.TakeItem(SKILL_BOOK, role.CountItem(SKILL_BOOK));
+
+        UEC2SCmd.CmdUnlockSkill(31011);                // 100 to unlock
+        UEC2SCmd.CmdLearnSkill(31001, false, false);   // a book to upgrade
+        UEC2SCmd.CmdUnlockSkill(31101);                // learnt already
+        UEC2SCmd.CmdLearnSkill(31101, false, false);   // 20, no book: taken
+        RunUntil(() => role.Skills[31101] == 2);
+
+        Assert.False(role.Skills.ContainsKey(31011));
+        Assert.Equal(1, role.Skills[31001]);
+        Assert.Equal(30, role.Money);
     }
 }
