@@ -70,7 +70,8 @@ public class ServerGameData
 			|| ServerServant.OnCommand(server, link, id, data)
 			|| ServerEcon.OnCommand(server, link, id, data)
 			|| ServerWorld.OnCommand(server, link, id, data)
-			|| ServerSocial.OnCommand(server, link, id, data);
+			|| ServerSocial.OnCommand(server, link, id, data)
+			|| ServerProg.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -215,6 +216,7 @@ public class ServerGameData
 		ServerServant.EnterWorld(server, link);
 		ServerEcon.EnterWorld(server, link);
 		ServerWorld.EnterWorld(server, link);
+		ServerProg.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

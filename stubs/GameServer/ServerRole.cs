@@ -108,6 +108,15 @@ public class ServerRole
 	public long DuelInviter;		// the role whose duel request awaits this one's reply
 	public long DuelTarget;			// the role this one is preparing to duel
 	public int Flowers;				// flowers received in all
+	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made, titles held (id -> expiry, 0 none) and the one shown, skins unlocked
+	public Dictionary<uint, ServerProg.Task> Tasks;
+	public Dictionary<uint, int> TaskFinishCounts = new Dictionary<uint, int>();
+	public int AchievementPoint;
+	public int AdventureLevel;
+	public int WipeoutWeekTaskTime;
+	public Dictionary<int, int> Titles = new Dictionary<int, int>();
+	public int CurTitle;
+	public List<uint> Skins = new List<uint>();
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

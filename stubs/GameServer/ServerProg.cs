@@ -1,0 +1,493 @@
+// Stand-in for the game server: a role's progression (tasks, achievements, adventure level, titles) and the server's
+// stage, answered from the stored state, the client's task table (src/Resources/Data/tasks.txt, read through its
+// UETaskMan), UIData rows and records.
+using System.Collections.Generic;
+using System.Globalization;
+using System.Xml;
+using GNET.Common;
+
+public class ServerProg
+{
+	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_TITLE_SELECT = 73;				// [u8 op: 0 show, 1 hide][i32 title]
+	public const ushort C2S_WIPEOUT_WEEK_TASK = 187;		// [i32 taskId]
+	public const ushort C2S_TASK_NOTIFY = 215;				// [i32 type (UETaskMan.TASK_NOTIFY_TYPE)][u32 task_id]
+
+	// server to client (gss2c, UEGSCmdOpcode, Cmd)
+	public const ushort S2C_PLAYER_REPUTATION = 138;		// [i32 x 64 reputation][u8 x 8 flag]
+	public const ushort S2C_PLAYER_UNLOCK_SKIN = 356;		// [u32 skin_id][i32 end_time]
+	public const ushort S2C_PLAYER_CHANGE_REPUTATION = 139;	// [i32 index][i32 new_reputation][u8 isnotify]
+	public const ushort S2C_SET_EXP = 459;					// [i32 exp][i64 storeExp]
+	public const ushort S2C_SERVER_STAGE_CHANGE = 460;		// [i32 new_server_stage][i32 online_change][f32 exp_enhance_ratio]
+	public const ushort S2C_TASK_DATA = 466;				// UEGSS2CTaskData
+	public const ushort S2C_ACHIEVEMENT_POINT = 415;		// [i64 playerID][i32 achievementPoint]
+	public const ushort S2C_TITLE_LIST = 420;				// [i32 cur_title][i32 count]([i32 title][i32 expire_time]) x count
+	public const ushort S2C_CHANGE_TITLE = 423;				// [i64 who][i32 title]
+
+	/// <summary>
+	/// A task the role has taken.
+	/// </summary>
+	public class Task
+	{
+		public uint Id;
+		public int Progress;
+		public uint Quality;
+		public List<uint> SubTargets = new List<uint>();
+	}
+
+	private const int REPUTATIONS = 64;
+	private const int REPUTATION_FLAGS = 8;
+
+	private static readonly Dictionary<GameServer, int> sStages = new Dictionary<GameServer, int>();	// each server's stage, 0 at its start
+	private static UETaskMan sTasks;
+	private static readonly object sTasksLock = new object();
+	private static readonly System.Random sRandom = new System.Random();
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		switch (id)
+		{
+			case C2S_TASK_NOTIFY:
+				OnTaskNotify(server, link, data.unmarshal_int(), data.unmarshal_uint());
+				return true;
+			case C2S_TITLE_SELECT:
+				OnTitleSelect(server, link, data.unmarshal_byte(), data.unmarshal_int());
+				return true;
+			case C2S_WIPEOUT_WEEK_TASK:
+				OnWipeoutWeekTask(server, link, (uint)data.unmarshal_int());
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// On entering: the role's tasks and its achievement points.
+	/// </summary>
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		if (role.Tasks == null)
+		{
+			NewRole(role);
+		}
+		server.SendGameData(link, TaskData(role));
+		server.SendGameData(link, AchievementPoint(role));
+		OctetsStreamLE reputation = Command(S2C_PLAYER_REPUTATION);
+		for (int i = 0; i < REPUTATIONS; i++)
+		{
+			reputation.marshal(i == (int)UEHostDef.ReputationIndex.PLAYER_REPU_ADVENTURE_LEVEL ? role.AdventureLevel : 0);
+		}
+		for (int i = 0; i < REPUTATION_FLAGS; i++)
+		{
+			reputation.marshal((byte)0);
+		}
+		server.SendGameData(link, reputation);
+		SendStage(server, link);
+		OctetsStreamLE titles = Command(S2C_TITLE_LIST);
+		titles.marshal(role.CurTitle);
+		titles.marshal(role.Titles.Count);
+		foreach (KeyValuePair<int, int> title in role.Titles)
+		{
+			titles.marshal(title.Key);
+			titles.marshal(title.Value);
+		}
+		server.SendGameData(link, titles);
+		SendSkins(server, link);
+	}
+
+	/// <summary>
+	/// A held title is shown (op 0), or the shown one hidden (op 1): the role and the others in its
+	/// instance get PLAYER_CHANGE_TITLE. A title not held, or hiding one not shown, is not answered.
+	/// </summary>
+	private static void OnTitleSelect(GameServer server, ServerLink link, byte op, int title)
+	{
+		ServerRole role = link.Role;
+		if (op == 0 && role.Titles.ContainsKey(title))
+		{
+			role.CurTitle = title;
+		}
+		else if (op == 1 && role.CurTitle == title && title != 0)
+		{
+			role.CurTitle = 0;
+		}
+		else
+		{
+			return;
+		}
+		List<ServerLink> links = server.OthersInWorld(link);
+		links.Add(link);
+		for (int i = 0; i < links.Count; i++)
+		{
+			OctetsStreamLE os = Command(S2C_CHANGE_TITLE);
+			os.marshal(role.Id);
+			os.marshal(role.CurTitle);
+			server.SendGameData(links[i], os);
+		}
+	}
+
+	/// <summary>
+	/// The server's stage is the last of ServerProgressConfig's stages (8578) whose top_n highest roles
+	/// of all average its level. The entering role is sent it; when it moved, everyone in the world is,
+	/// as news (online_change 1). The exp bonus is the stage's for a role within its levels.
+	/// </summary>
+	private static void SendStage(GameServer server, ServerLink link)
+	{
+		ServerProgressConfig conf = ServerItem.Record(UEDataUtil.SERVER_PROGRESS_ID, ID_SPACE.ID_SPACE_CONFIG) as ServerProgressConfig;
+		List<ServerRole> roles = server.AllRoles();
+		roles.Sort(delegate (ServerRole a, ServerRole b) { return b.Level.CompareTo(a.Level); });
+		int stage = 0;
+		for (int i = 0; conf != null && i < conf.progress.Length && conf.progress[i].top_n > 0 && conf.progress[i].top_n <= roles.Count; i++)
+		{
+			int sum = 0;
+			for (int j = 0; j < conf.progress[i].top_n; j++)
+			{
+				sum += roles[j].Level;
+			}
+			if (sum < conf.progress[i].top_arerage_level * conf.progress[i].top_n)
+			{
+				break;
+			}
+			stage = i;
+		}
+		int old;
+		lock (sStages)
+		{
+			sStages.TryGetValue(server, out old);
+			sStages[server] = stage;
+		}
+		List<ServerLink> links = stage != old ? server.InGame() : new List<ServerLink>();
+		if (!links.Contains(link))
+		{
+			links.Add(link);
+		}
+		for (int i = 0; i < links.Count; i++)
+		{
+			ServerProgressConfig.ServerProgress progress = conf != null ? conf.progress[stage] : null;
+			int level = links[i].Role.Level;
+			OctetsStreamLE os = Command(S2C_SERVER_STAGE_CHANGE);
+			os.marshal(stage);
+			os.marshal(stage != old ? 1 : 0);
+			os.marshal(progress != null && level >= progress.exp_bonus_level_min && level <= progress.exp_bonus_level_max ? progress.exp_bonus_ratio : 0f);
+			server.SendGameData(links[i], os);
+		}
+	}
+
+	// the rows of one of the client's UIData tables (src/Resources/UIData), split into columns, the header left out
+	private static List<string[]> UIDataRows(UIDataType type)
+	{
+		List<string[]> rows = new List<string[]>();
+		string[] lines = UnityEngine.Resources.Load<UnityEngine.TextAsset>(UIDataMan.DATA_PATH + type).text.Replace("\r", string.Empty).Split('\n');
+		for (int i = 1; i < lines.Length; i++)
+		{
+			if (lines[i].Length > 0 && lines[i][0] != '#')
+			{
+				rows.Add(lines[i].Split('\t'));
+			}
+		}
+		return rows;
+	}
+
+	// the adventure level whose normal or gold task this is (the client's UIData/Adventure rows), 0 for none
+	private static int AdventureLevelOf(uint taskId)
+	{
+		List<string[]> rows = UIDataRows(UIDataType.Adventure);
+		for (int i = 0; i < rows.Count; i++)
+		{
+			if (rows[i].Length > 4 && (rows[i][3].Trim() == taskId.ToString() || rows[i][4].Trim() == taskId.ToString()))
+			{
+				return int.Parse(rows[i][1], CultureInfo.InvariantCulture);
+			}
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// The skins of the client's UIData/Skin rows: a fashion of equipment (SKIN_CONFIG unlock_type 1) whose
+	/// every piece the role carries is unlocked for good; each of the role's skins is sent as
+	/// PLAYER_UNLOCK_SKIN. (PLAYER_SKIN_DATA would mark the client's data all ready, which unlocks its rune
+	/// skills by themselves; the first commit has no command that unlocks or wears a skin at the client's asking.)
+	/// </summary>
+	private static void SendSkins(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		List<string[]> rows = UIDataRows(UIDataType.Skin);
+		for (int i = 0; i < rows.Count; i++)
+		{
+			uint tid = uint.Parse(rows[i][1], CultureInfo.InvariantCulture);
+			SKIN_CONFIG conf = ServerItem.Record(tid, ID_SPACE.ID_SPACE_CONFIG) as SKIN_CONFIG;
+			if (conf == null || conf.unlock_type != 1 || role.Skins.Contains(tid))
+			{
+				continue;
+			}
+			bool all = true;
+			for (int j = 0; j < conf.unlock_equip_ids.Length; j++)
+			{
+				all = all && (conf.unlock_equip_ids[j] == 0 || role.CountItem((int)conf.unlock_equip_ids[j]) > 0);
+			}
+			if (all)
+			{
+				role.Skins.Add(tid);
+			}
+		}
+		for (int i = 0; i < role.Skins.Count; i++)
+		{
+			OctetsStreamLE unlock = Command(S2C_PLAYER_UNLOCK_SKIN);
+			unlock.marshal(role.Skins[i]);
+			unlock.marshal(0);
+			server.SendGameData(link, unlock);
+		}
+	}
+
+	// a new role's tasks and titles: settings.xml's Task (id, progress) and Title (id) elements
+	private static void NewRole(ServerRole role)
+	{
+		role.Tasks = new Dictionary<uint, Task>();
+		XmlDocument doc = new XmlDocument();
+		doc.Load(GameServerSettings.DefaultPath());
+		foreach (XmlElement element in doc["GameServer"].GetElementsByTagName("Task"))
+		{
+			Task task = new Task();
+			task.Id = uint.Parse(element.GetAttribute("id"), CultureInfo.InvariantCulture);
+			task.Progress = int.Parse(element.GetAttribute("progress"), CultureInfo.InvariantCulture);
+			role.Tasks[task.Id] = task;
+			if (Template(task.Id) != null && Template(task.Id).taskType == UETaskDef.TASKTYPE.BOUNTY)
+			{
+				RollBounty(task);
+			}
+		}
+		foreach (XmlElement element in doc["GameServer"].GetElementsByTagName("Title"))
+		{
+			role.Titles[int.Parse(element.GetAttribute("id"), CultureInfo.InvariantCulture)] = 0;
+		}
+	}
+
+	// a bounty gets a quality (D-S) and one of the board's targets (UETaskMan.GetBountyTarget) by chance
+	private static void RollBounty(Task task)
+	{
+		int targets = 0;
+		lock (sTasksLock)
+		{
+			while (sTasks.GetBountyTarget(targets) != null)
+			{
+				targets++;
+			}
+		}
+		task.Quality = (uint)sRandom.Next((int)UETaskDef.TaskQuality.S + 1);
+		task.SubTargets.Clear();
+		task.SubTargets.Add((uint)sRandom.Next(System.Math.Max(targets, 1)));
+	}
+
+	public static UETaskDef.UETask Template(uint id)
+	{
+		lock (sTasksLock)
+		{
+			if (sTasks == null)
+			{
+				sTasks = new UETaskMan();
+			}
+			return sTasks.GetTaskTempByID(id);
+		}
+	}
+
+	// finished as often as the record allows (0: no limit)
+	private static bool IsFinishedOut(ServerRole role, uint taskId)
+	{
+		int count;
+		role.TaskFinishCounts.TryGetValue(taskId, out count);
+		return Template(taskId).maxFinishCount > 0 && count >= Template(taskId).maxFinishCount;
+	}
+
+	// a task's goal is met when its progress reaches the record's count (what the client shows as its most)
+	private static bool IsDone(Task task)
+	{
+		UETaskDef.UETask temp = Template(task.Id);
+		return temp != null && task.Progress >= System.Math.Max(temp.maxFinishCount, 1);
+	}
+
+	/// <summary>
+	/// A done task's award is claimed (a daily task's through COMPLETE_TASK_ACT), a task not held and
+	/// not finished as often as its record allows taken, the bounty board
+	/// refreshed, or a bounty not done swept (its award at once); a request the role's state does not
+	/// allow is refused: the role's tasks are sent as they are.
+	/// </summary>
+	private static void OnTaskNotify(GameServer server, ServerLink link, int type, uint taskId)
+	{
+		ServerRole role = link.Role;
+		Task task;
+		role.Tasks.TryGetValue(taskId, out task);
+		if ((type == (int)UETaskMan.TASK_NOTIFY_TYPE.GET_REWARD || type == (int)UETaskMan.TASK_NOTIFY_TYPE.COMPLETE_TASK_ACT) && task != null && IsDone(task))
+		{
+			Claim(server, link, taskId);
+		}
+		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.ACCEPT && task == null && Template(taskId) != null && !IsFinishedOut(role, taskId))
+		{
+			task = new Task();
+			task.Id = taskId;
+			role.Tasks[taskId] = task;
+		}
+		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.DO_REFRESH)
+		{
+			RefreshBounties(server, link);
+		}
+		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.WIPEOUT && task != null && !IsDone(task) && Template(taskId).taskType == UETaskDef.TASKTYPE.BOUNTY && PayWipeout(server, link))
+		{
+			Claim(server, link, taskId);
+		}
+		server.SendGameData(link, TaskData(role));
+	}
+
+	/// <summary>
+	/// A weekly task not done is finished at once, its award as a claim, for the items that the
+	/// client's WIPEOUT_WEEK_TASK_CONFIG names, and counted among the week's quick finishes (the home's
+	/// livability limit is the HOME part's); refused (the tasks as they were) when short or not listed.
+	/// </summary>
+	private static void OnWipeoutWeekTask(GameServer server, ServerLink link, uint taskId)
+	{
+		ServerRole role = link.Role;
+		WIPEOUT_WEEK_TASK_CONFIG conf = ServerItem.Record(UEDataUtil.WIPEOUT_WEEK_TASK_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as WIPEOUT_WEEK_TASK_CONFIG;
+		Task task;
+		if (conf != null && role.Tasks.TryGetValue(taskId, out task) && !IsDone(task) && Template(taskId).taskType == UETaskDef.TASKTYPE.WEEKLYTASK)
+		{
+			for (int i = 0; i < conf.taskInfos.Length; i++)
+			{
+				if (conf.taskInfos[i].task_id == taskId && role.TakeItem((int)conf.taskInfos[i].item_tid, conf.taskInfos[i].item_num))
+				{
+					role.WipeoutWeekTaskTime++;
+					ServerItem.SendChanged(server, link);
+					Claim(server, link, taskId);
+					break;
+				}
+			}
+		}
+		server.SendGameData(link, TaskData(role));
+	}
+
+	/// <summary>
+	/// The bounties not done yet get a new quality and target, for one refresh item or else
+	/// SPECIAL_ID_CONFIG's refresh cash (bound cash first); refused (left as they were) when all are
+	/// done or the role has neither.
+	/// </summary>
+	private static void RefreshBounties(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG conf = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		List<Task> open = new List<Task>();
+		foreach (Task task in role.Tasks.Values)
+		{
+			if (Template(task.Id).taskType == UETaskDef.TASKTYPE.BOUNTY && !IsDone(task))
+			{
+				open.Add(task);
+			}
+		}
+		if (open.Count == 0 || !(role.TakeItem((int)conf.refresh_bounty_task_tid, 1) || PayCash(role, conf.refresh_bounty_task_cash)))
+		{
+			return;
+		}
+		for (int i = 0; i < open.Count; i++)
+		{
+			RollBounty(open[i]);
+		}
+		ServerItem.SendChanged(server, link);
+	}
+
+	// bound cash if it is enough, else cash; false, and nothing taken, when neither is
+	private static bool PayCash(ServerRole role, long cost)
+	{
+		if (role.BindCash >= cost)
+		{
+			role.BindCash -= cost;
+			return true;
+		}
+		if (role.Cash >= cost)
+		{
+			role.Cash -= cost;
+			return true;
+		}
+		return false;
+	}
+
+	// a bounty's sweep: SPECIAL_ID_CONFIG's seals (fewer at its VIP level), or its cash from that VIP level on
+	private static bool PayWipeout(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG conf = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		bool vip = role.VipLevel >= conf.wipeout_bounty_task_min_vip_level;
+		if (!role.TakeItem(conf.wipeout_bounty_task_item_id, vip ? conf.wipeout_bounty_swap_item_vip : conf.wipeout_bounty_swap_item_novip)
+			&& !(vip && PayCash(role, conf.wipeout_bounty_task_cash)))
+		{
+			return false;
+		}
+		ServerItem.SendChanged(server, link);
+		return true;
+	}
+
+	// the task's award: its exp and achievement points once, the task off and counted finished; an
+	// adventure level's task raises the role's adventure level to it
+	private static void Claim(GameServer server, ServerLink link, uint taskId)
+	{
+		ServerRole role = link.Role;
+		UETaskDef.UETask temp = Template(taskId);
+		role.Tasks.Remove(taskId);
+		int count;
+		role.TaskFinishCounts.TryGetValue(taskId, out count);
+		role.TaskFinishCounts[taskId] = count + 1;
+		role.AchievementPoint += temp.achievementPoint;
+		role.Exp += (int)temp.expAward;
+		OctetsStreamLE exp = Command(S2C_SET_EXP);
+		exp.marshal(role.Exp);
+		exp.marshal(0L);
+		server.SendGameData(link, exp);
+		server.SendGameData(link, AchievementPoint(role));
+		if (AdventureLevelOf(taskId) > role.AdventureLevel)
+		{
+			role.AdventureLevel = AdventureLevelOf(taskId);
+			OctetsStreamLE change = Command(S2C_PLAYER_CHANGE_REPUTATION);
+			change.marshal((int)UEHostDef.ReputationIndex.PLAYER_REPU_ADVENTURE_LEVEL);
+			change.marshal(role.AdventureLevel);
+			change.marshal((byte)1);
+			server.SendGameData(link, change);
+		}
+	}
+
+	private static OctetsStreamLE Command(ushort id)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(id);
+		return os;
+	}
+
+	private static OctetsStreamLE AchievementPoint(ServerRole role)
+	{
+		OctetsStreamLE os = Command(S2C_ACHIEVEMENT_POINT);
+		os.marshal(role.Id);
+		os.marshal(role.AchievementPoint);
+		return os;
+	}
+
+	// UEGSS2CTaskData
+	public static OctetsStreamLE TaskData(ServerRole role)
+	{
+		OctetsStreamLE os = Command(S2C_TASK_DATA);
+		os.marshal(role.Tasks.Count);
+		foreach (Task task in role.Tasks.Values)
+		{
+			os.marshal(task.Id);
+			os.marshal(task.Progress);
+			os.marshal((byte)(IsDone(task) ? 1 : 0));
+			os.marshal(task.Quality);
+			os.marshal((byte)task.SubTargets.Count);
+			for (int i = 0; i < task.SubTargets.Count; i++)
+			{
+				os.marshal(task.SubTargets[i]);
+			}
+		}
+		os.marshal(role.TaskFinishCounts.Count);
+		foreach (KeyValuePair<uint, int> finished in role.TaskFinishCounts)
+		{
+			os.marshal(finished.Key);
+			os.marshal(finished.Value);
+		}
+		os.marshal(role.WipeoutWeekTaskTime);
+		return os;
+	}
+}

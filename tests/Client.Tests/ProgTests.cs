@@ -1,0 +1,288 @@
+using Xunit;
+
+// Progression, reached as a person reaches it: the main menu's adventure window and its tabs, answered
+// by the game server stand-in from the role's tasks (settings.xml's Task) and the task table.
+public class ProgTests : ClientTest
+{
+    const uint FIRST_STEPS = 39001;     // done: 10 points and 500 exp wait
+    const uint SEASONED = 39002;        // done: 20 points
+    const uint COLLECTOR = 39003;       // 2 of 5
+
+    [Fact]
+    public void AchievementsAreClaimedOnceWhenDoneAndRefusedBeforeThen()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_adventureButton");
+        WaitFor("[DlgAdventureMain]");
+        Do("click DlgAdventureMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("label \"First Steps\"");
+        Assert.Contains("_uiGridBase/0/_progressLabel  label \"0/3\"", Screen());
+
+        Do("click DlgAdventureAchieve/ContentView/_uiGridBase/0/_getAwardBtn");
+        WaitFor("_uiGridBase/0/_progressLabel  label \"1/3\"");
+        Do("click DlgAdventureAchieve/ContentView/_uiGridBase/1/_getAwardBtn");
+        WaitFor("_uiGridBase/0/_progressLabel  label \"2/3\"");
+        ServerRole role = ServerRole("tester");
+        Assert.Equal(30, role.AchievementPoint);
+        Assert.Equal(1, role.TaskFinishCounts[SEASONED]);
+        Assert.DoesNotContain("ContentView/_uiGridBase/0/_getAwardBtn", Screen());
+        Assert.True(UEGlobal.GetHostTaskMan().IsTaskComplete(FIRST_STEPS));
+
+        // a claimed one and one not done are refused: the tasks come back as they were
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, FIRST_STEPS);
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, COLLECTOR);
+        RunFrames(20);
+        Assert.Equal(30, role.AchievementPoint);
+        Assert.Equal(1, role.TaskFinishCounts[FIRST_STEPS]);
+        Assert.False(role.TaskFinishCounts.ContainsKey(COLLECTOR));
+        Assert.Equal(2, UEGlobal.GetHostTaskMan().GetActiveTaskByID(COLLECTOR).progress);
+        Assert.Equal(30, UEGlobal.GetHostPlayer().Achievement);
+    }
+
+    [Fact]
+    public void ClaimingAnAdventureLevelsTaskRaisesTheAdventureLevelToIt()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_adventureButton");
+        WaitFor("label \"Adventure Lv2 (claim)\"");
+        Do("click DlgAdventureLevel/LevelView/_uiGridBase/1");
+        Do("click DlgAdventureLevel/GetAwardBtn");
+        WaitFor("label \"Adventure Lv2 (done)\"");
+        Assert.Equal(2, UEGlobal.GetHostAdventureLv());
+        Do("click DlgAdventureLevel/LevelView/_uiGridBase/0");
+        Do("click DlgAdventureLevel/GetAwardBtn");
+        WaitFor("label \"Adventure Lv1 (done)\"");
+        Assert.Equal(2, ServerRole("tester").AdventureLevel);
+
+        // the gold star of level 1 is one of three: no award button, and the server refuses it
+        Do("click DlgAdventureLevel/RankTab/_uiGridBase/1");
+        WaitFor("label \"Adventure Lv1 (in progress)\"");
+        Assert.DoesNotContain("DlgAdventureLevel/GetAwardBtn", Screen());
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, 39012);
+        RunFrames(20);
+        Assert.False(ServerRole("tester").TaskFinishCounts.ContainsKey(39012));
+    }
+
+    [Fact]
+    public void DoneDailyTasksAreClaimedAndOneStillOpenIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_dailyTaskButton");
+        WaitFor("[DlgTaskMain]");
+        Do("click DlgTaskMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("label \"Morning Patrol\"");
+
+        Do("click DlgDailyTask/_dailyTaskScollView/_uiGridBase/0/_getAwardBtn");
+        WaitFor("_progressLabel  label \"(1/3)\"");
+        Assert.Contains("_uiGridBase/0/_name  label \"Herb Run\"", Screen());
+        Do("click DlgDailyTask/_dailyTaskScollView/_uiGridBase/0/_getAwardBtn");
+        WaitFor("_progressLabel  label \"(2/3)\"");
+        ServerRole role = ServerRole("tester");
+        Assert.Equal(1, role.TaskFinishCounts[39032]);
+        Assert.Equal(500, role.Exp);
+
+        // the wolf hunt is 1 of 3: it can only be gone to, and the server refuses its claim
+        Assert.DoesNotContain("_uiGridBase/0/_getAwardBtn", Screen());
+        Assert.Contains("_uiGridBase/0/_moreInfoBtn", Screen());
+        UEC2SCmd.UEGSC2STaskNotify((int)UETaskMan.TASK_NOTIFY_TYPE.COMPLETE_TASK_ACT, 39033);
+        RunFrames(20);
+        Assert.False(role.TaskFinishCounts.ContainsKey(39033));
+        Assert.Equal(500, role.Exp);
+    }
+
+    [Fact]
+    public void BountiesAreClaimedSweptWithSealsAndTheBoardRefreshedWithAScroll()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_activeButton");
+        WaitFor("label \"Bounty Board\"");
+        Do("click DlgActivity/ActivityView/_uiGridBase/2");
+        WaitFor("[DlgBountyTask]");
+        ServerRole role = ServerRole("tester");
+
+        // the first is done: its award; the second is swept for the 2 seals a role below VIP 3 pays
+        Do("click DlgBountyTask/_scrollView/_uiGridBase/0/_getRewardBtn");
+        WaitFor("label \"Bounties done: 1\"");
+        Do("click DlgBountyTask/_scrollView/_uiGridBase/1/WipeoutItemBtn");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("label \"Bounties done: 2\"");
+        Assert.Equal(0, role.CountItem(39502));
+        Assert.Equal(1, role.TaskFinishCounts[39022]);
+
+        // no seals left and no VIP: the third can't be swept, and the server refuses it
+        Assert.DoesNotContain("_uiGridBase/2/WipeoutItemBtn", Screen());
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Wipeout, 39023);
+
+        // the refresh takes the scroll and gives the open bounty a new roll
+        Do("click DlgBountyTask/_refreshBtn");
+        RunUntil(delegate { return role.CountItem(39501) == 0; });
+        Assert.False(role.TaskFinishCounts.ContainsKey(39023));
+        Assert.True(role.Tasks.ContainsKey(39023));
+        Assert.Equal(mServer.Settings.BindCash, role.BindCash);
+    }
+
+    [Fact]
+    public void WeeklyTasksAreClaimedAndFinishedAtOnceForTheLedgersTheRecordNames()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_dailyTaskButton");
+        WaitFor("[DlgTaskMain]");
+        Do("click DlgTaskMain/_gridViewTab/_uiGridBase/2");
+        WaitFor("label \"City Guard\"");
+        Do("click DlgWeeklyTask/_dailyTaskScollView/_uiGridBase/0/_getAwardBtn");
+        WaitFor("_progressLabel  label \"(1/3)\"");
+
+        // the supply line (2 of 5) finishes at once for 2 ledgers; the elite hunt's 3 are short
+        // (the sweep button asks for the home's livability, which the HOME part keeps)
+        ServerRole role = ServerRole("tester");
+        UEC2SCmd.WipeoutWeekTask(39042);
+        WaitFor("_progressLabel  label \"(2/3)\"");
+        Assert.Equal(0, role.CountItem(39503));
+        Assert.Equal(1, UEGlobal.GetHostTaskMan().WipeoutWeekTaskTime);
+        UEC2SCmd.WipeoutWeekTask(39043);
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, 39043);
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().GetActiveTaskByID(39043) != null && role.TaskFinishCounts.Count == 2; });
+        Assert.Equal(1, role.WipeoutWeekTaskTime);
+        Assert.Equal(1300, role.Exp);
+    }
+
+    [Fact]
+    public void AGuideTaskIsTakenOnceAndItsAwardClaimed()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_dailyTaskButton");
+        WaitFor("[DlgTaskMain]");
+        Do("click DlgTaskMain/_gridViewTab/_uiGridBase/0");
+        WaitFor("label \"Second Errand\"");
+        Do("click DlgFeederTask/TaskView/_uiGridBase/1");
+        WaitFor("label \"Fetch the mail from the post.\"");
+        Do("click DlgFeederTask/AcceptBtn");
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().GetActiveTaskByID(39052) != null; });
+        ServerRole role = ServerRole("tester");
+        Assert.Equal(0, role.Tasks[39052].Progress);
+
+        Do("click DlgFeederTask/TaskView/_uiGridBase/0");
+        Do("click DlgFeederTask/GetAwardBtn");
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().IsTaskComplete(39051); });
+
+        // finished as often as it can be: taking it again is refused
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Accept, 39051);
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Accept, 39052);
+        RunFrames(20);
+        Assert.False(role.Tasks.ContainsKey(39051));
+        Assert.Equal(1, role.TaskFinishCounts[39051]);
+    }
+
+    [Fact]
+    public void ARoleOfTheNextStagesLevelMovesTheServerOnWithNews()
+    {
+        // stage II (ServerProgressConfig) wants its top role at level 20 on average
+        mServer.Settings.Level = 20;
+        EnterWorld("tester", "Hero");
+        WaitFor("label \"Stage II: the roads open\"");
+        Assert.Equal(1, UEGlobal.GetHostPlayer().ServerStage);
+        Assert.Equal(1.2f, UEGlobal.GetHostPlayer().ServerExpRatio);
+
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonRanks");
+        WaitFor("[DlgRanksMain]");
+        Do("click DlgRanksMain/TabView/_uiGridBase/1");
+        WaitFor("DlgServerLevel/NextBtn");
+    }
+
+    [Fact]
+    public void AHeldTitleIsShownAndHiddenAndOneNotHeldIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonTitle");
+        WaitFor("label \"Dragonslayer\"");
+
+        Do("click DlgAdventureName/TitleView/_uiGridBase/1");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("CurTitleLabel  label \"Pathfinder\"");
+        Do("click DlgAdventureName/TitleView/_uiGridBase/0");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("CurTitleLabel  label \"Wanderer\"");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("CurTitleLabel  label \"\"");
+        Assert.Equal(0, ServerRole("tester").CurTitle);
+
+        // the dragonslayer is not held: the page names how it is earned, and the server refuses it
+        Do("click DlgAdventureName/TitleView/_uiGridBase/2");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("Slay the dragon to earn it.");
+        UEGSC2STitleSelect cmd = new UEGSC2STitleSelect();
+        cmd.title = 39063;
+        UEGlobal.GetSession().SendGameData(cmd);
+        RunFrames(20);
+        Assert.Equal(0, ServerRole("tester").CurTitle);
+    }
+
+    [Fact]
+    public void AFashionWhoseEquipmentTheRoleCarriesIsUnlockedOnEntering()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonSkin");
+        WaitFor("label \"Bronze Guard\"");
+        Do("click DlgSkin/_scrollView/_uiGridBase/0");
+        WaitFor("Detail/StateLabel  label \"Unlocked\"");
+
+        // the steel guard also wants an Emerald II, which a new role lacks
+        Do("click DlgSkin/_scrollView/_uiGridBase/1");
+        WaitFor("Detail/StateLabel  label \"Hold every piece to unlock\"");
+        Assert.Equal(new uint[] { 39071 }, ServerRole("tester").Skins.ToArray());
+        Assert.False(UEGlobal.GetUserSkin().IsSkinUnlock(39072));
+    }
+
+    [Fact]
+    public void TheBadgesOnTheMenuPathShowWhileAnAchievementWaitsAndGoWhenItIsClaimed()
+    {
+        Do("type DlgLogin/_account tester");
+        Do("type DlgLogin/_password secret");
+        Do("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+        Do("type DlgCreateRole/_nameInput Hero");
+        Do("click DlgCreateRole/_createBtn");
+        WaitFor("[DlgSelectRole]");
+        ServerRole role = ServerRole("tester");
+        role.Tasks = new System.Collections.Generic.Dictionary<uint, ServerProg.Task>();
+        ServerProg.Task task = new ServerProg.Task();
+        task.Id = FIRST_STEPS;
+        task.Progress = 1;
+        role.Tasks[task.Id] = task;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/_openMainButtons/");
+
+        // the menu button's badge (the red of another part's may stand over the yellow), then the adventure's
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/_adventureButton/YellowPoint");
+        Assert.DoesNotContain("DlgMainMenu/_dailyTaskButton/YellowPoint", Screen());
+        Do("click DlgMainMenu/_adventureButton");
+        Do("click DlgAdventureMain/_gridViewTab/_uiGridBase/1");
+        Do("click DlgAdventureAchieve/ContentView/_uiGridBase/0/_getAwardBtn");
+        RunUntil(delegate { return role.AchievementPoint == 10; });
+        Do("click DlgAdventureMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/_adventureButton  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/_adventureButton/YellowPoint", Screen());
+        Assert.Equal(10, role.AchievementPoint);
+    }
+}
