@@ -62,6 +62,8 @@ public class DlgDungeon : DlgPanel
         List<List<UIDataDungeon>> groups = GetGroups();
         mCurDungeons = index < groups.Count ? groups[index] : new List<UIDataDungeon>();
         mSelectIndex = -1;
+        // the cells are drawn by initing the grid
+        _dungeonView.Init(OnCreateDungeonCell, OnSelectDungeonCell);
         _dungeonView.UpdateView(mCurDungeons.Count > 0 ? 0 : -1);
     }
 

@@ -9,6 +9,7 @@ public class DlgMainMenu : DlgPanel
     public DlgButton _activeButton;         // activity calendar
     public DlgButton _adventureButton;      // adventure and achievements
     public DlgButton _dailyTaskButton;      // tasks
+    public DlgButton _dungeonButton;
     public DlgButton _minionButton;         // servants, mounts and artifacts
     public DlgButton _skillButton;
     public DlgButton _welfareButton;
@@ -30,6 +31,7 @@ public class DlgMainMenu : DlgPanel
         SetClick(_activeButton, OnActiveClick);
         SetClick(_adventureButton, OnAdventureClick);
         SetClick(_dailyTaskButton, OnDailyTaskClick);
+        SetClick(_dungeonButton, OnDungeonClick);
         SetClick(_minionButton, OnMinionClick);
         SetClick(_skillButton, OnSkillClick);
         SetClick(_welfareButton, OnWelfareClick);
@@ -158,6 +160,11 @@ public class DlgMainMenu : DlgPanel
         {
             dlg.ShowLotteryType(DlgLottery.SHOW_LOTTERY_TYPE.LUCK);
         }
+    }
+
+    void OnDungeonClick()
+    {
+        OpenFeature<DlgDungeon>();
     }
 
     void OnPVPClick()

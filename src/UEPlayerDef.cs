@@ -53,7 +53,7 @@ namespace UEPlayerDef
         BIND_HUG = 1,
         BIND_HUGGED = 2,
         BIND_HUGGED_DETEACH = 3,
-        BINDMODE_FIGHT = 4,
+        BINDMODE_FIGHT = BIND_NONE,     // free to fight: the name the dungeon checks use for no binding
     }
 
     // Marriage status as the server sends it

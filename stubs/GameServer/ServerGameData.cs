@@ -67,7 +67,8 @@ public class ServerGameData
 			|| ServerWing.OnCommand(server, link, id, data)
 			|| ServerHorcrux.OnCommand(server, link, id, data)
 			|| ServerServant.OnCommand(server, link, id, data)
-			|| ServerEcon.OnCommand(server, link, id, data);
+			|| ServerEcon.OnCommand(server, link, id, data)
+			|| ServerDungeon.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -93,7 +94,7 @@ public class ServerGameData
 		server.SendGameData(link, os);
 	}
 
-	private static OctetsStreamLE Command(ushort id)
+	public static OctetsStreamLE Command(ushort id)
 	{
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(id);
@@ -208,6 +209,7 @@ public class ServerGameData
 		ServerHorcrux.EnterWorld(server, link);
 		ServerServant.EnterWorld(server, link);
 		ServerEcon.EnterWorld(server, link);
+		ServerDungeon.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

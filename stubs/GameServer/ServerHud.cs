@@ -475,7 +475,7 @@ public class ServerHud
 	}
 
 	// UEGSS2CVitalInfo; no vitality is bought here, so times_today stays 0
-	private static OctetsStreamLE VitalInfo(ServerRole role, int delta, byte reason)
+	public static OctetsStreamLE VitalInfo(ServerRole role, int delta, byte reason)
 	{
 		OctetsStreamLE os = Command(S2C_VITAL_INFO);
 		os.marshal(role.Vital);

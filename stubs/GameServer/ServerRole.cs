@@ -95,6 +95,8 @@ public class ServerRole
 	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
 	public int QTEStep = -1;				// in a QTE: 0 its enter skill is due, n the trigger skill of stage n; -1 none
 	public long QTEBoss;
+	// DUNGEON: the runs made of each dungeon (its record id) today
+	public System.Collections.Generic.Dictionary<uint, int> DungeonTimes = new System.Collections.Generic.Dictionary<uint, int>();
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -1,0 +1,44 @@
+using Xunit;
+
+// Dungeons, reached as a person reaches them: the main menu's dungeon button (DlgDungeon and its cells),
+// answered by the game server stand-in from the role's entry counts and the DYNAMIC_INSTANCE_CONFIG records.
+public class DungeonTests : ClientTest
+{
+    const uint CAVE = 42001;       // level 10, two runs a day, 10 vitality
+    const uint TEMPLE = 42002;     // level 20
+
+    void OpenDungeons()
+    {
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_dungeonButton");
+        WaitFor("[DlgDungeon]");
+    }
+
+    [Fact]
+    public void EnteringADungeonCountsTheRunAndTakesItsVitalityUntilTheDailyLimit()
+    {
+        mServer.Settings.Level = 10;
+        mServer.Settings.Vital = 100;
+        EnterWorld("tester", "Hero");
+        OpenDungeons();
+        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
+        WaitFor("_counterLabel  label \"1/2\"");
+        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
+        WaitFor("_counterLabel  label \"0/2\"");
+        Assert.Equal(2, ServerRole("tester").DungeonTimes[CAVE]);
+        Assert.Equal(80, ServerRole("tester").Vital);
+        Assert.Equal(80, UEGlobal.GetHostTreasure().CurVital);
+
+        // a third run is over the day's limit: the server refuses it and takes nothing
+        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
+        WaitFor("You have used up today's runs of this dungeon");
+        Assert.Equal(2, ServerRole("tester").DungeonTimes[CAVE]);
+        Assert.Equal(80, ServerRole("tester").Vital);
+
+        // the temple opens at level 20: the client names the level and sends nothing
+        Do("click DlgDungeon/_dungeonView/_uiGrid/1/_singleBtn");
+        WaitFor("Sunken Temple opens at level 20");
+        Assert.False(ServerRole("tester").DungeonTimes.ContainsKey(TEMPLE));
+    }
+}
