@@ -6,6 +6,7 @@ using GNET.Common;
 public class ServerDungeon
 {
 	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_RESET_INSTANCE_TIMES = 207;		// [u32 instance_id] the dungeon's record
 	public const ushort C2S_CREATE_INSTANCE = 208;			// [u32 instance_id] the dungeon's record
 
 	// server to client (UEGSCmdDungeon; the fields in the order the UEGSS2C* classes read them)
@@ -16,6 +17,7 @@ public class ServerDungeon
 	private const uint CREATE_OK = 0;
 	private const uint CREATE_DAY_TIMES_LIMIT = 377;
 	private const uint CREATE_REFUSED = 1;					// no text in the client: the state stays as it was
+	private const uint VIP_CONFIG_ID = 1478;
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -23,6 +25,9 @@ public class ServerDungeon
 		{
 			case C2S_CREATE_INSTANCE:
 				OnCreateInstance(server, link, data.unmarshal_uint());
+				return true;
+			case C2S_RESET_INSTANCE_TIMES:
+				OnResetInstanceTimes(server, link, data.unmarshal_uint());
 				return true;
 		}
 		return false;
@@ -74,6 +79,50 @@ public class ServerDungeon
 		server.SendGameData(link, ServerHud.VitalInfo(role, -config.min_vital_req, 0));
 	}
 
+	/// <summary>
+	/// A dungeon of a difficulty whose runs are used up today starts its count again, for the cash its
+	/// difficulty's DUNGEON_TIMES_PRICE_CONFIG asks for the next reset (bound cash first), as often a day
+	/// as the role's VIP level allows; a refused one is not answered.
+	/// </summary>
+	private static void OnResetInstanceTimes(GameServer server, ServerLink link, uint tid)
+	{
+		ServerRole role = link.Role;
+		DYNAMIC_INSTANCE_CONFIG config = Config(tid);
+		VIP_CONFIG vip = ServerItem.Record(VIP_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
+		int times;
+		int resets;
+		role.DungeonTimes.TryGetValue(tid, out times);
+		if (config == null || vip == null || times < config.daily_limit || config.difficulty < (int)UEDungeon.DUNGEON_GRADE.DUNGEON_GRADE_COMMON
+			|| config.difficulty > (int)UEDungeon.DUNGEON_GRADE.DUNGEON_GRADE_HARD || role.VipLevel >= vip.level_conf.Length)
+		{
+			return;
+		}
+		role.DungeonResets.TryGetValue(config.difficulty, out resets);
+		long price = ResetPrice(config.difficulty, resets + 1);
+		if (resets >= vip.level_conf[role.VipLevel].max_dungeon_buy_times || price < 0 || role.BindCash + role.Cash < price)
+		{
+			return;
+		}
+		ServerEcon.PayCash(role, price);
+		role.DungeonTimes[tid] = 0;
+		role.DungeonResets[config.difficulty] = resets + 1;
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, TimesData(role));
+	}
+
+	// the price of the nth reset of the common and hard dungeons (SPECIAL_ID_CONFIG's price records); -1 when none
+	private static long ResetPrice(int difficulty, int nth)
+	{
+		SPECIAL_ID_CONFIG special = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		if (special == null)
+		{
+			return -1;
+		}
+		int priceId = difficulty == (int)UEDungeon.DUNGEON_GRADE.DUNGEON_GRADE_COMMON ? special.reset_normal_instanc_cash_tid : special.reset_hero_instance_cash_tid;
+		DUNGEON_TIMES_PRICE_CONFIG prices = ServerItem.Record((uint)priceId, ID_SPACE.ID_SPACE_CONFIG) as DUNGEON_TIMES_PRICE_CONFIG;
+		return prices != null && nth <= prices.price_conf.Length ? prices.price_conf[nth - 1] : -1;
+	}
+
 	// UEGSS2CPlayerInstanceTimesData: the runs made of each dungeon today
 	private static OctetsStreamLE TimesData(ServerRole role)
 	{
@@ -84,7 +133,12 @@ public class ServerDungeon
 			os.marshal(times.Key);
 			os.marshal(times.Value);
 		}
-		os.marshal(0);
+		os.marshal(role.DungeonResets.Count);
+		foreach (KeyValuePair<int, int> resets in role.DungeonResets)
+		{
+			os.marshal(resets.Key);
+			os.marshal(resets.Value);
+		}
 		return os;
 	}
 }

@@ -152,7 +152,7 @@ public class ServerEcon
 	}
 
 	// bound cash pays first, then cash; what bound cash paid
-	private static long PayCash(ServerRole role, long cost)
+	public static long PayCash(ServerRole role, long cost)
 	{
 		long fromBind = System.Math.Min(role.BindCash, cost);
 		role.BindCash -= fromBind;

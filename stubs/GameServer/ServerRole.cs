@@ -97,6 +97,7 @@ public class ServerRole
 	public long QTEBoss;
 	// DUNGEON: the runs made of each dungeon (its record id) today
 	public System.Collections.Generic.Dictionary<uint, int> DungeonTimes = new System.Collections.Generic.Dictionary<uint, int>();
+	public System.Collections.Generic.Dictionary<int, int> DungeonResets = new System.Collections.Generic.Dictionary<int, int>();	// difficulty -> its resets today
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -15,6 +15,15 @@ public class DungeonTests : ClientTest
         WaitFor("[DlgDungeon]");
     }
 
+    // the cave's two runs of the day
+    void UseUpTheCave()
+    {
+        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
+        WaitFor("_counterLabel  label \"1/2\"");
+        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
+        WaitFor("_counterLabel  label \"0/2\"");
+    }
+
     [Fact]
     public void EnteringADungeonCountsTheRunAndTakesItsVitalityUntilTheDailyLimit()
     {
@@ -22,10 +31,7 @@ public class DungeonTests : ClientTest
         mServer.Settings.Vital = 100;
         EnterWorld("tester", "Hero");
         OpenDungeons();
-        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
-        WaitFor("_counterLabel  label \"1/2\"");
-        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
-        WaitFor("_counterLabel  label \"0/2\"");
+        UseUpTheCave();
         Assert.Equal(2, ServerRole("tester").DungeonTimes[CAVE]);
         Assert.Equal(80, ServerRole("tester").Vital);
         Assert.Equal(80, UEGlobal.GetHostTreasure().CurVital);
@@ -40,5 +46,41 @@ public class DungeonTests : ClientTest
         Do("click DlgDungeon/_dungeonView/_uiGrid/1/_singleBtn");
         WaitFor("Sunken Temple opens at level 20");
         Assert.False(ServerRole("tester").DungeonTimes.ContainsKey(TEMPLE));
+    }
+
+    [Fact]
+    public void ResettingUsedUpRunsPaysTheNextResetsPriceAsOftenAsTheVipLevelAllows()
+    {
+        mServer.Settings.Level = 10;
+        mServer.Settings.Vital = 100;
+        EnterWorld("tester", "Hero");
+        ServerRole("tester").BindCash = 0;
+        ServerRole("tester").Cash = 100;
+        OpenDungeons();
+        UseUpTheCave();
+
+        // a count not used up is not reset: the stand-in leaves it
+        UEC2SCmd.CmdResetInstanceTimes(TEMPLE);
+
+        // the first reset costs 20, the second 40 (DUNGEON_TIMES_PRICE_CONFIG), each asked twice
+        for (int i = 1; i <= 2; i++)
+        {
+            Do("click DlgDungeon/_dungeonView/_uiGrid/0/_resetBtn");
+            WaitFor("Buy today's runs of this dungeon again?");
+            Do("click DlgMsgBox/_btnOK");
+            WaitFor("Pay " + (20 * i) + " diamonds to reset the runs?");
+            Do("click DlgMsgBox/_btnOK");
+            WaitFor("_counterLabel  label \"2/2\"");
+            UseUpTheCave();
+        }
+        Assert.Equal(40, ServerRole("tester").Cash);
+        Assert.Equal(40, UEGlobal.GetHostTreasure().Cash);
+        Assert.False(ServerRole("tester").DungeonTimes.ContainsKey(TEMPLE));
+
+        // VIP 0 resets a common dungeon twice a day
+        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_resetBtn");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("No resets left today");
+        Assert.Equal(2, ServerRole("tester").DungeonResets[1]);
     }
 }
