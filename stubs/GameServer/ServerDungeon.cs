@@ -16,6 +16,7 @@ public class ServerDungeon
 	// INSTANCE_CREATE_RESULT's results, as the client reads them
 	private const uint CREATE_OK = 0;
 	private const uint CREATE_DAY_TIMES_LIMIT = 377;
+	private const uint CREATE_PREMISE_NOT_ENOUGH = 379;	// short of the dungeon's ticket (premise_item)
 	private const uint CREATE_REFUSED = 1;					// no text in the client: the state stays as it was
 	private const uint VIP_CONFIG_ID = 1478;
 
@@ -45,8 +46,9 @@ public class ServerDungeon
 	}
 
 	/// <summary>
-	/// A dungeon is entered at its level, within its daily limit and for its vitality, which it takes;
-	/// a run over the limit is refused with the limit's result, any other refusal leaves the state as it was.
+	/// A dungeon is entered at its level, within its daily limit, for its vitality and its ticket, which it
+	/// takes; a run over the limit or without the ticket is refused with its result, any other refusal
+	/// leaves the state as it was.
 	/// </summary>
 	private static void OnCreateInstance(GameServer server, ServerLink link, uint tid)
 	{
@@ -64,6 +66,10 @@ public class ServerDungeon
 		{
 			result = CREATE_DAY_TIMES_LIMIT;
 		}
+		else if (config.premise_item.id > 0 && role.CountItem(config.premise_item.id) < config.premise_item.count)
+		{
+			result = CREATE_PREMISE_NOT_ENOUGH;
+		}
 		OctetsStreamLE os = ServerGameData.Command(S2C_INSTANCE_CREATE_RESULT);
 		os.marshal(result);
 		os.marshal(role.Id);
@@ -75,6 +81,10 @@ public class ServerDungeon
 		}
 		role.DungeonTimes[tid] = times + 1;
 		role.Vital -= config.min_vital_req;
+		if (config.premise_item.id > 0 && role.TakeItem(config.premise_item.id, config.premise_item.count))
+		{
+			ServerItem.SendChanged(server, link);
+		}
 		server.SendGameData(link, TimesData(role));
 		server.SendGameData(link, ServerHud.VitalInfo(role, -config.min_vital_req, 0));
 	}

@@ -6,6 +6,8 @@ public class DungeonTests : ClientTest
 {
     const uint CAVE = 42001;       // level 10, two runs a day, 10 vitality
     const uint TEMPLE = 42002;     // level 20
+    const uint HIDEOUT = 42003;    // a Hideout Key a run
+    const int KEY = 42201;
 
     void OpenDungeons()
     {
@@ -82,5 +84,30 @@ public class DungeonTests : ClientTest
         Do("click DlgMsgBox/_btnOK");
         WaitFor("No resets left today");
         Assert.Equal(2, ServerRole("tester").DungeonResets[1]);
+    }
+
+    [Fact]
+    public void ADungeonWithATicketTakesItAndIsRefusedWithoutOne()
+    {
+        mServer.Settings.Level = 10;
+        mServer.Settings.Vital = 100;
+        mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] == KEY; });
+        mServer.Settings.BagItems.Add(new int[] { KEY, 1 });
+        EnterWorld("tester", "Hero");
+        OpenDungeons();
+
+        Do("click DlgDungeon/_dungeonView/_uiGrid/2");
+        Do("click DlgDungeon/_dungeonView/_uiGrid/2/_singleBtn");
+        WaitFor("_counterLabel  label \"1/2\"");
+        Assert.Equal(0, ServerRole("tester").CountItem(KEY));
+        RunUntil(delegate { return UEGlobal.GetHostPackSet().GetItemNum((uint)KEY, true) == 0; });
+
+        // without a key the client names it; asked all the same, the server refuses (379) and counts nothing
+        Do("click DlgDungeon/_dungeonView/_uiGrid/2/_singleBtn");
+        WaitFor("Hideout Key x1 is needed to enter Bandit Hideout");
+        UEC2SCmd.CmdCreateInstance(HIDEOUT);
+        RunFrames(30);
+        Assert.Equal(1, ServerRole("tester").DungeonTimes[HIDEOUT]);
+        Assert.Equal(90, ServerRole("tester").Vital);
     }
 }
