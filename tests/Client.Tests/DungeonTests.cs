@@ -36,7 +36,7 @@ public class DungeonTests : ClientTest
         UseUpTheCave();
         Assert.Equal(2, ServerRole("tester").DungeonTimes[CAVE]);
         Assert.Equal(80, ServerRole("tester").Vital);
-        Assert.Equal(80, UEGlobal.GetHostTreasure().CurVital);
+        WaitFor("_vitalLabel  label \"80/100\"");
 
         // a third run is over the day's limit: the server refuses it and takes nothing
         Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
