@@ -39,7 +39,6 @@ public class ServerEcon
 	private const uint VIP_CONFIG_TID = 1478;
 	private const uint MIDAS_CONFIG_TID = 2343;
 
-	private static DataMan sData;
 	private static List<uint> sRandomStores;
 	private static System.Random sRandom = new System.Random();
 	// the roles with listings or auction mails, on each server: the auction house across accounts
@@ -152,7 +151,7 @@ public class ServerEcon
 	}
 
 	// bound cash pays first, then cash; what bound cash paid
-	private static long PayCash(ServerRole role, long cost)
+	public static long PayCash(ServerRole role, long cost)
 	{
 		long fromBind = System.Math.Min(role.BindCash, cost);
 		role.BindCash -= fromBind;
@@ -161,21 +160,9 @@ public class ServerEcon
 	}
 
 	// the client's records (src/Resources/Data/records.txt), read once through its DataMan
-	private static DataMan Data()
-	{
-		if (sData == null)
-		{
-			DataMan data = new DataMan();
-			data.Init();
-			sData = data;
-		}
-		return sData;
-	}
-
 	private static T Record<T>(uint id) where T : DATA_BASE
 	{
-		DATA_TYPE type;
-		return Data().GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type) as T;
+		return ServerItem.Record(id, ID_SPACE.ID_SPACE_CONFIG) as T;
 	}
 
 	private static VIP_CONFIG.VipData VipData(ServerRole role)
@@ -812,7 +799,7 @@ public class ServerEcon
 		}
 		if (p.search_type == (byte)UEAuctionMan.SearchType.Name)
 		{
-			string name = Data().GetNameByID(ID_SPACE.ID_SPACE_ESSENCE, detail.info.item_id);
+			string name = ServerItem.Data().GetNameByID(ID_SPACE.ID_SPACE_ESSENCE, detail.info.item_id);
 			return name.IndexOf(p.name.getString("UNICODE"), System.StringComparison.OrdinalIgnoreCase) >= 0;
 		}
 		return (p.main_type == 0 || p.main_type == essence.item_prop.auction_type0)

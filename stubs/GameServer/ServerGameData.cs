@@ -71,7 +71,8 @@ public class ServerGameData
 			|| ServerEcon.OnCommand(server, link, id, data)
 			|| ServerWorld.OnCommand(server, link, id, data)
 			|| ServerSocial.OnCommand(server, link, id, data)
-			|| ServerProg.OnCommand(server, link, id, data);
+			|| ServerProg.OnCommand(server, link, id, data)
+			|| ServerDungeon.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -99,7 +100,7 @@ public class ServerGameData
 		ServerWorld.TalkTo(server, link, id);
 	}
 
-	private static OctetsStreamLE Command(ushort id)
+	public static OctetsStreamLE Command(ushort id)
 	{
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(id);
@@ -215,6 +216,7 @@ public class ServerGameData
 		ServerHorcrux.EnterWorld(server, link);
 		ServerServant.EnterWorld(server, link);
 		ServerEcon.EnterWorld(server, link);
+		ServerDungeon.EnterWorld(server, link);
 		ServerWorld.EnterWorld(server, link);
 		ServerProg.EnterWorld(server, link);
 	}

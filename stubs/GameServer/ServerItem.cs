@@ -94,21 +94,27 @@ public class ServerItem
 	private static UEXmlConfigMan sConfigs = new UEXmlConfigMan();
 	private static System.Random sRandom = new System.Random();
 
-	// the client's records (src/Resources/Data/records.txt), read once through its DataMan
-	public static DATA_BASE Record(uint id, ID_SPACE space)
+	// the client's records (src/Resources/Data/records.txt), read once through its DataMan; null
+	// while they can't be read (a server started before the client's data path is set)
+	public static DataMan Data()
 	{
 		lock (typeof(ServerItem))
 		{
-			// kept once it has read them (a server started before the client's data path is set has not)
 			DataMan data = sData ?? new DataMan();
 			if (sData == null && !data.Init())
 			{
 				return null;
 			}
 			sData = data;
-			DATA_TYPE type;
-			return sData.GetData(id, space, out type);
+			return sData;
 		}
+	}
+
+	public static DATA_BASE Record(uint id, ID_SPACE space)
+	{
+		DataMan data = Data();
+		DATA_TYPE type;
+		return data != null ? data.GetData(id, space, out type) : null;
 	}
 
 	public static DATA_ESSENCE Essence(uint tid)

@@ -117,6 +117,9 @@ public class ServerRole
 	public Dictionary<int, int> Titles = new Dictionary<int, int>();
 	public int CurTitle;
 	public List<uint> Skins = new List<uint>();
+	// DUNGEON: the runs made of each dungeon (its record id) today
+	public Dictionary<uint, int> DungeonTimes = new Dictionary<uint, int>();
+	public Dictionary<int, int> DungeonResets = new Dictionary<int, int>();	// difficulty -> its resets today
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
