@@ -72,7 +72,7 @@ public class DlgLeagueCreate : DlgPanel
 
     static void WriteString(BinaryWriter bw, string str)
     {
-        byte[] bytes = Encoding.Unicode.GetBytes(str);
+        byte[] bytes = Encoding.Unicode.GetBytes(str != null ? str : string.Empty);
         bw.Write(bytes.Length);
         bw.Write(bytes);
     }

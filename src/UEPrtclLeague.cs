@@ -65,6 +65,18 @@ public class UEPrtclLeague
         return 0;
     }
 
+    //帮派列表: 打开搜索界面并显示这一页
+    private static int On_Protocol_LeagueListGet_Re(GNET.Protocol protocol)
+    {
+        LeagueListGet_Re p = protocol as LeagueListGet_Re;
+        DlgLeagueJoin dlg = UEGlobal.GetUIMan().OpenDialog<DlgLeagueJoin>(false);
+        if (dlg != null)
+        {
+            dlg.Init(p.leagues, p.page, p.page_total);
+        }
+        return 0;
+    }
+
     //入帮申请结果
     private static int On_Protocol_JoinLeagueResult(GNET.Protocol protocol)
     {
@@ -136,6 +148,7 @@ public class UEPrtclLeague
         handler.RegisterHandler(AgreeJoinLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueAddMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueSyncMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueListGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueListGet_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(JoinLeagueResult.PROTOCOL_TYPE, new HandlerStub(On_Protocol_JoinLeagueResult, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueBroadcast.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueBroadcast, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueImpeachApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueImpeachApply_Re, (int)PrtclState.GAME));

@@ -262,7 +262,8 @@ public class GameServer : Manager
 	private bool OnPartProtocol(ServerLink link, Protocol protocol)
 	{
 		return ServerEcon.OnProtocol(this, link, protocol)
-			|| ServerHud.OnProtocol(this, link, protocol);
+			|| ServerHud.OnProtocol(this, link, protocol)
+			|| ServerLeague.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>

@@ -67,7 +67,8 @@ public class ServerGameData
 			|| ServerWing.OnCommand(server, link, id, data)
 			|| ServerHorcrux.OnCommand(server, link, id, data)
 			|| ServerServant.OnCommand(server, link, id, data)
-			|| ServerEcon.OnCommand(server, link, id, data);
+			|| ServerEcon.OnCommand(server, link, id, data)
+			|| ServerLeague.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -202,6 +203,7 @@ public class ServerGameData
 		ServerWing.EnterWorld(server, link);
 		ServerHorcrux.EnterWorld(server, link);
 		ServerServant.EnterWorld(server, link);
+		ServerLeague.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -71,6 +71,9 @@ public class ServerRole
 	public int FatigueClearTimes;	// clears made today
 	public long BindBuddy;			// the role this one carries or is carried by
 	public long BindInviter;		// the role whose carry invite awaits this one's reply
+	// LEAGUE: the role's league (0 none) and its rank there (LEAGUE_CASTES)
+	public long LeagueId;
+	public byte LeagueCaste;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -1,0 +1,383 @@
+// Stand-in for the game server: the league (guild) part. The leagues of each server are kept across
+// accounts (members and their ranks, applications, announcement, level) and its delivery protocols
+// and the found-a-league command are answered from them and the client's LEAGUE_CONFIG record.
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using GNET;
+using GNET.Common;
+using GNET.Rpcdata;
+
+public class ServerLeague
+{
+	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_LEAGUE_OP = 63;					// [u32 leagueCmdID][u32 len][len bytes]
+	private const uint LEAGUE_OP_CREATE = 1;				// DlgLeagueCreate: name, announcement, each [i32 n][n bytes UTF-16]
+
+	// server to client (src/UEGSS2CPacketHandler.cs)
+	public const ushort S2C_LEAGUE_INFO_NOTIFY = 242;		// [i64 pid][i64 league_id][u8 league_rank]
+
+	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
+	private const int LIST_PAGE = 5;						// leagues a list page holds
+	private const int REPUTATIONS = 4;						// the league's reputations (index 3 the contribution, KP)
+	private const uint STATUS_APPLIED = 8;					// LeagueBasicInfo.status: the asking role has applied (DlgLeagueJoinCell)
+
+	public class League
+	{
+		public long Id;
+		public string Name;
+		public string Announce;
+		public ushort Level = 1;
+		public int[] Reputations = new int[REPUTATIONS];				// UELeagueDetail.GetReputation's, by index
+		public List<ServerRole> Members = new List<ServerRole>();		// the founder first
+		public List<ServerRole> Applicants = new List<ServerRole>();
+		public Dictionary<long, int> ApplyTimes = new Dictionary<long, int>();
+	}
+
+	// the leagues of each server, across its accounts
+	private static Dictionary<GameServer, List<League>> sLeagues = new Dictionary<GameServer, List<League>>();
+	private static long sNextLeagueId = 1;
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		if (id != C2S_LEAGUE_OP)
+		{
+			return false;
+		}
+		uint op = data.unmarshal_uint();
+		uint len = data.unmarshal_uint();
+		byte[] content = new byte[len];
+		for (int i = 0; i < len; i++)
+		{
+			content[i] = data.unmarshal_byte();
+		}
+		if (op == LEAGUE_OP_CREATE)
+		{
+			BinaryReader br = new BinaryReader(new MemoryStream(content));
+			string name = ReadString(br);
+			OnCreate(server, link, name, ReadString(br));
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// The league delivery protocols (UEPrtclLeague answers them); true when one was taken.
+	/// </summary>
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		switch (protocol.getProtocolType())
+		{
+			case LeagueGet.PROTOCOL_TYPE:
+			case LeagueApplyListGet.PROTOCOL_TYPE:
+			case LeagueMemberListGet.PROTOCOL_TYPE:
+				SendLeague(server, link);
+				return true;
+			case LeagueListGet.PROTOCOL_TYPE:
+				server.Send(link.Session, LeagueList(server, link.Role, ((LeagueListGet)protocol).page));
+				return true;
+			case LeagueApplyJoin.PROTOCOL_TYPE:
+				OnApplyJoin(server, link, ((LeagueApplyJoin)protocol).league_id);
+				return true;
+			case LeagueAuditApply.PROTOCOL_TYPE:
+				OnAuditApply(server, link, (LeagueAuditApply)protocol);
+				return true;
+		}
+		return false;
+	}
+
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		if (Find(server, link.Role.LeagueId) != null)
+		{
+			SendLeague(server, link);
+			server.SendGameData(link, InfoNotify(link.Role));
+		}
+	}
+
+	/// <summary>
+	/// A role of LEAGUE_CONFIG's level with its money, in no league, founds one under a name no
+	/// league has, and leads it; the client is told its league and rank. A refused one is not
+	/// answered and leaves the state as it was (the client has no reply for it).
+	/// </summary>
+	private static void OnCreate(GameServer server, ServerLink link, string name, string announce)
+	{
+		ServerRole role = link.Role;
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		name = name.Trim();
+		if (config == null || name.Length == 0 || FindByName(server, name) != null || Find(server, role.LeagueId) != null
+			|| role.Level < config.create_require_player_level || role.Money < config.create_require_money || role.Cash < config.create_require_cash)
+		{
+			return;
+		}
+		role.Money -= config.create_require_money;
+		role.Cash -= config.create_require_cash;
+		ServerItem.SendChanged(server, link);
+
+		League league = new League();
+		league.Id = sNextLeagueId++;
+		league.Name = name;
+		league.Announce = announce;
+		Leagues(server).Add(league);
+		Join(server, league, role, (byte)LEAGUE_CASTES.CASTE_CHAIRMAN);
+	}
+
+	/// <summary>
+	/// An application to a league (0: to each league with room), kept until its league audits it;
+	/// a role in a league, or a league that is full or not there, is answered JoinLeagueResult
+	/// refused.
+	/// </summary>
+	private static void OnApplyJoin(GameServer server, ServerLink link, long leagueId)
+	{
+		ServerRole role = link.Role;
+		List<League> leagues = new List<League>();
+		foreach (League league in Leagues(server))
+		{
+			if ((leagueId == 0 || league.Id == leagueId) && league.Members.Count < MaxMembers(league))
+			{
+				leagues.Add(league);
+			}
+		}
+		if (Find(server, role.LeagueId) != null || leagues.Count == 0)
+		{
+			server.Send(link.Session, JoinResult(role, false));
+			return;
+		}
+		foreach (League league in leagues)
+		{
+			if (!league.Applicants.Contains(role))
+			{
+				league.Applicants.Add(role);
+				league.ApplyTimes[role.Id] = GameServer.Now();
+			}
+		}
+	}
+
+	/// <summary>
+	/// An officer (LEAGUE_CASTES.CASTE_PREDICATE or above) takes an applicant in as a member, or turns
+	/// it away; the applicant is told (JoinLeagueResult). Refused with ERR_LEAGUE_NO_RIGHT below that
+	/// rank, ERR_LEAGUE_NO_APPLY when the role has not applied (or has joined another league since)
+	/// and ERR_LEAGUE_FULL when there is no room.
+	/// </summary>
+	private static void OnAuditApply(GameServer server, ServerLink link, LeagueAuditApply audit)
+	{
+		LeagueAuditApply_Re re = new LeagueAuditApply_Re();
+		re.roleid = link.Role.Id;
+		re.apply_player_id = audit.apply_player_id;
+		re.bAgree = audit.bAgree;
+		League league = Find(server, link.Role.LeagueId);
+		ServerRole applicant = null;
+		if (league != null)
+		{
+			foreach (ServerRole r in league.Applicants)
+			{
+				if (r.Id == audit.apply_player_id)
+				{
+					applicant = r;
+				}
+			}
+		}
+		if (league == null || link.Role.LeagueCaste < (byte)LEAGUE_CASTES.CASTE_PREDICATE)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (applicant == null || Find(server, applicant.LeagueId) != null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_APPLY;
+		}
+		else if (audit.bAgree != 0 && league.Members.Count >= MaxMembers(league))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
+		}
+		if (applicant != null && re.retcode != (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT)
+		{
+			league.Applicants.Remove(applicant);
+		}
+		if (re.retcode == 0)
+		{
+			ServerLink other = server.FindInWorld(applicant.InstanceId, applicant.Id);
+			if (audit.bAgree != 0)
+			{
+				Join(server, league, applicant, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+			}
+			if (other != null)
+			{
+				server.Send(other.Session, JoinResult(applicant, audit.bAgree != 0));
+			}
+		}
+		server.Send(link.Session, re);
+	}
+
+	// the role joins the league at that rank: it leaves its applications, and it and the others in
+	// its world are told its league (a member in the world is sent the league again)
+	private static void Join(GameServer server, League league, ServerRole role, byte caste)
+	{
+		foreach (League other in Leagues(server))
+		{
+			other.Applicants.Remove(role);
+		}
+		role.LeagueId = league.Id;
+		role.LeagueCaste = caste;
+		league.Members.Add(role);
+		ServerLink link = server.FindInWorld(role.InstanceId, role.Id);
+		if (link != null)
+		{
+			SendLeague(server, link);
+			server.SendGameData(link, InfoNotify(role));
+			foreach (ServerLink other in server.OthersInWorld(link))
+			{
+				server.SendGameData(other, InfoNotify(role));
+			}
+		}
+	}
+
+	// LeagueGet_Re of the role's league, or ERR_LEAGUE_NOT_FOUND when it is in none
+	private static void SendLeague(GameServer server, ServerLink link)
+	{
+		LeagueGet_Re re = new LeagueGet_Re();
+		re.roleid = link.Role.Id;
+		League league = Find(server, link.Role.LeagueId);
+		if (league == null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NOT_FOUND;
+			server.Send(link.Session, re);
+			return;
+		}
+		LeagueInfo info = re.league_info;
+		info.league_id = league.Id;
+		info.league_name = Octets.wrap(league.Name, "UNICODE");
+		info.chairman_id = league.Members[0].Id;
+		info.announce = Octets.wrap(league.Announce, "UNICODE");
+		info.level = league.Level;
+		info.full_members_num = MaxMembers(league);
+		OctetsStream reputations = new OctetsStream();
+		reputations.marshal(0);
+		reputations.marshal(REPUTATIONS);
+		foreach (int reputation in league.Reputations)
+		{
+			reputations.marshal(reputation);
+		}
+		info.reputation = reputations;
+		foreach (ServerRole member in league.Members)
+		{
+			LeagueMemberInfo m = new LeagueMemberInfo();
+			m.roleid = member.Id;
+			m.name = Octets.wrap(member.Name, "UNICODE");
+			m.level = (ushort)member.Level;
+			m.prof = member.Prof;
+			m.gender = member.Gender;
+			m.caste = member.LeagueCaste;
+			m.status = (byte)(server.FindInWorld(member.InstanceId, member.Id) != null ? 1 : 0);
+			info.members.Add(m);
+		}
+		foreach (ServerRole applicant in league.Applicants)
+		{
+			LeagueApplyInfo a = new LeagueApplyInfo();
+			a.roleid = applicant.Id;
+			a.gender = applicant.Gender;
+			a.level = (ushort)applicant.Level;
+			a.prof = applicant.Prof;
+			a.name = Octets.wrap(applicant.Name, "UNICODE");
+			a.apply_time = league.ApplyTimes[applicant.Id];
+			info.applys.Add(a);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// a page of the leagues, marked where the role has applied
+	private static LeagueListGet_Re LeagueList(GameServer server, ServerRole role, uint page)
+	{
+		List<League> leagues = Leagues(server);
+		LeagueListGet_Re re = new LeagueListGet_Re();
+		re.roleid = role.Id;
+		re.page_total = (uint)System.Math.Max(1, (leagues.Count + LIST_PAGE - 1) / LIST_PAGE);
+		re.page = System.Math.Min(page, re.page_total - 1);
+		for (int i = (int)re.page * LIST_PAGE; i < leagues.Count && i < (re.page + 1) * LIST_PAGE; i++)
+		{
+			League league = leagues[i];
+			LeagueBasicInfo info = new LeagueBasicInfo();
+			info.league_id = league.Id;
+			info.league_name = Octets.wrap(league.Name, "UNICODE");
+			info.chairman_name = Octets.wrap(league.Members[0].Name, "UNICODE");
+			info.level = league.Level;
+			info.member_num = (ushort)league.Members.Count;
+			info.status = league.Applicants.Contains(role) ? STATUS_APPLIED : 0;
+			re.leagues.Add(info);
+		}
+		return re;
+	}
+
+	private static JoinLeagueResult JoinResult(ServerRole role, bool agree)
+	{
+		JoinLeagueResult result = new JoinLeagueResult();
+		result.roleid = role.Id;
+		result.bAgree = (byte)(agree ? 1 : 0);
+		return result;
+	}
+
+	private static OctetsStreamLE InfoNotify(ServerRole role)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_LEAGUE_INFO_NOTIFY);
+		os.marshal(role.Id);
+		os.marshal(role.LeagueId);
+		os.marshal(role.LeagueCaste);
+		return os;
+	}
+
+	// the members a league of its level holds (LEAGUE_CONFIG's member_num and reserve_num)
+	private static int MaxMembers(League league)
+	{
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		if (config == null || league.Level < 1 || league.Level > config.league_level_ups.Length)
+		{
+			return 0;
+		}
+		LEAGUE_CONFIG.league_level_up up = config.league_level_ups[league.Level - 1];
+		return (int)(up.member_num + up.reserve_num);
+	}
+
+	private static List<League> Leagues(GameServer server)
+	{
+		lock (sLeagues)
+		{
+			List<League> leagues;
+			if (!sLeagues.TryGetValue(server, out leagues))
+			{
+				leagues = new List<League>();
+				sLeagues.Add(server, leagues);
+			}
+			return leagues;
+		}
+	}
+
+	private static League Find(GameServer server, long id)
+	{
+		foreach (League league in Leagues(server))
+		{
+			if (league.Id == id)
+			{
+				return league;
+			}
+		}
+		return null;
+	}
+
+	private static League FindByName(GameServer server, string name)
+	{
+		foreach (League league in Leagues(server))
+		{
+			if (string.Equals(league.Name, name, System.StringComparison.OrdinalIgnoreCase))
+			{
+				return league;
+			}
+		}
+		return null;
+	}
+
+	// DlgLeagueCreate's string: [i32 byte count][UTF-16 bytes]
+	private static string ReadString(BinaryReader br)
+	{
+		int n = br.ReadInt32();
+		return Encoding.Unicode.GetString(br.ReadBytes(n));
+	}
+}

@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Text;
+using GNET;
+using Xunit;
+
+// The league part's jobs at the Player against the game server stand-in: founding a league, and
+// finding one and joining it, with the other roles on other accounts (GameServerTests.TestLink).
+public class LeagueTests : ClientTest
+{
+    GameServerTests.TestLink mFounder = new GameServerTests.TestLink();
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    public LeagueTests()
+    {
+        mServer.Settings.Level = 10;
+    }
+
+    // a role of another account in the world
+    static long EnterOther(GameServerTests.TestLink link, GameServer server, string account, string name)
+    {
+        link.SignIn(server, account, "pw");
+        long id = link.CreateRole(name, 1, 2).roleinfo.id;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        link.Send(select);
+        Assert.Equal(0, link.Receive<SelectRole_Re>().retcode);
+        return id;
+    }
+
+    // DlgLeagueCreate's command from a role on a TestLink
+    static void Found(GameServerTests.TestLink link, string name)
+    {
+        MemoryStream ms = new MemoryStream();
+        BinaryWriter bw = new BinaryWriter(ms);
+        byte[] bytes = Encoding.Unicode.GetBytes(name);
+        bw.Write(bytes.Length);
+        bw.Write(bytes);
+        bw.Write(0);
+        UEGSC2SLeagueOP cmd = new UEGSC2SLeagueOP();
+        cmd.leagueCmdID = 1;
+        cmd.content = ms.ToArray();
+        cmd.len = (uint)cmd.content.Length;
+        LineData data = new LineData();
+        data.command_data = cmd.Marshal();
+        link.Send(data);
+    }
+
+    void OpenLeague()
+    {
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonLeague");
+    }
+
+    [Fact]
+    public void FoundingTakesTheConfigsMoneyAndATakenNameIsRefused()
+    {
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        RunUntil(delegate { return ServerRole("founder").LeagueId != 0; });
+
+        EnterWorld("hero", "Hero");
+        OpenLeague();
+        WaitFor("[DlgLeagueJoinOrCreate]");
+        Do("click DlgLeagueJoinOrCreate/CreateBtn");
+        Assert.Contains("DlgLeagueCreate/CostLabel  label \"10000\"", WaitFor("[DlgLeagueCreate]"));
+        // a name another league has: not answered, nothing taken
+        Do("type DlgLeagueCreate/NameInput Dawn");
+        Do("click DlgLeagueCreate/CreateBtn");
+        Do("wait 1");
+        Assert.Null(UEGlobal.GetHostLeague());
+        Assert.Equal(50000, ServerRole("hero").Money);
+
+        OpenLeague();
+        Do("click DlgLeagueJoinOrCreate/CreateBtn");
+        WaitFor("[DlgLeagueCreate]");
+        Do("type DlgLeagueCreate/NameInput Dusk");
+        Do("click DlgLeagueCreate/CreateBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+        Assert.Equal("Dusk", UEGlobal.GetHostLeague().GetName());
+        Assert.Equal(40000, ServerRole("hero").Money);
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+    }
+
+    [Fact]
+    public void AnApplicationIsListedAndTheOfficersAuditJoinsTheLeague()
+    {
+        long founder = EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        EnterOther(mOther, mServer, "other", "Other");
+        Found(mOther, "Dusk");
+        RunUntil(delegate { return ServerRole("other").LeagueId != 0; });
+
+        EnterWorld("hero", "Hero");
+        long hero = ServerRole("hero").Id;
+        OpenLeague();
+        WaitFor("[DlgLeagueJoinOrCreate]");
+        Do("click DlgLeagueJoinOrCreate/JoinBtn");
+        string screen = WaitFor("_uiGridBase/1/LeagueName");
+        Assert.Contains("PageLabel  label \"1/1\"", screen);
+        Assert.Contains("_uiGridBase/0/LeagueName  label \"Dawn\"", screen);
+        Assert.Contains("_uiGridBase/1/LeagueName  label \"Dusk\"", screen);
+        Assert.Contains("_uiGridBase/1/ChairmanName  label \"Other\"", screen);
+        Do("click DlgLeagueJoin/LeaguesScrollView/_uiGridBase/0/JoinBtn");
+        // the list again: the server marks the league applied to
+        Do("click DlgLeagueJoin/CloseButton");
+        OpenLeague();
+        WaitFor("[DlgLeagueJoinOrCreate]");
+        Do("click DlgLeagueJoinOrCreate/JoinBtn");
+        screen = WaitFor("_uiGridBase/1/LeagueName");
+        Assert.DoesNotContain("_uiGridBase/0/JoinBtn", screen);
+        Assert.Contains("_uiGridBase/1/JoinBtn", screen);
+
+        // the other league's leader has no application of this role to audit
+        LeagueAuditApply audit = new LeagueAuditApply();
+        audit.apply_player_id = hero;
+        audit.bAgree = 1;
+        mOther.Send(audit);
+        mFounder.Send(audit);
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+        Assert.Equal("Dawn", UEGlobal.GetHostLeague().GetName());
+        Assert.Equal(2, UEGlobal.GetHostLeague().GetDetail().GetMembers().Count);
+        Assert.Equal(founder, UEGlobal.GetHostLeague().GetChairmanId());
+
+        // a role in a league applying again is refused
+        UEGlobal.GetLeagueMan().RequestJoinLeague(ServerRole("other").LeagueId);
+        WaitFor("Your application to the league was refused.");
+    }
+}
