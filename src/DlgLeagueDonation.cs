@@ -9,8 +9,8 @@ public class DlgLeagueDonation : DlgPanel
 {
     public const uint LEAGUE_OP_DONATE = 2;
 
-    public UILabel[] CostLabels = new UILabel[3];
-    public DlgButton[] DonateBtns = new DlgButton[3];
+    public UILabel[] CostLabels;
+    public DlgButton[] DonateBtns;
 
     public override void OnPostInit()
     {

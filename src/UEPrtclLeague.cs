@@ -32,6 +32,12 @@ public class UEPrtclLeague
             leagueMan.OnLeagueDataReceived(p.league_info);
             leagueMan.FireHostLeagueUpdateEvent();
         }
+        // the league page, when open, shows the new state
+        DlgLeague dlgLeague = UEGlobal.GetUIMan().GetDialog<DlgLeague>();
+        if (dlgLeague != null && dlgLeague.IsShow())
+        {
+            dlgLeague.SetData();
+        }
         return 0;
     }
 

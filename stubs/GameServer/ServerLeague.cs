@@ -13,11 +13,16 @@ public class ServerLeague
 	// client to server (src/UEGSCmd.cs)
 	public const ushort C2S_LEAGUE_OP = 63;					// [u32 leagueCmdID][u32 len][len bytes]
 	private const uint LEAGUE_OP_CREATE = 1;				// DlgLeagueCreate: name, announcement, each [i32 n][n bytes UTF-16]
+	private const uint LEAGUE_OP_DONATE = 2;				// DlgLeagueDonation: [u8 tier] of the VIP level's donation_1-3
+	public const ushort C2S_LEAGUE_RENAME = 970;			// [i32 n][n bytes UTF-16]
 
 	// server to client (src/UEGSS2CPacketHandler.cs)
 	public const ushort S2C_LEAGUE_INFO_NOTIFY = 242;		// [i64 pid][i64 league_id][u8 league_rank]
 
 	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
+	private const uint VIP_CONFIG_TID = 1478;				// UEDataUtil's
+	private const int REPUTATION_EXP = 1;					// the reputations a level-up asks (DlgLeague): its experience,
+	private const int REPUTATION_FUNDS = 2;					// and its funds, which donations raise
 	private const int LIST_PAGE = 5;						// leagues a list page holds
 	private const int REPUTATIONS = 4;						// the league's reputations (index 3 the contribution, KP)
 	private const uint STATUS_APPLIED = 8;					// LeagueBasicInfo.status: the asking role has applied (DlgLeagueJoinCell)
@@ -40,6 +45,11 @@ public class ServerLeague
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
+		if (id == C2S_LEAGUE_RENAME)
+		{
+			OnRename(server, link, data.unmarshal_String("UNICODE").Trim());
+			return true;
+		}
 		if (id != C2S_LEAGUE_OP)
 		{
 			return false;
@@ -56,6 +66,10 @@ public class ServerLeague
 			BinaryReader br = new BinaryReader(new MemoryStream(content));
 			string name = ReadString(br);
 			OnCreate(server, link, name, ReadString(br));
+		}
+		else if (op == LEAGUE_OP_DONATE && len == 1)
+		{
+			OnDonate(server, link, content[0]);
 		}
 		return true;
 	}
@@ -80,6 +94,12 @@ public class ServerLeague
 				return true;
 			case LeagueAuditApply.PROTOCOL_TYPE:
 				OnAuditApply(server, link, (LeagueAuditApply)protocol);
+				return true;
+			case LeagueModifyAnnounce.PROTOCOL_TYPE:
+				OnModifyAnnounce(server, link, ((LeagueModifyAnnounce)protocol).announce.getString("UNICODE"));
+				return true;
+			case LeagueLevelUp.PROTOCOL_TYPE:
+				OnLevelUp(server, link);
 				return true;
 		}
 		return false;
@@ -153,7 +173,7 @@ public class ServerLeague
 	}
 
 	/// <summary>
-	/// An officer (LEAGUE_CASTES.CASTE_PREDICATE or above) takes an applicant in as a member, or turns
+	/// A member with the recruit right takes an applicant in as a member, or turns
 	/// it away; the applicant is told (JoinLeagueResult). Refused with ERR_LEAGUE_NO_RIGHT below that
 	/// rank, ERR_LEAGUE_NO_APPLY when the role has not applied (or has joined another league since)
 	/// and ERR_LEAGUE_FULL when there is no room.
@@ -176,7 +196,7 @@ public class ServerLeague
 				}
 			}
 		}
-		if (league == null || link.Role.LeagueCaste < (byte)LEAGUE_CASTES.CASTE_PREDICATE)
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_RECRUIT))
 		{
 			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
 		}
@@ -205,6 +225,123 @@ public class ServerLeague
 			}
 		}
 		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A member with the announce right sets the league's announcement; each member in the world is
+	/// sent the league. Without the right it is not answered (the client has no reply for it).
+	/// </summary>
+	private static void OnModifyAnnounce(GameServer server, ServerLink link, string announce)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		if (HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_ANNOUNCE))
+		{
+			league.Announce = announce;
+			SendToMembers(server, league);
+		}
+	}
+
+	/// <summary>
+	/// A member with the rename right gives the league a name no other league has: LeagueRename_Re,
+	/// and each member in the world is sent the league; else LeagueRename_Re with ERR_LEAGUE_NO_RIGHT
+	/// or ERR_LEAGUE_NAME_USED.
+	/// </summary>
+	private static void OnRename(GameServer server, ServerLink link, string name)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueRename_Re re = new LeagueRename_Re();
+		re.roleid = link.Role.Id;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_CHANGE_NAME))
+		{
+			re.retcode = (int)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (name.Length == 0 || FindByName(server, name) != null)
+		{
+			re.retcode = (int)NET_ERROR.ERR_LEAGUE_NAME_USED;
+		}
+		else
+		{
+			league.Name = name;
+			SendToMembers(server, league);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A member gives the money of its VIP level's donation of that tier (VIP_CONFIG donation_1-3):
+	/// the league's funds and experience rise by it. Too little money is not answered.
+	/// </summary>
+	private static void OnDonate(GameServer server, ServerLink link, byte tier)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		VIP_CONFIG config = ServerItem.Record(VIP_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
+		if (league == null || config == null || tier > 2 || role.VipLevel >= config.level_conf.Length)
+		{
+			return;
+		}
+		VIP_CONFIG.VipData vip = config.level_conf[role.VipLevel];
+		int cost = tier == 0 ? vip.donation_1 : (tier == 1 ? vip.donation_2 : vip.donation_3);
+		if (cost <= 0 || role.Money < cost)
+		{
+			return;
+		}
+		role.Money -= cost;
+		ServerItem.SendChanged(server, link);
+		league.Reputations[REPUTATION_FUNDS] += cost;
+		league.Reputations[REPUTATION_EXP] += cost;
+		SendToMembers(server, league);
+	}
+
+	/// <summary>
+	/// A member with the level-up right raises the league a level when its experience and funds
+	/// reach what LEAGUE_CONFIG's level asks (both are spent); each member is sent the league. A
+	/// refused one is not answered.
+	/// </summary>
+	private static void OnLevelUp(GameServer server, ServerLink link)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_LVLUP) || config == null || league.Level >= config.league_level_ups.Length
+			|| config.league_level_ups[league.Level].member_num == 0)
+		{
+			return;
+		}
+		LEAGUE_CONFIG.league_level_up up = config.league_level_ups[league.Level - 1];
+		int exp = up.require_repus[0].value;
+		int funds = up.require_repus[1].value;
+		if (league.Reputations[REPUTATION_EXP] < exp || league.Reputations[REPUTATION_FUNDS] < funds)
+		{
+			return;
+		}
+		league.Reputations[REPUTATION_EXP] -= exp;
+		league.Reputations[REPUTATION_FUNDS] -= funds;
+		league.Level++;
+		SendToMembers(server, league);
+	}
+
+	// the role's rank has the right in the league: the rank the client's UELeagueDef.LEAGUE_RIGTH_DICT
+	// gives it by default, up to the most
+	private static bool HasRight(League league, ServerRole role, LEAGUE_RIGHTS right)
+	{
+		if (league == null || role.LeagueId != league.Id)
+		{
+			return false;
+		}
+		return role.LeagueCaste >= UELeagueDef.LEAGUE_RIGTH_DICT[(int)right, 2] && role.LeagueCaste <= UELeagueDef.LEAGUE_RIGTH_DICT[(int)right, 1];
+	}
+
+	// each member in the world is sent the league
+	private static void SendToMembers(GameServer server, League league)
+	{
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink link = server.FindInWorld(member.InstanceId, member.Id);
+			if (link != null)
+			{
+				SendLeague(server, link);
+			}
+		}
 	}
 
 	// the role joins the league at that rank: it leaves its applications, and it and the others in

@@ -128,4 +128,61 @@ public class LeagueTests : ClientTest
         UEGlobal.GetLeagueMan().RequestJoinLeague(ServerRole("other").LeagueId);
         WaitFor("Your application to the league was refused.");
     }
+
+    // the host founds a league at DlgLeagueCreate
+    void FoundAtPlayer(string name)
+    {
+        OpenLeague();
+        Do("click DlgLeagueJoinOrCreate/CreateBtn");
+        WaitFor("[DlgLeagueCreate]");
+        Do("type DlgLeagueCreate/NameInput " + name);
+        Do("click DlgLeagueCreate/CreateBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+    }
+
+    [Fact]
+    public void TheLeaderPostsANoticeDonatesRaisesTheLevelAndRenamesTheLeague()
+    {
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+
+        OpenLeague();
+        string screen = WaitFor("DlgLeague/NameLabel  label \"Dusk\"");
+        Assert.Contains("DlgLeague/LvLabel  label \"1\"", screen);
+        Do("type DlgLeague/AnnounceInput Meet at dusk");
+        Do("click DlgLeague/SureBtn");
+        WaitFor("DlgLeague/AnnoucementLabel  label \"Meet at dusk\"");
+
+        // the level asks 200 experience and 300 funds (LEAGUE_CONFIG); a donation of 300 gives both
+        Do("click DlgLeague/LevelBtn");
+        WaitFor("The league needs 200 more experience and 300 more funds.");
+        Do("click DlgLeague/DonationBtn");
+        Assert.Contains("DlgLeagueDonation/Donation3/CostLabel  label \"300\"", WaitFor("[DlgLeagueDonation]"));
+        Do("click DlgLeagueDonation/Donation3/DonateBtn");
+        RunUntil(delegate { return ServerRole("hero").Money == 40000 - 300; });
+        OpenLeague();
+        WaitFor("DlgLeague/MoneyProgressLabel  label \"300\"");
+        Do("click DlgLeague/LevelBtn");
+        WaitFor("[DlgMsgBox]");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgLeague/LvLabel  label \"2\"");
+        Assert.Contains("DlgLeague/MoneyProgressLabel  label \"0\"", Screen());
+
+        // another league's name is refused
+        Do("click DlgLeague/ChangeNameBtn");
+        WaitFor("[DlgLeagueChangeName]");
+        Do("type DlgLeagueChangeName/NameInput Dawn");
+        Do("click DlgLeagueChangeName/SureBtn");
+        WaitFor("Another league has this name");
+        Assert.Equal("Dusk", UEGlobal.GetHostLeague().GetName());
+        Do("click DlgLeagueMain/CloseButton");
+        OpenLeague();
+        Do("click DlgLeague/ChangeNameBtn");
+        WaitFor("[DlgLeagueChangeName]");
+        Do("type DlgLeagueChangeName/NameInput Riders");
+        Do("click DlgLeagueChangeName/SureBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague().GetName() == "Riders"; });
+    }
 }
