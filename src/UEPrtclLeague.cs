@@ -32,11 +32,21 @@ public class UEPrtclLeague
             leagueMan.OnLeagueDataReceived(p.league_info);
             leagueMan.FireHostLeagueUpdateEvent();
         }
-        // the league page, when open, shows the new state
+        // the league's pages that are open show the new state
         DlgLeague dlgLeague = UEGlobal.GetUIMan().GetDialog<DlgLeague>();
         if (dlgLeague != null && dlgLeague.IsShow())
         {
             dlgLeague.SetData();
+        }
+        DlgLeagueMember dlgMember = UEGlobal.GetUIMan().GetDialog<DlgLeagueMember>();
+        if (dlgMember != null && dlgMember.IsShow())
+        {
+            dlgMember.SetData();
+        }
+        DlgLeagueApplyList dlgApply = UEGlobal.GetUIMan().GetDialog<DlgLeagueApplyList>();
+        if (dlgApply != null && dlgApply.IsShow())
+        {
+            dlgApply.SetData();
         }
         return 0;
     }

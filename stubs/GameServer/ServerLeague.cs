@@ -26,6 +26,7 @@ public class ServerLeague
 	private const int LIST_PAGE = 5;						// leagues a list page holds
 	private const int REPUTATIONS = 4;						// the league's reputations (index 3 the contribution, KP)
 	private const uint STATUS_APPLIED = 8;					// LeagueBasicInfo.status: the asking role has applied (DlgLeagueJoinCell)
+	private const uint STATUS_DISMISSING = 32;				// LeagueInfo.status: the leader has dismissed it (DlgLeagueMember)
 
 	public class League
 	{
@@ -34,7 +35,9 @@ public class ServerLeague
 		public string Announce;
 		public ushort Level = 1;
 		public int[] Reputations = new int[REPUTATIONS];				// UELeagueDetail.GetReputation's, by index
-		public List<ServerRole> Members = new List<ServerRole>();		// the founder first
+		public uint Status;
+		public int DismissTime;
+		public List<ServerRole> Members = new List<ServerRole>();
 		public List<ServerRole> Applicants = new List<ServerRole>();
 		public Dictionary<long, int> ApplyTimes = new Dictionary<long, int>();
 	}
@@ -100,6 +103,25 @@ public class ServerLeague
 				return true;
 			case LeagueLevelUp.PROTOCOL_TYPE:
 				OnLevelUp(server, link);
+				return true;
+			case LeagueCommission.PROTOCOL_TYPE:
+				OnCommission(server, link, (LeagueCommission)protocol);
+				return true;
+			case LeagueExpel.PROTOCOL_TYPE:
+				OnExpel(server, link, ((LeagueExpel)protocol).target_player_id);
+				return true;
+			case LeagueDemise.PROTOCOL_TYPE:
+				OnDemise(server, link, ((LeagueDemise)protocol).target_player_id);
+				return true;
+			case LeagueResign.PROTOCOL_TYPE:
+				OnResign(server, link);
+				return true;
+			case LeagueWithdraw.PROTOCOL_TYPE:
+				OnWithdraw(server, link);
+				return true;
+			case LeagueDismiss.PROTOCOL_TYPE:
+			case LeagueRecover.PROTOCOL_TYPE:
+				OnDismiss(server, link, protocol.getProtocolType() == LeagueDismiss.PROTOCOL_TYPE);
 				return true;
 		}
 		return false;
@@ -320,6 +342,211 @@ public class ServerLeague
 		SendToMembers(server, league);
 	}
 
+	/// <summary>
+	/// A member with the appoint right (to raise) or the demotion right (to lower) gives another member
+	/// a rank below its own, while LEAGUE_CONFIG's level has room at that rank (caste_2_num ...
+	/// caste_4_num): LeagueCommission_Re, the member's LEAGUE_INFO_NOTIFY and the league to the members;
+	/// else ERR_LEAGUE_NO_RIGHT or ERR_LEAGUE_CASTE_FULL.
+	/// </summary>
+	private static void OnCommission(GameServer server, ServerLink link, LeagueCommission commission)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		ServerRole target = Member(league, commission.target_player_id);
+		LeagueCommission_Re re = new LeagueCommission_Re();
+		re.roleid = link.Role.Id;
+		re.target_player_id = commission.target_player_id;
+		re.caste = commission.caste;
+		LEAGUE_RIGHTS right = target != null && commission.caste > target.LeagueCaste ? LEAGUE_RIGHTS.LEAGUE_PR_APPOINT : LEAGUE_RIGHTS.LEAGUE_PR_DEMOTION;
+		if (target == null || !HasRight(league, link.Role, right) || target.LeagueCaste >= link.Role.LeagueCaste
+			|| commission.caste >= link.Role.LeagueCaste || commission.caste == target.LeagueCaste)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (CountCaste(league, commission.caste) >= MaxCaste(league, commission.caste))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_CASTE_FULL;
+		}
+		else
+		{
+			SetCaste(server, league, target, commission.caste);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A member with the expel right puts out a member of a lower rank: LeagueExpel_Re, the member's
+	/// LEAGUE_INFO_NOTIFY of no league and the league to the others; else ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnExpel(GameServer server, ServerLink link, long targetId)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		ServerRole target = Member(league, targetId);
+		LeagueExpel_Re re = new LeagueExpel_Re();
+		re.roleid = link.Role.Id;
+		re.target_player_id = targetId;
+		if (target == null || !HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_EXPEL) || target.LeagueCaste >= link.Role.LeagueCaste)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			Leave(server, league, target);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// The leader hands the league to another member, and becomes a member itself: LeagueDemise_Re,
+	/// both ranks' LEAGUE_INFO_NOTIFY and the league to the members; else ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnDemise(GameServer server, ServerLink link, long targetId)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		ServerRole target = Member(league, targetId);
+		LeagueDemise_Re re = new LeagueDemise_Re();
+		re.roleid = link.Role.Id;
+		re.target_player_id = targetId;
+		if (target == null || target == link.Role || link.Role.LeagueCaste != (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			link.Role.LeagueCaste = (byte)LEAGUE_CASTES.CASTE_MEMBER;
+			server.SendGameData(link, InfoNotify(link.Role));
+			SetCaste(server, league, target, (byte)LEAGUE_CASTES.CASTE_CHAIRMAN);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// An officer below the leader gives up its post and is a member again: LeagueResign_Re, its
+	/// LEAGUE_INFO_NOTIFY and the league to the members; else ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnResign(GameServer server, ServerLink link)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueResign_Re re = new LeagueResign_Re();
+		re.roleid = link.Role.Id;
+		if (league == null || link.Role.LeagueCaste <= (byte)LEAGUE_CASTES.CASTE_MEMBER || link.Role.LeagueCaste == (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			SetCaste(server, league, link.Role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// a member below the leader leaves: it is told it has no league, the others are sent the
+	// league; the leader's own is not answered (it dismisses the league instead)
+	private static void OnWithdraw(GameServer server, ServerLink link)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		if (league != null && link.Role.LeagueCaste != (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+		{
+			Leave(server, league, link.Role);
+		}
+	}
+
+	// the leader dismisses the league (it stays, marked, until restored), or restores it; the
+	// members are sent the league; anyone else's is not answered
+	private static void OnDismiss(GameServer server, ServerLink link, bool dismiss)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		if (league != null && link.Role.LeagueCaste == (byte)LEAGUE_CASTES.CASTE_CHAIRMAN && ((league.Status & STATUS_DISMISSING) == 0) == dismiss)
+		{
+			league.Status ^= STATUS_DISMISSING;
+			league.DismissTime = dismiss ? GameServer.Now() : 0;
+			SendToMembers(server, league);
+		}
+	}
+
+	// the member takes the rank: it and the others in its world are told, the members are sent the league
+	private static void SetCaste(GameServer server, League league, ServerRole member, byte caste)
+	{
+		member.LeagueCaste = caste;
+		ServerLink link = server.FindInWorld(member.InstanceId, member.Id);
+		if (link != null)
+		{
+			server.SendGameData(link, InfoNotify(member));
+		}
+		SendToMembers(server, league);
+	}
+
+	// the member leaves the league: it is told it has none, the others are sent the league
+	private static void Leave(GameServer server, League league, ServerRole member)
+	{
+		league.Members.Remove(member);
+		member.LeagueId = 0;
+		member.LeagueCaste = 0;
+		ServerLink link = server.FindInWorld(member.InstanceId, member.Id);
+		if (link != null)
+		{
+			server.SendGameData(link, InfoNotify(member));
+		}
+		SendToMembers(server, league);
+	}
+
+	private static ServerRole Member(League league, long id)
+	{
+		if (league != null)
+		{
+			foreach (ServerRole member in league.Members)
+			{
+				if (member.Id == id)
+				{
+					return member;
+				}
+			}
+		}
+		return null;
+	}
+
+	private static ServerRole Chairman(League league)
+	{
+		foreach (ServerRole member in league.Members)
+		{
+			if (member.LeagueCaste == (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+			{
+				return member;
+			}
+		}
+		return league.Members[0];
+	}
+
+	private static int CountCaste(League league, byte caste)
+	{
+		int count = 0;
+		foreach (ServerRole member in league.Members)
+		{
+			if (member.LeagueCaste == caste)
+			{
+				count++;
+			}
+		}
+		return count;
+	}
+
+	// how many of that rank the league's level holds (LEAGUE_CONFIG caste_2_num - caste_4_num; any
+	// number of members and reserves)
+	private static int MaxCaste(League league, byte caste)
+	{
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		LEAGUE_CONFIG.league_level_up up = config.league_level_ups[league.Level - 1];
+		switch ((LEAGUE_CASTES)caste)
+		{
+			case LEAGUE_CASTES.CASTE_ELITE:
+				return (int)up.caste_2_num;
+			case LEAGUE_CASTES.CASTE_LAWMAN:
+				return (int)up.caste_3_num;
+			case LEAGUE_CASTES.CASTE_VICECHAIRMAN:
+				return (int)up.caste_4_num;
+		}
+		return int.MaxValue;
+	}
+
 	// the role's rank has the right in the league: the rank the client's UELeagueDef.LEAGUE_RIGTH_DICT
 	// gives it by default, up to the most
 	private static bool HasRight(League league, ServerRole role, LEAGUE_RIGHTS right)
@@ -382,9 +609,11 @@ public class ServerLeague
 		LeagueInfo info = re.league_info;
 		info.league_id = league.Id;
 		info.league_name = Octets.wrap(league.Name, "UNICODE");
-		info.chairman_id = league.Members[0].Id;
+		info.chairman_id = Chairman(league).Id;
 		info.announce = Octets.wrap(league.Announce, "UNICODE");
 		info.level = league.Level;
+		info.status = league.Status;
+		info.dismiss_time = league.DismissTime;
 		info.full_members_num = MaxMembers(league);
 		OctetsStream reputations = new OctetsStream();
 		reputations.marshal(0);
@@ -434,7 +663,7 @@ public class ServerLeague
 			LeagueBasicInfo info = new LeagueBasicInfo();
 			info.league_id = league.Id;
 			info.league_name = Octets.wrap(league.Name, "UNICODE");
-			info.chairman_name = Octets.wrap(league.Members[0].Name, "UNICODE");
+			info.chairman_name = Octets.wrap(Chairman(league).Name, "UNICODE");
 			info.level = league.Level;
 			info.member_num = (ushort)league.Members.Count;
 			info.status = league.Applicants.Contains(role) ? STATUS_APPLIED : 0;

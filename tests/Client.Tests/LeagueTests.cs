@@ -185,4 +185,60 @@ public class LeagueTests : ClientTest
         Do("click DlgLeagueChangeName/SureBtn");
         RunUntil(delegate { return UEGlobal.GetHostLeague().GetName() == "Riders"; });
     }
+
+    static void Apply(GameServerTests.TestLink link, long leagueId)
+    {
+        LeagueApplyJoin apply = new LeagueApplyJoin();
+        apply.league_id = leagueId;
+        link.Send(apply);
+    }
+
+    [Fact]
+    public void TheLeaderAcceptsApplicantsPromotesWithinTheRanksRoomAndHandsOverBeforeLeaving()
+    {
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        long dusk = ServerRole("hero").LeagueId;
+        EnterOther(mFounder, mServer, "second", "Second");
+        long other = EnterOther(mOther, mServer, "other", "Other");
+        Apply(mFounder, dusk);
+        Apply(mOther, dusk);
+
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("[DlgLeagueMemberMain]");
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/1");
+        Assert.Contains("LeaguesScrollView/_uiGridBase/0/PlayerName  label \"Other\"", WaitFor("LeaguesScrollView/_uiGridBase/1/PlayerName"));
+        Do("click DlgLeagueApplyList/LeaguesScrollView/_uiGridBase/0/YesBtn");
+        WaitFor("DlgLeagueApplyList/LeaguesScrollView/_uiGridBase/0/PlayerName  label \"Second\"");
+        Do("click DlgLeagueApplyList/LeaguesScrollView/_uiGridBase/0/YesBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague().GetDetail().GetMembers().Count == 3; });
+
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/0");
+        string screen = WaitFor("MemberScrollView/_uiGridBase/2/PlayerName");
+        Assert.Contains("_uiGridBase/0/CasteLabel  label \"Leader\"", screen);
+        Assert.Contains("_uiGridBase/1/PlayerName  label \"Other\"", screen);
+
+        // a level 1 league has room for one elite (LEAGUE_CONFIG caste_2_num)
+        Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/1/ImproveBtn");
+        WaitFor("_uiGridBase/1/CasteLabel  label \"Elite\"");
+        Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/2/ImproveBtn");
+        WaitFor("No more members may hold this rank at the league's level");
+        Assert.Equal(1, (int)ServerRole("second").LeagueCaste);
+
+        // the leadership handed over, the host is a member and may leave
+        Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/1/TransBtn");
+        WaitFor("Hand the league over to Other?");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("DlgLeagueMember/QuitBtn");
+        Assert.Equal(other, UEGlobal.GetHostLeague().GetChairmanId());
+        Do("click DlgLeagueMember/QuitBtn");
+        WaitFor("Leave the league?");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() == null; });
+        Assert.Equal(0, ServerRole("hero").LeagueId);
+        Assert.Equal(5, (int)ServerRole("other").LeagueCaste);
+        Assert.Equal(dusk, ServerRole("second").LeagueId);
+    }
 }
