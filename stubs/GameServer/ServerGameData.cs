@@ -72,13 +72,13 @@ public class ServerGameData
 	}
 
 	/// <summary>
-	/// The gift of a level up to the role's VIP level is taken once; a refused one is answered with
-	/// the state unchanged, which the client shows as it is.
+	/// The gift of a level up to the role's VIP level is bought once, at its price; a refused one is
+	/// answered with the state unchanged, which the client shows as it is.
 	/// </summary>
 	private static void OnBuyVipGift(GameServer server, ServerLink link, byte level)
 	{
 		ServerRole role = link.Role;
-		if (level >= 1 && level <= role.VipLevel && level < 32 && (role.VipGiftReceived & (1 << level)) == 0)
+		if (level >= 1 && level <= role.VipLevel && level < 32 && (role.VipGiftReceived & (1 << level)) == 0 && ServerEcon.PayVipGift(server, link, level))
 		{
 			role.VipGiftReceived |= 1 << level;
 		}
@@ -160,26 +160,7 @@ public class ServerGameData
 		pos.marshal(role.InstanceId);
 		server.SendGameData(link, pos);
 
-		// UEGSS2CSelfInfo
-		OctetsStreamLE self = new OctetsStreamLE();
-		self.marshal(S2C_SELF_INFO);
-		self.marshal(role.Id);
-		self.marshal((uint)0);			// faction
-		MarshalInfoState(self);
-		self.marshal(0f);				// exp_enhance_ratio
-		self.marshal(role.Level);
-		self.marshal(role.Exp);
-		self.marshal(0);				// pkLevel
-		self.marshal((int)role.Prof);
-		self.marshal(0);				// branch
-		self.marshal((uint)0);			// flowers
-		self.marshal((byte)0);			// help_sacrifice_time
-		self.marshal(0L);				// spouseId
-		self.marshal(0);				// marry_status
-		self.marshal(0);				// server_state
-		self.marshal((uint)0);			// skinId
-		MarshalPos(self, role);
-		server.SendGameData(link, self);
+		server.SendGameData(link, SelfInfo(role));
 
 		server.SendGameData(link, OwnExtProp());
 
@@ -193,6 +174,30 @@ public class ServerGameData
 		EnterParts(server, link);
 	}
 
+	// UEGSS2CSelfInfo: the host's own info, sent on entering and when its branch changes
+	public static OctetsStreamLE SelfInfo(ServerRole role)
+	{
+		OctetsStreamLE self = new OctetsStreamLE();
+		self.marshal(S2C_SELF_INFO);
+		self.marshal(role.Id);
+		self.marshal((uint)0);			// faction
+		MarshalInfoState(self);
+		self.marshal(0f);				// exp_enhance_ratio
+		self.marshal(role.Level);
+		self.marshal(role.Exp);
+		self.marshal(0);				// pkLevel
+		self.marshal((int)role.Prof);
+		self.marshal(role.Branch);
+		self.marshal((uint)0);			// flowers
+		self.marshal((byte)0);			// help_sacrifice_time
+		self.marshal(0L);				// spouseId
+		self.marshal(0);				// marry_status
+		self.marshal(0);				// server_state
+		self.marshal((uint)0);			// skinId
+		MarshalPos(self, role);
+		return self;
+	}
+
 	// what each feature part's Server<Part> file sends of the role's state on entering
 	private static void EnterParts(GameServer server, ServerLink link)
 	{
@@ -203,6 +208,7 @@ public class ServerGameData
 		ServerWing.EnterWorld(server, link);
 		ServerHorcrux.EnterWorld(server, link);
 		ServerServant.EnterWorld(server, link);
+		ServerEcon.EnterWorld(server, link);
 		ServerLeague.EnterWorld(server, link);
 	}
 

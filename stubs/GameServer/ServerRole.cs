@@ -46,6 +46,10 @@ public class ServerRole
 	public int ActiveMount;
 	public int RidingMount;
 	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
+	public uint MountEquipPower;	// what empowered mount equipment gave, spent on upgrading it
+	public long BindRideLeader;		// whose mount the role shares (0: none), and its seat there
+	public byte BindRideSeat;
+	public List<long> BindRideAsks = new List<long>();	// the roles whose invite or application to share a ride waits for this role's answer
 	// WING
 	public List<ServerWing.Wing> Wings = new List<ServerWing.Wing>();
 	public int WingId;			// the worn wing, 0 none
@@ -56,12 +60,22 @@ public class ServerRole
 	// SERVANT: the owned servants (null until the role first enters: settings.xml's Servant), the open summon slots
 	public System.Collections.Generic.List<ServerServant.Servant> Servants;
 	public int SummonLocationNum;
+	public System.Collections.Generic.List<uint> ServantShapes = new System.Collections.Generic.List<uint>();	// unlocked shapes
+	public uint ServantActiveShape;		// the shape whose luck skill is active
+	public int[] LuckyDrawOne = new int[8];	// single and ten draws made of each lottery fund type
+	public int[] LuckyDrawTen = new int[8];
 	// ECON
 	public int MidasTimes;				// golden touches on MidasDay
 	public System.DateTime MidasDay;
 	public System.Collections.Generic.List<AuctionDetail> AuctionListings = new System.Collections.Generic.List<AuctionDetail>();
 	public System.Collections.Generic.List<Mail> AuctionMails = new System.Collections.Generic.List<Mail>();	// sold (money) and returned (item)
 	public int AuctionBarUnlocked;		// sale slots unlocked beyond the first UEAuctionMan.DEFAULT_BAR_COUNT
+	public System.Collections.Generic.Dictionary<uint, int> ExchangeCounts = new System.Collections.Generic.Dictionary<uint, int>();	// limited exchange entry -> times on ExchangeDay
+	public System.Collections.Generic.Dictionary<uint, int> ExchangeLimits = new System.Collections.Generic.Dictionary<uint, int>();	// its times a day
+	public System.DateTime ExchangeDay;
+	public System.Collections.Generic.List<UEHostCoolTime.LongCoolDown> ExchangeCoolDowns = new System.Collections.Generic.List<UEHostCoolTime.LongCoolDown>();	// limited exchange entries: times in their period
+	public System.Collections.Generic.Dictionary<uint, System.Collections.Generic.List<uint>> RandomStores = new System.Collections.Generic.Dictionary<uint, System.Collections.Generic.List<uint>>();	// random store -> its rolled entries
+	public long RandomStoreSlot = -1;	// the refresh slot they were rolled in
 	// HUD: the PK mode (UENetDef.PVP_ATTACK_MODEL), PK value and level, vitality and fatigue
 	public sbyte PkMask = UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
 	public int PkValue;
@@ -71,6 +85,16 @@ public class ServerRole
 	public int FatigueClearTimes;	// clears made today
 	public long BindBuddy;			// the role this one carries or is carried by
 	public long BindInviter;		// the role whose carry invite awaits this one's reply
+	public bool Dead;
+	public int DeadTime;			// when it died, server seconds
+	public int DeadCount;			// deaths counted for the revive's wait and price (up to 10)
+	public int PerfusionType;				// the skill type (a skill button) that blood perfusion pours into
+	public int PerfusionValue;				// the fused value waiting to be poured
+	public int PerfusionRefreshTime;		// when the perfused type was last switched, server seconds
+	public int[] PerfusionAddon = new int[5];	// by skill type: the addon poured into it
+	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
+	public int QTEStep = -1;				// in a QTE: 0 its enter skill is due, n the trigger skill of stage n; -1 none
+	public long QTEBoss;
 	// LEAGUE: the role's league (0 none) and its rank there (LEAGUE_CASTES)
 	public long LeagueId;
 	public byte LeagueCaste;
