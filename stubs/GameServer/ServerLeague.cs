@@ -37,6 +37,12 @@ public class ServerLeague
 		public int[] Reputations = new int[REPUTATIONS];				// UELeagueDetail.GetReputation's, by index
 		public uint Status;
 		public int DismissTime;
+		public byte AutoJoin;								// applicants of AutoJoinLevel and above join at once
+		public ushort AutoJoinLevel;
+		public Dictionary<byte, int> Rights = new Dictionary<byte, int>();		// rank -> rights mask, where set (else the defaults)
+		public Dictionary<byte, string> CasteNames = new Dictionary<byte, string>();
+		public List<long> Invited = new List<long>();		// roles invited and not yet answered
+		public int ImpeachTime;							// when a member asked to impeach the absent leader (0 none)
 		public List<ServerRole> Members = new List<ServerRole>();
 		public List<ServerRole> Applicants = new List<ServerRole>();
 		public Dictionary<long, int> ApplyTimes = new Dictionary<long, int>();
@@ -119,6 +125,27 @@ public class ServerLeague
 			case LeagueWithdraw.PROTOCOL_TYPE:
 				OnWithdraw(server, link);
 				return true;
+			case LeagueRefuseAllApply.PROTOCOL_TYPE:
+				OnRefuseAllApply(server, link);
+				return true;
+			case LeagueAutoJoinSet.PROTOCOL_TYPE:
+				OnAutoJoinSet(server, link, (LeagueAutoJoinSet)protocol);
+				return true;
+			case LeagueInvite.PROTOCOL_TYPE:
+				OnInvite(server, link, ((LeagueInvite)protocol).target_player_id);
+				return true;
+			case AgreeJoinLeague.PROTOCOL_TYPE:
+				OnAgreeJoin(server, link, (AgreeJoinLeague)protocol);
+				return true;
+			case LeagueModifyRights.PROTOCOL_TYPE:
+				OnModifyRights(server, link, ((LeagueModifyRights)protocol).rights);
+				return true;
+			case LeagueModifyCasteName.PROTOCOL_TYPE:
+				OnModifyCasteName(server, link, (LeagueModifyCasteName)protocol);
+				return true;
+			case LeagueImpeachApply.PROTOCOL_TYPE:
+				OnImpeachApply(server, link, ((LeagueImpeachApply)protocol).option == 1);
+				return true;
 			case LeagueDismiss.PROTOCOL_TYPE:
 			case LeagueRecover.PROTOCOL_TYPE:
 				OnDismiss(server, link, protocol.getProtocolType() == LeagueDismiss.PROTOCOL_TYPE);
@@ -164,7 +191,8 @@ public class ServerLeague
 	}
 
 	/// <summary>
-	/// An application to a league (0: to each league with room), kept until its league audits it;
+	/// An application to a league (0: to each league with room), kept until its league audits it
+	/// (its members are sent the league), or taken at once where the league lets its level join;
 	/// a role in a league, or a league that is full or not there, is answered JoinLeagueResult
 	/// refused.
 	/// </summary>
@@ -186,12 +214,19 @@ public class ServerLeague
 		}
 		foreach (League league in leagues)
 		{
+			if (league.AutoJoin != 0 && role.Level >= league.AutoJoinLevel)
+			{
+				Join(server, league, role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+				server.Send(link.Session, JoinResult(role, true));
+				return;
+			}
 			if (!league.Applicants.Contains(role))
 			{
 				league.Applicants.Add(role);
 				league.ApplyTimes[role.Id] = GameServer.Now();
 			}
 		}
+		SendToMembers(server, leagues[0]);
 	}
 
 	/// <summary>
@@ -340,6 +375,202 @@ public class ServerLeague
 		league.Reputations[REPUTATION_FUNDS] -= funds;
 		league.Level++;
 		SendToMembers(server, league);
+	}
+
+	/// <summary>
+	/// A member with the recruit right turns every applicant away (each is told): LeagueRefuseAllApply_Re
+	/// and the league to the members; else ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnRefuseAllApply(GameServer server, ServerLink link)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueRefuseAllApply_Re re = new LeagueRefuseAllApply_Re();
+		re.roleid = link.Role.Id;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_RECRUIT))
+		{
+			re.retcode = (int)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			foreach (ServerRole applicant in league.Applicants)
+			{
+				ServerLink other = server.FindInWorld(applicant.InstanceId, applicant.Id);
+				if (other != null)
+				{
+					server.Send(other.Session, JoinResult(applicant, false));
+				}
+			}
+			league.Applicants.Clear();
+			SendToMembers(server, league);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// a member with the recruit right lets applicants of that level join at once (or no longer);
+	// the members are sent the league; anyone else's is not answered
+	private static void OnAutoJoinSet(GameServer server, ServerLink link, LeagueAutoJoinSet set)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		if (HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_RECRUIT))
+		{
+			league.AutoJoin = set.auto_join;
+			league.AutoJoinLevel = set.level;
+			SendToMembers(server, league);
+		}
+	}
+
+	/// <summary>
+	/// A member with the invite right invites a role in no league while the league has room:
+	/// LeagueInvite_Re, and the invite is kept for the role's AgreeJoinLeague; else
+	/// ERR_LEAGUE_NO_RIGHT, ERR_LEAGUE_IN_LEAGUE or ERR_LEAGUE_FULL.
+	/// </summary>
+	private static void OnInvite(GameServer server, ServerLink link, long targetId)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, targetId);
+		LeagueInvite_Re re = new LeagueInvite_Re();
+		re.roleid = link.Role.Id;
+		re.target_player_id = targetId;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_INVITE) || target == null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (Find(server, target.Role.LeagueId) != null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_IN_LEAGUE;
+		}
+		else if (league.Members.Count >= MaxMembers(league))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
+		}
+		else if (!league.Invited.Contains(targetId))
+		{
+			league.Invited.Add(targetId);
+		}
+
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// The invited role answers: agreed, it joins as a member while it is in no league and the league
+	/// has room; AgreeJoinLeague_Re, else ERR_LEAGUE_NOT_FOUND (no such invite), ERR_LEAGUE_IN_LEAGUE
+	/// or ERR_LEAGUE_FULL.
+	/// </summary>
+	private static void OnAgreeJoin(GameServer server, ServerLink link, AgreeJoinLeague agree)
+	{
+		League league = Find(server, agree.league_id);
+		AgreeJoinLeague_Re re = new AgreeJoinLeague_Re();
+		re.roleid = link.Role.Id;
+		re.agree = agree.agree;
+		if (league == null || !league.Invited.Remove(link.Role.Id))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NOT_FOUND;
+		}
+		else if (agree.agree != 0 && Find(server, link.Role.LeagueId) != null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_IN_LEAGUE;
+		}
+		else if (agree.agree != 0 && league.Members.Count >= MaxMembers(league))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
+		}
+		server.Send(link.Session, re);
+		if (re.retcode == 0 && agree.agree != 0)
+		{
+			Join(server, league, link.Role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+		}
+	}
+
+	/// <summary>
+	/// A member with the privilege right sets the rights of the ranks below its own, each right only
+	/// for the ranks its limits allow (UELeagueDef.LEAGUE_RIGTH_DICT): LeagueModifyRights_Re and
+	/// the league to the members; else ERR_LEAGUE_NO_RIGHT and the rights as they were.
+	/// </summary>
+	private static void OnModifyRights(GameServer server, ServerLink link, RpcDataVector<LeagueRightsInfo> rights)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueModifyRights_Re re = new LeagueModifyRights_Re();
+		re.roleid = link.Role.Id;
+		bool allowed = HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_PRIVILEGE);
+		foreach (LeagueRightsInfo info in rights)
+		{
+			for (int r = 0; allowed && r < UELeagueDef.LEAGUE_RIGHT_MASK.Length; r++)
+			{
+				bool has = (info.rights & UELeagueDef.LEAGUE_RIGHT_MASK[r]) != 0;
+				if (has != HasRight(league, info.caste, (LEAGUE_RIGHTS)r)
+					&& (info.caste >= link.Role.LeagueCaste || (has && (info.caste < UELeagueDef.LEAGUE_RIGTH_DICT[r, 3] || info.caste > UELeagueDef.LEAGUE_RIGTH_DICT[r, 1]))))
+				{
+					allowed = false;
+				}
+			}
+		}
+		if (!allowed)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			foreach (LeagueRightsInfo info in rights)
+			{
+				league.Rights[info.caste] = info.rights;
+			}
+			SendToMembers(server, league);
+		}
+		re.rights = RightsOf(league);
+		server.Send(link.Session, re);
+	}
+
+	// a member with the rank-name right names a rank below its own: LeagueModifyCasteName_Re and the
+	// league to the members; else ERR_LEAGUE_NO_RIGHT
+	private static void OnModifyCasteName(GameServer server, ServerLink link, LeagueModifyCasteName modify)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueModifyCasteName_Re re = new LeagueModifyCasteName_Re();
+		re.roleid = link.Role.Id;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_EDIT_CASTE) || modify.caste >= link.Role.LeagueCaste)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			league.CasteNames[modify.caste] = modify.caste_name.getString("UNICODE");
+			SendToMembers(server, league);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// Whether a member may impeach the leader (the leader is out of the world, and has been for
+	/// LEAGUE_CONFIG's chairman_offline_days as far as the stand-in knows: it keeps no logout time)
+	/// and whether one has; option 1 with the accuse right starts the impeachment. Answered
+	/// LeagueImpeachApply_Re; a role in no league ERR_LEAGUE_NOT_FOUND, an impeachment it may not
+	/// start ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnImpeachApply(GameServer server, ServerLink link, bool apply)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueImpeachApply_Re re = new LeagueImpeachApply_Re();
+		re.roleid = link.Role.Id;
+		if (league == null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NOT_FOUND;
+			server.Send(link.Session, re);
+			return;
+		}
+		ServerRole chairman = Chairman(league);
+		bool can = chairman != link.Role && server.FindInWorld(chairman.InstanceId, chairman.Id) == null;
+		if (apply && (!can || league.ImpeachTime != 0 || !HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_ACCUSE)))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (apply)
+		{
+			league.ImpeachTime = GameServer.Now();
+		}
+		re.can_impeach = can ? 1 : 0;
+		re.impeached = league.ImpeachTime != 0 ? 1 : 0;
+		re.start_time = league.ImpeachTime;
+		server.Send(link.Session, re);
 	}
 
 	/// <summary>
@@ -551,11 +782,31 @@ public class ServerLeague
 	// gives it by default, up to the most
 	private static bool HasRight(League league, ServerRole role, LEAGUE_RIGHTS right)
 	{
-		if (league == null || role.LeagueId != league.Id)
+		return league != null && role.LeagueId == league.Id && HasRight(league, role.LeagueCaste, right);
+	}
+
+	// the rank's rights as the league has set them (LEAGUE_RIGHT_MASK bits), else its defaults
+	private static bool HasRight(League league, byte caste, LEAGUE_RIGHTS right)
+	{
+		int mask;
+		if (league.Rights.TryGetValue(caste, out mask))
 		{
-			return false;
+			return (mask & UELeagueDef.LEAGUE_RIGHT_MASK[(int)right]) != 0;
 		}
-		return role.LeagueCaste >= UELeagueDef.LEAGUE_RIGTH_DICT[(int)right, 2] && role.LeagueCaste <= UELeagueDef.LEAGUE_RIGTH_DICT[(int)right, 1];
+		return caste >= UELeagueDef.LEAGUE_RIGTH_DICT[(int)right, 2] && caste <= UELeagueDef.LEAGUE_RIGTH_DICT[(int)right, 1];
+	}
+
+	private static RpcDataVector<LeagueRightsInfo> RightsOf(League league)
+	{
+		RpcDataVector<LeagueRightsInfo> rights = new RpcDataVector<LeagueRightsInfo>();
+		foreach (KeyValuePair<byte, int> right in league.Rights)
+		{
+			LeagueRightsInfo info = new LeagueRightsInfo();
+			info.caste = right.Key;
+			info.rights = right.Value;
+			rights.Add(info);
+		}
+		return rights;
 	}
 
 	// each member in the world is sent the league
@@ -572,7 +823,7 @@ public class ServerLeague
 	}
 
 	// the role joins the league at that rank: it leaves its applications, and it and the others in
-	// its world are told its league (a member in the world is sent the league again)
+	// its world are told its league, the members in the world are sent the league
 	private static void Join(GameServer server, League league, ServerRole role, byte caste)
 	{
 		foreach (League other in Leagues(server))
@@ -582,10 +833,10 @@ public class ServerLeague
 		role.LeagueId = league.Id;
 		role.LeagueCaste = caste;
 		league.Members.Add(role);
+		SendToMembers(server, league);
 		ServerLink link = server.FindInWorld(role.InstanceId, role.Id);
 		if (link != null)
 		{
-			SendLeague(server, link);
 			server.SendGameData(link, InfoNotify(role));
 			foreach (ServerLink other in server.OthersInWorld(link))
 			{
@@ -614,6 +865,16 @@ public class ServerLeague
 		info.level = league.Level;
 		info.status = league.Status;
 		info.dismiss_time = league.DismissTime;
+		info.auto_join_switch = league.AutoJoin;
+		info.auto_join_level_min = league.AutoJoinLevel;
+		info.rights = RightsOf(league);
+		foreach (KeyValuePair<byte, string> name in league.CasteNames)
+		{
+			LeagueCasteNameInfo caste = new LeagueCasteNameInfo();
+			caste.caste = name.Key;
+			caste.name = Octets.wrap(name.Value, "UNICODE");
+			info.castenames.Add(caste);
+		}
 		info.full_members_num = MaxMembers(league);
 		OctetsStream reputations = new OctetsStream();
 		reputations.marshal(0);

@@ -241,4 +241,57 @@ public class LeagueTests : ClientTest
         Assert.Equal(5, (int)ServerRole("other").LeagueCaste);
         Assert.Equal(dusk, ServerRole("second").LeagueId);
     }
+
+    [Fact]
+    public void AnInvitedPlayerJoinsApplicantsAreAllRefusedAndTheRanksRightsAreSet()
+    {
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        long dusk = ServerRole("hero").LeagueId;
+        long other = EnterOther(mOther, mServer, "other", "Other");
+        EnterOther(mFounder, mServer, "second", "Second");
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(other) != null; });
+
+        // the target menu's invite, answered by the invited role
+        Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(other));
+        WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+        Do("click DlgTargetMenu/_leagueInviteBtn");
+        AgreeJoinLeague agree = new AgreeJoinLeague();
+        agree.league_id = dusk;
+        agree.inviter_id = ServerRole("hero").Id;
+        agree.agree = 1;
+        RunFrames(30);
+        mOther.Send(agree);
+        RunUntil(delegate { return UEGlobal.GetHostLeague().GetDetail().GetMembers().Count == 2; });
+        // one in a league is not invited again
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+        Do("click DlgTargetMenu/_leagueInviteBtn");
+        WaitFor("Other is already in a league.");
+
+        Apply(mFounder, dusk);
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("[DlgLeagueMemberMain]");
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("LeaguesScrollView/_uiGridBase/0/PlayerName  label \"Second\"");
+        Do("click DlgLeagueApplyList/AllRefuseBtn");
+        WaitFor("DlgLeagueApplyList/TipLabel");
+        Assert.DoesNotContain("LeaguesScrollView/_uiGridBase/0/PlayerName", Screen());
+
+        // members lose the chat right: set when the ranks page closes
+        Assert.True(UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_MEMBER));
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/2");
+        string screen = WaitFor("[DlgLeaguePower]");
+        Assert.Contains("_uiGridBase/0/NameLabel  label \"Speak in league chat\"", screen);
+        Do("click DlgLeaguePower/ScrollView/_uiGridBase/0/CheckView/_uiGrid/5/CheckBox");
+        WaitFor("You can only set the rights of ranks below your own.");
+        Do("click DlgLeaguePower/ScrollView/_uiGridBase/0/CheckView/_uiGrid/1/CheckBox");
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/0");
+        RunUntil(delegate { return !UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_MEMBER); });
+        Assert.True(UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_ELITE));
+    }
 }
