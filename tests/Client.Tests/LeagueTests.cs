@@ -294,4 +294,38 @@ public class LeagueTests : ClientTest
         RunUntil(delegate { return !UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_MEMBER); });
         Assert.True(UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_ELITE));
     }
+
+    [Fact]
+    public void AMemberImpeachesTheLeaderOnlyWhileTheLeaderIsAway()
+    {
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        RunUntil(delegate { return ServerRole("founder").LeagueId != 0; });
+        EnterWorld("hero", "Hero");
+        UEGlobal.GetLeagueMan().RequestJoinLeague(ServerRole("founder").LeagueId);
+        LeagueAuditApply audit = new LeagueAuditApply();
+        audit.apply_player_id = ServerRole("hero").Id;
+        audit.bAgree = 1;
+        RunFrames(30);
+        mFounder.Send(audit);
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+
+        // the leader is in the world: no impeachment
+        OpenLeague();
+        WaitFor("DlgLeague/NameLabel  label \"Dawn\"");
+        Assert.DoesNotContain("DlgLeague/AccuseBtn", Screen());
+        Do("click DlgLeagueMain/CloseButton");
+
+        PlayerLogout logout = new PlayerLogout();
+        logout.type = LogoutType.FULL;
+        mFounder.Send(logout);
+        RunFrames(30);
+        OpenLeague();
+        WaitFor("DlgLeague/AccuseBtn  button\n");
+        Do("click DlgLeague/AccuseBtn");
+        WaitFor("[DlgMsgBox]");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("DlgLeague/AccuseBtn  button (disabled)");
+        WaitFor("DlgLeague/AccuseTime_Label  label \"23 hours left\"");
+    }
 }
