@@ -39,7 +39,7 @@ public class DlgLeagueSacrifice : DlgPanel
         Refresh();
     }
 
-    void Refresh()
+    public void Refresh()
     {
         mAltars.Clear();
         UESacrificeMan man = UEGlobal.GetSacrificeMan();

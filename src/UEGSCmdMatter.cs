@@ -1,5 +1,5 @@
 /// <summary>
-/// Handlers for commands about altars (sacrifice matters): a helper's arrival is announced.
+/// Handlers for commands about altars (sacrifice matters): the altars' offerings are kept, a helper's arrival is announced.
 /// </summary>
 public class UEGSCmdMatter
 {
@@ -22,6 +22,31 @@ public class UEGSCmdMatter
         return 0;
     }
 
+    //祭坛数据: 每个祭坛今天的供奉和是否已供奉
+    public static int On_GSCmd_SACRIFICE_DATA(UEGSCmd gsCmd)
+    {
+        UEGSS2CSacrifiteData cmd = gsCmd as UEGSS2CSacrifiteData;
+        UESacrificeMan man = UEGlobal.GetSacrificeMan();
+        if (man == null)
+        {
+            return 0;
+        }
+        for (int i = 0; i < cmd.Infos.Length; i++)
+        {
+            // an altar with no offering today is left out
+            if (cmd.Infos[i].sacrificeCfgId != 0)
+            {
+                man.SetAltarInfo(i, cmd.Infos[i].sacrificeCfgId, 0, cmd.Infos[i].status != 0);
+            }
+        }
+        DlgLeagueSacrifice dlg = UEGlobal.GetUIMan().GetDialog<DlgLeagueSacrifice>();
+        if (dlg != null && dlg.IsShow())
+        {
+            dlg.Refresh();
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegistGSCmdMatter(UEGSCmdHandler handler)
     {
@@ -30,6 +55,7 @@ public class UEGSCmdMatter
             return;
         }
 
+        handler.RegisterCmdHandler(178, On_GSCmd_SACRIFICE_DATA);
         handler.RegisterCmdHandler(179, On_GSCmd_SACRIFICE_RE);
     }
 }

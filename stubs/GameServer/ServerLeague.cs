@@ -15,15 +15,22 @@ public class ServerLeague
 	private const uint LEAGUE_OP_CREATE = 1;				// DlgLeagueCreate: name, announcement, each [i32 n][n bytes UTF-16]
 	private const uint LEAGUE_OP_DONATE = 2;				// DlgLeagueDonation: [u8 tier] of the VIP level's donation_1-3
 	public const ushort C2S_LEAGUE_RENAME = 970;			// [i32 n][n bytes UTF-16]
+	public const ushort C2S_GET_SACRIFICE_DATA = 85;
+	public const ushort C2S_SACRIFICE = 86;					// [i32 altar_id]
 
 	// server to client (src/UEGSS2CPacketHandler.cs)
 	public const ushort S2C_LEAGUE_INFO_NOTIFY = 242;		// [i64 pid][i64 league_id][u8 league_rank]
+	public const ushort S2C_SACRIFICE_DATA = 178;			// 5 x ([i32 cfg][u8 status][i64 helper]) [u8 help_time][i64 refresh][u8 0]
+	public const ushort S2C_SACRIFICE_RE = 179;				// [i32 altar_id][i64 helper_id]
 
 	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
 	private const uint VIP_CONFIG_TID = 1478;				// UEDataUtil's
 	private const int REPUTATION_EXP = 1;					// the reputations a level-up asks (DlgLeague): its experience,
 	private const int REPUTATION_FUNDS = 2;					// and its funds, which donations raise
 	private const int LIST_PAGE = 5;						// leagues a list page holds
+	private const uint SACRIFICE_CONFIG_FIRST = 41001;		// the altar offerings, from this id on while they last
+	private const int ALTAR_SLOTS = 5;						// UEGSS2CSacrifiteData.Infos
+	private const int ALTARS = 2;							// the altars given an offering each day
 	private const int REPUTATIONS = 4;						// the league's reputations (index 3 the contribution, KP)
 	private const uint STATUS_APPLIED = 8;					// LeagueBasicInfo.status: the asking role has applied (DlgLeagueJoinCell)
 	private const uint STATUS_DISMISSING = 32;				// LeagueInfo.status: the leader has dismissed it (DlgLeagueMember)
@@ -51,9 +58,18 @@ public class ServerLeague
 	// the leagues of each server, across its accounts
 	private static Dictionary<GameServer, List<League>> sLeagues = new Dictionary<GameServer, List<League>>();
 	private static long sNextLeagueId = 1;
+	private static System.Random sRandom = new System.Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
+		if (id == C2S_GET_SACRIFICE_DATA || id == C2S_SACRIFICE)
+		{
+			if (Find(server, link.Role.LeagueId) != null)
+			{
+				OnSacrifice(server, link, id == C2S_SACRIFICE ? data.unmarshal_int() : -1);
+			}
+			return true;
+		}
 		if (id == C2S_LEAGUE_RENAME)
 		{
 			OnRename(server, link, data.unmarshal_String("UNICODE").Trim());
@@ -776,6 +792,77 @@ public class ServerLeague
 				return (int)up.caste_4_num;
 		}
 		return int.MaxValue;
+	}
+
+	/// <summary>
+	/// The altars of a role in a league: each day ALTARS of them get an offering each, drawn by weight
+	/// from the SACRIFICE_CONFIGs of the role's level, no two alike. An altar asked (0 up) takes its
+	/// offering's items from the bag and is done: the bag, SACRIFICE_RE (179, no helper); an altar
+	/// done or with no offering, or too few items, is left as it was. SACRIFICE_DATA (178) follows.
+	/// </summary>
+	private static void OnSacrifice(GameServer server, ServerLink link, int altar)
+	{
+		ServerRole role = link.Role;
+		if (role.Sacrifices == null || role.SacrificeDay != System.DateTime.Today)
+		{
+			List<SACRIFICE_CONFIG> configs = new List<SACRIFICE_CONFIG>();
+			List<int> ids = new List<int>();
+			SACRIFICE_CONFIG config;
+			for (uint id = SACRIFICE_CONFIG_FIRST; (config = ServerItem.Record(id, ID_SPACE.ID_SPACE_CONFIG) as SACRIFICE_CONFIG) != null; id++)
+			{
+				if (role.Level >= config.info.LevelMin && role.Level <= config.info.LevelMax && config.info.Weight > 0)
+				{
+					configs.Add(config);
+					ids.Add((int)id);
+				}
+			}
+			role.Sacrifices = new int[ALTAR_SLOTS];
+			role.SacrificesDone = new bool[ALTAR_SLOTS];
+			role.SacrificeDay = System.DateTime.Today;
+			for (int i = 0; i < ALTARS && configs.Count > 0; i++)
+			{
+				int total = 0;
+				foreach (SACRIFICE_CONFIG c in configs)
+				{
+					total += c.info.Weight;
+				}
+				int roll = sRandom.Next(total);
+				int pick = 0;
+				while (roll >= configs[pick].info.Weight)
+				{
+					roll -= configs[pick++].info.Weight;
+				}
+				role.Sacrifices[i] = ids[pick];
+				configs.RemoveAt(pick);
+				ids.RemoveAt(pick);
+			}
+		}
+		if (altar >= 0 && altar < ALTAR_SLOTS && role.Sacrifices[altar] != 0 && !role.SacrificesDone[altar])
+		{
+			SACRIFICE_CONFIG config = (SACRIFICE_CONFIG)ServerItem.Record((uint)role.Sacrifices[altar], ID_SPACE.ID_SPACE_CONFIG);
+			if (role.TakeItem(config.info.ItemId, config.info.ItemCount))
+			{
+				role.SacrificesDone[altar] = true;
+				ServerItem.SendChanged(server, link);
+				OctetsStreamLE re = new OctetsStreamLE();
+				re.marshal(S2C_SACRIFICE_RE);
+				re.marshal(altar);
+				re.marshal(0L);
+				server.SendGameData(link, re);
+			}
+		}
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_SACRIFICE_DATA);
+		for (int i = 0; i < ALTAR_SLOTS; i++)
+		{
+			os.marshal(role.Sacrifices[i]);
+			os.marshal((byte)(role.SacrificesDone[i] ? 1 : 0));
+			os.marshal(0L);
+		}
+		os.marshal((byte)0);					// HelpTime
+		os.marshal(0L);							// Refresh_timestamp
+		os.marshal((byte)0);					// no chaos war entries
+		server.SendGameData(link, os);
 	}
 
 	// the role's rank has the right in the league: the rank the client's UELeagueDef.LEAGUE_RIGTH_DICT

@@ -98,6 +98,9 @@ public class ServerRole
 	// LEAGUE: the role's league (0 none) and its rank there (LEAGUE_CASTES)
 	public long LeagueId;
 	public byte LeagueCaste;
+	public int[] Sacrifices;				// by altar: today's offering (SACRIFICE_CONFIG id), null until asked
+	public bool[] SacrificesDone;
+	public System.DateTime SacrificeDay;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -328,4 +328,32 @@ public class LeagueTests : ClientTest
         WaitFor("DlgLeague/AccuseBtn  button (disabled)");
         WaitFor("DlgLeague/AccuseTime_Label  label \"23 hours left\"");
     }
+
+    [Fact]
+    public void EachAltarTakesItsOfferingOnceAndOneTheBagCannotPayIsRefused()
+    {
+        // two candles: short of the candle offering's three
+        mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] / 1000 != 41; });
+        mServer.Settings.BagItems.Find(delegate(int[] item) { return item[0] == 41102; })[1] = 2;
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        RunUntil(delegate { return UEGlobal.GetSacrificeMan().GetAltars().Count == 2; });
+
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/3");
+        string screen = WaitFor("DlgLeagueSacrifice/AltarView/_uiGridBase/1");
+        int incense = screen.Contains("DlgLeagueSacrifice/DescLabel  label \"Altar Incense x2\"") ? 0 : 1;
+        Do("click DlgLeagueSacrifice/AltarView/_uiGridBase/" + incense);
+        WaitFor("DlgLeagueSacrifice/DescLabel  label \"Altar Incense x2\"");
+        Do("click DlgLeagueSacrifice/SacrificeBtn");
+        RunUntil(delegate { return !Screen().Contains("DlgLeagueSacrifice/SacrificeBtn"); });
+        Assert.Equal(2, ServerRole("hero").CountItem(41101));
+
+        Do("click DlgLeagueSacrifice/AltarView/_uiGridBase/" + (1 - incense));
+        WaitFor("DlgLeagueSacrifice/DescLabel  label \"Altar Candle x3\"");
+        Do("click DlgLeagueSacrifice/SacrificeBtn");
+        WaitFor("You do not have what this offering asks.");
+        Assert.Equal(2, ServerRole("hero").CountItem(41102));
+    }
 }
