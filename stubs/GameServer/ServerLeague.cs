@@ -962,7 +962,8 @@ public class ServerLeague
 			caste.name = Octets.wrap(name.Value, "UNICODE");
 			info.castenames.Add(caste);
 		}
-		info.full_members_num = MaxMembers(league);
+		info.reserve_members_num = CountCaste(league, (byte)LEAGUE_CASTES.CASTE_RESERVE);
+		info.full_members_num = league.Members.Count - info.reserve_members_num;
 		OctetsStream reputations = new OctetsStream();
 		reputations.marshal(0);
 		reputations.marshal(REPUTATIONS);

@@ -14,6 +14,7 @@ public class LeagueTests : ClientTest
     public LeagueTests()
     {
         mServer.Settings.Level = 10;
+        mServer.Settings.Money = 50000;
     }
 
     // a role of another account in the world
@@ -72,12 +73,7 @@ public class LeagueTests : ClientTest
         Assert.Null(UEGlobal.GetHostLeague());
         Assert.Equal(50000, ServerRole("hero").Money);
 
-        OpenLeague();
-        Do("click DlgLeagueJoinOrCreate/CreateBtn");
-        WaitFor("[DlgLeagueCreate]");
-        Do("type DlgLeagueCreate/NameInput Dusk");
-        Do("click DlgLeagueCreate/CreateBtn");
-        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+        FoundAtPlayer("Dusk");
         Assert.Equal("Dusk", UEGlobal.GetHostLeague().GetName());
         Assert.Equal(40000, ServerRole("hero").Money);
         OpenLeague();
