@@ -1,6 +1,7 @@
 // Stand-in for the game server: the league (guild) part. The leagues of each server are kept across
-// accounts (members and their ranks, applications, announcement, level) and its delivery protocols
-// and the found-a-league command are answered from them and the client's LEAGUE_CONFIG record.
+// accounts (members and their ranks and rights, applications, invites, announcement, level, funds) and
+// its delivery protocols and game commands (found, donate, rename, the altar) are answered from them
+// and the client's LEAGUE_CONFIG, VIP_CONFIG and SACRIFICE_CONFIG records.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -240,9 +241,9 @@ public class ServerLeague
 			{
 				league.Applicants.Add(role);
 				league.ApplyTimes[role.Id] = GameServer.Now();
+				SendToMembers(server, league);
 			}
 		}
-		SendToMembers(server, leagues[0]);
 	}
 
 	/// <summary>
