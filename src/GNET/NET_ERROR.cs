@@ -52,6 +52,12 @@ namespace GNET
 		ERR_AUCTION_NOT_ENOUGH = 73,
 		ERR_AUCTION_PACK_FULL = 74,
 
+		// chat
+		ERR_CHAT_NOT_ENOUGH_MONEY = 80,
+
+		// friends
+		ERR_FRIEND_EXIST = 81,
+
 		// league
 		ERR_LEAGUE_NOT_FOUND = 90,
 		ERR_LEAGUE_NO_RIGHT = 91,

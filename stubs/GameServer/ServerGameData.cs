@@ -70,6 +70,7 @@ public class ServerGameData
 			|| ServerServant.OnCommand(server, link, id, data)
 			|| ServerEcon.OnCommand(server, link, id, data)
 			|| ServerWorld.OnCommand(server, link, id, data)
+			|| ServerSocial.OnCommand(server, link, id, data)
 			|| ServerLeague.OnCommand(server, link, id, data);
 	}
 

@@ -102,6 +102,12 @@ public class ServerRole
 	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
 	public int QTEStep = -1;				// in a QTE: 0 its enter skill is due, n the trigger skill of stage n; -1 none
 	public long QTEBoss;
+	// SOCIAL
+	public List<long> Friends = new List<long>();	// the roles this one has added as friends
+	public List<Mail> Mails = new List<Mail>();		// mails from other roles
+	public long DuelInviter;		// the role whose duel request awaits this one's reply
+	public long DuelTarget;			// the role this one is preparing to duel
+	public int Flowers;				// flowers received in all
 	// LEAGUE: the role's league (0 none) and its rank there (LEAGUE_CASTES)
 	public long LeagueId;
 	public byte LeagueCaste;
