@@ -1,6 +1,6 @@
 /// <summary>
 /// Handlers for commands about matters: mines, drops and money coming into sight; at altars
-/// (sacrifice matters) a helper's arrival is announced.
+/// (sacrifice matters) the offerings are kept and a helper's arrival is announced.
 /// </summary>
 public class UEGSCmdMatter
 {
@@ -23,6 +23,31 @@ public class UEGSCmdMatter
         return 0;
     }
 
+    //祭坛数据: 每个祭坛今天的供奉和是否已供奉
+    public static int On_GSCmd_SACRIFICE_DATA(UEGSCmd gsCmd)
+    {
+        UEGSS2CSacrifiteData cmd = gsCmd as UEGSS2CSacrifiteData;
+        UESacrificeMan man = UEGlobal.GetSacrificeMan();
+        if (man == null)
+        {
+            return 0;
+        }
+        for (int i = 0; i < cmd.Infos.Length; i++)
+        {
+            // an altar with no offering today is left out
+            if (cmd.Infos[i].sacrificeCfgId != 0)
+            {
+                man.SetAltarInfo(i, cmd.Infos[i].sacrificeCfgId, 0, cmd.Infos[i].status != 0);
+            }
+        }
+        DlgLeagueSacrifice dlg = UEGlobal.GetUIMan().GetDialog<DlgLeagueSacrifice>();
+        if (dlg != null && dlg.IsShow())
+        {
+            dlg.Refresh();
+        }
+        return 0;
+    }
+
     // 物品进入视野
     public static int On_GSCmd_MATTER_ENTER_SLICE(UEGSCmd gsCmd)
     {
@@ -42,6 +67,7 @@ public class UEGSCmdMatter
             return;
         }
 
+        handler.RegisterCmdHandler(178, On_GSCmd_SACRIFICE_DATA);
         handler.RegisterCmdHandler(179, On_GSCmd_SACRIFICE_RE);
         handler.RegisterCmdHandler((int)UEGSCmdOpcode.GSCMD_MATTER_ENTER_SLICE, On_GSCmd_MATTER_ENTER_SLICE);
     }

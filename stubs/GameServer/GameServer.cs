@@ -312,7 +312,8 @@ public class GameServer : Manager
 	{
 		return ServerEcon.OnProtocol(this, link, protocol)
 			|| ServerHud.OnProtocol(this, link, protocol)
-			|| ServerSocial.OnProtocol(this, link, protocol);
+			|| ServerSocial.OnProtocol(this, link, protocol)
+			|| ServerLeague.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>

@@ -72,7 +72,8 @@ public class ServerGameData
 			|| ServerWorld.OnCommand(server, link, id, data)
 			|| ServerSocial.OnCommand(server, link, id, data)
 			|| ServerProg.OnCommand(server, link, id, data)
-			|| ServerDungeon.OnCommand(server, link, id, data);
+			|| ServerDungeon.OnCommand(server, link, id, data)
+			|| ServerLeague.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -219,6 +220,7 @@ public class ServerGameData
 		ServerDungeon.EnterWorld(server, link);
 		ServerWorld.EnterWorld(server, link);
 		ServerProg.EnterWorld(server, link);
+		ServerLeague.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

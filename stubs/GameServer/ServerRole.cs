@@ -120,6 +120,12 @@ public class ServerRole
 	// DUNGEON: the runs made of each dungeon (its record id) today
 	public Dictionary<uint, int> DungeonTimes = new Dictionary<uint, int>();
 	public Dictionary<int, int> DungeonResets = new Dictionary<int, int>();	// difficulty -> its resets today
+	// LEAGUE: the role's league (0 none) and its rank there (LEAGUE_CASTES)
+	public long LeagueId;
+	public byte LeagueCaste;
+	public int[] Sacrifices;				// by altar: today's offering (SACRIFICE_CONFIG id), null until asked
+	public bool[] SacrificesDone;
+	public System.DateTime SacrificeDay;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -1,0 +1,1099 @@
+// Stand-in for the game server: the league (guild) part. The leagues of each server are kept across
+// accounts (members and their ranks and rights, applications, invites, announcement, level, funds) and
+// its delivery protocols and game commands (found, donate, rename, the altar) are answered from them
+// and the client's LEAGUE_CONFIG, VIP_CONFIG and SACRIFICE_CONFIG records.
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using GNET;
+using GNET.Common;
+using GNET.Rpcdata;
+
+public class ServerLeague
+{
+	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_LEAGUE_OP = 63;					// [u32 leagueCmdID][u32 len][len bytes]
+	private const uint LEAGUE_OP_CREATE = 1;				// DlgLeagueCreate: name, announcement, each [i32 n][n bytes UTF-16]
+	private const uint LEAGUE_OP_DONATE = 2;				// DlgLeagueDonation: [u8 tier] of the VIP level's donation_1-3
+	public const ushort C2S_LEAGUE_RENAME = 970;			// [i32 n][n bytes UTF-16]
+	public const ushort C2S_GET_SACRIFICE_DATA = 85;
+	public const ushort C2S_SACRIFICE = 86;					// [i32 altar_id]
+
+	// server to client (src/UEGSS2CPacketHandler.cs)
+	public const ushort S2C_LEAGUE_INFO_NOTIFY = 242;		// [i64 pid][i64 league_id][u8 league_rank]
+	public const ushort S2C_SACRIFICE_DATA = 178;			// 5 x ([i32 cfg][u8 status][i64 helper]) [u8 help_time][i64 refresh][u8 0]
+	public const ushort S2C_SACRIFICE_RE = 179;				// [i32 altar_id][i64 helper_id]
+
+	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
+	private const uint VIP_CONFIG_TID = 1478;				// UEDataUtil's
+	private const int REPUTATION_EXP = 1;					// the reputations a level-up asks (DlgLeague): its experience,
+	private const int REPUTATION_FUNDS = 2;					// and its funds, which donations raise
+	private const int LIST_PAGE = 5;						// leagues a list page holds
+	private const uint SACRIFICE_CONFIG_FIRST = 41001;		// the altar offerings, from this id on while they last
+	private const int ALTAR_SLOTS = 5;						// UEGSS2CSacrifiteData.Infos
+	private const int ALTARS = 2;							// the altars given an offering each day
+	private const int REPUTATIONS = 4;						// the league's reputations (index 3 the contribution, KP)
+	private const uint STATUS_APPLIED = 8;					// LeagueBasicInfo.status: the asking role has applied (DlgLeagueJoinCell)
+	private const uint STATUS_DISMISSING = 32;				// LeagueInfo.status: the leader has dismissed it (DlgLeagueMember)
+
+	public class League
+	{
+		public long Id;
+		public string Name;
+		public string Announce;
+		public ushort Level = 1;
+		public int[] Reputations = new int[REPUTATIONS];				// UELeagueDetail.GetReputation's, by index
+		public uint Status;
+		public int DismissTime;
+		public byte AutoJoin;								// applicants of AutoJoinLevel and above join at once
+		public ushort AutoJoinLevel;
+		public Dictionary<byte, int> Rights = new Dictionary<byte, int>();		// rank -> rights mask, where set (else the defaults)
+		public Dictionary<byte, string> CasteNames = new Dictionary<byte, string>();
+		public List<long> Invited = new List<long>();		// roles invited and not yet answered
+		public int ImpeachTime;							// when a member asked to impeach the absent leader (0 none)
+		public List<ServerRole> Members = new List<ServerRole>();
+		public List<ServerRole> Applicants = new List<ServerRole>();
+		public Dictionary<long, int> ApplyTimes = new Dictionary<long, int>();
+	}
+
+	// the leagues of each server, across its accounts
+	private static Dictionary<GameServer, List<League>> sLeagues = new Dictionary<GameServer, List<League>>();
+	private static long sNextLeagueId = 1;
+	private static System.Random sRandom = new System.Random();
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		if (id == C2S_GET_SACRIFICE_DATA || id == C2S_SACRIFICE)
+		{
+			if (Find(server, link.Role.LeagueId) != null)
+			{
+				OnSacrifice(server, link, id == C2S_SACRIFICE ? data.unmarshal_int() : -1);
+			}
+			return true;
+		}
+		if (id == C2S_LEAGUE_RENAME)
+		{
+			OnRename(server, link, data.unmarshal_String("UNICODE").Trim());
+			return true;
+		}
+		if (id != C2S_LEAGUE_OP)
+		{
+			return false;
+		}
+		uint op = data.unmarshal_uint();
+		uint len = data.unmarshal_uint();
+		byte[] content = new byte[len];
+		for (int i = 0; i < len; i++)
+		{
+			content[i] = data.unmarshal_byte();
+		}
+		if (op == LEAGUE_OP_CREATE)
+		{
+			BinaryReader br = new BinaryReader(new MemoryStream(content));
+			string name = ReadString(br);
+			OnCreate(server, link, name, ReadString(br));
+		}
+		else if (op == LEAGUE_OP_DONATE && len == 1)
+		{
+			OnDonate(server, link, content[0]);
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// The league delivery protocols (UEPrtclLeague answers them); true when one was taken.
+	/// </summary>
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		switch (protocol.getProtocolType())
+		{
+			case LeagueGet.PROTOCOL_TYPE:
+			case LeagueApplyListGet.PROTOCOL_TYPE:
+			case LeagueMemberListGet.PROTOCOL_TYPE:
+				SendLeague(server, link);
+				return true;
+			case LeagueListGet.PROTOCOL_TYPE:
+				server.Send(link.Session, LeagueList(server, link.Role, ((LeagueListGet)protocol).page));
+				return true;
+			case LeagueApplyJoin.PROTOCOL_TYPE:
+				OnApplyJoin(server, link, ((LeagueApplyJoin)protocol).league_id);
+				return true;
+			case LeagueAuditApply.PROTOCOL_TYPE:
+				OnAuditApply(server, link, (LeagueAuditApply)protocol);
+				return true;
+			case LeagueModifyAnnounce.PROTOCOL_TYPE:
+				OnModifyAnnounce(server, link, ((LeagueModifyAnnounce)protocol).announce.getString("UNICODE"));
+				return true;
+			case LeagueLevelUp.PROTOCOL_TYPE:
+				OnLevelUp(server, link);
+				return true;
+			case LeagueCommission.PROTOCOL_TYPE:
+				OnCommission(server, link, (LeagueCommission)protocol);
+				return true;
+			case LeagueExpel.PROTOCOL_TYPE:
+				OnExpel(server, link, ((LeagueExpel)protocol).target_player_id);
+				return true;
+			case LeagueDemise.PROTOCOL_TYPE:
+				OnDemise(server, link, ((LeagueDemise)protocol).target_player_id);
+				return true;
+			case LeagueResign.PROTOCOL_TYPE:
+				OnResign(server, link);
+				return true;
+			case LeagueWithdraw.PROTOCOL_TYPE:
+				OnWithdraw(server, link);
+				return true;
+			case LeagueRefuseAllApply.PROTOCOL_TYPE:
+				OnRefuseAllApply(server, link);
+				return true;
+			case LeagueAutoJoinSet.PROTOCOL_TYPE:
+				OnAutoJoinSet(server, link, (LeagueAutoJoinSet)protocol);
+				return true;
+			case LeagueInvite.PROTOCOL_TYPE:
+				OnInvite(server, link, ((LeagueInvite)protocol).target_player_id);
+				return true;
+			case AgreeJoinLeague.PROTOCOL_TYPE:
+				OnAgreeJoin(server, link, (AgreeJoinLeague)protocol);
+				return true;
+			case LeagueModifyRights.PROTOCOL_TYPE:
+				OnModifyRights(server, link, ((LeagueModifyRights)protocol).rights);
+				return true;
+			case LeagueModifyCasteName.PROTOCOL_TYPE:
+				OnModifyCasteName(server, link, (LeagueModifyCasteName)protocol);
+				return true;
+			case LeagueImpeachApply.PROTOCOL_TYPE:
+				OnImpeachApply(server, link, ((LeagueImpeachApply)protocol).option == 1);
+				return true;
+			case LeagueDismiss.PROTOCOL_TYPE:
+			case LeagueRecover.PROTOCOL_TYPE:
+				OnDismiss(server, link, protocol.getProtocolType() == LeagueDismiss.PROTOCOL_TYPE);
+				return true;
+		}
+		return false;
+	}
+
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		if (Find(server, link.Role.LeagueId) != null)
+		{
+			SendLeague(server, link);
+			server.SendGameData(link, InfoNotify(link.Role));
+		}
+	}
+
+	/// <summary>
+	/// A role of LEAGUE_CONFIG's level with its money, in no league, founds one under a name no
+	/// league has, and leads it; the client is told its league and rank. A refused one is not
+	/// answered and leaves the state as it was (the client has no reply for it).
+	/// </summary>
+	private static void OnCreate(GameServer server, ServerLink link, string name, string announce)
+	{
+		ServerRole role = link.Role;
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		name = name.Trim();
+		if (config == null || name.Length == 0 || FindByName(server, name) != null || Find(server, role.LeagueId) != null
+			|| role.Level < config.create_require_player_level || role.Money < config.create_require_money || role.Cash < config.create_require_cash)
+		{
+			return;
+		}
+		role.Money -= config.create_require_money;
+		role.Cash -= config.create_require_cash;
+		ServerItem.SendChanged(server, link);
+
+		League league = new League();
+		league.Id = sNextLeagueId++;
+		league.Name = name;
+		league.Announce = announce;
+		Leagues(server).Add(league);
+		Join(server, league, role, (byte)LEAGUE_CASTES.CASTE_CHAIRMAN);
+	}
+
+	/// <summary>
+	/// An application to a league (0: to each league with room), kept until its league audits it
+	/// (its members are sent the league), or taken at once where the league lets its level join;
+	/// a role in a league, or a league that is full or not there, is answered JoinLeagueResult
+	/// refused.
+	/// </summary>
+	private static void OnApplyJoin(GameServer server, ServerLink link, long leagueId)
+	{
+		ServerRole role = link.Role;
+		List<League> leagues = new List<League>();
+		foreach (League league in Leagues(server))
+		{
+			if ((leagueId == 0 || league.Id == leagueId) && league.Members.Count < MaxMembers(league))
+			{
+				leagues.Add(league);
+			}
+		}
+		if (Find(server, role.LeagueId) != null || leagues.Count == 0)
+		{
+			server.Send(link.Session, JoinResult(role, false));
+			return;
+		}
+		foreach (League league in leagues)
+		{
+			if (league.AutoJoin != 0 && role.Level >= league.AutoJoinLevel)
+			{
+				Join(server, league, role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+				server.Send(link.Session, JoinResult(role, true));
+				return;
+			}
+			if (!league.Applicants.Contains(role))
+			{
+				league.Applicants.Add(role);
+				league.ApplyTimes[role.Id] = GameServer.Now();
+				SendToMembers(server, league);
+			}
+		}
+	}
+
+	/// <summary>
+	/// A member with the recruit right takes an applicant in as a member, or turns
+	/// it away; the applicant is told (JoinLeagueResult). Refused with ERR_LEAGUE_NO_RIGHT below that
+	/// rank, ERR_LEAGUE_NO_APPLY when the role has not applied (or has joined another league since)
+	/// and ERR_LEAGUE_FULL when there is no room.
+	/// </summary>
+	private static void OnAuditApply(GameServer server, ServerLink link, LeagueAuditApply audit)
+	{
+		LeagueAuditApply_Re re = new LeagueAuditApply_Re();
+		re.roleid = link.Role.Id;
+		re.apply_player_id = audit.apply_player_id;
+		re.bAgree = audit.bAgree;
+		League league = Find(server, link.Role.LeagueId);
+		ServerRole applicant = null;
+		if (league != null)
+		{
+			foreach (ServerRole r in league.Applicants)
+			{
+				if (r.Id == audit.apply_player_id)
+				{
+					applicant = r;
+				}
+			}
+		}
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_RECRUIT))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (applicant == null || Find(server, applicant.LeagueId) != null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_APPLY;
+		}
+		else if (audit.bAgree != 0 && league.Members.Count >= MaxMembers(league))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
+		}
+		if (applicant != null && re.retcode != (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT)
+		{
+			league.Applicants.Remove(applicant);
+		}
+		if (re.retcode == 0)
+		{
+			ServerLink other = server.FindInWorld(applicant.InstanceId, applicant.Id);
+			if (audit.bAgree != 0)
+			{
+				Join(server, league, applicant, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+			}
+			if (other != null)
+			{
+				server.Send(other.Session, JoinResult(applicant, audit.bAgree != 0));
+			}
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A member with the announce right sets the league's announcement; each member in the world is
+	/// sent the league. Without the right it is not answered (the client has no reply for it).
+	/// </summary>
+	private static void OnModifyAnnounce(GameServer server, ServerLink link, string announce)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		if (HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_ANNOUNCE))
+		{
+			league.Announce = announce;
+			SendToMembers(server, league);
+		}
+	}
+
+	/// <summary>
+	/// A member with the rename right gives the league a name no other league has: LeagueRename_Re,
+	/// and each member in the world is sent the league; else LeagueRename_Re with ERR_LEAGUE_NO_RIGHT
+	/// or ERR_LEAGUE_NAME_USED.
+	/// </summary>
+	private static void OnRename(GameServer server, ServerLink link, string name)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueRename_Re re = new LeagueRename_Re();
+		re.roleid = link.Role.Id;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_CHANGE_NAME))
+		{
+			re.retcode = (int)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (name.Length == 0 || FindByName(server, name) != null)
+		{
+			re.retcode = (int)NET_ERROR.ERR_LEAGUE_NAME_USED;
+		}
+		else
+		{
+			league.Name = name;
+			SendToMembers(server, league);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A member gives the money of its VIP level's donation of that tier (VIP_CONFIG donation_1-3):
+	/// the league's funds and experience rise by it. Too little money is not answered.
+	/// </summary>
+	private static void OnDonate(GameServer server, ServerLink link, byte tier)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		VIP_CONFIG config = ServerItem.Record(VIP_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
+		if (league == null || config == null || tier > 2 || role.VipLevel >= config.level_conf.Length)
+		{
+			return;
+		}
+		VIP_CONFIG.VipData vip = config.level_conf[role.VipLevel];
+		int cost = tier == 0 ? vip.donation_1 : (tier == 1 ? vip.donation_2 : vip.donation_3);
+		if (cost <= 0 || role.Money < cost)
+		{
+			return;
+		}
+		role.Money -= cost;
+		ServerItem.SendChanged(server, link);
+		league.Reputations[REPUTATION_FUNDS] += cost;
+		league.Reputations[REPUTATION_EXP] += cost;
+		SendToMembers(server, league);
+	}
+
+	/// <summary>
+	/// A member with the level-up right raises the league a level when its experience and funds
+	/// reach what LEAGUE_CONFIG's level asks (both are spent); each member is sent the league. A
+	/// refused one is not answered.
+	/// </summary>
+	private static void OnLevelUp(GameServer server, ServerLink link)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_LVLUP) || config == null || league.Level >= config.league_level_ups.Length
+			|| config.league_level_ups[league.Level].member_num == 0)
+		{
+			return;
+		}
+		LEAGUE_CONFIG.league_level_up up = config.league_level_ups[league.Level - 1];
+		int exp = up.require_repus[0].value;
+		int funds = up.require_repus[1].value;
+		if (league.Reputations[REPUTATION_EXP] < exp || league.Reputations[REPUTATION_FUNDS] < funds)
+		{
+			return;
+		}
+		league.Reputations[REPUTATION_EXP] -= exp;
+		league.Reputations[REPUTATION_FUNDS] -= funds;
+		league.Level++;
+		SendToMembers(server, league);
+	}
+
+	/// <summary>
+	/// A member with the recruit right turns every applicant away (each is told): LeagueRefuseAllApply_Re
+	/// and the league to the members; else ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnRefuseAllApply(GameServer server, ServerLink link)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueRefuseAllApply_Re re = new LeagueRefuseAllApply_Re();
+		re.roleid = link.Role.Id;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_RECRUIT))
+		{
+			re.retcode = (int)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			foreach (ServerRole applicant in league.Applicants)
+			{
+				ServerLink other = server.FindInWorld(applicant.InstanceId, applicant.Id);
+				if (other != null)
+				{
+					server.Send(other.Session, JoinResult(applicant, false));
+				}
+			}
+			league.Applicants.Clear();
+			SendToMembers(server, league);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// a member with the recruit right lets applicants of that level join at once (or no longer);
+	// the members are sent the league; anyone else's is not answered
+	private static void OnAutoJoinSet(GameServer server, ServerLink link, LeagueAutoJoinSet set)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		if (HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_RECRUIT))
+		{
+			league.AutoJoin = set.auto_join;
+			league.AutoJoinLevel = set.level;
+			SendToMembers(server, league);
+		}
+	}
+
+	/// <summary>
+	/// A member with the invite right invites a role in no league while the league has room:
+	/// LeagueInvite_Re, and the invite is kept for the role's AgreeJoinLeague; else
+	/// ERR_LEAGUE_NO_RIGHT, ERR_LEAGUE_IN_LEAGUE or ERR_LEAGUE_FULL.
+	/// </summary>
+	private static void OnInvite(GameServer server, ServerLink link, long targetId)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, targetId);
+		LeagueInvite_Re re = new LeagueInvite_Re();
+		re.roleid = link.Role.Id;
+		re.target_player_id = targetId;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_INVITE) || target == null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (Find(server, target.Role.LeagueId) != null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_IN_LEAGUE;
+		}
+		else if (league.Members.Count >= MaxMembers(league))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
+		}
+		else if (!league.Invited.Contains(targetId))
+		{
+			league.Invited.Add(targetId);
+		}
+
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// The invited role answers: agreed, it joins as a member while it is in no league and the league
+	/// has room; AgreeJoinLeague_Re, else ERR_LEAGUE_NOT_FOUND (no such invite), ERR_LEAGUE_IN_LEAGUE
+	/// or ERR_LEAGUE_FULL.
+	/// </summary>
+	private static void OnAgreeJoin(GameServer server, ServerLink link, AgreeJoinLeague agree)
+	{
+		League league = Find(server, agree.league_id);
+		AgreeJoinLeague_Re re = new AgreeJoinLeague_Re();
+		re.roleid = link.Role.Id;
+		re.agree = agree.agree;
+		if (league == null || !league.Invited.Remove(link.Role.Id))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NOT_FOUND;
+		}
+		else if (agree.agree != 0 && Find(server, link.Role.LeagueId) != null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_IN_LEAGUE;
+		}
+		else if (agree.agree != 0 && league.Members.Count >= MaxMembers(league))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
+		}
+		server.Send(link.Session, re);
+		if (re.retcode == 0 && agree.agree != 0)
+		{
+			Join(server, league, link.Role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+		}
+	}
+
+	/// <summary>
+	/// A member with the privilege right sets the rights of the ranks below its own, each right only
+	/// for the ranks its limits allow (UELeagueDef.LEAGUE_RIGTH_DICT): LeagueModifyRights_Re and
+	/// the league to the members; else ERR_LEAGUE_NO_RIGHT and the rights as they were.
+	/// </summary>
+	private static void OnModifyRights(GameServer server, ServerLink link, RpcDataVector<LeagueRightsInfo> rights)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueModifyRights_Re re = new LeagueModifyRights_Re();
+		re.roleid = link.Role.Id;
+		bool allowed = HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_PRIVILEGE);
+		foreach (LeagueRightsInfo info in rights)
+		{
+			for (int r = 0; allowed && r < UELeagueDef.LEAGUE_RIGHT_MASK.Length; r++)
+			{
+				bool has = (info.rights & UELeagueDef.LEAGUE_RIGHT_MASK[r]) != 0;
+				if (has != HasRight(league, info.caste, (LEAGUE_RIGHTS)r)
+					&& (info.caste >= link.Role.LeagueCaste || (has && (info.caste < UELeagueDef.LEAGUE_RIGTH_DICT[r, 3] || info.caste > UELeagueDef.LEAGUE_RIGTH_DICT[r, 1]))))
+				{
+					allowed = false;
+				}
+			}
+		}
+		if (!allowed)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			foreach (LeagueRightsInfo info in rights)
+			{
+				league.Rights[info.caste] = info.rights;
+			}
+			SendToMembers(server, league);
+		}
+		re.rights = RightsOf(league);
+		server.Send(link.Session, re);
+	}
+
+	// a member with the rank-name right names a rank below its own: LeagueModifyCasteName_Re and the
+	// league to the members; else ERR_LEAGUE_NO_RIGHT
+	private static void OnModifyCasteName(GameServer server, ServerLink link, LeagueModifyCasteName modify)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueModifyCasteName_Re re = new LeagueModifyCasteName_Re();
+		re.roleid = link.Role.Id;
+		if (!HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_EDIT_CASTE) || modify.caste >= link.Role.LeagueCaste)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			league.CasteNames[modify.caste] = modify.caste_name.getString("UNICODE");
+			SendToMembers(server, league);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// Whether a member may impeach the leader (the leader is out of the world, and has been for
+	/// LEAGUE_CONFIG's chairman_offline_days as far as the stand-in knows: it keeps no logout time)
+	/// and whether one has; option 1 with the accuse right starts the impeachment. Answered
+	/// LeagueImpeachApply_Re; a role in no league ERR_LEAGUE_NOT_FOUND, an impeachment it may not
+	/// start ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnImpeachApply(GameServer server, ServerLink link, bool apply)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueImpeachApply_Re re = new LeagueImpeachApply_Re();
+		re.roleid = link.Role.Id;
+		if (league == null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NOT_FOUND;
+			server.Send(link.Session, re);
+			return;
+		}
+		ServerRole chairman = Chairman(league);
+		bool can = chairman != link.Role && server.FindInWorld(chairman.InstanceId, chairman.Id) == null;
+		if (apply && (!can || league.ImpeachTime != 0 || !HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_ACCUSE)))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (apply)
+		{
+			league.ImpeachTime = GameServer.Now();
+		}
+		re.can_impeach = can ? 1 : 0;
+		re.impeached = league.ImpeachTime != 0 ? 1 : 0;
+		re.start_time = league.ImpeachTime;
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A member with the appoint right (to raise) or the demotion right (to lower) gives another member
+	/// a rank below its own, while LEAGUE_CONFIG's level has room at that rank (caste_2_num ...
+	/// caste_4_num): LeagueCommission_Re, the member's LEAGUE_INFO_NOTIFY and the league to the members;
+	/// else ERR_LEAGUE_NO_RIGHT or ERR_LEAGUE_CASTE_FULL.
+	/// </summary>
+	private static void OnCommission(GameServer server, ServerLink link, LeagueCommission commission)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		ServerRole target = Member(league, commission.target_player_id);
+		LeagueCommission_Re re = new LeagueCommission_Re();
+		re.roleid = link.Role.Id;
+		re.target_player_id = commission.target_player_id;
+		re.caste = commission.caste;
+		LEAGUE_RIGHTS right = target != null && commission.caste > target.LeagueCaste ? LEAGUE_RIGHTS.LEAGUE_PR_APPOINT : LEAGUE_RIGHTS.LEAGUE_PR_DEMOTION;
+		if (target == null || !HasRight(league, link.Role, right) || target.LeagueCaste >= link.Role.LeagueCaste
+			|| commission.caste >= link.Role.LeagueCaste || commission.caste == target.LeagueCaste)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (CountCaste(league, commission.caste) >= MaxCaste(league, commission.caste))
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_CASTE_FULL;
+		}
+		else
+		{
+			SetCaste(server, league, target, commission.caste);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A member with the expel right puts out a member of a lower rank: LeagueExpel_Re, the member's
+	/// LEAGUE_INFO_NOTIFY of no league and the league to the others; else ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnExpel(GameServer server, ServerLink link, long targetId)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		ServerRole target = Member(league, targetId);
+		LeagueExpel_Re re = new LeagueExpel_Re();
+		re.roleid = link.Role.Id;
+		re.target_player_id = targetId;
+		if (target == null || !HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_EXPEL) || target.LeagueCaste >= link.Role.LeagueCaste)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			Leave(server, league, target);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// The leader hands the league to another member, and becomes a member itself: LeagueDemise_Re,
+	/// both ranks' LEAGUE_INFO_NOTIFY and the league to the members; else ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnDemise(GameServer server, ServerLink link, long targetId)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		ServerRole target = Member(league, targetId);
+		LeagueDemise_Re re = new LeagueDemise_Re();
+		re.roleid = link.Role.Id;
+		re.target_player_id = targetId;
+		if (target == null || target == link.Role || link.Role.LeagueCaste != (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			link.Role.LeagueCaste = (byte)LEAGUE_CASTES.CASTE_MEMBER;
+			server.SendGameData(link, InfoNotify(link.Role));
+			SetCaste(server, league, target, (byte)LEAGUE_CASTES.CASTE_CHAIRMAN);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// An officer below the leader gives up its post and is a member again: LeagueResign_Re, its
+	/// LEAGUE_INFO_NOTIFY and the league to the members; else ERR_LEAGUE_NO_RIGHT.
+	/// </summary>
+	private static void OnResign(GameServer server, ServerLink link)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LeagueResign_Re re = new LeagueResign_Re();
+		re.roleid = link.Role.Id;
+		if (league == null || link.Role.LeagueCaste <= (byte)LEAGUE_CASTES.CASTE_MEMBER || link.Role.LeagueCaste == (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else
+		{
+			SetCaste(server, league, link.Role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// a member below the leader leaves: it is told it has no league, the others are sent the
+	// league; the leader's own is not answered (it dismisses the league instead)
+	private static void OnWithdraw(GameServer server, ServerLink link)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		if (league != null && link.Role.LeagueCaste != (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+		{
+			Leave(server, league, link.Role);
+		}
+	}
+
+	// the leader dismisses the league (it stays, marked, until restored), or restores it; the
+	// members are sent the league; anyone else's is not answered
+	private static void OnDismiss(GameServer server, ServerLink link, bool dismiss)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		if (league != null && link.Role.LeagueCaste == (byte)LEAGUE_CASTES.CASTE_CHAIRMAN && ((league.Status & STATUS_DISMISSING) == 0) == dismiss)
+		{
+			league.Status ^= STATUS_DISMISSING;
+			league.DismissTime = dismiss ? GameServer.Now() : 0;
+			SendToMembers(server, league);
+		}
+	}
+
+	// the member takes the rank: it and the others in its world are told, the members are sent the league
+	private static void SetCaste(GameServer server, League league, ServerRole member, byte caste)
+	{
+		member.LeagueCaste = caste;
+		ServerLink link = server.FindInWorld(member.InstanceId, member.Id);
+		if (link != null)
+		{
+			server.SendGameData(link, InfoNotify(member));
+		}
+		SendToMembers(server, league);
+	}
+
+	// the member leaves the league: it is told it has none, the others are sent the league
+	private static void Leave(GameServer server, League league, ServerRole member)
+	{
+		league.Members.Remove(member);
+		member.LeagueId = 0;
+		member.LeagueCaste = 0;
+		ServerLink link = server.FindInWorld(member.InstanceId, member.Id);
+		if (link != null)
+		{
+			server.SendGameData(link, InfoNotify(member));
+		}
+		SendToMembers(server, league);
+	}
+
+	private static ServerRole Member(League league, long id)
+	{
+		if (league != null)
+		{
+			foreach (ServerRole member in league.Members)
+			{
+				if (member.Id == id)
+				{
+					return member;
+				}
+			}
+		}
+		return null;
+	}
+
+	private static ServerRole Chairman(League league)
+	{
+		foreach (ServerRole member in league.Members)
+		{
+			if (member.LeagueCaste == (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+			{
+				return member;
+			}
+		}
+		return league.Members[0];
+	}
+
+	private static int CountCaste(League league, byte caste)
+	{
+		int count = 0;
+		foreach (ServerRole member in league.Members)
+		{
+			if (member.LeagueCaste == caste)
+			{
+				count++;
+			}
+		}
+		return count;
+	}
+
+	// how many of that rank the league's level holds (LEAGUE_CONFIG caste_2_num - caste_4_num; any
+	// number of members and reserves)
+	private static int MaxCaste(League league, byte caste)
+	{
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		LEAGUE_CONFIG.league_level_up up = config.league_level_ups[league.Level - 1];
+		switch ((LEAGUE_CASTES)caste)
+		{
+			case LEAGUE_CASTES.CASTE_ELITE:
+				return (int)up.caste_2_num;
+			case LEAGUE_CASTES.CASTE_LAWMAN:
+				return (int)up.caste_3_num;
+			case LEAGUE_CASTES.CASTE_VICECHAIRMAN:
+				return (int)up.caste_4_num;
+		}
+		return int.MaxValue;
+	}
+
+	/// <summary>
+	/// The altars of a role in a league: each day ALTARS of them get an offering each, drawn by weight
+	/// from the SACRIFICE_CONFIGs of the role's level, no two alike. An altar asked (0 up) takes its
+	/// offering's items from the bag and is done: the bag, SACRIFICE_RE (179, no helper); an altar
+	/// done or with no offering, or too few items, is left as it was. SACRIFICE_DATA (178) follows.
+	/// </summary>
+	private static void OnSacrifice(GameServer server, ServerLink link, int altar)
+	{
+		ServerRole role = link.Role;
+		if (role.Sacrifices == null || role.SacrificeDay != System.DateTime.Today)
+		{
+			List<SACRIFICE_CONFIG> configs = new List<SACRIFICE_CONFIG>();
+			List<int> ids = new List<int>();
+			SACRIFICE_CONFIG config;
+			for (uint id = SACRIFICE_CONFIG_FIRST; (config = ServerItem.Record(id, ID_SPACE.ID_SPACE_CONFIG) as SACRIFICE_CONFIG) != null; id++)
+			{
+				if (role.Level >= config.info.LevelMin && role.Level <= config.info.LevelMax && config.info.Weight > 0)
+				{
+					configs.Add(config);
+					ids.Add((int)id);
+				}
+			}
+			role.Sacrifices = new int[ALTAR_SLOTS];
+			role.SacrificesDone = new bool[ALTAR_SLOTS];
+			role.SacrificeDay = System.DateTime.Today;
+			for (int i = 0; i < ALTARS && configs.Count > 0; i++)
+			{
+				int total = 0;
+				foreach (SACRIFICE_CONFIG c in configs)
+				{
+					total += c.info.Weight;
+				}
+				int roll = sRandom.Next(total);
+				int pick = 0;
+				while (roll >= configs[pick].info.Weight)
+				{
+					roll -= configs[pick++].info.Weight;
+				}
+				role.Sacrifices[i] = ids[pick];
+				configs.RemoveAt(pick);
+				ids.RemoveAt(pick);
+			}
+		}
+		if (altar >= 0 && altar < ALTAR_SLOTS && role.Sacrifices[altar] != 0 && !role.SacrificesDone[altar])
+		{
+			SACRIFICE_CONFIG config = (SACRIFICE_CONFIG)ServerItem.Record((uint)role.Sacrifices[altar], ID_SPACE.ID_SPACE_CONFIG);
+			if (role.TakeItem(config.info.ItemId, config.info.ItemCount))
+			{
+				role.SacrificesDone[altar] = true;
+				ServerItem.SendChanged(server, link);
+				OctetsStreamLE re = new OctetsStreamLE();
+				re.marshal(S2C_SACRIFICE_RE);
+				re.marshal(altar);
+				re.marshal(0L);
+				server.SendGameData(link, re);
+			}
+		}
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_SACRIFICE_DATA);
+		for (int i = 0; i < ALTAR_SLOTS; i++)
+		{
+			os.marshal(role.Sacrifices[i]);
+			os.marshal((byte)(role.SacrificesDone[i] ? 1 : 0));
+			os.marshal(0L);
+		}
+		os.marshal((byte)0);					// HelpTime
+		os.marshal(0L);							// Refresh_timestamp
+		os.marshal((byte)0);					// no chaos war entries
+		server.SendGameData(link, os);
+	}
+
+	// the role's rank has the right in the league: the rank the client's UELeagueDef.LEAGUE_RIGTH_DICT
+	// gives it by default, up to the most
+	private static bool HasRight(League league, ServerRole role, LEAGUE_RIGHTS right)
+	{
+		return league != null && role.LeagueId == league.Id && HasRight(league, role.LeagueCaste, right);
+	}
+
+	// the rank's rights as the league has set them (LEAGUE_RIGHT_MASK bits), else its defaults
+	private static bool HasRight(League league, byte caste, LEAGUE_RIGHTS right)
+	{
+		int mask;
+		if (league.Rights.TryGetValue(caste, out mask))
+		{
+			return (mask & UELeagueDef.LEAGUE_RIGHT_MASK[(int)right]) != 0;
+		}
+		return caste >= UELeagueDef.LEAGUE_RIGTH_DICT[(int)right, 2] && caste <= UELeagueDef.LEAGUE_RIGTH_DICT[(int)right, 1];
+	}
+
+	private static RpcDataVector<LeagueRightsInfo> RightsOf(League league)
+	{
+		RpcDataVector<LeagueRightsInfo> rights = new RpcDataVector<LeagueRightsInfo>();
+		foreach (KeyValuePair<byte, int> right in league.Rights)
+		{
+			LeagueRightsInfo info = new LeagueRightsInfo();
+			info.caste = right.Key;
+			info.rights = right.Value;
+			rights.Add(info);
+		}
+		return rights;
+	}
+
+	// each member in the world is sent the league
+	private static void SendToMembers(GameServer server, League league)
+	{
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink link = server.FindInWorld(member.InstanceId, member.Id);
+			if (link != null)
+			{
+				SendLeague(server, link);
+			}
+		}
+	}
+
+	// the role joins the league at that rank: it leaves its applications, and it and the others in
+	// its world are told its league, the members in the world are sent the league
+	private static void Join(GameServer server, League league, ServerRole role, byte caste)
+	{
+		foreach (League other in Leagues(server))
+		{
+			other.Applicants.Remove(role);
+		}
+		role.LeagueId = league.Id;
+		role.LeagueCaste = caste;
+		league.Members.Add(role);
+		SendToMembers(server, league);
+		ServerLink link = server.FindInWorld(role.InstanceId, role.Id);
+		if (link != null)
+		{
+			server.SendGameData(link, InfoNotify(role));
+			foreach (ServerLink other in server.OthersInWorld(link))
+			{
+				server.SendGameData(other, InfoNotify(role));
+			}
+		}
+	}
+
+	// LeagueGet_Re of the role's league, or ERR_LEAGUE_NOT_FOUND when it is in none
+	private static void SendLeague(GameServer server, ServerLink link)
+	{
+		LeagueGet_Re re = new LeagueGet_Re();
+		re.roleid = link.Role.Id;
+		League league = Find(server, link.Role.LeagueId);
+		if (league == null)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NOT_FOUND;
+			server.Send(link.Session, re);
+			return;
+		}
+		LeagueInfo info = re.league_info;
+		info.league_id = league.Id;
+		info.league_name = Octets.wrap(league.Name, "UNICODE");
+		info.chairman_id = Chairman(league).Id;
+		info.announce = Octets.wrap(league.Announce, "UNICODE");
+		info.level = league.Level;
+		info.status = league.Status;
+		info.dismiss_time = league.DismissTime;
+		info.auto_join_switch = league.AutoJoin;
+		info.auto_join_level_min = league.AutoJoinLevel;
+		info.rights = RightsOf(league);
+		foreach (KeyValuePair<byte, string> name in league.CasteNames)
+		{
+			LeagueCasteNameInfo caste = new LeagueCasteNameInfo();
+			caste.caste = name.Key;
+			caste.name = Octets.wrap(name.Value, "UNICODE");
+			info.castenames.Add(caste);
+		}
+		info.reserve_members_num = CountCaste(league, (byte)LEAGUE_CASTES.CASTE_RESERVE);
+		info.full_members_num = league.Members.Count - info.reserve_members_num;
+		OctetsStream reputations = new OctetsStream();
+		reputations.marshal(0);
+		reputations.marshal(REPUTATIONS);
+		foreach (int reputation in league.Reputations)
+		{
+			reputations.marshal(reputation);
+		}
+		info.reputation = reputations;
+		foreach (ServerRole member in league.Members)
+		{
+			LeagueMemberInfo m = new LeagueMemberInfo();
+			m.roleid = member.Id;
+			m.name = Octets.wrap(member.Name, "UNICODE");
+			m.level = (ushort)member.Level;
+			m.prof = member.Prof;
+			m.gender = member.Gender;
+			m.caste = member.LeagueCaste;
+			m.status = (byte)(server.FindInWorld(member.InstanceId, member.Id) != null ? 1 : 0);
+			info.members.Add(m);
+		}
+		foreach (ServerRole applicant in league.Applicants)
+		{
+			LeagueApplyInfo a = new LeagueApplyInfo();
+			a.roleid = applicant.Id;
+			a.gender = applicant.Gender;
+			a.level = (ushort)applicant.Level;
+			a.prof = applicant.Prof;
+			a.name = Octets.wrap(applicant.Name, "UNICODE");
+			a.apply_time = league.ApplyTimes[applicant.Id];
+			info.applys.Add(a);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// a page of the leagues, marked where the role has applied
+	private static LeagueListGet_Re LeagueList(GameServer server, ServerRole role, uint page)
+	{
+		List<League> leagues = Leagues(server);
+		LeagueListGet_Re re = new LeagueListGet_Re();
+		re.roleid = role.Id;
+		re.page_total = (uint)System.Math.Max(1, (leagues.Count + LIST_PAGE - 1) / LIST_PAGE);
+		re.page = System.Math.Min(page, re.page_total - 1);
+		for (int i = (int)re.page * LIST_PAGE; i < leagues.Count && i < (re.page + 1) * LIST_PAGE; i++)
+		{
+			League league = leagues[i];
+			LeagueBasicInfo info = new LeagueBasicInfo();
+			info.league_id = league.Id;
+			info.league_name = Octets.wrap(league.Name, "UNICODE");
+			info.chairman_name = Octets.wrap(Chairman(league).Name, "UNICODE");
+			info.level = league.Level;
+			info.member_num = (ushort)league.Members.Count;
+			info.status = league.Applicants.Contains(role) ? STATUS_APPLIED : 0;
+			re.leagues.Add(info);
+		}
+		return re;
+	}
+
+	private static JoinLeagueResult JoinResult(ServerRole role, bool agree)
+	{
+		JoinLeagueResult result = new JoinLeagueResult();
+		result.roleid = role.Id;
+		result.bAgree = (byte)(agree ? 1 : 0);
+		return result;
+	}
+
+	private static OctetsStreamLE InfoNotify(ServerRole role)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_LEAGUE_INFO_NOTIFY);
+		os.marshal(role.Id);
+		os.marshal(role.LeagueId);
+		os.marshal(role.LeagueCaste);
+		return os;
+	}
+
+	// the members a league of its level holds (LEAGUE_CONFIG's member_num and reserve_num)
+	private static int MaxMembers(League league)
+	{
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		if (config == null || league.Level < 1 || league.Level > config.league_level_ups.Length)
+		{
+			return 0;
+		}
+		LEAGUE_CONFIG.league_level_up up = config.league_level_ups[league.Level - 1];
+		return (int)(up.member_num + up.reserve_num);
+	}
+
+	private static List<League> Leagues(GameServer server)
+	{
+		lock (sLeagues)
+		{
+			List<League> leagues;
+			if (!sLeagues.TryGetValue(server, out leagues))
+			{
+				leagues = new List<League>();
+				sLeagues.Add(server, leagues);
+			}
+			return leagues;
+		}
+	}
+
+	private static League Find(GameServer server, long id)
+	{
+		foreach (League league in Leagues(server))
+		{
+			if (league.Id == id)
+			{
+				return league;
+			}
+		}
+		return null;
+	}
+
+	private static League FindByName(GameServer server, string name)
+	{
+		foreach (League league in Leagues(server))
+		{
+			if (string.Equals(league.Name, name, System.StringComparison.OrdinalIgnoreCase))
+			{
+				return league;
+			}
+		}
+		return null;
+	}
+
+	// DlgLeagueCreate's string: [i32 byte count][UTF-16 bytes]
+	private static string ReadString(BinaryReader br)
+	{
+		int n = br.ReadInt32();
+		return Encoding.Unicode.GetString(br.ReadBytes(n));
+	}
+}

@@ -1,0 +1,355 @@
+using System;
+using System.IO;
+using System.Text;
+using GNET;
+using Xunit;
+
+// The league part's jobs at the Player against the game server stand-in: founding a league, and
+// finding one and joining it, with the other roles on other accounts (GameServerTests.TestLink).
+public class LeagueTests : ClientTest
+{
+    GameServerTests.TestLink mFounder = new GameServerTests.TestLink();
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    public LeagueTests()
+    {
+        mServer.Settings.Level = 10;
+        mServer.Settings.Money = 50000;
+    }
+
+    // a role of another account in the world
+    static long EnterOther(GameServerTests.TestLink link, GameServer server, string account, string name)
+    {
+        link.SignIn(server, account, "pw");
+        long id = link.CreateRole(name, 1, 2).roleinfo.id;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        link.Send(select);
+        Assert.Equal(0, link.Receive<SelectRole_Re>().retcode);
+        return id;
+    }
+
+    // DlgLeagueCreate's command from a role on a TestLink
+    static void Found(GameServerTests.TestLink link, string name)
+    {
+        MemoryStream ms = new MemoryStream();
+        BinaryWriter bw = new BinaryWriter(ms);
+        byte[] bytes = Encoding.Unicode.GetBytes(name);
+        bw.Write(bytes.Length);
+        bw.Write(bytes);
+        bw.Write(0);
+        UEGSC2SLeagueOP cmd = new UEGSC2SLeagueOP();
+        cmd.leagueCmdID = 1;
+        cmd.content = ms.ToArray();
+        cmd.len = (uint)cmd.content.Length;
+        LineData data = new LineData();
+        data.command_data = cmd.Marshal();
+        link.Send(data);
+    }
+
+    void OpenLeague()
+    {
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonLeague");
+    }
+
+    [Fact]
+    public void FoundingTakesTheConfigsMoneyAndATakenNameIsRefused()
+    {
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        RunUntil(delegate { return ServerRole("founder").LeagueId != 0; });
+
+        EnterWorld("hero", "Hero");
+        OpenLeague();
+        WaitFor("[DlgLeagueJoinOrCreate]");
+        Do("click DlgLeagueJoinOrCreate/CreateBtn");
+        Assert.Contains("DlgLeagueCreate/CostLabel  label \"10000\"", WaitFor("[DlgLeagueCreate]"));
+        // a name another league has: not answered, nothing taken
+        Do("type DlgLeagueCreate/NameInput Dawn");
+        Do("click DlgLeagueCreate/CreateBtn");
+        Do("wait 1");
+        Assert.Null(UEGlobal.GetHostLeague());
+        Assert.Equal(50000, ServerRole("hero").Money);
+
+        FoundAtPlayer("Dusk");
+        Assert.Equal("Dusk", UEGlobal.GetHostLeague().GetName());
+        Assert.Equal(40000, ServerRole("hero").Money);
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+    }
+
+    [Fact]
+    public void AnApplicationIsListedAndTheOfficersAuditJoinsTheLeague()
+    {
+        long founder = EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        EnterOther(mOther, mServer, "other", "Other");
+        Found(mOther, "Dusk");
+        RunUntil(delegate { return ServerRole("other").LeagueId != 0; });
+
+        EnterWorld("hero", "Hero");
+        long hero = ServerRole("hero").Id;
+        OpenLeague();
+        WaitFor("[DlgLeagueJoinOrCreate]");
+        Do("click DlgLeagueJoinOrCreate/JoinBtn");
+        string screen = WaitFor("_uiGridBase/1/LeagueName");
+        Assert.Contains("PageLabel  label \"1/1\"", screen);
+        Assert.Contains("_uiGridBase/0/LeagueName  label \"Dawn\"", screen);
+        Assert.Contains("_uiGridBase/1/LeagueName  label \"Dusk\"", screen);
+        Assert.Contains("_uiGridBase/1/ChairmanName  label \"Other\"", screen);
+        Do("click DlgLeagueJoin/LeaguesScrollView/_uiGridBase/0/JoinBtn");
+        // the list again: the server marks the league applied to
+        Do("click DlgLeagueJoin/CloseButton");
+        OpenLeague();
+        WaitFor("[DlgLeagueJoinOrCreate]");
+        Do("click DlgLeagueJoinOrCreate/JoinBtn");
+        screen = WaitFor("_uiGridBase/1/LeagueName");
+        Assert.DoesNotContain("_uiGridBase/0/JoinBtn", screen);
+        Assert.Contains("_uiGridBase/1/JoinBtn", screen);
+
+        // the other league's leader has no application of this role to audit
+        LeagueAuditApply audit = new LeagueAuditApply();
+        audit.apply_player_id = hero;
+        audit.bAgree = 1;
+        mOther.Send(audit);
+        mFounder.Send(audit);
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+        Assert.Equal("Dawn", UEGlobal.GetHostLeague().GetName());
+        Assert.Equal(2, UEGlobal.GetHostLeague().GetDetail().GetMembers().Count);
+        Assert.Equal(founder, UEGlobal.GetHostLeague().GetChairmanId());
+
+        // a role in a league applying again is refused
+        UEGlobal.GetLeagueMan().RequestJoinLeague(ServerRole("other").LeagueId);
+        WaitFor("Your application to the league was refused.");
+    }
+
+    // the host founds a league at DlgLeagueCreate
+    void FoundAtPlayer(string name)
+    {
+        OpenLeague();
+        Do("click DlgLeagueJoinOrCreate/CreateBtn");
+        WaitFor("[DlgLeagueCreate]");
+        Do("type DlgLeagueCreate/NameInput " + name);
+        Do("click DlgLeagueCreate/CreateBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+    }
+
+    [Fact]
+    public void TheLeaderPostsANoticeDonatesRaisesTheLevelAndRenamesTheLeague()
+    {
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+
+        OpenLeague();
+        string screen = WaitFor("DlgLeague/NameLabel  label \"Dusk\"");
+        Assert.Contains("DlgLeague/LvLabel  label \"1\"", screen);
+        Do("type DlgLeague/AnnounceInput Meet at dusk");
+        Do("click DlgLeague/SureBtn");
+        WaitFor("DlgLeague/AnnoucementLabel  label \"Meet at dusk\"");
+
+        // the level asks 200 experience and 300 funds (LEAGUE_CONFIG); a donation of 300 gives both
+        Do("click DlgLeague/LevelBtn");
+        WaitFor("The league needs 200 more experience and 300 more funds.");
+        Do("click DlgLeague/DonationBtn");
+        Assert.Contains("DlgLeagueDonation/Donation3/CostLabel  label \"300\"", WaitFor("[DlgLeagueDonation]"));
+        Do("click DlgLeagueDonation/Donation3/DonateBtn");
+        RunUntil(delegate { return ServerRole("hero").Money == 40000 - 300; });
+        OpenLeague();
+        WaitFor("DlgLeague/MoneyProgressLabel  label \"300\"");
+        Do("click DlgLeague/LevelBtn");
+        WaitFor("[DlgMsgBox]");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgLeague/LvLabel  label \"2\"");
+        Assert.Contains("DlgLeague/MoneyProgressLabel  label \"0\"", Screen());
+
+        // another league's name is refused
+        Do("click DlgLeague/ChangeNameBtn");
+        WaitFor("[DlgLeagueChangeName]");
+        Do("type DlgLeagueChangeName/NameInput Dawn");
+        Do("click DlgLeagueChangeName/SureBtn");
+        WaitFor("Another league has this name");
+        Assert.Equal("Dusk", UEGlobal.GetHostLeague().GetName());
+        Do("click DlgLeagueMain/CloseButton");
+        OpenLeague();
+        Do("click DlgLeague/ChangeNameBtn");
+        WaitFor("[DlgLeagueChangeName]");
+        Do("type DlgLeagueChangeName/NameInput Riders");
+        Do("click DlgLeagueChangeName/SureBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague().GetName() == "Riders"; });
+    }
+
+    static void Apply(GameServerTests.TestLink link, long leagueId)
+    {
+        LeagueApplyJoin apply = new LeagueApplyJoin();
+        apply.league_id = leagueId;
+        link.Send(apply);
+    }
+
+    [Fact]
+    public void TheLeaderAcceptsApplicantsPromotesWithinTheRanksRoomAndHandsOverBeforeLeaving()
+    {
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        long dusk = ServerRole("hero").LeagueId;
+        EnterOther(mFounder, mServer, "second", "Second");
+        long other = EnterOther(mOther, mServer, "other", "Other");
+        Apply(mFounder, dusk);
+        Apply(mOther, dusk);
+
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("[DlgLeagueMemberMain]");
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/1");
+        Assert.Contains("LeaguesScrollView/_uiGridBase/0/PlayerName  label \"Other\"", WaitFor("LeaguesScrollView/_uiGridBase/1/PlayerName"));
+        Do("click DlgLeagueApplyList/LeaguesScrollView/_uiGridBase/0/YesBtn");
+        WaitFor("DlgLeagueApplyList/LeaguesScrollView/_uiGridBase/0/PlayerName  label \"Second\"");
+        Do("click DlgLeagueApplyList/LeaguesScrollView/_uiGridBase/0/YesBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague().GetDetail().GetMembers().Count == 3; });
+
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/0");
+        string screen = WaitFor("MemberScrollView/_uiGridBase/2/PlayerName");
+        Assert.Contains("_uiGridBase/0/CasteLabel  label \"Leader\"", screen);
+        Assert.Contains("_uiGridBase/1/PlayerName  label \"Other\"", screen);
+
+        // a level 1 league has room for one elite (LEAGUE_CONFIG caste_2_num)
+        Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/1/ImproveBtn");
+        WaitFor("_uiGridBase/1/CasteLabel  label \"Elite\"");
+        Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/2/ImproveBtn");
+        WaitFor("No more members may hold this rank at the league's level");
+        Assert.Equal(1, (int)ServerRole("second").LeagueCaste);
+
+        // the leadership handed over, the host is a member and may leave
+        Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/1/TransBtn");
+        WaitFor("Hand the league over to Other?");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("DlgLeagueMember/QuitBtn");
+        Assert.Equal(other, UEGlobal.GetHostLeague().GetChairmanId());
+        Do("click DlgLeagueMember/QuitBtn");
+        WaitFor("Leave the league?");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() == null; });
+        Assert.Equal(0, ServerRole("hero").LeagueId);
+        Assert.Equal(5, (int)ServerRole("other").LeagueCaste);
+        Assert.Equal(dusk, ServerRole("second").LeagueId);
+    }
+
+    [Fact]
+    public void AnInvitedPlayerJoinsApplicantsAreAllRefusedAndTheRanksRightsAreSet()
+    {
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        long dusk = ServerRole("hero").LeagueId;
+        long other = EnterOther(mOther, mServer, "other", "Other");
+        EnterOther(mFounder, mServer, "second", "Second");
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(other) != null; });
+
+        // the target menu's invite, answered by the invited role
+        Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(other));
+        WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+        Do("click DlgTargetMenu/_leagueInviteBtn");
+        AgreeJoinLeague agree = new AgreeJoinLeague();
+        agree.league_id = dusk;
+        agree.inviter_id = ServerRole("hero").Id;
+        agree.agree = 1;
+        RunFrames(30);
+        mOther.Send(agree);
+        RunUntil(delegate { return UEGlobal.GetHostLeague().GetDetail().GetMembers().Count == 2; });
+        // one in a league is not invited again
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+        Do("click DlgTargetMenu/_leagueInviteBtn");
+        WaitFor("Other is already in a league.");
+
+        Apply(mFounder, dusk);
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("[DlgLeagueMemberMain]");
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("LeaguesScrollView/_uiGridBase/0/PlayerName  label \"Second\"");
+        Do("click DlgLeagueApplyList/AllRefuseBtn");
+        WaitFor("DlgLeagueApplyList/TipLabel");
+        Assert.DoesNotContain("LeaguesScrollView/_uiGridBase/0/PlayerName", Screen());
+
+        // members lose the chat right: set when the ranks page closes
+        Assert.True(UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_MEMBER));
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/2");
+        string screen = WaitFor("[DlgLeaguePower]");
+        Assert.Contains("_uiGridBase/0/NameLabel  label \"Speak in league chat\"", screen);
+        Do("click DlgLeaguePower/ScrollView/_uiGridBase/0/CheckView/_uiGrid/5/CheckBox");
+        WaitFor("You can only set the rights of ranks below your own.");
+        Do("click DlgLeaguePower/ScrollView/_uiGridBase/0/CheckView/_uiGrid/1/CheckBox");
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/0");
+        RunUntil(delegate { return !UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_MEMBER); });
+        Assert.True(UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_ELITE));
+    }
+
+    [Fact]
+    public void AMemberImpeachesTheLeaderOnlyWhileTheLeaderIsAway()
+    {
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        RunUntil(delegate { return ServerRole("founder").LeagueId != 0; });
+        EnterWorld("hero", "Hero");
+        UEGlobal.GetLeagueMan().RequestJoinLeague(ServerRole("founder").LeagueId);
+        LeagueAuditApply audit = new LeagueAuditApply();
+        audit.apply_player_id = ServerRole("hero").Id;
+        audit.bAgree = 1;
+        RunFrames(30);
+        mFounder.Send(audit);
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+
+        // the leader is in the world: no impeachment
+        OpenLeague();
+        WaitFor("DlgLeague/NameLabel  label \"Dawn\"");
+        Assert.DoesNotContain("DlgLeague/AccuseBtn", Screen());
+        Do("click DlgLeagueMain/CloseButton");
+
+        PlayerLogout logout = new PlayerLogout();
+        logout.type = LogoutType.FULL;
+        mFounder.Send(logout);
+        RunFrames(30);
+        OpenLeague();
+        WaitFor("DlgLeague/AccuseBtn  button\n");
+        Do("click DlgLeague/AccuseBtn");
+        WaitFor("[DlgMsgBox]");
+        Do("click DlgMsgBox/_btnYes");
+        WaitFor("DlgLeague/AccuseBtn  button (disabled)");
+        WaitFor("DlgLeague/AccuseTime_Label  label \"23 hours left\"");
+    }
+
+    [Fact]
+    public void EachAltarTakesItsOfferingOnceAndOneTheBagCannotPayIsRefused()
+    {
+        // two candles: short of the candle offering's three
+        mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] / 1000 != 41; });
+        mServer.Settings.BagItems.Find(delegate(int[] item) { return item[0] == 41102; })[1] = 2;
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        RunUntil(delegate { return UEGlobal.GetSacrificeMan().GetAltars().Count == 2; });
+
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/3");
+        string screen = WaitFor("DlgLeagueSacrifice/AltarView/_uiGridBase/1");
+        int incense = screen.Contains("DlgLeagueSacrifice/DescLabel  label \"Altar Incense x2\"") ? 0 : 1;
+        Do("click DlgLeagueSacrifice/AltarView/_uiGridBase/" + incense);
+        WaitFor("DlgLeagueSacrifice/DescLabel  label \"Altar Incense x2\"");
+        Do("click DlgLeagueSacrifice/SacrificeBtn");
+        RunUntil(delegate { return !Screen().Contains("DlgLeagueSacrifice/SacrificeBtn"); });
+        Assert.Equal(2, ServerRole("hero").CountItem(41101));
+
+        Do("click DlgLeagueSacrifice/AltarView/_uiGridBase/" + (1 - incense));
+        WaitFor("DlgLeagueSacrifice/DescLabel  label \"Altar Candle x3\"");
+        Do("click DlgLeagueSacrifice/SacrificeBtn");
+        WaitFor("You do not have what this offering asks.");
+        Assert.Equal(2, ServerRole("hero").CountItem(41102));
+    }
+}
