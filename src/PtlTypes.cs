@@ -74,5 +74,9 @@ namespace UEngine
 
 		// home
 		PTNORMALHOUSELISTGET_RE = 1546,
+
+		// lines
+		PTGETLINELIST_RE = 1402,
+		PTPLAYERCHANGELINE_RE = 1404,
 	}
 }

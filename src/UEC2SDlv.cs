@@ -31,6 +31,7 @@ public class UEC2SDlv
 		p.roleid = roleid;
 		p.lineid = lineId;
 		p.flag = (byte)flag;
+		UEGlobal.GetServerListMan().CurLineID = lineId;
 		Send(p);
 	}
 

@@ -67,7 +67,8 @@ public class ServerGameData
 			|| ServerWing.OnCommand(server, link, id, data)
 			|| ServerHorcrux.OnCommand(server, link, id, data)
 			|| ServerServant.OnCommand(server, link, id, data)
-			|| ServerEcon.OnCommand(server, link, id, data);
+			|| ServerEcon.OnCommand(server, link, id, data)
+			|| ServerWorld.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -84,11 +85,12 @@ public class ServerGameData
 		server.SendGameData(link, VipInfo(role));
 	}
 
-	// a role in the link's instance is selected; any other id is answered as gone
+	// a role in the link's instance, or an NPC it sees, is selected; any other id is answered as gone
 	private static void OnSelectTarget(GameServer server, ServerLink link, long id)
 	{
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
-		OctetsStreamLE os = Command(target != null && target != link ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
+		bool found = (target != null && target != link) || ServerWorld.FindNpc(link.Role, id) != null;
+		OctetsStreamLE os = Command(found ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
 		os.marshal(id);
 		server.SendGameData(link, os);
 	}
@@ -121,8 +123,8 @@ public class ServerGameData
 	}
 
 	/// <summary>
-	/// A role leaves its instance. The client has no command that takes another player out of
-	/// sight; the object-invalid one is what it reads for an object that is gone.
+	/// A role leaves its instance: it is no one's target any more (object-invalid) and leaves the
+	/// others' sight.
 	/// </summary>
 	public static void LeaveOthers(GameServer server, ServerRole role, List<ServerLink> others)
 	{
@@ -132,6 +134,7 @@ public class ServerGameData
 			os.marshal(role.Id);
 			server.SendGameData(others[i], os);
 		}
+		ServerWorld.LeaveSight(server, role.Id, others);
 	}
 
 	private static OctetsStreamLE VipInfo(ServerRole role)
@@ -208,6 +211,7 @@ public class ServerGameData
 		ServerHorcrux.EnterWorld(server, link);
 		ServerServant.EnterWorld(server, link);
 		ServerEcon.EnterWorld(server, link);
+		ServerWorld.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -88,6 +88,13 @@ public class ServerRole
 	public bool Dead;
 	public int DeadTime;			// when it died, server seconds
 	public int DeadCount;			// deaths counted for the revive's wait and price (up to 10)
+	// WORLD: the role's HP, and the NPCs and monsters it sees (each role fights its own)
+	public int Hp;
+	public int MaxHp;
+	public List<ServerWorld.Npc> Npcs;
+	public List<ServerWorld.Matter> Matters = new List<ServerWorld.Matter>();	// the mines and drops in its sight
+	public long Gathering;		// the mine it gathers, 0 none
+	public int MattersMade;		// the drops made so far, which number their ids
 	public int PerfusionType;				// the skill type (a skill button) that blood perfusion pours into
 	public int PerfusionValue;				// the fused value waiting to be poured
 	public int PerfusionRefreshTime;		// when the perfused type was last switched, server seconds
@@ -95,6 +102,8 @@ public class ServerRole
 	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
 	public int QTEStep = -1;				// in a QTE: 0 its enter skill is due, n the trigger skill of stage n; -1 none
 	public long QTEBoss;
+	// MAP: the line the role is on
+	public int Line;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
