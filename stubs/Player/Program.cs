@@ -109,6 +109,12 @@ public class Player
                     Screen();
                     break;
                 case "click":
+                    // click <path> <x> <y>: the touch at that screen point (a map's tap)
+                    if (words.Length > 2)
+                    {
+                        string[] xy = words[2].Split(' ');
+                        UICamera.lastTouchPosition = new Vector2(float.Parse(xy[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(xy[1], System.Globalization.CultureInfo.InvariantCulture));
+                    }
                     Send(words, "OnClick", null);
                     break;
                 case "press":

@@ -31,4 +31,17 @@ public class MapTests : ClientTest
         Assert.Contains("No line is available", WaitFor("[DlgTipMan]"));
         Assert.Equal(2, ServerRole("mapper").Line);
     }
+
+    [Fact]
+    public void TappingTheMapWalksTheHostThere()
+    {
+        EnterWorld("mapper", "Mapper");
+        Do("click DlgMain/_mapBtn");
+        WaitFor("DlgMap/_postionLabel  label \"12,-8\"");
+        // the capital's map is 512 across its 512 m: a tap 30 right and 4 up of its centre is the place (30, 4)
+        Do("click DlgMap/_Map/_mapTextureBtn 30 4");
+        WaitFor("DlgMap/_postionLabel  label \"29,3\"");
+        RunUntil(() => ServerRole("mapper").PosX > 29);
+        Assert.InRange(ServerRole("mapper").PosZ, 3f, 4f);
+    }
 }
