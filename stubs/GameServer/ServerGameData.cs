@@ -68,7 +68,8 @@ public class ServerGameData
 			|| ServerHorcrux.OnCommand(server, link, id, data)
 			|| ServerServant.OnCommand(server, link, id, data)
 			|| ServerEcon.OnCommand(server, link, id, data)
-			|| ServerWorld.OnCommand(server, link, id, data);
+			|| ServerWorld.OnCommand(server, link, id, data)
+			|| ServerMap.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>

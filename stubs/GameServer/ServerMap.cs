@@ -1,11 +1,64 @@
 // Stand-in for the game server: the map's lines, the line list with each line's load and the change of line,
-// answered from the settings' lines and the roles on them.
+// answered from the settings' lines and the roles on them; quick travel, paid by the quick-travel item or cash of
+// SPECIAL_ID_CONFIG (src/Resources/Data/records.txt through the client's DataMan).
 using GNET;
 using GNET.Common;
 using GNET.Rpcdata;
 
 public class ServerMap
 {
+	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_QUICK_GOTO = 101;				// [i32 pay_type: 0 item, 1 cash][i32 world_tid][i32 line_id][f32 x][f32 y][f32 z]
+
+	private const int PAY_ITEM = 0;
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		if (id != C2S_QUICK_GOTO)
+		{
+			return false;
+		}
+		int payType = data.unmarshal_int();
+		int world = data.unmarshal_int();
+		data.unmarshal_int();
+		OnQuickGoto(server, link, payType, world, data.unmarshal_float(), data.unmarshal_float(), data.unmarshal_float());
+		return true;
+	}
+
+	/// <summary>
+	/// The role is put at the place in its instance for a quick-travel item, or for the cash when paid so: the bag
+	/// and money that changed, then SELF_INFO, which sets the host there. Another instance, no item or too little
+	/// cash: not answered, nothing taken.
+	/// </summary>
+	private static void OnQuickGoto(GameServer server, ServerLink link, int payType, int world, float x, float y, float z)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG special = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		if (world != role.InstanceId || special == null)
+		{
+			return;
+		}
+		if (payType == PAY_ITEM)
+		{
+			if (!role.TakeItem((int)special.quick_goto_item_id, 1))
+			{
+				return;
+			}
+		}
+		else if (role.Cash < special.quick_goto_cash)
+		{
+			return;
+		}
+		else
+		{
+			role.Cash -= special.quick_goto_cash;
+		}
+		role.PosX = x;
+		role.PosY = y;
+		role.PosZ = z;
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, ServerGameData.SelfInfo(role));
+	}
 	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
 	{
 		if (protocol is GetLineList)

@@ -44,4 +44,27 @@ public class MapTests : ClientTest
         RunUntil(() => ServerRole("mapper").PosX > 29);
         Assert.InRange(ServerRole("mapper").PosZ, 3f, 4f);
     }
+
+    [Fact]
+    public void QuickTravelTakesATravelScrollAndPutsTheHostAtTheGoal()
+    {
+        EnterWorld("mapper", "Mapper");
+        Assert.Equal(2, ServerRole("mapper").CountItem(43001));
+        Do("click DlgMain/_mapBtn");
+        WaitFor("DlgMap/_postionLabel  label \"12,-8\"");
+        Do("click DlgMap/_Map/_mapTextureBtn 150 100");
+        WaitFor("DlgMain/QuickGoto/QuickGotoBtn  button");
+        Do("click DlgMain/QuickGoto/QuickGotoBtn");
+        RunUntil(() => ServerRole("mapper").CountItem(43001) == 1);
+        WaitFor("DlgMap/_postionLabel  label \"150,100\"");
+        Assert.Equal(150f, ServerRole("mapper").PosX);
+
+        // the scroll the client still counts is gone at the server: refused, the host stays
+        ServerRole("mapper").TakeItem(43001, 1);
+        Do("click DlgMap/_Map/_mapTextureBtn -100 -100");
+        WaitFor("DlgMain/QuickGoto/QuickGotoBtn  button");
+        Do("click DlgMain/QuickGoto/QuickGotoBtn");
+        RunFrames(30);
+        Assert.InRange(ServerRole("mapper").PosX, 100f, 150f);
+    }
 }
