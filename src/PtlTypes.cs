@@ -78,5 +78,6 @@ namespace UEngine
 		// lines
 		PTGETLINELIST_RE = 1402,
 		PTPLAYERCHANGELINE_RE = 1404,
+		PTGETENEMYINFO_RE = 1406,
 	}
 }

@@ -72,6 +72,18 @@ public class UEPrtclMisc
         return 0;
     }
 
+    //仇人列表
+    private static int On_Protocol_GetEnemyInfo_Re(GNET.Protocol protocol)
+    {
+        GetEnemyInfo_Re p = protocol as GetEnemyInfo_Re;
+        DlgMap dlg = UEGlobal.GetUIMan().GetDialog<DlgMap>();
+        if (dlg != null && dlg.IsShow())
+        {
+            dlg.RefreshEnemy(p.enemies);
+        }
+        return 0;
+    }
+
     //切线结果
     private static int On_Protocol_PlayerChangeLine_Re(GNET.Protocol protocol)
     {
@@ -103,6 +115,7 @@ public class UEPrtclMisc
         handler.RegisterHandler(AnnounceForbidInfo.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AnnounceForbidInfo, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
         handler.RegisterHandler(HelpSacrifice_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HelpSacrifice_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(GetLineList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLineList_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetEnemyInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEnemyInfo_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(PlayerChangeLine_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlayerChangeLine_Re, (int)PrtclState.GAME));
     }
 }

@@ -219,6 +219,7 @@ public class ServerHud
 		{
 			role.DeadCount++;
 		}
+		ServerMap.AddEnemy(server, link, killer);
 		OctetsStreamLE died = Command(S2C_NOTIFY_HOST_DIED);
 		died.marshal(killer);
 		died.marshal(false);			// autoRevive

@@ -61,6 +61,16 @@ public class ServerMap
 	}
 	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
 	{
+		if (protocol is GetEnemyInfo)
+		{
+			GetEnemyInfo_Re enemies = new GetEnemyInfo_Re();
+			foreach (EnemyInfo enemy in link.Role.Enemies)
+			{
+				enemies.enemies.Add(enemy);
+			}
+			server.Send(link.Session, enemies);
+			return true;
+		}
 		if (protocol is GetLineList)
 		{
 			OnGetLineList(server, link);
@@ -73,6 +83,30 @@ public class ServerMap
 		}
 		OnPlayerChangeLine(server, link, change.line_id);
 		return true;
+	}
+
+	/// <summary>
+	/// A role in the world that kills the role becomes its enemy (once, the time of the last kill kept).
+	/// </summary>
+	public static void AddEnemy(GameServer server, ServerLink link, long killer)
+	{
+		ServerLink other = server.FindInWorld(link.Role.InstanceId, killer);
+		if (other == null)
+		{
+			return;
+		}
+		link.Role.Enemies.RemoveAll(delegate(EnemyInfo e) { return e.roleid == killer; });
+		EnemyInfo enemy = new EnemyInfo();
+		enemy.roleid = killer;
+		enemy.blonline = 1;
+		enemy.level = (byte)other.Role.Level;
+		enemy.prof = other.Role.Prof;
+		enemy.name = Octets.wrap(other.Role.Name, "UNICODE");
+		enemy.gender = other.Role.Gender;
+		enemy.line_id = other.Role.Line;
+		enemy.world_tid = other.Role.InstanceId;
+		enemy.pktime = GameServer.Now();
+		link.Role.Enemies.Add(enemy);
 	}
 
 	// each line's load, the percent of its capacity in use

@@ -104,6 +104,7 @@ public class ServerRole
 	public long QTEBoss;
 	// MAP: the line the role is on
 	public int Line;
+	public List<EnemyInfo> Enemies = new List<EnemyInfo>();	// the roles that killed it
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -1,4 +1,5 @@
 using System;
+using GNET;
 using Xunit;
 
 // Map and navigation: each job reached from DlgMain as a person reaches it, against the game server stand-in.
@@ -66,5 +67,29 @@ public class MapTests : ClientTest
         Do("click DlgMain/QuickGoto/QuickGotoBtn");
         RunFrames(30);
         Assert.InRange(ServerRole("mapper").PosX, 100f, 150f);
+    }
+
+    [Fact]
+    public void TheMapListsTheEnemyInSightThatKilledTheHost()
+    {
+        EnterWorld("mapper", "Mapper");
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        long id = other.CreateRole("Other", 1, 2).roleinfo.id;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        other.Send(select);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(id) != null; });
+
+        // no enemies yet: the map lists its points only
+        Do("click DlgMain/_mapBtn");
+        WaitFor("DlgMap/_pointScroll/_uiGridBase/1/_name  label \"North Gate\"");
+        Assert.DoesNotContain("DlgMap/_pointScroll/_uiGridBase/2", Screen());
+        Do("click DlgMap/CloseButton");
+
+        ServerHud.Kill(mServer, mServer.FindInWorld(ServerRole("mapper").InstanceId, UEGlobal.GetHostPlayerID()), id);
+        Do("click DlgMain/_mapBtn");
+        WaitFor("DlgMap/_pointScroll/_uiGridBase/2/_name  label \"Other\"");
+        Assert.Contains("DlgMap/_pointScroll/_uiGridBase/2/_icon  sprite map_enemy_ico", Screen());
     }
 }
