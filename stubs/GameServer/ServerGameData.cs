@@ -21,6 +21,7 @@ public class ServerGameData
 	public const ushort S2C_SELF_INFO = 452;
 	public const ushort S2C_PLAYER_ENTER_WORLD = 454;
 
+	private const uint PLAYER_FACTION = 1;					// the players' faction bit (ENEMY_FACTION_CONFIG): monsters are their enemies
 	private const byte HOST_POS_REASON_ENTER = 0;			// the client counts reason 0 as a map enter
 	private const float RUN_SPEED = 5f;						// m/s, the speed the client's run action is made for (UEPlayerUtil)
 	private const int ELEMENTS = 5;							// Element_Type: the size of the element arrays
@@ -86,7 +87,7 @@ public class ServerGameData
 		server.SendGameData(link, VipInfo(role));
 	}
 
-	// a role in the link's instance, or an NPC it sees, is selected; any other id is answered as gone
+	// a role in the link's instance, or an NPC it sees (whose talk starts), is selected; any other id is answered as gone
 	private static void OnSelectTarget(GameServer server, ServerLink link, long id)
 	{
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
@@ -94,6 +95,7 @@ public class ServerGameData
 		OctetsStreamLE os = Command(found ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
 		os.marshal(id);
 		server.SendGameData(link, os);
+		ServerWorld.TalkTo(server, link, id);
 	}
 
 	private static OctetsStreamLE Command(ushort id)
@@ -183,7 +185,7 @@ public class ServerGameData
 		OctetsStreamLE self = new OctetsStreamLE();
 		self.marshal(S2C_SELF_INFO);
 		self.marshal(role.Id);
-		self.marshal((uint)0);			// faction
+		self.marshal(PLAYER_FACTION);	// faction
 		MarshalInfoState(self);
 		self.marshal(0f);				// exp_enhance_ratio
 		self.marshal(role.Level);
@@ -268,7 +270,7 @@ public class ServerGameData
 	public static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
 	{
 		os.marshal(role.Id);
-		os.marshal((uint)0);			// faction
+		os.marshal(PLAYER_FACTION);		// faction
 		os.marshal(role.Level);
 		os.marshal((int)role.Prof);
 		os.marshal((int)role.Gender);

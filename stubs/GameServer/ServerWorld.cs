@@ -1,7 +1,8 @@
 // Stand-in for the game server: the world (the host's moves kept and told to the others in its instance,
 // objects leaving sight, the NPCs and monsters of the instance from settings.xml), answered from the roles'
 // stored state: a skill cast at a monster hurts it by the settings' skill damage, kills it and drops its
-// drop table's items, which the role picks up by walking onto them; a monster strikes back and can kill it.
+// drop table's items, which the role picks up by walking onto them; a monster strikes back and can kill it;
+// the settings' mines are gathered into the bag (the gather's end comes from a timer thread).
 using System.Collections.Generic;
 using GNET.Common;
 
@@ -15,11 +16,10 @@ public class ServerWorld
 	// server to client (UEGSCmdOpcode; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_OBJECT_MOVE = 488;				// [i64 id][f32 x][f32 y][f32 z][u8 dir][u16 use_time][f32 speed][u32 move_flags]
 	public const ushort S2C_OBJECT_LEAVE_SLICE = 489;		// [i64 id]
-	public const ushort S2C_NPC_ENTER_SLICE = 490;			// [i64 nid][u32 tid][f32 x][f32 y][f32 z][u8 dir][i32 hp][i32 max_hp]
+	public const ushort S2C_NPC_ENTER_SLICE = 490;			// [i64 nid][u32 tid][f32 x][f32 y][f32 z][u8 dir][i32 hp][i32 max_hp][u32 faction][i32 level]
 	public const ushort S2C_NPC_DIED = 491;					// [i64 nid][i64 killer]
 	public const ushort S2C_MATTER_ENTER_SLICE = 492;		// [i64 mid][u32 tid][i32 type][f32 x][f32 y][f32 z][u8 sdir]
 	public const ushort S2C_OBJECT_BE_ATTACKED = 485;		// [i32 skill][i32 damage][i64 attacker][i32 flags][i64 victim][i32 actAni][i32 attack_stage]
-	public const ushort S2C_NOTIFY_HOST_DIED = 342;		// [i64 idKiller][bool autoRevive]
 	public const ushort S2C_SELF_INFO_0 = 457;
 	public const ushort S2C_PLAYER_GATHER_OP_START = 407;	// [i32 use_time_in_sec][i64 mid][i64 pid]
 	public const ushort S2C_PLAYER_GATHER_END = 409;		// [i64 pid]				// [i32 hp][i32 maxHp][i32 mp][i32 maxMp][i32 level][i32 xp][i32 maxXp][i32 fight]
@@ -61,6 +61,8 @@ public class ServerWorld
 		public int Exp;
 		public uint Drop;		// DROPTABLE_CONFIG id
 		public uint Talk;		// TALK_PROC id
+		public uint Faction;	// its faction bits (2 the monsters')
+		public int Level;
 
 		// this NPC as one role sees it: its own id, at full HP
 		public Npc Copy(long id)
@@ -149,14 +151,15 @@ public class ServerWorld
 
 	/// <summary>
 	/// A skill cast at a living monster the role sees: it loses the settings' skill damage; at no
-	/// HP it dies and drops its drop table's items where it fell, else it strikes back and the role,
-	/// at no HP, dies. A dead role, another target or an NPC that is no monster is not answered.
+	/// HP it dies, gives its experience and drops its drop table's items where it fell, else it
+	/// strikes back and the role, at no HP, dies (ServerHud.Kill). A dead role, another target or an
+	/// NPC that is no monster is not answered.
 	/// </summary>
 	private static void OnCastSkill(GameServer server, ServerLink link, int skill, long target)
 	{
 		ServerRole role = link.Role;
 		Npc npc = FindNpc(role, target);
-		if (role.Hp <= 0 || npc == null || !(ServerItem.Record(npc.Tid, ID_SPACE.ID_SPACE_CONFIG) is MONSTER_CONFIG))
+		if (role.Dead || role.Hp <= 0 || npc == null || !(ServerItem.Record(npc.Tid, ID_SPACE.ID_SPACE_CONFIG) is MONSTER_CONFIG))
 		{
 			return;
 		}
@@ -170,10 +173,7 @@ public class ServerWorld
 			server.SendGameData(link, BeAttacked(0, damage, npc.Id, role.Id));
 			if (role.Hp == 0)
 			{
-				OctetsStreamLE died = Command(S2C_NOTIFY_HOST_DIED);
-				died.marshal(npc.Id);
-				died.marshal(false);			// autoRevive
-				server.SendGameData(link, died);
+				ServerHud.Kill(server, link, npc.Id);
 			}
 			return;
 		}
@@ -181,6 +181,10 @@ public class ServerWorld
 		os.marshal(npc.Id);
 		os.marshal(role.Id);
 		server.SendGameData(link, os);
+		if (npc.Exp > 0)
+		{
+			ServerHud.GiveExp(server, link, npc.Exp, UEGSS2CReceiveExp.ReasonType.KILL_MONSTER, (int)npc.Tid, npc.X, npc.Z);
+		}
 		List<int[]> items = RollDrops(npc.Drop);
 		for (int i = 0; i < items.Count; i++)
 		{
@@ -332,6 +336,8 @@ public class ServerWorld
 			os.marshal((byte)0);
 			os.marshal(npc.Hp);
 			os.marshal(npc.MaxHp);
+			os.marshal(npc.Faction);
+			os.marshal(npc.Level);
 			server.SendGameData(link, os);
 		}
 		for (int i = 0; i < role.Matters.Count; i++)
@@ -341,6 +347,23 @@ public class ServerWorld
 				server.SendGameData(link, MatterEnter(role.Matters[i]));
 			}
 		}
+	}
+
+	// the role selected an NPC it sees: one with a talk starts it
+	public static void TalkTo(GameServer server, ServerLink link, long id)
+	{
+		Npc npc = FindNpc(link.Role, id);
+		if (npc != null && npc.Talk != 0)
+		{
+			ServerHud.NpcTalk(server, link, npc.Id, npc.Talk);
+		}
+	}
+
+	// the role revived (ServerHud): at full HP again
+	public static void Revived(GameServer server, ServerLink link)
+	{
+		link.Role.Hp = link.Role.MaxHp;
+		server.SendGameData(link, SelfInfo0(link.Role));
 	}
 
 	// the NPC of that id the role sees, or null
