@@ -60,7 +60,14 @@ public class ServerGameData
 	// the commands of the feature parts, each answered by its own Server<Part> file; true when one took it
 	private static bool OnPartCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
-		return ServerItem.OnCommand(server, link, id, data);
+		return ServerItem.OnCommand(server, link, id, data)
+			|| ServerHud.OnCommand(server, link, id, data)
+			|| ServerSkill.OnCommand(server, link, id, data)
+			|| ServerMount.OnCommand(server, link, id, data)
+			|| ServerWing.OnCommand(server, link, id, data)
+			|| ServerHorcrux.OnCommand(server, link, id, data)
+			|| ServerServant.OnCommand(server, link, id, data)
+			|| ServerEcon.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -152,7 +159,23 @@ public class ServerGameData
 		pos.marshal(role.InstanceId);
 		server.SendGameData(link, pos);
 
-		// UEGSS2CSelfInfo
+		server.SendGameData(link, SelfInfo(role));
+
+		server.SendGameData(link, OwnExtProp());
+
+		server.SendGameData(link, ServerSkill.HostSkillData(server, role));
+
+		OctetsStreamLE enter = Command(S2C_PLAYER_ENTER_WORLD);
+		MarshalPlayerInfo(enter, role);
+		server.SendGameData(link, enter);
+
+		server.SendGameData(link, VipInfo(role));
+		EnterParts(server, link);
+	}
+
+	// UEGSS2CSelfInfo: the host's own info, sent on entering and when its branch changes
+	public static OctetsStreamLE SelfInfo(ServerRole role)
+	{
 		OctetsStreamLE self = new OctetsStreamLE();
 		self.marshal(S2C_SELF_INFO);
 		self.marshal(role.Id);
@@ -163,7 +186,7 @@ public class ServerGameData
 		self.marshal(role.Exp);
 		self.marshal(0);				// pkLevel
 		self.marshal((int)role.Prof);
-		self.marshal(0);				// branch
+		self.marshal(role.Branch);
 		self.marshal((uint)0);			// flowers
 		self.marshal((byte)0);			// help_sacrifice_time
 		self.marshal(0L);				// spouseId
@@ -171,28 +194,19 @@ public class ServerGameData
 		self.marshal(0);				// server_state
 		self.marshal((uint)0);			// skinId
 		MarshalPos(self, role);
-		server.SendGameData(link, self);
-
-		server.SendGameData(link, OwnExtProp());
-
-		// UEGSS2CHostSkillData: a new role has learned no skill yet
-		OctetsStreamLE skills = new OctetsStreamLE();
-		skills.marshal(S2C_HOST_SKILL_DATA);
-		skills.marshal(0);
-		server.SendGameData(link, skills);
-
-		OctetsStreamLE enter = Command(S2C_PLAYER_ENTER_WORLD);
-		MarshalPlayerInfo(enter, role);
-		server.SendGameData(link, enter);
-
-		server.SendGameData(link, VipInfo(role));
-		EnterParts(server, link);
+		return self;
 	}
 
 	// what each feature part's Server<Part> file sends of the role's state on entering
 	private static void EnterParts(GameServer server, ServerLink link)
 	{
 		ServerItem.EnterWorld(server, link);
+		ServerHud.EnterWorld(server, link);
+		ServerSkill.EnterWorld(server, link);
+		ServerMount.EnterWorld(server, link);
+		ServerWing.EnterWorld(server, link);
+		ServerHorcrux.EnterWorld(server, link);
+		ServerServant.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips
@@ -245,7 +259,7 @@ public class ServerGameData
 	}
 
 	// UEGSS2CPlayerInfo.Info
-	private static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
+	public static void MarshalPlayerInfo(OctetsStreamLE os, ServerRole role)
 	{
 		os.marshal(role.Id);
 		os.marshal((uint)0);			// faction

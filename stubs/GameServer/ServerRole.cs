@@ -1,4 +1,5 @@
 // Stand-in for the game server: one role of an account and the state the jobs read and change.
+using System.Collections.Generic;
 using GNET.Common;
 using GNET.Rpcdata;
 
@@ -36,6 +37,50 @@ public class ServerRole
 	public long SentMoney = -1;
 	public long SentCash = -1;
 	public long SentBindCash = -1;
+	// SKILL
+	public int Branch;						// the profession branch whose skill page is in use
+	public Dictionary<int, int> Skills;		// learnt skill id -> level; the settings' start skills from the first entering
+	public List<int> SpareBloodSkills = new List<int>();	// learnt bloodline runes that their stage does not use
+	// MOUNT: the unlocked mounts, the one ridden out and the one ridden now (0: none), the lent mounts' ends (server seconds)
+	public List<ServerMount.Mount> Mounts = new List<ServerMount.Mount>();
+	public int ActiveMount;
+	public int RidingMount;
+	public Dictionary<int, long> MountTimeLimits = new Dictionary<int, long>();
+	// WING
+	public List<ServerWing.Wing> Wings = new List<ServerWing.Wing>();
+	public int WingId;			// the worn wing, 0 none
+	public Dictionary<int, int> WingTimeLimits = new Dictionary<int, int>();	// time-limited wing -> when its time ends (0 ended)
+	// HORCRUX: the unlocked artifacts and the one shown as the weapon (0 for none)
+	public System.Collections.Generic.List<ServerHorcrux.Artifact> Horcruxes = new System.Collections.Generic.List<ServerHorcrux.Artifact>();
+	public uint ActiveHorcrux;
+	// SERVANT: the owned servants (null until the role first enters: settings.xml's Servant), the open summon slots
+	public System.Collections.Generic.List<ServerServant.Servant> Servants;
+	public int SummonLocationNum;
+	// ECON
+	public int MidasTimes;				// golden touches on MidasDay
+	public System.DateTime MidasDay;
+	public System.Collections.Generic.List<AuctionDetail> AuctionListings = new System.Collections.Generic.List<AuctionDetail>();
+	public System.Collections.Generic.List<Mail> AuctionMails = new System.Collections.Generic.List<Mail>();	// sold (money) and returned (item)
+	public int AuctionBarUnlocked;		// sale slots unlocked beyond the first UEAuctionMan.DEFAULT_BAR_COUNT
+	// HUD: the PK mode (UENetDef.PVP_ATTACK_MODEL), PK value and level, vitality and fatigue
+	public sbyte PkMask = UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
+	public int PkValue;
+	public byte PkLevel;
+	public int Vital;
+	public int Fatigue;
+	public int FatigueClearTimes;	// clears made today
+	public long BindBuddy;			// the role this one carries or is carried by
+	public long BindInviter;		// the role whose carry invite awaits this one's reply
+	public bool Dead;
+	public int DeadTime;			// when it died, server seconds
+	public int DeadCount;			// deaths counted for the revive's wait and price (up to 10)
+	public int PerfusionType;				// the skill type (a skill button) that blood perfusion pours into
+	public int PerfusionValue;				// the fused value waiting to be poured
+	public int PerfusionRefreshTime;		// when the perfused type was last switched, server seconds
+	public int[] PerfusionAddon = new int[5];	// by skill type: the addon poured into it
+	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
+	public int QTEStep = -1;				// in a QTE: 0 its enter skill is due, n the trigger skill of stage n; -1 none
+	public long QTEBoss;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

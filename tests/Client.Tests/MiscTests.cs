@@ -1,0 +1,85 @@
+using UnityEngine;
+using Xunit;
+
+// Settings and the rest of the misc part, as a person at the Player meets them.
+public class MiscTests : ClientTest
+{
+    // the back key asks first: Cancel keeps the game, OK ends it with its framework object
+    [Fact]
+    public void TheBackKeyAsksBeforeTheGameEnds()
+    {
+        Do("key Escape");
+        WaitFor("[DlgQuitGame]");
+        Do("click DlgQuitGame/BtnCancel");
+        RunFrames(1);
+        Assert.DoesNotContain("[DlgQuitGame]", Screen());
+        Assert.NotNull(GameObject.Find("MainFramework"));
+
+        Do("key Escape");
+        WaitFor("[DlgQuitGame]");
+        Do("click DlgQuitGame/BtnOK");
+        Assert.Null(GameObject.Find("MainFramework"));
+    }
+
+    // the settings tabs of the host window: the skill groups the robot casts are check boxes, the
+    // automation switches flip the game settings, the music switch the system settings
+    [Fact]
+    public void TheSettingsSwitchAutomationAndSound()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        // sharing a screenshot needs a channel SDK, which this machine's platform has not
+        Assert.DoesNotContain("DlgHostMain/TakePhoto", WaitFor("[DlgHostMain]"));
+        Do("click DlgHostMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgGameSettingMain]");
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/1");
+        WaitFor("DlgGameSettingDetail/AOESkillBtn  checkbox [x]");
+
+        UEConfig config = UEGlobal.GetConfig();
+        Do("click DlgGameSettingDetail/AOESkillBtn");
+        Do("click DlgGameSettingDetail/autoRebornBtn");
+        string screen = WaitFor("DlgGameSettingDetail/AOESkillBtn  checkbox [ ]");
+        Assert.Contains("DlgGameSettingDetail/breakSkillBtn  checkbox [x]", screen);
+        Assert.False(config.GameSet.useAOESkill);
+        Assert.False(config.GameSet.autoReborn);
+        Do("click DlgGameSettingDetail/AOESkillBtn");
+        WaitFor("DlgGameSettingDetail/AOESkillBtn  checkbox [x]");
+        Assert.True(config.GameSet.useAOESkill);
+
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/0");
+        bool music = config.SysSet.MusicOpen;
+        WaitFor("DlgGameSetting/MusicCheck  checkbox " + (music ? "[x]" : "[ ]"));
+        Do("click DlgGameSetting/MusicCheck");
+        WaitFor("DlgGameSetting/MusicCheck  checkbox " + (music ? "[ ]" : "[x]"));
+        Assert.Equal(!music, config.SysSet.MusicOpen);
+    }
+
+    // the other tab: the camera's view and the joystick's follow; without a channel SDK (this
+    // machine's platform) the account buttons have no account to act on
+    [Fact]
+    public void TheOtherSettingsSwitchTheViewAndTheJoystick()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgGameSettingMain]");
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgPushSetting]");
+
+        UEConfig config = UEGlobal.GetConfig();
+        bool follow = config.GameSet.joyStickFollow;
+        // both switch when the touch lifts
+        Do("press DlgPushSetting/Btn3DView");
+        Do("release DlgPushSetting/Btn3DView");
+        WaitFor("DlgMain/_curViewLabel  label \"2.5D\"");
+        Do("press DlgPushSetting/BtnJoyStickFollow");
+        Do("release DlgPushSetting/BtnJoyStickFollow");
+        RunFrames(1);
+        Assert.Equal(!follow, config.GameSet.joyStickFollow);
+
+        Do("click DlgPushSetting/BtnLogout");
+        RunFrames(5);
+        Assert.Equal(UEMainFrame.CLIENT_STATE.GAMEGAME, UEMainFrame.Get().ClientState);
+    }
+}
