@@ -723,20 +723,12 @@ public class ServerItem
 	}
 
 	/// <summary>
-	/// Sends each pack that changed and the money, cash and bound cash that differ from what was
-	/// sent last, so the client's bags and money labels follow.
+	/// Sends the money, cash and bound cash that differ from what was sent last, and each pack that
+	/// changed, so the client's money labels and bags follow.
 	/// </summary>
 	public static void SendChanged(GameServer server, ServerLink link)
 	{
 		ServerRole role = link.Role;
-		for (int p = 0; p < role.Packs.Length; p++)
-		{
-			if ((role.PacksChanged & (1 << p)) != 0 && role.Packs[p] != null)
-			{
-				server.SendGameData(link, IvtrData(p, role.Packs[p]));
-			}
-		}
-		role.PacksChanged = 0;
 		if (role.Money != role.SentMoney)
 		{
 			OctetsStreamLE os = Command(S2C_GET_MONEY);
@@ -759,6 +751,14 @@ public class ServerItem
 			server.SendGameData(link, os);
 			role.SentBindCash = role.BindCash;
 		}
+		for (int p = 0; p < role.Packs.Length; p++)
+		{
+			if ((role.PacksChanged & (1 << p)) != 0 && role.Packs[p] != null)
+			{
+				server.SendGameData(link, IvtrData(p, role.Packs[p]));
+			}
+		}
+		role.PacksChanged = 0;
 	}
 
 	// UEGSS2CIvtrData
