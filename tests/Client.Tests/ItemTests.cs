@@ -89,7 +89,7 @@ public class ItemTests : ClientTest
     {
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
-        Do("click DlgMain/BagBtn");
+        OpenBag();
         Do("click DlgEquip/_equipMainBtn");
         Do("click DlgEquipStrengthen/_gemBtn");
         Do("click DlgGemMain/_gridViewTab/_uiGridBase/1");
@@ -157,7 +157,7 @@ public class ItemTests : ClientTest
     {
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
-        Do("click DlgMain/BagBtn");
+        OpenBag();
         Do("click DlgInventory/_decompseBtn");
         WaitFor("DlgEquipDecompose/_equipGridView/_uiGrid/1/_nameLabel  label \"Bronze Helmet\"");
 
@@ -348,7 +348,7 @@ public class ItemTests : ClientTest
     {
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
-        Do("click DlgMain/BagBtn");
+        OpenBag();
         Do("click DlgEquip/_equipMainBtn");
         Do("click DlgEquipMain/_gridViewTab/_uiGridBase/5");
         WaitFor("DlgEquipCompose/_nameLabel  label \"Bronze Sword\"");
@@ -374,11 +374,17 @@ public class ItemTests : ClientTest
         Assert.Equal(48400, role.Money);
     }
 
-    // from the bag, the new role wears its sword and helmet
-    void WearSwordAndHelmet()
+    // the bag, once its pieces have come
+    void OpenBag()
     {
         Do("click DlgMain/BagBtn");
         WaitFor("_uiGridBase/1/_nameLabel  label \"Bronze Helmet\"");
+    }
+
+    // from the bag, the new role wears its sword and helmet
+    void WearSwordAndHelmet()
+    {
+        OpenBag();
         Do("click DlgInventory/_girdView/_uiGridBase/0");
         Do("click DlgInventory/_useBtn");
         WaitFor("DlgEquip/EquipView/_uiGrid/0/_nameLabel  label \"Bronze Sword\"");
