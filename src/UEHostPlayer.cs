@@ -3366,8 +3366,14 @@ public class UEHostPlayer : UEPlayer
             BelraVex.LoggerFile.LF_DEFAULT);
     }
 
+    // the host is on another line now: the HUD shows it
     public void OnPlayerChangeLine_Re()
     {
+        DlgMain dlgMain = UEGlobal.GetUIMan().GetDialog<DlgMain>();
+        if (dlgMain != null && dlgMain.IsShow())
+        {
+            dlgMain.OnShow();
+        }
     }
 
     /// <summary>

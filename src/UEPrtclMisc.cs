@@ -60,6 +60,48 @@ public class UEPrtclMisc
         return 0;
     }
 
+    //线路列表
+    private static int On_Protocol_GetLineList_Re(GNET.Protocol protocol)
+    {
+        GetLineList_Re p = protocol as GetLineList_Re;
+        DlgMap dlg = UEGlobal.GetUIMan().GetDialog<DlgMap>();
+        if (dlg != null && dlg.IsShow())
+        {
+            dlg.RefreshLine(p.lines);
+        }
+        return 0;
+    }
+
+    //仇人列表
+    private static int On_Protocol_GetEnemyInfo_Re(GNET.Protocol protocol)
+    {
+        GetEnemyInfo_Re p = protocol as GetEnemyInfo_Re;
+        DlgMap dlg = UEGlobal.GetUIMan().GetDialog<DlgMap>();
+        if (dlg != null && dlg.IsShow())
+        {
+            dlg.RefreshEnemy(p.enemies);
+        }
+        return 0;
+    }
+
+    //切线结果
+    private static int On_Protocol_PlayerChangeLine_Re(GNET.Protocol protocol)
+    {
+        PlayerChangeLine_Re p = protocol as PlayerChangeLine_Re;
+        if (p.retcode != 0)
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetNetErrorMsg((NET_ERROR)p.retcode), DlgTipMan.MessageType.ERROR);
+            return 0;
+        }
+        UEGlobal.GetServerListMan().CurLineID = p.line_id;
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        if (host != null)
+        {
+            host.OnPlayerChangeLine_Re();
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegisterPrtclMisc(GNET.ProtocolHandler handler)
     {
@@ -72,5 +114,8 @@ public class UEPrtclMisc
         handler.RegisterHandler(GMShutDownServer.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GMShutDownServer, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
         handler.RegisterHandler(AnnounceForbidInfo.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AnnounceForbidInfo, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
         handler.RegisterHandler(HelpSacrifice_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HelpSacrifice_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetLineList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLineList_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetEnemyInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEnemyInfo_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(PlayerChangeLine_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlayerChangeLine_Re, (int)PrtclState.GAME));
     }
 }

@@ -213,12 +213,26 @@ public class GameServer : Manager
 		List<ServerLink> others = new List<ServerLink>();
 		foreach (ServerLink other in mLinks.Values)
 		{
-			if (other != link && other.Phase == ServerLink.PHASE_IN_GAME && other.Role.InstanceId == link.Role.InstanceId)
+			if (other != link && other.Phase == ServerLink.PHASE_IN_GAME && other.Role.InstanceId == link.Role.InstanceId && other.Role.Line == link.Role.Line)
 			{
 				others.Add(other);
 			}
 		}
 		return others;
+	}
+
+	// how many roles are in the world on that line
+	public int CountOnLine(int line)
+	{
+		int count = 0;
+		foreach (ServerLink link in mLinks.Values)
+		{
+			if (link.Phase == ServerLink.PHASE_IN_GAME && link.Role.Line == line)
+			{
+				count++;
+			}
+		}
+		return count;
 	}
 
 	// a role in the world leaves it: the others are told
@@ -313,7 +327,8 @@ public class GameServer : Manager
 		return ServerEcon.OnProtocol(this, link, protocol)
 			|| ServerHud.OnProtocol(this, link, protocol)
 			|| ServerSocial.OnProtocol(this, link, protocol)
-			|| ServerLeague.OnProtocol(this, link, protocol);
+			|| ServerLeague.OnProtocol(this, link, protocol)
+			|| ServerMap.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>
@@ -477,6 +492,7 @@ public class GameServer : Manager
 			return;
 		}
 		link.Role = role;
+		role.Line = mSettings.Lines.Contains(select.lineid) ? select.lineid : mSettings.Lines[0];	// a line the server lacks: its first
 		link.Phase = ServerLink.PHASE_IN_GAME;
 		Send(link.Session, re);
 		ServerGameData.EnterWorld(this, link);

@@ -33,6 +33,8 @@ public class GameServerSettings
 	public int SkillDamage;
 	public List<ServerWorld.Npc> Npcs = new List<ServerWorld.Npc>();
 	public List<ServerWorld.Matter> Mines = new List<ServerWorld.Matter>();
+	public List<int> Lines = new List<int>();	// MAP: the server's line ids
+	public int LineCapacity;					// MAP: the roles a line holds
 
 	public static string DefaultPath()
 	{
@@ -103,6 +105,12 @@ public class GameServerSettings
 			m.Z = float.Parse(Read(mine, "z"), CultureInfo.InvariantCulture);
 			settings.Mines.Add(m);
 		}
+		XmlElement lines = root["Lines"];
+		foreach (string id in Read(lines, "ids").Split(' '))
+		{
+			settings.Lines.Add(int.Parse(id, CultureInfo.InvariantCulture));
+		}
+		settings.LineCapacity = int.Parse(Read(lines, "capacity"), CultureInfo.InvariantCulture);
 		return settings;
 	}
 

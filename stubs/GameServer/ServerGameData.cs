@@ -73,7 +73,8 @@ public class ServerGameData
 			|| ServerSocial.OnCommand(server, link, id, data)
 			|| ServerProg.OnCommand(server, link, id, data)
 			|| ServerDungeon.OnCommand(server, link, id, data)
-			|| ServerLeague.OnCommand(server, link, id, data);
+			|| ServerLeague.OnCommand(server, link, id, data)
+			|| ServerMap.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>

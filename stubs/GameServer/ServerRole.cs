@@ -126,6 +126,9 @@ public class ServerRole
 	public int[] Sacrifices;				// by altar: today's offering (SACRIFICE_CONFIG id), null until asked
 	public bool[] SacrificesDone;
 	public System.DateTime SacrificeDay;
+	// MAP: the line the role is on
+	public int Line;
+	public List<EnemyInfo> Enemies = new List<EnemyInfo>();	// the roles that killed it
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

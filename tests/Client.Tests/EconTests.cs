@@ -15,6 +15,7 @@ public class EconTests : ClientTest
     public EconTests()
     {
         mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] / 1000 != 30; });
+        mServer.Settings.BagSize = 24;
         mServer.Settings.BagItems.Sort(delegate(int[] a, int[] b) { return a[0].CompareTo(b[0]); });
     }
 
