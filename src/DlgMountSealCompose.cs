@@ -118,8 +118,7 @@ public class DlgMountSealCompose : DlgPanel
             return;
         }
         this.sealMan.isBlueCheck = !this.sealMan.isBlueCheck;
-        // The box is set to the opposite of the flag. This implies DlgCheckBox's first argument is
-        // inverted relative to "checked".
+        // The box is set to the opposite of the flag; the click toggles it after this callback.
         this.BlueCheckBox.SetChecked(!this.sealMan.isBlueCheck, true);
         this.RefeshPack();
     }
