@@ -88,8 +88,9 @@ public class ClientTest : IDisposable
         }
     }
 
-    // logs in as the account, creates a role of that name and enters the world with it
-    protected void EnterWorld(string account, string name)
+    // logs in as the account and creates a role of that name; a test may set the role's stored
+    // state before it enters
+    protected void CreateRole(string account, string name)
     {
         Do("type DlgLogin/_account " + account);
         Do("type DlgLogin/_password secret");
@@ -98,6 +99,12 @@ public class ClientTest : IDisposable
         Do("type DlgCreateRole/_nameInput " + name);
         Do("click DlgCreateRole/_createBtn");
         WaitFor("[DlgSelectRole]");
+    }
+
+    // logs in as the account, creates a role of that name and enters the world with it
+    protected void EnterWorld(string account, string name)
+    {
+        CreateRole(account, name);
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
     }

@@ -19,18 +19,6 @@ public class EconTests : ClientTest
         mServer.Settings.BagItems.Sort(delegate(int[] a, int[] b) { return a[0].CompareTo(b[0]); });
     }
 
-    // logs in and creates the role; the test sets its stored state before entering with it
-    void CreateRole(string account, string name)
-    {
-        Do("type DlgLogin/_account " + account);
-        Do("type DlgLogin/_password secret");
-        Do("click DlgLogin/_loginButton");
-        WaitFor("[DlgCreateRole]");
-        Do("type DlgCreateRole/_nameInput " + name);
-        Do("click DlgCreateRole/_createBtn");
-        WaitFor("[DlgSelectRole]");
-    }
-
     void Enter()
     {
         Do("click DlgSelectRole/_enterGame");

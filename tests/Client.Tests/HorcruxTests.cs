@@ -8,13 +8,7 @@ public class HorcruxTests : ClientTest
     // logs in, creates the role, gives it what the test sets on the server, enters and opens the artifact page
     private void OpenHorcrux(Action<ServerRole> setUp)
     {
-        Do("type DlgLogin/_account tester");
-        Do("type DlgLogin/_password secret");
-        Do("click DlgLogin/_loginButton");
-        WaitFor("[DlgCreateRole]");
-        Do("type DlgCreateRole/_nameInput Hero");
-        Do("click DlgCreateRole/_createBtn");
-        WaitFor("[DlgSelectRole]");
+        CreateRole("tester", "Hero");
         ServerRole role = ServerRole("tester");
         setUp(role);
         Do("click DlgSelectRole/_enterGame");

@@ -286,13 +286,7 @@ public class MountTests : ClientTest
     public void ASharedRideIsAskedForOrOfferedAnsweredAtTheMessageCentreAndLeft()
     {
         // the host at level 28 on the two-seat steed, beside another level-28 role on foot
-        Do("type DlgLogin/_account s1");
-        Do("type DlgLogin/_password secret");
-        Do("click DlgLogin/_loginButton");
-        WaitFor("[DlgCreateRole]");
-        Do("type DlgCreateRole/_nameInput Leader");
-        Do("click DlgCreateRole/_createBtn");
-        WaitFor("[DlgSelectRole]");
+        CreateRole("s1", "Leader");
         ServerRole hostRole = ServerRole("s1");
         hostRole.Level = 28;
         Do("click DlgSelectRole/_enterGame");

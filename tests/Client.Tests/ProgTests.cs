@@ -254,13 +254,7 @@ public class ProgTests : ClientTest
     [Fact]
     public void TheBadgesOnTheMenuPathShowWhileAnAchievementWaitsAndGoWhenItIsClaimed()
     {
-        Do("type DlgLogin/_account tester");
-        Do("type DlgLogin/_password secret");
-        Do("click DlgLogin/_loginButton");
-        WaitFor("[DlgCreateRole]");
-        Do("type DlgCreateRole/_nameInput Hero");
-        Do("click DlgCreateRole/_createBtn");
-        WaitFor("[DlgSelectRole]");
+        CreateRole("tester", "Hero");
         ServerRole role = ServerRole("tester");
         role.Tasks = new System.Collections.Generic.Dictionary<uint, ServerProg.Task>();
         ServerProg.Task task = new ServerProg.Task();

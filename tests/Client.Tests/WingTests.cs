@@ -25,13 +25,7 @@ public class WingTests : ClientTest
     // for the breakthrough) or complete (stage 2), then enters
     void EnterWorldWithWings(string account, byte stage, params int[] wings)
     {
-        Do("type DlgLogin/_account " + account);
-        Do("type DlgLogin/_password secret");
-        Do("click DlgLogin/_loginButton");
-        WaitFor("[DlgCreateRole]");
-        Do("type DlgCreateRole/_nameInput Hero");
-        Do("click DlgCreateRole/_createBtn");
-        WaitFor("[DlgSelectRole]");
+        CreateRole(account, "Hero");
         foreach (int tid in wings)
         {
             ServerRole(account).Wings.Add(FullWing(tid, stage));
