@@ -116,4 +116,10 @@ public class ClientTest : IDisposable
         Dictionary<string, ServerAccount> accounts = (Dictionary<string, ServerAccount>)field.GetValue(mServer);
         return accounts[account].Roles[0];
     }
+
+    // the link of a role in the world, as the server keeps it
+    protected ServerLink LinkOf(ServerRole role)
+    {
+        return mServer.FindInWorld(role.InstanceId, role.Id);
+    }
 }

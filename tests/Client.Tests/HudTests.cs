@@ -45,7 +45,7 @@ public class HudTests : ClientTest
     {
         NewRoleLevel(1);
         EnterWorld("tester", "Hero");
-        ServerLink link = mServer.FindInWorld(ServerRole("tester").InstanceId, UEGlobal.GetHostPlayerID());
+        ServerLink link = LinkOf(ServerRole("tester"));
         // a task's award: 348 to reach level 2, then 722 to reach level 3
         ServerHud.GiveExp(mServer, link, 1100, (byte)Exp_Reason.TASK, 0, 0, 0);
         WaitFor("DlgLevelUp/LevelLabel  label \"3\"");
@@ -58,7 +58,7 @@ public class HudTests : ClientTest
     {
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
-        ServerLink link = mServer.FindInWorld(role.InstanceId, UEGlobal.GetHostPlayerID());
+        ServerLink link = LinkOf(role);
         role.AddItem(37001, 1);
         ServerItem.SendChanged(mServer, link);
 
@@ -94,7 +94,7 @@ public class HudTests : ClientTest
     public void AnNpcsTalkOpensTheFullScreenDialogueUntilItsEnd()
     {
         EnterWorld("tester", "Hero");
-        ServerLink link = mServer.FindInWorld(ServerRole("tester").InstanceId, UEGlobal.GetHostPlayerID());
+        ServerLink link = LinkOf(ServerRole("tester"));
         long npc = UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT | 7;
         // a talk the records lack opens nothing
         ServerHud.NpcTalk(mServer, link, npc, 99);

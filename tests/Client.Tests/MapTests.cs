@@ -87,7 +87,7 @@ public class MapTests : ClientTest
         Assert.DoesNotContain("DlgMap/_pointScroll/_uiGridBase/2", Screen());
         Do("click DlgMap/CloseButton");
 
-        ServerHud.Kill(mServer, mServer.FindInWorld(ServerRole("mapper").InstanceId, UEGlobal.GetHostPlayerID()), id);
+        ServerHud.Kill(mServer, LinkOf(ServerRole("mapper")), id);
         Do("click DlgMain/_mapBtn");
         WaitFor("DlgMap/_pointScroll/_uiGridBase/2/_name  label \"Other\"");
         Assert.Contains("DlgMap/_pointScroll/_uiGridBase/2/_icon  sprite map_enemy_ico", Screen());

@@ -91,7 +91,7 @@ public class MiscTests : ClientTest
     public void ALevelUpShowsItsNewbieHintAndItsFollowUp()
     {
         EnterWorld("tester", "Hero");
-        ServerLink link = mServer.FindInWorld(ServerRole("tester").InstanceId, UEGlobal.GetHostPlayerID());
+        ServerLink link = LinkOf(ServerRole("tester"));
         ServerHud.GiveExp(mServer, link, NeedExp(10), (byte)Exp_Reason.TASK, 0, 0, 0);
         WaitFor("DlgHelpHint/HintLabel  label \"Level 11: the skill window (main menu) has new skills to learn.\"");
         Do("click DlgHelpHint/HintBtn");

@@ -370,10 +370,4 @@ public class MountTests : ClientTest
             }
         }
     }
-
-    // the server's link of a role in the world
-    ServerLink LinkOf(ServerRole role)
-    {
-        return mServer.FindInWorld(role.InstanceId, role.Id);
-    }
 }

@@ -202,7 +202,7 @@ public class SkillTests : ClientTest
     {
         EnterWorld("skills7", "Hero");
         ServerRole role = ServerRole("skills7");
-        ServerLink link = mServer.FindInWorld(role.InstanceId, role.Id);
+        ServerLink link = LinkOf(role);
 
         // the world's combat breaks into a QTE: the enter skill is cast and answered, and the first
         // stage shows its two buttons
