@@ -144,7 +144,7 @@ public class ServerEcon
 		PayCash(role, cost);
 		ServerItem.SendChanged(server, link);
 
-		OctetsStreamLE re = Command(S2C_FAST_SHOPPING_RE);
+		OctetsStreamLE re = ServerGameData.Command(S2C_FAST_SHOPPING_RE);
 		re.marshal(tid);
 		re.marshal((uint)amount);
 		server.SendGameData(link, re);
@@ -186,7 +186,7 @@ public class ServerEcon
 	private static OctetsStreamLE ExchangeLimits(ServerRole role)
 	{
 		Dictionary<uint, int> counts = ExchangesToday(role);
-		OctetsStreamLE os = Command(S2C_EXCHANGE_LIMIT_ITEM_INFO);
+		OctetsStreamLE os = ServerGameData.Command(S2C_EXCHANGE_LIMIT_ITEM_INFO);
 		os.marshal(counts.Count);
 		foreach (KeyValuePair<uint, int> pair in counts)
 		{
@@ -288,7 +288,7 @@ public class ServerEcon
 	private static OctetsStreamLE LongCoolDowns(ServerRole role)
 	{
 		List<UEHostCoolTime.LongCoolDown> cools = role.ExchangeCoolDowns.FindAll(delegate(UEHostCoolTime.LongCoolDown c) { return CoolDownLasts(c, Now()); });
-		OctetsStreamLE os = Command(S2C_LONG_COOLDOWN_DATA);
+		OctetsStreamLE os = ServerGameData.Command(S2C_LONG_COOLDOWN_DATA);
 		os.marshal(cools.Count);
 		for (int i = 0; i < cools.Count; i++)
 		{
@@ -313,7 +313,7 @@ public class ServerEcon
 		cool.Cd_type = (ushort)resetType;
 		cool.Exchange_Count = (ushort)(CoolDownLasts(cool, Now()) ? cool.Exchange_Count + 1 : 1);
 		cool.timestamp = Now();
-		OctetsStreamLE os = Command(S2C_SET_LONG_COOLDOWN);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SET_LONG_COOLDOWN);
 		os.marshal(cool.timestamp);
 		os.marshal(cool.Id);
 		os.marshal(cool.Cd_type);
@@ -401,7 +401,7 @@ public class ServerEcon
 
 	private static OctetsStreamLE RandomStoreData(ServerRole role, bool timeUp)
 	{
-		OctetsStreamLE os = Command(S2C_RANDOM_STORE_DATA);
+		OctetsStreamLE os = ServerGameData.Command(S2C_RANDOM_STORE_DATA);
 		os.marshal((byte)(timeUp ? 1 : 0));
 		os.marshal((uint)role.RandomStores.Count);
 		foreach (KeyValuePair<uint, List<uint>> store in role.RandomStores)
@@ -497,7 +497,7 @@ public class ServerEcon
 
 	private static OctetsStreamLE MidasInfo(ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_MIDAS_INFO);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MIDAS_INFO);
 		os.marshal((short)MidasTimes(role));
 		return os;
 	}
@@ -526,7 +526,7 @@ public class ServerEcon
 		// the diamonds first: the client adds the gain to its money and redraws both; the money
 		// that follows sets it as stored
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_MIDAS_GET_MONEY);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MIDAS_GET_MONEY);
 		os.marshal(cost - fromBind);
 		os.marshal(fromBind);
 		os.marshal(money);
@@ -908,10 +908,4 @@ public class ServerEcon
 		server.Send(link.Session, re);
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 }

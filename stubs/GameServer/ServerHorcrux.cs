@@ -63,7 +63,7 @@ public class ServerHorcrux
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		ServerRole role = link.Role;
-		OctetsStreamLE os = Command(S2C_HORCRUX_INFO);
+		OctetsStreamLE os = ServerGameData.Command(S2C_HORCRUX_INFO);
 		os.marshal(role.Horcruxes.Count);
 		for (int i = 0; i < role.Horcruxes.Count; i++)
 		{
@@ -130,7 +130,7 @@ public class ServerHorcrux
 		a.Id = id;
 		role.Horcruxes.Add(a);
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_HORCRUX_UNLOCK_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_HORCRUX_UNLOCK_RE);
 		os.marshal(id);
 		server.SendGameData(link, os);
 	}
@@ -162,7 +162,7 @@ public class ServerHorcrux
 		}
 		a.Stars[slot]++;
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_HORCRUX_UPGRADE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_HORCRUX_UPGRADE);
 		os.marshal(id);
 		MarshalStars(os, a);
 		os.marshal(slot);
@@ -213,7 +213,7 @@ public class ServerHorcrux
 			}
 		}
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_HORCRUX_BREAK);
+		OctetsStreamLE os = ServerGameData.Command(S2C_HORCRUX_BREAK);
 		os.marshal(id);
 		MarshalStars(os, a);
 		os.marshal(a.Bless);
@@ -263,7 +263,7 @@ public class ServerHorcrux
 			}
 			role.ActiveHorcrux = 0;
 		}
-		OctetsStreamLE os = Command(S2C_HORCRUX_ACTIVE_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_HORCRUX_ACTIVE_RE);
 		os.marshal(id);
 		os.marshal(role.Id);
 		os.marshal(activeType == ACTIVE ? 1 : 0);
@@ -298,12 +298,6 @@ public class ServerHorcrux
 		return ServerItem.Record(config.horcruxStageIds[stage - 1], ID_SPACE.ID_SPACE_CONFIG) as HORCRUX_STAGE_CONFIG;
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 
 	private static void MarshalStars(OctetsStreamLE os, Artifact a)
 	{

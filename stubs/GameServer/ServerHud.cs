@@ -110,7 +110,7 @@ public class ServerHud
 	{
 		ServerRole role = link.Role;
 		server.SendGameData(link, ForceAttack(role));
-		OctetsStreamLE level = Command(S2C_PK_LEVEL_NOTIFY);
+		OctetsStreamLE level = ServerGameData.Command(S2C_PK_LEVEL_NOTIFY);
 		level.marshal(role.Id);
 		level.marshal(role.PkLevel);
 		server.SendGameData(link, level);
@@ -149,7 +149,7 @@ public class ServerHud
 	public static void GiveExp(GameServer server, ServerLink link, int exp, byte reason, int param, float x, float z)
 	{
 		ServerRole role = link.Role;
-		OctetsStreamLE receive = Command(S2C_RECEIVE_EXP);
+		OctetsStreamLE receive = ServerGameData.Command(S2C_RECEIVE_EXP);
 		receive.marshal(exp);
 		receive.marshal(EXP_TYPE_CURRENT);
 		receive.marshal(reason);
@@ -167,13 +167,13 @@ public class ServerHud
 		{
 			role.Exp -= (int)levels.player_levels[role.Level].need_exp;
 			role.Level++;
-			OctetsStreamLE up = Command(S2C_PLAYER_LEVEL_UP);
+			OctetsStreamLE up = ServerGameData.Command(S2C_PLAYER_LEVEL_UP);
 			up.marshal(role.Id);
 			up.marshal(role.Level);
 			SendInWorld(server, link, up);
 		}
 
-		OctetsStreamLE set = Command(S2C_SET_EXP);
+		OctetsStreamLE set = ServerGameData.Command(S2C_SET_EXP);
 		set.marshal(role.Exp);
 		set.marshal(0L);				// storeExp: none is stored here
 		server.SendGameData(link, set);
@@ -207,11 +207,11 @@ public class ServerHud
 			role.DeadCount++;
 		}
 		ServerMap.AddEnemy(server, link, killer);
-		OctetsStreamLE died = Command(S2C_NOTIFY_HOST_DIED);
+		OctetsStreamLE died = ServerGameData.Command(S2C_NOTIFY_HOST_DIED);
 		died.marshal(killer);
 		died.marshal(false);			// autoRevive
 		server.SendGameData(link, died);
-		OctetsStreamLE info = Command(S2C_HOST_RESURRECT_INFO);
+		OctetsStreamLE info = ServerGameData.Command(S2C_HOST_RESURRECT_INFO);
 		info.marshal(role.DeadCount);
 		info.marshal(ResurrectStep(role).resurrect_wait_time);
 		info.marshal(0);				// instance_reborn_times
@@ -261,7 +261,7 @@ public class ServerHud
 		role.Dead = false;
 		ServerWorld.Revived(server, link);
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE revive = Command(S2C_PLAYER_REVIVE);
+		OctetsStreamLE revive = ServerGameData.Command(S2C_PLAYER_REVIVE);
 		revive.marshal(role.Id);
 		revive.marshal(type);
 		revive.marshal(role.PosX);
@@ -304,7 +304,7 @@ public class ServerHud
 		role.Cash -= special.rename_role_cash;
 		role.Name = name;
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_PLAYER_RENAME);
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_RENAME);
 		os.marshal(role.Id);
 		os.marshal(name);
 		foreach (ServerLink other in server.OthersInWorld(link))
@@ -346,15 +346,15 @@ public class ServerHud
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
 		if (target == null || target == link)
 		{
-			OctetsStreamLE invalid = Command(S2C_OBJECT_IS_INVALID);
+			OctetsStreamLE invalid = ServerGameData.Command(S2C_OBJECT_IS_INVALID);
 			invalid.marshal(id);
 			server.SendGameData(link, invalid);
 			return;
 		}
-		OctetsStreamLE prop = Command(S2C_PLAYER_EXT_PROP);
+		OctetsStreamLE prop = ServerGameData.Command(S2C_PLAYER_EXT_PROP);
 		prop.marshal(id);
 		server.SendGameData(link, prop);
-		OctetsStreamLE info = Command(S2C_PLAYER_INFO_FOR_OBSERVE);
+		OctetsStreamLE info = ServerGameData.Command(S2C_PLAYER_INFO_FOR_OBSERVE);
 		info.marshal(id);
 		ServerGameData.MarshalPlayerInfo(info, target.Role);
 		server.SendGameData(link, info);
@@ -373,7 +373,7 @@ public class ServerHud
 			return;
 		}
 		target.Role.BindInviter = link.Role.Id;
-		OctetsStreamLE os = Command(S2C_PLAYER_BIND_INVITE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_BIND_INVITE);
 		os.marshal(link.Role.Id);
 		server.SendGameData(target, os);
 	}
@@ -391,7 +391,7 @@ public class ServerHud
 			return;
 		}
 		role.BindInviter = 0;
-		OctetsStreamLE re = Command(S2C_PLAYER_BIND_INVITE_RE);
+		OctetsStreamLE re = ServerGameData.Command(S2C_PLAYER_BIND_INVITE_RE);
 		re.marshal(role.Id);
 		re.marshal(param);
 		server.SendGameData(mover, re);
@@ -401,7 +401,7 @@ public class ServerHud
 		}
 		mover.Role.BindBuddy = role.Id;
 		role.BindBuddy = mover.Role.Id;
-		OctetsStreamLE start = Command(S2C_PLAYER_BIND_START);
+		OctetsStreamLE start = ServerGameData.Command(S2C_PLAYER_BIND_START);
 		start.marshal(mover.Role.Id);
 		start.marshal(role.Id);
 		SendInWorld(server, link, start);
@@ -416,9 +416,9 @@ public class ServerHud
 		{
 			return;
 		}
-		OctetsStreamLE stop = Command(S2C_PLAYER_BIND_STOP);
+		OctetsStreamLE stop = ServerGameData.Command(S2C_PLAYER_BIND_STOP);
 		stop.marshal(role.Id);
-		OctetsStreamLE stopBuddy = Command(S2C_PLAYER_BIND_STOP);
+		OctetsStreamLE stopBuddy = ServerGameData.Command(S2C_PLAYER_BIND_STOP);
 		stopBuddy.marshal(buddy.Role.Id);
 		role.BindBuddy = 0;
 		buddy.Role.BindBuddy = 0;
@@ -441,23 +441,17 @@ public class ServerHud
 		}
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 
 	private static OctetsStreamLE ForceAttack(ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_SET_FORCE_ATTACK_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SET_FORCE_ATTACK_RE);
 		os.marshal(role.PkMask);
 		return os;
 	}
 
 	private static OctetsStreamLE PkValue(ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_PK_VALUE_NOTIFY);
+		OctetsStreamLE os = ServerGameData.Command(S2C_PK_VALUE_NOTIFY);
 		os.marshal(role.Id);
 		os.marshal(role.PkValue);
 		return os;
@@ -466,7 +460,7 @@ public class ServerHud
 	// UEGSS2CVitalInfo; no vitality is bought here, so times_today stays 0
 	public static OctetsStreamLE VitalInfo(ServerRole role, int delta, byte reason)
 	{
-		OctetsStreamLE os = Command(S2C_VITAL_INFO);
+		OctetsStreamLE os = ServerGameData.Command(S2C_VITAL_INFO);
 		os.marshal(role.Vital);
 		os.marshal((short)0);
 		os.marshal(delta);
@@ -476,7 +470,7 @@ public class ServerHud
 
 	private static OctetsStreamLE FatigueInfo(ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_FATIGUE_INFO);
+		OctetsStreamLE os = ServerGameData.Command(S2C_FATIGUE_INFO);
 		os.marshal(role.Fatigue);
 		os.marshal(role.FatigueClearTimes);
 		return os;

@@ -295,7 +295,7 @@ public class ServerItem
 				role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_EQUIPMENT;
 			}
 		}
-		OctetsStreamLE os = Command(S2C_PLAYER_REINFORCE_RESULT);
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_REINFORCE_RESULT);
 		os.marshal(done ? 0 : 1);
 		os.marshal(index);
 		return os;
@@ -330,7 +330,7 @@ public class ServerItem
 				role.PacksChanged |= 1 << where;
 			}
 		}
-		OctetsStreamLE os = Command(S2C_UPGRADE_EQUIP_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_UPGRADE_EQUIP_RE);
 		os.marshal(where);
 		os.marshal(index);
 		os.marshal(item != null ? item.UpgradeLevel : 0);
@@ -379,7 +379,7 @@ public class ServerItem
 				item.RecastAddons.Add(RollAddon(essence));
 			}
 		}
-		OctetsStreamLE os = Command(S2C_CASTING_EQUIP_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_CASTING_EQUIP_RE);
 		os.marshal(where);
 		os.marshal(index);
 		os.marshal(!confirm);
@@ -405,7 +405,7 @@ public class ServerItem
 			role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_EQUIPMENT | 1 << assistPack;
 			error = GNET.GS_ERROR.ERR_SUCCESS;
 		}
-		OctetsStreamLE os = Command(S2C_ME_RESULT);
+		OctetsStreamLE os = ServerGameData.Command(S2C_ME_RESULT);
 		os.marshal((int)error);
 		os.marshal(mainIndex);
 		os.marshal(assistIndex);
@@ -487,7 +487,7 @@ public class ServerItem
 		{
 			enough = false;
 		}
-		OctetsStreamLE os = Command(S2C_EQUIP_COMPOSE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_EQUIP_COMPOSE);
 		os.marshal((short)(enough ? 0 : 1));
 		os.marshal(tid);
 		return os;
@@ -513,7 +513,7 @@ public class ServerItem
 			money += essence != null ? essence.money_decompose : 0;
 			slots.Add(index);
 		}
-		OctetsStreamLE os = Command(S2C_EQUIP_DECOMPOSE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_EQUIP_DECOMPOSE);
 		if (refused || slots.Count == 0 || role.Money < money)
 		{
 			os.marshal((short)1);
@@ -582,7 +582,7 @@ public class ServerItem
 			bag[gemIndex] = --gemItem.Count > 0 ? gemItem : null;
 			role.PacksChanged |= 1 << (int)IVTR_TYPE.IVTR_NORMAL_PACK | 1 << where;
 		}
-		OctetsStreamLE os = Command(S2C_INLAY_GEM_RESULT);
+		OctetsStreamLE os = ServerGameData.Command(S2C_INLAY_GEM_RESULT);
 		os.marshal(index);
 		os.marshal((int)error);
 		os.marshal(gemIndex);
@@ -605,7 +605,7 @@ public class ServerItem
 			equip.Gems[slot] = 0;
 			role.PacksChanged |= 1 << where;
 		}
-		OctetsStreamLE os = Command(S2C_REMOVE_GEM_REUSLT);
+		OctetsStreamLE os = ServerGameData.Command(S2C_REMOVE_GEM_REUSLT);
 		os.marshal(index);
 		os.marshal((int)error);
 		os.marshal(slot);
@@ -660,7 +660,7 @@ public class ServerItem
 	// a result command that carries only a GS_ERROR
 	private static OctetsStreamLE Result(ushort id, GNET.GS_ERROR error)
 	{
-		OctetsStreamLE os = Command(id);
+		OctetsStreamLE os = ServerGameData.Command(id);
 		os.marshal((int)error);
 		return os;
 	}
@@ -737,7 +737,7 @@ public class ServerItem
 		ServerRole role = link.Role;
 		if (role.Money != role.SentMoney)
 		{
-			OctetsStreamLE os = Command(S2C_GET_MONEY);
+			OctetsStreamLE os = ServerGameData.Command(S2C_GET_MONEY);
 			os.marshal(role.Money);
 			os.marshal(MONEY_CAPACITY);
 			server.SendGameData(link, os);
@@ -745,14 +745,14 @@ public class ServerItem
 		}
 		if (role.Cash != role.SentCash)
 		{
-			OctetsStreamLE os = Command(S2C_HOST_CASH);
+			OctetsStreamLE os = ServerGameData.Command(S2C_HOST_CASH);
 			os.marshal(role.Cash);
 			server.SendGameData(link, os);
 			role.SentCash = role.Cash;
 		}
 		if (role.BindCash != role.SentBindCash)
 		{
-			OctetsStreamLE os = Command(S2C_HOST_BIND_CASH);
+			OctetsStreamLE os = ServerGameData.Command(S2C_HOST_BIND_CASH);
 			os.marshal((int)role.BindCash);
 			server.SendGameData(link, os);
 			role.SentBindCash = role.BindCash;
@@ -770,7 +770,7 @@ public class ServerItem
 	// UEGSS2CIvtrData
 	private static OctetsStreamLE IvtrData(int where, ServerIvtrItem[] pack)
 	{
-		OctetsStreamLE os = Command(S2C_IVTR_DATA);
+		OctetsStreamLE os = ServerGameData.Command(S2C_IVTR_DATA);
 		os.marshal((byte)where);
 		os.marshal(pack.Length);
 		for (int i = 0; i < pack.Length; i++)
@@ -791,10 +791,4 @@ public class ServerItem
 		return os;
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 }

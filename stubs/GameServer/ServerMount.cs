@@ -146,7 +146,7 @@ public class ServerMount
 		role.RidingMount = 0;
 		role.BindRideLeader = 0;
 		role.BindRideAsks.Clear();
-		OctetsStreamLE info = Command(S2C_MOUNT_INFO);
+		OctetsStreamLE info = ServerGameData.Command(S2C_MOUNT_INFO);
 		info.marshal(0);
 		info.marshal(role.ActiveMount);
 		info.marshal((byte)1);
@@ -161,7 +161,7 @@ public class ServerMount
 		}
 		server.SendGameData(link, info);
 
-		OctetsStreamLE equips = Command(S2C_MOUNT_EQUIP_INFO);
+		OctetsStreamLE equips = ServerGameData.Command(S2C_MOUNT_EQUIP_INFO);
 		equips.marshal(role.MountEquipPower);
 		equips.marshal((short)role.Mounts.Count);
 		for (int i = 0; i < role.Mounts.Count; i++)
@@ -239,7 +239,7 @@ public class ServerMount
 			role.ActiveMount = tid;
 		}
 
-		OctetsStreamLE os = Command(S2C_MOUNT_UNLOCK);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_UNLOCK);
 		os.marshal(role.ActiveMount);
 		os.marshal(tid);
 		os.marshal(mount.Level);
@@ -283,7 +283,7 @@ public class ServerMount
 				result = 0;
 			}
 		}
-		OctetsStreamLE os = Command(S2C_MOUNT_UPGRADE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_UPGRADE);
 		os.marshal(tid);
 		os.marshal((byte)Math.Max(slot, 0));
 		os.marshal(result);
@@ -323,7 +323,7 @@ public class ServerMount
 				mount.Bless = Math.Min(stage.break_bless_top, mount.Bless + sRandom.Next(stage.break_failed_get_bless_downlimit, stage.break_failed_get_bless_uplimit + 1));
 			}
 		}
-		OctetsStreamLE os = Command(S2C_MOUNT_BREAK);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_BREAK);
 		os.marshal(tid);
 		os.marshal(result);
 		os.marshal(mount.Level);
@@ -355,7 +355,7 @@ public class ServerMount
 		if (ride == 2)
 		{
 			role.ActiveMount = tid;
-			OctetsStreamLE os = Command(S2C_MOUNT_INFO);
+			OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_INFO);
 			os.marshal(0);
 			os.marshal(tid);
 			os.marshal((byte)0);
@@ -373,7 +373,7 @@ public class ServerMount
 		ServerRole role = link.Role;
 		Mount mount = FindMount(role, tid);
 		role.RidingMount = type == 1 ? tid : 0;
-		OctetsStreamLE os = Command(S2C_MOUNT_RIDE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_RIDE);
 		os.marshal(role.Id);
 		os.marshal(tid);
 		os.marshal(mount != null ? mount.Level : (byte)1);
@@ -387,7 +387,7 @@ public class ServerMount
 		}
 
 		MOUNT_STAGE_CONFIG stage = Stage(tid, mount != null ? mount.Level : 1);
-		OctetsStreamLE speed = Command(S2C_UPDATE_SELF_SPEED);
+		OctetsStreamLE speed = ServerGameData.Command(S2C_UPDATE_SELF_SPEED);
 		speed.marshal(RUN_SPEED);
 		speed.marshal(type == 1 && stage != null ? stage.speed : 0f);
 		speed.marshal(0);
@@ -434,7 +434,7 @@ public class ServerMount
 		role.TakeItem((int)item.Tid, 1);
 		mount.Equips[slot] = (int)item.Tid;
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_MOUNT_EQUIP);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_EQUIP);
 		os.marshal(tid);
 		os.marshal(slot);
 		os.marshal(mount.Equips[slot]);
@@ -458,7 +458,7 @@ public class ServerMount
 		role.Money -= equip.unload_money;
 		mount.Equips[slot] = 0;
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_MOUNT_UNLOAD_EQUIP);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_UNLOAD_EQUIP);
 		os.marshal(tid);
 		os.marshal(slot);
 		server.SendGameData(link, os);
@@ -490,7 +490,7 @@ public class ServerMount
 			role.TakeItem((int)item.Tid, item.Count);
 		}
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_MOUNT_EQUIP_EMPOWER);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_EQUIP_EMPOWER);
 		os.marshal(role.MountEquipPower);
 		server.SendGameData(link, os);
 	}
@@ -512,7 +512,7 @@ public class ServerMount
 		}
 		role.MountEquipPower -= (uint)conf.need_exp[equip.level];
 		mount.Equips[slot] = equip.next_level_tid;
-		OctetsStreamLE os = Command(S2C_MOUNT_EQUIP_UPGRADE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_EQUIP_UPGRADE);
 		os.marshal(tid);
 		os.marshal(slot);
 		os.marshal(mount.Equips[slot]);
@@ -542,7 +542,7 @@ public class ServerMount
 		ServerItem.SendChanged(server, link);
 		mount.Cultivates[slot]++;
 		mount.Qualities[slot] = Math.Max(mount.Qualities[slot], conf.info[step].level);
-		OctetsStreamLE os = Command(S2C_MOUNT_EQUIP_SLOT_CULTIVATE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_EQUIP_SLOT_CULTIVATE);
 		os.marshal(mount.Qualities[slot]);
 		os.marshal(mount.Cultivates[slot]);
 		os.marshal(tid);
@@ -564,7 +564,7 @@ public class ServerMount
 		}
 		ServerLink answerer = asker == leader ? member : leader;
 		answerer.Role.BindRideAsks.Add(asker.Role.Id);
-		OctetsStreamLE os = Command(id);
+		OctetsStreamLE os = ServerGameData.Command(id);
 		os.marshal(asker.Role.Id);
 		server.SendGameData(answerer, os);
 	}
@@ -579,7 +579,7 @@ public class ServerMount
 		{
 			return;
 		}
-		OctetsStreamLE os = Command(id);
+		OctetsStreamLE os = ServerGameData.Command(id);
 		os.marshal(answerer.Role.Id);
 		os.marshal(param);
 		server.SendGameData(asker, os);
@@ -618,7 +618,7 @@ public class ServerMount
 
 	private static void SendBindRide(GameServer server, ServerLink link, ushort id, long leader, long member, byte seat)
 	{
-		OctetsStreamLE os = Command(id);
+		OctetsStreamLE os = ServerGameData.Command(id);
 		os.marshal(leader);
 		os.marshal(member);
 		os.marshal(seat);
@@ -664,7 +664,7 @@ public class ServerMount
 
 	private static OctetsStreamLE TimeLimits(ServerRole role, List<int> tids)
 	{
-		OctetsStreamLE os = Command(S2C_MOUNT_TIME_LIMIT_ACTIVE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MOUNT_TIME_LIMIT_ACTIVE);
 		os.marshal((short)tids.Count);
 		for (int i = 0; i < tids.Count; i++)
 		{
@@ -782,10 +782,4 @@ public class ServerMount
 		return DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 }

@@ -72,7 +72,7 @@ public class ServerProg
 		}
 		server.SendGameData(link, TaskData(role));
 		server.SendGameData(link, AchievementPoint(role));
-		OctetsStreamLE reputation = Command(S2C_PLAYER_REPUTATION);
+		OctetsStreamLE reputation = ServerGameData.Command(S2C_PLAYER_REPUTATION);
 		for (int i = 0; i < REPUTATIONS; i++)
 		{
 			reputation.marshal(i == (int)UEHostDef.ReputationIndex.PLAYER_REPU_ADVENTURE_LEVEL ? role.AdventureLevel : 0);
@@ -83,7 +83,7 @@ public class ServerProg
 		}
 		server.SendGameData(link, reputation);
 		SendStage(server, link);
-		OctetsStreamLE titles = Command(S2C_TITLE_LIST);
+		OctetsStreamLE titles = ServerGameData.Command(S2C_TITLE_LIST);
 		titles.marshal(role.CurTitle);
 		titles.marshal(role.Titles.Count);
 		foreach (KeyValuePair<int, int> title in role.Titles)
@@ -118,7 +118,7 @@ public class ServerProg
 		links.Add(link);
 		for (int i = 0; i < links.Count; i++)
 		{
-			OctetsStreamLE os = Command(S2C_CHANGE_TITLE);
+			OctetsStreamLE os = ServerGameData.Command(S2C_CHANGE_TITLE);
 			os.marshal(role.Id);
 			os.marshal(role.CurTitle);
 			server.SendGameData(links[i], os);
@@ -164,7 +164,7 @@ public class ServerProg
 		{
 			ServerProgressConfig.ServerProgress progress = conf != null ? conf.progress[stage] : null;
 			int level = links[i].Role.Level;
-			OctetsStreamLE os = Command(S2C_SERVER_STAGE_CHANGE);
+			OctetsStreamLE os = ServerGameData.Command(S2C_SERVER_STAGE_CHANGE);
 			os.marshal(stage);
 			os.marshal(stage != old ? 1 : 0);
 			os.marshal(progress != null && level >= progress.exp_bonus_level_min && level <= progress.exp_bonus_level_max ? progress.exp_bonus_ratio : 0f);
@@ -231,7 +231,7 @@ public class ServerProg
 		}
 		for (int i = 0; i < role.Skins.Count; i++)
 		{
-			OctetsStreamLE unlock = Command(S2C_PLAYER_UNLOCK_SKIN);
+			OctetsStreamLE unlock = ServerGameData.Command(S2C_PLAYER_UNLOCK_SKIN);
 			unlock.marshal(role.Skins[i]);
 			unlock.marshal(0);
 			server.SendGameData(link, unlock);
@@ -433,7 +433,7 @@ public class ServerProg
 		role.TaskFinishCounts[taskId] = count + 1;
 		role.AchievementPoint += temp.achievementPoint;
 		role.Exp += (int)temp.expAward;
-		OctetsStreamLE exp = Command(S2C_SET_EXP);
+		OctetsStreamLE exp = ServerGameData.Command(S2C_SET_EXP);
 		exp.marshal(role.Exp);
 		exp.marshal(0L);
 		server.SendGameData(link, exp);
@@ -441,7 +441,7 @@ public class ServerProg
 		if (AdventureLevelOf(taskId) > role.AdventureLevel)
 		{
 			role.AdventureLevel = AdventureLevelOf(taskId);
-			OctetsStreamLE change = Command(S2C_PLAYER_CHANGE_REPUTATION);
+			OctetsStreamLE change = ServerGameData.Command(S2C_PLAYER_CHANGE_REPUTATION);
 			change.marshal((int)UEHostDef.ReputationIndex.PLAYER_REPU_ADVENTURE_LEVEL);
 			change.marshal(role.AdventureLevel);
 			change.marshal((byte)1);
@@ -449,16 +449,10 @@ public class ServerProg
 		}
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 
 	private static OctetsStreamLE AchievementPoint(ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_ACHIEVEMENT_POINT);
+		OctetsStreamLE os = ServerGameData.Command(S2C_ACHIEVEMENT_POINT);
 		os.marshal(role.Id);
 		os.marshal(role.AchievementPoint);
 		return os;
@@ -467,7 +461,7 @@ public class ServerProg
 	// UEGSS2CTaskData
 	public static OctetsStreamLE TaskData(ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_TASK_DATA);
+		OctetsStreamLE os = ServerGameData.Command(S2C_TASK_DATA);
 		os.marshal(role.Tasks.Count);
 		foreach (Task task in role.Tasks.Values)
 		{

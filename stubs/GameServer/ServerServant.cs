@@ -274,7 +274,7 @@ public class ServerServant
 			servant.Level++;
 		}
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_SERVANT_GAIN_EXP);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SERVANT_GAIN_EXP);
 		os.marshal(tid);
 		os.marshal(exp);
 		server.SendGameData(link, os);
@@ -298,7 +298,7 @@ public class ServerServant
 			ret = RET_OK;
 			ServerItem.SendChanged(server, link);
 		}
-		OctetsStreamLE os = Command(S2C_SERVANT_UPGRADE_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SERVANT_UPGRADE_RE);
 		os.marshal(ret);
 		os.marshal(tid);
 		os.marshal((byte)(servant != null ? servant.Star : 0));
@@ -437,7 +437,7 @@ public class ServerServant
 		}
 		draws[fund]++;
 
-		OctetsStreamLE result = Command(S2C_LUCKY_DRAW_RESULT);
+		OctetsStreamLE result = ServerGameData.Command(S2C_LUCKY_DRAW_RESULT);
 		int count = ten ? 10 : 1;
 		result.marshal((byte)fund);
 		result.marshal((byte)count);
@@ -516,7 +516,7 @@ public class ServerServant
 	// UEGSS2CLuckyDrawData: no free draws; the draws left of each fund type's single-draw limit
 	private static OctetsStreamLE LuckyDrawData(ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_LUCKY_DRAW_DATA);
+		OctetsStreamLE os = ServerGameData.Command(S2C_LUCKY_DRAW_DATA);
 		for (int i = 0; i < LOTTERY_CONFIG_IDS.Length; i++)
 		{
 			os.marshal((byte)0);
@@ -530,16 +530,10 @@ public class ServerServant
 		return os;
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 
 	private static OctetsStreamLE InfoChange(Servant servant)
 	{
-		OctetsStreamLE os = Command(S2C_SERVANT_INFO_CHANGE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SERVANT_INFO_CHANGE);
 		os.marshal(servant.Tid);
 		os.marshal(servant.Level);
 		os.marshal(servant.Exp);
@@ -550,14 +544,14 @@ public class ServerServant
 
 	private static OctetsStreamLE UnlockShape(uint shapeId)
 	{
-		OctetsStreamLE os = Command(S2C_SERVANT_UNLOCK_SHAPE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SERVANT_UNLOCK_SHAPE);
 		os.marshal(shapeId);
 		return os;
 	}
 
 	private static OctetsStreamLE UnlockLocationRe(short ret, ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_SERVANT_UNLOCK_SUMMON_LOCATION_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SERVANT_UNLOCK_SUMMON_LOCATION_RE);
 		os.marshal(ret);
 		os.marshal((byte)role.SummonLocationNum);
 		return os;
@@ -565,7 +559,7 @@ public class ServerServant
 
 	private static OctetsStreamLE SummonRe(short ret, List<Servant> servants)
 	{
-		OctetsStreamLE os = Command(S2C_SERVANT_SUMMON_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SERVANT_SUMMON_RE);
 		os.marshal(ret);
 		os.marshal((byte)servants.Count);
 		for (int i = 0; i < servants.Count; i++)

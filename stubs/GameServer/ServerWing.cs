@@ -123,7 +123,7 @@ public class ServerWing
 		}
 		if (role.WingTimeLimits.Count > 0)
 		{
-			OctetsStreamLE os = Command(S2C_WING_TIME_LIMIT_INFO);
+			OctetsStreamLE os = ServerGameData.Command(S2C_WING_TIME_LIMIT_INFO);
 			os.marshal(role.WingTimeLimits.Count);
 			foreach (KeyValuePair<int, int> pair in role.WingTimeLimits)
 			{
@@ -198,7 +198,7 @@ public class ServerWing
 
 		// the packs and money first, so the page shows the counts left when the answer redraws it
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_WING_TRAIN_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_WING_TRAIN_RE);
 		os.marshal(tid);
 		os.marshal((byte)slot);
 		MarshalSubLevels(os, wing);
@@ -236,7 +236,7 @@ public class ServerWing
 		}
 
 		ServerItem.SendChanged(server, link);
-		OctetsStreamLE os = Command(S2C_WING_UPGRADE_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_WING_UPGRADE_RE);
 		os.marshal(tid);
 		os.marshal((byte)(succeed ? 0 : 1));
 		os.marshal(wing.Stage);
@@ -267,7 +267,7 @@ public class ServerWing
 			}
 		}
 		role.WingId = tid;
-		OctetsStreamLE os = Command(S2C_PLAYER_WING);
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_WING);
 		os.marshal((int)role.Id);
 		os.marshal(tid);
 		server.SendGameData(link, os);
@@ -292,7 +292,7 @@ public class ServerWing
 		}
 		int end = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + (int)config.time_limit;
 		role.WingTimeLimits[tid] = end;
-		OctetsStreamLE os = Command(S2C_WING_TIME_LIMIT_INFO);
+		OctetsStreamLE os = ServerGameData.Command(S2C_WING_TIME_LIMIT_INFO);
 		os.marshal(1);
 		os.marshal(tid);
 		os.marshal(end);
@@ -382,7 +382,7 @@ public class ServerWing
 				wing.Points[point] = result;
 			}
 		}
-		OctetsStreamLE os = Command(S2C_WINGQUENCH_RESULT_CONFIRM_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_WINGQUENCH_RESULT_CONFIRM_RE);
 		os.marshal(tid);
 		os.marshal(point);
 		os.marshal(held[1]);
@@ -393,7 +393,7 @@ public class ServerWing
 
 	private static OctetsStreamLE QuenchRe(Wing wing, int point, int success, int type, int value)
 	{
-		OctetsStreamLE os = Command(S2C_WINGQUENCH_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_WINGQUENCH_RE);
 		os.marshal(wing.Tid);
 		os.marshal(point);
 		os.marshal(success);
@@ -405,7 +405,7 @@ public class ServerWing
 	// UEGSS2CWingInfo of these wings of the role
 	private static OctetsStreamLE WingInfo(ServerRole role, byte purpose, List<Wing> wings)
 	{
-		OctetsStreamLE os = Command(S2C_WING_INFO);
+		OctetsStreamLE os = ServerGameData.Command(S2C_WING_INFO);
 		os.marshal(role.WingId);
 		os.marshal((byte)1);			// go_ahead: the data is whole
 		os.marshal(purpose);
@@ -436,12 +436,6 @@ public class ServerWing
 		}
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 
 	private static Wing Find(ServerRole role, int tid)
 	{

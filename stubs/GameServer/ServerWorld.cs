@@ -114,7 +114,7 @@ public class ServerWorld
 		List<ServerLink> others = server.OthersInWorld(link);
 		for (int i = 0; i < others.Count; i++)
 		{
-			OctetsStreamLE os = Command(S2C_OBJECT_MOVE);
+			OctetsStreamLE os = ServerGameData.Command(S2C_OBJECT_MOVE);
 			os.marshal(role.Id);
 			os.marshal(x);
 			os.marshal(y);
@@ -177,7 +177,7 @@ public class ServerWorld
 			}
 			return;
 		}
-		OctetsStreamLE os = Command(S2C_NPC_DIED);
+		OctetsStreamLE os = ServerGameData.Command(S2C_NPC_DIED);
 		os.marshal(npc.Id);
 		os.marshal(role.Id);
 		server.SendGameData(link, os);
@@ -213,7 +213,7 @@ public class ServerWorld
 	// UEGSS2CMatterEnter
 	private static OctetsStreamLE MatterEnter(Matter matter)
 	{
-		OctetsStreamLE os = Command(S2C_MATTER_ENTER_SLICE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_MATTER_ENTER_SLICE);
 		os.marshal(matter.Id);
 		os.marshal(matter.Tid);
 		os.marshal(matter.Type);
@@ -256,7 +256,7 @@ public class ServerWorld
 			return;
 		}
 		role.Gathering = mid;
-		OctetsStreamLE os = Command(S2C_PLAYER_GATHER_OP_START);
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_GATHER_OP_START);
 		os.marshal((int)conf.time_min);
 		os.marshal(mid);
 		os.marshal(role.Id);
@@ -290,7 +290,7 @@ public class ServerWorld
 				role.AddItem(items[j][0], items[j][1]);
 			}
 		}
-		OctetsStreamLE end = Command(S2C_PLAYER_GATHER_END);
+		OctetsStreamLE end = ServerGameData.Command(S2C_PLAYER_GATHER_END);
 		end.marshal(role.Id);
 		server.SendGameData(link, end);
 		ServerItem.SendChanged(server, link);
@@ -300,7 +300,7 @@ public class ServerWorld
 	// UEGSS2CObjBeAttacked: a plain hit, no flags
 	private static OctetsStreamLE BeAttacked(int skill, int damage, long attacker, long victim)
 	{
-		OctetsStreamLE os = Command(S2C_OBJECT_BE_ATTACKED);
+		OctetsStreamLE os = ServerGameData.Command(S2C_OBJECT_BE_ATTACKED);
 		os.marshal(skill);
 		os.marshal(damage);
 		os.marshal(attacker);
@@ -341,7 +341,7 @@ public class ServerWorld
 			{
 				continue;
 			}
-			OctetsStreamLE os = Command(S2C_NPC_ENTER_SLICE);
+			OctetsStreamLE os = ServerGameData.Command(S2C_NPC_ENTER_SLICE);
 			os.marshal(npc.Id);
 			os.marshal(npc.Tid);
 			os.marshal(npc.X);
@@ -396,7 +396,7 @@ public class ServerWorld
 	// UEGSS2CSelfInfo0: the role's HP and level (no mana, XP or fight power here)
 	private static OctetsStreamLE SelfInfo0(ServerRole role)
 	{
-		OctetsStreamLE os = Command(S2C_SELF_INFO_0);
+		OctetsStreamLE os = ServerGameData.Command(S2C_SELF_INFO_0);
 		os.marshal(role.Hp);
 		os.marshal(role.MaxHp);
 		os.marshal(0);
@@ -413,16 +413,10 @@ public class ServerWorld
 	{
 		for (int i = 0; i < links.Count; i++)
 		{
-			OctetsStreamLE os = Command(S2C_OBJECT_LEAVE_SLICE);
+			OctetsStreamLE os = ServerGameData.Command(S2C_OBJECT_LEAVE_SLICE);
 			os.marshal(id);
 			server.SendGameData(links[i], os);
 		}
 	}
 
-	private static OctetsStreamLE Command(ushort id)
-	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
-	}
 }
