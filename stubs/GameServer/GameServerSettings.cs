@@ -35,6 +35,7 @@ public class GameServerSettings
 	public List<ServerWorld.Matter> Mines = new List<ServerWorld.Matter>();
 	public List<int> Lines = new List<int>();	// MAP: the server's line ids
 	public int LineCapacity;					// MAP: the roles a line holds
+	public int HomeHouses;						// HOME: the normal houses the world sells
 
 	public static string DefaultPath()
 	{
@@ -111,6 +112,7 @@ public class GameServerSettings
 			settings.Lines.Add(int.Parse(id, CultureInfo.InvariantCulture));
 		}
 		settings.LineCapacity = int.Parse(Read(lines, "capacity"), CultureInfo.InvariantCulture);
+		settings.HomeHouses = int.Parse(Read(root["Home"], "houses"), CultureInfo.InvariantCulture);
 		return settings;
 	}
 

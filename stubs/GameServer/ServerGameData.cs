@@ -74,7 +74,8 @@ public class ServerGameData
 			|| ServerProg.OnCommand(server, link, id, data)
 			|| ServerDungeon.OnCommand(server, link, id, data)
 			|| ServerLeague.OnCommand(server, link, id, data)
-			|| ServerMap.OnCommand(server, link, id, data);
+			|| ServerMap.OnCommand(server, link, id, data)
+			|| ServerHome.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -222,6 +223,7 @@ public class ServerGameData
 		ServerWorld.EnterWorld(server, link);
 		ServerProg.EnterWorld(server, link);
 		ServerLeague.EnterWorld(server, link);
+		ServerHome.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

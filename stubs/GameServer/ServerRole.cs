@@ -129,6 +129,9 @@ public class ServerRole
 	// MAP: the line the role is on
 	public int Line;
 	public List<EnemyInfo> Enemies = new List<EnemyInfo>();	// the roles that killed it
+	// HOME: the role's normal house (INDOOR_CONFIG id, 0 none) and the world it stands in
+	public int HouseTid;
+	public int HomeWorld;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -1,0 +1,51 @@
+using System;
+using Xunit;
+
+// The home (housing) part, as a person at the Player meets it.
+public class HomeTests : ClientTest
+{
+    // the home tab of the host window: a new role has no home and buys a normal house for home
+    // cash; the world's houses left and the home tab follow the server's state
+    [Fact]
+    public void ANormalHouseIsBoughtWithHomeCash()
+    {
+        mServer.Settings.HomeHouses = 2;
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        WaitFor("DlgHomeInfo/beforeHaveHome_Label  label \"You have no home yet");
+        Do("click DlgHomeInfo/auctionInDoor_Button");
+        WaitFor("DlgHomeAuctionFilterBuy/houseLeftNum_Label  label \"Houses left: 2\"");
+        Do("click DlgHomeAuctionFilterBuy/nextType_Btn");
+        WaitFor("DlgHomeAuctionFilterBuy/priceCanBuy_Label  label \"600\"");
+        Do("click DlgHomeAuctionFilterBuy/canBuy_Btn");
+        WaitFor("Buy the Villa for 600 home cash?");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgHomeAuctionFilterBuy/houseLeftNum_Label  label \"Houses left: 1\"");
+        string screen = WaitFor("DlgHomeAuctionFilterBuy/homeCash_Label  label \"200\"");
+        Assert.Contains("DlgHomeInfo/activeHome_Button", screen);
+        Assert.Contains("TextLabel  label \"The house is yours\"", screen);
+        Assert.Equal(6002, ServerRole("tester").HouseTid);
+    }
+
+    // the server keeps the world's stock and one house a role: a house when none is left, and a
+    // second house, are refused and take no home cash
+    [Fact]
+    public void AHouseNotLeftOrASecondHouseIsRefused()
+    {
+        mServer.Settings.HomeHouses = 0;
+        EnterWorld("tester", "Hero");
+        UEC2SCmd.HomeNormalHouseBuy(55, 0);
+        WaitFor("TextLabel  label \"The house could not be bought\"");
+        Assert.Equal(0, ServerRole("tester").HouseTid);
+
+        mServer.Settings.HomeHouses = 2;
+        UEC2SCmd.HomeNormalHouseBuy(55, 0);
+        WaitFor("TextLabel  label \"The house is yours\"");
+        UEC2SCmd.HomeNormalHouseBuy(55, 1);
+        RunUntil(delegate { return Screen().LastIndexOf("could not be bought") > Screen().LastIndexOf("The house is yours"); });
+        Assert.Equal(6001, ServerRole("tester").HouseTid);
+        Assert.Equal(500, ServerRole("tester").CountItem(2523));
+    }
+}
