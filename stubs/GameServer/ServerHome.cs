@@ -7,15 +7,17 @@ using GNET.Common;
 
 public class ServerHome
 {
-	// client to server (src/UEGSC2SHomeInventoryQuery.cs, UEGSC2SNormalHouseBuy.cs)
+	// client to server (src/UEGSC2SHomeInventoryQuery.cs, UEGSC2SNormalHouseBuy.cs, UEGSC2SHomeIndoorUpdate.cs)
 	public const ushort C2S_HOME_INVENTORY_QUERY = 172;		// (no fields)
 	public const ushort C2S_NORMAL_HOUSE_BUY = 173;			// [i32 house_type][i32 world_id]
+	public const ushort C2S_HOME_INDOOR_UPDATE = 185;		// [i32 homeType]
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_HOME_INFO_SYNC = 309;			// [i32 house_id][i32 tid][i32 state][i32 world_id][i32 time][f32 livability]
 															// [i32 maintainstate][i32 house_tid][bool ishavemaid][bool is_have_gift][i32 comfortLevel]
 	public const ushort S2C_NORMAL_HOUSE_BUY_RE = 310;		// [i32 result] 0 bought
 	public const ushort S2C_HOME_HOUSE_QUERY_RE = 311;		// [i32 num] the normal houses left
+	public const ushort S2C_HOME_INDOOR_UPDATE_RE = 318;	// [i32 result] 0 upgraded
 
 	public const int HOME_CASH = 2523;						// the currency a house is bought with (DlgHomeAuctionFilterBuy)
 	// the indoor house types, by home_type (ClientSpecialConf indoorTypeTids)
@@ -31,6 +33,9 @@ public class ServerHome
 			case C2S_NORMAL_HOUSE_BUY:
 				int houseType = data.unmarshal_int();
 				OnNormalHouseBuy(server, link, houseType, data.unmarshal_int());
+				return true;
+			case C2S_HOME_INDOOR_UPDATE:
+				OnIndoorUpdate(server, link, data.unmarshal_int());
 				return true;
 		}
 		return false;
@@ -59,6 +64,32 @@ public class ServerHome
 		re.marshal(bought ? 0 : 1);
 		server.SendGameData(link, re);
 		if (bought)
+		{
+			ServerItem.SendChanged(server, link);
+			server.SendGameData(link, HomeInfoSync(role));
+		}
+	}
+
+	/// <summary>
+	/// A house is upgraded to a higher type for that type's price less the current house's price
+	/// times its priceCompensate (DlgHomeAuctionFilterBuy), while houses are left; no house, a type
+	/// not higher or with no record, or too little home cash is refused (result 1).
+	/// </summary>
+	private static void OnIndoorUpdate(GameServer server, ServerLink link, int homeType)
+	{
+		ServerRole role = link.Role;
+		INDOOR_CONFIG current = role.HouseTid != 0 ? Indoor(role.HouseTid) : null;
+		INDOOR_CONFIG indoor = homeType >= 0 && homeType < INDOOR_TIDS.Length ? Indoor(INDOOR_TIDS[homeType]) : null;
+		bool upgraded = current != null && indoor != null && homeType > current.home_type && HousesLeft(server) > 0
+			&& role.TakeItem(HOME_CASH, (int)Math.Round(indoor.price - current.price * current.priceCompensate, MidpointRounding.ToEven));
+		if (upgraded)
+		{
+			role.HouseTid = INDOOR_TIDS[homeType];
+		}
+		OctetsStreamLE re = Command(S2C_HOME_INDOOR_UPDATE_RE);
+		re.marshal(upgraded ? 0 : 1);
+		server.SendGameData(link, re);
+		if (upgraded)
 		{
 			ServerItem.SendChanged(server, link);
 			server.SendGameData(link, HomeInfoSync(role));

@@ -29,10 +29,40 @@ public class HomeTests : ClientTest
         Assert.Equal(6002, ServerRole("tester").HouseTid);
     }
 
-    // the server keeps the world's stock and one house a role: a house when none is left, and a
-    // second house, are refused and take no home cash
+    // a house is upgraded in the same window for the new type's price less half the old one's;
+    // a type the home cash does not cover asks to get more instead
     [Fact]
-    public void AHouseNotLeftOrASecondHouseIsRefused()
+    public void AHouseIsUpgradedWithHomeCash()
+    {
+        mServer.Settings.HomeHouses = 2;
+        EnterWorld("tester", "Hero");
+        UEC2SCmd.HomeNormalHouseBuy(55, 0);
+        WaitFor("TextLabel  label \"The house is yours\"");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        Do("click DlgHomeInfo/auctionInDoor_Button");
+        WaitFor("DlgHomeAuctionFilterBuy/homeCash_Label  label \"500\"");
+        Do("click DlgHomeAuctionFilterBuy/nextType_Btn");
+        WaitFor("DlgHomeAuctionFilterBuy/priceCompCanUpdate_Label  label \"450\"");
+        Do("click DlgHomeAuctionFilterBuy/canUpgrade_Btn");
+        WaitFor("Upgrade to the Villa for 450 home cash?");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("TextLabel  label \"The house is upgraded\"");
+        WaitFor("DlgHomeAuctionFilterBuy/homeCash_Label  label \"50\"");
+        Assert.Equal(6002, ServerRole("tester").HouseTid);
+
+        Do("click DlgHomeAuctionFilterBuy/nextType_Btn");
+        WaitFor("DlgHomeAuctionFilterBuy/priceCompCanUpdate_Label  label \"700\"");
+        Do("click DlgHomeAuctionFilterBuy/canUpgrade_Btn");
+        WaitFor("Not enough home cash. Get more?");
+        Assert.Equal(50, ServerRole("tester").CountItem(2523));
+    }
+
+    // the server keeps the world's stock and one house a role: a house when none is left, and a
+    // second house, are refused, as is an upgrade to a type not higher, and take no home cash
+    [Fact]
+    public void AHouseNotLeftASecondHouseOrALowerTypeIsRefused()
     {
         mServer.Settings.HomeHouses = 0;
         EnterWorld("tester", "Hero");
@@ -45,6 +75,9 @@ public class HomeTests : ClientTest
         WaitFor("TextLabel  label \"The house is yours\"");
         UEC2SCmd.HomeNormalHouseBuy(55, 1);
         RunUntil(delegate { return Screen().LastIndexOf("could not be bought") > Screen().LastIndexOf("The house is yours"); });
+        Assert.Equal(6001, ServerRole("tester").HouseTid);
+        UEC2SCmd.HomeIndoorUpdate(0);
+        WaitFor("TextLabel  label \"The house could not be upgraded\"");
         Assert.Equal(6001, ServerRole("tester").HouseTid);
         Assert.Equal(500, ServerRole("tester").CountItem(2523));
     }
