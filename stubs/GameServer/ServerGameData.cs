@@ -222,6 +222,7 @@ public class ServerGameData
 		ServerWorld.EnterWorld(server, link);
 		ServerProg.EnterWorld(server, link);
 		ServerLeague.EnterWorld(server, link);
+		ServerWelfare.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -129,6 +129,9 @@ public class ServerRole
 	// MAP: the line the role is on
 	public int Line;
 	public List<EnemyInfo> Enemies = new List<EnemyInfo>();	// the roles that killed it
+	// WELFARE: the days logged in in a row, and by activity (UIData ActivityAwardTempl id) the award tiers claimed, one bit each
+	public int LoginDays = 1;
+	public Dictionary<int, int> WelfareClaimed = new Dictionary<int, int>();
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
