@@ -74,7 +74,8 @@ public class ServerGameData
 			|| ServerProg.OnCommand(server, link, id, data)
 			|| ServerDungeon.OnCommand(server, link, id, data)
 			|| ServerLeague.OnCommand(server, link, id, data)
-			|| ServerMap.OnCommand(server, link, id, data);
+			|| ServerMap.OnCommand(server, link, id, data)
+			|| ServerWelfare.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>

@@ -9,6 +9,77 @@ public static class ServerWelfare
 {
 	public const ushort S2C_ACTIVITY_AWARD_INFO = (ushort)UEGsCmdType.GSC_ACTIVITY_AWARD_INFO;	// [i32 n]([u32 tid][u8 qualification][i32 value][i32 idx][i32 mask][i32 last_time]) x n [i32 0][u8 all]
 
+	public const ushort C2S_ACCEPT_ACTIVITY_AWARD = 72;	// [u32 tid][i32 index_mask]
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		switch (id)
+		{
+			case C2S_ACCEPT_ACTIVITY_AWARD:
+				OnAcceptActivityAward(server, link, (int)data.unmarshal_uint(), data.unmarshal_int());
+				return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// The tiers of the mask are claimed when each is reached and not yet claimed and their gifts
+	/// (UIData BatchAward rows) find room in the bag: the bag that changed, then the award state.
+	/// Else nothing is given and the state is sent as it was.
+	/// </summary>
+	private static void OnAcceptActivityAward(GameServer server, ServerLink link, int tid, int mask)
+	{
+		ServerRole role = link.Role;
+		UIDataActivityAwardTempl templ = new UIDataMan().GetData(UIDataType.ActivityAwardTempl, tid) as UIDataActivityAwardTempl;
+		if (templ != null && mask != 0 && (mask & ~Claimable(role, templ)) == 0)
+		{
+			string[] awards = templ.award_content_id_list.Split(',');
+			List<UIDataBatchAward> gifts = new List<UIDataBatchAward>();
+			for (int i = 0; i < awards.Length; i++)
+			{
+				if ((mask & (1 << i)) != 0)
+				{
+					gifts.Add(new UIDataMan().GetData(UIDataType.BatchAward, int.Parse(awards[i])) as UIDataBatchAward);
+				}
+			}
+			if (GiveGifts(role, gifts))
+			{
+				int claimed;
+				role.WelfareClaimed.TryGetValue(tid, out claimed);
+				role.WelfareClaimed[tid] = claimed | mask;
+				ServerItem.SendChanged(server, link);
+			}
+		}
+		server.SendGameData(link, ActivityAwardInfo(role));
+	}
+
+	// each gift's items (award_id1..3) into the bag; false, and nothing given, when one finds no room
+	private static bool GiveGifts(ServerRole role, List<UIDataBatchAward> gifts)
+	{
+		List<int[]> items = new List<int[]>();
+		foreach (UIDataBatchAward gift in gifts)
+		{
+			items.Add(new int[] { gift.award_id1, gift.award_mount1 });
+			items.Add(new int[] { gift.award_id2, gift.award_mount2 });
+			items.Add(new int[] { gift.award_id3, gift.award_mount3 });
+		}
+		for (int i = 0; i < items.Count; i++)
+		{
+			if (items[i][0] > 0 && items[i][1] > 0 && !role.AddItem(items[i][0], items[i][1]))
+			{
+				for (int j = 0; j < i; j++)
+				{
+					if (items[j][0] > 0 && items[j][1] > 0)
+					{
+						role.TakeItem(items[j][0], items[j][1]);
+					}
+				}
+				return false;
+			}
+		}
+		return true;
+	}
+
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		server.SendGameData(link, ActivityAwardInfo(link.Role));
@@ -32,30 +103,43 @@ public static class ServerWelfare
 		foreach (UIDataActivityAwardTempl templ in templs)
 		{
 			int value = ConditionValue(role, templ);
-			string[] thresholds = templ.threshold_list.Split(',');
-			int idx = -1;
-			int mask = 0;
-			for (int i = 0; i < thresholds.Length; i++)
-			{
-				int threshold;
-				if (int.TryParse(thresholds[i], out threshold) && threshold <= value)
-				{
-					idx = i;
-					mask |= 1 << i;
-				}
-			}
+			int mask = Claimable(role, templ);
 			int claimed;
 			role.WelfareClaimed.TryGetValue(templ.id, out claimed);
+			int idx = -1;
+			while (((mask | claimed) >> (idx + 1)) != 0)
+			{
+				idx++;
+			}
 			os.marshal((uint)templ.id);
 			os.marshal((byte)1);	// award_qualification
 			os.marshal(value);
 			os.marshal(idx);
-			os.marshal(mask & ~claimed);
+			os.marshal(mask);
 			os.marshal(0);			// last_award_time
 		}
 		os.marshal(0);				// number_infos
 		os.marshal((byte)1);		// all
 		return os;
+	}
+
+	// the tiers whose threshold the role's value reaches, less those claimed, one bit each
+	private static int Claimable(ServerRole role, UIDataActivityAwardTempl templ)
+	{
+		string[] thresholds = templ.threshold_list.Split(',');
+		int value = ConditionValue(role, templ);
+		int mask = 0;
+		for (int i = 0; i < thresholds.Length; i++)
+		{
+			int threshold;
+			if (int.TryParse(thresholds[i], out threshold) && threshold <= value)
+			{
+				mask |= 1 << i;
+			}
+		}
+		int claimed;
+		role.WelfareClaimed.TryGetValue(templ.id, out claimed);
+		return mask & ~claimed;
 	}
 
 	// the role's value for the template's condition, -1 for a condition the stand-in does not count

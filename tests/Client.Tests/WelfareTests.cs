@@ -4,8 +4,20 @@ using Xunit;
 // The welfare tab of the charge window, against the game server stand-in's activity award state.
 public class WelfareTests : ClientTest
 {
-    void OpenWelfare()
+    // a new role that has logged in the given days in a row and claimed the tiers of the mask, on the welfare tab
+    void OpenWelfare(int loginDays, int claimed)
     {
+        Do("type DlgLogin/_account welfare");
+        Do("type DlgLogin/_password secret");
+        Do("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+        Do("type DlgCreateRole/_nameInput Welfarer");
+        Do("click DlgCreateRole/_createBtn");
+        WaitFor("[DlgSelectRole]");
+        ServerRole("welfare").LoginDays = loginDays;
+        ServerRole("welfare").WelfareClaimed[2] = claimed;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
         Do("click DlgMain/_openMainButtons");
         WaitFor("[DlgMainMenu]");
         Do("click DlgMainMenu/_welfareButton");
@@ -16,18 +28,7 @@ public class WelfareTests : ClientTest
     [Fact]
     public void WelfareTabListsTheActivitiesWithTheTiersTheServerCounted()
     {
-        Do("type DlgLogin/_account welfare");
-        Do("type DlgLogin/_password secret");
-        Do("click DlgLogin/_loginButton");
-        WaitFor("[DlgCreateRole]");
-        Do("type DlgCreateRole/_nameInput Welfarer");
-        Do("click DlgCreateRole/_createBtn");
-        WaitFor("[DlgSelectRole]");
-        ServerRole("welfare").LoginDays = 2;
-        ServerRole("welfare").WelfareClaimed[2] = 1;
-        Do("click DlgSelectRole/_enterGame");
-        WaitFor("[DlgMain]");
-        OpenWelfare();
+        OpenWelfare(2, 1);
         string screen = WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/1/Name  label \"Level Gifts\"");
         Assert.Contains("DlgWelfare/WelfareScrollView/_uiGridBase/0/Name  label \"Login Gifts\"", screen);
         // two days in a row: the first day's gift was claimed, the second waits, the third is not reached
@@ -36,5 +37,27 @@ public class WelfareTests : ClientTest
         Assert.Equal(UEWelfare.BatchAwardState.Geted, login.GetAwardStateByIndex(0));
         Assert.Equal(UEWelfare.BatchAwardState.Ungeted, login.GetAwardStateByIndex(1));
         Assert.Equal(UEWelfare.BatchAwardState.Unfinished, login.GetAwardStateByIndex(2));
+    }
+
+    [Fact]
+    public void ClaimingALoginGiftGivesItsItemsOnceAndADayNotReachedIsRefused()
+    {
+        OpenWelfare(2, 1);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/0");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/0");
+        WaitFor("DlgWelfareContiLogin/LoginView/_uiGrid/1/BtnLabel  label \"Claim\"");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+
+        Do("click DlgWelfareContiLogin/LoginView/_uiGrid/1/GetPrizeBtn");
+        RunUntil(delegate { return UEGlobal.GetWelfareMan().GetContiLoginActivity().GetAwardStateByIndex(1) == UEWelfare.BatchAwardState.Geted; });
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(3, role.WelfareClaimed[2]);
+
+        // the third day is not reached, and the second is claimed: nothing is given
+        UEC2SCmd.CmdAcceptActivityAward(2, new int[] { 1, 2 });
+        RunFrames(20);
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(3, role.WelfareClaimed[2]);
     }
 }
