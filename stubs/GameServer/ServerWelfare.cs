@@ -1,5 +1,5 @@
 // Stand-in game server, WELFARE part: the welfare activities' award state (UEGSCmdActivityAward answers it),
-// computed from the role's login days and the awards it has claimed, against the client's
+// computed from the role's login days, today's date and the awards it has claimed, against the client's
 // UIData/ActivityAwardTempl rows.
 using System.Collections.Generic;
 using BelraVex;
@@ -42,8 +42,11 @@ public static class ServerWelfare
 					gifts.Add(new UIDataMan().GetData(UIDataType.BatchAward, int.Parse(awards[i])) as UIDataBatchAward);
 				}
 			}
-			if (GiveGifts(role, gifts))
+			// a sign-in day before today is made up for the template's award_cond_param1 in cash
+			int cost = (UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_SIGN_IN && mask != 1 << (SignInDay() - 1) ? templ.award_cond_param1 : 0;
+			if (role.Cash >= cost && GiveGifts(role, gifts))
 			{
+				role.Cash -= cost;
 				int claimed;
 				role.WelfareClaimed.TryGetValue(tid, out claimed);
 				role.WelfareClaimed[tid] = claimed | mask;
@@ -85,7 +88,7 @@ public static class ServerWelfare
 		server.SendGameData(link, ActivityAwardInfo(link.Role));
 	}
 
-	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login): the value reached,
+	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in): the value reached,
 	// the highest tier reached and the tiers reached and not yet claimed
 	private static OctetsStreamLE ActivityAwardInfo(ServerRole role)
 	{
@@ -142,6 +145,12 @@ public static class ServerWelfare
 		return mask & ~claimed;
 	}
 
+	// today of the month as the client counts sign-in days: server time, the day starting at 05:00
+	private static int SignInDay()
+	{
+		return System.DateTime.UtcNow.AddHours(-5).Day;
+	}
+
 	// the role's value for the template's condition, -1 for a condition the stand-in does not count
 	private static int ConditionValue(ServerRole role, UIDataActivityAwardTempl templ)
 	{
@@ -149,6 +158,8 @@ public static class ServerWelfare
 		{
 			case UEWelfare.WelfareCondition.COND_NULL:
 				return role.LoginDays;
+			case UEWelfare.WelfareCondition.COND_SIGN_IN:
+				return SignInDay();
 		}
 		return -1;
 	}

@@ -29,8 +29,8 @@ public class WelfareTests : ClientTest
     public void WelfareTabListsTheActivitiesWithTheTiersTheServerCounted()
     {
         OpenWelfare(2, 1);
-        string screen = WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/1/Name  label \"Level Gifts\"");
-        Assert.Contains("DlgWelfare/WelfareScrollView/_uiGridBase/0/Name  label \"Login Gifts\"", screen);
+        string screen = WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/2/Name  label \"Level Gifts\"");
+        Assert.Contains("DlgWelfare/WelfareScrollView/_uiGridBase/1/Name  label \"Login Gifts\"", screen);
         // two days in a row: the first day's gift was claimed, the second waits, the third is not reached
         UEWelfareActivity login = UEGlobal.GetWelfareMan().GetContiLoginActivity();
         Assert.Equal(1, login.GetAwardIndex());
@@ -43,8 +43,8 @@ public class WelfareTests : ClientTest
     public void ClaimingALoginGiftGivesItsItemsOnceAndADayNotReachedIsRefused()
     {
         OpenWelfare(2, 1);
-        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/0");
-        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/0");
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/1");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/1");
         WaitFor("DlgWelfareContiLogin/LoginView/_uiGrid/1/BtnLabel  label \"Claim\"");
         ServerRole role = ServerRole("welfare");
         int stones = role.CountItem(30041);
@@ -59,5 +59,37 @@ public class WelfareTests : ClientTest
         RunFrames(20);
         Assert.Equal(stones + 2, role.CountItem(30041));
         Assert.Equal(3, role.WelfareClaimed[2]);
+    }
+
+    [Fact]
+    public void SigningInClaimsTodayFreeAndAMissedDayForCash()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/0/Name  label \"Daily Sign-in\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/0");
+        WaitFor("DlgWelfareSignIn/SignInBtn");
+        ServerRole role = ServerRole("welfare");
+        long cash = role.Cash;
+        // today as the client counts it: index day - 1
+        int today = 1 << (UETimeUtil.GetServDay(true) - 1);
+
+        Do("click DlgWelfareSignIn/SignInBtn");
+        WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 1 days\"");
+        Assert.Equal(today, role.WelfareClaimed[1]);
+        Assert.Equal(cash, role.Cash);
+
+        // a missed day is made up for the template's 20 diamonds
+        Do("click DlgWelfareSignIn/PatchBtn");
+        WaitFor("[DlgMsgBox]");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 2 days\"");
+        Assert.Equal(cash - 20, role.Cash);
+
+        // a day to come is refused: nothing taken or given
+        int claimed = role.WelfareClaimed[1];
+        UEC2SCmd.CmdAcceptActivityAward(1, new int[] { UETimeUtil.GetServDay(true) % 31 });
+        RunFrames(20);
+        Assert.Equal(claimed, role.WelfareClaimed[1]);
+        Assert.Equal(cash - 20, role.Cash);
     }
 }
