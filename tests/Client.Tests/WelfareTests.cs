@@ -92,4 +92,29 @@ public class WelfareTests : ClientTest
         Assert.Equal(claimed, role.WelfareClaimed[1]);
         Assert.Equal(cash - 20, role.Cash);
     }
+
+    [Fact]
+    public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
+    {
+        OpenWelfare(2, 0);
+        Do("click DlgMain/WelfareBtn/WelfareSevenDaysBtn");
+        // the page of the last day reached: the second
+        WaitFor("DlgWelfareSevenDays/DayLabel  label \"2\"");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+
+        Do("click DlgWelfareSevenDays/BatchAwardCell/GetPrizeBtn");
+        // claimed, the page moves to the day still waiting: the first
+        WaitFor("DlgWelfareSevenDays/DayLabel  label \"1\"");
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Do("click DlgWelfareSevenDays/BatchAwardCell/GetPrizeBtn");
+        // all reached days claimed, the page shows the next day, not yet reached: it is not sent for
+        WaitFor("DlgWelfareSevenDays/DayLabel  label \"3\"");
+        Assert.Equal(stones + 3, role.CountItem(30041));
+        Do("click DlgWelfareSevenDays/BatchAwardCell/GetPrizeBtn");
+        Do("click DlgWelfareSevenDays/PreBtn");
+        WaitFor("DlgWelfareSevenDays/DayLabel  label \"2\"");
+        Assert.Equal(stones + 3, role.CountItem(30041));
+        Assert.Equal(3, role.WelfareClaimed[6]);
+    }
 }
