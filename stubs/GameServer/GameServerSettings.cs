@@ -35,6 +35,7 @@ public class GameServerSettings
 	public List<ServerWorld.Matter> Mines = new List<ServerWorld.Matter>();
 	public List<int> Lines = new List<int>();	// MAP: the server's line ids
 	public int LineCapacity;					// MAP: the roles a line holds
+	public Dictionary<string, int> GiftCodes = new Dictionary<string, int>();	// WELFARE: gift code -> the UIData BatchAward row it gives
 
 	public static string DefaultPath()
 	{
@@ -75,6 +76,10 @@ public class GameServerSettings
 			settings.BagItems.Add(new int[] { int.Parse(Read(item, "tid"), CultureInfo.InvariantCulture), int.Parse(Read(item, "count"), CultureInfo.InvariantCulture) });
 		}
 		settings.StartSkills = Read(root, "startSkills");
+		foreach (XmlElement code in root.GetElementsByTagName("GiftCode"))
+		{
+			settings.GiftCodes[Read(code, "code")] = int.Parse(Read(code, "award"), CultureInfo.InvariantCulture);
+		}
 		XmlElement world = root["World"];
 		settings.Hp = int.Parse(Read(world, "hp"), CultureInfo.InvariantCulture);
 		settings.SkillDamage = int.Parse(Read(world, "skillDamage"), CultureInfo.InvariantCulture);

@@ -132,6 +132,7 @@ public class ServerRole
 	// WELFARE: the days logged in in a row, and by activity (UIData ActivityAwardTempl id) the award tiers claimed, one bit each
 	public int LoginDays = 1;
 	public Dictionary<int, int> WelfareClaimed = new Dictionary<int, int>();
+	public List<string> UsedGiftCodes = new List<string>();
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

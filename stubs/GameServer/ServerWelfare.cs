@@ -10,6 +10,7 @@ public static class ServerWelfare
 	public const ushort S2C_ACTIVITY_AWARD_INFO = (ushort)UEGsCmdType.GSC_ACTIVITY_AWARD_INFO;	// [i32 n]([u32 tid][u8 qualification][i32 value][i32 idx][i32 mask][i32 last_time]) x n [i32 0][u8 all]
 
 	public const ushort C2S_ACCEPT_ACTIVITY_AWARD = 72;	// [u32 tid][i32 index_mask]
+	public const ushort C2S_USE_GIFT_CARD = 80;			// [u32 size][u8 x size]
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -17,6 +18,9 @@ public static class ServerWelfare
 		{
 			case C2S_ACCEPT_ACTIVITY_AWARD:
 				OnAcceptActivityAward(server, link, (int)data.unmarshal_uint(), data.unmarshal_int());
+				return true;
+			case C2S_USE_GIFT_CARD:
+				OnUseGiftCard(server, link, data);
 				return true;
 		}
 		return false;
@@ -54,6 +58,32 @@ public static class ServerWelfare
 			}
 		}
 		server.SendGameData(link, ActivityAwardInfo(role));
+	}
+
+	/// <summary>
+	/// A code of the settings' list that the role has not used gives its gift into the bag once
+	/// (the bag that changed); an unknown or used code, or no room: nothing given.
+	/// </summary>
+	private static void OnUseGiftCard(GameServer server, ServerLink link, OctetsStreamLE data)
+	{
+		uint size = data.unmarshal_uint();
+		System.Text.StringBuilder code = new System.Text.StringBuilder();
+		for (uint i = 0; i < size; i++)
+		{
+			code.Append((char)data.unmarshal_byte());
+		}
+		ServerRole role = link.Role;
+		int award;
+		if (server.Settings.GiftCodes.TryGetValue(code.ToString(), out award) && !role.UsedGiftCodes.Contains(code.ToString()))
+		{
+			List<UIDataBatchAward> gifts = new List<UIDataBatchAward>();
+			gifts.Add(new UIDataMan().GetData(UIDataType.BatchAward, award) as UIDataBatchAward);
+			if (GiveGifts(role, gifts))
+			{
+				role.UsedGiftCodes.Add(code.ToString());
+				ServerItem.SendChanged(server, link);
+			}
+		}
 	}
 
 	// each gift's items (award_id1..3) into the bag; false, and nothing given, when one finds no room

@@ -117,4 +117,29 @@ public class WelfareTests : ClientTest
         Assert.Equal(stones + 3, role.CountItem(30041));
         Assert.Equal(3, role.WelfareClaimed[6]);
     }
+
+    [Fact]
+    public void AGiftCodeOfTheListGivesItsGiftOnceAndAnUnknownOneNothing()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/3/Name  label \"Gift Code\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/3");
+        WaitFor("DlgWelfareCode/GetPrizeBtn");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+
+        // typed in small letters: the client sends capitals
+        Do("type DlgWelfareCode/CodeInput welcome");
+        Do("click DlgWelfareCode/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30041) == stones + 2; });
+        Assert.Contains("WELCOME", role.UsedGiftCodes);
+
+        // used, then unknown: nothing given
+        Do("click DlgWelfareCode/GetPrizeBtn");
+        Do("type DlgWelfareCode/CodeInput NOSUCH1");
+        Do("click DlgWelfareCode/GetPrizeBtn");
+        RunFrames(20);
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Single(role.UsedGiftCodes);
+    }
 }
