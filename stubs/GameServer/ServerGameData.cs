@@ -75,7 +75,8 @@ public class ServerGameData
 			|| ServerDungeon.OnCommand(server, link, id, data)
 			|| ServerLeague.OnCommand(server, link, id, data)
 			|| ServerMap.OnCommand(server, link, id, data)
-			|| ServerHome.OnCommand(server, link, id, data);
+			|| ServerHome.OnCommand(server, link, id, data)
+			|| ServerWelfare.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -224,6 +225,7 @@ public class ServerGameData
 		ServerProg.EnterWorld(server, link);
 		ServerLeague.EnterWorld(server, link);
 		ServerHome.EnterWorld(server, link);
+		ServerWelfare.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

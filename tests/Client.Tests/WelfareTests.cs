@@ -1,0 +1,145 @@
+using System;
+using Xunit;
+
+// The welfare tab of the charge window, against the game server stand-in's activity award state.
+public class WelfareTests : ClientTest
+{
+    // a new role that has logged in the given days in a row and claimed the tiers of the mask, on the welfare tab
+    void OpenWelfare(int loginDays, int claimed)
+    {
+        Do("type DlgLogin/_account welfare");
+        Do("type DlgLogin/_password secret");
+        Do("click DlgLogin/_loginButton");
+        WaitFor("[DlgCreateRole]");
+        Do("type DlgCreateRole/_nameInput Welfarer");
+        Do("click DlgCreateRole/_createBtn");
+        WaitFor("[DlgSelectRole]");
+        ServerRole("welfare").LoginDays = loginDays;
+        ServerRole("welfare").WelfareClaimed[2] = claimed;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_welfareButton");
+        WaitFor("[DlgChargeMain]");
+        Do("click DlgChargeMain/_gridViewTab/_uiGridBase/3");
+    }
+
+    [Fact]
+    public void WelfareTabListsTheActivitiesWithTheTiersTheServerCounted()
+    {
+        OpenWelfare(2, 1);
+        string screen = WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/2/Name  label \"Level Gifts\"");
+        Assert.Contains("DlgWelfare/WelfareScrollView/_uiGridBase/1/Name  label \"Login Gifts\"", screen);
+        // two days in a row: the first day's gift was claimed, the second waits, the third is not reached
+        UEWelfareActivity login = UEGlobal.GetWelfareMan().GetContiLoginActivity();
+        Assert.Equal(1, login.GetAwardIndex());
+        Assert.Equal(UEWelfare.BatchAwardState.Geted, login.GetAwardStateByIndex(0));
+        Assert.Equal(UEWelfare.BatchAwardState.Ungeted, login.GetAwardStateByIndex(1));
+        Assert.Equal(UEWelfare.BatchAwardState.Unfinished, login.GetAwardStateByIndex(2));
+    }
+
+    [Fact]
+    public void ClaimingALoginGiftGivesItsItemsOnceAndADayNotReachedIsRefused()
+    {
+        OpenWelfare(2, 1);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/1");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/1");
+        WaitFor("DlgWelfareContiLogin/LoginView/_uiGrid/1/BtnLabel  label \"Claim\"");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+
+        Do("click DlgWelfareContiLogin/LoginView/_uiGrid/1/GetPrizeBtn");
+        RunUntil(delegate { return UEGlobal.GetWelfareMan().GetContiLoginActivity().GetAwardStateByIndex(1) == UEWelfare.BatchAwardState.Geted; });
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(3, role.WelfareClaimed[2]);
+
+        // the third day is not reached, and the second is claimed: nothing is given
+        UEC2SCmd.CmdAcceptActivityAward(2, new int[] { 1, 2 });
+        RunFrames(20);
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(3, role.WelfareClaimed[2]);
+    }
+
+    [Fact]
+    public void SigningInClaimsTodayFreeAndAMissedDayForCash()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/0/Name  label \"Daily Sign-in\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/0");
+        WaitFor("DlgWelfareSignIn/SignInBtn");
+        ServerRole role = ServerRole("welfare");
+        long cash = role.Cash;
+        // today as the client counts it: index day - 1
+        int today = 1 << (UETimeUtil.GetServDay(true) - 1);
+
+        Do("click DlgWelfareSignIn/SignInBtn");
+        WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 1 days\"");
+        Assert.Equal(today, role.WelfareClaimed[1]);
+        Assert.Equal(cash, role.Cash);
+
+        // a missed day is made up for the template's 20 diamonds
+        Do("click DlgWelfareSignIn/PatchBtn");
+        WaitFor("[DlgMsgBox]");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 2 days\"");
+        Assert.Equal(cash - 20, role.Cash);
+
+        // a day to come is refused: nothing taken or given
+        int claimed = role.WelfareClaimed[1];
+        UEC2SCmd.CmdAcceptActivityAward(1, new int[] { UETimeUtil.GetServDay(true) % 31 });
+        RunFrames(20);
+        Assert.Equal(claimed, role.WelfareClaimed[1]);
+        Assert.Equal(cash - 20, role.Cash);
+    }
+
+    [Fact]
+    public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
+    {
+        OpenWelfare(2, 0);
+        Do("click DlgMain/WelfareBtn/WelfareSevenDaysBtn");
+        // the page of the last day reached: the second
+        WaitFor("DlgWelfareSevenDays/DayLabel  label \"2\"");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+
+        Do("click DlgWelfareSevenDays/BatchAwardCell/GetPrizeBtn");
+        // claimed, the page moves to the day still waiting: the first
+        WaitFor("DlgWelfareSevenDays/DayLabel  label \"1\"");
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Do("click DlgWelfareSevenDays/BatchAwardCell/GetPrizeBtn");
+        // all reached days claimed, the page shows the next day, not yet reached: it is not sent for
+        WaitFor("DlgWelfareSevenDays/DayLabel  label \"3\"");
+        Assert.Equal(stones + 3, role.CountItem(30041));
+        Do("click DlgWelfareSevenDays/BatchAwardCell/GetPrizeBtn");
+        Do("click DlgWelfareSevenDays/PreBtn");
+        WaitFor("DlgWelfareSevenDays/DayLabel  label \"2\"");
+        Assert.Equal(stones + 3, role.CountItem(30041));
+        Assert.Equal(3, role.WelfareClaimed[6]);
+    }
+
+    [Fact]
+    public void AGiftCodeOfTheListGivesItsGiftOnceAndAnUnknownOneNothing()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/3/Name  label \"Gift Code\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/3");
+        WaitFor("DlgWelfareCode/GetPrizeBtn");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+
+        // typed in small letters: the client sends capitals
+        Do("type DlgWelfareCode/CodeInput welcome");
+        Do("click DlgWelfareCode/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30041) == stones + 2; });
+        Assert.Contains("WELCOME", role.UsedGiftCodes);
+
+        // used, then unknown: nothing given
+        Do("click DlgWelfareCode/GetPrizeBtn");
+        Do("type DlgWelfareCode/CodeInput NOSUCH1");
+        Do("click DlgWelfareCode/GetPrizeBtn");
+        RunFrames(20);
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Single(role.UsedGiftCodes);
+    }
+}
