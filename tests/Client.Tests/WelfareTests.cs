@@ -78,19 +78,23 @@ public class WelfareTests : ClientTest
         Assert.Equal(today, role.WelfareClaimed[1]);
         Assert.Equal(cash, role.Cash);
 
-        // a missed day is made up for the template's 20 diamonds
-        Do("click DlgWelfareSignIn/PatchBtn");
-        WaitFor("[DlgMsgBox]");
-        Do("click DlgMsgBox/_btnOK");
-        WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 2 days\"");
-        Assert.Equal(cash - 20, role.Cash);
+        // a missed day (there is none on the first of a month) is made up for the template's 20 diamonds
+        long made = UETimeUtil.GetServDay(true) > 1 ? 20 : 0;
+        if (made > 0)
+        {
+            Do("click DlgWelfareSignIn/PatchBtn");
+            WaitFor("[DlgMsgBox]");
+            Do("click DlgMsgBox/_btnOK");
+            WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 2 days\"");
+            Assert.Equal(cash - made, role.Cash);
+        }
 
         // a day to come is refused: nothing taken or given
         int claimed = role.WelfareClaimed[1];
         UEC2SCmd.CmdAcceptActivityAward(1, new int[] { UETimeUtil.GetServDay(true) % 31 });
         RunFrames(20);
         Assert.Equal(claimed, role.WelfareClaimed[1]);
-        Assert.Equal(cash - 20, role.Cash);
+        Assert.Equal(cash - made, role.Cash);
     }
 
     [Fact]
