@@ -66,5 +66,6 @@ namespace GNET
 		ERR_LEAGUE_NAME_USED = 94,
 		ERR_LEAGUE_CASTE_FULL = 95,
 		ERR_LEAGUE_IN_LEAGUE = 96,
+		ERR_ARENA_MIN_LEVEL = 301,			// ET.ERR: a member is below the battlefield tier's level
 	}
 }

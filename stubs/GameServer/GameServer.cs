@@ -328,7 +328,8 @@ public class GameServer : Manager
 			|| ServerHud.OnProtocol(this, link, protocol)
 			|| ServerSocial.OnProtocol(this, link, protocol)
 			|| ServerLeague.OnProtocol(this, link, protocol)
-			|| ServerMap.OnProtocol(this, link, protocol);
+			|| ServerMap.OnProtocol(this, link, protocol)
+			|| ServerPvp.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>

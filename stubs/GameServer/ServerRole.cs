@@ -129,6 +129,9 @@ public class ServerRole
 	// MAP: the line the role is on
 	public int Line;
 	public List<EnemyInfo> Enemies = new List<EnemyInfo>();	// the roles that killed it
+	// PVP: the battlefield queued for (its instance id, 0 none) and the tier chosen
+	public uint PvpQueue;
+	public int PvpTier;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -1,0 +1,34 @@
+using Xunit;
+
+// PvP, reached as a person reaches it: the main menu's PvP button (DlgArenaMain, its competitive tab's
+// activities), answered by the game server stand-in from the role's queue and the battlefield's records.
+public class PvpTests : ClientTest
+{
+    [Fact]
+    public void TheBattlefieldIsQueuedForAtTheRolesTierAndLeftAgain()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("label \"Battlefield\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
+        WaitFor("[DlgBattle]");
+        ServerRole role = ServerRole("tester");
+
+        // the highest tier open at level 30 is the second
+        Do("click DlgBattle/JoinBtn");
+        RunUntil(delegate { return role.PvpQueue == UEBattleMan.BATTLE_INSTANCEID; });
+        Assert.Equal(1, role.PvpTier);
+        WaitFor("CancelBtn");
+        Do("click DlgBattle/CancelBtn");
+        RunUntil(delegate { return role.PvpQueue == 0; });
+        WaitFor("JoinBtn");
+
+        // the server refuses the level-50 tier: the role stays out of the queue
+        UEC2SDlv.TeamPlatformRegister(UEBattleMan.BATTLE_INSTANCEID, UETeamPlatformBaseMan.PlatformType.BATTLE_INSTANCE, 2);
+        WaitFor("label \"Your level is too low for this battlefield tier\"");
+        Assert.Equal(0u, role.PvpQueue);
+    }
+}
