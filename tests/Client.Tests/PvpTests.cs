@@ -17,10 +17,18 @@ public class PvpTests : ClientTest
         WaitFor("[DlgBattle]");
         ServerRole role = ServerRole("tester");
 
-        // the highest tier open at level 30 is the second
+        // the highest tier open at level 30 is the second; the first is picked, the level-50 one can't be
+        WaitFor("RewardAndCostRatio  label \"Rewards and cost x1.5\"");
+        Do("click DlgBattle/ModeSelectBtn");
+        WaitFor("Cells/2/unlock_level_label  label \"Level 50\"");
+        Do("click DlgBattleModeSelect/Cells/2/checkbox");
+        WaitFor("label \"Your level is too low.\"");
+        Do("click DlgBattleModeSelect/Cells/0/checkbox");
+        WaitFor("RewardAndCostRatio  label \"Rewards and cost x1.0\"");
+        Do("click DlgBattleModeSelect/CloseButton");
         Do("click DlgBattle/JoinBtn");
         RunUntil(delegate { return role.PvpQueue == UEBattleMan.BATTLE_INSTANCEID; });
-        Assert.Equal(1, role.PvpTier);
+        Assert.Equal(0, role.PvpTier);
         WaitFor("CancelBtn");
         Do("click DlgBattle/CancelBtn");
         RunUntil(delegate { return role.PvpQueue == 0; });
