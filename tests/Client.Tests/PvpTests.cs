@@ -26,6 +26,11 @@ public class PvpTests : ClientTest
         Do("click DlgBattleModeSelect/Cells/0/checkbox");
         WaitFor("RewardAndCostRatio  label \"Rewards and cost x1.0\"");
         Do("click DlgBattleModeSelect/CloseButton");
+        // the award bands: base_exp by the win or loss rate and the level's factor, tokens by the band
+        Do("click DlgBattle/PrizeBtn");
+        WaitFor("WinGridView/_uiGridBase/0/ExpLabel  label \"1800\"");
+        WaitFor("FailGirdView/_uiGridBase/1/ItemLabel  label \"6\"");
+        Do("click DlgBattleAward/CloseButton");
         Do("click DlgBattle/JoinBtn");
         RunUntil(delegate { return role.PvpQueue == UEBattleMan.BATTLE_INSTANCEID; });
         Assert.Equal(0, role.PvpTier);
