@@ -4,6 +4,8 @@ using Xunit;
 // activities), answered by the game server stand-in from the role's queue and the battlefield's records.
 public class PvpTests : ClientTest
 {
+    const int TOKEN = 46101;     // Battle Token
+
     [Fact]
     public void TheBattlefieldIsQueuedForAtTheRolesTierAndLeftAgain()
     {
@@ -43,5 +45,41 @@ public class PvpTests : ClientTest
         UEC2SDlv.TeamPlatformRegister(UEBattleMan.BATTLE_INSTANCEID, UETeamPlatformBaseMan.PlatformType.BATTLE_INSTANCE, 2);
         WaitFor("label \"Your level is too low for this battlefield tier\"");
         Assert.Equal(0u, role.PvpQueue);
+    }
+
+    [Fact]
+    public void BattleTokensAreExchangedAtTheBattlefieldStore()
+    {
+        // the bag holds the settings' tokens and ore only
+        mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] != TOKEN && item[0] != 30011; });
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        int ore = role.CountItem(30011);
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("label \"Battlefield\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
+        WaitFor("[DlgBattle]");
+        Do("click DlgBattle/ExchangeBtn");
+        WaitFor("DlgExchange/TypeInfo/NameLabel  label \"Battlefield Store\"");
+        WaitFor("DlgExchange/TypeInfo/MoneyLabel  label \"8\"");
+        Do("click DlgExchange/ShopView/_uiGridBase/2");
+
+        // a reinforce stone for 5 tokens, then 2 ore for 2
+        Do("click DlgExchange/ItemView/_uiGridBase/0");
+        Do("click DlgExchange/ExchangeBtn");
+        RunUntil(delegate { return role.CountItem(TOKEN) == 3; });
+        Do("click DlgExchange/ItemView/_uiGridBase/1");
+        Do("click DlgExchange/ExchangeBtn");
+        RunUntil(delegate { return role.CountItem(TOKEN) == 1; });
+        Assert.Equal(ore + 2, role.CountItem(30011));
+
+        // one token is short of the stone: refused, nothing taken
+        Do("click DlgExchange/ItemView/_uiGridBase/0");
+        Do("click DlgExchange/ExchangeBtn");
+        RunFrames(10);
+        Assert.Equal(1, role.CountItem(TOKEN));
+        Assert.Equal(1, role.CountItem(3001));
     }
 }
