@@ -136,6 +136,9 @@ public class ServerRole
 	public int LoginDays = 1;
 	public Dictionary<int, int> WelfareClaimed = new Dictionary<int, int>();
 	public List<string> UsedGiftCodes = new List<string>();
+	// PVP: the battlefield queued for (its instance id, 0 none) and the tier chosen
+	public uint PvpQueue;
+	public int PvpTier;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.
