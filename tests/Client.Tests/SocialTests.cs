@@ -228,4 +228,30 @@ public class SocialTests : ClientTest, IDisposable
         Assert.Equal(1, giver.CountItem(config.flower_item_id));
         Assert.Equal(9, ServerRole("tester").Flowers);
     }
+    [Fact]
+    public void TwoRequestsWaitInTheMessageCentreTheNewestFirstEachAnsweredToItsSender()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        // the other rides the two-seat steed and asks the host to share it, then to a duel
+        ServerRole("other").Mounts.Add(new ServerMount.Mount { Id = 32001 });
+        OtherSends(new UEGSC2SMountRide { tid = 32001, ride = 1 });
+        OtherSends(new UEGSC2SBindRideInvite { who = UEGlobal.GetHostPlayerID() });
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other invites you to share their ride.\"");
+        UEGSC2SDuelRequest request = new UEGSC2SDuelRequest();
+        request.target = UEGlobal.GetHostPlayerID();
+        OtherSends(request);
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other challenges you to a duel.\"");
+        Assert.Equal(2, UEGlobal.GetMessageCenter().GetMessages().Count);
+
+        // the duel refused, its sender is told and the ride's invitation is shown again
+        Do("click DlgInviteMessage/RefuseBtn");
+        Assert.True(OtherReceivesCommand(ServerSocial.S2C_DUEL_REJECT_REQUEST));
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other invites you to share their ride.\"");
+        Do("click DlgInviteMessage/AcceptBtn");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().MultiMountLeader == other; });
+        Assert.Empty(UEGlobal.GetMessageCenter().GetMessages());
+        Assert.DoesNotContain("[DlgInviteMessage]", Screen());
+        Assert.Equal(0, ServerRole("tester").DuelTarget);
+    }
 }
