@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// Friend conversations: the friends (and strangers who wrote), latest conversations first, the
 /// lines with the one chosen, and the input that sends to them. Opening a conversation fetches its
-/// saved lines (UEC2SDlv.GetNewMessage) and clears its unread count.
+/// saved lines (UEC2SDlv.GetNewMessage) and clears its unread count. The block list and the foes
+/// (who killed the host, GetEnemyInfo) open from here and lead back here.
 /// </summary>
 public class DlgChatFriend : DlgPanel
 {
@@ -13,6 +14,8 @@ public class DlgChatFriend : DlgPanel
     public UILabel ContentLabel;
     public UIInput Input;
     public DlgButton SendBtn;
+    public DlgButton BlackBtn;
+    public DlgButton FoeBtn;
 
     private List<UEFriendMan.FRIEND> mFriends = new List<UEFriendMan.FRIEND>();
 
@@ -23,6 +26,36 @@ public class DlgChatFriend : DlgPanel
         {
             SendBtn.SetOnClickCallback(OnSendClick);
         }
+        if (BlackBtn != null)
+        {
+            BlackBtn.SetOnClickCallback(OnBlackClick);
+        }
+        if (FoeBtn != null)
+        {
+            FoeBtn.SetOnClickCallback(OnFoeClick);
+        }
+    }
+
+    void OnBlackClick()
+    {
+        DlgChatBlack dlg = UEGlobal.GetUIMan().OpenDialog<DlgChatBlack>(false);
+        if (dlg != null)
+        {
+            dlg.UpdateView();
+        }
+        Close();
+    }
+
+    // the foes as the server keeps them; the list fills when they arrive
+    void OnFoeClick()
+    {
+        DlgChatFoe dlg = UEGlobal.GetUIMan().OpenDialog<DlgChatFoe>(false);
+        if (dlg != null)
+        {
+            dlg.UpdateView();
+        }
+        UEC2SDlv.GetEnemyInfo(UEGlobal.GetHostPlayerID());
+        Close();
     }
 
     public override void OnShow()

@@ -81,6 +81,12 @@ public class UEPrtclMisc
         {
             dlg.RefreshEnemy(p.enemies);
         }
+        UEGlobal.GetFriendMan().SetEnemies(p.enemies);
+        DlgChatFoe foe = UEGlobal.GetUIMan().GetDialog<DlgChatFoe>();
+        if (foe != null && foe.IsShow())
+        {
+            foe.UpdateView();
+        }
         return 0;
     }
 

@@ -254,4 +254,21 @@ public class SocialTests : ClientTest, IDisposable
         Assert.DoesNotContain("[DlgInviteMessage]", Screen());
         Assert.Equal(0, ServerRole("tester").DuelTarget);
     }
+    [Fact]
+    public void TheFoesFromTheFriendsListAreWhoKilledTheHostAndTheBlockListAsksForAChoice()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        ServerHud.Kill(mServer, LinkOf(ServerRole("tester")), other);
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatFriend/FoeBtn");
+        WaitFor("DlgChatFoe/ChatFoeView/_uiGridBase/0/NameLabel  label \"Other\"");
+        Assert.Contains("DlgChatFoe/ChatFoeView/_uiGridBase/0/NewMsg  label \"Killed you: ", Screen());
+
+        // back to the friends, on to the block list: nothing chosen, nothing removed
+        Do("click DlgChatFoe/BackButton");
+        Do("click DlgChatFriend/BlackBtn");
+        Do("click DlgChatBlack/DeleteBtn");
+        WaitFor("Choose a player first.");
+    }
 }
