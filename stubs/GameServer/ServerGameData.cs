@@ -199,10 +199,10 @@ public class ServerGameData
 		self.marshal(0);				// pkLevel
 		self.marshal((int)role.Prof);
 		self.marshal(role.Branch);
-		self.marshal((uint)0);			// flowers
+		self.marshal((uint)role.Flowers);	// flowers
 		self.marshal((byte)0);			// help_sacrifice_time
-		self.marshal(0L);				// spouseId
-		self.marshal(0);				// marry_status
+		self.marshal(role.Spouse);		// spouseId
+		self.marshal(role.MarriageState);	// marry_status (UEPlayerDef.MARRIAGE_STATE)
 		self.marshal(0);				// server_state
 		self.marshal((uint)0);			// skinId
 		MarshalPos(self, role);

@@ -108,6 +108,9 @@ public class ServerRole
 	public long DuelInviter;		// the role whose duel request awaits this one's reply
 	public long DuelTarget;			// the role this one is preparing to duel
 	public int Flowers;				// flowers received in all
+	public int MarriageState;		// UEPlayerDef.MARRIAGE_STATE, with the spouse (or betrothed) it names
+	public long Spouse;
+	public long EngageAsker;		// the role whose engagement awaits this one's answer
 	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made, titles held (id -> expiry, 0 none) and the one shown, skins unlocked
 	public Dictionary<uint, ServerProg.Task> Tasks;
 	public Dictionary<uint, int> TaskFinishCounts = new Dictionary<uint, int>();

@@ -1,5 +1,6 @@
-// Stand-in for the game server: the social part (chat), relayed between the roles in the world and
-// answered from their stored state and the client's own records.
+// Stand-in for the game server: the social part (chat, friends, mail, duels, flowers, engagements),
+// relayed between the roles in the world and answered from their stored state and the client's
+// own records.
 using System.Collections.Generic;
 using GNET;
 using GNET.Common;
@@ -11,12 +12,14 @@ public class ServerSocial
 	public const ushort C2S_DUEL_REQUEST = 89;				// [i64 target]
 	public const ushort C2S_DUEL_REPLY = 90;				// [i64 target][i32 reply: 1 agrees]
 	public const ushort C2S_SEND_FLOWERS = 126;				// [i64 target][i32 num]
+	public const ushort C2S_ENGAGED = 135;					// [i64 target]
 
 	// server to client (src/DuelActions.cs)
 	public const ushort S2C_DUEL_RECV_REQUEST = 191;		// [i64 player_id]
 	public const ushort S2C_DUEL_REJECT_REQUEST = 192;		// [i64 player_id]
 	public const ushort S2C_DUEL_PREPARE = 193;				// [i64 player_id][i32 delay]
 	public const ushort S2C_RECEIVE_FLOWERS = 376;			// [i32 total_flowers][i32 recv_flowers][string sender_name]
+	public const ushort S2C_BROAD_BECOME_COUPLE = 270;		// [i64 husband][i64 wife][i32 status: UEPlayerDef.MARRIAGE_STATE]
 
 	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (the stand-in starts none: fighting is the world's)
 
@@ -35,8 +38,73 @@ public class ServerSocial
 			case C2S_SEND_FLOWERS:
 				OnSendFlowers(server, link, data.unmarshal_long(), data.unmarshal_int());
 				return true;
+			case C2S_ENGAGED:
+				OnEngaged(server, link, data.unmarshal_long());
+				return true;
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// An engagement offered to a role in the instance reaches it (GetEngagedNotify) when both are
+	/// single, of the two genders, at MARRIED_CONFIG's engage_role_lv, no other offer waits on it
+	/// and the offerer holds the engage items; any other is not answered.
+	/// </summary>
+	private static void OnEngaged(GameServer server, ServerLink link, long targetId)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, targetId);
+		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		if (target == null || target == link || config == null || !CanEngage(link.Role, target.Role, config) || target.Role.EngageAsker != 0)
+		{
+			return;
+		}
+		target.Role.EngageAsker = link.Role.Id;
+		GetEngagedNotify notify = new GetEngagedNotify();
+		notify.argument.requestor = link.Role.Id;
+		notify.argument.target = targetId;
+		server.Send(target.Session, notify);
+	}
+
+	private static bool CanEngage(ServerRole role, ServerRole target, MARRIED_CONFIG config)
+	{
+		return role.MarriageState == (int)UEPlayerDef.MARRIAGE_STATE.SINGLE && target.MarriageState == (int)UEPlayerDef.MARRIAGE_STATE.SINGLE
+			&& role.Gender != target.Gender && role.Level >= config.engage_role_lv && target.Level >= config.engage_role_lv
+			&& role.CountItem(config.engage_item_id) >= config.engage_item_num;
+	}
+
+	/// <summary>
+	/// The answer to the offer waiting (retcode 0 accepts): the offerer's engage items are taken
+	/// and both are engaged to each other, which all in the instance see (BROAD_BECOME_COUPLE). A
+	/// refusal, or an answer to no offer, leaves the state as it was.
+	/// </summary>
+	private static void OnEngagedAnswer(GameServer server, ServerLink link, GetEngagedNotify p)
+	{
+		if (link.Role.EngageAsker == 0 || link.Role.EngageAsker != p.argument.requestor)
+		{
+			return;
+		}
+		link.Role.EngageAsker = 0;
+		ServerLink asker = server.FindInWorld(link.Role.InstanceId, p.argument.requestor);
+		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		if (p.result.retcode != 0 || asker == null || !CanEngage(asker.Role, link.Role, config)
+			|| !asker.Role.TakeItem(config.engage_item_id, config.engage_item_num))
+		{
+			return;
+		}
+		ServerItem.SendChanged(server, asker);
+		asker.Role.MarriageState = link.Role.MarriageState = (int)UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT;
+		asker.Role.Spouse = link.Role.Id;
+		link.Role.Spouse = asker.Role.Id;
+		ServerRole husband = asker.Role.Gender == 0 ? asker.Role : link.Role;
+		OctetsStreamLE os = ServerGameData.Command(S2C_BROAD_BECOME_COUPLE);
+		os.marshal(husband.Id);
+		os.marshal(husband.Spouse);
+		os.marshal(husband.MarriageState);
+		server.SendGameData(link, os);
+		foreach (ServerLink other in server.OthersInWorld(link))
+		{
+			server.SendGameData(other, os);
+		}
 	}
 
 	/// <summary>
@@ -137,6 +205,9 @@ public class ServerSocial
 				return true;
 			case GetPlayerBaseInfo.PROTOCOL_TYPE:
 				server.Send(link.Session, BaseInfo(server, ((GetPlayerBaseInfo)protocol).playerlist));
+				return true;
+			case GetEngagedNotify.PROTOCOL_TYPE:
+				OnEngagedAnswer(server, link, (GetEngagedNotify)protocol);
 				return true;
 		}
 		return false;

@@ -271,4 +271,45 @@ public class SocialTests : ClientTest, IDisposable
         Do("click DlgChatBlack/DeleteBtn");
         WaitFor("Choose a player first.");
     }
+    // the host offers the other an engagement from the target menu; the other's answer
+    GetEngagedNotify OfferEngagement(long other)
+    {
+        OpenTargetMenu(other);
+        WaitFor("DlgTargetMenu/_engagedBtn  button");
+        Do("click DlgTargetMenu/_engagedBtn");
+        WaitFor("DlgMarryEngaged/CostLabel  label \"Engagement Ring x1\"");
+        Do("click DlgMarryEngaged/SureBtn");
+        GetEngagedNotify notify = OtherReceives<GetEngagedNotify>();
+        Assert.Equal(UEGlobal.GetHostPlayerID(), notify.argument.requestor);
+        return notify;
+    }
+
+    [Fact]
+    public void AnEngagementOfferedFromTheTargetMenuTakesTheRingWhenTheOtherAgreesOnly()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        GetEngagedNotify answer = OfferEngagement(other);
+        answer.result.retcode = 1;
+        mOther.Send(answer);
+        RunFrames(20);
+        Assert.Equal(1, ServerRole("tester").CountItem(40002));
+        Assert.Equal(0, ServerRole("other").MarriageState);
+
+        answer = OfferEngagement(other);
+        answer.result.retcode = 0;
+        mOther.Send(answer);
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().MarriageState == UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT; });
+        Assert.Equal(0, ServerRole("tester").CountItem(40002));
+        Assert.Equal(other, ServerRole("tester").Spouse);
+        Assert.Equal(UEGlobal.GetHostPlayerID(), ServerRole("other").Spouse);
+        Assert.Equal(UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT, UEGlobal.GetElsePlayer(other).MarriageState);
+
+        // the host's details name the betrothed; engaged, the menu offers no engagement
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("DlgHostInfo/MarryInfo/SpouseNameLabel  label \"Other\"");
+        OpenTargetMenu(other);
+        RunFrames(30);
+        Assert.DoesNotContain("DlgTargetMenu/_engagedBtn  button", Screen());
+    }
 }
