@@ -16,6 +16,7 @@ public class DlgChatMain : DlgPanel
     public UIInput Input;
     public DlgButton SendBtn;
     public DlgButton MailBtn;
+    public DlgVoiceItem VoiceItem;      // the channel's latest voice line; a tap plays it
 
     private USER_CHANNEL_TYPE mChannel = USER_CHANNEL_TYPE.COMPLEX;
     private DlgPanel mSubDlg = null;
@@ -46,6 +47,10 @@ public class DlgChatMain : DlgPanel
         if (MailBtn != null)
         {
             MailBtn.SetOnClickCallback(ShowMailList);
+        }
+        if (VoiceItem != null)
+        {
+            VoiceItem.SetOnClickCallback(OnVoiceClick);
         }
         if (ChannelTab != null)
         {
@@ -187,6 +192,37 @@ public class DlgChatMain : DlgPanel
             sb.Append(msgs[i].msg).Append('\n');
         }
         OutputLabel.text = sb.ToString();
+        RefreshVoice(msgs);
+    }
+
+    ChatMsg mVoiceMsg = null;
+
+    void RefreshVoice(List<ChatMsg> msgs)
+    {
+        mVoiceMsg = null;
+        for (int i = msgs != null ? msgs.Count - 1 : -1; i >= 0 && mVoiceMsg == null; i--)
+        {
+            if (msgs[i].voiceItem != null)
+            {
+                mVoiceMsg = msgs[i];
+            }
+        }
+        if (VoiceItem != null)
+        {
+            VoiceItem.Show(mVoiceMsg != null);
+            if (mVoiceMsg != null)
+            {
+                VoiceItem.Init(mVoiceMsg.voiceItem);
+            }
+        }
+    }
+
+    void OnVoiceClick()
+    {
+        if (mVoiceMsg != null)
+        {
+            mVoiceMsg.voiceItem.HandleClickVoiceItem();
+        }
     }
 
     void OnMsgAdded(ChatMsg msg)

@@ -35,6 +35,11 @@ public class DlgMainSendVoice : DlgChild
         {
             ChannelBtn.SetOnClickCallback(OnChannelClick);
         }
+        if (VoiceBtn != null)
+        {
+            VoiceBtn.SetOnPressDownCallback(OnVoiceDown);
+            VoiceBtn.SetOnPressUpCallback(OnVoiceUp);
+        }
         InitChanelUI();
     }
 
@@ -61,6 +66,16 @@ public class DlgMainSendVoice : DlgChild
         InitChanelUI();
     }
 
+    void OnVoiceDown()
+    {
+        OnPress(true);
+    }
+
+    void OnVoiceUp()
+    {
+        OnPress(false);
+    }
+
     // NGUI press on the voice button: down starts, up ends.
     void OnPress(bool pressed)
     {
@@ -68,17 +83,44 @@ public class DlgMainSendVoice : DlgChild
         {
             mRecording = true;
             mRecordStart = Time.realtimeSinceStartup;
+            YunvaMan._instance.StartRecord();
         }
         else if (mRecording)
         {
             bool longEnough = Time.realtimeSinceStartup - mRecordStart >= MIN_RECORD_TIME;
             StopRecording();
+            YunvaMan.ResultData clip = YunvaMan._instance.StopRecord();
             if (!longEnough)
             {
                 UEGlobal.ShowNotify(UEGlobal.GetString("VOICE_TOO_SHORT"), DlgTipMan.MessageType.ERROR);
             }
+            else if (clip.isSuccess)
+            {
+                SendVoice(clip);
+            }
         }
         InitChanelUI();
+    }
+
+    // The recorded clip is the host's line on the channel (its echo from the server is dropped) and
+    // is uploaded; once kept, its link goes out on the channel (VoiceItem.UploadCallBack).
+    void SendVoice(YunvaMan.ResultData clip)
+    {
+        ChatMsg msg = new ChatMsg();
+        msg.channel = CurChannel;
+        msg.playerID = UEGlobal.GetHostPlayerID();
+        msg.isFromSelf = true;
+        msg.time = UETimeUtil.GetTime();
+        VoiceItem item = new VoiceItem(msg);
+        item.filePath = clip.filePath;
+        item.duration = clip.duration;
+        item.state = VoiceItem.VoiceState.UPLOADING;
+        msg.voiceItem = item;
+        if (UEGlobal.GetChatMan() != null)
+        {
+            UEGlobal.GetChatMan().AddMsg(msg);
+        }
+        YunvaMan._instance.UploadVoice(item);
     }
 
     public void StopRecording()

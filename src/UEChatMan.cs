@@ -106,10 +106,30 @@ public class UEChatMan
         chatMsg.time = time >= 0 ? time : UETimeUtil.GetTime();
         chatMsg.vip = vip;
         chatMsg.isFromSelf = idPlayer == UEGlobal.GetHostPlayerID();
+        chatMsg.voiceItem = VoiceOf(chatMsg);
         chatMan.AddMsg(chatMsg);
     }
 
-    void AddMsg(ChatMsg chatMsg)
+    // A line carrying a voice link gets its clip, not yet fetched.
+    static VoiceItem VoiceOf(ChatMsg chatMsg)
+    {
+        if (chatMsg.msg == null || !chatMsg.msg.Contains("[url="))
+        {
+            return null;
+        }
+        UELinkVoice link = UEEditItemBase.Unserialize(chatMsg.msg) as UELinkVoice;
+        if (link == null)
+        {
+            return null;
+        }
+        VoiceItem item = new VoiceItem(chatMsg);
+        item.url = link.filePath;
+        item.duration = link.duration;
+        item.state = VoiceItem.VoiceState.NEW_MSG;
+        return item;
+    }
+
+    public void AddMsg(ChatMsg chatMsg)
     {
         chatMsg.msgIndex = ++mMsgIndex;
         List<ChatMsg> lst = GetChannelMsgs(chatMsg.channel);

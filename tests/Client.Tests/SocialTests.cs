@@ -312,4 +312,52 @@ public class SocialTests : ClientTest, IDisposable
         RunFrames(30);
         Assert.DoesNotContain("DlgTargetMenu/_engagedBtn  button", Screen());
     }
+    // the latest voice line in the chat
+    VoiceItem LatestVoice()
+    {
+        System.Collections.Generic.List<ChatMsg> msgs = UEGlobal.GetChatMan().GetAllMsgs();
+        for (int i = msgs.Count - 1; i >= 0; i--)
+        {
+            if (msgs[i].voiceItem != null)
+            {
+                return msgs[i].voiceItem;
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void AVoiceLineHeldTwoSecondsIsKeptReachesTheWorldAndPlaysBackWhenTapped()
+    {
+        EnterWorld("tester", "Hero");
+        OtherEnters("Other");
+        // too short: not sent
+        Do("press DlgMain/SendVoice/VoiceBtn");
+        Do("release DlgMain/SendVoice/VoiceBtn");
+        WaitFor("Hold the button longer to speak.");
+
+        Do("press DlgMain/SendVoice/VoiceBtn");
+        RunFrames(70);
+        Do("release DlgMain/SendVoice/VoiceBtn");
+        WorldChat line = OtherReceives<WorldChat>();
+        Assert.Contains("[url=<5>", line.msg.getString("UNICODE"));
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatMain/ChannelTab/_uiGridBase/1");
+        WaitFor("DlgChatMain/VoiceItem/DurationLabel  label \"2\"\"");
+        Assert.Equal(VoiceItem.VoiceState.NORMAL, LatestVoice().state);
+
+        // the other passes the kept clip on: a tap fetches it and plays it for its two seconds
+        PublicChat again = new PublicChat();
+        again.channel = (byte)UENetDef.ChatChannel.WORLD;
+        again.msg = line.msg;
+        mOther.Send(again);
+        RunUntil(delegate { return LatestVoice().state == VoiceItem.VoiceState.NEW_MSG; });
+        VoiceItem voice = LatestVoice();
+        Do("click DlgChatMain/VoiceItem");
+        Assert.Equal(VoiceItem.VoiceState.PLAYING, voice.state);
+        Assert.True(System.IO.File.Exists(voice.filePath));
+        RunUntil(delegate { return voice.state == VoiceItem.VoiceState.NORMAL; });
+        Do("click DlgChatMain/VoiceItem");
+        Assert.Equal(VoiceItem.VoiceState.PLAYING, voice.state);
+    }
 }
