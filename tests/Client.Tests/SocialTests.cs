@@ -360,4 +360,26 @@ public class SocialTests : ClientTest, IDisposable
         Do("click DlgChatMain/VoiceItem");
         Assert.Equal(VoiceItem.VoiceState.PLAYING, voice.state);
     }
+    [Fact]
+    public void TheMatchButtonShowsWhileQueuedAndItsWaitingListLeavesTheQueue()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        Assert.DoesNotContain("DlgMain/TeamMatchBtn", Screen());
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("label \"Battlefield\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
+        WaitFor("[DlgBattle]");
+        Do("click DlgBattle/JoinBtn");
+        RunUntil(delegate { return ServerRole("tester").PvpQueue == UEBattleMan.BATTLE_INSTANCEID; });
+        UEGlobal.GetUIMan().CloseDialog<DlgBattle>();
+
+        WaitFor("DlgMain/TeamMatchBtn  button");
+        Do("click DlgMain/TeamMatchBtn");
+        WaitFor("DlgTeamWaiting/Cell0/CancelBtn  button");
+        Do("click DlgTeamWaiting/Cell0/CancelBtn");
+        RunUntil(delegate { return ServerRole("tester").PvpQueue == 0; });
+        RunUntil(delegate { return !Screen().Contains("DlgMain/TeamMatchBtn"); });
+    }
 }
