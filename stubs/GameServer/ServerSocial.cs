@@ -151,7 +151,8 @@ public class ServerSocial
 
 	/// <summary>
 	/// One of SPECIAL_ID_CONFIG's send_flowers amounts of its flower_item_id leaves the sender's bag
-	/// for another role, which counts them; in the world it is told (RECEIVE_FLOWERS). Too few
+	/// for another role, which counts them; in the world it is told (RECEIVE_FLOWERS), and all in
+	/// the world read it on the world channel (a chat line from MSG_RECEIVE_FLOWER). Too few
 	/// flowers, another amount or no such role leaves the state as it was, unanswered.
 	/// </summary>
 	private static void OnSendFlowers(GameServer server, ServerLink link, long targetId, int num)
@@ -165,8 +166,18 @@ public class ServerSocial
 		}
 		target.Flowers += num;
 		ServerItem.SendChanged(server, link);
+		OctetsStreamLE names = new OctetsStreamLE();
+		names.marshal(target.Name);
+		names.marshal(link.Role.Name);
+		names.marshal(num);
+		ChatMessage broadcast = new ChatMessage();
+		broadcast.channel = (byte)UENetDef.ChatChannel.WORLD;
+		broadcast.src_roleid = (long)CHAT_SRC_TYPE.MSG_RECEIVE_FLOWER;
+		broadcast.msg = new Octets();
+		broadcast.data = new Octets(names.getBytes());
 		foreach (ServerLink other in server.InGame())
 		{
+			server.Send(other.Session, broadcast);
 			if (other.Role == target)
 			{
 				OctetsStreamLE os = new OctetsStreamLE();

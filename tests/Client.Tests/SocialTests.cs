@@ -218,6 +218,8 @@ public class SocialTests : ClientTest, IDisposable
         send.num = config.send_flowers[1];
         OtherSends(send);
         WaitFor("DlgFlowerReceive/TipLabel  label \"Other gave you 9 roses.\"");
+        Assert.Equal((long)CHAT_SRC_TYPE.MSG_RECEIVE_FLOWER, OtherReceives<ChatMessage>().src_roleid);
+        RunUntil(delegate { return UEGlobal.GetChatMan().GetAllMsgs().Exists(delegate(ChatMsg m) { return m.msg == "Other gave Hero 9 roses."; }); });
         RunUntil(delegate { return UEGlobal.GetHostPlayer().Flowers == 9; });
         Assert.Equal(1, giver.CountItem(config.flower_item_id));
 
