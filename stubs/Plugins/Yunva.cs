@@ -103,10 +103,10 @@ public class YunvaMan
                 return -1;
             }
             r.BaseStream.Seek(28, SeekOrigin.Begin);
-            int rate = r.ReadInt32();
+            int bytesASecond = r.ReadInt32();
             r.BaseStream.Seek(40, SeekOrigin.Begin);
             int bytes = r.ReadInt32();
-            return rate > 0 ? bytes / rate : -1;
+            return bytesASecond > 0 ? bytes / bytesASecond : -1;
         }
     }
 
