@@ -218,6 +218,8 @@ public class SocialTests : ClientTest, IDisposable
         send.num = config.send_flowers[1];
         OtherSends(send);
         WaitFor("DlgFlowerReceive/TipLabel  label \"Other gave you 9 roses.\"");
+        Assert.Equal((long)CHAT_SRC_TYPE.MSG_RECEIVE_FLOWER, OtherReceives<ChatMessage>().src_roleid);
+        RunUntil(delegate { return UEGlobal.GetChatMan().GetAllMsgs().Exists(delegate(ChatMsg m) { return m.msg == "Other gave Hero 9 roses."; }); });
         RunUntil(delegate { return UEGlobal.GetHostPlayer().Flowers == 9; });
         Assert.Equal(1, giver.CountItem(config.flower_item_id));
 
@@ -227,5 +229,159 @@ public class SocialTests : ClientTest, IDisposable
         RunFrames(20);
         Assert.Equal(1, giver.CountItem(config.flower_item_id));
         Assert.Equal(9, ServerRole("tester").Flowers);
+    }
+    [Fact]
+    public void TwoRequestsWaitInTheMessageCentreTheNewestFirstEachAnsweredToItsSender()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        // the other rides the two-seat steed and asks the host to share it, then to a duel
+        ServerRole("other").Mounts.Add(new ServerMount.Mount { Id = 32001 });
+        OtherSends(new UEGSC2SMountRide { tid = 32001, ride = 1 });
+        OtherSends(new UEGSC2SBindRideInvite { who = UEGlobal.GetHostPlayerID() });
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other invites you to share their ride.\"");
+        UEGSC2SDuelRequest request = new UEGSC2SDuelRequest();
+        request.target = UEGlobal.GetHostPlayerID();
+        OtherSends(request);
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other challenges you to a duel.\"");
+        Assert.Equal(2, UEGlobal.GetMessageCenter().GetMessages().Count);
+
+        // the duel refused, its sender is told and the ride's invitation is shown again
+        Do("click DlgInviteMessage/RefuseBtn");
+        Assert.True(OtherReceivesCommand(ServerSocial.S2C_DUEL_REJECT_REQUEST));
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other invites you to share their ride.\"");
+        Do("click DlgInviteMessage/AcceptBtn");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().MultiMountLeader == other; });
+        Assert.Empty(UEGlobal.GetMessageCenter().GetMessages());
+        Assert.DoesNotContain("[DlgInviteMessage]", Screen());
+        Assert.Equal(0, ServerRole("tester").DuelTarget);
+    }
+    [Fact]
+    public void TheFoesFromTheFriendsListAreWhoKilledTheHostAndTheBlockListAsksForAChoice()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        ServerHud.Kill(mServer, LinkOf(ServerRole("tester")), other);
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatFriend/FoeBtn");
+        WaitFor("DlgChatFoe/ChatFoeView/_uiGridBase/0/NameLabel  label \"Other\"");
+        Assert.Contains("DlgChatFoe/ChatFoeView/_uiGridBase/0/NewMsg  label \"Killed you: ", Screen());
+
+        // back to the friends, on to the block list: nothing chosen, nothing removed
+        Do("click DlgChatFoe/BackButton");
+        Do("click DlgChatFriend/BlackBtn");
+        Do("click DlgChatBlack/DeleteBtn");
+        WaitFor("Choose a player first.");
+    }
+    // the host offers the other an engagement from the target menu; the other's answer
+    GetEngagedNotify OfferEngagement(long other)
+    {
+        OpenTargetMenu(other);
+        WaitFor("DlgTargetMenu/_engagedBtn  button");
+        Do("click DlgTargetMenu/_engagedBtn");
+        WaitFor("DlgMarryEngaged/CostLabel  label \"Engagement Ring x1\"");
+        Do("click DlgMarryEngaged/SureBtn");
+        GetEngagedNotify notify = OtherReceives<GetEngagedNotify>();
+        Assert.Equal(UEGlobal.GetHostPlayerID(), notify.argument.requestor);
+        return notify;
+    }
+
+    [Fact]
+    public void AnEngagementOfferedFromTheTargetMenuTakesTheRingWhenTheOtherAgreesOnly()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        GetEngagedNotify answer = OfferEngagement(other);
+        answer.result.retcode = 1;
+        mOther.Send(answer);
+        RunFrames(20);
+        Assert.Equal(1, ServerRole("tester").CountItem(40002));
+        Assert.Equal(0, ServerRole("other").MarriageState);
+
+        answer = OfferEngagement(other);
+        answer.result.retcode = 0;
+        mOther.Send(answer);
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().MarriageState == UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT; });
+        Assert.Equal(0, ServerRole("tester").CountItem(40002));
+        Assert.Equal(other, ServerRole("tester").Spouse);
+        Assert.Equal(UEGlobal.GetHostPlayerID(), ServerRole("other").Spouse);
+        Assert.Equal(UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT, UEGlobal.GetElsePlayer(other).MarriageState);
+
+        // the host's details name the betrothed; engaged, the menu offers no engagement
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("DlgHostInfo/MarryInfo/SpouseNameLabel  label \"Other\"");
+        OpenTargetMenu(other);
+        RunFrames(30);
+        Assert.DoesNotContain("DlgTargetMenu/_engagedBtn  button", Screen());
+    }
+    // the latest voice line in the chat
+    VoiceItem LatestVoice()
+    {
+        System.Collections.Generic.List<ChatMsg> msgs = UEGlobal.GetChatMan().GetAllMsgs();
+        for (int i = msgs.Count - 1; i >= 0; i--)
+        {
+            if (msgs[i].voiceItem != null)
+            {
+                return msgs[i].voiceItem;
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void AVoiceLineHeldTwoSecondsIsKeptReachesTheWorldAndPlaysBackWhenTapped()
+    {
+        EnterWorld("tester", "Hero");
+        OtherEnters("Other");
+        // too short: not sent
+        Do("press DlgMain/SendVoice/VoiceBtn");
+        Do("release DlgMain/SendVoice/VoiceBtn");
+        WaitFor("Hold the button longer to speak.");
+
+        Do("press DlgMain/SendVoice/VoiceBtn");
+        RunFrames(70);
+        Do("release DlgMain/SendVoice/VoiceBtn");
+        WorldChat line = OtherReceives<WorldChat>();
+        Assert.Contains("[url=<5>", line.msg.getString("UNICODE"));
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatMain/ChannelTab/_uiGridBase/1");
+        WaitFor("DlgChatMain/VoiceItem/DurationLabel  label \"2\"\"");
+        Assert.Equal(VoiceItem.VoiceState.NORMAL, LatestVoice().state);
+
+        // the other passes the kept clip on: a tap fetches it and plays it for its two seconds
+        PublicChat again = new PublicChat();
+        again.channel = (byte)UENetDef.ChatChannel.WORLD;
+        again.msg = line.msg;
+        mOther.Send(again);
+        RunUntil(delegate { return LatestVoice().state == VoiceItem.VoiceState.NEW_MSG; });
+        VoiceItem voice = LatestVoice();
+        Do("click DlgChatMain/VoiceItem");
+        Assert.Equal(VoiceItem.VoiceState.PLAYING, voice.state);
+        Assert.True(System.IO.File.Exists(voice.filePath));
+        RunUntil(delegate { return voice.state == VoiceItem.VoiceState.NORMAL; });
+        Do("click DlgChatMain/VoiceItem");
+        Assert.Equal(VoiceItem.VoiceState.PLAYING, voice.state);
+    }
+    [Fact]
+    public void TheMatchButtonShowsWhileQueuedAndItsWaitingListLeavesTheQueue()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        Assert.DoesNotContain("DlgMain/TeamMatchBtn", Screen());
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("label \"Battlefield\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
+        WaitFor("[DlgBattle]");
+        Do("click DlgBattle/JoinBtn");
+        RunUntil(delegate { return ServerRole("tester").PvpQueue == UEBattleMan.BATTLE_INSTANCEID; });
+        UEGlobal.GetUIMan().CloseDialog<DlgBattle>();
+
+        WaitFor("DlgMain/TeamMatchBtn  button");
+        Do("click DlgMain/TeamMatchBtn");
+        WaitFor("DlgTeamWaiting/Cell0/CancelBtn  button");
+        Do("click DlgTeamWaiting/Cell0/CancelBtn");
+        RunUntil(delegate { return ServerRole("tester").PvpQueue == 0; });
+        RunUntil(delegate { return !Screen().Contains("DlgMain/TeamMatchBtn"); });
     }
 }
