@@ -79,5 +79,8 @@ namespace UEngine
 		PTGETLINELIST_RE = 1402,
 		PTPLAYERCHANGELINE_RE = 1404,
 		PTGETENEMYINFO_RE = 1406,
+
+		// game settings
+		PTLOADGAMECONFIG_RE = 2370,
 	}
 }

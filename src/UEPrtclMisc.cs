@@ -102,6 +102,22 @@ public class UEPrtclMisc
         return 0;
     }
 
+    //游戏设置: with none stored yet the settings held now are the role's to save
+    private static int On_Protocol_LoadGameConfig_Re(GNET.Protocol protocol)
+    {
+        LoadGameConfig_Re p = protocol as LoadGameConfig_Re;
+        UEConfig config = UEGlobal.GetConfig();
+        if (p.config.size() > 0)
+        {
+            config.UnMarshalGameConfig(new GNET.Common.OctetsStreamLE(p.config));
+        }
+        else
+        {
+            config.SetDefaultState(false);
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegisterPrtclMisc(GNET.ProtocolHandler handler)
     {
@@ -117,5 +133,6 @@ public class UEPrtclMisc
         handler.RegisterHandler(GetLineList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLineList_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(GetEnemyInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEnemyInfo_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(PlayerChangeLine_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlayerChangeLine_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LoadGameConfig_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LoadGameConfig_Re, (int)PrtclState.GAME));
     }
 }

@@ -139,6 +139,8 @@ public class ServerRole
 	// PVP: the battlefield queued for (its instance id, 0 none) and the tier chosen
 	public uint PvpQueue;
 	public int PvpTier;
+	// MISC: the game settings the client stored last (UEConfig.MarshalGameConfig), null before its first save
+	public GNET.Common.Octets GameConfig;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -62,12 +63,7 @@ public class MiscTests : ClientTest
     public void TheOtherSettingsSwitchTheViewAndTheJoystick()
     {
         EnterWorld("tester", "Hero");
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/2");
-        WaitFor("[DlgGameSettingMain]");
-        Do("click DlgGameSettingMain/_tabView/_uiGridBase/2");
-        WaitFor("[DlgPushSetting]");
+        OpenPushSetting();
 
         UEConfig config = UEGlobal.GetConfig();
         bool follow = config.GameSet.joyStickFollow;
@@ -83,6 +79,17 @@ public class MiscTests : ClientTest
         Do("click DlgPushSetting/BtnLogout");
         RunFrames(5);
         Assert.Equal(UEMainFrame.CLIENT_STATE.GAMEGAME, UEMainFrame.Get().ClientState);
+    }
+
+    // the host window's settings, their third tab
+    void OpenPushSetting()
+    {
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgGameSettingMain]");
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgPushSetting]");
     }
 
     // the level-ups the server sends raise the hints HelpEventConf names: a tap ends one and brings
@@ -125,5 +132,32 @@ public class MiscTests : ClientTest
         string line = Array.Find(File.ReadAllLines(log), delegate(string l) { return l.StartsWith("PLAYEND\t"); });
         Assert.Contains("\"L_TAG\":\"MAP_ENTER\"", line);
         Assert.Contains("\"L_MID\":\"tester\"", line);
+    }
+
+    // the game settings go to the server as they change (SetGameConfig) and come back from it on
+    // the next entering (LoadGameConfig_Re)
+    [Fact]
+    public void TheGameSettingsAreKeptByTheServerAndReturnOnTheNextEntering()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        UEConfig config = UEGlobal.GetConfig();
+        // nothing goes up before the server's copy has come (none yet: the settings held are kept)
+        FieldInfo loading = typeof(UEConfig).GetField("mIsDefaultState", BindingFlags.NonPublic | BindingFlags.Instance);
+        RunUntil(delegate { return !(bool)loading.GetValue(config); });
+        bool follow = config.GameSet.joyStickFollow;
+        Assert.Null(role.GameConfig);
+        OpenPushSetting();
+        Do("press DlgPushSetting/BtnJoyStickFollow");
+        Do("release DlgPushSetting/BtnJoyStickFollow");
+        RunUntil(delegate { return role.GameConfig != null; });
+
+        // back at the role list a fresh client would hold the defaults again
+        UEC2SDlv.ReLogin(true);
+        WaitFor("[DlgSelectRole]");
+        config.GameSet.joyStickFollow = follow;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        RunUntil(delegate { return config.GameSet.joyStickFollow != follow; });
     }
 }
