@@ -28,6 +28,7 @@ public class GameServerSettings
 	public List<int[]> BagItems = new List<int[]>();
 	// SKILL: a new role's skills
 	public string StartSkills;		// a new role's skills: "id:level id:level"
+	public Dictionary<int, int> SkillCoolDowns = new Dictionary<int, int>();	// cool-down id -> its length, ms
 	// WORLD: a new role's HP and the damage of its skills; the NPCs and monsters of the instances
 	public int Hp;
 	public int SkillDamage;
@@ -77,6 +78,10 @@ public class GameServerSettings
 			settings.BagItems.Add(new int[] { int.Parse(Read(item, "tid"), CultureInfo.InvariantCulture), int.Parse(Read(item, "count"), CultureInfo.InvariantCulture) });
 		}
 		settings.StartSkills = Read(root, "startSkills");
+		foreach (XmlElement coolDown in root.GetElementsByTagName("SkillCoolDown"))
+		{
+			settings.SkillCoolDowns[int.Parse(Read(coolDown, "id"), CultureInfo.InvariantCulture)] = int.Parse(Read(coolDown, "time"), CultureInfo.InvariantCulture);
+		}
 		foreach (XmlElement code in root.GetElementsByTagName("GiftCode"))
 		{
 			settings.GiftCodes[Read(code, "code")] = int.Parse(Read(code, "award"), CultureInfo.InvariantCulture);

@@ -41,6 +41,7 @@ public class ServerRole
 	public int Branch;						// the profession branch whose skill page is in use
 	public Dictionary<int, int> Skills;		// learnt skill id -> level; the settings' start skills from the first entering
 	public List<int> SpareBloodSkills = new List<int>();	// learnt bloodline runes that their stage does not use
+	public Dictionary<int, long> SkillCoolDownEnds = new Dictionary<int, long>();	// skill cool-down id -> when it ends (Environment.TickCount64)
 	// MOUNT: the unlocked mounts, the one ridden out and the one ridden now (0: none), the lent mounts' ends (server seconds)
 	public List<ServerMount.Mount> Mounts = new List<ServerMount.Mount>();
 	public int ActiveMount;

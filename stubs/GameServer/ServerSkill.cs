@@ -18,6 +18,7 @@ public class ServerSkill
 	public const ushort S2C_SPARE_BLOOD_SKILLS = 262;		// [i32 count]([i32 id][i32 level]) x count
 	public const ushort S2C_HOST_LEARN_SKILL = 347;			// [i32 ret][u16 skill_id][u8 real_level][u8 base_level]
 	public const ushort S2C_STOP_SKILL = 348;				// [i64 who][i32 skill_id]
+	public const ushort S2C_SET_COOLDOWN = 350;				// [i32 idx][i32 cd_time ms]
 	public const ushort S2C_PLAYER_QTE_NOTIFY = 354;		// [bool is_enter][i64 boss_id]
 	public const ushort S2C_BLOOD_PERFUSION_INFO = 480;		// [i32 cur_skill_type][i32 choose_skill_addon][i32 choose_skill_perfusion_times][i32 choose_skill_type][i32 cur_perfusion_value][i32 last_refresh_skill_time]
 	public const ushort S2C_BRANCH_DATA = 482;				// [i32 branch][i32 count]([u16 skill_id][u8 base_level]) x count [i32 4](u16 active rune skill)
@@ -25,6 +26,7 @@ public class ServerSkill
 	private const int RET_OK = 0;
 	private const int RET_REFUSED = 1;						// the client leaves its skills as they were
 	private const int SKILL_CLASS_ACTIVE = 0;				// SKILL_ESSENCE.skill_class
+	private const int SKILL_COOLDOWN_BASE = 1024;			// a skill cool-down's index past the normal ones (UEHostCoolTime.GetSkillCT)
 	private const int RUNE_SKILL_TYPES = 4;					// UESkillRuneMan.SelfBranchSkillData.active_rune_skill
 	private const int BRANCH_COUNT = 2;						// a profession's branches, 1 and 2 (0 its base: UEPlayerUtil.GetProfRealBranch)
 	private const uint SPECIAL_ID_CONFIG_ID = 57;			// UEDataUtil.SPECIAL_ID_CONFIG_TID
@@ -397,6 +399,33 @@ public class ServerSkill
 	/// The host comes to a boss that breaks into a QTE (the world's combat calls this when the host
 	/// fights one): PLAYER_QTE_NOTIFY; the host's casts of the QTE's skills are then answered here.
 	/// </summary>
+	/// <summary>
+	/// True while the cool-down of a learnt skill runs; else one that the settings give a length starts
+	/// again (SET_COOLDOWN, which the client's skill buttons show and cast by).
+	/// </summary>
+	private static bool CoolingDown(GameServer server, ServerLink link, int skillId)
+	{
+		ServerRole role = link.Role;
+		SkillExpTypes.SKILL_ESSENCE essence = role.Skills != null && role.Skills.ContainsKey(skillId) ? SkillExpTypes.GetEssence((uint)skillId) : null;
+		int time;
+		if (essence == null || !server.Settings.SkillCoolDowns.TryGetValue(essence.cooldown_id, out time))
+		{
+			return false;
+		}
+		long now = System.Environment.TickCount64;
+		long end;
+		if (role.SkillCoolDownEnds.TryGetValue(essence.cooldown_id, out end) && now < end)
+		{
+			return true;
+		}
+		role.SkillCoolDownEnds[essence.cooldown_id] = now + time;
+		OctetsStreamLE os = ServerGameData.Command(S2C_SET_COOLDOWN);
+		os.marshal(essence.cooldown_id + SKILL_COOLDOWN_BASE);
+		os.marshal(time);
+		server.SendGameData(link, os);
+		return false;
+	}
+
 	public static void StartQTE(GameServer server, ServerLink link, long bossId)
 	{
 		link.Role.QTEStep = 0;
@@ -414,13 +443,19 @@ public class ServerSkill
 	}
 
 	/// <summary>
-	/// A cast during a QTE, judged by the profession's class record: the skill due (the enter skill,
-	/// then each stage's trigger skill) ends at once (STOP_SKILL), which shows the next stage; after
-	/// the last stage the QTE ends. Any other cast is not the QTE's: false.
+	/// A learnt skill whose cool-down (its record's cooldown_id) is still running is not cast: true, and
+	/// the world does not strike. Else it starts its cool-down, and a cast during a QTE is judged by the
+	/// profession's class record: the skill due (the enter skill, then each stage's trigger skill) ends
+	/// at once (STOP_SKILL), which shows the next stage; after the last stage the QTE ends. Any other
+	/// cast is not the QTE's: false.
 	/// </summary>
 	private static bool OnCastSkill(GameServer server, ServerLink link, int skillId)
 	{
 		ServerRole role = link.Role;
+		if (CoolingDown(server, link, skillId))
+		{
+			return true;
+		}
 		CHARACTER_CLASS_CONFIG conf = role.QTEStep >= 0 ? ClassConfig(role) : null;
 		int stages = conf != null ? System.Math.Min(conf.qte_stage_num, conf.qte_stage.Length) : 0;
 		if (conf == null || skillId != (role.QTEStep == 0 ? conf.qte_enter_skill_id : conf.qte_stage[role.QTEStep - 1].trigger_skill_id))

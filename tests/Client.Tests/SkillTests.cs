@@ -246,4 +246,37 @@ public class SkillTests : ClientTest
         Assert.Equal(1, role.Skills[31001]);
         Assert.Equal(30, role.Money);
     }
+
+    // a learnt skill's cast starts its cool-down at the server (SET_COOLDOWN), which the HUD button
+    // shows; a press while it runs is refused at the client, a cast that comes anyway at the server;
+    // each skill cools down on its own
+    [Fact]
+    public void ACastStartsItsSkillsCoolDownAndAPressWhileItRunsIsRefused()
+    {
+        CreateRole("skills9", "Hero");
+        ServerRole role = ServerRole("skills9");
+        role.Skills = new System.Collections.Generic.Dictionary<int, int>();
+        role.Skills[31001] = 1;
+        role.Skills[31011] = 1;
+        role.Skills[31021] = 1;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/MainSkill/Skill2/Icon  sprite charge");
+        UEHostCoolTime coolTime = UEGlobal.GetCoolTimeMan();
+        UISprite mask = UEGlobal.GetUIMan().GetDialog<DlgMain>().transform.Find("MainSkill/Skill1/CoolDown").GetComponent<UISprite>();
+
+        Do("click DlgMain/MainSkill/Skill1");
+        RunUntil(() => coolTime.GetSkillCT(31011) != null && mask.fillAmount > 0);
+        Assert.Equal(8000, coolTime.GetSkillCT(31011).MaxTime);
+        Assert.Null(coolTime.GetSkillCT(31021));
+        long end = role.SkillCoolDownEnds[1];
+
+        Do("click DlgMain/MainSkill/Skill1");
+        Assert.Contains("The skill is cooling down.", WaitFor("[DlgTipMan]"));
+        UEGSC2SCastSkill again = new UEGSC2SCastSkill();
+        again.skill_id = 31011;
+        UEGlobal.GetSession().SendGameData(again);
+        Do("click DlgMain/MainSkill/Skill2");
+        RunUntil(() => coolTime.GetSkillCT(31021) != null && coolTime.GetSkillCT(31021).MaxTime == 12000);
+        Assert.Equal(end, role.SkillCoolDownEnds[1]);
+    }
 }
