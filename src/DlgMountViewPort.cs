@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BelraVex;
 using UEngine;
 using UnityEngine;
-using BelraVex;
 
 /// <summary>
 /// 3D preview that caches one entity per mount id and shows only the current one. mTransform is the
