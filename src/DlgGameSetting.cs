@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Graphics and sound settings: music and sound switches with their volumes; a change is applied
-/// and saved at once (UEConfig.SysSet). Switches the device's level forbids stay off.
+/// Graphics and sound settings: the graphics level's preset, music and sound switches with their
+/// volumes; a change is applied and saved at once (UEConfig.SysSet). Switches the level forbids
+/// stay off.
 /// </summary>
 public class DlgGameSetting : DlgPanel
 {
@@ -10,6 +11,7 @@ public class DlgGameSetting : DlgPanel
     public DlgCheckBox SoundCheck;
     public UISlider MusicSlider;
     public UISlider SoundSlider;
+    public DlgCheckBox[] LevelChecks;   // a box a graphics level (UESystemSettingConfig), the one in use checked
 
     private bool mUpdating = false;     // drawing the config fires no change
 
@@ -32,12 +34,50 @@ public class DlgGameSetting : DlgPanel
         {
             EventDelegate.Add(SoundSlider.onChange, OnSettingChanged);
         }
+        for (int i = 0; LevelChecks != null && i < LevelChecks.Length; i++)
+        {
+            int level = i;
+            if (LevelChecks[i] != null)
+            {
+                LevelChecks[i].isClickSetCheck = false;
+                LevelChecks[i].SetOnClickCallback(delegate() { OnLevelClick(level); });
+            }
+        }
     }
 
     public override void OnShow()
     {
         base.OnShow();
         UpdateSoundSetting();
+        UpdateLevelSetting();
+    }
+
+    // Checks the box of the graphics level in use.
+    void UpdateLevelSetting()
+    {
+        UEConfig config = UEGlobal.GetConfig();
+        for (int i = 0; config != null && LevelChecks != null && i < LevelChecks.Length; i++)
+        {
+            if (LevelChecks[i] != null)
+            {
+                LevelChecks[i].SetChecked(config.SysSet.GeneralLevel == i, false);
+            }
+        }
+    }
+
+    // The level's preset applies; the music or sound it does not carry goes off.
+    void OnLevelClick(int level)
+    {
+        UEConfig config = UEGlobal.GetConfig();
+        if (config == null)
+        {
+            return;
+        }
+        config.SetGeneralSettingLvl(level);
+        config.ApplyLevelSoundSetting();
+        config.SaveSystemSetting();
+        UpdateSoundSetting();
+        UpdateLevelSetting();
     }
 
     // Draws the switches and volumes as the config holds them.

@@ -57,13 +57,44 @@ public class MiscTests : ClientTest
         Assert.Equal(!music, config.SysSet.MusicOpen);
     }
 
+    // the graphics levels: a level applies its preset (LoaclConfig/SystemSetting.xml); the lowest
+    // carries no music, whose switch goes off and stays off there
+    [Fact]
+    public void AGraphicsLevelAppliesItsPresetAndTheLowestKeepsTheMusicOff()
+    {
+        EnterWorld("tester", "Hero");
+        OpenSettings(0);
+        UEConfig config = UEGlobal.GetConfig();
+        WaitFor("DlgGameSetting/Level" + config.SysSet.GeneralLevel + "  checkbox [x]");
+
+        Do("click DlgGameSetting/Level2");
+        WaitFor("DlgGameSetting/Level2  checkbox [x]");
+        Assert.Equal(30, config.SysSet.PlayerMaxShowNum);
+        if (!config.SysSet.MusicOpen)
+        {
+            Do("click DlgGameSetting/MusicCheck");
+        }
+        WaitFor("DlgGameSetting/MusicCheck  checkbox [x]");
+
+        Do("click DlgGameSetting/Level3");
+        string screen = WaitFor("DlgGameSetting/Level3  checkbox [x]");
+        Assert.Contains("DlgGameSetting/Level2  checkbox [ ]", screen);
+        Assert.Contains("DlgGameSetting/MusicCheck  checkbox [ ]", screen);
+        Assert.Equal(5, config.SysSet.PlayerMaxShowNum);
+        Do("click DlgGameSetting/MusicCheck");
+        RunFrames(1);
+        Assert.False(config.SysSet.MusicOpen);
+        Assert.Contains("DlgGameSetting/MusicCheck  checkbox [ ]", Screen());
+    }
+
     // the other tab: the camera's view and the joystick's follow; without a channel SDK (this
     // machine's platform) the account buttons have no account to act on
     [Fact]
     public void TheOtherSettingsSwitchTheViewAndTheJoystick()
     {
         EnterWorld("tester", "Hero");
-        OpenPushSetting();
+        OpenSettings(2);
+        WaitFor("[DlgPushSetting]");
 
         UEConfig config = UEGlobal.GetConfig();
         bool follow = config.GameSet.joyStickFollow;
@@ -81,15 +112,14 @@ public class MiscTests : ClientTest
         Assert.Equal(UEMainFrame.CLIENT_STATE.GAMEGAME, UEMainFrame.Get().ClientState);
     }
 
-    // the host window's settings, their third tab
-    void OpenPushSetting()
+    // the host window's settings at that tab
+    void OpenSettings(int tab)
     {
         Do("click DlgMain/HostPlayer/_prof");
         WaitFor("[DlgHostMain]");
         Do("click DlgHostMain/_tabView/_uiGridBase/2");
         WaitFor("[DlgGameSettingMain]");
-        Do("click DlgGameSettingMain/_tabView/_uiGridBase/2");
-        WaitFor("[DlgPushSetting]");
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/" + tab);
     }
 
     // the level-ups the server sends raise the hints HelpEventConf names: a tap ends one and brings
@@ -147,7 +177,8 @@ public class MiscTests : ClientTest
         RunUntil(delegate { return !(bool)loading.GetValue(config); });
         bool follow = config.GameSet.joyStickFollow;
         Assert.Null(role.GameConfig);
-        OpenPushSetting();
+        OpenSettings(2);
+        WaitFor("[DlgPushSetting]");
         Do("press DlgPushSetting/BtnJoyStickFollow");
         Do("release DlgPushSetting/BtnJoyStickFollow");
         RunUntil(delegate { return role.GameConfig != null; });
