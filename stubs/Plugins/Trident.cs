@@ -1,4 +1,5 @@
-// Stand-in for the Trident SDK (sign-in, in-game notices, Growthy logs): signed in on this machine, no notices, logs written to a local file.
+// Stand-in for the Trident SDK (sign-in, in-game notices, Growthy logs): signed in on this machine, the banners of its
+// Notices folder (a plain file a position, a line a banner), no notice documents, logs written to a local file.
 using System;
 using System.Collections.Generic;
 
@@ -201,8 +202,9 @@ namespace Trident
     }
 
     /// <summary>
-    /// The notice service: no notice server is reached from here, so every request answers
-    /// at once, successfully, with nothing in it.
+    /// The notice service: no notice server is reached from here, so every request answers at
+    /// once, successfully: the banners of a position are the lines of Notices/position.txt beside
+    /// this stand-in (none without the file); there are no documents.
     /// </summary>
     public class InGameNoticeService
     {
@@ -216,9 +218,15 @@ namespace Trident
 
         public void getBanners(string position, Action<bool, IGNBannerInfoList, Error> callback)
         {
+            IGNBannerInfoList banners = new IGNBannerInfoList();
+            string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Notices", position + ".txt");
+            if (System.IO.File.Exists(file))
+            {
+                banners.AddRange(System.IO.File.ReadAllLines(file));
+            }
             if (callback != null)
             {
-                callback(true, new IGNBannerInfoList(), null);
+                callback(true, banners, null);
             }
         }
 

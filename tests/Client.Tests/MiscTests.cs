@@ -191,4 +191,12 @@ public class MiscTests : ClientTest
         WaitFor("[DlgMain]");
         RunUntil(delegate { return config.GameSet.joyStickFollow != follow; });
     }
+
+    // the login screen shows the notice service's login banners, which the notice stand-in reads
+    // from its plain notice file (stubs/Plugins/Notices/login.txt)
+    [Fact]
+    public void TheLoginScreenShowsTheLoginNotice()
+    {
+        WaitFor("DlgLogin/_mainLogin/NoticeTxt  label \"Welcome! The server stands on this machine.\nNo maintenance is planned.\"");
+    }
 }
