@@ -298,15 +298,8 @@ public class MountTests : ClientTest
         RunUntil(() => host.MountID == STEED);
 
         GameServerTests.TestLink other = new GameServerTests.TestLink();
-        other.SignIn(mServer, "s2", "pw");
-        long id = other.CreateRole("Member", 1, 2).roleinfo.id;
+        long id = OtherEnters(other, "s2", 28);
         ServerRole otherRole = ServerRole("s2");
-        otherRole.Level = 28;
-        SelectRole select = new SelectRole();
-        select.roleid = id;
-        other.Send(select);
-        Assert.Equal(0, other.Receive<SelectRole_Re>().retcode);
-        RunUntil(() => UEGlobal.GetElsePlayer(id) != null);
 
         // it asks to share the host's ride; the host agrees in the pop-up and it takes the second seat
         SendCommand(other, new UEGSC2SBindRideApply { who = host.CID });
@@ -348,6 +341,46 @@ public class MountTests : ClientTest
         SendCommand(other, new UEGSC2SBindRideCancle());
         RunUntil(() => hostRole.BindRideLeader == 0);
         other.Close();
+    }
+
+    // the target menu of a player on foot offers the riding host the invite, which the client
+    // itself refuses below level 28 (the stand-in's blank models never load a mount either, which
+    // the invite also waits for)
+    [Fact]
+    public void TheTargetMenusInviteToShareARideIsRefusedBelowLevel28()
+    {
+        EnterWorld("s3", "Leader");
+        UEC2SCmd.CmdMountUnlock(STEED);
+        WaitFor("DlgMain/MountBtn  button");
+        Do("click DlgMain/MountBtn");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        RunUntil(() => host.MountID == STEED);
+
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        long id = OtherEnters(other, "s4", 28);
+        host.UCSelectTarget(id);
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("DlgTargetMenu/_MountInviteBtn  button");
+        Do("click DlgTargetMenu/_MountInviteBtn");
+        Assert.Contains("Shared rides open at level 28.", WaitFor("[DlgTipMan]"));
+        RunFrames(10);
+        Assert.Empty(ServerRole("s4").BindRideAsks);
+        other.Close();
+    }
+
+    // a role "Member" of the account at that level enters the world beside the host on the test link; its id
+    long OtherEnters(GameServerTests.TestLink other, string account, int level)
+    {
+        other.SignIn(mServer, account, "pw");
+        long id = other.CreateRole("Member", 1, 2).roleinfo.id;
+        ServerRole(account).Level = level;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        other.Send(select);
+        Assert.Equal(0, other.Receive<SelectRole_Re>().retcode);
+        RunUntil(() => UEGlobal.GetElsePlayer(id) != null);
+        return id;
     }
 
     static void SendCommand(GameServerTests.TestLink link, UEGSCmd cmd)
