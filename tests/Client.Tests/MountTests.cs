@@ -291,11 +291,7 @@ public class MountTests : ClientTest
         hostRole.Level = 28;
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
-        UEC2SCmd.CmdMountUnlock(STEED);
-        WaitFor("DlgMain/MountBtn  button");
-        Do("click DlgMain/MountBtn");
-        UEHostPlayer host = UEGlobal.GetHostPlayer();
-        RunUntil(() => host.MountID == STEED);
+        UEHostPlayer host = RideSteed();
 
         GameServerTests.TestLink other = new GameServerTests.TestLink();
         long id = OtherEnters(other, "s2", 28);
@@ -350,11 +346,7 @@ public class MountTests : ClientTest
     public void TheTargetMenusInviteToShareARideIsRefusedBelowLevel28()
     {
         EnterWorld("s3", "Leader");
-        UEC2SCmd.CmdMountUnlock(STEED);
-        WaitFor("DlgMain/MountBtn  button");
-        Do("click DlgMain/MountBtn");
-        UEHostPlayer host = UEGlobal.GetHostPlayer();
-        RunUntil(() => host.MountID == STEED);
+        UEHostPlayer host = RideSteed();
 
         GameServerTests.TestLink other = new GameServerTests.TestLink();
         long id = OtherEnters(other, "s4", 28);
@@ -367,6 +359,17 @@ public class MountTests : ClientTest
         RunFrames(10);
         Assert.Empty(ServerRole("s4").BindRideAsks);
         other.Close();
+    }
+
+    // the host in the world unlocks the Cloud Steed and rides it from the main screen
+    UEHostPlayer RideSteed()
+    {
+        UEC2SCmd.CmdMountUnlock(STEED);
+        WaitFor("DlgMain/MountBtn  button");
+        Do("click DlgMain/MountBtn");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        RunUntil(() => host.MountID == STEED);
+        return host;
     }
 
     // a role "Member" of the account at that level enters the world beside the host on the test link; its id
