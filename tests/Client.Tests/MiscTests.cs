@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -56,17 +57,43 @@ public class MiscTests : ClientTest
         Assert.Equal(!music, config.SysSet.MusicOpen);
     }
 
+    // the graphics levels: a level applies its preset (LoaclConfig/SystemSetting.xml); the lowest
+    // carries no music, whose switch goes off and stays off there
+    [Fact]
+    public void AGraphicsLevelAppliesItsPresetAndTheLowestKeepsTheMusicOff()
+    {
+        EnterWorld("tester", "Hero");
+        OpenSettings(0);
+        UEConfig config = UEGlobal.GetConfig();
+        WaitFor("DlgGameSetting/Level" + config.SysSet.GeneralLevel + "  checkbox [x]");
+
+        Do("click DlgGameSetting/Level2");
+        WaitFor("DlgGameSetting/Level2  checkbox [x]");
+        Assert.Equal(30, config.SysSet.PlayerMaxShowNum);
+        if (!config.SysSet.MusicOpen)
+        {
+            Do("click DlgGameSetting/MusicCheck");
+        }
+        WaitFor("DlgGameSetting/MusicCheck  checkbox [x]");
+
+        Do("click DlgGameSetting/Level3");
+        string screen = WaitFor("DlgGameSetting/Level3  checkbox [x]");
+        Assert.Contains("DlgGameSetting/Level2  checkbox [ ]", screen);
+        Assert.Contains("DlgGameSetting/MusicCheck  checkbox [ ]", screen);
+        Assert.Equal(5, config.SysSet.PlayerMaxShowNum);
+        Do("click DlgGameSetting/MusicCheck");
+        RunFrames(1);
+        Assert.False(config.SysSet.MusicOpen);
+        Assert.Contains("DlgGameSetting/MusicCheck  checkbox [ ]", Screen());
+    }
+
     // the other tab: the camera's view and the joystick's follow; without a channel SDK (this
     // machine's platform) the account buttons have no account to act on
     [Fact]
     public void TheOtherSettingsSwitchTheViewAndTheJoystick()
     {
         EnterWorld("tester", "Hero");
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/2");
-        WaitFor("[DlgGameSettingMain]");
-        Do("click DlgGameSettingMain/_tabView/_uiGridBase/2");
+        OpenSettings(2);
         WaitFor("[DlgPushSetting]");
 
         UEConfig config = UEGlobal.GetConfig();
@@ -83,6 +110,16 @@ public class MiscTests : ClientTest
         Do("click DlgPushSetting/BtnLogout");
         RunFrames(5);
         Assert.Equal(UEMainFrame.CLIENT_STATE.GAMEGAME, UEMainFrame.Get().ClientState);
+    }
+
+    // the host window's settings at that tab
+    void OpenSettings(int tab)
+    {
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/2");
+        WaitFor("[DlgGameSettingMain]");
+        Do("click DlgGameSettingMain/_tabView/_uiGridBase/" + tab);
     }
 
     // the level-ups the server sends raise the hints HelpEventConf names: a tap ends one and brings
@@ -125,5 +162,41 @@ public class MiscTests : ClientTest
         string line = Array.Find(File.ReadAllLines(log), delegate(string l) { return l.StartsWith("PLAYEND\t"); });
         Assert.Contains("\"L_TAG\":\"MAP_ENTER\"", line);
         Assert.Contains("\"L_MID\":\"tester\"", line);
+    }
+
+    // the game settings go to the server as they change (SetGameConfig) and come back from it on
+    // the next entering (LoadGameConfig_Re)
+    [Fact]
+    public void TheGameSettingsAreKeptByTheServerAndReturnOnTheNextEntering()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        UEConfig config = UEGlobal.GetConfig();
+        // nothing goes up before the server's copy has come (none yet: the settings held are kept)
+        FieldInfo loading = typeof(UEConfig).GetField("mIsDefaultState", BindingFlags.NonPublic | BindingFlags.Instance);
+        RunUntil(delegate { return !(bool)loading.GetValue(config); });
+        bool follow = config.GameSet.joyStickFollow;
+        Assert.Null(role.GameConfig);
+        OpenSettings(2);
+        WaitFor("[DlgPushSetting]");
+        Do("press DlgPushSetting/BtnJoyStickFollow");
+        Do("release DlgPushSetting/BtnJoyStickFollow");
+        RunUntil(delegate { return role.GameConfig != null; });
+
+        // back at the role list a fresh client would hold the defaults again
+        UEC2SDlv.ReLogin(true);
+        WaitFor("[DlgSelectRole]");
+        config.GameSet.joyStickFollow = follow;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        RunUntil(delegate { return config.GameSet.joyStickFollow != follow; });
+    }
+
+    // the login screen shows the notice service's login banners, which the notice stand-in reads
+    // from its plain notice file (stubs/Plugins/Notices/login.txt)
+    [Fact]
+    public void TheLoginScreenShowsTheLoginNotice()
+    {
+        WaitFor("DlgLogin/_mainLogin/NoticeTxt  label \"Welcome! The server stands on this machine.\nNo maintenance is planned.\"");
     }
 }
