@@ -16,7 +16,8 @@ public class UEGSCmdDungeon
 		UEGSS2CInstanceCreateResult uEGSS2CInstanceCreateResult = gsCmd as UEGSS2CInstanceCreateResult;
 		if (uEGSS2CInstanceCreateResult != null)
 		{
-			// Result 0 closes the arena dialog. 377 shows the daily limit text and 378 the weekly
+			// Result 0 closes the arena dialog and counts the host into the dungeon it enters, with the
+			// dungeon's time. 377 shows the daily limit text and 378 the weekly
 			// limit text. For both, the wording names the member when who is not the host player.
 			// 379 is passed to the team dungeon manager. Any other code is ignored.
 			if (uEGSS2CInstanceCreateResult.result == 0U)
@@ -25,6 +26,11 @@ public class UEGSCmdDungeon
 				if (dialog != null)
 				{
 					dialog.Close();
+				}
+				DYNAMIC_INSTANCE_CONFIG config = UEDataUtil.GetDungeonConfig(uEGSS2CInstanceCreateResult.tid);
+				if (UEGlobal.GetDungeon() != null && config != null)
+				{
+					UEGlobal.GetDungeon().OnEnterDungeon((int)uEGSS2CInstanceCreateResult.tid, (uint)config.last_seconds, 0U, 0U);
 				}
 			}
 			else if (uEGSS2CInstanceCreateResult.result == 377U)
@@ -107,6 +113,8 @@ public class UEGSCmdDungeon
 					});
 				}
 				UEGlobal.GetDungeon().EndDungeon();
+				// The host is out: no dungeon is entered, the one left stays as the last.
+				UEGlobal.GetDungeon().OnEnterDungeon(0, 0U, 0U, 0U);
 			}
 		}
 		return 0;

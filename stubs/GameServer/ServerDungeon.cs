@@ -1,5 +1,6 @@
-// Stand-in for the game server: the role's dungeons (entry counts and creating a dungeon), answered from the
-// role's state and the client's DYNAMIC_INSTANCE_CONFIG records.
+// Stand-in for the game server: the role's dungeons (entry counts, creating and entering a dungeon, its time,
+// its grade and awards when its monsters are killed, leaving it), answered from the role's state and the
+// client's DYNAMIC_INSTANCE_CONFIG records; a run's time is kept by a timer thread.
 using System.Collections.Generic;
 using GNET.Common;
 
@@ -8,9 +9,14 @@ public class ServerDungeon
 	// client to server (src/UEGSCmd.cs)
 	public const ushort C2S_RESET_INSTANCE_TIMES = 207;		// [u32 instance_id] the dungeon's record
 	public const ushort C2S_CREATE_INSTANCE = 208;			// [u32 instance_id] the dungeon's record
+	public const ushort C2S_LEAVE_INSTANCE = 203;
 
 	// server to client (UEGSCmdDungeon; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_INSTANCE_CREATE_RESULT = 100;	// [u32 result][i64 who][u32 tid]
+	public const ushort S2C_INSTANCE_LEAVE_TIME_NOTIFY = 104;	// [i32 countdown_time][i32 reason]
+	public const ushort S2C_INSTANCE_AWARD = 105;
+	public const ushort S2C_INSTANCE_GRADE = 108;			// [i32 used_time][i32 exp][i32 first_money][i32 grade][u32 inst_id][i32 is_first_3star]
+	public const ushort S2C_PLAYER_INSTANCE_GRADES_DATA = 109;	// [i32 n]([u32 tid][i32 grade]) x n
 	public const ushort S2C_PLAYER_INSTANCE_TIMES_DATA = 110;	// [i32 n]([u32 tid][i32 daily_times]) x n [i32 m]([i32 difficulty][i32 reset_times]) x m
 
 	// INSTANCE_CREATE_RESULT's results, as the client reads them
@@ -19,6 +25,12 @@ public class ServerDungeon
 	private const uint CREATE_PREMISE_NOT_ENOUGH = 379;	// short of the dungeon's ticket (premise_item)
 	private const uint CREATE_REFUSED = 1;					// no text in the client: the state stays as it was
 	private const uint VIP_CONFIG_ID = 1478;
+	// INSTANCE_LEAVE_TIME_NOTIFY's reasons: the time ran out, the run was cleared, the role asked to leave
+	private const int LEAVE_TIME_UP = 0;
+	private const int LEAVE_CLEARED = 1;
+	private const int LEAVE_ASKED = 2;
+	private const int MOST_STARS = 3;
+	private const byte EXP_REASON_NONE = 0;		// the dungeon's evaluation experience: no reason the client names
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -30,14 +42,18 @@ public class ServerDungeon
 			case C2S_RESET_INSTANCE_TIMES:
 				OnResetInstanceTimes(server, link, data.unmarshal_uint());
 				return true;
+			case C2S_LEAVE_INSTANCE:
+				Leave(server, link, LEAVE_ASKED);
+				return true;
 		}
 		return false;
 	}
 
-	// the role's entry counts of today
+	// the role's entry counts of today and its best grades
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		server.SendGameData(link, TimesData(link.Role));
+		server.SendGameData(link, GradesData(link.Role));
 	}
 
 	private static DYNAMIC_INSTANCE_CONFIG Config(uint tid)
@@ -70,6 +86,10 @@ public class ServerDungeon
 		{
 			result = CREATE_PREMISE_NOT_ENOUGH;
 		}
+		if (result == CREATE_OK && role.DungeonIn != 0)
+		{
+			result = CREATE_REFUSED;	// the client asks for none while in one (CAN_NOT_ENTER_NEW_DUNGEON)
+		}
 		OctetsStreamLE os = ServerGameData.Command(S2C_INSTANCE_CREATE_RESULT);
 		os.marshal(result);
 		os.marshal(role.Id);
@@ -87,6 +107,212 @@ public class ServerDungeon
 		}
 		server.SendGameData(link, TimesData(role));
 		server.SendGameData(link, ServerHud.VitalInfo(role, -config.min_vital_req, 0));
+		Enter(server, link, tid, config);
+	}
+
+	/// <summary>
+	/// The role goes into the dungeon's instance (at its origin), whose monsters stand there anew at
+	/// full HP, with the dungeon's time (last_seconds) to clear them.
+	/// </summary>
+	private static void Enter(GameServer server, ServerLink link, uint tid, DYNAMIC_INSTANCE_CONFIG config)
+	{
+		ServerRole role = link.Role;
+		role.DungeonReturn = new float[] { role.InstanceId, role.PosX, role.PosY, role.PosZ };
+		role.DungeonIn = tid;
+		role.DungeonEntered = GameServer.Now();
+		role.DungeonDeaths = role.DeadCount;
+		role.DungeonCleared = false;
+		for (int i = 0; role.Npcs != null && i < role.Npcs.Count; i++)
+		{
+			if (role.Npcs[i].Instance == config.id_instance)
+			{
+				role.Npcs[i].Hp = role.Npcs[i].MaxHp;
+			}
+		}
+		ChangeInstance(server, link, config.id_instance, 0f, 0f, 0f);
+		After(server, link, config.last_seconds, LEAVE_TIME_UP);
+	}
+
+	/// <summary>
+	/// The role leaves its dungeon for where it stood before: told that its time is over, with the
+	/// reason (INSTANCE_LEAVE_TIME_NOTIFY), then placed there. A role in none is not answered.
+	/// </summary>
+	private static void Leave(GameServer server, ServerLink link, int reason)
+	{
+		ServerRole role = link.Role;
+		if (role.DungeonIn == 0)
+		{
+			return;
+		}
+		if (reason == LEAVE_TIME_UP && !role.DungeonCleared)
+		{
+			server.SendGameData(link, Grade(role, 0, 0, 0, 0, false));
+		}
+		role.DungeonIn = 0;
+		role.DungeonRun++;
+		OctetsStreamLE os = ServerGameData.Command(S2C_INSTANCE_LEAVE_TIME_NOTIFY);
+		os.marshal(0);
+		os.marshal(reason);
+		server.SendGameData(link, os);
+		float[] back = role.DungeonReturn;
+		ChangeInstance(server, link, (int)back[0], back[1], back[2], back[3]);
+	}
+
+	// the role is placed in another instance as on entering the world: the others there see it, and it sees them and the NPCs
+	private static void ChangeInstance(GameServer server, ServerLink link, int instance, float x, float y, float z)
+	{
+		ServerRole role = link.Role;
+		ServerGameData.LeaveOthers(server, role, server.OthersInWorld(link));
+		role.InstanceId = instance;
+		role.PosX = x;
+		role.PosY = y;
+		role.PosZ = z;
+		OctetsStreamLE pos = ServerGameData.Command(ServerGameData.S2C_NOTIFY_HOST_POS);
+		pos.marshal((byte)0);			// reason: a map entered
+		pos.marshal(instance);
+		server.SendGameData(link, pos);
+		server.SendGameData(link, ServerGameData.SelfInfo(role));
+		OctetsStreamLE enter = ServerGameData.Command(ServerGameData.S2C_PLAYER_ENTER_WORLD);
+		ServerGameData.MarshalPlayerInfo(enter, role);
+		server.SendGameData(link, enter);
+		ServerWorld.EnterWorld(server, link);
+		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
+	}
+
+	// in that many seconds the role leaves the run it is in now, for that reason, if it is still there
+	private static void After(GameServer server, ServerLink link, long seconds, int reason)
+	{
+		ServerRole role = link.Role;
+		int run = ++role.DungeonRun;
+		System.Threading.Timer timer = null;
+		timer = new System.Threading.Timer(delegate(object state)
+		{
+			timer.Dispose();
+			lock (server.Locker)
+			{
+				if (link.Role == role && role.DungeonRun == run)
+				{
+					Leave(server, link, reason);
+				}
+			}
+		}, null, seconds * 1000, System.Threading.Timeout.Infinite);
+	}
+
+	/// <summary>
+	/// A monster of the role's instance died (the world's combat): when none is left in its dungeon,
+	/// the run is graded: a star for the clearing and one for each star goal met (deaths, time, the
+	/// share of damage, all its own), its evaluation's experience, money and items given, and the first
+	/// three stars' awards once; the role leaves after the dungeon's count_down_on_finish.
+	/// </summary>
+	public static void MonsterKilled(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		DYNAMIC_INSTANCE_CONFIG config = Config(role.DungeonIn);
+		if (config == null || role.DungeonCleared || role.InstanceId != config.id_instance)
+		{
+			return;
+		}
+		for (int i = 0; i < role.Npcs.Count; i++)
+		{
+			ServerWorld.Npc npc = role.Npcs[i];
+			if (npc.Instance == role.InstanceId && npc.Hp > 0 && ServerItem.Record(npc.Tid, ID_SPACE.ID_SPACE_CONFIG) is MONSTER_CONFIG)
+			{
+				return;
+			}
+		}
+		role.DungeonCleared = true;
+		int used = GameServer.Now() - role.DungeonEntered;
+		int grade = 1;
+		for (int i = 0; i < config.eva_entry.Length; i++)
+		{
+			DYNAMIC_INSTANCE_CONFIG.EvaEntry goal = config.eva_entry[i];
+			if (goal.eva_param == 0)
+			{
+				continue;
+			}
+			switch ((DYNAMIC_INSTANCE_CONFIG.InstanceStarEvaType)goal.eva_type)
+			{
+				case DYNAMIC_INSTANCE_CONFIG.InstanceStarEvaType.INSTANCE_STAR_EVA_DYING_TIMES:
+					grade += role.DeadCount - role.DungeonDeaths <= goal.eva_param ? 1 : 0;
+					break;
+				case DYNAMIC_INSTANCE_CONFIG.InstanceStarEvaType.INSTANCE_STAR_EVA_TIME_LIMIT:
+					grade += used <= goal.eva_param ? 1 : 0;
+					break;
+				case DYNAMIC_INSTANCE_CONFIG.InstanceStarEvaType.INSTANCE_STAR_EVA_HURT:
+					grade++;
+					break;
+			}
+		}
+		grade = System.Math.Min(grade, MOST_STARS);
+		int best;
+		role.DungeonGrades.TryGetValue(role.DungeonIn, out best);
+		bool first3Star = grade == MOST_STARS && best < MOST_STARS;
+		role.DungeonGrades[role.DungeonIn] = System.Math.Max(best, grade);
+
+		DYNAMIC_INSTANCE_CONFIG.InstanceEvaluate award = config.instance_evaluate[grade - 1];
+		int money = award.eva_money;
+		role.Money += award.eva_money;
+		for (int i = 0; i < award.evaItems.Length; i++)
+		{
+			if (award.evaItems[i].eva_item_tid > 0)
+			{
+				role.AddItem(award.evaItems[i].eva_item_tid, award.evaItems[i].eva_item_count);
+			}
+		}
+		if (first3Star)
+		{
+			for (int i = 0; i < config.first_3star_reward_item.Length; i++)
+			{
+				if (config.first_3star_reward_item[i].tid > 0)
+				{
+					role.AddItem((int)config.first_3star_reward_item[i].tid, config.first_3star_reward_item[i].count);
+				}
+			}
+			role.BindCash += config.first_3star_reward_bind_cash;
+			role.Money += config.first_3star_reward_bind_money;
+			money += config.first_3star_reward_bind_money;
+		}
+		server.SendGameData(link, Grade(role, grade, used, award.eva_exp, money, first3Star));
+		server.SendGameData(link, ServerGameData.Command(S2C_INSTANCE_AWARD));
+		server.SendGameData(link, GradesData(role));
+		ServerItem.SendChanged(server, link);
+		if (award.eva_exp > 0)
+		{
+			ServerHud.GiveExp(server, link, award.eva_exp, EXP_REASON_NONE, (int)role.DungeonIn, role.PosX, role.PosZ);
+		}
+		After(server, link, config.count_down_on_finish, LEAVE_CLEARED);
+	}
+
+	// UEGSS2CInstanceGrade: the run's grade (0 failed) and what it gave
+	private static OctetsStreamLE Grade(ServerRole role, int grade, int used, int exp, int money, bool first3Star)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_INSTANCE_GRADE);
+		os.marshal(used);
+		os.marshal(exp);
+		os.marshal(money);
+		os.marshal(grade);
+		os.marshal(role.DungeonIn);
+		os.marshal(first3Star ? 1 : 0);
+		return os;
+	}
+
+	// UEGSS2CPlayerInstanceGradesData: the best grade of each dungeon cleared
+	private static OctetsStreamLE GradesData(ServerRole role)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_INSTANCE_GRADES_DATA);
+		MarshalDungeons(os, role.DungeonGrades);
+		return os;
+	}
+
+	// a count of dungeons (their records), then each with its number
+	private static void MarshalDungeons(OctetsStreamLE os, Dictionary<uint, int> dungeons)
+	{
+		os.marshal(dungeons.Count);
+		foreach (KeyValuePair<uint, int> dungeon in dungeons)
+		{
+			os.marshal(dungeon.Key);
+			os.marshal(dungeon.Value);
+		}
 	}
 
 	/// <summary>
@@ -137,12 +363,7 @@ public class ServerDungeon
 	private static OctetsStreamLE TimesData(ServerRole role)
 	{
 		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_INSTANCE_TIMES_DATA);
-		os.marshal(role.DungeonTimes.Count);
-		foreach (KeyValuePair<uint, int> times in role.DungeonTimes)
-		{
-			os.marshal(times.Key);
-			os.marshal(times.Value);
-		}
+		MarshalDungeons(os, role.DungeonTimes);
 		os.marshal(role.DungeonResets.Count);
 		foreach (KeyValuePair<int, int> resets in role.DungeonResets)
 		{

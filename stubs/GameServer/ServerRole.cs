@@ -120,6 +120,15 @@ public class ServerRole
 	// DUNGEON: the runs made of each dungeon (its record id) today
 	public Dictionary<uint, int> DungeonTimes = new Dictionary<uint, int>();
 	public Dictionary<int, int> DungeonResets = new Dictionary<int, int>();	// difficulty -> its resets today
+	// the dungeon the role is in (its record, 0 none), its run (a timer of an older run does nothing), when it
+	// entered, its deaths then, whether its monsters are cleared, and where the role stood before (instance x y z)
+	public uint DungeonIn;
+	public int DungeonRun;
+	public int DungeonEntered;
+	public int DungeonDeaths;
+	public bool DungeonCleared;
+	public float[] DungeonReturn;
+	public Dictionary<uint, int> DungeonGrades = new Dictionary<uint, int>();	// dungeon -> the best grade (stars) reached
 	// LEAGUE: the role's league (0 none) and its rank there (LEAGUE_CASTES)
 	public long LeagueId;
 	public byte LeagueCaste;

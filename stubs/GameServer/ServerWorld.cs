@@ -192,6 +192,7 @@ public class ServerWorld
 			Matter matter = AddMatter(role, role.InstanceId, MATTER_ITEM, (uint)items[i][0], items[i][1], npc.X + 0.5f * i, npc.Y, npc.Z);
 			server.SendGameData(link, MatterEnter(matter));
 		}
+		ServerDungeon.MonsterKilled(server, link);
 	}
 
 	// a matter of the role, numbered in the order they were made
