@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The dungeon list: one tab a dungeon kind (a group of the dungeon table), one cell a dungeon,
-/// the host's stamina, and a mark while the host is signed up for some team run.
+/// the host's stamina, a mark while the host is signed up for some team run, and the automatic match
+/// of the team dungeons open at the host's level.
 /// </summary>
 public class DlgDungeon : DlgPanel
 {
@@ -12,6 +13,7 @@ public class DlgDungeon : DlgPanel
     public UILabel _vitalLabel;
     public DlgButton _vitalBtn;
     public DlgButton _helpBtn;
+    public DlgButton _autoMatchBtn;
     public GameObject _registerFlag;
 
     private List<UIDataDungeon> mCurDungeons = new List<UIDataDungeon>();
@@ -25,6 +27,8 @@ public class DlgDungeon : DlgPanel
             _vitalBtn.SetOnClickCallback(OnVitalClick);
         if (_helpBtn != null)
             _helpBtn.SetOnClickCallback(OnHelpClick);
+        if (_autoMatchBtn != null)
+            _autoMatchBtn.SetOnClickCallback(OnAutoMatchClick);
     }
 
     public override void OnPostInit()
@@ -135,5 +139,10 @@ public class DlgDungeon : DlgPanel
     private void OnHelpClick()
     {
         UEGlobal.GetUIMan().OpenDialog<DlgDungeonHelp>(false);
+    }
+
+    private void OnAutoMatchClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgOneKeyAutoMatch>(false);
     }
 }

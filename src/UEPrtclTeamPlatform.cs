@@ -33,6 +33,16 @@ public class UEPrtclTeamPlatform
         {
             man.RegisterRe(p);
         }
+        // The automatic match goes on with its next dungeon; a refused one leaves it.
+        UEDungeon dungeon = UEGlobal.GetDungeon();
+        if (dungeon != null)
+        {
+            if (p.retcode != 0)
+            {
+                dungeon.ReduceAutoMathDungeon((uint)p.tid);
+            }
+            dungeon.AutoMatchDungeon();
+        }
         return 0;
     }
 

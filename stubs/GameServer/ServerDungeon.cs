@@ -1,8 +1,12 @@
 // Stand-in for the game server: the role's dungeons (entry counts, creating and entering a dungeon, its time,
 // its grade and awards when its monsters are killed, leaving it), answered from the role's state and the
-// client's DYNAMIC_INSTANCE_CONFIG records; a run's time is kept by a timer thread.
+// client's DYNAMIC_INSTANCE_CONFIG records; a run's time is kept by a timer thread. The team dungeons' queue
+// (the team platform's PlatformRegister, PlatformEnter and PlatformCancel): the roles queued for a team dungeon
+// are offered a match at once, with however many are there, and enter together when all have accepted.
 using System.Collections.Generic;
+using GNET;
 using GNET.Common;
+using GNET.Rpcdata;
 
 public class ServerDungeon
 {
@@ -30,6 +34,15 @@ public class ServerDungeon
 	private const int LEAVE_CLEARED = 1;
 	private const int LEAVE_ASKED = 2;
 	private const int MOST_STARS = 3;
+	private const int MATCH_TIMEOUT = 30;		// seconds a match offer waits for its answers
+	private const int MATCH_WAIT = 3;			// seconds a queue waits for more roles before its match
+	// why a role may not enter a dungeon now (Refusal)
+	private const int ENTER_OK = 0;
+	private const int ENTER_LEVEL_OR_VITAL = 1;
+	private const int ENTER_DAY_LIMIT = 2;
+	private const int ENTER_NO_PREMISE = 3;
+	private const int ENTER_IN_DUNGEON = 4;
+	private static long sMatches;				// the matches offered, numbered
 	private const byte EXP_REASON_NONE = 0;		// the dungeon's evaluation experience: no reason the client names
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
@@ -47,6 +60,218 @@ public class ServerDungeon
 				return true;
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// The team platform's protocols for the team dungeons; true when one was taken (the other
+	/// instances' queues are other parts').
+	/// </summary>
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		switch (protocol.getProtocolType())
+		{
+			case PlatformRegister.PROTOCOL_TYPE:
+				return OnRegister(server, link, (PlatformRegister)protocol);
+			case PlatformCancel.PROTOCOL_TYPE:
+				return OnCancel(server, link, (PlatformCancel)protocol);
+			case PlatformEnter.PROTOCOL_TYPE:
+				return OnMatchEnter(server, link, (PlatformEnter)protocol);
+		}
+		return false;
+	}
+
+	// the team dungeon of that record, or null
+	private static DYNAMIC_INSTANCE_CONFIG TeamDungeon(uint tid)
+	{
+		DYNAMIC_INSTANCE_CONFIG config = Config(tid);
+		return config != null && config.type == (int)UEDungeon.DUNGEON_TYPE.TEAM ? config : null;
+	}
+
+	/// <summary>
+	/// The role queues for a team dungeon it may enter now; one it may not is refused with the
+	/// error its client names (a member's level, vitality, the day's runs, the ticket, being in a
+	/// dungeon). The roles queued are offered a match at once.
+	/// </summary>
+	private static bool OnRegister(GameServer server, ServerLink link, PlatformRegister p)
+	{
+		DYNAMIC_INSTANCE_CONFIG config = TeamDungeon(p.tid);
+		if (config == null)
+		{
+			return false;
+		}
+		ServerRole role = link.Role;
+		PlatformRegister_Re re = new PlatformRegister_Re();
+		re.roleid = role.Id;
+		re.tid = (int)p.tid;
+		re.pool_id = (int)p.tid;
+		re.random_register = (sbyte)p.random_register;
+		switch (Refusal(role, p.tid, config))
+		{
+			case ENTER_LEVEL_OR_VITAL:
+				re.retcode = (int)(role.Vital < config.min_vital_req ? NET_ERROR.not_enough_vital : NET_ERROR.ERR_INSTANCE_PERSON_LEVEL_LIMIT);
+				break;
+			case ENTER_DAY_LIMIT:
+				re.retcode = (int)NET_ERROR.dungeon_tired_percent_max;
+				break;
+			case ENTER_NO_PREMISE:
+				re.retcode = (int)NET_ERROR.premise_not_enough;
+				break;
+			case ENTER_IN_DUNGEON:
+				re.retcode = (int)NET_ERROR.ERR_INSTANCE_PERSON_STATUS_LIMIT;
+				break;
+		}
+		if (re.retcode != 0)
+		{
+			re.err_role = role.Id;
+			server.Send(link.Session, re);
+			return true;
+		}
+		role.DungeonQueue = p.tid;
+		server.Send(link.Session, re);
+		int queued = Queued(server, p.tid, 0).Count;
+		if (queued >= config.max_team_members)
+		{
+			Match(server, p.tid, config);
+		}
+		else if (queued == 1)
+		{
+			Later(server, MATCH_WAIT, delegate { Match(server, p.tid, config); });
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// The roles queued for the dungeon and not yet offered a match are offered one, as many as
+	/// its max_team_members, when they fill a team or MATCH_WAIT seconds after the first came;
+	/// fewer than its min_team_members start with those there.
+	/// </summary>
+	private static void Match(GameServer server, uint tid, DYNAMIC_INSTANCE_CONFIG config)
+	{
+		List<ServerLink> team = Queued(server, tid, 0);
+		if (team.Count == 0)
+		{
+			return;
+		}
+		if (team.Count > config.max_team_members)
+		{
+			team.RemoveRange(config.max_team_members, team.Count - config.max_team_members);
+		}
+		PlatformTeamInvite invite = new PlatformTeamInvite();
+		invite.tid = (int)tid;
+		invite.pool_id = (int)tid;
+		invite.wait_team_id = ++sMatches;
+		invite.timeout = MATCH_TIMEOUT;
+		for (int i = 0; i < team.Count; i++)
+		{
+			team[i].Role.DungeonMatch = invite.wait_team_id;
+			team[i].Role.DungeonAccepted = false;
+			invite.member_list.Add(Member(team[i].Role));
+		}
+		for (int i = 0; i < team.Count; i++)
+		{
+			server.Send(team[i].Session, invite);
+		}
+	}
+
+	// the roles in the game queued for the dungeon and offered that match (0: none yet)
+	private static List<ServerLink> Queued(GameServer server, uint tid, long match)
+	{
+		List<ServerLink> links = server.InGame();
+		return links.FindAll(delegate(ServerLink l) { return l.Role.DungeonQueue == tid && l.Role.DungeonMatch == match; });
+	}
+
+	private static PlatformMemberInfo Member(ServerRole role)
+	{
+		PlatformMemberInfo member = new PlatformMemberInfo();
+		member.roleid = role.Id;
+		member.name = Octets.wrap(role.Name, "UNICODE");
+		member.level = role.Level;
+		member.prof = role.Prof;
+		member.gender = role.Gender;
+		return member;
+	}
+
+	/// <summary>
+	/// A member answers its match offer: one who accepts is told to all with who has and who has
+	/// not; when all have, they enter the dungeon together, each as it may. One who declines leaves
+	/// the queue, and so do the others, told of it. An answer to no offer is not answered.
+	/// </summary>
+	private static bool OnMatchEnter(GameServer server, ServerLink link, PlatformEnter p)
+	{
+		DYNAMIC_INSTANCE_CONFIG config = TeamDungeon(p.tid);
+		if (config == null)
+		{
+			return false;
+		}
+		ServerRole role = link.Role;
+		if (role.DungeonQueue != p.tid || role.DungeonMatch == 0 || role.DungeonMatch != p.team_id)
+		{
+			return true;
+		}
+		List<ServerLink> team = Queued(server, p.tid, role.DungeonMatch);
+		if (p.agree == 0)
+		{
+			for (int i = 0; i < team.Count; i++)
+			{
+				team[i].Role.DungeonQueue = 0;
+				team[i].Role.DungeonMatch = 0;
+				if (team[i] != link)
+				{
+					PlatformTeamInviteRejectNotify reject = new PlatformTeamInviteRejectNotify();
+					reject.tid = (int)p.tid;
+					reject.pool_id = (int)p.tid;
+					reject.roleid = role.Id;
+					server.Send(team[i].Session, reject);
+				}
+			}
+			return true;
+		}
+		role.DungeonAccepted = true;
+		PlatformTeamInviteStatusNotify status = new PlatformTeamInviteStatusNotify();
+		status.tid = (int)p.tid;
+		status.pool_id = (int)p.tid;
+		for (int i = 0; i < team.Count; i++)
+		{
+			(team[i].Role.DungeonAccepted ? status.accept_list : status.wait_list).Add(Member(team[i].Role));
+		}
+		for (int i = 0; i < team.Count; i++)
+		{
+			server.Send(team[i].Session, status);
+		}
+		if (status.wait_list.Count > 0)
+		{
+			return true;
+		}
+		for (int i = 0; i < team.Count; i++)
+		{
+			ServerRole member = team[i].Role;
+			member.DungeonQueue = 0;
+			member.DungeonMatch = 0;
+			if (Refusal(member, p.tid, config) == ENTER_OK)
+			{
+				server.SendGameData(team[i], CreateResult(CREATE_OK, member, p.tid));
+				Start(server, team[i], p.tid, config);
+			}
+		}
+		return true;
+	}
+
+	// the role leaves the dungeon's queue (not once all have accepted its match: then it has entered)
+	private static bool OnCancel(GameServer server, ServerLink link, PlatformCancel p)
+	{
+		if (TeamDungeon(p.tid) == null)
+		{
+			return false;
+		}
+		if (link.Role.DungeonQueue == p.tid)
+		{
+			link.Role.DungeonQueue = 0;
+			link.Role.DungeonMatch = 0;
+		}
+		PlatformCancel_Re re = new PlatformCancel_Re();
+		re.tid = (int)p.tid;
+		server.Send(link.Session, re);
+		return true;
 	}
 
 	// the role's entry counts of today and its best grades
@@ -70,35 +295,68 @@ public class ServerDungeon
 	{
 		ServerRole role = link.Role;
 		DYNAMIC_INSTANCE_CONFIG config = Config(tid);
-		int times;
-		role.DungeonTimes.TryGetValue(tid, out times);
+		int refusal = Refusal(role, tid, config);
 		uint result = CREATE_OK;
-		if (config == null || role.Level < config.level || role.Level < config.min_player_level
-			|| (config.max_player_level > 0 && role.Level > config.max_player_level) || role.Vital < config.min_vital_req)
-		{
-			result = CREATE_REFUSED;
-		}
-		else if (times >= config.daily_limit)
+		if (refusal == ENTER_DAY_LIMIT)
 		{
 			result = CREATE_DAY_TIMES_LIMIT;
 		}
-		else if (config.premise_item.id > 0 && role.CountItem(config.premise_item.id) < config.premise_item.count)
+		else if (refusal == ENTER_NO_PREMISE)
 		{
 			result = CREATE_PREMISE_NOT_ENOUGH;
 		}
-		if (result == CREATE_OK && role.DungeonIn != 0)
+		else if (refusal != ENTER_OK)
 		{
-			result = CREATE_REFUSED;	// the client asks for none while in one (CAN_NOT_ENTER_NEW_DUNGEON)
+			result = CREATE_REFUSED;	// no text in the client; while in a dungeon it asks for none (CAN_NOT_ENTER_NEW_DUNGEON)
 		}
+		server.SendGameData(link, CreateResult(result, role, tid));
+		if (result == CREATE_OK)
+		{
+			Start(server, link, tid, config);
+		}
+	}
+
+	// UEGSS2CInstanceCreateResult
+	private static OctetsStreamLE CreateResult(uint result, ServerRole who, uint tid)
+	{
 		OctetsStreamLE os = ServerGameData.Command(S2C_INSTANCE_CREATE_RESULT);
 		os.marshal(result);
-		os.marshal(role.Id);
+		os.marshal(who.Id);
 		os.marshal(tid);
-		server.SendGameData(link, os);
-		if (result != CREATE_OK)
+		return os;
+	}
+
+	/// <summary>
+	/// Why the role may not enter the dungeon now: its level (level, min_player_level,
+	/// max_player_level) or vitality (min_vital_req), its runs today over daily_limit, its ticket
+	/// (premise_item) missing, or it is in a dungeon already; ENTER_OK when it may.
+	/// </summary>
+	private static int Refusal(ServerRole role, uint tid, DYNAMIC_INSTANCE_CONFIG config)
+	{
+		int times;
+		role.DungeonTimes.TryGetValue(tid, out times);
+		if (config == null || role.Level < config.level || role.Level < config.min_player_level
+			|| (config.max_player_level > 0 && role.Level > config.max_player_level) || role.Vital < config.min_vital_req)
 		{
-			return;
+			return ENTER_LEVEL_OR_VITAL;
 		}
+		if (times >= config.daily_limit)
+		{
+			return ENTER_DAY_LIMIT;
+		}
+		if (config.premise_item.id > 0 && role.CountItem(config.premise_item.id) < config.premise_item.count)
+		{
+			return ENTER_NO_PREMISE;
+		}
+		return role.DungeonIn != 0 ? ENTER_IN_DUNGEON : ENTER_OK;
+	}
+
+	// a run begins: it is counted, its vitality and ticket taken, and the role enters
+	private static void Start(GameServer server, ServerLink link, uint tid, DYNAMIC_INSTANCE_CONFIG config)
+	{
+		ServerRole role = link.Role;
+		int times;
+		role.DungeonTimes.TryGetValue(tid, out times);
 		role.DungeonTimes[tid] = times + 1;
 		role.Vital -= config.min_vital_req;
 		if (config.premise_item.id > 0 && role.TakeItem(config.premise_item.id, config.premise_item.count))
@@ -184,16 +442,25 @@ public class ServerDungeon
 	{
 		ServerRole role = link.Role;
 		int run = ++role.DungeonRun;
+		Later(server, seconds, delegate
+		{
+			if (link.Role == role && role.DungeonRun == run)
+			{
+				Leave(server, link, reason);
+			}
+		});
+	}
+
+	// the job runs in that many seconds, on a timer thread, holding the server's lock
+	private static void Later(GameServer server, long seconds, System.Action job)
+	{
 		System.Threading.Timer timer = null;
 		timer = new System.Threading.Timer(delegate(object state)
 		{
 			timer.Dispose();
 			lock (server.Locker)
 			{
-				if (link.Role == role && role.DungeonRun == run)
-				{
-					Leave(server, link, reason);
-				}
+				job();
 			}
 		}, null, seconds * 1000, System.Threading.Timeout.Infinite);
 	}

@@ -129,6 +129,10 @@ public class ServerRole
 	public bool DungeonCleared;
 	public float[] DungeonReturn;
 	public Dictionary<uint, int> DungeonGrades = new Dictionary<uint, int>();	// dungeon -> the best grade (stars) reached
+	// the team dungeon the role is queued for (0 none), the match it is offered (0 none) and whether it accepted it
+	public uint DungeonQueue;
+	public long DungeonMatch;
+	public bool DungeonAccepted;
 	// LEAGUE: the role's league (0 none) and its rank there (LEAGUE_CASTES)
 	public long LeagueId;
 	public byte LeagueCaste;

@@ -1,14 +1,25 @@
+using System;
+using GNET;
 using UnityEngine;
 using Xunit;
 
 // Dungeons, reached as a person reaches them: the main menu's dungeon button (DlgDungeon and its cells),
 // the timer's exit inside (DlgInstanceTime) and the result (DlgInstanceResult), answered by the game server
 // stand-in from the role's entry counts and the DYNAMIC_INSTANCE_CONFIG records.
-public class DungeonTests : ClientTest
+public class DungeonTests : ClientTest, IDisposable
 {
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    public new void Dispose()
+    {
+        mOther.Close();
+        base.Dispose();
+    }
     const uint CAVE = 42001;       // level 10, two runs a day, 10 vitality
     const uint TEMPLE = 42002;     // level 20
     const uint HIDEOUT = 42003;    // a Hideout Key a run
+    const uint CAVE_TEAM = 42004;  // the cave for a team of 2-3
+    const uint TEMPLE_TEAM = 42005; // the temple for a team, at level 20
     const int KEY = 42201;
     const int CAPITAL = 4;
     const int CAVE_MAP = 42;       // the cave's map, where its two wolves stand
@@ -19,6 +30,15 @@ public class DungeonTests : ClientTest
         WaitFor("[DlgMainMenu]");
         Do("click DlgMainMenu/_dungeonButton");
         WaitFor("DlgDungeon/_dungeonView/_uiGrid/0/_nameLabel  label \"Bandit Cave\"");
+    }
+
+    // a new role of level 10 with its vitality full enters the world; as the server keeps it
+    ServerRole EnterAtLevel10()
+    {
+        mServer.Settings.Level = 10;
+        mServer.Settings.Vital = 100;
+        EnterWorld("tester", "Hero");
+        return ServerRole("tester");
     }
 
     // the host stands in that map
@@ -53,9 +73,7 @@ public class DungeonTests : ClientTest
     [Fact]
     public void EnteringADungeonCountsTheRunAndTakesItsVitalityUntilTheDailyLimit()
     {
-        mServer.Settings.Level = 10;
-        mServer.Settings.Vital = 100;
-        EnterWorld("tester", "Hero");
+        EnterAtLevel10();
         OpenDungeons();
         UseUpTheCave();
         Assert.Equal(2, ServerRole("tester").DungeonTimes[CAVE]);
@@ -77,9 +95,7 @@ public class DungeonTests : ClientTest
     [Fact]
     public void ResettingUsedUpRunsPaysTheNextResetsPriceAsOftenAsTheVipLevelAllows()
     {
-        mServer.Settings.Level = 10;
-        mServer.Settings.Vital = 100;
-        EnterWorld("tester", "Hero");
+        EnterAtLevel10();
         ServerRole("tester").BindCash = 0;
         ServerRole("tester").Cash = 100;
         OpenDungeons();
@@ -147,10 +163,7 @@ public class DungeonTests : ClientTest
     [Fact]
     public void ADungeonIsEnteredWithItsMonstersAndTimerAndLeftForWhereTheHostStood()
     {
-        mServer.Settings.Level = 10;
-        mServer.Settings.Vital = 100;
-        EnterWorld("tester", "Hero");
-        ServerRole role = ServerRole("tester");
+        ServerRole role = EnterAtLevel10();
         RunFrames(10);
         Vector3 start = UEGlobal.GetHostPlayer().GetPos();
         OpenDungeons();
@@ -198,11 +211,8 @@ public class DungeonTests : ClientTest
     [Fact]
     public void KillingADungeonsMonstersGradesTheRunAndGivesItsAwardsTheFirstThreeStarsOnce()
     {
-        mServer.Settings.Level = 10;
-        mServer.Settings.Vital = 100;
         mServer.Settings.SkillDamage = 150;
-        EnterWorld("tester", "Hero");
-        ServerRole role = ServerRole("tester");
+        ServerRole role = EnterAtLevel10();
         long money = role.Money;
         long bindCash = role.BindCash;
         int keys = role.CountItem(KEY);
@@ -230,5 +240,80 @@ public class DungeonTests : ClientTest
             Do("click DlgInstanceResult/_leaveBtn");
             RunUntilIn(CAPITAL);
         }
+    }
+
+    [Fact]
+    public void TwoRolesQueuedForATeamDungeonAreMatchedAndEnterItWhenBothAccept()
+    {
+        ServerRole host = EnterAtLevel10();
+        mOther.SignIn(mServer, "other", "pw");
+        long other = mOther.CreateRole("Mate", 1, 2).roleinfo.id;
+        SelectRole select = new SelectRole();
+        select.roleid = other;
+        mOther.Send(select);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(other) != null; });
+        OpenDungeons();
+
+        // a host below the dungeon's level is refused by the server, and stays out of the queue
+        host.Level = 8;
+        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_teamBtn");
+        WaitFor("A member's level is too low for Bandit Cave (Normal)");
+        Assert.Equal(0u, host.DungeonQueue);
+        host.Level = 10;
+
+        // the other queues, then the host: both are offered one match
+        ServerRole mate = mServer.FindInWorld(CAPITAL, other).Role;
+        PlatformRegister register = new PlatformRegister();
+        register.roleid = other;
+        register.tid = CAVE_TEAM;
+        mOther.Send(register);
+        RunUntil(delegate { return mate.DungeonQueue == CAVE_TEAM; });
+        Do("click DlgDungeon/_dungeonView/_uiGrid/0/_teamBtn");
+        WaitFor("DlgDungeon/_dungeonView/_uiGrid/0/_cancelTeamBtn  button");
+        WaitFor("DlgTeamMatch/_dungeonName  label \"Bandit Cave (Normal)\"");
+        Assert.NotEqual(0, host.DungeonMatch);
+        Assert.Equal(host.DungeonMatch, mate.DungeonMatch);
+
+        // the host accepts, the other too: both enter the cave's map, their runs counted
+        Do("click DlgTeamMatch/_okBtn");
+        RunUntil(delegate { return host.DungeonAccepted; });
+        Assert.Equal(CAPITAL, host.InstanceId);
+        PlatformEnter enter = new PlatformEnter();
+        enter.roleid = other;
+        enter.agree = 1;
+        enter.tid = CAVE_TEAM;
+        enter.team_id = mate.DungeonMatch;
+        mOther.Send(enter);
+        RunUntilIn(CAVE_MAP);
+        Assert.Equal(CAVE_TEAM, UEGlobal.GetDungeon().CurTemplID);
+        Assert.Equal(CAVE_MAP, mate.InstanceId);
+        Assert.Equal(1, host.DungeonTimes[CAVE_TEAM]);
+        Assert.Equal(1, mate.DungeonTimes[CAVE_TEAM]);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(other) != null; });
+    }
+
+    [Fact]
+    public void TheAutomaticMatchQueuesForEachTickedDungeonOpenAtTheHostsLevelAndStartsWithThoseThere()
+    {
+        ServerRole host = EnterAtLevel10();
+        OpenDungeons();
+        Do("click DlgDungeon/_autoMatchBtn");
+        // the cave is ticked at the host's level; the temple, listed, is ticked by hand
+        WaitFor("DlgOneKeyAutoMatch/DungeonView/_uiGridBase/0/checkBox  checkbox [x]");
+        Do("click DlgOneKeyAutoMatch/DungeonView/_uiGridBase/1");
+        WaitFor("DlgOneKeyAutoMatch/DungeonView/_uiGridBase/1/checkBox  checkbox [x]");
+        Do("click DlgOneKeyAutoMatch/RegisteBtn");
+
+        // the cave is queued for; the temple, at level 20, is refused by the client and not asked for
+        RunUntil(delegate { return host.DungeonQueue == CAVE_TEAM; });
+        WaitFor("Sunken Temple (Normal) opens at level 20");
+        Assert.Equal(CAVE_TEAM, host.DungeonQueue);
+
+        // no other role queues: the match starts with the host alone, who accepts and enters
+        WaitFor("DlgTeamMatch/_dungeonName  label \"Bandit Cave (Normal)\"");
+        Do("click DlgTeamMatch/_okBtn");
+        RunUntilIn(CAVE_MAP);
+        Assert.Equal(1, host.DungeonTimes[CAVE_TEAM]);
+        Assert.False(host.DungeonTimes.ContainsKey(TEMPLE_TEAM));
     }
 }
