@@ -192,6 +192,33 @@ public class DungeonTests : ClientTest, IDisposable
         Assert.DoesNotContain("InstanceTime/_timeLabel", Screen());
     }
 
+    [Fact]
+    public void ARunNotClearedInTimeFailsAndSendsTheHostBack()
+    {
+        ServerRole role = EnterAtLevel10();
+        DYNAMIC_INSTANCE_CONFIG cave = (DYNAMIC_INSTANCE_CONFIG)ServerItem.Record(CAVE, ID_SPACE.ID_SPACE_CONFIG);
+        int last = cave.last_seconds;
+        cave.last_seconds = 2;
+        try
+        {
+            OpenDungeons();
+            Do("click DlgDungeon/_dungeonView/_uiGrid/0/_singleBtn");
+            RunUntilIn(CAVE_MAP);
+            // its two seconds pass with the wolves alive: no grade, nothing given, back in the capital
+            long money = role.Money;
+            RunUntilIn(CAPITAL);
+            RunUntil(delegate { return !UEPlayerUtil.IsHostInInstance(); });
+            Assert.Equal(CAPITAL, role.InstanceId);
+            Assert.False(role.DungeonGrades.ContainsKey(CAVE));
+            Assert.Equal(money, role.Money);
+            Assert.DoesNotContain("[DlgInstanceResult]", Screen());
+        }
+        finally
+        {
+            cave.last_seconds = last;
+        }
+    }
+
     // the host picks the nearest monster (Tab) and strikes it until it dies
     void KillNearest()
     {
