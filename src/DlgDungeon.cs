@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The dungeon list: one tab a dungeon kind (a group of the dungeon table), one cell a dungeon,
-/// the host's stamina, a mark while the host is signed up for some team run, and the automatic match
-/// of the team dungeons open at the host's level.
+/// the host's stamina, a mark while the host is signed up for some team run, the automatic match
+/// of the team dungeons open at the host's level and the random dungeon's sign-up.
 /// </summary>
 public class DlgDungeon : DlgPanel
 {
@@ -14,6 +14,7 @@ public class DlgDungeon : DlgPanel
     public DlgButton _vitalBtn;
     public DlgButton _helpBtn;
     public DlgButton _autoMatchBtn;
+    public DlgButton _randomBtn;
     public GameObject _registerFlag;
 
     private List<UIDataDungeon> mCurDungeons = new List<UIDataDungeon>();
@@ -29,6 +30,8 @@ public class DlgDungeon : DlgPanel
             _helpBtn.SetOnClickCallback(OnHelpClick);
         if (_autoMatchBtn != null)
             _autoMatchBtn.SetOnClickCallback(OnAutoMatchClick);
+        if (_randomBtn != null)
+            _randomBtn.SetOnClickCallback(OnRandomClick);
     }
 
     public override void OnPostInit()
@@ -144,5 +147,10 @@ public class DlgDungeon : DlgPanel
     private void OnAutoMatchClick()
     {
         UEGlobal.GetUIMan().OpenDialog<DlgOneKeyAutoMatch>(false);
+    }
+
+    private void OnRandomClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgDungeonRandom>(false);
     }
 }

@@ -37,6 +37,7 @@ public class GameServerSettings
 	public int LineCapacity;					// MAP: the roles a line holds
 	public int HomeHouses;						// HOME: the normal houses the world sells
 	public Dictionary<string, int> GiftCodes = new Dictionary<string, int>();	// WELFARE: gift code -> the UIData BatchAward row it gives
+	public List<uint> RandomDungeons = new List<uint>();	// DUNGEON: the team dungeons a random sign-up picks from
 
 	public static string DefaultPath()
 	{
@@ -118,6 +119,10 @@ public class GameServerSettings
 		}
 		settings.LineCapacity = int.Parse(Read(lines, "capacity"), CultureInfo.InvariantCulture);
 		settings.HomeHouses = int.Parse(Read(root["Home"], "houses"), CultureInfo.InvariantCulture);
+		foreach (string id in Read(root["RandomDungeons"], "ids").Split(' '))
+		{
+			settings.RandomDungeons.Add(uint.Parse(id, CultureInfo.InvariantCulture));
+		}
 		return settings;
 	}
 

@@ -43,6 +43,8 @@ public class ServerDungeon
 	private const int ENTER_NO_PREMISE = 3;
 	private const int ENTER_IN_DUNGEON = 4;
 	private static long sMatches;				// the matches offered, numbered
+	private const int RANDOM_REGISTER = 1;		// PlatformRegister's random_register of a random dungeon's sign-up (tid 0)
+	private static System.Random sRandom = new System.Random();
 	private const byte EXP_REASON_NONE = 0;		// the dungeon's evaluation experience: no reason the client names
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
@@ -88,24 +90,25 @@ public class ServerDungeon
 	}
 
 	/// <summary>
-	/// The role queues for a team dungeon it may enter now; one it may not is refused with the
-	/// error its client names (a member's level, vitality, the day's runs, the ticket, being in a
-	/// dungeon). The roles queued are offered a match at once.
+	/// The role queues for a team dungeon it may enter now (a random sign-up for one the settings
+	/// name); one it may not is refused with the error its client names (a member's level,
+	/// vitality, the day's runs, the ticket, being in a dungeon).
 	/// </summary>
 	private static bool OnRegister(GameServer server, ServerLink link, PlatformRegister p)
 	{
-		DYNAMIC_INSTANCE_CONFIG config = TeamDungeon(p.tid);
+		ServerRole role = link.Role;
+		uint tid = p.tid == 0 && p.random_register == RANDOM_REGISTER ? RandomDungeon(server, role) : p.tid;
+		DYNAMIC_INSTANCE_CONFIG config = TeamDungeon(tid);
 		if (config == null)
 		{
 			return false;
 		}
-		ServerRole role = link.Role;
 		PlatformRegister_Re re = new PlatformRegister_Re();
 		re.roleid = role.Id;
-		re.tid = (int)p.tid;
-		re.pool_id = (int)p.tid;
+		re.tid = (int)tid;
+		re.pool_id = (int)tid;
 		re.random_register = (sbyte)p.random_register;
-		switch (Refusal(role, p.tid, config))
+		switch (Refusal(role, tid, config))
 		{
 			case ENTER_LEVEL_OR_VITAL:
 				re.retcode = (int)(role.Vital < config.min_vital_req ? NET_ERROR.not_enough_vital : NET_ERROR.ERR_INSTANCE_PERSON_LEVEL_LIMIT);
@@ -126,18 +129,29 @@ public class ServerDungeon
 			server.Send(link.Session, re);
 			return true;
 		}
-		role.DungeonQueue = p.tid;
+		role.DungeonQueue = tid;
 		server.Send(link.Session, re);
-		int queued = Queued(server, p.tid, 0).Count;
+		int queued = Queued(server, tid, 0).Count;
 		if (queued >= config.max_team_members)
 		{
-			Match(server, p.tid, config);
+			Match(server, tid, config);
 		}
 		else if (queued == 1)
 		{
-			Later(server, MATCH_WAIT, delegate { Match(server, p.tid, config); });
+			Later(server, MATCH_WAIT, delegate { Match(server, tid, config); });
 		}
 		return true;
+	}
+
+	// a random one of the settings' team dungeons that the role may enter now, else the first (which refuses it); 0 when none
+	private static uint RandomDungeon(GameServer server, ServerRole role)
+	{
+		List<uint> pool = server.Settings.RandomDungeons.FindAll(delegate(uint tid) { return Refusal(role, tid, TeamDungeon(tid)) == ENTER_OK; });
+		if (pool.Count > 0)
+		{
+			return pool[sRandom.Next(pool.Count)];
+		}
+		return server.Settings.RandomDungeons.Count > 0 ? server.Settings.RandomDungeons[0] : 0;
 	}
 
 	/// <summary>

@@ -343,4 +343,28 @@ public class DungeonTests : ClientTest, IDisposable
         Assert.Equal(1, host.DungeonTimes[CAVE_TEAM]);
         Assert.False(host.DungeonTimes.ContainsKey(TEMPLE_TEAM));
     }
+
+    [Fact]
+    public void ARandomSignUpQueuesForATeamDungeonOfTheHostsLevel()
+    {
+        ServerRole host = EnterAtLevel10();
+        OpenDungeons();
+        Do("click DlgDungeon/_randomBtn");
+        WaitFor("DlgDungeonRandom/_stateLabel  label \"Not signed up\"");
+
+        // below every random dungeon's level the server refuses
+        host.Level = 8;
+        Do("click DlgDungeonRandom/_registerBtn");
+        WaitFor("Hero: A member's level is too low for a random dungeon");
+        Assert.Equal(0u, host.DungeonQueue);
+
+        // at level 10 only the team cave is open (the temple opens at 20): the host is queued for it, then leaves
+        host.Level = 10;
+        Do("click DlgDungeonRandom/_registerBtn");
+        WaitFor("DlgDungeonRandom/_stateLabel  label \"Signed up for a random dungeon\"");
+        Assert.Equal(CAVE_TEAM, host.DungeonQueue);
+        Do("click DlgDungeonRandom/_cancelBtn");
+        WaitFor("DlgDungeonRandom/_stateLabel  label \"Not signed up\"");
+        Assert.Equal(0u, host.DungeonQueue);
+    }
 }
