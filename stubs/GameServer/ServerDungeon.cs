@@ -288,11 +288,15 @@ public class ServerDungeon
 		return true;
 	}
 
-	// the role's entry counts of today and its best grades
+	// the role's entry counts of today and its best grades; a role that left the game inside a dungeon is back where it
+	// stood before, and out of the queues its client no longer knows of
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
+		link.Role.DungeonQueue = 0;
+		link.Role.DungeonMatch = 0;
 		server.SendGameData(link, TimesData(link.Role));
 		server.SendGameData(link, GradesData(link.Role));
+		Leave(server, link, LEAVE_ASKED);
 	}
 
 	private static DYNAMIC_INSTANCE_CONFIG Config(uint tid)
@@ -458,7 +462,7 @@ public class ServerDungeon
 		int run = ++role.DungeonRun;
 		Later(server, seconds, delegate
 		{
-			if (link.Role == role && role.DungeonRun == run)
+			if (link.Phase == ServerLink.PHASE_IN_GAME && link.Role == role && role.DungeonRun == run)
 			{
 				Leave(server, link, reason);
 			}
