@@ -330,7 +330,8 @@ public class GameServer : Manager
 			|| ServerLeague.OnProtocol(this, link, protocol)
 			|| ServerMap.OnProtocol(this, link, protocol)
 			|| ServerPvp.OnProtocol(this, link, protocol)
-			|| ServerMisc.OnProtocol(this, link, protocol);
+			|| ServerMisc.OnProtocol(this, link, protocol)
+			|| ServerDungeon.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>
