@@ -18,11 +18,15 @@ public class ServerLeague
 	public const ushort C2S_LEAGUE_RENAME = 970;			// [i32 n][n bytes UTF-16]
 	public const ushort C2S_GET_SACRIFICE_DATA = 85;
 	public const ushort C2S_SACRIFICE = 86;					// [i32 altar_id]
+	public const ushort C2S_GAIN_LEAGUE_SKILL_ITEM = 144;
+	public const ushort C2S_GET_LEAGUE_SKILL_ITEM_INFO = 145;
 
 	// server to client (src/UEGSS2CPacketHandler.cs)
 	public const ushort S2C_LEAGUE_INFO_NOTIFY = 242;		// [i64 pid][i64 league_id][u8 league_rank]
 	public const ushort S2C_SACRIFICE_DATA = 178;			// 5 x ([i32 cfg][u8 status][i64 helper]) [u8 help_time][i64 refresh][u8 0]
 	public const ushort S2C_SACRIFICE_RE = 179;				// [i32 altar_id][i64 helper_id]
+	public const ushort S2C_GAIN_LEAGUE_SKILL_ITEM_RE = 266;	// [i32 res] (GS_ERROR)
+	public const ushort S2C_GET_LEAGUE_SKILL_ITEM_INFO_RE = 267;	// [u8 taken][u8 caste taken as][u8 caste today][i64 league today]
 
 	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
 	private const uint VIP_CONFIG_TID = 1478;				// UEDataUtil's
@@ -69,6 +73,16 @@ public class ServerLeague
 			{
 				OnSacrifice(server, link, id == C2S_SACRIFICE ? data.unmarshal_int() : -1);
 			}
+			return true;
+		}
+		if (id == C2S_GAIN_LEAGUE_SKILL_ITEM)
+		{
+			OnGainSkillItem(server, link);
+			return true;
+		}
+		if (id == C2S_GET_LEAGUE_SKILL_ITEM_INFO)
+		{
+			server.SendGameData(link, SkillItemInfo(link.Role));
 			return true;
 		}
 		if (id == C2S_LEAGUE_RENAME)
@@ -173,6 +187,11 @@ public class ServerLeague
 
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
+		if (link.Role.LeagueContribution < 0)
+		{
+			link.Role.LeagueContribution = server.Settings.LeagueContribution;
+		}
+		SendContribution(server, link);
 		if (Find(server, link.Role.LeagueId) != null)
 		{
 			SendLeague(server, link);
@@ -793,6 +812,101 @@ public class ServerLeague
 				return (int)up.caste_4_num;
 		}
 		return int.MaxValue;
+	}
+
+	/// <summary>
+	/// What the league asks of the role for the skill's next level (from level): -1 where it may not
+	/// learn it, else the contribution that level's learn record asks (upgradeContribute). A skill of
+	/// LEAGUE_CONFIG's league_skills is learnt by a member of the rank it asks, to the level its
+	/// league's level allows (league_level_skill_level_max); any other skill asks nothing.
+	/// </summary>
+	public static int SkillContribution(GameServer server, ServerRole role, int skillId, int level, SkillExpTypes.SKILL_LEARN learn)
+	{
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		LEAGUE_CONFIG.league_skill skill = null;
+		for (int i = 0; config != null && i < config.league_skills.Length; i++)
+		{
+			if (skillId != 0 && config.league_skills[i].skill_id == skillId)
+			{
+				skill = config.league_skills[i];
+			}
+		}
+		if (skill == null)
+		{
+			return 0;
+		}
+		League league = Find(server, role.LeagueId);
+		int cost = learn != null && level >= 1 && level - 1 < learn.upgradeContribute.Length ? learn.upgradeContribute[level - 1] : 0;
+		if (league == null || role.LeagueCaste < skill.require_league_caste || league.Level > config.league_level_skill_level_max.Length
+			|| level >= config.league_level_skill_level_max[league.Level - 1] || role.LeagueContribution < cost)
+		{
+			return -1;
+		}
+		return cost;
+	}
+
+	// the role spends contribution (a learnt guild skill's or its welfare's), and is told
+	public static void TakeContribution(GameServer server, ServerLink link, int contribution)
+	{
+		if (contribution > 0)
+		{
+			link.Role.LeagueContribution -= contribution;
+			SendContribution(server, link);
+		}
+	}
+
+	// the role's contribution as PLAYER_CHANGE_REPUTATION (PLAYER_REPU_CONTRIBUTION)
+	private static void SendContribution(GameServer server, ServerLink link)
+	{
+		OctetsStreamLE os = ServerGameData.Command(ServerProg.S2C_PLAYER_CHANGE_REPUTATION);
+		os.marshal((int)UEHostDef.ReputationIndex.PLAYER_REPU_CONTRIBUTION);
+		os.marshal(link.Role.LeagueContribution);
+		os.marshal((byte)0);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// A member takes its rank's daily welfare once a day: LEAGUE_CONFIG's league_caste_skill_items
+	/// of its rank, that many guild skill books (caste_skill_item_id) for that much contribution.
+	/// GAIN_LEAGUE_SKILL_ITEM_RE 0 with the bag and GET_LEAGUE_SKILL_ITEM_INFO_RE; one out of a
+	/// league, of no welfare rank, taken today, short of contribution or of bag room is refused with
+	/// ERR_INVALID_OPERATION.
+	/// </summary>
+	private static void OnGainSkillItem(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		int caste = role.LeagueCaste - 1;
+		GS_ERROR res = GS_ERROR.ERR_INVALID_OPERATION;
+		if (config != null && Find(server, role.LeagueId) != null && caste >= 0 && caste < config.league_caste_skill_items.Length
+			&& role.WelfareDay != System.DateTime.Today)
+		{
+			LEAGUE_CONFIG.league_caste_skill_item welfare = config.league_caste_skill_items[caste];
+			if (welfare.item_num > 0 && role.LeagueContribution >= welfare.league_repu
+				&& role.AddItem(config.caste_skill_item_id, welfare.item_num))
+			{
+				role.WelfareDay = System.DateTime.Today;
+				role.WelfareCaste = role.LeagueCaste;
+				TakeContribution(server, link, welfare.league_repu);
+				ServerItem.SendChanged(server, link);
+				res = GS_ERROR.ERR_SUCCESS;
+			}
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_GAIN_LEAGUE_SKILL_ITEM_RE);
+		os.marshal((int)res);
+		server.SendGameData(link, os);
+		server.SendGameData(link, SkillItemInfo(role));
+	}
+
+	// whether the role took its welfare today and as which rank, its rank and league now
+	private static OctetsStreamLE SkillItemInfo(ServerRole role)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_GET_LEAGUE_SKILL_ITEM_INFO_RE);
+		os.marshal((byte)(role.WelfareDay == System.DateTime.Today ? 1 : 0));
+		os.marshal(role.WelfareCaste);
+		os.marshal(role.LeagueId != 0 ? role.LeagueCaste : (byte)0);
+		os.marshal(role.LeagueId);
+		return os;
 	}
 
 	/// <summary>

@@ -126,6 +126,9 @@ public class ServerRole
 	public int[] Sacrifices;				// by altar: today's offering (SACRIFICE_CONFIG id), null until asked
 	public bool[] SacrificesDone;
 	public System.DateTime SacrificeDay;
+	public int LeagueContribution = -1;		// the role's contribution (KP) to spend, -1 until it first enters: settings.xml's League
+	public System.DateTime WelfareDay;			// the day it last took its rank's daily welfare, and the rank it took it as
+	public byte WelfareCaste;
 	// MAP: the line the role is on
 	public int Line;
 	public List<EnemyInfo> Enemies = new List<EnemyInfo>();	// the roles that killed it

@@ -244,8 +244,9 @@ public class ServerSkill
 		int level;
 		role.Skills.TryGetValue(skillId, out level);
 		int ret = RET_REFUSED;
+		int contribution = ServerLeague.SkillContribution(server, role, skillId, level, learn);
 		if (learn != null && (!unlock || level == 0) && level < learn.max_level && level + 1 <= role.Level
-			&& role.Level >= learn.unlock_level)
+			&& role.Level >= learn.unlock_level && contribution >= 0)
 		{
 			bool paid;
 			if (level == 0)
@@ -261,6 +262,7 @@ public class ServerSkill
 			{
 				level++;
 				role.Skills[skillId] = level;
+				ServerLeague.TakeContribution(server, link, contribution);
 				ret = RET_OK;
 			}
 		}

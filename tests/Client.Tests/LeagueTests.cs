@@ -352,4 +352,40 @@ public class LeagueTests : ClientTest
         WaitFor("You do not have what this offering asks.");
         Assert.Equal(2, ServerRole("hero").CountItem(41102));
     }
+
+    [Fact]
+    public void GuildSkillsCostContributionAndTheDailyWelfareIsTakenOnce()
+    {
+        mServer.Settings.LeagueContribution = 120;
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_skillButton");
+        WaitFor("[DlgSkillActive]");
+        Do("click DlgSkillMain/_gridViewTab/_uiGridBase/3");
+        WaitFor("[DlgLeagueSkill]");
+
+        // the leader's welfare: 5 tomes for 30 contribution, once a day
+        Do("click DlgLeagueSkill/GetLeagueWelfareBtn");
+        WaitFor("[DlgLeagueWelfare]");
+        Do("click DlgLeagueWelfare/AwardGridVeiw/_uiGridBase/4/CostRepuBtn");
+        RunUntil(delegate { return ServerRole("hero").CountItem(41201) == 5; });
+        Assert.Equal(90, ServerRole("hero").LeagueContribution);
+        Do("click DlgLeagueWelfare/AwardGridVeiw/_uiGridBase/4/CostRepuBtn");
+        WaitFor("That can't be done.");
+        Assert.Equal(5, ServerRole("hero").CountItem(41201));
+        Do("click DlgLeagueWelfare/CloseButton");
+
+        // Guild Might: level 1 free, 2 for 80; 3 for 160 is more than is left
+        Do("click DlgLeagueSkill/SkillView/_uiGrid/1");
+        WaitFor("\"Guild Might\"");
+        Do("click DlgLeagueSkill/UpgradeBtn");
+        RunUntil(delegate { return UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).GetSkillLevel() == 1; });
+        Do("click DlgLeagueSkill/UpgradeBtn");
+        RunUntil(delegate { return UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).GetSkillLevel() == 2; });
+        Assert.Equal(10, ServerRole("hero").LeagueContribution);
+        Do("click DlgLeagueSkill/UpgradeBtn");
+        WaitFor("You have too little contribution.");
+        Assert.Equal(2, ServerRole("hero").Skills[41302]);
+    }
 }
