@@ -18,6 +18,7 @@ public class ServerLeague
 	public const ushort C2S_LEAGUE_RENAME = 970;			// [i32 n][n bytes UTF-16]
 	public const ushort C2S_GET_SACRIFICE_DATA = 85;
 	public const ushort C2S_SACRIFICE = 86;					// [i32 altar_id]
+	public const ushort C2S_LEAGUE_DINNER_DONATE = 124;
 	public const ushort C2S_GAIN_LEAGUE_SKILL_ITEM = 144;
 	public const ushort C2S_GET_LEAGUE_SKILL_ITEM_INFO = 145;
 
@@ -30,6 +31,7 @@ public class ServerLeague
 
 	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
 	private const uint VIP_CONFIG_TID = 1478;				// UEDataUtil's
+	private const uint LEAGUE_ACTIVITY_CONFIG_TID = 5493;	// UEDataUtil.LEAGUE_ACTIVITY_CONFIG_TID
 	private const int REPUTATION_EXP = 1;					// the reputations a level-up asks (DlgLeague): its experience,
 	private const int REPUTATION_FUNDS = 2;					// and its funds, which donations raise
 	private const int LIST_PAGE = 5;						// leagues a list page holds
@@ -58,6 +60,12 @@ public class ServerLeague
 		public List<ServerRole> Members = new List<ServerRole>();
 		public List<ServerRole> Applicants = new List<ServerRole>();
 		public Dictionary<long, int> ApplyTimes = new Dictionary<long, int>();
+		public int DinnerLevel;								// the dinner of the sitting that ends at DinnerEnd: its level (0 not held),
+		public System.DateTime DinnerEnd;
+		public ServerRole DinnerHolder;						// who held it, and where it is held
+		public int DinnerInstance;
+		public int DinnerLine;
+		public float[] DinnerPos;
 	}
 
 	// the leagues of each server, across its accounts
@@ -73,6 +81,11 @@ public class ServerLeague
 			{
 				OnSacrifice(server, link, id == C2S_SACRIFICE ? data.unmarshal_int() : -1);
 			}
+			return true;
+		}
+		if (id == C2S_LEAGUE_DINNER_DONATE)
+		{
+			OnDinnerDonate(server, link);
 			return true;
 		}
 		if (id == C2S_GAIN_LEAGUE_SKILL_ITEM)
@@ -121,6 +134,9 @@ public class ServerLeague
 	{
 		switch (protocol.getProtocolType())
 		{
+			case GetLeagueActivity.PROTOCOL_TYPE:
+				OnGetActivity(server, link, ((GetLeagueActivity)protocol).activity_type);
+				return true;
 			case LeagueGet.PROTOCOL_TYPE:
 			case LeagueApplyListGet.PROTOCOL_TYPE:
 			case LeagueMemberListGet.PROTOCOL_TYPE:
@@ -907,6 +923,113 @@ public class ServerLeague
 		os.marshal(role.LeagueId != 0 ? role.LeagueCaste : (byte)0);
 		os.marshal(role.LeagueId);
 		return os;
+	}
+
+	// the end of the dinner sitting of LEAGUE_ACTIVITY_CONFIG that runs now (its weekday 1-7 today,
+	// between its start and end), or DateTime.MinValue out of the sittings
+	private static System.DateTime DinnerSitting(LEAGUE_ACTIVITY_CONFIG config)
+	{
+		System.DateTime now = System.DateTime.Now;
+		int today = now.DayOfWeek == System.DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
+		WEEKDAY_TIME[] starts = { config.banquet_start_time, config.banquet_start_time1 };
+		WEEKDAY_TIME[] ends = { config.banquet_end_time, config.banquet_end_time1 };
+		for (int i = 0; i < starts.Length; i++)
+		{
+			System.DateTime start = now.Date.AddSeconds(starts[i].hour * 3600 + starts[i].minute * 60 + starts[i].second);
+			System.DateTime end = now.Date.AddSeconds(ends[i].hour * 3600 + ends[i].minute * 60 + ends[i].second);
+			if (starts[i].weekday == today && now > start && now < end)
+			{
+				return end;
+			}
+		}
+		return System.DateTime.MinValue;
+	}
+
+	/// <summary>
+	/// A member asks for a league activity (the client does at the record's times): in a dinner
+	/// sitting of LEAGUE_ACTIVITY_CONFIG, a LeagueBroadcast LEAGUE_MSG_SET_ACTIVITY of the dinner,
+	/// held (status 1: who held it, where and on which line) or not yet. Out of the sittings, and
+	/// for the boss (no command of the client summons one), it is not answered.
+	/// </summary>
+	private static void OnGetActivity(GameServer server, ServerLink link, int type)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		if (league != null && config != null && type == (int)UELeagueActivityMan.LeagueActivityType.Dinner
+			&& DinnerSitting(config) != System.DateTime.MinValue)
+		{
+			server.Send(link.Session, DinnerBroadcast(league, DinnerSitting(config)));
+		}
+	}
+
+	// LEAGUE_MSG_SET_ACTIVITY of the league's dinner in the sitting that ends then
+	private static LeagueBroadcast DinnerBroadcast(League league, System.DateTime end)
+	{
+		bool held = league.DinnerLevel > 0 && league.DinnerEnd == end;
+		LeagueBroadcast broadcast = new LeagueBroadcast();
+		broadcast.msginfo.category = (int)LEAGUE_MESSAGE_CATEGORY.LEAGUE_MSG_SET_ACTIVITY;
+		broadcast.msginfo.role_name = Octets.wrap(held ? league.DinnerHolder.Name : "", "UNICODE");
+		OctetsStream data = new OctetsStream();
+		data.marshal(GameServer.Now());
+		data.marshal((byte)UELeagueActivityMan.LeagueActivityType.Dinner);
+		data.marshal(held ? league.DinnerLine : 0);		// the line the client goes to (UELeagueUtils reads it as endTime)
+		data.marshal((uint)(held ? league.DinnerInstance : 0));
+		for (int i = 0; i < 3; i++)
+		{
+			data.marshal(held ? league.DinnerPos[i] : 0f);
+		}
+		data.marshal((byte)(held ? 1 : 0));
+		data.marshal(held ? league.DinnerHolder.LeagueCaste : (byte)0);
+		broadcast.msginfo.data = data;
+		return broadcast;
+	}
+
+	/// <summary>
+	/// A member with the dinner right, in a dinner sitting, holds the league's dinner where it stands,
+	/// or raises its level, up to LEAGUE_ACTIVITY_CONFIG's banquet_level_max, for
+	/// banquet_levelup_cash_required cash; it gains banquet_donate_exp experience, and each member
+	/// in the world is sent the held dinner (LEAGUE_MSG_SET_ACTIVITY, its push). Anything else is not
+	/// answered (the client has no reply for it) and leaves the state as it was.
+	/// </summary>
+	private static void OnDinnerDonate(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		System.DateTime end = config != null ? DinnerSitting(config) : System.DateTime.MinValue;
+		if (league == null || end == System.DateTime.MinValue || !HasRight(league, role, LEAGUE_RIGHTS.LEAGUE_PR_DINNER_APPLY)
+			|| role.Cash < config.banquet_levelup_cash_required)
+		{
+			return;
+		}
+		if (league.DinnerEnd != end)
+		{
+			league.DinnerEnd = end;
+			league.DinnerLevel = 0;
+		}
+		if (league.DinnerLevel >= config.banquet_level_max)
+		{
+			return;
+		}
+		if (league.DinnerLevel == 0)
+		{
+			league.DinnerHolder = role;
+			league.DinnerInstance = role.InstanceId;
+			league.DinnerLine = role.Line;
+			league.DinnerPos = new float[] { role.PosX, role.PosY, role.PosZ };
+		}
+		league.DinnerLevel++;
+		role.Cash -= config.banquet_levelup_cash_required;
+		ServerItem.SendChanged(server, link);
+		ServerHud.GiveExp(server, link, config.banquet_donate_exp, UEGSS2CReceiveExp.ReasonType.TASK, 0, 0f, 0f);
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink other = server.FindInWorld(member.InstanceId, member.Id);
+			if (other != null)
+			{
+				server.Send(other.Session, DinnerBroadcast(league, end));
+			}
+		}
 	}
 
 	/// <summary>

@@ -388,4 +388,49 @@ public class LeagueTests : ClientTest
         WaitFor("You have too little contribution.");
         Assert.Equal(2, ServerRole("hero").Skills[41302]);
     }
+
+    // today's first dinner sitting of LEAGUE_ACTIVITY_CONFIG (the client's and the stand-in's) set
+    // to run from a minute ago for the next half hour; the shipped one again when done
+    static void DinnerNow(bool now)
+    {
+        LEAGUE_ACTIVITY_CONFIG[] configs = { UEDataUtil.GetLeagueActivityConfig(),
+            (LEAGUE_ACTIVITY_CONFIG)ServerItem.Record(5493, ID_SPACE.ID_SPACE_CONFIG) };
+        DateTime start = DateTime.Now.AddMinutes(-1);
+        foreach (LEAGUE_ACTIVITY_CONFIG config in configs)
+        {
+            config.banquet_start_time.weekday = now ? (start.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)start.DayOfWeek) : 6;
+            config.banquet_start_time.hour = now ? start.Hour : 19;
+            config.banquet_start_time.minute = now ? start.Minute : 0;
+            config.banquet_end_time.hour = now ? 23 : 19;
+            config.banquet_end_time.minute = now ? 59 : 30;
+        }
+    }
+
+    [Fact]
+    public void AnOfficerHoldsTheDinnerInItsSittingAndRaisesItsLevelForCash()
+    {
+        mServer.Settings.Cash = 250;
+        DinnerNow(true);
+        try
+        {
+            EnterWorld("hero", "Hero");
+            FoundAtPlayer("Dusk");
+            // the client asks at the sitting: not held yet, the leader may hold it
+            string screen = WaitFor("[DlgLeagueDinnerPush]");
+            Assert.Contains("DlgLeagueDinnerPush/GrayBtn", screen);
+            Do("click DlgLeagueDinnerPush/GrayBtn");
+            RunUntil(delegate { return ServerRole("hero").Cash == 150; });
+            Assert.Contains("DlgLeagueDinnerPush/GoldBtn", WaitFor("[DlgLeagueDinnerPush]"));
+            Do("click DlgLeagueDinnerPush/GoldBtn");
+            RunUntil(delegate { return ServerRole("hero").Cash == 50; });
+            // a third level: too little cash
+            Do("click DlgLeagueDinnerPush/GoldBtn");
+            Do("wait 1");
+            Assert.Equal(50, ServerRole("hero").Cash);
+        }
+        finally
+        {
+            DinnerNow(false);
+        }
+    }
 }
