@@ -427,6 +427,13 @@ public class LeagueTests : ClientTest
             Do("click DlgLeagueDinnerPush/GoldBtn");
             Do("wait 1");
             Assert.Equal(50, ServerRole("hero").Cash);
+            // the boss tab lists the activity table's bosses at their summoning cost (KP/funds)
+            OpenLeague();
+            WaitFor("[DlgLeagueMain]");
+            Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/2");
+            screen = WaitFor("BossScrollView/_uiGridBase/1/NameLabel");
+            Assert.Contains("_uiGridBase/1/NameLabel  label \"Frost Wyrm\"", screen);
+            Assert.Contains("_uiGridBase/1/CostLabel  label \"200/2000\"", screen);
         }
         finally
         {
