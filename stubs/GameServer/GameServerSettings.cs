@@ -38,6 +38,7 @@ public class GameServerSettings
 	public int HomeHouses;						// HOME: the normal houses the world sells
 	public Dictionary<string, int> GiftCodes = new Dictionary<string, int>();	// WELFARE: gift code -> the UIData BatchAward row it gives
 	public int LeagueContribution;				// LEAGUE: a new role's contribution (KP)
+	public List<int> LeagueWarMaps = new List<int>();	// LEAGUE: the maps the league war is fought on
 
 	public static string DefaultPath()
 	{
@@ -120,6 +121,10 @@ public class GameServerSettings
 		settings.LineCapacity = int.Parse(Read(lines, "capacity"), CultureInfo.InvariantCulture);
 		settings.HomeHouses = int.Parse(Read(root["Home"], "houses"), CultureInfo.InvariantCulture);
 		settings.LeagueContribution = int.Parse(Read(root["League"], "contribution"), CultureInfo.InvariantCulture);
+		foreach (string map in Read(root["LeagueWar"], "maps").Split(' '))
+		{
+			settings.LeagueWarMaps.Add(int.Parse(map, CultureInfo.InvariantCulture));
+		}
 		return settings;
 	}
 

@@ -66,6 +66,9 @@ public class ServerLeague
 		public int DinnerInstance;
 		public int DinnerLine;
 		public float[] DinnerPos;
+		public int WarMap;									// the war map its officer chose for the war that ends at WarEnd (0 none), and its line
+		public int WarLine;
+		public System.DateTime WarEnd;
 	}
 
 	// the leagues of each server, across its accounts
@@ -134,6 +137,16 @@ public class ServerLeague
 	{
 		switch (protocol.getProtocolType())
 		{
+			case GetLeagueWarMapList.PROTOCOL_TYPE:
+				GetLeagueWarMapList_Re maps = new GetLeagueWarMapList_Re();
+				maps.maps_tid.AddRange(server.Settings.LeagueWarMaps);
+				server.Send(link.Session, maps);
+				return true;
+			case SetLeagueActivity.PROTOCOL_TYPE:
+				OnSetWarMap(server, link, (SetLeagueActivity)protocol);
+				return true;
+			case GetLeagueActivityCfg.PROTOCOL_TYPE:
+				return OnGetActivityConfig(server, link, ((GetLeagueActivityCfg)protocol).cfg_type);
 			case GetLeagueActivity.PROTOCOL_TYPE:
 				OnGetActivity(server, link, ((GetLeagueActivity)protocol).activity_type);
 				return true;
@@ -948,8 +961,9 @@ public class ServerLeague
 	/// <summary>
 	/// A member asks for a league activity (the client does at the record's times): in a dinner
 	/// sitting of LEAGUE_ACTIVITY_CONFIG, a LeagueBroadcast LEAGUE_MSG_SET_ACTIVITY of the dinner,
-	/// held (status 1: who held it, where and on which line) or not yet. Out of the sittings, and
-	/// for the boss (no command of the client summons one), it is not answered.
+	/// held (status 1: who held it, where and on which line) or not yet; in the war's time, of the
+	/// war map the league chose (status 1) or none yet. Out of those times, and for the boss (no
+	/// command of the client summons one), it is not answered.
 	/// </summary>
 	private static void OnGetActivity(GameServer server, ServerLink link, int type)
 	{
@@ -959,6 +973,11 @@ public class ServerLeague
 			&& DinnerSitting(config) != System.DateTime.MinValue)
 		{
 			server.Send(link.Session, DinnerBroadcast(league, DinnerSitting(config)));
+		}
+		else if (league != null && config != null && type == (int)UELeagueActivityMan.LeagueActivityType.War
+			&& WarTime(config) != System.DateTime.MinValue)
+		{
+			server.Send(link.Session, WarBroadcast(league, WarTime(config)));
 		}
 	}
 
@@ -982,6 +1001,99 @@ public class ServerLeague
 		data.marshal(held ? league.DinnerHolder.LeagueCaste : (byte)0);
 		broadcast.msginfo.data = data;
 		return broadcast;
+	}
+
+	// the end of the league war of LEAGUE_ACTIVITY_CONFIG that runs now (today one of its
+	// freewar_start_week, between freewar_start_time and freewar_end_time), or DateTime.MinValue
+	private static System.DateTime WarTime(LEAGUE_ACTIVITY_CONFIG config)
+	{
+		System.DateTime now = System.DateTime.Now;
+		int today = now.DayOfWeek == System.DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
+		WEEKDAY_TIME start = config.freewar_start_time;
+		WEEKDAY_TIME end = config.freewar_end_time;
+		System.DateTime from = now.Date.AddSeconds(start.hour * 3600 + start.minute * 60 + start.second);
+		System.DateTime to = now.Date.AddSeconds(end.hour * 3600 + end.minute * 60 + end.second);
+		if (System.Array.IndexOf(config.freewar_start_week, today) >= 0 && now > from && now < to)
+		{
+			return to;
+		}
+		return System.DateTime.MinValue;
+	}
+
+	// LEAGUE_MSG_SET_ACTIVITY of the war map the league chose for the war that ends then (status 1), or none yet
+	private static LeagueBroadcast WarBroadcast(League league, System.DateTime end)
+	{
+		bool chosen = league.WarMap != 0 && league.WarEnd == end;
+		LeagueBroadcast broadcast = new LeagueBroadcast();
+		broadcast.msginfo.category = (int)LEAGUE_MESSAGE_CATEGORY.LEAGUE_MSG_SET_ACTIVITY;
+		broadcast.msginfo.role_name = Octets.wrap(Chairman(league).Name, "UNICODE");
+		OctetsStream data = new OctetsStream();
+		data.marshal(GameServer.Now());
+		data.marshal((byte)UELeagueActivityMan.LeagueActivityType.War);
+		data.marshal(chosen ? league.WarLine : 0);
+		data.marshal((uint)(chosen ? league.WarMap : 0));
+		for (int i = 0; i < 3; i++)
+		{
+			data.marshal(0f);				// the client takes the map's leagueWarPoint
+		}
+		data.marshal((byte)(chosen ? 1 : 0));
+		data.marshal(Chairman(league).LeagueCaste);
+		broadcast.msginfo.data = data;
+		return broadcast;
+	}
+
+	/// <summary>
+	/// A member with the war right (LEAGUE_PR_FREEWAR_APPLY), in the war's time, chooses one of the
+	/// war's maps (settings.xml's LeagueWar) and its line for the league: each member in the world
+	/// is sent the choice (LEAGUE_MSG_SET_ACTIVITY, its push). Anything else is not answered (the
+	/// client has no reply for it) and leaves the choice as it was.
+	/// </summary>
+	private static void OnSetWarMap(GameServer server, ServerLink link, SetLeagueActivity set)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		System.DateTime end = config != null ? WarTime(config) : System.DateTime.MinValue;
+		if (league == null || end == System.DateTime.MinValue || set.activity_type != (int)UELeagueActivityMan.LeagueActivityType.War
+			|| !server.Settings.LeagueWarMaps.Contains(set.inst_id) || !HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_FREEWAR_APPLY))
+		{
+			return;
+		}
+		league.WarMap = set.inst_id;
+		league.WarLine = set.line_id;
+		league.WarEnd = end;
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink other = server.FindInWorld(member.InstanceId, member.Id);
+			if (other != null)
+			{
+				server.Send(other.Session, WarBroadcast(league, end));
+			}
+		}
+	}
+
+	// the league war's configuration (cfg_type 1): GetLeagueActivityCfg_Re with the seconds to the
+	// next purgatory war (LEAGUE_ACTIVITY_CONFIG purgatory_war_start_weekday at freewar_start_time);
+	// other types are not the league's
+	private static bool OnGetActivityConfig(GameServer server, ServerLink link, uint type)
+	{
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		if (type != 1 || config == null)
+		{
+			return false;
+		}
+		System.DateTime now = System.DateTime.Now;
+		int today = now.DayOfWeek == System.DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
+		WEEKDAY_TIME start = config.freewar_start_time;
+		System.DateTime next = now.Date.AddDays((config.purgatory_war_start_weekday - today + 7) % 7)
+			.AddSeconds(start.hour * 3600 + start.minute * 60 + start.second);
+		if (next < now)
+		{
+			next = next.AddDays(7);
+		}
+		GetLeagueActivityCfg_Re re = new GetLeagueActivityCfg_Re();
+		re.remain_time = (int)(next - now).TotalSeconds;
+		server.Send(link.Session, re);
+		return true;
 	}
 
 	/// <summary>

@@ -440,4 +440,54 @@ public class LeagueTests : ClientTest
             DinnerNow(false);
         }
     }
+
+    // LEAGUE_ACTIVITY_CONFIG's war (the client's and the stand-in's) set to run today from a minute
+    // ago, its purgatory war three days on; the shipped one again when done
+    static void WarNow(bool now)
+    {
+        LEAGUE_ACTIVITY_CONFIG[] configs = { UEDataUtil.GetLeagueActivityConfig(),
+            (LEAGUE_ACTIVITY_CONFIG)ServerItem.Record(5493, ID_SPACE.ID_SPACE_CONFIG) };
+        DateTime start = DateTime.Now.AddMinutes(-1);
+        int today = start.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)start.DayOfWeek;
+        foreach (LEAGUE_ACTIVITY_CONFIG config in configs)
+        {
+            config.freewar_start_week[0] = now ? today : 4;
+            config.purgatory_war_start_weekday = now ? (today + 2) % 7 + 1 : 6;
+            config.freewar_start_time.hour = now ? start.Hour : 20;
+            config.freewar_start_time.minute = now ? start.Minute : 0;
+            config.freewar_end_time.hour = now ? 23 : 21;
+            config.freewar_end_time.minute = now ? 59 : 0;
+        }
+    }
+
+    [Fact]
+    public void TheLeaderChoosesAWarMapOfTheWarsListInItsTime()
+    {
+        WarNow(true);
+        try
+        {
+            EnterWorld("hero", "Hero");
+            FoundAtPlayer("Dusk");
+            Do("click DlgLeagueWarPush/GrayBtn");
+            string screen = WaitFor("MapView/_uiGridBase/1/MapName");
+            Assert.Contains("MapView/_uiGridBase/0/MapName  label \"Border Fort\"", screen);
+            Assert.Contains("MapView/_uiGridBase/1/MapName  label \"River Keep\"", screen);
+            Do("click DlgLeagueWarPush/MapView/_uiGridBase/1/ChooseBtn");
+            screen = WaitFor("DlgLeagueWarPush/GoldBtn");
+            Assert.Contains("MapView/_uiGridBase/1/NavigateBtn", screen);
+            Assert.DoesNotContain("MapView/_uiGridBase/1/ChooseBtn", screen);
+            // one out of the league may not choose for it
+            EnterOther(mOther, mServer, "other", "Other");
+            SetLeagueActivity set = new SetLeagueActivity();
+            set.activity_type = (int)UELeagueActivityMan.LeagueActivityType.War;
+            set.inst_id = 4101;
+            mOther.Send(set);
+            Do("wait 1");
+            Assert.DoesNotContain("MapView/_uiGridBase/0/NavigateBtn", Screen());
+        }
+        finally
+        {
+            WarNow(false);
+        }
+    }
 }
