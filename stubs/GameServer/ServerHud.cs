@@ -207,6 +207,7 @@ public class ServerHud
 			role.DeadCount++;
 		}
 		ServerMap.AddEnemy(server, link, killer);
+		ServerLeague.OnKill(server, link, killer);
 		OctetsStreamLE died = ServerGameData.Command(S2C_NOTIFY_HOST_DIED);
 		died.marshal(killer);
 		died.marshal(false);			// autoRevive

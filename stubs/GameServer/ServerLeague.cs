@@ -19,6 +19,7 @@ public class ServerLeague
 	public const ushort C2S_GET_SACRIFICE_DATA = 85;
 	public const ushort C2S_SACRIFICE = 86;					// [i32 altar_id]
 	public const ushort C2S_LEAGUE_DINNER_DONATE = 124;
+	public const ushort C2S_GET_LEAGUE_KILLER_TOPLIST = 130;	// [i64 league_id]
 	public const ushort C2S_GAIN_LEAGUE_SKILL_ITEM = 144;
 	public const ushort C2S_GET_LEAGUE_SKILL_ITEM_INFO = 145;
 
@@ -27,6 +28,8 @@ public class ServerLeague
 	public const ushort S2C_SACRIFICE_DATA = 178;			// 5 x ([i32 cfg][u8 status][i64 helper]) [u8 help_time][i64 refresh][u8 0]
 	public const ushort S2C_SACRIFICE_RE = 179;				// [i32 altar_id][i64 helper_id]
 	public const ushort S2C_GAIN_LEAGUE_SKILL_ITEM_RE = 266;	// [i32 res] (GS_ERROR)
+	public const ushort S2C_LEAGUE_KILLER_TOPLIST = 481;	// [i64 league][i32 n] n x ([i32 prof][i32 gender][name][i32 kills][i32 score][i64 role])
+	public const ushort S2C_LEAGUE_FREE_WAR_RESULT = 484;	// [i32 exp][i32 score][i32 kp][i32 winner league]
 	public const ushort S2C_GET_LEAGUE_SKILL_ITEM_INFO_RE = 267;	// [u8 taken][u8 caste taken as][u8 caste today][i64 league today]
 
 	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
@@ -69,6 +72,8 @@ public class ServerLeague
 		public int WarMap;									// the war map its officer chose for the war that ends at WarEnd (0 none), and its line
 		public int WarLine;
 		public System.DateTime WarEnd;
+		public Dictionary<long, int> WarKills = new Dictionary<long, int>();	// that war's kills by member
+		public List<long> WarResults = new List<long>();	// the members told its result
 	}
 
 	// the leagues of each server, across its accounts
@@ -89,6 +94,15 @@ public class ServerLeague
 		if (id == C2S_LEAGUE_DINNER_DONATE)
 		{
 			OnDinnerDonate(server, link);
+			return true;
+		}
+		if (id == C2S_GET_LEAGUE_KILLER_TOPLIST)
+		{
+			League league = Find(server, data.unmarshal_long());
+			if (league != null)
+			{
+				server.SendGameData(link, KillerTopList(league));
+			}
 			return true;
 		}
 		if (id == C2S_GAIN_LEAGUE_SKILL_ITEM)
@@ -1058,6 +1072,11 @@ public class ServerLeague
 		{
 			return;
 		}
+		if (league.WarEnd != end)
+		{
+			league.WarKills.Clear();
+			league.WarResults.Clear();
+		}
 		league.WarMap = set.inst_id;
 		league.WarLine = set.line_id;
 		league.WarEnd = end;
@@ -1093,7 +1112,100 @@ public class ServerLeague
 		GetLeagueActivityCfg_Re re = new GetLeagueActivityCfg_Re();
 		re.remain_time = (int)(next - now).TotalSeconds;
 		server.Send(link.Session, re);
+		SendWarResult(server, link, config);
 		return true;
+	}
+
+	/// <summary>
+	/// A role killed in the war's time by a member of a league at war (it chose a war map), of no
+	/// league or another one, counts for that member (ServerHud.Kill calls this).
+	/// </summary>
+	public static void OnKill(GameServer server, ServerLink link, long killerId)
+	{
+		ServerRole killer = server.FindRole(killerId);
+		League league = killer != null ? Find(server, killer.LeagueId) : null;
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		if (league == null || config == null || league.WarMap == 0 || league.WarEnd != WarTime(config)
+			|| link.Role.LeagueId == league.Id)
+		{
+			return;
+		}
+		int kills;
+		league.WarKills.TryGetValue(killerId, out kills);
+		league.WarKills[killerId] = kills + 1;
+	}
+
+	// the league's members who killed in its war, most kills first (score: the kills)
+	private static OctetsStreamLE KillerTopList(League league)
+	{
+		List<KeyValuePair<long, int>> kills = new List<KeyValuePair<long, int>>(league.WarKills);
+		kills.Sort(delegate(KeyValuePair<long, int> a, KeyValuePair<long, int> b) { return b.Value.CompareTo(a.Value); });
+		OctetsStreamLE os = ServerGameData.Command(S2C_LEAGUE_KILLER_TOPLIST);
+		os.marshal(league.Id);
+		os.marshal(kills.Count);
+		foreach (KeyValuePair<long, int> kill in kills)
+		{
+			ServerRole member = Member(league, kill.Key);
+			os.marshal(member != null ? (int)member.Prof : 0);
+			os.marshal(member != null ? (int)member.Gender : 0);
+			os.marshal(member != null ? member.Name : "");
+			os.marshal(kill.Value);
+			os.marshal(kill.Value);
+			os.marshal(kill.Key);
+		}
+		return os;
+	}
+
+	/// <summary>
+	/// Once the war its league fought has ended, a member is told its result once: its kills as
+	/// the score, the KP of its place among the league's killers (LEAGUE_ACTIVITY_CONFIG
+	/// free_war_award_kp, the first free_war_award_threshold places), which its contribution gains,
+	/// and the league of the most kills on that map the winner. The stand-in's war gives no
+	/// experience.
+	/// </summary>
+	private static void SendWarResult(GameServer server, ServerLink link, LEAGUE_ACTIVITY_CONFIG config)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		if (league == null || league.WarMap == 0 || league.WarEnd > System.DateTime.Now || league.WarResults.Contains(role.Id))
+		{
+			return;
+		}
+		league.WarResults.Add(role.Id);
+		int kills;
+		league.WarKills.TryGetValue(role.Id, out kills);
+		int place = 0;
+		foreach (int other in league.WarKills.Values)
+		{
+			place += other > kills ? 1 : 0;
+		}
+		int kp = kills > 0 && place < config.free_war_award_threshold && place < config.free_war_award_kp.Length ? config.free_war_award_kp[place] : 0;
+		League winner = league;
+		foreach (League other in Leagues(server))
+		{
+			if (other.WarMap == league.WarMap && other.WarEnd == league.WarEnd && Total(other.WarKills) > Total(winner.WarKills))
+			{
+				winner = other;
+			}
+		}
+		role.LeagueContribution += kp;
+		SendContribution(server, link);
+		OctetsStreamLE os = ServerGameData.Command(S2C_LEAGUE_FREE_WAR_RESULT);
+		os.marshal(0);
+		os.marshal(kills);
+		os.marshal(kp);
+		os.marshal((int)winner.Id);
+		server.SendGameData(link, os);
+	}
+
+	private static int Total(Dictionary<long, int> kills)
+	{
+		int total = 0;
+		foreach (int n in kills.Values)
+		{
+			total += n;
+		}
+		return total;
 	}
 
 	/// <summary>

@@ -425,7 +425,7 @@ public class LeagueTests : ClientTest
             RunUntil(delegate { return ServerRole("hero").Cash == 50; });
             // a third level: too little cash
             Do("click DlgLeagueDinnerPush/GoldBtn");
-            Do("wait 1");
+            RunFrames(30);
             Assert.Equal(50, ServerRole("hero").Cash);
             // the boss tab lists the activity table's bosses at their summoning cost (KP/funds)
             OpenLeague();
@@ -442,52 +442,71 @@ public class LeagueTests : ClientTest
     }
 
     // LEAGUE_ACTIVITY_CONFIG's war (the client's and the stand-in's) set to run today from a minute
-    // ago, its purgatory war three days on; the shipped one again when done
-    static void WarNow(bool now)
+    // ago for that many seconds, its purgatory war three days on; the shipped one again when done
+    static void WarNow(int seconds)
     {
         LEAGUE_ACTIVITY_CONFIG[] configs = { UEDataUtil.GetLeagueActivityConfig(),
             (LEAGUE_ACTIVITY_CONFIG)ServerItem.Record(5493, ID_SPACE.ID_SPACE_CONFIG) };
         DateTime start = DateTime.Now.AddMinutes(-1);
+        DateTime end = DateTime.Now.AddSeconds(seconds);
         int today = start.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)start.DayOfWeek;
+        bool now = seconds > 0;
         foreach (LEAGUE_ACTIVITY_CONFIG config in configs)
         {
             config.freewar_start_week[0] = now ? today : 4;
             config.purgatory_war_start_weekday = now ? (today + 2) % 7 + 1 : 6;
             config.freewar_start_time.hour = now ? start.Hour : 20;
             config.freewar_start_time.minute = now ? start.Minute : 0;
-            config.freewar_end_time.hour = now ? 23 : 21;
-            config.freewar_end_time.minute = now ? 59 : 0;
+            config.freewar_end_time.hour = now ? end.Hour : 21;
+            config.freewar_end_time.minute = now ? end.Minute : 0;
+            config.freewar_end_time.second = now ? end.Second : 0;
         }
     }
 
     [Fact]
-    public void TheLeaderChoosesAWarMapOfTheWarsListInItsTime()
+    public void TheLeaderChoosesAWarMapAndIsToldTheWarsResultFromItsKills()
     {
-        WarNow(true);
+        WarNow(40);
         try
         {
+            long other = EnterOther(mOther, mServer, "other", "Other");
             EnterWorld("hero", "Hero");
             FoundAtPlayer("Dusk");
             Do("click DlgLeagueWarPush/GrayBtn");
             string screen = WaitFor("MapView/_uiGridBase/1/MapName");
             Assert.Contains("MapView/_uiGridBase/0/MapName  label \"Border Fort\"", screen);
             Assert.Contains("MapView/_uiGridBase/1/MapName  label \"River Keep\"", screen);
+            // one out of the league may not choose for it
+            SetLeagueActivity set = new SetLeagueActivity();
+            set.activity_type = (int)UELeagueActivityMan.LeagueActivityType.War;
+            set.inst_id = 4102;
+            mOther.Send(set);
+            RunFrames(30);
+            Assert.DoesNotContain("NavigateBtn", Screen());
             Do("click DlgLeagueWarPush/MapView/_uiGridBase/1/ChooseBtn");
             screen = WaitFor("DlgLeagueWarPush/GoldBtn");
             Assert.Contains("MapView/_uiGridBase/1/NavigateBtn", screen);
             Assert.DoesNotContain("MapView/_uiGridBase/1/ChooseBtn", screen);
-            // one out of the league may not choose for it
-            EnterOther(mOther, mServer, "other", "Other");
-            SetLeagueActivity set = new SetLeagueActivity();
-            set.activity_type = (int)UELeagueActivityMan.LeagueActivityType.War;
-            set.inst_id = 4101;
-            mOther.Send(set);
-            Do("wait 1");
-            Assert.DoesNotContain("MapView/_uiGridBase/0/NavigateBtn", Screen());
+
+            // the leader kills one of another league in the war; when it ends, the client asks for
+            // the war's configuration and the stand-in tells the result: 1 kill, the first place's KP
+            Found(mOther, "Dawn");
+            RunUntil(delegate { return ServerRole("other").LeagueId != 0; });
+            ServerHud.Kill(mServer, LinkOf(ServerRole("other")), ServerRole("hero").Id);
+            DateTime until = DateTime.Now.AddSeconds(90);
+            while (!Screen().Contains("[DlgLeagueWarResult]") && DateTime.Now < until)
+            {
+                RunFrames(30);
+            }
+            screen = WaitFor("[DlgLeagueWarResult]");
+            Assert.Contains("DlgLeagueWarResult/Score  label \"1\"", screen);
+            Assert.Contains("DlgLeagueWarResult/Kp  label \"400\"", screen);
+            Assert.Contains("DlgLeagueWarResult/LeagueName  label \"Dusk\"", screen);
+            Assert.Equal(520, ServerRole("hero").LeagueContribution);
         }
         finally
         {
-            WarNow(false);
+            WarNow(0);
         }
     }
 }
