@@ -28,6 +28,7 @@ public class ServerLeague
 	public const ushort S2C_SACRIFICE_DATA = 178;			// 5 x ([i32 cfg][u8 status][i64 helper]) [u8 help_time][i64 refresh][u8 0]
 	public const ushort S2C_SACRIFICE_RE = 179;				// [i32 altar_id][i64 helper_id]
 	public const ushort S2C_GAIN_LEAGUE_SKILL_ITEM_RE = 266;	// [i32 res] (GS_ERROR)
+	public const ushort S2C_OBJECT_BUFF_NOTIFY = 486;		// [i64 id][i32 n] n x ([i32 level][i32 persist][u16 buff][i32 end][i64 sender])
 	public const ushort S2C_LEAGUE_KILLER_TOPLIST = 481;	// [i64 league][i32 n] n x ([i32 prof][i32 gender][name][i32 kills][i32 score][i64 role])
 	public const ushort S2C_LEAGUE_FREE_WAR_RESULT = 484;	// [i32 exp][i32 score][i32 kp][i32 winner league]
 	public const ushort S2C_GET_LEAGUE_SKILL_ITEM_INFO_RE = 267;	// [u8 taken][u8 caste taken as][u8 caste today][i64 league today]
@@ -237,6 +238,7 @@ public class ServerLeague
 		SendContribution(server, link);
 		if (Find(server, link.Role.LeagueId) != null)
 		{
+			SendBuffs(server, link);
 			SendLeague(server, link);
 			server.SendGameData(link, InfoNotify(link.Role));
 		}
@@ -781,6 +783,7 @@ public class ServerLeague
 		if (link != null)
 		{
 			server.SendGameData(link, InfoNotify(member));
+			SendBuffs(server, link);
 		}
 		SendToMembers(server, league);
 	}
@@ -866,14 +869,7 @@ public class ServerLeague
 	public static int SkillContribution(GameServer server, ServerRole role, int skillId, int level, SkillExpTypes.SKILL_LEARN learn)
 	{
 		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
-		LEAGUE_CONFIG.league_skill skill = null;
-		for (int i = 0; config != null && i < config.league_skills.Length; i++)
-		{
-			if (skillId != 0 && config.league_skills[i].skill_id == skillId)
-			{
-				skill = config.league_skills[i];
-			}
-		}
+		LEAGUE_CONFIG.league_skill skill = LeagueSkill(config, skillId);
 		if (skill == null)
 		{
 			return 0;
@@ -888,8 +884,63 @@ public class ServerLeague
 		return cost;
 	}
 
+	// LEAGUE_CONFIG's guild skill of that id, or null
+	private static LEAGUE_CONFIG.league_skill LeagueSkill(LEAGUE_CONFIG config, int skillId)
+	{
+		for (int i = 0; config != null && skillId != 0 && i < config.league_skills.Length; i++)
+		{
+			if (config.league_skills[i].skill_id == skillId)
+			{
+				return config.league_skills[i];
+			}
+		}
+		return null;
+	}
+
+	// a skill learnt: a guild skill's contribution is spent and its buff given
+	public static void SkillLearnt(GameServer server, ServerLink link, int skillId, int contribution)
+	{
+		if (LeagueSkill(ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG, skillId) != null)
+		{
+			TakeContribution(server, link, contribution);
+			SendBuffs(server, link);
+		}
+	}
+
+	/// <summary>
+	/// The role's buffs (OBJECT_BUFF_NOTIFY, the whole list): in a league, the buff of each guild
+	/// skill it has learnt (LEAGUE_CONFIG league_skills buff_id, at the skill's level), which makes
+	/// the skill active; none out of a league.
+	/// </summary>
+	private static void SendBuffs(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		List<int[]> buffs = new List<int[]>();
+		for (int i = 0; config != null && Find(server, role.LeagueId) != null && i < config.league_skills.Length; i++)
+		{
+			int level;
+			if (config.league_skills[i].skill_id != 0 && role.Skills.TryGetValue((int)config.league_skills[i].skill_id, out level) && level > 0)
+			{
+				buffs.Add(new int[] { (int)config.league_skills[i].buff_id, level });
+			}
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_OBJECT_BUFF_NOTIFY);
+		os.marshal(role.Id);
+		os.marshal(buffs.Count);
+		foreach (int[] buff in buffs)
+		{
+			os.marshal(buff[1]);
+			os.marshal(0);						// no persist time
+			os.marshal((ushort)buff[0]);
+			os.marshal(0);						// no end
+			os.marshal(role.Id);
+		}
+		server.SendGameData(link, os);
+	}
+
 	// the role spends contribution (a learnt guild skill's or its welfare's), and is told
-	public static void TakeContribution(GameServer server, ServerLink link, int contribution)
+	private static void TakeContribution(GameServer server, ServerLink link, int contribution)
 	{
 		if (contribution > 0)
 		{
@@ -1387,6 +1438,7 @@ public class ServerLeague
 		if (link != null)
 		{
 			server.SendGameData(link, InfoNotify(role));
+			SendBuffs(server, link);
 			foreach (ServerLink other in server.OthersInWorld(link))
 			{
 				server.SendGameData(other, InfoNotify(role));

@@ -262,7 +262,7 @@ public class ServerSkill
 			{
 				level++;
 				role.Skills[skillId] = level;
-				ServerLeague.TakeContribution(server, link, contribution);
+				ServerLeague.SkillLearnt(server, link, skillId, contribution);
 				ret = RET_OK;
 			}
 		}

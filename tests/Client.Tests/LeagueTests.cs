@@ -380,7 +380,8 @@ public class LeagueTests : ClientTest
         Do("click DlgLeagueSkill/SkillView/_uiGrid/1");
         WaitFor("\"Guild Might\"");
         Do("click DlgLeagueSkill/UpgradeBtn");
-        RunUntil(delegate { return UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).GetSkillLevel() == 1; });
+        // learnt, its buff makes it active
+        RunUntil(delegate { return !UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).IsLocked(); });
         Do("click DlgLeagueSkill/UpgradeBtn");
         RunUntil(delegate { return UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).GetSkillLevel() == 2; });
         Assert.Equal(10, ServerRole("hero").LeagueContribution);
