@@ -510,4 +510,20 @@ public class LeagueTests : ClientTest
             WarNow(0);
         }
     }
+
+    [Fact]
+    public void TheWarInfoCountsDownToTheWarAndThePurgatoryWarTheStandInGives()
+    {
+        EnterWorld("hero", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("_uiGridBase/1/ActivityName  label \"League war\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/1");
+        // days:hours:minutes:seconds, within the week: the war's from the activity table, the
+        // purgatory war's from the stand-in's GetLeagueActivityCfg_Re (none would leave it at int.MaxValue)
+        string screen = WaitFor("DlgLeagueWarInfo/PurgatoryLeftTime  label \"0");
+        Assert.Matches("NormalLeftTime  label \"0[0-6]:", screen);
+        Assert.Matches("PurgatoryLeftTime  label \"0[0-6]:", screen);
+    }
 }
