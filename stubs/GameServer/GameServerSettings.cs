@@ -39,6 +39,8 @@ public class GameServerSettings
 	public int HomeHouses;						// HOME: the normal houses the world sells
 	public Dictionary<string, int> GiftCodes = new Dictionary<string, int>();	// WELFARE: gift code -> the UIData BatchAward row it gives
 	public List<uint> RandomDungeons = new List<uint>();	// DUNGEON: the team dungeons a random sign-up picks from
+	public int LeagueContribution;				// LEAGUE: a new role's contribution (KP)
+	public List<int> LeagueWarMaps = new List<int>();	// LEAGUE: the maps the league war is fought on
 
 	public static string DefaultPath()
 	{
@@ -127,6 +129,11 @@ public class GameServerSettings
 		foreach (string id in Read(root["RandomDungeons"], "ids").Split(' '))
 		{
 			settings.RandomDungeons.Add(uint.Parse(id, CultureInfo.InvariantCulture));
+		}
+		settings.LeagueContribution = int.Parse(Read(root["League"], "contribution"), CultureInfo.InvariantCulture);
+		foreach (string map in Read(root["LeagueWar"], "maps").Split(' '))
+		{
+			settings.LeagueWarMaps.Add(int.Parse(map, CultureInfo.InvariantCulture));
 		}
 		return settings;
 	}

@@ -18,14 +18,24 @@ public class ServerLeague
 	public const ushort C2S_LEAGUE_RENAME = 970;			// [i32 n][n bytes UTF-16]
 	public const ushort C2S_GET_SACRIFICE_DATA = 85;
 	public const ushort C2S_SACRIFICE = 86;					// [i32 altar_id]
+	public const ushort C2S_LEAGUE_DINNER_DONATE = 124;
+	public const ushort C2S_GET_LEAGUE_KILLER_TOPLIST = 130;	// [i64 league_id]
+	public const ushort C2S_GAIN_LEAGUE_SKILL_ITEM = 144;
+	public const ushort C2S_GET_LEAGUE_SKILL_ITEM_INFO = 145;
 
 	// server to client (src/UEGSS2CPacketHandler.cs)
 	public const ushort S2C_LEAGUE_INFO_NOTIFY = 242;		// [i64 pid][i64 league_id][u8 league_rank]
 	public const ushort S2C_SACRIFICE_DATA = 178;			// 5 x ([i32 cfg][u8 status][i64 helper]) [u8 help_time][i64 refresh][u8 0]
 	public const ushort S2C_SACRIFICE_RE = 179;				// [i32 altar_id][i64 helper_id]
+	public const ushort S2C_GAIN_LEAGUE_SKILL_ITEM_RE = 266;	// [i32 res] (GS_ERROR)
+	public const ushort S2C_OBJECT_BUFF_NOTIFY = 486;		// [i64 id][i32 n] n x ([i32 level][i32 persist][u16 buff][i32 end][i64 sender])
+	public const ushort S2C_LEAGUE_KILLER_TOPLIST = 481;	// [i64 league][i32 n] n x ([i32 prof][i32 gender][name][i32 kills][i32 score][i64 role])
+	public const ushort S2C_LEAGUE_FREE_WAR_RESULT = 484;	// [i32 exp][i32 score][i32 kp][i32 winner league]
+	public const ushort S2C_GET_LEAGUE_SKILL_ITEM_INFO_RE = 267;	// [u8 taken][u8 caste taken as][u8 caste today][i64 league today]
 
 	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
 	private const uint VIP_CONFIG_TID = 1478;				// UEDataUtil's
+	private const uint LEAGUE_ACTIVITY_CONFIG_TID = 5493;	// UEDataUtil.LEAGUE_ACTIVITY_CONFIG_TID
 	private const int REPUTATION_EXP = 1;					// the reputations a level-up asks (DlgLeague): its experience,
 	private const int REPUTATION_FUNDS = 2;					// and its funds, which donations raise
 	private const int LIST_PAGE = 5;						// leagues a list page holds
@@ -54,6 +64,17 @@ public class ServerLeague
 		public List<ServerRole> Members = new List<ServerRole>();
 		public List<ServerRole> Applicants = new List<ServerRole>();
 		public Dictionary<long, int> ApplyTimes = new Dictionary<long, int>();
+		public int DinnerLevel;								// the dinner of the sitting that ends at DinnerEnd: its level (0 not held),
+		public System.DateTime DinnerEnd;
+		public ServerRole DinnerHolder;						// who held it, and where it is held
+		public int DinnerInstance;
+		public int DinnerLine;
+		public float[] DinnerPos;
+		public int WarMap;									// the war map its officer chose for the war that ends at WarEnd (0 none), and its line
+		public int WarLine;
+		public System.DateTime WarEnd;
+		public Dictionary<long, int> WarKills = new Dictionary<long, int>();	// that war's kills by member
+		public List<long> WarResults = new List<long>();	// the members told its result
 	}
 
 	// the leagues of each server, across its accounts
@@ -69,6 +90,30 @@ public class ServerLeague
 			{
 				OnSacrifice(server, link, id == C2S_SACRIFICE ? data.unmarshal_int() : -1);
 			}
+			return true;
+		}
+		if (id == C2S_LEAGUE_DINNER_DONATE)
+		{
+			OnDinnerDonate(server, link);
+			return true;
+		}
+		if (id == C2S_GET_LEAGUE_KILLER_TOPLIST)
+		{
+			League league = Find(server, data.unmarshal_long());
+			if (league != null)
+			{
+				server.SendGameData(link, KillerTopList(league));
+			}
+			return true;
+		}
+		if (id == C2S_GAIN_LEAGUE_SKILL_ITEM)
+		{
+			OnGainSkillItem(server, link);
+			return true;
+		}
+		if (id == C2S_GET_LEAGUE_SKILL_ITEM_INFO)
+		{
+			server.SendGameData(link, SkillItemInfo(link.Role));
 			return true;
 		}
 		if (id == C2S_LEAGUE_RENAME)
@@ -107,6 +152,19 @@ public class ServerLeague
 	{
 		switch (protocol.getProtocolType())
 		{
+			case GetLeagueWarMapList.PROTOCOL_TYPE:
+				GetLeagueWarMapList_Re maps = new GetLeagueWarMapList_Re();
+				maps.maps_tid.AddRange(server.Settings.LeagueWarMaps);
+				server.Send(link.Session, maps);
+				return true;
+			case SetLeagueActivity.PROTOCOL_TYPE:
+				OnSetWarMap(server, link, (SetLeagueActivity)protocol);
+				return true;
+			case GetLeagueActivityCfg.PROTOCOL_TYPE:
+				return OnGetActivityConfig(server, link, ((GetLeagueActivityCfg)protocol).cfg_type);
+			case GetLeagueActivity.PROTOCOL_TYPE:
+				OnGetActivity(server, link, ((GetLeagueActivity)protocol).activity_type);
+				return true;
 			case LeagueGet.PROTOCOL_TYPE:
 			case LeagueApplyListGet.PROTOCOL_TYPE:
 			case LeagueMemberListGet.PROTOCOL_TYPE:
@@ -173,8 +231,14 @@ public class ServerLeague
 
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
+		if (link.Role.LeagueContribution < 0)
+		{
+			link.Role.LeagueContribution = server.Settings.LeagueContribution;
+		}
+		SendContribution(server, link);
 		if (Find(server, link.Role.LeagueId) != null)
 		{
+			SendBuffs(server, link);
 			SendLeague(server, link);
 			server.SendGameData(link, InfoNotify(link.Role));
 		}
@@ -719,6 +783,7 @@ public class ServerLeague
 		if (link != null)
 		{
 			server.SendGameData(link, InfoNotify(member));
+			SendBuffs(server, link);
 		}
 		SendToMembers(server, league);
 	}
@@ -793,6 +858,453 @@ public class ServerLeague
 				return (int)up.caste_4_num;
 		}
 		return int.MaxValue;
+	}
+
+	/// <summary>
+	/// What the league asks of the role for the skill's next level (from level): -1 where it may not
+	/// learn it, else the contribution that level's learn record asks (upgradeContribute). A skill of
+	/// LEAGUE_CONFIG's league_skills is learnt by a member of the rank it asks, to the level its
+	/// league's level allows (league_level_skill_level_max); any other skill asks nothing.
+	/// </summary>
+	public static int SkillContribution(GameServer server, ServerRole role, int skillId, int level, SkillExpTypes.SKILL_LEARN learn)
+	{
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		LEAGUE_CONFIG.league_skill skill = LeagueSkill(config, skillId);
+		if (skill == null)
+		{
+			return 0;
+		}
+		League league = Find(server, role.LeagueId);
+		int cost = learn != null && level >= 1 && level - 1 < learn.upgradeContribute.Length ? learn.upgradeContribute[level - 1] : 0;
+		if (league == null || role.LeagueCaste < skill.require_league_caste || league.Level > config.league_level_skill_level_max.Length
+			|| level >= config.league_level_skill_level_max[league.Level - 1] || role.LeagueContribution < cost)
+		{
+			return -1;
+		}
+		return cost;
+	}
+
+	// LEAGUE_CONFIG's guild skill of that id, or null
+	private static LEAGUE_CONFIG.league_skill LeagueSkill(LEAGUE_CONFIG config, int skillId)
+	{
+		for (int i = 0; config != null && skillId != 0 && i < config.league_skills.Length; i++)
+		{
+			if (config.league_skills[i].skill_id == skillId)
+			{
+				return config.league_skills[i];
+			}
+		}
+		return null;
+	}
+
+	// a skill learnt: a guild skill's contribution is spent and its buff given
+	public static void SkillLearnt(GameServer server, ServerLink link, int skillId, int contribution)
+	{
+		if (LeagueSkill(ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG, skillId) != null)
+		{
+			TakeContribution(server, link, contribution);
+			SendBuffs(server, link);
+		}
+	}
+
+	/// <summary>
+	/// The role's buffs (OBJECT_BUFF_NOTIFY, the whole list): in a league, the buff of each guild
+	/// skill it has learnt (LEAGUE_CONFIG league_skills buff_id, at the skill's level), which makes
+	/// the skill active; none out of a league.
+	/// </summary>
+	private static void SendBuffs(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		List<int[]> buffs = new List<int[]>();
+		for (int i = 0; config != null && Find(server, role.LeagueId) != null && i < config.league_skills.Length; i++)
+		{
+			int level;
+			if (config.league_skills[i].skill_id != 0 && role.Skills.TryGetValue((int)config.league_skills[i].skill_id, out level) && level > 0)
+			{
+				buffs.Add(new int[] { (int)config.league_skills[i].buff_id, level });
+			}
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_OBJECT_BUFF_NOTIFY);
+		os.marshal(role.Id);
+		os.marshal(buffs.Count);
+		foreach (int[] buff in buffs)
+		{
+			os.marshal(buff[1]);
+			os.marshal(0);						// no persist time
+			os.marshal((ushort)buff[0]);
+			os.marshal(0);						// no end
+			os.marshal(role.Id);
+		}
+		server.SendGameData(link, os);
+	}
+
+	// the role spends contribution (a learnt guild skill's or its welfare's), and is told
+	private static void TakeContribution(GameServer server, ServerLink link, int contribution)
+	{
+		if (contribution > 0)
+		{
+			link.Role.LeagueContribution -= contribution;
+			SendContribution(server, link);
+		}
+	}
+
+	// the role's contribution as PLAYER_CHANGE_REPUTATION (PLAYER_REPU_CONTRIBUTION)
+	private static void SendContribution(GameServer server, ServerLink link)
+	{
+		OctetsStreamLE os = ServerGameData.Command(ServerProg.S2C_PLAYER_CHANGE_REPUTATION);
+		os.marshal((int)UEHostDef.ReputationIndex.PLAYER_REPU_CONTRIBUTION);
+		os.marshal(link.Role.LeagueContribution);
+		os.marshal((byte)0);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// A member takes its rank's daily welfare once a day: LEAGUE_CONFIG's league_caste_skill_items
+	/// of its rank, that many guild skill books (caste_skill_item_id) for that much contribution.
+	/// GAIN_LEAGUE_SKILL_ITEM_RE 0 with the bag and GET_LEAGUE_SKILL_ITEM_INFO_RE; one out of a
+	/// league, of no welfare rank, taken today, short of contribution or of bag room is refused with
+	/// ERR_INVALID_OPERATION.
+	/// </summary>
+	private static void OnGainSkillItem(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		LEAGUE_CONFIG config = ServerItem.Record(LEAGUE_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_CONFIG;
+		int caste = role.LeagueCaste - 1;
+		GS_ERROR res = GS_ERROR.ERR_INVALID_OPERATION;
+		if (config != null && Find(server, role.LeagueId) != null && caste >= 0 && caste < config.league_caste_skill_items.Length
+			&& role.WelfareDay != System.DateTime.Today)
+		{
+			LEAGUE_CONFIG.league_caste_skill_item welfare = config.league_caste_skill_items[caste];
+			if (welfare.item_num > 0 && role.LeagueContribution >= welfare.league_repu
+				&& role.AddItem(config.caste_skill_item_id, welfare.item_num))
+			{
+				role.WelfareDay = System.DateTime.Today;
+				role.WelfareCaste = role.LeagueCaste;
+				TakeContribution(server, link, welfare.league_repu);
+				ServerItem.SendChanged(server, link);
+				res = GS_ERROR.ERR_SUCCESS;
+			}
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_GAIN_LEAGUE_SKILL_ITEM_RE);
+		os.marshal((int)res);
+		server.SendGameData(link, os);
+		server.SendGameData(link, SkillItemInfo(role));
+	}
+
+	// whether the role took its welfare today and as which rank, its rank and league now
+	private static OctetsStreamLE SkillItemInfo(ServerRole role)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_GET_LEAGUE_SKILL_ITEM_INFO_RE);
+		os.marshal((byte)(role.WelfareDay == System.DateTime.Today ? 1 : 0));
+		os.marshal(role.WelfareCaste);
+		os.marshal(role.LeagueId != 0 ? role.LeagueCaste : (byte)0);
+		os.marshal(role.LeagueId);
+		return os;
+	}
+
+	// the end of the dinner sitting of LEAGUE_ACTIVITY_CONFIG that runs now (its weekday 1-7 today,
+	// between its start and end), or DateTime.MinValue out of the sittings
+	private static System.DateTime DinnerSitting(LEAGUE_ACTIVITY_CONFIG config)
+	{
+		System.DateTime now = System.DateTime.Now;
+		int today = now.DayOfWeek == System.DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
+		WEEKDAY_TIME[] starts = { config.banquet_start_time, config.banquet_start_time1 };
+		WEEKDAY_TIME[] ends = { config.banquet_end_time, config.banquet_end_time1 };
+		for (int i = 0; i < starts.Length; i++)
+		{
+			System.DateTime start = now.Date.AddSeconds(starts[i].hour * 3600 + starts[i].minute * 60 + starts[i].second);
+			System.DateTime end = now.Date.AddSeconds(ends[i].hour * 3600 + ends[i].minute * 60 + ends[i].second);
+			if (starts[i].weekday == today && now > start && now < end)
+			{
+				return end;
+			}
+		}
+		return System.DateTime.MinValue;
+	}
+
+	/// <summary>
+	/// A member asks for a league activity (the client does at the record's times): in a dinner
+	/// sitting of LEAGUE_ACTIVITY_CONFIG, a LeagueBroadcast LEAGUE_MSG_SET_ACTIVITY of the dinner,
+	/// held (status 1: who held it, where and on which line) or not yet; in the war's time, of the
+	/// war map the league chose (status 1) or none yet. Out of those times, and for the boss (no
+	/// command of the client summons one), it is not answered.
+	/// </summary>
+	private static void OnGetActivity(GameServer server, ServerLink link, int type)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		if (league != null && config != null && type == (int)UELeagueActivityMan.LeagueActivityType.Dinner
+			&& DinnerSitting(config) != System.DateTime.MinValue)
+		{
+			server.Send(link.Session, DinnerBroadcast(league, DinnerSitting(config)));
+		}
+		else if (league != null && config != null && type == (int)UELeagueActivityMan.LeagueActivityType.War
+			&& WarTime(config) != System.DateTime.MinValue)
+		{
+			server.Send(link.Session, WarBroadcast(league, WarTime(config)));
+		}
+	}
+
+	// LEAGUE_MSG_SET_ACTIVITY of the league's dinner in the sitting that ends then
+	private static LeagueBroadcast DinnerBroadcast(League league, System.DateTime end)
+	{
+		bool held = league.DinnerLevel > 0 && league.DinnerEnd == end;
+		LeagueBroadcast broadcast = new LeagueBroadcast();
+		broadcast.msginfo.category = (int)LEAGUE_MESSAGE_CATEGORY.LEAGUE_MSG_SET_ACTIVITY;
+		broadcast.msginfo.role_name = Octets.wrap(held ? league.DinnerHolder.Name : "", "UNICODE");
+		OctetsStream data = new OctetsStream();
+		data.marshal(GameServer.Now());
+		data.marshal((byte)UELeagueActivityMan.LeagueActivityType.Dinner);
+		data.marshal(held ? league.DinnerLine : 0);		// the line the client goes to (UELeagueUtils reads it as endTime)
+		data.marshal((uint)(held ? league.DinnerInstance : 0));
+		for (int i = 0; i < 3; i++)
+		{
+			data.marshal(held ? league.DinnerPos[i] : 0f);
+		}
+		data.marshal((byte)(held ? 1 : 0));
+		data.marshal(held ? league.DinnerHolder.LeagueCaste : (byte)0);
+		broadcast.msginfo.data = data;
+		return broadcast;
+	}
+
+	// the end of the league war of LEAGUE_ACTIVITY_CONFIG that runs now (today one of its
+	// freewar_start_week, between freewar_start_time and freewar_end_time), or DateTime.MinValue
+	private static System.DateTime WarTime(LEAGUE_ACTIVITY_CONFIG config)
+	{
+		System.DateTime now = System.DateTime.Now;
+		int today = now.DayOfWeek == System.DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
+		WEEKDAY_TIME start = config.freewar_start_time;
+		WEEKDAY_TIME end = config.freewar_end_time;
+		System.DateTime from = now.Date.AddSeconds(start.hour * 3600 + start.minute * 60 + start.second);
+		System.DateTime to = now.Date.AddSeconds(end.hour * 3600 + end.minute * 60 + end.second);
+		if (System.Array.IndexOf(config.freewar_start_week, today) >= 0 && now > from && now < to)
+		{
+			return to;
+		}
+		return System.DateTime.MinValue;
+	}
+
+	// LEAGUE_MSG_SET_ACTIVITY of the war map the league chose for the war that ends then (status 1), or none yet
+	private static LeagueBroadcast WarBroadcast(League league, System.DateTime end)
+	{
+		bool chosen = league.WarMap != 0 && league.WarEnd == end;
+		LeagueBroadcast broadcast = new LeagueBroadcast();
+		broadcast.msginfo.category = (int)LEAGUE_MESSAGE_CATEGORY.LEAGUE_MSG_SET_ACTIVITY;
+		broadcast.msginfo.role_name = Octets.wrap(Chairman(league).Name, "UNICODE");
+		OctetsStream data = new OctetsStream();
+		data.marshal(GameServer.Now());
+		data.marshal((byte)UELeagueActivityMan.LeagueActivityType.War);
+		data.marshal(chosen ? league.WarLine : 0);
+		data.marshal((uint)(chosen ? league.WarMap : 0));
+		for (int i = 0; i < 3; i++)
+		{
+			data.marshal(0f);				// the client takes the map's leagueWarPoint
+		}
+		data.marshal((byte)(chosen ? 1 : 0));
+		data.marshal(Chairman(league).LeagueCaste);
+		broadcast.msginfo.data = data;
+		return broadcast;
+	}
+
+	/// <summary>
+	/// A member with the war right (LEAGUE_PR_FREEWAR_APPLY), in the war's time, chooses one of the
+	/// war's maps (settings.xml's LeagueWar) and its line for the league: each member in the world
+	/// is sent the choice (LEAGUE_MSG_SET_ACTIVITY, its push). Anything else is not answered (the
+	/// client has no reply for it) and leaves the choice as it was.
+	/// </summary>
+	private static void OnSetWarMap(GameServer server, ServerLink link, SetLeagueActivity set)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		System.DateTime end = config != null ? WarTime(config) : System.DateTime.MinValue;
+		if (league == null || end == System.DateTime.MinValue || set.activity_type != (int)UELeagueActivityMan.LeagueActivityType.War
+			|| !server.Settings.LeagueWarMaps.Contains(set.inst_id) || !HasRight(league, link.Role, LEAGUE_RIGHTS.LEAGUE_PR_FREEWAR_APPLY))
+		{
+			return;
+		}
+		if (league.WarEnd != end)
+		{
+			league.WarKills.Clear();
+			league.WarResults.Clear();
+		}
+		league.WarMap = set.inst_id;
+		league.WarLine = set.line_id;
+		league.WarEnd = end;
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink other = server.FindInWorld(member.InstanceId, member.Id);
+			if (other != null)
+			{
+				server.Send(other.Session, WarBroadcast(league, end));
+			}
+		}
+	}
+
+	// the league war's configuration (cfg_type 1): GetLeagueActivityCfg_Re with the seconds to the
+	// next purgatory war (LEAGUE_ACTIVITY_CONFIG purgatory_war_start_weekday at freewar_start_time);
+	// other types are not the league's
+	private static bool OnGetActivityConfig(GameServer server, ServerLink link, uint type)
+	{
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		if (type != 1 || config == null)
+		{
+			return false;
+		}
+		System.DateTime now = System.DateTime.Now;
+		int today = now.DayOfWeek == System.DayOfWeek.Sunday ? 7 : (int)now.DayOfWeek;
+		WEEKDAY_TIME start = config.freewar_start_time;
+		System.DateTime next = now.Date.AddDays((config.purgatory_war_start_weekday - today + 7) % 7)
+			.AddSeconds(start.hour * 3600 + start.minute * 60 + start.second);
+		if (next < now)
+		{
+			next = next.AddDays(7);
+		}
+		GetLeagueActivityCfg_Re re = new GetLeagueActivityCfg_Re();
+		re.remain_time = (int)(next - now).TotalSeconds;
+		server.Send(link.Session, re);
+		SendWarResult(server, link, config);
+		return true;
+	}
+
+	/// <summary>
+	/// A role killed in the war's time by a member of a league at war (it chose a war map), of no
+	/// league or another one, counts for that member (ServerHud.Kill calls this).
+	/// </summary>
+	public static void OnKill(GameServer server, ServerLink link, long killerId)
+	{
+		ServerRole killer = server.FindRole(killerId);
+		League league = killer != null ? Find(server, killer.LeagueId) : null;
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		if (league == null || config == null || league.WarMap == 0 || league.WarEnd != WarTime(config)
+			|| link.Role.LeagueId == league.Id)
+		{
+			return;
+		}
+		int kills;
+		league.WarKills.TryGetValue(killerId, out kills);
+		league.WarKills[killerId] = kills + 1;
+	}
+
+	// the league's members who killed in its war, most kills first (score: the kills)
+	private static OctetsStreamLE KillerTopList(League league)
+	{
+		List<KeyValuePair<long, int>> kills = new List<KeyValuePair<long, int>>(league.WarKills);
+		kills.Sort(delegate(KeyValuePair<long, int> a, KeyValuePair<long, int> b) { return b.Value.CompareTo(a.Value); });
+		OctetsStreamLE os = ServerGameData.Command(S2C_LEAGUE_KILLER_TOPLIST);
+		os.marshal(league.Id);
+		os.marshal(kills.Count);
+		foreach (KeyValuePair<long, int> kill in kills)
+		{
+			ServerRole member = Member(league, kill.Key);
+			os.marshal(member != null ? (int)member.Prof : 0);
+			os.marshal(member != null ? (int)member.Gender : 0);
+			os.marshal(member != null ? member.Name : "");
+			os.marshal(kill.Value);
+			os.marshal(kill.Value);
+			os.marshal(kill.Key);
+		}
+		return os;
+	}
+
+	/// <summary>
+	/// Once the war its league fought has ended, a member is told its result once: its kills as
+	/// the score, the KP of its place among the league's killers (LEAGUE_ACTIVITY_CONFIG
+	/// free_war_award_kp, the first free_war_award_threshold places), which its contribution gains,
+	/// and the league of the most kills on that map the winner. The stand-in's war gives no
+	/// experience.
+	/// </summary>
+	private static void SendWarResult(GameServer server, ServerLink link, LEAGUE_ACTIVITY_CONFIG config)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		if (league == null || league.WarMap == 0 || league.WarEnd > System.DateTime.Now || league.WarResults.Contains(role.Id))
+		{
+			return;
+		}
+		league.WarResults.Add(role.Id);
+		int kills;
+		league.WarKills.TryGetValue(role.Id, out kills);
+		int place = 0;
+		foreach (int other in league.WarKills.Values)
+		{
+			place += other > kills ? 1 : 0;
+		}
+		int kp = kills > 0 && place < config.free_war_award_threshold && place < config.free_war_award_kp.Length ? config.free_war_award_kp[place] : 0;
+		League winner = league;
+		foreach (League other in Leagues(server))
+		{
+			if (other.WarMap == league.WarMap && other.WarEnd == league.WarEnd && Total(other.WarKills) > Total(winner.WarKills))
+			{
+				winner = other;
+			}
+		}
+		role.LeagueContribution += kp;
+		SendContribution(server, link);
+		OctetsStreamLE os = ServerGameData.Command(S2C_LEAGUE_FREE_WAR_RESULT);
+		os.marshal(0);
+		os.marshal(kills);
+		os.marshal(kp);
+		os.marshal((int)winner.Id);
+		server.SendGameData(link, os);
+	}
+
+	private static int Total(Dictionary<long, int> kills)
+	{
+		int total = 0;
+		foreach (int n in kills.Values)
+		{
+			total += n;
+		}
+		return total;
+	}
+
+	/// <summary>
+	/// A member with the dinner right, in a dinner sitting, holds the league's dinner where it stands,
+	/// or raises its level, up to LEAGUE_ACTIVITY_CONFIG's banquet_level_max, for
+	/// banquet_levelup_cash_required cash; it gains banquet_donate_exp experience, and each member
+	/// in the world is sent the held dinner (LEAGUE_MSG_SET_ACTIVITY, its push). Anything else is not
+	/// answered (the client has no reply for it) and leaves the state as it was.
+	/// </summary>
+	private static void OnDinnerDonate(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		System.DateTime end = config != null ? DinnerSitting(config) : System.DateTime.MinValue;
+		if (league == null || end == System.DateTime.MinValue || !HasRight(league, role, LEAGUE_RIGHTS.LEAGUE_PR_DINNER_APPLY)
+			|| role.Cash < config.banquet_levelup_cash_required)
+		{
+			return;
+		}
+		if (league.DinnerEnd != end)
+		{
+			league.DinnerEnd = end;
+			league.DinnerLevel = 0;
+		}
+		if (league.DinnerLevel >= config.banquet_level_max)
+		{
+			return;
+		}
+		if (league.DinnerLevel == 0)
+		{
+			league.DinnerHolder = role;
+			league.DinnerInstance = role.InstanceId;
+			league.DinnerLine = role.Line;
+			league.DinnerPos = new float[] { role.PosX, role.PosY, role.PosZ };
+		}
+		league.DinnerLevel++;
+		role.Cash -= config.banquet_levelup_cash_required;
+		ServerItem.SendChanged(server, link);
+		ServerHud.GiveExp(server, link, config.banquet_donate_exp, UEGSS2CReceiveExp.ReasonType.TASK, 0, 0f, 0f);
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink other = server.FindInWorld(member.InstanceId, member.Id);
+			if (other != null)
+			{
+				server.Send(other.Session, DinnerBroadcast(league, end));
+			}
+		}
 	}
 
 	/// <summary>
@@ -926,6 +1438,7 @@ public class ServerLeague
 		if (link != null)
 		{
 			server.SendGameData(link, InfoNotify(role));
+			SendBuffs(server, link);
 			foreach (ServerLink other in server.OthersInWorld(link))
 			{
 				server.SendGameData(other, InfoNotify(role));

@@ -246,8 +246,9 @@ public class ServerSkill
 		int level;
 		role.Skills.TryGetValue(skillId, out level);
 		int ret = RET_REFUSED;
+		int contribution = ServerLeague.SkillContribution(server, role, skillId, level, learn);
 		if (learn != null && (!unlock || level == 0) && level < learn.max_level && level + 1 <= role.Level
-			&& role.Level >= learn.unlock_level)
+			&& role.Level >= learn.unlock_level && contribution >= 0)
 		{
 			bool paid;
 			if (level == 0)
@@ -263,6 +264,7 @@ public class ServerSkill
 			{
 				level++;
 				role.Skills[skillId] = level;
+				ServerLeague.SkillLearnt(server, link, skillId, contribution);
 				ret = RET_OK;
 			}
 		}

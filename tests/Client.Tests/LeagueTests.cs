@@ -352,4 +352,178 @@ public class LeagueTests : ClientTest
         WaitFor("You do not have what this offering asks.");
         Assert.Equal(2, ServerRole("hero").CountItem(41102));
     }
+
+    [Fact]
+    public void GuildSkillsCostContributionAndTheDailyWelfareIsTakenOnce()
+    {
+        mServer.Settings.LeagueContribution = 120;
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_skillButton");
+        WaitFor("[DlgSkillActive]");
+        Do("click DlgSkillMain/_gridViewTab/_uiGridBase/3");
+        WaitFor("[DlgLeagueSkill]");
+
+        // the leader's welfare: 5 tomes for 30 contribution, once a day
+        Do("click DlgLeagueSkill/GetLeagueWelfareBtn");
+        WaitFor("[DlgLeagueWelfare]");
+        Do("click DlgLeagueWelfare/AwardGridVeiw/_uiGridBase/4/CostRepuBtn");
+        RunUntil(delegate { return ServerRole("hero").CountItem(41201) == 5; });
+        Assert.Equal(90, ServerRole("hero").LeagueContribution);
+        Do("click DlgLeagueWelfare/AwardGridVeiw/_uiGridBase/4/CostRepuBtn");
+        WaitFor("That can't be done.");
+        Assert.Equal(5, ServerRole("hero").CountItem(41201));
+        Do("click DlgLeagueWelfare/CloseButton");
+
+        // Guild Might: level 1 free, 2 for 80; 3 for 160 is more than is left
+        Do("click DlgLeagueSkill/SkillView/_uiGrid/1");
+        WaitFor("\"Guild Might\"");
+        Do("click DlgLeagueSkill/UpgradeBtn");
+        // learnt, its buff makes it active
+        RunUntil(delegate { return !UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).IsLocked(); });
+        Do("click DlgLeagueSkill/UpgradeBtn");
+        RunUntil(delegate { return UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).GetSkillLevel() == 2; });
+        Assert.Equal(10, ServerRole("hero").LeagueContribution);
+        Do("click DlgLeagueSkill/UpgradeBtn");
+        WaitFor("You have too little contribution.");
+        Assert.Equal(2, ServerRole("hero").Skills[41302]);
+    }
+
+    // today's first dinner sitting of LEAGUE_ACTIVITY_CONFIG (the client's and the stand-in's) set
+    // to run from a minute ago for the next half hour; the shipped one again when done
+    static void DinnerNow(bool now)
+    {
+        LEAGUE_ACTIVITY_CONFIG[] configs = { UEDataUtil.GetLeagueActivityConfig(),
+            (LEAGUE_ACTIVITY_CONFIG)ServerItem.Record(5493, ID_SPACE.ID_SPACE_CONFIG) };
+        DateTime start = DateTime.Now.AddMinutes(-1);
+        foreach (LEAGUE_ACTIVITY_CONFIG config in configs)
+        {
+            config.banquet_start_time.weekday = now ? (start.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)start.DayOfWeek) : 6;
+            config.banquet_start_time.hour = now ? start.Hour : 19;
+            config.banquet_start_time.minute = now ? start.Minute : 0;
+            config.banquet_end_time.hour = now ? 23 : 19;
+            config.banquet_end_time.minute = now ? 59 : 30;
+        }
+    }
+
+    [Fact]
+    public void AnOfficerHoldsTheDinnerInItsSittingAndRaisesItsLevelForCash()
+    {
+        mServer.Settings.Cash = 250;
+        DinnerNow(true);
+        try
+        {
+            EnterWorld("hero", "Hero");
+            FoundAtPlayer("Dusk");
+            // the client asks at the sitting: not held yet, the leader may hold it
+            string screen = WaitFor("[DlgLeagueDinnerPush]");
+            Assert.Contains("DlgLeagueDinnerPush/GrayBtn", screen);
+            Do("click DlgLeagueDinnerPush/GrayBtn");
+            RunUntil(delegate { return ServerRole("hero").Cash == 150; });
+            Assert.Contains("DlgLeagueDinnerPush/GoldBtn", WaitFor("[DlgLeagueDinnerPush]"));
+            Do("click DlgLeagueDinnerPush/GoldBtn");
+            RunUntil(delegate { return ServerRole("hero").Cash == 50; });
+            // a third level: too little cash
+            Do("click DlgLeagueDinnerPush/GoldBtn");
+            RunFrames(30);
+            Assert.Equal(50, ServerRole("hero").Cash);
+            // the boss tab lists the activity table's bosses at their summoning cost (KP/funds)
+            OpenLeague();
+            WaitFor("[DlgLeagueMain]");
+            Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/2");
+            screen = WaitFor("BossScrollView/_uiGridBase/1/NameLabel");
+            Assert.Contains("_uiGridBase/1/NameLabel  label \"Frost Wyrm\"", screen);
+            Assert.Contains("_uiGridBase/1/CostLabel  label \"200/2000\"", screen);
+        }
+        finally
+        {
+            DinnerNow(false);
+        }
+    }
+
+    // LEAGUE_ACTIVITY_CONFIG's war (the client's and the stand-in's) set to run today from a minute
+    // ago for that many seconds, its purgatory war three days on; the shipped one again when done
+    static void WarNow(int seconds)
+    {
+        LEAGUE_ACTIVITY_CONFIG[] configs = { UEDataUtil.GetLeagueActivityConfig(),
+            (LEAGUE_ACTIVITY_CONFIG)ServerItem.Record(5493, ID_SPACE.ID_SPACE_CONFIG) };
+        DateTime start = DateTime.Now.AddMinutes(-1);
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        int today = start.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)start.DayOfWeek;
+        bool now = seconds > 0;
+        foreach (LEAGUE_ACTIVITY_CONFIG config in configs)
+        {
+            config.freewar_start_week[0] = now ? today : 4;
+            config.purgatory_war_start_weekday = now ? (today + 2) % 7 + 1 : 6;
+            config.freewar_start_time.hour = now ? start.Hour : 20;
+            config.freewar_start_time.minute = now ? start.Minute : 0;
+            config.freewar_end_time.hour = now ? end.Hour : 21;
+            config.freewar_end_time.minute = now ? end.Minute : 0;
+            config.freewar_end_time.second = now ? end.Second : 0;
+        }
+    }
+
+    [Fact]
+    public void TheLeaderChoosesAWarMapAndIsToldTheWarsResultFromItsKills()
+    {
+        WarNow(40);
+        try
+        {
+            long other = EnterOther(mOther, mServer, "other", "Other");
+            EnterWorld("hero", "Hero");
+            FoundAtPlayer("Dusk");
+            Do("click DlgLeagueWarPush/GrayBtn");
+            string screen = WaitFor("MapView/_uiGridBase/1/MapName");
+            Assert.Contains("MapView/_uiGridBase/0/MapName  label \"Border Fort\"", screen);
+            Assert.Contains("MapView/_uiGridBase/1/MapName  label \"River Keep\"", screen);
+            // one out of the league may not choose for it
+            SetLeagueActivity set = new SetLeagueActivity();
+            set.activity_type = (int)UELeagueActivityMan.LeagueActivityType.War;
+            set.inst_id = 4102;
+            mOther.Send(set);
+            RunFrames(30);
+            Assert.DoesNotContain("NavigateBtn", Screen());
+            Do("click DlgLeagueWarPush/MapView/_uiGridBase/1/ChooseBtn");
+            screen = WaitFor("DlgLeagueWarPush/GoldBtn");
+            Assert.Contains("MapView/_uiGridBase/1/NavigateBtn", screen);
+            Assert.DoesNotContain("MapView/_uiGridBase/1/ChooseBtn", screen);
+
+            // the leader kills one of another league in the war; when it ends, the client asks for
+            // the war's configuration and the stand-in tells the result: 1 kill, the first place's KP
+            Found(mOther, "Dawn");
+            RunUntil(delegate { return ServerRole("other").LeagueId != 0; });
+            ServerHud.Kill(mServer, LinkOf(ServerRole("other")), ServerRole("hero").Id);
+            DateTime until = DateTime.Now.AddSeconds(90);
+            while (!Screen().Contains("[DlgLeagueWarResult]") && DateTime.Now < until)
+            {
+                RunFrames(30);
+            }
+            screen = WaitFor("[DlgLeagueWarResult]");
+            Assert.Contains("DlgLeagueWarResult/Score  label \"1\"", screen);
+            Assert.Contains("DlgLeagueWarResult/Kp  label \"400\"", screen);
+            Assert.Contains("DlgLeagueWarResult/LeagueName  label \"Dusk\"", screen);
+            Assert.Equal(520, ServerRole("hero").LeagueContribution);
+        }
+        finally
+        {
+            WarNow(0);
+        }
+    }
+
+    [Fact]
+    public void TheWarInfoCountsDownToTheWarAndThePurgatoryWarTheStandInGives()
+    {
+        EnterWorld("hero", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("_uiGridBase/1/ActivityName  label \"League war\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/1");
+        // days:hours:minutes:seconds, within the week: the war's from the activity table, the
+        // purgatory war's from the stand-in's GetLeagueActivityCfg_Re (none would leave it at int.MaxValue)
+        string screen = WaitFor("DlgLeagueWarInfo/PurgatoryLeftTime  label \"0");
+        Assert.Matches("NormalLeftTime  label \"0[0-6]:", screen);
+        Assert.Matches("PurgatoryLeftTime  label \"0[0-6]:", screen);
+    }
 }
