@@ -137,6 +137,7 @@ public class DlgActivityInfo : DlgPanel
     public void SetCurTaskData(UEActivity data)
     {
 		mActivity = data;
+		mCurUIDataTeam.mp_id = (int)data.GetTeamDungeonID();
         RefreshActivity();
     }
 

@@ -329,7 +329,8 @@ public class GameServer : Manager
 			|| ServerSocial.OnProtocol(this, link, protocol)
 			|| ServerLeague.OnProtocol(this, link, protocol)
 			|| ServerMap.OnProtocol(this, link, protocol)
-			|| ServerPvp.OnProtocol(this, link, protocol);
+			|| ServerPvp.OnProtocol(this, link, protocol)
+			|| ServerWelfare.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>
@@ -437,6 +438,7 @@ public class GameServer : Manager
 			ServerItem.NewRole(role, mSettings);
 			ServerHud.NewRole(role, mSettings);
 			ServerEcon.NewRole(role, mSettings);
+			ServerWelfare.NewRole(role, mSettings);
 			link.Account.Roles.Add(role);
 			re.roleinfo = role.ToNetRoleInfo();
 		}

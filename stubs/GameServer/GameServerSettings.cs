@@ -37,6 +37,8 @@ public class GameServerSettings
 	public int LineCapacity;					// MAP: the roles a line holds
 	public int HomeHouses;						// HOME: the normal houses the world sells
 	public Dictionary<string, int> GiftCodes = new Dictionary<string, int>();	// WELFARE: gift code -> the UIData BatchAward row it gives
+	public int CompensateDays;					// WELFARE: the days a new role has missed
+	public long CompensateExp;					// WELFARE: the experience it missed in them
 
 	public static string DefaultPath()
 	{
@@ -81,6 +83,8 @@ public class GameServerSettings
 		{
 			settings.GiftCodes[Read(code, "code")] = int.Parse(Read(code, "award"), CultureInfo.InvariantCulture);
 		}
+		settings.CompensateDays = int.Parse(Read(root["Compensate"], "days"), CultureInfo.InvariantCulture);
+		settings.CompensateExp = long.Parse(Read(root["Compensate"], "exp"), CultureInfo.InvariantCulture);
 		XmlElement world = root["World"];
 		settings.Hp = int.Parse(Read(world, "hp"), CultureInfo.InvariantCulture);
 		settings.SkillDamage = int.Parse(Read(world, "skillDamage"), CultureInfo.InvariantCulture);

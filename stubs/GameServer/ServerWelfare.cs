@@ -1,8 +1,10 @@
 // Stand-in game server, WELFARE part: the welfare activities' award state (UEGSCmdActivityAward answers it),
 // computed from the role's login days, today's date and the awards it has claimed, against the client's
-// UIData/ActivityAwardTempl rows.
+// UIData/ActivityAwardTempl rows; the team queue of the activity calendar's dungeons (UIData ActivityInfo dungeonTeamID)
+// and the experience a role missed (EXP compensation), answered from the role's state and the client's records.
 using System.Collections.Generic;
 using BelraVex;
+using GNET;
 using GNET.Common;
 
 public static class ServerWelfare
@@ -11,6 +13,13 @@ public static class ServerWelfare
 
 	public const ushort C2S_ACCEPT_ACTIVITY_AWARD = 72;	// [u32 tid][i32 index_mask]
 	public const ushort C2S_USE_GIFT_CARD = 80;			// [u32 size][u8 x size]
+	public const ushort C2S_GAIN_COMPENSATE_EXP = 127;	// [u8 type: 0 free, 1 and 2 paid]
+	public const ushort S2C_COMPENSATE_EXP_INFO = (ushort)gss2c.COMPENSATE_EXP_INFO;	// [i32 n]([u8 type][i32 days][i64 exp]) x n
+
+	// SPECIAL_ID_CONFIG compensate_exp_item: what a tier of EXP compensation is paid with
+	private const int COST_MONEY = 1;
+	private const int COST_BIND_CASH = 2;	// bound cash first, then cash
+	private const int COST_CASH = 3;
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -22,8 +31,162 @@ public static class ServerWelfare
 			case C2S_USE_GIFT_CARD:
 				OnUseGiftCard(server, link, data);
 				return true;
+			case C2S_GAIN_COMPENSATE_EXP:
+				OnGainCompensateExp(server, link, data.unmarshal_byte());
+				return true;
 		}
 		return false;
+	}
+
+	/// <summary>
+	/// The team queue of the calendar's activity dungeons; true when one was taken.
+	/// </summary>
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		switch (protocol.getProtocolType())
+		{
+			case PlatformRegister.PROTOCOL_TYPE:
+				return OnRegister(server, link, (PlatformRegister)protocol);
+			case PlatformCancel.PROTOCOL_TYPE:
+				return OnCancel(server, link, (PlatformCancel)protocol);
+		}
+		return false;
+	}
+
+	public static void NewRole(ServerRole role, GameServerSettings settings)
+	{
+		role.CompensateDays = settings.CompensateDays;
+		role.CompensateExp = settings.CompensateExp;
+	}
+
+	// the dungeon of an activity calendar row's team run, or null when the instance is none
+	private static DYNAMIC_INSTANCE_CONFIG ActivityTeamDungeon(uint tid)
+	{
+		foreach (UIDataActivityInfo info in new UIDataMan().GetDataList<UIDataActivityInfo>(UIDataType.ActivityInfo))
+		{
+			if (info.dungeonTeamID == tid && tid > 0)
+			{
+				return ServerItem.Record(tid, ID_SPACE.ID_SPACE_CONFIG) as DYNAMIC_INSTANCE_CONFIG;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// A sign-up for an activity's team run: the role is queued at the dungeon's level while it has runs left
+	/// today; else ERR_ARENA_MIN_LEVEL (too low) or ERR_MAX_WAIT (no run left), and it stays out of the queue.
+	/// </summary>
+	private static bool OnRegister(GameServer server, ServerLink link, PlatformRegister p)
+	{
+		DYNAMIC_INSTANCE_CONFIG config = ActivityTeamDungeon(p.tid);
+		if (config == null)
+		{
+			return false;
+		}
+		ServerRole role = link.Role;
+		int times;
+		role.DungeonTimes.TryGetValue(p.tid, out times);
+		PlatformRegister_Re re = new PlatformRegister_Re();
+		re.roleid = role.Id;
+		re.tid = (int)p.tid;
+		re.random_register = (sbyte)p.random_register;
+		if (role.Level < config.level || role.Level < config.min_player_level)
+		{
+			re.retcode = ET.ERR.ERR_ARENA_MIN_LEVEL;
+			re.err_role = role.Id;
+		}
+		else if (times >= config.daily_limit)
+		{
+			re.retcode = ET.ERR.ERR_MAX_WAIT;
+			re.err_role = role.Id;
+		}
+		else
+		{
+			role.ActivityQueue = p.tid;
+		}
+		server.Send(link.Session, re);
+		return true;
+	}
+
+	// leaves the activity's queue
+	private static bool OnCancel(GameServer server, ServerLink link, PlatformCancel p)
+	{
+		if (ActivityTeamDungeon(p.tid) == null)
+		{
+			return false;
+		}
+		if (link.Role.ActivityQueue == p.tid)
+		{
+			link.Role.ActivityQueue = 0;
+		}
+		PlatformCancel_Re re = new PlatformCancel_Re();
+		re.tid = (int)p.tid;
+		server.Send(link.Session, re);
+		return true;
+	}
+
+	/// <summary>
+	/// The experience missed, times the tier's ratio (SPECIAL_ID_CONFIG compensate_exp_info), for the tier's
+	/// effort and cost a day missed: the money or cash taken (the bag that changed), the experience given
+	/// (RECEIVE_EXP with COMPENSATE_EXP, which spends the client's offer) and the offer cleared. No offer, an
+	/// unknown tier or too little to pay: nothing taken or given, the offer sent as it was.
+	/// </summary>
+	private static void OnGainCompensateExp(GameServer server, ServerLink link, byte type)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG special = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		if (special != null && role.CompensateDays > 0 && type < special.compensate_exp_info.Length)
+		{
+			SPECIAL_ID_CONFIG.ExpCompensate tier = special.compensate_exp_info[type];
+			long cost = (long)tier.compensate_exp_item_num * role.CompensateDays;
+			bool paid = false;
+			if (tier.effort_value > 0)
+			{
+				// the stand-in keeps no effort (PLAYER_REPU_EFFORT_ALL is sent as 0): not paid
+			}
+			else if (tier.compensate_exp_item == 0)
+			{
+				paid = true;
+			}
+			else if (tier.compensate_exp_item == COST_MONEY && role.Money >= cost)
+			{
+				role.Money -= cost;
+				paid = true;
+			}
+			else if (tier.compensate_exp_item == COST_BIND_CASH && role.BindCash + role.Cash >= cost)
+			{
+				ServerEcon.PayCash(role, cost);
+				paid = true;
+			}
+			else if (tier.compensate_exp_item == COST_CASH && role.Cash >= cost)
+			{
+				role.Cash -= cost;
+				paid = true;
+			}
+			if (paid)
+			{
+				int exp = (int)(role.CompensateExp * tier.compensate_exp_ratio);
+				role.CompensateDays = 0;
+				role.CompensateExp = 0;
+				ServerItem.SendChanged(server, link);
+				ServerHud.GiveExp(server, link, exp, (byte)UEGSS2CReceiveExp.ReasonType.COMPENSATE_EXP, 0, 0, 0);
+			}
+		}
+		server.SendGameData(link, CompensateExpInfo(role));
+	}
+
+	// UEGSS2CCompensateExpInfo: the days and experience missed, none when there is nothing to make up
+	private static OctetsStreamLE CompensateExpInfo(ServerRole role)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_COMPENSATE_EXP_INFO);
+		os.marshal(role.CompensateDays > 0 ? 1 : 0);
+		if (role.CompensateDays > 0)
+		{
+			os.marshal((byte)0);
+			os.marshal(role.CompensateDays);
+			os.marshal(role.CompensateExp);
+		}
+		return os;
 	}
 
 	/// <summary>
@@ -116,6 +279,7 @@ public static class ServerWelfare
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		server.SendGameData(link, ActivityAwardInfo(link.Role));
+		server.SendGameData(link, CompensateExpInfo(link.Role));
 	}
 
 	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in): the value reached,

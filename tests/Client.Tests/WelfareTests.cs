@@ -146,4 +146,52 @@ public class WelfareTests : ClientTest
         Assert.Equal(stones + 2, role.CountItem(30041));
         Assert.Single(role.UsedGiftCodes);
     }
+
+    // the ruins trial of the activity calendar: the main menu's activity button, its row
+    void OpenTrial()
+    {
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_activeButton");
+        WaitFor("DlgActivity/ActivityView/_uiGridBase/3/ActivityName  label \"Ruins Trial\"");
+        Do("click DlgActivity/ActivityView/_uiGridBase/3");
+        WaitFor("DlgActivityInfo/NameLabel  label \"Ruins Trial\"");
+    }
+
+    [Fact]
+    public void TheCalendarsTrialIsQueuedForAsATeamRunAloneAndSwept()
+    {
+        EnterWorld("welfare", "Welfarer");
+        OpenTrial();
+        ServerRole role = ServerRole("welfare");
+
+        // Team: queued for the team run, which the screen then offers to cancel
+        Do("click DlgActivityInfo/TeamBtn");
+        RunUntil(delegate { return role.ActivityQueue == 45202; });
+        // the queueing closes the stage's dialogs (DlgPanel.CloseAll), the HUD with them: it is opened again
+        UEGlobal.GetUIMan().OpenDialog<DlgMain>(false);
+        OpenTrial();
+        WaitFor("DlgActivityInfo/CancelTeamBtn");
+        Assert.DoesNotContain("DlgActivityInfo/TeamBtn", Screen());
+        Do("click DlgActivityInfo/CancelTeamBtn");
+        RunUntil(delegate { return role.ActivityQueue == 0; });
+
+        // Go: the solo run, once a day (the server's count); a second run today is refused
+        OpenTrial();
+        Do("click DlgActivityInfo/GoBtn");
+        RunUntil(delegate { return role.DungeonTimes.ContainsKey(45201); });
+        Assert.Equal(1, role.DungeonTimes[45201]);
+        UEC2SCmd.CmdCreateInstance(45201);
+        RunFrames(20);
+        Assert.Equal(1, role.DungeonTimes[45201]);
+
+        // the sweep takes the sweep task
+        Do("click DlgActivityInfo/WipeOutBtn");
+        RunUntil(delegate { return role.Tasks.ContainsKey(DlgActivityInfo.WIPE_OUT_TASK_ID); });
+
+        // the camp's row opens the camp screen, for a role of no camp the choice of one
+        Do("click DlgActivityInfo/CloseButton");
+        Do("click DlgActivity/ActivityView/_uiGridBase/4");
+        WaitFor("[DlgJoinTheCamp]");
+    }
 }
