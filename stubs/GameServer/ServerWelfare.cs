@@ -20,6 +20,7 @@ public static class ServerWelfare
 	private const int COST_MONEY = 1;
 	private const int COST_BIND_CASH = 2;	// bound cash first, then cash
 	private const int COST_CASH = 3;
+	private const uint VIP_CONFIG_ID = 1478;	// UEDataUtil's VIP table
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -126,7 +127,7 @@ public static class ServerWelfare
 	}
 
 	/// <summary>
-	/// The experience missed, times the tier's ratio (SPECIAL_ID_CONFIG compensate_exp_info), for the tier's
+	/// The experience missed, times the tier's ratio (SPECIAL_ID_CONFIG compensate_exp_info) and the VIP bonus, for the tier's
 	/// effort and cost a day missed: the money or cash taken (the bag that changed), the experience given
 	/// (RECEIVE_EXP with COMPENSATE_EXP, which spends the client's offer) and the offer cleared. No offer, an
 	/// unknown tier or too little to pay: nothing taken or given, the offer sent as it was.
@@ -165,7 +166,10 @@ public static class ServerWelfare
 			}
 			if (paid)
 			{
-				int exp = (int)(role.CompensateExp * tier.compensate_exp_ratio);
+				// the role's VIP level adds its compensate_ext_ratio, as DlgExpCompensation shows it
+				VIP_CONFIG vip = ServerItem.Record(VIP_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
+				float bonus = vip != null && role.VipLevel < vip.level_conf.Length ? vip.level_conf[role.VipLevel].compensate_ext_ratio : 0;
+				int exp = (int)(role.CompensateExp * tier.compensate_exp_ratio * (1 + bonus));
 				role.CompensateDays = 0;
 				role.CompensateExp = 0;
 				ServerItem.SendChanged(server, link);

@@ -194,4 +194,37 @@ public class WelfareTests : ClientTest
         Do("click DlgActivity/ActivityView/_uiGridBase/4");
         WaitFor("[DlgJoinTheCamp]");
     }
+
+    [Fact]
+    public void MissedExperienceIsTakenBackFreeOrForMoneyOnce()
+    {
+        EnterWorld("welfare", "Welfarer");
+        Do("click DlgMain/ExpCompensationBtn");
+        // two days missed, 600 experience: x1 for 500 money a day, with VIP 0's 50% more
+        WaitFor("DlgExpCompensation/TwoExp  label \"600\"");
+        Assert.Contains("DlgExpCompensation/TwoCostItem  label \"1000\"", Screen());
+        ServerRole role = ServerRole("welfare");
+        long money = role.Money;
+        int exp = role.Exp;
+
+        // too little cash for the x1.5 tier (40): refused, nothing taken or given
+        role.Cash = 10;
+        UEC2SCmd.GainCompensateExp(2);
+        RunFrames(20);
+        Assert.Equal(2, role.CompensateDays);
+        Assert.Equal(exp, role.Exp);
+
+        Do("click DlgExpCompensation/TwoBtn");
+        Do("click DlgMsgBox/_btnYes");
+        RunUntil(delegate { return role.CompensateDays == 0; });
+        Assert.Equal(money - 1000, role.Money);
+        Assert.Equal(exp + 900, role.Exp);
+        RunUntil(delegate { return !Screen().Contains("DlgMain/ExpCompensationBtn"); });
+        Assert.DoesNotContain("[DlgExpCompensation]", Screen());
+
+        // the offer is spent: a free claim gives nothing
+        UEC2SCmd.GainCompensateExp(0);
+        RunFrames(20);
+        Assert.Equal(exp + 900, role.Exp);
+    }
 }
