@@ -286,7 +286,8 @@ public static class ServerWelfare
 		server.SendGameData(link, CompensateExpInfo(link.Role));
 	}
 
-	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in): the value reached,
+	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in and its
+	// cumulative gifts): the value reached,
 	// the highest tier reached and the tiers reached and not yet claimed
 	private static OctetsStreamLE ActivityAwardInfo(ServerRole role)
 	{
@@ -349,6 +350,25 @@ public static class ServerWelfare
 		return System.DateTime.UtcNow.AddHours(-5).Day;
 	}
 
+	// the days signed in with the sign-in activity that names this one (award_cond_param2) as its cumulative gifts
+	private static int SignedInDays(ServerRole role, int tid)
+	{
+		int days = 0;
+		foreach (UIDataActivityAwardTempl templ in new UIDataMan().GetDataList<UIDataActivityAwardTempl>(UIDataType.ActivityAwardTempl))
+		{
+			int claimed;
+			if (templ.award_cond_param2 == tid && (UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_SIGN_IN
+				&& role.WelfareClaimed.TryGetValue(templ.id, out claimed))
+			{
+				for (; claimed != 0; claimed &= claimed - 1)
+				{
+					days++;
+				}
+			}
+		}
+		return days;
+	}
+
 	// the role's value for the template's condition, -1 for a condition the stand-in does not count
 	private static int ConditionValue(ServerRole role, UIDataActivityAwardTempl templ)
 	{
@@ -358,6 +378,8 @@ public static class ServerWelfare
 				return role.LoginDays;
 			case UEWelfare.WelfareCondition.COND_SIGN_IN:
 				return SignInDay();
+			case UEWelfare.WelfareCondition.COND_ACC_SIGN_IN:
+				return SignedInDays(role, templ.id);
 		}
 		return -1;
 	}

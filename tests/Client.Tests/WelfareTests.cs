@@ -98,6 +98,31 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void CumulativeSignInGiftsAreClaimedByTheDaysSignedIn()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/0/Name  label \"Daily Sign-in\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/0");
+        WaitFor("DlgWelfareSignIn/SignInBtn");
+        Do("click DlgWelfareSignIn/SignInBtn");
+        WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 1 days\"");
+        Do("click DlgWelfareSignIn/AddUpBtn");
+        // today's sign-in reaches the first total (1 day), not the second (3 days)
+        WaitFor("DlgWelfareSignInAccumulate/BatchAwardScrollView/_uiGridBase/1/NeedDesc  label \"2 more days to sign in\"");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+        Do("click DlgWelfareSignInAccumulate/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30041) == stones + 2; });
+        Assert.Equal(1, role.WelfareClaimed[7]);
+
+        // the second total is not reached: nothing given
+        UEC2SCmd.CmdAcceptActivityAward(7, new int[] { 1 });
+        RunFrames(20);
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(1, role.WelfareClaimed[7]);
+    }
+
+    [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
         OpenWelfare(2, 0);
