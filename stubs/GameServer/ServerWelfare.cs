@@ -13,6 +13,7 @@ public static class ServerWelfare
 
 	public const ushort C2S_ACCEPT_ACTIVITY_AWARD = 72;	// [u32 tid][i32 index_mask]
 	public const ushort C2S_USE_GIFT_CARD = 80;			// [u32 size][u8 x size]
+	public const ushort C2S_PAY_ACTIVITY_AWARD = UEGCMD.UEGCmdDef.C2SPayActivityAward;	// [u32 tid][i32 cond]
 	public const ushort C2S_GAIN_COMPENSATE_EXP = 127;	// [u8 type: 0 free, 1 and 2 paid]
 	public const ushort S2C_COMPENSATE_EXP_INFO = (ushort)gss2c.COMPENSATE_EXP_INFO;	// [i32 n]([u8 type][i32 days][i64 exp]) x n
 
@@ -31,6 +32,9 @@ public static class ServerWelfare
 				return true;
 			case C2S_USE_GIFT_CARD:
 				OnUseGiftCard(server, link, data);
+				return true;
+			case C2S_PAY_ACTIVITY_AWARD:
+				OnPayActivityAward(server, link, (int)data.unmarshal_uint(), data.unmarshal_int());
 				return true;
 			case C2S_GAIN_COMPENSATE_EXP:
 				OnGainCompensateExp(server, link, data.unmarshal_byte());
@@ -228,6 +232,25 @@ public static class ServerWelfare
 	}
 
 	/// <summary>
+	/// A cash pack (COND_BUY) not yet bought is bought for its price (award_cond_param2) in cash: the bag that
+	/// changed, then the award state, where its gifts now wait to be claimed. Bought before, no such pack or too
+	/// little cash: nothing taken, the state sent as it was.
+	/// </summary>
+	private static void OnPayActivityAward(GameServer server, ServerLink link, int tid, int cond)
+	{
+		ServerRole role = link.Role;
+		UIDataActivityAwardTempl templ = new UIDataMan().GetData(UIDataType.ActivityAwardTempl, tid) as UIDataActivityAwardTempl;
+		if (templ != null && templ.award_cond == cond && (UEWelfare.WelfareCondition)cond == UEWelfare.WelfareCondition.COND_BUY
+			&& !role.WelfareBought.Contains(tid) && role.Cash >= templ.award_cond_param2)
+		{
+			role.Cash -= templ.award_cond_param2;
+			role.WelfareBought.Add(tid);
+			ServerItem.SendChanged(server, link);
+		}
+		server.SendGameData(link, ActivityAwardInfo(role));
+	}
+
+	/// <summary>
 	/// A code of the settings' list that the role has not used gives its gift into the bag once
 	/// (the bag that changed); an unknown or used code, or no room: nothing given.
 	/// </summary>
@@ -287,7 +310,7 @@ public static class ServerWelfare
 	}
 
 	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in and its
-	// cumulative gifts): the value reached,
+	// cumulative gifts, cash packs): the value reached,
 	// the highest tier reached and the tiers reached and not yet claimed
 	private static OctetsStreamLE ActivityAwardInfo(ServerRole role)
 	{
@@ -313,8 +336,13 @@ public static class ServerWelfare
 			{
 				idx++;
 			}
+			bool pack = (UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_BUY;
+			if (pack)
+			{
+				idx = mask | claimed;	// a pack's tiers reached, one bit each
+			}
 			os.marshal((uint)templ.id);
-			os.marshal((byte)1);	// award_qualification
+			os.marshal((byte)(!pack || role.WelfareBought.Contains(templ.id) ? 1 : 0));	// award_qualification: a pack once bought
 			os.marshal(value);
 			os.marshal(idx);
 			os.marshal(mask);
@@ -380,6 +408,8 @@ public static class ServerWelfare
 				return SignInDay();
 			case UEWelfare.WelfareCondition.COND_ACC_SIGN_IN:
 				return SignedInDays(role, templ.id);
+			case UEWelfare.WelfareCondition.COND_BUY:
+				return role.WelfareBought.Contains(templ.id) ? 1 : 0;
 		}
 		return -1;
 	}

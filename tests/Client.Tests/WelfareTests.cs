@@ -123,6 +123,32 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void ACashPackIsBoughtOnceForCashAndItsGiftsClaimed()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/4/Name  label \"Cash Pack\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/4");
+        WaitFor("DlgWelfareCashBuy/CostLabel  label \"60\"");
+        ServerRole role = ServerRole("welfare");
+        long cash = role.Cash;
+        int stones = role.CountItem(30021);
+
+        // bought: the pack's gifts wait in its award panel
+        Do("click DlgWelfareCashBuy/BuyBtn");
+        WaitFor("label \"Pay 60 diamonds?\"");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        Assert.Equal(cash - 60, role.Cash);
+        Do("click DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30021) == stones + 3; });
+
+        // bought before: a second purchase takes nothing
+        UEC2SCmd.PayActivityAward(8, UEWelfare.WelfareCondition.COND_BUY);
+        RunFrames(20);
+        Assert.Equal(cash - 60, role.Cash);
+    }
+
+    [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
         OpenWelfare(2, 0);
