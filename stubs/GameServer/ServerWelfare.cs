@@ -14,7 +14,10 @@ public static class ServerWelfare
 	public const ushort C2S_ACCEPT_ACTIVITY_AWARD = 72;	// [u32 tid][i32 index_mask]
 	public const ushort C2S_USE_GIFT_CARD = 80;			// [u32 size][u8 x size]
 	public const ushort C2S_PAY_ACTIVITY_AWARD = UEGCMD.UEGCmdDef.C2SPayActivityAward;	// [u32 tid][i32 cond]
-	public const ushort C2S_GAIN_COMPENSATE_EXP = 127;	// [u8 type: 0 free, 1 and 2 paid]
+	public const ushort C2S_GAIN_COMPENSATE_EXP = 127;
+	public const ushort C2S_PAY_BUY_BACK_ACTIVITY = 159;	// [u32 tid: a UIData BuyBack row, 0 all]
+	public const ushort C2S_CLEAR_BUY_BACK_ACTIVITY = 160;
+	public const ushort S2C_BUY_BACK_ACTIVITY_INFO = (ushort)UEGsCmdType.GSC_BUY_BACK_ACTIVITY_INFO;	// [i32 n]([u32 tid][i32 times left]) x n	// [u8 type: 0 free, 1 and 2 paid]
 	public const ushort S2C_COMPENSATE_EXP_INFO = (ushort)gss2c.COMPENSATE_EXP_INFO;	// [i32 n]([u8 type][i32 days][i64 exp]) x n
 
 	// SPECIAL_ID_CONFIG compensate_exp_item: what a tier of EXP compensation is paid with
@@ -35,6 +38,16 @@ public static class ServerWelfare
 				return true;
 			case C2S_PAY_ACTIVITY_AWARD:
 				OnPayActivityAward(server, link, (int)data.unmarshal_uint(), data.unmarshal_int());
+				return true;
+			case C2S_PAY_BUY_BACK_ACTIVITY:
+				OnPayBuyBack(server, link, data.unmarshal_uint());
+				return true;
+			case C2S_CLEAR_BUY_BACK_ACTIVITY:
+				foreach (UIDataBuyBack row in new UIDataMan().GetDataList<UIDataBuyBack>(UIDataType.BuyBack))
+				{
+					link.Role.BuyBackTaken[row.id] = row.max_times;
+				}
+				server.SendGameData(link, BuyBackInfo(link.Role));
 				return true;
 			case C2S_GAIN_COMPENSATE_EXP:
 				OnGainCompensateExp(server, link, data.unmarshal_byte());
@@ -251,6 +264,85 @@ public static class ServerWelfare
 	}
 
 	/// <summary>
+	/// The missed rewards of a UIData BuyBack row (tid; 0 every row) still left to the role, each the award of the
+	/// role's level band, bought back at the row's price a time: the role's effort is none, so the whole price is
+	/// paid in cash at SPECIAL_ID_CONFIG's cash_effortvalue_ratio (rounded up). Given into the bag (the bag that
+	/// changed), none left, then BUY_BACK_ACTIVITY_INFO. Nothing left, too little cash or no room: nothing taken.
+	/// </summary>
+	private static void OnPayBuyBack(GameServer server, ServerLink link, uint tid)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG special = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		List<UIDataBatchAward> gifts = new List<UIDataBatchAward>();
+		List<UIDataBuyBack> rows = new List<UIDataBuyBack>();
+		int price = 0;
+		foreach (UIDataBuyBack row in new UIDataMan().GetDataList<UIDataBuyBack>(UIDataType.BuyBack))
+		{
+			int award = BuyBackAward(row, role.Level);
+			int left = BuyBackLeft(role, row);
+			if ((tid == 0 || tid == row.id) && award > 0 && left > 0)
+			{
+				// one time of the row named, every time left of all rows
+				for (int i = 0; i < (tid == 0 ? left : 1); i++)
+				{
+					gifts.Add(new UIDataMan().GetData(UIDataType.BatchAward, award) as UIDataBatchAward);
+					price += row.price;
+				}
+				rows.Add(row);
+			}
+		}
+		long cash = special != null && special.cash_effortvalue_ratio > 0 ? (long)System.Math.Ceiling(price / special.cash_effortvalue_ratio) : -1;
+		if (rows.Count > 0 && cash >= 0 && role.Cash >= cash && GiveGifts(role, gifts))
+		{
+			role.Cash -= cash;
+			foreach (UIDataBuyBack row in rows)
+			{
+				role.BuyBackTaken[row.id] = row.max_times - BuyBackLeft(role, row) + (tid == 0 ? BuyBackLeft(role, row) : 1);
+			}
+			ServerItem.SendChanged(server, link);
+		}
+		server.SendGameData(link, BuyBackInfo(role));
+	}
+
+	// the award of the row for the level: the one whose band (level_list, each from its level) holds it; 0 none
+	private static int BuyBackAward(UIDataBuyBack row, int level)
+	{
+		string[] awards = row.award_content_id_list.Split(',');
+		string[] levels = row.level_list.Split(',');
+		int award = 0;
+		for (int i = 0; i < awards.Length && i < levels.Length; i++)
+		{
+			int from;
+			if (int.TryParse(levels[i], out from) && level >= from)
+			{
+				int.TryParse(awards[i], out award);
+			}
+		}
+		return award;
+	}
+
+	private static int BuyBackLeft(ServerRole role, UIDataBuyBack row)
+	{
+		int taken;
+		role.BuyBackTaken.TryGetValue(row.id, out taken);
+		return row.max_times - taken;
+	}
+
+	// UEGSS2CBuyBackActivityInfo: by UIData BuyBack row, the missed rewards left to buy back
+	private static OctetsStreamLE BuyBackInfo(ServerRole role)
+	{
+		List<UIDataBuyBack> rows = new UIDataMan().GetDataList<UIDataBuyBack>(UIDataType.BuyBack);
+		OctetsStreamLE os = ServerGameData.Command(S2C_BUY_BACK_ACTIVITY_INFO);
+		os.marshal(rows.Count);
+		foreach (UIDataBuyBack row in rows)
+		{
+			os.marshal((uint)row.id);
+			os.marshal(BuyBackLeft(role, row));
+		}
+		return os;
+	}
+
+	/// <summary>
 	/// A code of the settings' list that the role has not used gives its gift into the bag once
 	/// (the bag that changed); an unknown or used code, or no room: nothing given.
 	/// </summary>
@@ -307,6 +399,7 @@ public static class ServerWelfare
 	{
 		server.SendGameData(link, ActivityAwardInfo(link.Role));
 		server.SendGameData(link, CompensateExpInfo(link.Role));
+		server.SendGameData(link, BuyBackInfo(link.Role));
 	}
 
 	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in and its

@@ -148,6 +148,56 @@ public class WelfareTests : ClientTest
         Assert.Equal(cash - 60, role.Cash);
     }
 
+    // a new role with no missed experience to offer (the HUD's buy-back button takes the slot), on the buy-back list
+    ServerRole OpenBuyBack()
+    {
+        CreateRole("welfare", "Welfarer");
+        ServerRole("welfare").CompensateDays = 0;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/BuyBackBtn");
+        Do("click DlgMain/BuyBackBtn");
+        WaitFor("DlgWelfareBuyBack/BatchAwardScrollView/_uiGridBase/1/LeftNumLabel  label \"1 left\"");
+        return ServerRole("welfare");
+    }
+
+    [Fact]
+    public void MissedRewardsAreBoughtBackForCashWhereEffortRunsShort()
+    {
+        ServerRole role = OpenBuyBack();
+        long cash = role.Cash;
+        int stones = role.CountItem(30041);
+        int crystals = role.CountItem(30021);
+
+        // all of it: 2 x 50 and 1 x 100 effort; with no effort, 200 / 10 = 20 diamonds
+        Do("click DlgWelfareBuyBack/BuyAllBtn");
+        WaitFor("label \"Buy back all for 200 effort? You lack effort: pay 20 diamonds\"");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.Cash == cash - 20; });
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(crystals + 2, role.CountItem(30021));
+        WaitFor("DlgWelfareBuyBack/BuyAllBtn  button (disabled)");
+
+        // nothing left: a second purchase takes nothing
+        UEC2SCmd.PayBuyBackActivity();
+        RunFrames(20);
+        Assert.Equal(cash - 20, role.Cash);
+    }
+
+    [Fact]
+    public void TheMissedRewardsAreClearedAndThenNotSold()
+    {
+        ServerRole role = OpenBuyBack();
+        long cash = role.Cash;
+        Do("click DlgWelfareBuyBack/ClearAllBtn");
+        WaitFor("label \"Clear every missed reward?\"");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.BuyBackTaken.Count == 2 && role.BuyBackTaken[45301] == 2; });
+        WaitFor("DlgWelfareBuyBack/ClearAllBtn  button (disabled)");
+        UEC2SCmd.PayBuyBackActivity(45302);
+        RunFrames(20);
+        Assert.Equal(cash, role.Cash);
+    }
+
     [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
