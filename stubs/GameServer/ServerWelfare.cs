@@ -15,6 +15,7 @@ public static class ServerWelfare
 	public const ushort C2S_USE_GIFT_CARD = 80;			// [u32 size][u8 x size]
 	public const ushort C2S_PAY_ACTIVITY_AWARD = UEGCMD.UEGCmdDef.C2SPayActivityAward;	// [u32 tid][i32 cond]
 	public const ushort C2S_GAIN_COMPENSATE_EXP = 127;
+	public const ushort C2S_CLEAR_OPEN_SERVER_ACTIVITY = 166;
 	public const ushort C2S_PAY_BUY_BACK_ACTIVITY = 159;	// [u32 tid: a UIData BuyBack row, 0 all]
 	public const ushort C2S_CLEAR_BUY_BACK_ACTIVITY = 160;
 	public const ushort S2C_BUY_BACK_ACTIVITY_INFO = (ushort)UEGsCmdType.GSC_BUY_BACK_ACTIVITY_INFO;	// [i32 n]([u32 tid][i32 times left]) x n	// [u8 type: 0 free, 1 and 2 paid]
@@ -25,6 +26,8 @@ public static class ServerWelfare
 	private const int COST_BIND_CASH = 2;	// bound cash first, then cash
 	private const int COST_CASH = 3;
 	private const uint VIP_CONFIG_ID = 1478;	// UEDataUtil's VIP table
+
+	private static readonly System.DateTime sOpened = System.DateTime.UtcNow;	// when the server opened: its new server gifts count days from here
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -38,6 +41,10 @@ public static class ServerWelfare
 				return true;
 			case C2S_PAY_ACTIVITY_AWARD:
 				OnPayActivityAward(server, link, (int)data.unmarshal_uint(), data.unmarshal_int());
+				return true;
+			case C2S_CLEAR_OPEN_SERVER_ACTIVITY:
+				link.Role.OpenServerCleared = true;
+				server.SendGameData(link, ActivityAwardInfo(link.Role));
 				return true;
 			case C2S_PAY_BUY_BACK_ACTIVITY:
 				OnPayBuyBack(server, link, data.unmarshal_uint());
@@ -403,7 +410,7 @@ public static class ServerWelfare
 	}
 
 	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in and its
-	// cumulative gifts, cash packs): the value reached,
+	// cumulative gifts, cash packs, the new server gifts): the value reached,
 	// the highest tier reached and the tiers reached and not yet claimed
 	private static OctetsStreamLE ActivityAwardInfo(ServerRole role)
 	{
@@ -434,6 +441,12 @@ public static class ServerWelfare
 			{
 				idx = mask | claimed;	// a pack's tiers reached, one bit each
 			}
+			if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_OPEN_SERVER)
+			{
+				// the day's gift, open until the list is cleared or the week is over
+				idx = value - 1;
+				mask = role.OpenServerCleared || value > templ.threshold_list.Split(',').Length ? 0 : 1 << (value - 1);
+			}
 			os.marshal((uint)templ.id);
 			os.marshal((byte)(!pack || role.WelfareBought.Contains(templ.id) ? 1 : 0));	// award_qualification: a pack once bought
 			os.marshal(value);
@@ -446,9 +459,14 @@ public static class ServerWelfare
 		return os;
 	}
 
-	// the tiers whose threshold the role's value reaches, less those claimed, one bit each
+	// the tiers whose threshold the role's value reaches, less those claimed, one bit each; none of the new
+	// server gifts, which are bought
 	private static int Claimable(ServerRole role, UIDataActivityAwardTempl templ)
 	{
+		if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_OPEN_SERVER)
+		{
+			return 0;
+		}
 		string[] thresholds = templ.threshold_list.Split(',');
 		int value = ConditionValue(role, templ);
 		int mask = 0;
@@ -503,6 +521,8 @@ public static class ServerWelfare
 				return SignedInDays(role, templ.id);
 			case UEWelfare.WelfareCondition.COND_BUY:
 				return role.WelfareBought.Contains(templ.id) ? 1 : 0;
+			case UEWelfare.WelfareCondition.COND_OPEN_SERVER:
+				return (int)(System.DateTime.UtcNow - sOpened).TotalDays + 1;
 		}
 		return -1;
 	}

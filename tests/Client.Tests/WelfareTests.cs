@@ -199,6 +199,36 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void TheNewServerGiftsAreFollowedAndTheirRecordCleared()
+    {
+        // no missed experience or rewards: the HUD's slot is the new server gifts'
+        CreateRole("welfare", "Welfarer");
+        ServerRole role = ServerRole("welfare");
+        role.CompensateDays = 0;
+        role.BuyBackTaken[45301] = 2;
+        role.BuyBackTaken[45302] = 1;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/OpenServerBtn");
+        Do("click DlgMain/OpenServerBtn");
+        // the server's first day: its gift
+        WaitFor("DlgWelfareOpenServer/BatchAwardCell/LeftNumLabel  label \"1 left\"");
+        Assert.Contains("DlgWelfareOpenServer/BatchAwardCell/PriceLabel  label \"10\"", Screen());
+        int stones = role.CountItem(30041);
+
+        // the day's gift is bought, not claimed: a claim gives nothing
+        UEC2SCmd.CmdAcceptActivityAward(9, new int[] { 0 });
+        RunFrames(20);
+        Assert.Equal(stones, role.CountItem(30041));
+
+        // cleared: the gifts are out of date
+        Do("click DlgWelfareOpenServer/ClearBtn");
+        WaitFor("label \"Clear the new server gifts?\"");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.OpenServerCleared; });
+        RunUntil(delegate { return UEGlobal.GetWelfareMan().GetOpenServerActivity() == null; });
+    }
+
+    [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
         OpenWelfare(2, 0);
