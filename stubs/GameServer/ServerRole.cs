@@ -136,7 +136,7 @@ public class ServerRole
 	public int LoginDays = 1;
 	public Dictionary<int, int> WelfareClaimed = new Dictionary<int, int>();
 	public List<string> UsedGiftCodes = new List<string>();
-	public List<int> WelfareBought = new List<int>();	// the activities bought with cash (UIData ActivityAwardTempl ids: packs)
+	public Dictionary<int, int> WelfareBought = new Dictionary<int, int>();	// the activities bought with cash (UIData ActivityAwardTempl ids: packs, funds) and when, server seconds
 	public Dictionary<int, int> BuyBackTaken = new Dictionary<int, int>();	// by UIData BuyBack row: the missed rewards bought back or cleared
 	public bool OpenServerCleared;		// the new server gifts cleared from its welfare list
 	public uint ActivityQueue;		// the calendar activity's team dungeon queued for (its instance id, 0 none)

@@ -252,19 +252,18 @@ public static class ServerWelfare
 	}
 
 	/// <summary>
-	/// A cash pack (COND_BUY) not yet bought is bought for its price (award_cond_param2) in cash: the bag that
-	/// changed, then the award state, where its gifts now wait to be claimed. Bought before, no such pack or too
-	/// little cash: nothing taken, the state sent as it was.
+	/// A cash pack (COND_BUY) or fund (COND_BUY_DAY) not yet bought is bought for its price (award_cond_param2) in
+	/// cash: the bag that changed, then the award state, where a pack's gifts now wait to be claimed, a fund's one a
+	/// day from the day bought. Bought before, no such pack or too little cash: nothing taken, the state as it was.
 	/// </summary>
 	private static void OnPayActivityAward(GameServer server, ServerLink link, int tid, int cond)
 	{
 		ServerRole role = link.Role;
 		UIDataActivityAwardTempl templ = new UIDataMan().GetData(UIDataType.ActivityAwardTempl, tid) as UIDataActivityAwardTempl;
-		if (templ != null && templ.award_cond == cond && (UEWelfare.WelfareCondition)cond == UEWelfare.WelfareCondition.COND_BUY
-			&& !role.WelfareBought.Contains(tid) && role.Cash >= templ.award_cond_param2)
+		if (templ != null && templ.award_cond == cond && IsBought(templ) && !role.WelfareBought.ContainsKey(tid) && role.Cash >= templ.award_cond_param2)
 		{
 			role.Cash -= templ.award_cond_param2;
-			role.WelfareBought.Add(tid);
+			role.WelfareBought[tid] = GameServer.Now();
 			ServerItem.SendChanged(server, link);
 		}
 		server.SendGameData(link, ActivityAwardInfo(role));
@@ -410,7 +409,7 @@ public static class ServerWelfare
 	}
 
 	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in and its
-	// cumulative gifts, cash packs, the new server gifts): the value reached,
+	// cumulative gifts, cash packs and funds, the new server gifts): the value reached,
 	// the highest tier reached and the tiers reached and not yet claimed
 	private static OctetsStreamLE ActivityAwardInfo(ServerRole role)
 	{
@@ -436,8 +435,9 @@ public static class ServerWelfare
 			{
 				idx++;
 			}
-			bool pack = (UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_BUY;
-			if (pack)
+			int bought;
+			bool paid = role.WelfareBought.TryGetValue(templ.id, out bought);
+			if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_BUY)
 			{
 				idx = mask | claimed;	// a pack's tiers reached, one bit each
 			}
@@ -448,11 +448,11 @@ public static class ServerWelfare
 				mask = role.OpenServerCleared || value > templ.threshold_list.Split(',').Length ? 0 : 1 << (value - 1);
 			}
 			os.marshal((uint)templ.id);
-			os.marshal((byte)(!pack || role.WelfareBought.Contains(templ.id) ? 1 : 0));	// award_qualification: a pack once bought
+			os.marshal((byte)(!IsBought(templ) || paid ? 1 : 0));	// award_qualification: a pack or fund once bought
 			os.marshal(value);
 			os.marshal(idx);
 			os.marshal(mask);
-			os.marshal(0);			// last_award_time
+			os.marshal(paid ? bought : 0);	// last_award_time: when a fund was bought
 		}
 		os.marshal(0);				// number_infos
 		os.marshal((byte)1);		// all
@@ -489,6 +489,13 @@ public static class ServerWelfare
 		return System.DateTime.UtcNow.AddHours(-5).Day;
 	}
 
+	// a pack or a fund: bought before its gifts are given
+	private static bool IsBought(UIDataActivityAwardTempl templ)
+	{
+		return (UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_BUY
+			|| (UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_BUY_DAY;
+	}
+
 	// the days signed in with the sign-in activity that names this one (award_cond_param2) as its cumulative gifts
 	private static int SignedInDays(ServerRole role, int tid)
 	{
@@ -520,7 +527,10 @@ public static class ServerWelfare
 			case UEWelfare.WelfareCondition.COND_ACC_SIGN_IN:
 				return SignedInDays(role, templ.id);
 			case UEWelfare.WelfareCondition.COND_BUY:
-				return role.WelfareBought.Contains(templ.id) ? 1 : 0;
+				return role.WelfareBought.ContainsKey(templ.id) ? 1 : 0;
+			case UEWelfare.WelfareCondition.COND_BUY_DAY:
+				int bought;
+				return role.WelfareBought.TryGetValue(templ.id, out bought) ? (GameServer.Now() - bought) / 86400 + 1 : 0;
 			case UEWelfare.WelfareCondition.COND_OPEN_SERVER:
 				return (int)(System.DateTime.UtcNow - sOpened).TotalDays + 1;
 		}

@@ -229,6 +229,38 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void AFundIsBoughtForCashAndGivesTheDaysGift()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/7/Name  label \"Server Fund\"");
+        ServerRole role = ServerRole("welfare");
+        long cash = role.Cash;
+        int stones = role.CountItem(30041);
+
+        // too little cash: refused, nothing taken
+        role.Cash = 99;
+        UEC2SCmd.PayActivityAward(10, UEWelfare.WelfareCondition.COND_BUY_DAY);
+        RunFrames(20);
+        Assert.Empty(role.WelfareBought);
+        role.Cash = cash;
+
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/7");
+        WaitFor("DlgWelfareOpenSvrFundBuy/CostLabel  label \"100\"");
+        Do("click DlgWelfareOpenSvrFundBuy/BuyBtn");
+        WaitFor("label \"Pay 100 diamonds?\"");
+        Do("click DlgMsgBox/_btnOK");
+        // bought today: the first day's gift waits, the second day's not yet
+        WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        Assert.Equal(cash - 100, role.Cash);
+        Do("click DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30041) == stones + 1; });
+        UEC2SCmd.CmdAcceptActivityAward(10, new int[] { 1 });
+        RunFrames(20);
+        Assert.Equal(stones + 1, role.CountItem(30041));
+        Assert.Equal(1, role.WelfareClaimed[10]);
+    }
+
+    [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
         OpenWelfare(2, 0);
