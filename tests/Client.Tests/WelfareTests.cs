@@ -261,6 +261,21 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void TheVipGiftsShowTheLevelsGiftAndTheNextsAndPreviewThemAll()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/8/Name  label \"VIP Gifts\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/8");
+        // a new role is VIP 0: its level's gift and VIP 1's
+        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/NeedDesc  label \"VIP 0\"");
+        Assert.Contains("DlgWelfareVipLimit/NextVipBatchAwardCell/NeedDesc  label \"VIP 1\"", Screen());
+        Assert.Contains("DlgWelfareVipLimit/CurVipBatchAwardCell/LeftNumLabel  label \"1 left\"", Screen());
+        Do("click DlgWelfareVipLimit/PreviewBtn");
+        WaitFor("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/NeedDesc  label \"VIP 3\"");
+        Assert.Contains("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/PriceLabel  label \"80\"", Screen());
+    }
+
+    [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
         OpenWelfare(2, 0);
@@ -379,9 +394,9 @@ public class WelfareTests : ClientTest
 
         Do("click DlgExpCompensation/TwoBtn");
         Do("click DlgMsgBox/_btnYes");
-        RunUntil(delegate { return role.CompensateDays == 0; });
+        RunUntil(delegate { return role.Exp == exp + 900; });
         Assert.Equal(money - 1000, role.Money);
-        Assert.Equal(exp + 900, role.Exp);
+        Assert.Equal(0, role.CompensateDays);
         RunUntil(delegate { return !Screen().Contains("DlgMain/ExpCompensationBtn"); });
         Assert.DoesNotContain("[DlgExpCompensation]", Screen());
 
