@@ -276,6 +276,19 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void TheHudPushesTheCashPack()
+    {
+        EnterWorld("welfare", "Welfarer");
+        WaitFor("DlgMain/WelfareBtn/WelfarePushBtn");
+        Do("click DlgMain/WelfareBtn/WelfarePushBtn");
+        // the pushed pack's buy panel; its preview shows the pack's two gifts
+        WaitFor("DlgWelfareCashBuy/ActivityName  label \"Cash Pack\"");
+        Do("click DlgWelfareCashBuy/PreviewBtn");
+        WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/1/AwardGridVeiw");
+        Assert.DoesNotContain("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/2", Screen());
+    }
+
+    [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
         OpenWelfare(2, 0);
