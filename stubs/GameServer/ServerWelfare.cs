@@ -27,6 +27,7 @@ public static class ServerWelfare
 	private const int COST_CASH = 3;
 	private const uint VIP_CONFIG_ID = 1478;	// UEDataUtil's VIP table
 
+	private static readonly System.Random sRandom = new System.Random();
 	private static readonly System.DateTime sOpened = System.DateTime.UtcNow;	// when the server opened: its new server gifts count days from here
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
@@ -266,7 +267,57 @@ public static class ServerWelfare
 			role.WelfareBought[tid] = GameServer.Now();
 			ServerItem.SendChanged(server, link);
 		}
+		else if (templ != null && templ.award_cond == cond && (UEWelfare.WelfareCondition)cond == UEWelfare.WelfareCondition.COND_RAND)
+		{
+			DrawScratchCard(server, link, templ);
+		}
 		server.SendGameData(link, ActivityAwardInfo(role));
+	}
+
+	/// <summary>
+	/// A scratch card (COND_RAND) bought again: this time's price (award_price_list, by the times bought), bound cash
+	/// first where award_cond_param2 is 0 as the client's CanCostBindCash has it, draws one award not drawn before by
+	/// award_weight_list, to be claimed once scratched. Every price used or too little cash: nothing taken.
+	/// </summary>
+	private static void DrawScratchCard(GameServer server, ServerLink link, UIDataActivityAwardTempl templ)
+	{
+		ServerRole role = link.Role;
+		string[] prices = templ.award_price_list.Split(',');
+		string[] weights = templ.award_weight_list.Split(',');
+		int drawn;
+		role.WelfareDrawn.TryGetValue(templ.id, out drawn);
+		int times = ConditionValue(role, templ);
+		int price;
+		if (times >= prices.Length || !int.TryParse(prices[times], out price)
+			|| (templ.award_cond_param2 == 0 ? role.BindCash + role.Cash : role.Cash) < price)
+		{
+			return;
+		}
+		int total = 0;
+		for (int i = 0; i < weights.Length; i++)
+		{
+			int weight;
+			total += (drawn & (1 << i)) == 0 && int.TryParse(weights[i], out weight) ? weight : 0;
+		}
+		int roll = sRandom.Next(total);
+		for (int i = 0; i < weights.Length && total > 0; i++)
+		{
+			int weight;
+			if ((drawn & (1 << i)) == 0 && int.TryParse(weights[i], out weight) && (roll -= weight) < 0)
+			{
+				if (templ.award_cond_param2 == 0)
+				{
+					ServerEcon.PayCash(role, price);
+				}
+				else
+				{
+					role.Cash -= price;
+				}
+				role.WelfareDrawn[templ.id] = drawn | (1 << i);
+				ServerItem.SendChanged(server, link);
+				return;
+			}
+		}
 	}
 
 	/// <summary>
@@ -409,7 +460,7 @@ public static class ServerWelfare
 	}
 
 	// every activity whose state comes from the game server and whose condition the stand-in counts (continuous login, sign-in and its
-	// cumulative gifts, cash packs and funds, the new server gifts): the value reached,
+	// cumulative gifts, cash packs and funds, the new server gifts, scratch cards): the value reached,
 	// the highest tier reached and the tiers reached and not yet claimed
 	private static OctetsStreamLE ActivityAwardInfo(ServerRole role)
 	{
@@ -441,6 +492,10 @@ public static class ServerWelfare
 			{
 				idx = mask | claimed;	// a pack's tiers reached, one bit each
 			}
+			if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_RAND)
+			{
+				idx = value > 0 ? templ.award_content_id_list.Split(',').Length - 1 : -1;	// every award within reach once one is drawn
+			}
 			if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_OPEN_SERVER)
 			{
 				// the day's gift, open until the list is cleared or the week is over
@@ -463,9 +518,17 @@ public static class ServerWelfare
 	// server gifts, which are bought
 	private static int Claimable(ServerRole role, UIDataActivityAwardTempl templ)
 	{
+		int claimed;
+		role.WelfareClaimed.TryGetValue(templ.id, out claimed);
 		if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_OPEN_SERVER)
 		{
 			return 0;
+		}
+		int drawn;
+		if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_RAND)
+		{
+			role.WelfareDrawn.TryGetValue(templ.id, out drawn);
+			return drawn & ~claimed;
 		}
 		string[] thresholds = templ.threshold_list.Split(',');
 		int value = ConditionValue(role, templ);
@@ -478,8 +541,6 @@ public static class ServerWelfare
 				mask |= 1 << i;
 			}
 		}
-		int claimed;
-		role.WelfareClaimed.TryGetValue(templ.id, out claimed);
 		return mask & ~claimed;
 	}
 
@@ -533,6 +594,15 @@ public static class ServerWelfare
 				return role.WelfareBought.TryGetValue(templ.id, out bought) ? (GameServer.Now() - bought) / 86400 + 1 : 0;
 			case UEWelfare.WelfareCondition.COND_OPEN_SERVER:
 				return (int)(System.DateTime.UtcNow - sOpened).TotalDays + 1;
+			case UEWelfare.WelfareCondition.COND_RAND:
+				int drawn;
+				role.WelfareDrawn.TryGetValue(templ.id, out drawn);
+				int times = 0;
+				for (; drawn != 0; drawn &= drawn - 1)
+				{
+					times++;
+				}
+				return times;
 		}
 		return -1;
 	}

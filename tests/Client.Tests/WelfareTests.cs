@@ -289,6 +289,36 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void AScratchCardIsBoughtScratchedAndItsDrawnGiftGiven()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/9/Name  label \"Scratch Card\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/9");
+        WaitFor("DlgWelfareEraser/LeftTimes  label \"3 cards left\"");
+        ServerRole role = ServerRole("welfare");
+        long bindCash = role.BindCash;
+        int gifts = role.CountItem(30041) + role.CountItem(30021);
+
+        // the first card, 10 diamonds, bound ones first: one gift drawn, revealed by scratching, then given
+        Do("click DlgWelfareEraser/BuyBtn");
+        WaitFor("label \"Pay 10 diamonds?\"");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgWelfareEraser/LeftTimes  label \"2 cards left\"");
+        Assert.Equal(bindCash - 10, role.BindCash);
+        Do("drag DlgWelfareEraser/dlgEraser 2000 0");
+        RunUntil(delegate { return role.WelfareClaimed.ContainsKey(12); });
+        Assert.Equal(role.WelfareDrawn[12], role.WelfareClaimed[12]);
+        Assert.True(role.CountItem(30041) + role.CountItem(30021) > gifts);
+
+        // no diamonds for the second card (20): nothing drawn
+        role.Cash = 0;
+        role.BindCash = 0;
+        UEC2SCmd.PayActivityAward(12, UEWelfare.WelfareCondition.COND_RAND);
+        RunFrames(20);
+        Assert.Equal(role.WelfareClaimed[12], role.WelfareDrawn[12]);
+    }
+
+    [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
         OpenWelfare(2, 0);
