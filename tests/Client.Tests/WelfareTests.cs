@@ -276,7 +276,7 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
-    public void TheHudPushesTheCashPack()
+    public void TheHudPushesTheCashPackAndTheFundHasANotice()
     {
         EnterWorld("welfare", "Welfarer");
         WaitFor("DlgMain/WelfareBtn/WelfarePushBtn");
@@ -286,6 +286,10 @@ public class WelfareTests : ClientTest
         Do("click DlgWelfareCashBuy/PreviewBtn");
         WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/1/AwardGridVeiw");
         Assert.DoesNotContain("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/2", Screen());
+
+        // the fund's notice in the welfare list
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/10");
+        WaitFor("DlgWelfareNotice2/ActivityDesc1  label \"Buy the fund once for 100 diamonds.\"");
     }
 
     [Fact]
