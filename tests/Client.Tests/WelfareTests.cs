@@ -389,6 +389,7 @@ public class WelfareTests : ClientTest
         EnterWorld("welfare", "Welfarer");
         OpenTrial();
         ServerRole role = ServerRole("welfare");
+        Assert.Contains("DlgActivityMain/_gridViewTab/_uiGridBase/1/_name  label \"Festival\"", Screen());
 
         // Team: queued for the team run, which the screen then offers to cancel
         Do("click DlgActivityInfo/TeamBtn");
