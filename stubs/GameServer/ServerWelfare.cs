@@ -1,7 +1,8 @@
 // Stand-in game server, WELFARE part: the welfare activities' award state (UEGSCmdActivityAward answers it),
-// computed from the role's login days, today's date and the awards it has claimed, against the client's
-// UIData/ActivityAwardTempl rows; the team queue of the activity calendar's dungeons (UIData ActivityInfo dungeonTeamID)
-// and the experience a role missed (EXP compensation), answered from the role's state and the client's records.
+// computed from the role's login days, today's date, what it bought and the awards it has claimed, against the
+// client's UIData/ActivityAwardTempl rows; the missed rewards bought back (UIData BuyBack); the team queue of the
+// activity calendar's dungeons (UIData ActivityInfo dungeonTeamID) and the experience a role missed (EXP
+// compensation), answered from the role's state and the client's records.
 using System.Collections.Generic;
 using BelraVex;
 using GNET;
@@ -14,11 +15,11 @@ public static class ServerWelfare
 	public const ushort C2S_ACCEPT_ACTIVITY_AWARD = 72;	// [u32 tid][i32 index_mask]
 	public const ushort C2S_USE_GIFT_CARD = 80;			// [u32 size][u8 x size]
 	public const ushort C2S_PAY_ACTIVITY_AWARD = UEGCMD.UEGCmdDef.C2SPayActivityAward;	// [u32 tid][i32 cond]
-	public const ushort C2S_GAIN_COMPENSATE_EXP = 127;
+	public const ushort C2S_GAIN_COMPENSATE_EXP = 127;	// [u8 type: 0 free, 1 and 2 paid]
 	public const ushort C2S_CLEAR_OPEN_SERVER_ACTIVITY = 166;
 	public const ushort C2S_PAY_BUY_BACK_ACTIVITY = 159;	// [u32 tid: a UIData BuyBack row, 0 all]
 	public const ushort C2S_CLEAR_BUY_BACK_ACTIVITY = 160;
-	public const ushort S2C_BUY_BACK_ACTIVITY_INFO = (ushort)UEGsCmdType.GSC_BUY_BACK_ACTIVITY_INFO;	// [i32 n]([u32 tid][i32 times left]) x n	// [u8 type: 0 free, 1 and 2 paid]
+	public const ushort S2C_BUY_BACK_ACTIVITY_INFO = (ushort)UEGsCmdType.GSC_BUY_BACK_ACTIVITY_INFO;	// [i32 n]([u32 tid][i32 times left]) x n
 	public const ushort S2C_COMPENSATE_EXP_INFO = (ushort)gss2c.COMPENSATE_EXP_INFO;	// [i32 n]([u8 type][i32 days][i64 exp]) x n
 
 	// SPECIAL_ID_CONFIG compensate_exp_item: what a tier of EXP compensation is paid with
@@ -354,7 +355,9 @@ public static class ServerWelfare
 			role.Cash -= cash;
 			foreach (UIDataBuyBack row in rows)
 			{
-				role.BuyBackTaken[row.id] = row.max_times - BuyBackLeft(role, row) + (tid == 0 ? BuyBackLeft(role, row) : 1);
+				int taken;
+				role.BuyBackTaken.TryGetValue(row.id, out taken);
+				role.BuyBackTaken[row.id] = tid == 0 ? row.max_times : taken + 1;
 			}
 			ServerItem.SendChanged(server, link);
 		}
