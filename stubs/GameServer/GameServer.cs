@@ -331,7 +331,8 @@ public class GameServer : Manager
 			|| ServerMap.OnProtocol(this, link, protocol)
 			|| ServerPvp.OnProtocol(this, link, protocol)
 			|| ServerMisc.OnProtocol(this, link, protocol)
-			|| ServerDungeon.OnProtocol(this, link, protocol);
+			|| ServerDungeon.OnProtocol(this, link, protocol)
+			|| ServerWelfare.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>
@@ -439,6 +440,7 @@ public class GameServer : Manager
 			ServerItem.NewRole(role, mSettings);
 			ServerHud.NewRole(role, mSettings);
 			ServerEcon.NewRole(role, mSettings);
+			ServerWelfare.NewRole(role, mSettings);
 			link.Account.Roles.Add(role);
 			re.roleinfo = role.ToNetRoleInfo();
 		}

@@ -41,6 +41,8 @@ public class GameServerSettings
 	public List<uint> RandomDungeons = new List<uint>();	// DUNGEON: the team dungeons a random sign-up picks from
 	public int LeagueContribution;				// LEAGUE: a new role's contribution (KP)
 	public List<int> LeagueWarMaps = new List<int>();	// LEAGUE: the maps the league war is fought on
+	public int CompensateDays;					// WELFARE: the days a new role has missed
+	public long CompensateExp;					// WELFARE: the experience it missed in them
 
 	public static string DefaultPath()
 	{
@@ -89,6 +91,8 @@ public class GameServerSettings
 		{
 			settings.GiftCodes[Read(code, "code")] = int.Parse(Read(code, "award"), CultureInfo.InvariantCulture);
 		}
+		settings.CompensateDays = int.Parse(Read(root["Compensate"], "days"), CultureInfo.InvariantCulture);
+		settings.CompensateExp = long.Parse(Read(root["Compensate"], "exp"), CultureInfo.InvariantCulture);
 		XmlElement world = root["World"];
 		settings.Hp = int.Parse(Read(world, "hp"), CultureInfo.InvariantCulture);
 		settings.SkillDamage = int.Parse(Read(world, "skillDamage"), CultureInfo.InvariantCulture);

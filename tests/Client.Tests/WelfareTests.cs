@@ -98,6 +98,231 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void CumulativeSignInGiftsAreClaimedByTheDaysSignedIn()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/0/Name  label \"Daily Sign-in\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/0");
+        WaitFor("DlgWelfareSignIn/SignInBtn");
+        Do("click DlgWelfareSignIn/SignInBtn");
+        WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 1 days\"");
+        Do("click DlgWelfareSignIn/AddUpBtn");
+        // today's sign-in reaches the first total (1 day), not the second (3 days)
+        WaitFor("DlgWelfareSignInAccumulate/BatchAwardScrollView/_uiGridBase/1/NeedDesc  label \"2 more days to sign in\"");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+        Do("click DlgWelfareSignInAccumulate/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30041) == stones + 2; });
+        Assert.Equal(1, role.WelfareClaimed[7]);
+
+        // the second total is not reached: nothing given
+        UEC2SCmd.CmdAcceptActivityAward(7, new int[] { 1 });
+        RunFrames(20);
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(1, role.WelfareClaimed[7]);
+    }
+
+    [Fact]
+    public void ACashPackIsBoughtOnceForCashAndItsGiftsClaimed()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/4/Name  label \"Cash Pack\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/4");
+        WaitFor("DlgWelfareCashBuy/CostLabel  label \"60\"");
+        ServerRole role = ServerRole("welfare");
+        long cash = role.Cash;
+        int stones = role.CountItem(30021);
+
+        // bought: the pack's gifts wait in its award panel
+        Do("click DlgWelfareCashBuy/BuyBtn");
+        WaitFor("label \"Pay 60 diamonds?\"");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        Assert.Equal(cash - 60, role.Cash);
+        Do("click DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30021) == stones + 3; });
+
+        // bought before: a second purchase takes nothing
+        UEC2SCmd.PayActivityAward(8, UEWelfare.WelfareCondition.COND_BUY);
+        RunFrames(20);
+        Assert.Equal(cash - 60, role.Cash);
+    }
+
+    // a new role with no missed experience to offer (the HUD's buy-back button takes the slot), on the buy-back list
+    ServerRole OpenBuyBack()
+    {
+        CreateRole("welfare", "Welfarer");
+        ServerRole("welfare").CompensateDays = 0;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/BuyBackBtn");
+        Do("click DlgMain/BuyBackBtn");
+        WaitFor("DlgWelfareBuyBack/BatchAwardScrollView/_uiGridBase/1/LeftNumLabel  label \"1 left\"");
+        return ServerRole("welfare");
+    }
+
+    [Fact]
+    public void MissedRewardsAreBoughtBackForCashWhereEffortRunsShort()
+    {
+        ServerRole role = OpenBuyBack();
+        long cash = role.Cash;
+        int stones = role.CountItem(30041);
+        int crystals = role.CountItem(30021);
+
+        // all of it: 2 x 50 and 1 x 100 effort; with no effort, 200 / 10 = 20 diamonds
+        Do("click DlgWelfareBuyBack/BuyAllBtn");
+        WaitFor("label \"Buy back all for 200 effort? You lack effort: pay 20 diamonds\"");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.Cash == cash - 20; });
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(crystals + 2, role.CountItem(30021));
+        WaitFor("DlgWelfareBuyBack/BuyAllBtn  button (disabled)");
+
+        // nothing left: a second purchase takes nothing
+        UEC2SCmd.PayBuyBackActivity();
+        RunFrames(20);
+        Assert.Equal(cash - 20, role.Cash);
+    }
+
+    [Fact]
+    public void TheMissedRewardsAreClearedAndThenNotSold()
+    {
+        ServerRole role = OpenBuyBack();
+        long cash = role.Cash;
+        Do("click DlgWelfareBuyBack/ClearAllBtn");
+        WaitFor("label \"Clear every missed reward?\"");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.BuyBackTaken.Count == 2 && role.BuyBackTaken[45301] == 2; });
+        WaitFor("DlgWelfareBuyBack/ClearAllBtn  button (disabled)");
+        UEC2SCmd.PayBuyBackActivity(45302);
+        RunFrames(20);
+        Assert.Equal(cash, role.Cash);
+    }
+
+    [Fact]
+    public void TheNewServerGiftsAreFollowedAndTheirRecordCleared()
+    {
+        // no missed experience or rewards: the HUD's slot is the new server gifts'
+        CreateRole("welfare", "Welfarer");
+        ServerRole role = ServerRole("welfare");
+        role.CompensateDays = 0;
+        role.BuyBackTaken[45301] = 2;
+        role.BuyBackTaken[45302] = 1;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/OpenServerBtn");
+        Do("click DlgMain/OpenServerBtn");
+        // the server's first day: its gift
+        WaitFor("DlgWelfareOpenServer/BatchAwardCell/LeftNumLabel  label \"1 left\"");
+        Assert.Contains("DlgWelfareOpenServer/BatchAwardCell/PriceLabel  label \"10\"", Screen());
+        int stones = role.CountItem(30041);
+
+        // the day's gift is bought, not claimed: a claim gives nothing
+        UEC2SCmd.CmdAcceptActivityAward(9, new int[] { 0 });
+        RunFrames(20);
+        Assert.Equal(stones, role.CountItem(30041));
+
+        // cleared: the gifts are out of date
+        Do("click DlgWelfareOpenServer/ClearBtn");
+        WaitFor("label \"Clear the new server gifts?\"");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.OpenServerCleared; });
+        RunUntil(delegate { return UEGlobal.GetWelfareMan().GetOpenServerActivity() == null; });
+    }
+
+    [Fact]
+    public void AFundIsBoughtForCashAndGivesTheDaysGift()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/7/Name  label \"Server Fund\"");
+        ServerRole role = ServerRole("welfare");
+        long cash = role.Cash;
+        int stones = role.CountItem(30041);
+
+        // too little cash: refused, nothing taken
+        role.Cash = 99;
+        UEC2SCmd.PayActivityAward(10, UEWelfare.WelfareCondition.COND_BUY_DAY);
+        RunFrames(20);
+        Assert.Empty(role.WelfareBought);
+        role.Cash = cash;
+
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/7");
+        WaitFor("DlgWelfareOpenSvrFundBuy/CostLabel  label \"100\"");
+        Do("click DlgWelfareOpenSvrFundBuy/BuyBtn");
+        WaitFor("label \"Pay 100 diamonds?\"");
+        Do("click DlgMsgBox/_btnOK");
+        // bought today: the first day's gift waits, the second day's not yet
+        WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        Assert.Equal(cash - 100, role.Cash);
+        Do("click DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30041) == stones + 1; });
+        UEC2SCmd.CmdAcceptActivityAward(10, new int[] { 1 });
+        RunFrames(20);
+        Assert.Equal(stones + 1, role.CountItem(30041));
+        Assert.Equal(1, role.WelfareClaimed[10]);
+    }
+
+    [Fact]
+    public void TheVipGiftsShowTheLevelsGiftAndTheNextsAndPreviewThemAll()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/8/Name  label \"VIP Gifts\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/8");
+        // a new role is VIP 0: its level's gift and VIP 1's
+        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/NeedDesc  label \"VIP 0\"");
+        Assert.Contains("DlgWelfareVipLimit/NextVipBatchAwardCell/NeedDesc  label \"VIP 1\"", Screen());
+        Assert.Contains("DlgWelfareVipLimit/CurVipBatchAwardCell/LeftNumLabel  label \"1 left\"", Screen());
+        Do("click DlgWelfareVipLimit/PreviewBtn");
+        WaitFor("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/NeedDesc  label \"VIP 3\"");
+        Assert.Contains("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/PriceLabel  label \"80\"", Screen());
+    }
+
+    [Fact]
+    public void TheHudPushesTheCashPackAndTheFundHasANotice()
+    {
+        EnterWorld("welfare", "Welfarer");
+        WaitFor("DlgMain/WelfareBtn/WelfarePushBtn");
+        Do("click DlgMain/WelfareBtn/WelfarePushBtn");
+        // the pushed pack's buy panel; its preview shows the pack's two gifts
+        WaitFor("DlgWelfareCashBuy/ActivityName  label \"Cash Pack\"");
+        Do("click DlgWelfareCashBuy/PreviewBtn");
+        WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/1/AwardGridVeiw");
+        Assert.DoesNotContain("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/2", Screen());
+
+        // the fund's notice in the welfare list
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/10");
+        WaitFor("DlgWelfareNotice2/ActivityDesc1  label \"Buy the fund once for 100 diamonds.\"");
+    }
+
+    [Fact]
+    public void AScratchCardIsBoughtScratchedAndItsDrawnGiftGiven()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/9/Name  label \"Scratch Card\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/9");
+        WaitFor("DlgWelfareEraser/LeftTimes  label \"3 cards left\"");
+        ServerRole role = ServerRole("welfare");
+        long bindCash = role.BindCash;
+        int gifts = role.CountItem(30041) + role.CountItem(30021);
+
+        // the first card, 10 diamonds, bound ones first: one gift drawn, revealed by scratching, then given
+        Do("click DlgWelfareEraser/BuyBtn");
+        WaitFor("label \"Pay 10 diamonds?\"");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgWelfareEraser/LeftTimes  label \"2 cards left\"");
+        Assert.Equal(bindCash - 10, role.BindCash);
+        Do("drag DlgWelfareEraser/dlgEraser 2000 0");
+        RunUntil(delegate { return role.WelfareClaimed.ContainsKey(12); });
+        Assert.Equal(role.WelfareDrawn[12], role.WelfareClaimed[12]);
+        Assert.True(role.CountItem(30041) + role.CountItem(30021) > gifts);
+
+        // no diamonds for the second card (20): nothing drawn
+        role.Cash = 0;
+        role.BindCash = 0;
+        UEC2SCmd.PayActivityAward(12, UEWelfare.WelfareCondition.COND_RAND);
+        RunFrames(20);
+        Assert.Equal(role.WelfareClaimed[12], role.WelfareDrawn[12]);
+    }
+
+    [Fact]
     public void SevenDayGiftsPageThroughTheDaysAndClaimTheDaysReached()
     {
         OpenWelfare(2, 0);
@@ -145,5 +370,87 @@ public class WelfareTests : ClientTest
         RunFrames(20);
         Assert.Equal(stones + 2, role.CountItem(30041));
         Assert.Single(role.UsedGiftCodes);
+    }
+
+    // the ruins trial of the activity calendar: the main menu's activity button, its row
+    void OpenTrial()
+    {
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_activeButton");
+        WaitFor("DlgActivity/ActivityView/_uiGridBase/3/ActivityName  label \"Ruins Trial\"");
+        Do("click DlgActivity/ActivityView/_uiGridBase/3");
+        WaitFor("DlgActivityInfo/NameLabel  label \"Ruins Trial\"");
+    }
+
+    [Fact]
+    public void TheCalendarsTrialIsQueuedForAsATeamRunAloneAndSwept()
+    {
+        EnterWorld("welfare", "Welfarer");
+        OpenTrial();
+        ServerRole role = ServerRole("welfare");
+        Assert.Contains("DlgActivityMain/_gridViewTab/_uiGridBase/1/_name  label \"Festival\"", Screen());
+
+        // Team: queued for the team run, which the screen then offers to cancel
+        Do("click DlgActivityInfo/TeamBtn");
+        RunUntil(delegate { return role.ActivityQueue == 45202; });
+        // the queueing closes the stage's dialogs (DlgPanel.CloseAll), the HUD with them: it is opened again
+        UEGlobal.GetUIMan().OpenDialog<DlgMain>(false);
+        OpenTrial();
+        WaitFor("DlgActivityInfo/CancelTeamBtn");
+        Assert.DoesNotContain("DlgActivityInfo/TeamBtn", Screen());
+        Do("click DlgActivityInfo/CancelTeamBtn");
+        RunUntil(delegate { return role.ActivityQueue == 0; });
+
+        // Go: the solo run, once a day (the server's count); a second run today is refused
+        OpenTrial();
+        Do("click DlgActivityInfo/GoBtn");
+        RunUntil(delegate { return role.DungeonTimes.ContainsKey(45201); });
+        Assert.Equal(1, role.DungeonTimes[45201]);
+        UEC2SCmd.CmdCreateInstance(45201);
+        RunFrames(20);
+        Assert.Equal(1, role.DungeonTimes[45201]);
+
+        // the sweep takes the sweep task
+        Do("click DlgActivityInfo/WipeOutBtn");
+        RunUntil(delegate { return role.Tasks.ContainsKey(DlgActivityInfo.WIPE_OUT_TASK_ID); });
+
+        // the camp's row opens the camp screen, for a role of no camp the choice of one
+        Do("click DlgActivityInfo/CloseButton");
+        Do("click DlgActivity/ActivityView/_uiGridBase/4");
+        WaitFor("[DlgJoinTheCamp]");
+    }
+
+    [Fact]
+    public void MissedExperienceIsTakenBackFreeOrForMoneyOnce()
+    {
+        EnterWorld("welfare", "Welfarer");
+        Do("click DlgMain/ExpCompensationBtn");
+        // two days missed, 600 experience: x1 for 500 money a day, with VIP 0's 50% more
+        WaitFor("DlgExpCompensation/TwoExp  label \"600\"");
+        Assert.Contains("DlgExpCompensation/TwoCostItem  label \"1000\"", Screen());
+        ServerRole role = ServerRole("welfare");
+        long money = role.Money;
+        int exp = role.Exp;
+
+        // too little cash for the x1.5 tier (40): refused, nothing taken or given
+        role.Cash = 10;
+        UEC2SCmd.GainCompensateExp(2);
+        RunFrames(20);
+        Assert.Equal(2, role.CompensateDays);
+        Assert.Equal(exp, role.Exp);
+
+        Do("click DlgExpCompensation/TwoBtn");
+        Do("click DlgMsgBox/_btnYes");
+        RunUntil(delegate { return role.Exp == exp + 900; });
+        Assert.Equal(money - 1000, role.Money);
+        Assert.Equal(0, role.CompensateDays);
+        RunUntil(delegate { return !Screen().Contains("DlgMain/ExpCompensationBtn"); });
+        Assert.DoesNotContain("[DlgExpCompensation]", Screen());
+
+        // the offer is spent: a free claim gives nothing
+        UEC2SCmd.GainCompensateExp(0);
+        RunFrames(20);
+        Assert.Equal(exp + 900, role.Exp);
     }
 }
