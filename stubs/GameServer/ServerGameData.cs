@@ -173,7 +173,7 @@ public class ServerGameData
 
 		server.SendGameData(link, SelfInfo(role));
 
-		server.SendGameData(link, OwnExtProp());
+		server.SendGameData(link, OwnExtProp(0, 0, 0, 0, 0));
 
 		server.SendGameData(link, ServerSkill.HostSkillData(server, role));
 
@@ -228,17 +228,17 @@ public class ServerGameData
 		ServerWelfare.EnterWorld(server, link);
 	}
 
-	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips
-	private static OctetsStreamLE OwnExtProp()
+	// UEGSS2COwnExtProp of a role with these stats and no other bonus: it runs at RUN_SPEED; diffTip 0 shows no tips
+	public static OctetsStreamLE OwnExtProp(int diffTip, int maxHp, int dmgHigh, int dmgLow, int def)
 	{
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(S2C_OWN_EXT_PROP);
-		os.marshal(0);					// diffTip
-		os.marshal(0);					// maxHp
-		os.marshal(0);					// dmgHigh
-		os.marshal(0);					// dmgLow
+		os.marshal(diffTip);
+		os.marshal(maxHp);
+		os.marshal(dmgHigh);
+		os.marshal(dmgLow);
 		MarshalZeros(os, ELEMENTS);		// propDmg
-		os.marshal(0);					// def
+		os.marshal(def);
 		os.marshal(0);					// attack
 		os.marshal(0);					// armor
 		os.marshal(0);					// luckDmgRate

@@ -36,6 +36,7 @@ public class ServerHud
 	public const ushort S2C_PLAYER_EXT_PROP = 418;			// [i64 roleid]
 	public const ushort S2C_PLAYER_INFO_FOR_OBSERVE = 419;	// [i64 roleid](UEGSS2CPlayerInfo.Info)
 	public const ushort S2C_SET_EXP = 459;					// [i32 exp][i64 storeExp]
+	public const ushort S2C_SELF_POWER = 416;				// UEGSS2CPlayerFightValue: [i32 x 9] the fight power by part
 
 	// the records the client reads by fixed id (UEDataUtil, DlgRevive)
 	private const uint SPECIAL_ID_CONFIG_ID = 57;
@@ -117,6 +118,62 @@ public class ServerHud
 		server.SendGameData(link, PkValue(role));
 		server.SendGameData(link, VitalInfo(role, 0, 0));
 		server.SendGameData(link, FatigueInfo(role));
+		SendProps(server, link, 0);
+	}
+
+	/// <summary>
+	/// The role's stats and fight power (OWN_EXT_PROP and SELF_POWER): its profession's
+	/// CHARACTER_CLASS_CONFIG level props, from the entry DlgLevelUnlock picks for its level, the
+	/// entry's values and its gains for each level above the entry's, plus its worn equipment's.
+	/// The HP is the world's (ServerWorld keeps the role's HP for its combat). diffTip 1 shows the
+	/// gains (DlgTipProp).
+	/// </summary>
+	public static void SendProps(GameServer server, ServerLink link, int diffTip)
+	{
+		ServerRole role = link.Role;
+		SPECIAL_ID_CONFIG special = Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID);
+		CHARACTER_CLASS_CONFIG conf = role.Prof < special.character_class_conf_id.Length ? Config<CHARACTER_CLASS_CONFIG>(special.character_class_conf_id[role.Prof]) : null;
+		CHARACTER_CLASS_CONFIG.PROF_LVL_PROP prop = null;
+		for (int i = 1; conf != null && prop == null && i < conf.lvl_prop_data.Length; i++)
+		{
+			if (role.Level <= conf.lvl_prop_data[i].level_required)
+			{
+				prop = conf.lvl_prop_data[i - 1];
+			}
+		}
+		int dmgLow = 0, dmgHigh = 0, def = 0, selfPower = 0, equipPower = 0;
+		if (prop != null)
+		{
+			int levels = role.Level - prop.level_required;
+			dmgLow = (int)(prop.min_att + prop.lvlup_min_att * levels);
+			dmgHigh = (int)(prop.max_att + prop.lvlup_max_att * levels);
+			def = (int)(prop.defence + prop.lvlup_defence * levels);
+			selfPower = prop.initial_combat + prop.lvlup_combat * levels;
+		}
+		ServerIvtrItem[] worn = role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT];
+		for (int i = 0; worn != null && i < worn.Length; i++)
+		{
+			EQUIPMENT_ESSENCE essence = worn[i] != null ? ServerItem.Essence(worn[i].Tid) as EQUIPMENT_ESSENCE : null;
+			if (essence != null)
+			{
+				dmgLow += essence.min_dmg;
+				dmgHigh += essence.max_dmg;
+				def += essence.defence;
+				equipPower += essence.fight_power;
+			}
+		}
+		server.SendGameData(link, ServerGameData.OwnExtProp(diffTip, role.MaxHp, dmgHigh, dmgLow, def));
+		OctetsStreamLE power = ServerGameData.Command(S2C_SELF_POWER);
+		power.marshal(equipPower);
+		power.marshal(0);				// servant_power
+		power.marshal(0);				// gem_power
+		power.marshal(0);				// skill_power_for_helper
+		power.marshal(0);				// wing_power
+		power.marshal(0);				// mount_power
+		power.marshal(selfPower);
+		power.marshal(0);				// skill_power
+		power.marshal(0);				// horcrux_power
+		server.SendGameData(link, power);
 	}
 
 	// a record the client reads (ServerItem.Record loads them once)
@@ -163,6 +220,7 @@ public class ServerHud
 
 		role.Exp += exp;
 		PLAYER_LEVELEXP_CONFIG levels = Config<PLAYER_LEVELEXP_CONFIG>(Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID).player_levelexp_conf_id);
+		int level = role.Level;
 		while (role.Level + 1 < levels.player_levels.Length && levels.player_levels[role.Level].need_exp > 0 && role.Exp >= levels.player_levels[role.Level].need_exp)
 		{
 			role.Exp -= (int)levels.player_levels[role.Level].need_exp;
@@ -177,6 +235,10 @@ public class ServerHud
 		set.marshal(role.Exp);
 		set.marshal(0L);				// storeExp: none is stored here
 		server.SendGameData(link, set);
+		if (role.Level != level)
+		{
+			SendProps(server, link, 1);
+		}
 	}
 
 	/// <summary>

@@ -764,7 +764,12 @@ public class ServerItem
 				server.SendGameData(link, IvtrData(p, role.Packs[p]));
 			}
 		}
+		bool worn = (role.PacksChanged & (1 << (int)IVTR_TYPE.IVTR_EQUIPMENT)) != 0;
 		role.PacksChanged = 0;
+		if (worn)
+		{
+			ServerHud.SendProps(server, link, 1);
+		}
 	}
 
 	// UEGSS2CIvtrData

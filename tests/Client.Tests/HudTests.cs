@@ -131,6 +131,32 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void TheStatsAndFightPowerFollowTheLevelRecordsAndTheWornEquipment()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        // profession 1 from level 1: 30 attack, 10 defence, power 100, and 6, 2 and 20 more a level
+        string screen = WaitFor("DlgHostInfo/_dmgLabel  label \"84\"");
+        Assert.Contains("DlgHostInfo/_defLabel  label \"28\"", screen);
+        Assert.Contains("DlgHostInfo/_powerLabel  label \"280\"", screen);
+        Do("click DlgHostMain/_closeBtn");
+
+        // the Bronze Sword: 30 attack and 50 power more
+        Do("click DlgMain/BagBtn");
+        WaitFor("[DlgInventory]");
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        Do("click DlgInventory/_useBtn");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().FightPower == 330; });
+        Assert.Equal(114, UEGlobal.GetHostPlayer().ExtProp.dmgHigh);
+
+        // a level up shows the gains
+        ServerHud.GiveExp(mServer, LinkOf(ServerRole("tester")), 100000, (byte)Exp_Reason.TASK, 0, 0, 0);
+        WaitFor("[DlgTipProp]");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().FightPower == 330 + 20 * (ServerRole("tester").Level - 10); });
+        Assert.Equal(114 + 6 * (ServerRole("tester").Level - 10), UEGlobal.GetHostPlayer().ExtProp.dmgHigh);
+    }
+
+    [Fact]
     public void ThePkValueIsClearedForCashAndARenameTakesAFreeNameOnly()
     {
         EnterWorld("tester", "Hero");
