@@ -54,6 +54,23 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void ALevelUpShowsTheFeaturesItOpensAndThoseOfTheNextLevel()
+    {
+        EnterWorld("tester", "Hero");
+        PLAYER_LEVELEXP_CONFIG levels = ServerHud.Config<PLAYER_LEVELEXP_CONFIG>(ServerHud.Config<SPECIAL_ID_CONFIG>(57).player_levelexp_conf_id);
+        ServerHud.GiveExp(mServer, LinkOf(ServerRole("tester")), (int)levels.player_levels[10].need_exp, (byte)Exp_Reason.TASK, 0, 0, 0);
+        // level 11 opens the welfare gifts; the exchange waits for level 12 and is only shown
+        string screen = WaitFor("DlgLevelUnlock/_attributeLabel  label \"HP +40, defence +2, attack +6\"");
+        Assert.Contains("DlgLevelUnlock/_currentGridView/_uiGridBase/0/_icon  sprite unlock_welfare", screen);
+        Assert.Contains("DlgLevelUnlock/_nextGridView/_uiGridBase/0/_icon  sprite unlock_exchange", screen);
+        Do("click DlgLevelUnlock/_nextGridView/_uiGridBase/0");
+        RunFrames(10);
+        Assert.DoesNotContain("[DlgExchange", Screen());
+        Do("click DlgLevelUnlock/_currentGridView/_uiGridBase/0");
+        WaitFor("[DlgWelfare]");
+    }
+
+    [Fact]
     public void ADeadHostRevivesPaidWithAnItemOrCashOrFreeAfterTheWait()
     {
         EnterWorld("tester", "Hero");
