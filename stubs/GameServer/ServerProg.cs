@@ -23,6 +23,9 @@ public class ServerProg
 	public const ushort S2C_ACHIEVEMENT_POINT = 415;		// [i64 playerID][i32 achievementPoint]
 	public const ushort S2C_TITLE_LIST = 420;				// [i32 cur_title][i32 count]([i32 title][i32 expire_time]) x count
 	public const ushort S2C_CHANGE_TITLE = 423;				// [i64 who][i32 title]
+	public const ushort S2C_PLAYER_ADD_TITLE = 421;			// [i32 title][i32 expire_time]
+
+	private const uint VIP_CONFIG_ID = 1478;
 
 	/// <summary>
 	/// A task the role has taken.
@@ -92,7 +95,37 @@ public class ServerProg
 			titles.marshal(title.Value);
 		}
 		server.SendGameData(link, titles);
+		AddVipTitles(server, link);
 		SendSkins(server, link);
+	}
+
+	/// <summary>
+	/// The titles that VIP_CONFIG awards (award_title_id) at the VIP levels the role has reached, those of
+	/// the client's UIData/Title rows that it does not hold yet: each is the role's for good and comes as
+	/// PLAYER_ADD_TITLE.
+	/// </summary>
+	private static void AddVipTitles(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		VIP_CONFIG vip = ServerItem.Record(VIP_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
+		List<string[]> rows = UIDataRows(UIDataType.Title);
+		for (int level = 1; vip != null && level <= role.VipLevel && level < vip.level_conf.Length; level++)
+		{
+			int title = vip.level_conf[level].award_title_id;
+			bool known = false;
+			for (int i = 0; i < rows.Count; i++)
+			{
+				known = known || rows[i][2].Trim() == title.ToString(CultureInfo.InvariantCulture);
+			}
+			if (known && !role.Titles.ContainsKey(title))
+			{
+				role.Titles[title] = 0;
+				OctetsStreamLE add = ServerGameData.Command(S2C_PLAYER_ADD_TITLE);
+				add.marshal(title);
+				add.marshal(0);
+				server.SendGameData(link, add);
+			}
+		}
 	}
 
 	/// <summary>

@@ -130,7 +130,7 @@ namespace UnityEngine
                         for (int i = 0; i < src.Length; i++)
                         {
                             object e = src.GetValue(i);
-                            dst.SetValue(e is Object ? Remap((Object)e, map) : e, i);
+                            dst.SetValue(CopyValue(e, map), i);
                         }
                         v = dst;
                     }
@@ -139,7 +139,7 @@ namespace UnityEngine
                         IList dst = (IList)Activator.CreateInstance(vt);
                         foreach (object e in (IList)v)
                         {
-                            dst.Add(e is Object ? Remap((Object)e, map) : e);
+                            dst.Add(CopyValue(e, map));
                         }
                         v = dst;
                     }
@@ -147,9 +147,34 @@ namespace UnityEngine
                     {
                         continue;
                     }
+                    else
+                    {
+                        v = CopyValue(v, map);
+                    }
                     f.SetValue(to, v);
                 }
             }
+        }
+
+        // An engine object remapped; a [Serializable] class of the project copied as Unity copies it,
+        // a new one with its public fields copied the same way; other values as they are.
+        static object CopyValue(object v, Dictionary<Object, Object> map)
+        {
+            if (v is Object)
+            {
+                return Remap((Object)v, map);
+            }
+            Type vt = v != null ? v.GetType() : null;
+            if (vt == null || !vt.IsClass || vt.Assembly == typeof(object).Assembly || !vt.IsDefined(typeof(SerializableAttribute), false) || vt.GetConstructor(Type.EmptyTypes) == null)
+            {
+                return v;
+            }
+            object copy = Activator.CreateInstance(vt);
+            foreach (FieldInfo f in vt.GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                f.SetValue(copy, CopyValue(f.GetValue(v), map));
+            }
+            return copy;
         }
 
         static Object Remap(Object o, Dictionary<Object, Object> map)

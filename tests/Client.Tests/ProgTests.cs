@@ -200,7 +200,39 @@ public class ProgTests : ClientTest
         Do("click DlgMainMenu/ButtonRanks");
         WaitFor("[DlgRanksMain]");
         Do("click DlgRanksMain/TabView/_uiGridBase/1");
-        WaitFor("DlgServerLevel/NextBtn");
+        string screen = WaitFor("DlgServerLevel/Stages/Stage1/Root/CurStageRoot/CurMark  sprite");
+        Assert.DoesNotContain("DlgServerLevel/Stages/Stage0", screen);
+        Do("click DlgServerLevel/PreBtn");
+        screen = WaitFor("DlgServerLevel/Stages/Stage0/Root/NoCurStageRoot/OtherMark  sprite");
+        Assert.Contains("DlgServerLevel/PreBtn  button (disabled)", screen);
+        Do("click DlgServerLevel/NextBtn");
+        Do("click DlgServerLevel/NextBtn");
+        // the third stage is the last of the record's: no next one
+        screen = WaitFor("DlgServerLevel/Stages/Stage2/Root/NoCurStageRoot/OtherMark  sprite");
+        Assert.Contains("DlgServerLevel/NextBtn  button (disabled)", screen);
+        Assert.DoesNotContain("DlgServerLevel/Stages/Stage1/Root", screen);
+    }
+
+    [Fact]
+    public void AVipLevelsTitleIsAddedOnEnteringAndOnlyThatOneIsWorn()
+    {
+        // charged 60 in all: VIP 1, whose record awards the Patron; the Grand Patron is VIP 2's
+        mServer.Settings.CashAdd = 60;
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonTitle");
+        WaitFor("label \"Grand Patron\"");
+        Do("click DlgAdventureName/TitleView/_uiGridBase/3");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("CurTitleLabel  label \"Patron\"");
+        Assert.Equal(39064, ServerRole("tester").CurTitle);
+
+        Do("click DlgAdventureName/TitleView/_uiGridBase/4");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("Reach VIP 2 to earn it.");
+        Assert.Equal(39064, ServerRole("tester").CurTitle);
+        Assert.False(ServerRole("tester").Titles.ContainsKey(39065));
     }
 
     [Fact]
