@@ -58,6 +58,21 @@ public class UEHostTask
         if (task.finished && !mAwardTasks.Contains(task.taskId))
         {
             mAwardTasks.Add(task.taskId);
+            OfferAdventureUpgrade(task.taskId);
+        }
+    }
+
+    // A done task of an adventure level (its normal or gold star) is offered as a quick prompt.
+    void OfferAdventureUpgrade(uint taskID)
+    {
+        List<UIDataAdventure> rows = UIDataUtil.GetLstAdventure();
+        for (int i = 0; rows != null && UEGlobal.GetQuickActionMan() != null && i < rows.Count; i++)
+        {
+            if (rows[i].simple_id == taskID || rows[i].hard_id == taskID)
+            {
+                UEGlobal.GetQuickActionMan().AddNewAction(UEQuickActionMan.ActionType.UPGRADE_ADVENTURE, taskID);
+                return;
+            }
         }
     }
 

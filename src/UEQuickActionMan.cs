@@ -88,7 +88,7 @@ public class UEQuickActionMan
             }
             if (!mPaused)
             {
-                mShowTime += delTime;
+                mShowTime += delTime / 1000.0f;        // UEHostUser.Tick's milliseconds
                 if (mShowTime >= SHOW_TIME)
                 {
                     FinishCurAction(false);

@@ -764,7 +764,8 @@ public class ServerItem
 				server.SendGameData(link, IvtrData(p, role.Packs[p]));
 			}
 		}
-		bool worn = (role.PacksChanged & (1 << (int)IVTR_TYPE.IVTR_EQUIPMENT)) != 0;
+		// the worn pack changed, not all of them sent on entering (ServerHud sends the stats then)
+		bool worn = (role.PacksChanged & (1 << (int)IVTR_TYPE.IVTR_EQUIPMENT)) != 0 && role.PacksChanged != (1 << (int)IVTR_TYPE.IVTR_NUMBER) - 1;
 		role.PacksChanged = 0;
 		if (worn)
 		{

@@ -71,6 +71,24 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void AQuickPromptOffersADoneAdventureTaskAndDropsOneClaimedMeanwhile()
+    {
+        // the new role's adventure tasks of levels 1 and 2 (39011, 39013) are done
+        EnterWorld("tester", "Hero");
+        string screen = WaitFor("DlgQuickAction/TitleLabel  label \"An adventure level is ready\"");
+        Assert.Contains("DlgQuickAction/Actions/Adventure/obj/WhiteStar  sprite", screen);
+        Assert.DoesNotContain("GoldStar", screen);
+
+        // level 2's task is claimed elsewhere: its prompt, next in the queue, goes unseen
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, 39013);
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().GetActiveTaskByID(39013) == null; });
+        Do("click DlgQuickAction/PutOnBtn");
+        WaitFor("[DlgAdventureLevel]");
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgQuickAction]", Screen());
+    }
+
+    [Fact]
     public void ADeadHostRevivesPaidWithAnItemOrCashOrFreeAfterTheWait()
     {
         EnterWorld("tester", "Hero");
