@@ -764,12 +764,19 @@ public class ServerItem
 				server.SendGameData(link, IvtrData(p, role.Packs[p]));
 			}
 		}
-		// the worn pack changed, not all of them sent on entering (ServerHud sends the stats then)
-		bool worn = (role.PacksChanged & (1 << (int)IVTR_TYPE.IVTR_EQUIPMENT)) != 0 && role.PacksChanged != (1 << (int)IVTR_TYPE.IVTR_NUMBER) - 1;
+		// a pack changed, not all of them sent on entering (the stats and skins are sent then): the
+		// stats follow the worn pack, a fashion the pieces carried
+		bool entering = role.PacksChanged == (1 << (int)IVTR_TYPE.IVTR_NUMBER) - 1;
+		bool worn = (role.PacksChanged & (1 << (int)IVTR_TYPE.IVTR_EQUIPMENT)) != 0 && !entering;
+		bool changed = role.PacksChanged != 0 && !entering;
 		role.PacksChanged = 0;
 		if (worn)
 		{
 			ServerHud.SendProps(server, link, 1);
+		}
+		if (changed)
+		{
+			ServerProg.SendSkins(server, link, false);
 		}
 	}
 

@@ -96,7 +96,7 @@ public class ServerProg
 		}
 		server.SendGameData(link, titles);
 		AddVipTitles(server, link);
-		SendSkins(server, link);
+		SendSkins(server, link, true);
 	}
 
 	/// <summary>
@@ -236,13 +236,15 @@ public class ServerProg
 
 	/// <summary>
 	/// The skins of the client's UIData/Skin rows: a fashion of equipment (SKIN_CONFIG unlock_type 1) whose
-	/// every piece the role carries is unlocked for good; each of the role's skins is sent as
-	/// PLAYER_UNLOCK_SKIN. (PLAYER_SKIN_DATA would mark the client's data all ready, which unlocks its rune
-	/// skills by themselves; the first commit has no command that unlocks or wears a skin at the client's asking.)
+	/// every piece the role carries is unlocked for good and sent as PLAYER_UNLOCK_SKIN: on entering
+	/// with each of the role's skins, else when its bag changed (ServerItem.SendChanged). (PLAYER_SKIN_DATA
+	/// would mark the client's data all ready, which unlocks its rune skills by themselves; the first commit
+	/// has no command that unlocks or wears a skin at the client's asking.)
 	/// </summary>
-	private static void SendSkins(GameServer server, ServerLink link)
+	public static void SendSkins(GameServer server, ServerLink link, bool entering)
 	{
 		ServerRole role = link.Role;
+		int held = role.Skins.Count;
 		List<string[]> rows = UIDataRows(UIDataType.Skin);
 		for (int i = 0; i < rows.Count; i++)
 		{
@@ -262,7 +264,7 @@ public class ServerProg
 				role.Skins.Add(tid);
 			}
 		}
-		for (int i = 0; i < role.Skins.Count; i++)
+		for (int i = entering ? 0 : held; i < role.Skins.Count; i++)
 		{
 			OctetsStreamLE unlock = ServerGameData.Command(S2C_PLAYER_UNLOCK_SKIN);
 			unlock.marshal(role.Skins[i]);

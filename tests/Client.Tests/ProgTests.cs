@@ -281,6 +281,12 @@ public class ProgTests : ClientTest
         WaitFor("Detail/StateLabel  label \"Hold every piece to unlock\"");
         Assert.Equal(new uint[] { 39071 }, ServerRole("tester").Skins.ToArray());
         Assert.False(UEGlobal.GetUserSkin().IsSkinUnlock(39072));
+
+        // the last piece gained: the steel guard is unlocked at once
+        ServerRole("tester").AddItem(30022, 1);
+        ServerItem.SendChanged(mServer, LinkOf(ServerRole("tester")));
+        RunUntil(delegate { return UEGlobal.GetUserSkin().IsSkinUnlock(39072); });
+        Assert.Equal(new uint[] { 39071, 39072 }, ServerRole("tester").Skins.ToArray());
     }
 
     [Fact]
