@@ -54,11 +54,19 @@ public class UEHostTask
         {
             task.taskTemp = UEGlobal.GetTaskMan().GetTaskTempByID(task.taskId);
         }
+        UETaskDef.ActiveTask old;
+        bool wasOpen = mActiveTasks.TryGetValue(task.taskId, out old) && !old.finished;
         mActiveTasks[task.taskId] = task;
         if (task.finished && !mAwardTasks.Contains(task.taskId))
         {
             mAwardTasks.Add(task.taskId);
             OfferAdventureUpgrade(task.taskId);
+            // a task the host held open is done now: the completion notice
+            DlgTaskComplete notice = wasOpen ? UEGlobal.GetUIMan().OpenDialog<DlgTaskComplete>(false) : null;
+            if (notice != null)
+            {
+                notice.ShowTaskComplte(task.taskId);
+            }
         }
     }
 

@@ -107,15 +107,16 @@ public class UETaskUIMan
         all.AddRange(doing);
     }
 
-    // Daily or weekly by the daily task rows; any other task is a normal one.
+    // Weekly by the daily task rows; any other task is a normal one (the daily page's, as the
+    // completion notices read it).
     public TASK_DATELY_TYPE GetTypeByTaskId(uint taskID)
     {
         List<UIDataDailyTask> lst = UIDataUtil.GetLstDailyTask();
         for (int i = 0; lst != null && i < lst.Count; i++)
         {
-            if ((uint)lst[i].taskID == taskID)
+            if ((uint)lst[i].taskID == taskID && lst[i].task_type == (int)UETaskDef.TASKTYPE.WEEKLYTASK)
             {
-                return lst[i].task_type == (int)UETaskDef.TASKTYPE.WEEKLYTASK ? TASK_DATELY_TYPE.Weekly : TASK_DATELY_TYPE.Daily;
+                return TASK_DATELY_TYPE.Weekly;
             }
         }
         return TASK_DATELY_TYPE.NormalTask;

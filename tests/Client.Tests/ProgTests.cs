@@ -290,6 +290,25 @@ public class ProgTests : ClientTest
     }
 
     [Fact]
+    public void ATaskDoneInPlayIsNoticedAndTheNoticeOpensItsPage()
+    {
+        EnterWorld("tester", "Hero");
+        // the tasks done already when entering are not noticed
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgTaskComplete]", Screen());
+
+        // the wolf hunt (three wolves) reaches its goal at the server
+        ServerRole role = ServerRole("tester");
+        role.Tasks[39033].Progress = 3;
+        mServer.SendGameData(LinkOf(role), ServerProg.TaskData(role));
+        string screen = WaitFor("_taskName  label \"Wolf Hunt\"");
+        Assert.Contains("_typeDes  label \"Daily task done\"", screen);
+        Do("click DlgTaskComplete/_gridView/_uiGridBase/0/_button");
+        WaitFor("[DlgDailyTask]");
+        WaitFor("[DlgTaskMain]");
+    }
+
+    [Fact]
     public void TheBadgesOnTheMenuPathShowWhileAnAchievementWaitsAndGoWhenItIsClaimed()
     {
         CreateRole("tester", "Hero");
