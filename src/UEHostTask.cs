@@ -54,6 +54,10 @@ public class UEHostTask
         {
             task.taskTemp = UEGlobal.GetTaskMan().GetTaskTempByID(task.taskId);
         }
+        if (task.taskTemp != null && task.monsterTids.Count == 0)
+        {
+            task.monsterTids.AddRange(task.taskTemp.monsterTids);
+        }
         UETaskDef.ActiveTask old;
         bool wasOpen = mActiveTasks.TryGetValue(task.taskId, out old) && !old.finished;
         mActiveTasks[task.taskId] = task;

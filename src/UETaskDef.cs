@@ -59,6 +59,7 @@ public class UETaskDef
         public List<TaskTarget> taskTargets = new List<TaskTarget>();
         public int helpType = -1;       // UETaskUIMan.DailyTaskHelpType; -1 for no help
         public string helpContent = string.Empty;  // a link operation id, or "map,x,y,z"
+        public List<uint> monsterTids = new List<uint>();     // the monsters whose kills it counts
 
         public long GetExpAwardPoint()
         {

@@ -109,6 +109,14 @@ public class UETaskMan
                 task.helpType = int.TryParse(cols[11].Trim(), out helpType) ? helpType : -1;
                 task.helpContent = cols[12].Trim();
             }
+            string[] monsters = cols.Length > 13 ? cols[13].Split('|') : new string[0];
+            for (int j = 0; j < monsters.Length; j++)
+            {
+                if (ParseUInt(monsters[j]) != 0)
+                {
+                    task.monsterTids.Add(ParseUInt(monsters[j]));
+                }
+            }
             mTasks[task.taskId] = task;
         }
     }

@@ -201,7 +201,7 @@ public class ServerHud
 	/// call this): the role rises a level each time it has the PLAYER_LEVELEXP_CONFIG need of its
 	/// level, the others in the instance see the level-ups, and the client gets the gain, the
 	/// level-ups and the experience left. A kill's gain (UEGSS2CReceiveExp.ReasonType.KILL_MONSTER)
-	/// also carries where the monster fell.
+	/// also carries where the monster fell, and counts for the tasks (ServerProg.OnKill).
 	/// </summary>
 	public static void GiveExp(GameServer server, ServerLink link, int exp, byte reason, int param, float x, float z)
 	{
@@ -217,6 +217,10 @@ public class ServerHud
 			receive.marshal(z);
 		}
 		server.SendGameData(link, receive);
+		if (reason == UEGSS2CReceiveExp.ReasonType.KILL_MONSTER && link.Role.Tasks != null)
+		{
+			ServerProg.OnKill(server, link, (uint)param);		// the monster's tid
+		}
 
 		role.Exp += exp;
 		PLAYER_LEVELEXP_CONFIG levels = Config<PLAYER_LEVELEXP_CONFIG>(Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID).player_levelexp_conf_id);

@@ -372,6 +372,28 @@ public class ServerProg
 	}
 
 	/// <summary>
+	/// The role killed a monster (ServerHud.GiveExp tells): each task it holds, not done yet, whose record
+	/// counts that monster's kills goes one further, and the role's tasks are sent when one did.
+	/// </summary>
+	public static void OnKill(GameServer server, ServerLink link, uint monsterTid)
+	{
+		ServerRole role = link.Role;
+		bool counted = false;
+		foreach (Task task in role.Tasks.Values)
+		{
+			if (!IsDone(task) && Template(task.Id) != null && Template(task.Id).monsterTids.Contains(monsterTid))
+			{
+				task.Progress++;
+				counted = true;
+			}
+		}
+		if (counted)
+		{
+			server.SendGameData(link, TaskData(role));
+		}
+	}
+
+	/// <summary>
 	/// A weekly task not done is finished at once, its award as a claim, for the items that the
 	/// client's WIPEOUT_WEEK_TASK_CONFIG names, and counted among the week's quick finishes (the home's
 	/// livability limit is the HOME part's); refused (the tasks as they were) when short or not listed.

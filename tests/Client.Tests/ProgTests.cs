@@ -290,19 +290,31 @@ public class ProgTests : ClientTest
     }
 
     [Fact]
-    public void ATaskDoneInPlayIsNoticedAndTheNoticeOpensItsPage()
+    public void AKilledMonsterCountsForItsTaskWhoseNoticeOpensItsPage()
     {
         EnterWorld("tester", "Hero");
         // the tasks done already when entering are not noticed
         RunFrames(20);
         Assert.DoesNotContain("[DlgTaskComplete]", Screen());
 
-        // the wolf hunt (three wolves) reaches its goal at the server
+        // the wolf hunt has two of its three grey wolves; the host strikes the third down
         ServerRole role = ServerRole("tester");
-        role.Tasks[39033].Progress = 3;
+        role.Tasks[39033].Progress = 2;
         mServer.SendGameData(LinkOf(role), ServerProg.TaskData(role));
+        mServer.Settings.SkillDamage = 300;
+        UENPC wolf = null;
+        RunUntil(delegate { wolf = UEGlobal.GetNPC((UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | 1L); return wolf != null; });
+        Assert.True(UEGlobal.GetHostTaskMan().IsTaskMonster(wolf.TID));
+        Do("click DlgMain/_tabButton");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().GetSelTarget() == wolf.NID; });
+        WaitFor("DlgMain/MainSkill/Skill0  button\n");
+        Do("click DlgMain/MainSkill/Skill0");
         string screen = WaitFor("_taskName  label \"Wolf Hunt\"");
         Assert.Contains("_typeDes  label \"Daily task done\"", screen);
+        Assert.Equal(3, role.Tasks[39033].Progress);
+        Assert.False(UEGlobal.GetHostTaskMan().IsTaskMonster(wolf.TID));
+        // the elite hunt counts the wolf king only
+        Assert.Equal(0, role.Tasks[39043].Progress);
         Do("click DlgTaskComplete/_gridView/_uiGridBase/0/_button");
         WaitFor("[DlgDailyTask]");
         WaitFor("[DlgTaskMain]");
