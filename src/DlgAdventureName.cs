@@ -26,6 +26,10 @@ public class DlgAdventureName : DlgPanel
     public override void OnShow()
     {
         base.OnShow();
+        if (UEGlobal.GetRedPointMan() != null)
+        {
+            UEGlobal.GetRedPointMan().ShowNewRedPoint(UERedPointMan.RedPointNewType.Title, false);
+        }
         UpdateView();
     }
 

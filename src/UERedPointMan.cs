@@ -109,7 +109,7 @@ public class UERedPointMan
 
     public void Tick(float delTime)
     {
-        mCheckTime += delTime;
+        mCheckTime += delTime / 1000.0f;       // UEHostUser.Tick's milliseconds
         if (mCheckTime < CHECK_PERIOD)
         {
             return;

@@ -49,6 +49,11 @@ public class UETitleMan
         info.id = (uint)cmd.title;
         info.expireTime = cmd.expire_time;
         mTitles[info.id] = info;
+        // a new title: its badge until the title page is seen
+        if (UEGlobal.GetRedPointMan() != null)
+        {
+            UEGlobal.GetRedPointMan().ShowNewRedPoint(UERedPointMan.RedPointNewType.Title, true);
+        }
     }
 
     public void DeleteTitle(UEGSS2CPlayerDelTitle cmd)

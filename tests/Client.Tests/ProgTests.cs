@@ -219,10 +219,13 @@ public class ProgTests : ClientTest
         // charged 60 in all: VIP 1, whose record awards the Patron; the Grand Patron is VIP 2's
         mServer.Settings.CashAdd = 60;
         EnterWorld("tester", "Hero");
+        // the new title's badge, until the title page is seen (the menu button's may show another's)
         Do("click DlgMain/_openMainButtons");
-        WaitFor("[DlgMainMenu]");
+        WaitFor("DlgMainMenu/ButtonTitle/NewPoint");
         Do("click DlgMainMenu/ButtonTitle");
         WaitFor("label \"Grand Patron\"");
+        RunFrames(60);
+        Assert.DoesNotContain("ButtonTitle/NewPoint", Screen());
         Do("click DlgAdventureName/TitleView/_uiGridBase/3");
         Do("click DlgAdventureName/UseBtn");
         WaitFor("CurTitleLabel  label \"Patron\"");
