@@ -105,6 +105,10 @@ public class HudTests : ClientTest
         RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
         Assert.Equal(0, role.CountItem(37001));
         Assert.Equal(300, role.BindCash);
+        // the fight power advice, each part against the level's helper row: nothing is worn
+        screen = WaitFor("DlgFightPower/ReasonLabel  label \"You fell. What to raise first:\"");
+        Assert.Contains("Equipment 0%", screen);
+        Do("click DlgFightPower/CloseButton");
 
         // the second: no charm left, so 20 bound cash
         ServerHud.Kill(mServer, link, 0);
