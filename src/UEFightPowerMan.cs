@@ -91,7 +91,7 @@ public class UEFightPowerMan
     {
         if (mCoolDown > 0)
         {
-            mCoolDown -= delTime;
+            mCoolDown -= delTime / 1000.0f;    // UEHostUser.Tick's milliseconds
         }
         // The advice waits for a living host in the world.
         if (mOpenType != OpenType.NONE)

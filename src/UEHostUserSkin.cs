@@ -36,7 +36,7 @@ public class UEHostUserSkin
     // Drops timed skins once a second when they have run out.
     public void Tick(float delTime)
     {
-        mExpireCheck += delTime;
+        mExpireCheck += delTime / 1000.0f;     // UEHostUser.Tick's milliseconds
         if (mExpireCheck < 1.0f)
         {
             return;
