@@ -54,10 +54,37 @@ public class UEHostTask
         {
             task.taskTemp = UEGlobal.GetTaskMan().GetTaskTempByID(task.taskId);
         }
+        if (task.taskTemp != null && task.monsterTids.Count == 0)
+        {
+            task.monsterTids.AddRange(task.taskTemp.monsterTids);
+        }
+        UETaskDef.ActiveTask old;
+        bool wasOpen = mActiveTasks.TryGetValue(task.taskId, out old) && !old.finished;
         mActiveTasks[task.taskId] = task;
         if (task.finished && !mAwardTasks.Contains(task.taskId))
         {
             mAwardTasks.Add(task.taskId);
+            OfferAdventureUpgrade(task.taskId);
+            // a task the host held open is done now: the completion notice
+            DlgTaskComplete notice = wasOpen ? UEGlobal.GetUIMan().OpenDialog<DlgTaskComplete>(false) : null;
+            if (notice != null)
+            {
+                notice.ShowTaskComplte(task.taskId);
+            }
+        }
+    }
+
+    // A done task of an adventure level (its normal or gold star) is offered as a quick prompt.
+    void OfferAdventureUpgrade(uint taskID)
+    {
+        List<UIDataAdventure> rows = UIDataUtil.GetLstAdventure();
+        for (int i = 0; rows != null && UEGlobal.GetQuickActionMan() != null && i < rows.Count; i++)
+        {
+            if (rows[i].simple_id == taskID || rows[i].hard_id == taskID)
+            {
+                UEGlobal.GetQuickActionMan().AddNewAction(UEQuickActionMan.ActionType.UPGRADE_ADVENTURE, taskID);
+                return;
+            }
         }
     }
 

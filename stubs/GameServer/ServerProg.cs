@@ -23,6 +23,9 @@ public class ServerProg
 	public const ushort S2C_ACHIEVEMENT_POINT = 415;		// [i64 playerID][i32 achievementPoint]
 	public const ushort S2C_TITLE_LIST = 420;				// [i32 cur_title][i32 count]([i32 title][i32 expire_time]) x count
 	public const ushort S2C_CHANGE_TITLE = 423;				// [i64 who][i32 title]
+	public const ushort S2C_PLAYER_ADD_TITLE = 421;			// [i32 title][i32 expire_time]
+
+	private const uint VIP_CONFIG_ID = 1478;
 
 	/// <summary>
 	/// A task the role has taken.
@@ -92,7 +95,37 @@ public class ServerProg
 			titles.marshal(title.Value);
 		}
 		server.SendGameData(link, titles);
-		SendSkins(server, link);
+		AddVipTitles(server, link);
+		SendSkins(server, link, true);
+	}
+
+	/// <summary>
+	/// The titles that VIP_CONFIG awards (award_title_id) at the VIP levels the role has reached, those of
+	/// the client's UIData/Title rows that it does not hold yet: each is the role's for good and comes as
+	/// PLAYER_ADD_TITLE.
+	/// </summary>
+	private static void AddVipTitles(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		VIP_CONFIG vip = ServerItem.Record(VIP_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
+		List<string[]> rows = UIDataRows(UIDataType.Title);
+		for (int level = 1; vip != null && level <= role.VipLevel && level < vip.level_conf.Length; level++)
+		{
+			int title = vip.level_conf[level].award_title_id;
+			bool known = false;
+			for (int i = 0; i < rows.Count; i++)
+			{
+				known = known || rows[i][2].Trim() == title.ToString(CultureInfo.InvariantCulture);
+			}
+			if (known && !role.Titles.ContainsKey(title))
+			{
+				role.Titles[title] = 0;
+				OctetsStreamLE add = ServerGameData.Command(S2C_PLAYER_ADD_TITLE);
+				add.marshal(title);
+				add.marshal(0);
+				server.SendGameData(link, add);
+			}
+		}
 	}
 
 	/// <summary>
@@ -203,13 +236,15 @@ public class ServerProg
 
 	/// <summary>
 	/// The skins of the client's UIData/Skin rows: a fashion of equipment (SKIN_CONFIG unlock_type 1) whose
-	/// every piece the role carries is unlocked for good; each of the role's skins is sent as
-	/// PLAYER_UNLOCK_SKIN. (PLAYER_SKIN_DATA would mark the client's data all ready, which unlocks its rune
-	/// skills by themselves; the first commit has no command that unlocks or wears a skin at the client's asking.)
+	/// every piece the role carries is unlocked for good and sent as PLAYER_UNLOCK_SKIN: on entering
+	/// with each of the role's skins, else when its bag changed (ServerItem.SendChanged). (PLAYER_SKIN_DATA
+	/// would mark the client's data all ready, which unlocks its rune skills by themselves; the first commit
+	/// has no command that unlocks or wears a skin at the client's asking.)
 	/// </summary>
-	private static void SendSkins(GameServer server, ServerLink link)
+	public static void SendSkins(GameServer server, ServerLink link, bool entering)
 	{
 		ServerRole role = link.Role;
+		int held = role.Skins.Count;
 		List<string[]> rows = UIDataRows(UIDataType.Skin);
 		for (int i = 0; i < rows.Count; i++)
 		{
@@ -229,7 +264,7 @@ public class ServerProg
 				role.Skins.Add(tid);
 			}
 		}
-		for (int i = 0; i < role.Skins.Count; i++)
+		for (int i = entering ? 0 : held; i < role.Skins.Count; i++)
 		{
 			OctetsStreamLE unlock = ServerGameData.Command(S2C_PLAYER_UNLOCK_SKIN);
 			unlock.marshal(role.Skins[i]);
@@ -334,6 +369,28 @@ public class ServerProg
 			Claim(server, link, taskId);
 		}
 		server.SendGameData(link, TaskData(role));
+	}
+
+	/// <summary>
+	/// The role killed a monster (ServerHud.GiveExp tells): each task it holds, not done yet, whose record
+	/// counts that monster's kills goes one further, and the role's tasks are sent when one did.
+	/// </summary>
+	public static void OnKill(GameServer server, ServerLink link, uint monsterTid)
+	{
+		ServerRole role = link.Role;
+		bool counted = false;
+		foreach (Task task in role.Tasks.Values)
+		{
+			if (!IsDone(task) && Template(task.Id) != null && Template(task.Id).monsterTids.Contains(monsterTid))
+			{
+				task.Progress++;
+				counted = true;
+			}
+		}
+		if (counted)
+		{
+			server.SendGameData(link, TaskData(role));
+		}
 	}
 
 	/// <summary>

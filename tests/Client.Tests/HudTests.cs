@@ -54,6 +54,41 @@ public class HudTests : ClientTest
     }
 
     [Fact]
+    public void ALevelUpShowsTheFeaturesItOpensAndThoseOfTheNextLevel()
+    {
+        EnterWorld("tester", "Hero");
+        PLAYER_LEVELEXP_CONFIG levels = ServerHud.Config<PLAYER_LEVELEXP_CONFIG>(ServerHud.Config<SPECIAL_ID_CONFIG>(57).player_levelexp_conf_id);
+        ServerHud.GiveExp(mServer, LinkOf(ServerRole("tester")), (int)levels.player_levels[10].need_exp, (byte)Exp_Reason.TASK, 0, 0, 0);
+        // level 11 opens the welfare gifts; the exchange waits for level 12 and is only shown
+        string screen = WaitFor("DlgLevelUnlock/_attributeLabel  label \"HP +40, defence +2, attack +6\"");
+        Assert.Contains("DlgLevelUnlock/_currentGridView/_uiGridBase/0/_icon  sprite unlock_welfare", screen);
+        Assert.Contains("DlgLevelUnlock/_nextGridView/_uiGridBase/0/_icon  sprite unlock_exchange", screen);
+        Do("click DlgLevelUnlock/_nextGridView/_uiGridBase/0");
+        RunFrames(10);
+        Assert.DoesNotContain("[DlgExchange", Screen());
+        Do("click DlgLevelUnlock/_currentGridView/_uiGridBase/0");
+        WaitFor("[DlgWelfare]");
+    }
+
+    [Fact]
+    public void AQuickPromptOffersADoneAdventureTaskAndDropsOneClaimedMeanwhile()
+    {
+        // the new role's adventure tasks of levels 1 and 2 (39011, 39013) are done
+        EnterWorld("tester", "Hero");
+        string screen = WaitFor("DlgQuickAction/TitleLabel  label \"An adventure level is ready\"");
+        Assert.Contains("DlgQuickAction/Actions/Adventure/obj/WhiteStar  sprite", screen);
+        Assert.DoesNotContain("GoldStar", screen);
+
+        // level 2's task is claimed elsewhere: its prompt, next in the queue, goes unseen
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, 39013);
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().GetActiveTaskByID(39013) == null; });
+        Do("click DlgQuickAction/PutOnBtn");
+        WaitFor("[DlgAdventureLevel]");
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgQuickAction]", Screen());
+    }
+
+    [Fact]
     public void ADeadHostRevivesPaidWithAnItemOrCashOrFreeAfterTheWait()
     {
         EnterWorld("tester", "Hero");
@@ -70,6 +105,10 @@ public class HudTests : ClientTest
         RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
         Assert.Equal(0, role.CountItem(37001));
         Assert.Equal(300, role.BindCash);
+        // the fight power advice, each part against the level's helper row: nothing is worn
+        screen = WaitFor("DlgFightPower/ReasonLabel  label \"You fell. What to raise first:\"");
+        Assert.Contains("Equipment 0%", screen);
+        Do("click DlgFightPower/CloseButton");
 
         // the second: no charm left, so 20 bound cash
         ServerHud.Kill(mServer, link, 0);
@@ -128,6 +167,32 @@ public class HudTests : ClientTest
         RunFrames(20);
         Assert.Contains("DlgMain/HostPlayer/_pvpModel  label \"Kill\"", Screen());
         Assert.Equal(UENetDef.PVP_ATTACK_MODEL.PVPMODEL_CONSORTIA, ServerRole("tester").PkMask);
+    }
+
+    [Fact]
+    public void TheStatsAndFightPowerFollowTheLevelRecordsAndTheWornEquipment()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        // profession 1 from level 1: 30 attack, 10 defence, power 100, and 6, 2 and 20 more a level
+        string screen = WaitFor("DlgHostInfo/_dmgLabel  label \"84\"");
+        Assert.Contains("DlgHostInfo/_defLabel  label \"28\"", screen);
+        Assert.Contains("DlgHostInfo/_powerLabel  label \"280\"", screen);
+        Do("click DlgHostMain/_closeBtn");
+
+        // the Bronze Sword: 30 attack and 50 power more
+        Do("click DlgMain/BagBtn");
+        WaitFor("[DlgInventory]");
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        Do("click DlgInventory/_useBtn");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().FightPower == 330; });
+        Assert.Equal(114, UEGlobal.GetHostPlayer().ExtProp.dmgHigh);
+
+        // a level up shows the gains
+        ServerHud.GiveExp(mServer, LinkOf(ServerRole("tester")), 100000, (byte)Exp_Reason.TASK, 0, 0, 0);
+        WaitFor("[DlgTipProp]");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().FightPower == 330 + 20 * (ServerRole("tester").Level - 10); });
+        Assert.Equal(114 + 6 * (ServerRole("tester").Level - 10), UEGlobal.GetHostPlayer().ExtProp.dmgHigh);
     }
 
     [Fact]

@@ -200,7 +200,42 @@ public class ProgTests : ClientTest
         Do("click DlgMainMenu/ButtonRanks");
         WaitFor("[DlgRanksMain]");
         Do("click DlgRanksMain/TabView/_uiGridBase/1");
-        WaitFor("DlgServerLevel/NextBtn");
+        string screen = WaitFor("DlgServerLevel/Stages/Stage1/Root/CurStageRoot/CurMark  sprite");
+        Assert.DoesNotContain("DlgServerLevel/Stages/Stage0", screen);
+        Do("click DlgServerLevel/PreBtn");
+        screen = WaitFor("DlgServerLevel/Stages/Stage0/Root/NoCurStageRoot/OtherMark  sprite");
+        Assert.Contains("DlgServerLevel/PreBtn  button (disabled)", screen);
+        Do("click DlgServerLevel/NextBtn");
+        Do("click DlgServerLevel/NextBtn");
+        // the third stage is the last of the record's: no next one
+        screen = WaitFor("DlgServerLevel/Stages/Stage2/Root/NoCurStageRoot/OtherMark  sprite");
+        Assert.Contains("DlgServerLevel/NextBtn  button (disabled)", screen);
+        Assert.DoesNotContain("DlgServerLevel/Stages/Stage1/Root", screen);
+    }
+
+    [Fact]
+    public void AVipLevelsTitleIsAddedOnEnteringAndOnlyThatOneIsWorn()
+    {
+        // charged 60 in all: VIP 1, whose record awards the Patron; the Grand Patron is VIP 2's
+        mServer.Settings.CashAdd = 60;
+        EnterWorld("tester", "Hero");
+        // the new title's badge, until the title page is seen (the menu button's may show another's)
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonTitle/NewPoint");
+        Do("click DlgMainMenu/ButtonTitle");
+        WaitFor("label \"Grand Patron\"");
+        RunFrames(60);
+        Assert.DoesNotContain("ButtonTitle/NewPoint", Screen());
+        Do("click DlgAdventureName/TitleView/_uiGridBase/3");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("CurTitleLabel  label \"Patron\"");
+        Assert.Equal(39064, ServerRole("tester").CurTitle);
+
+        Do("click DlgAdventureName/TitleView/_uiGridBase/4");
+        Do("click DlgAdventureName/UseBtn");
+        WaitFor("Reach VIP 2 to earn it.");
+        Assert.Equal(39064, ServerRole("tester").CurTitle);
+        Assert.False(ServerRole("tester").Titles.ContainsKey(39065));
     }
 
     [Fact]
@@ -249,6 +284,43 @@ public class ProgTests : ClientTest
         WaitFor("Detail/StateLabel  label \"Hold every piece to unlock\"");
         Assert.Equal(new uint[] { 39071 }, ServerRole("tester").Skins.ToArray());
         Assert.False(UEGlobal.GetUserSkin().IsSkinUnlock(39072));
+
+        // the last piece gained: the steel guard is unlocked at once
+        ServerRole("tester").AddItem(30022, 1);
+        ServerItem.SendChanged(mServer, LinkOf(ServerRole("tester")));
+        RunUntil(delegate { return UEGlobal.GetUserSkin().IsSkinUnlock(39072); });
+        Assert.Equal(new uint[] { 39071, 39072 }, ServerRole("tester").Skins.ToArray());
+    }
+
+    [Fact]
+    public void AKilledMonsterCountsForItsTaskWhoseNoticeOpensItsPage()
+    {
+        EnterWorld("tester", "Hero");
+        // the tasks done already when entering are not noticed
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgTaskComplete]", Screen());
+
+        // the wolf hunt has two of its three grey wolves; the host strikes the third down
+        ServerRole role = ServerRole("tester");
+        role.Tasks[39033].Progress = 2;
+        mServer.SendGameData(LinkOf(role), ServerProg.TaskData(role));
+        mServer.Settings.SkillDamage = 300;
+        UENPC wolf = null;
+        RunUntil(delegate { wolf = UEGlobal.GetNPC((UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | 1L); return wolf != null; });
+        Assert.True(UEGlobal.GetHostTaskMan().IsTaskMonster(wolf.TID));
+        Do("click DlgMain/_tabButton");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().GetSelTarget() == wolf.NID; });
+        WaitFor("DlgMain/MainSkill/Skill0  button\n");
+        Do("click DlgMain/MainSkill/Skill0");
+        string screen = WaitFor("_taskName  label \"Wolf Hunt\"");
+        Assert.Contains("_typeDes  label \"Daily task done\"", screen);
+        Assert.Equal(3, role.Tasks[39033].Progress);
+        Assert.False(UEGlobal.GetHostTaskMan().IsTaskMonster(wolf.TID));
+        // the elite hunt counts the wolf king only
+        Assert.Equal(0, role.Tasks[39043].Progress);
+        Do("click DlgTaskComplete/_gridView/_uiGridBase/0/_button");
+        WaitFor("[DlgDailyTask]");
+        WaitFor("[DlgTaskMain]");
     }
 
     [Fact]
