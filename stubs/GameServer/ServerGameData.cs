@@ -204,7 +204,8 @@ public class ServerGameData
 		self.marshal(role.Spouse);		// spouseId
 		self.marshal(role.MarriageState);	// marry_status (UEPlayerDef.MARRIAGE_STATE)
 		self.marshal(0);				// server_state
-		self.marshal((uint)0);			// skinId
+		CHARACTER_CLASS_CONFIG conf = ServerSkill.ClassConfig(role);
+		self.marshal(conf != null ? conf.default_skin_id : 0u);	// skinId: the class's default skin (no other is worn)
 		MarshalPos(self, role);
 		return self;
 	}

@@ -174,7 +174,7 @@ public class ServerSkill
 	}
 
 	// the role's profession's class record, as UEDataUtil.GetCharacterClassConfig finds it
-	private static CHARACTER_CLASS_CONFIG ClassConfig(ServerRole role)
+	internal static CHARACTER_CLASS_CONFIG ClassConfig(ServerRole role)
 	{
 		SPECIAL_ID_CONFIG ids = Record(SPECIAL_ID_CONFIG_ID) as SPECIAL_ID_CONFIG;
 		if (ids == null || role.Prof <= 0 || role.Prof >= ids.character_class_conf_id.Length)

@@ -340,8 +340,7 @@ public class MountTests : ClientTest
     }
 
     // the target menu of a player on foot offers the riding host the invite, which the client
-    // itself refuses below level 28 (the stand-in's blank models never load a mount either, which
-    // the invite also waits for)
+    // itself refuses below level 28
     [Fact]
     public void TheTargetMenusInviteToShareARideIsRefusedBelowLevel28()
     {
@@ -358,6 +357,44 @@ public class MountTests : ClientTest
         Assert.Contains("Shared rides open at level 28.", WaitFor("[DlgTipMan]"));
         RunFrames(10);
         Assert.Empty(ServerRole("s4").BindRideAsks);
+        other.Close();
+    }
+
+    // the riding host invites a role on foot from the target menu (its mount loaded on the blank
+    // model once the host wears its class's default skin): refused once, then the role takes the
+    // second seat, the two ride together, and it gets off
+    [Fact]
+    public void TheTargetMenusInviteToShareARideIsAnsweredAndTheRiderGetsOff()
+    {
+        CreateRole("s5", "Leader");
+        ServerRole("s5").Level = 28;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        UEHostPlayer host = RideSteed();
+        RunUntil(() => host.MountEntity != null && host.MountEntity.IsLoaded());
+
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        long id = OtherEnters(other, "s6", 28);
+        ServerRole otherRole = ServerRole("s6");
+        for (int answer = 1; answer >= 0; answer--)
+        {
+            host.UCSelectTarget(id);
+            WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
+            Do("click DlgTargetMain/NormalTarget/_operateBtn");
+            WaitFor("DlgTargetMenu/_MountInviteBtn  button");
+            Do("click DlgTargetMenu/_MountInviteBtn");
+            Assert.Equal(host.CID, ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_INVITE).unmarshal_long());
+            SendCommand(other, new UEGSC2SBindRideInviteReply { who = host.CID, param = answer });
+            WaitFor(answer == 1 ? "Member refused to share your ride." : "Member shares your ride.");
+        }
+        RunUntil(() => host.MultiMountTakers.ContainsValue(id) && UEGlobal.GetElsePlayer(id).MountID == STEED);
+        Assert.Equal(host.CID, otherRole.BindRideLeader);
+        Assert.True(host.isMultiMountLeader());
+
+        SendCommand(other, new UEGSC2SBindRideCancle());
+        RunUntil(() => host.MultiMountTakers.Count == 0 && UEGlobal.GetElsePlayer(id).MountID == 0);
+        Assert.Equal(0, otherRole.BindRideLeader);
+        Assert.Equal(STEED, (int)host.MountID);
         other.Close();
     }
 
