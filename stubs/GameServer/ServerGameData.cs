@@ -17,6 +17,7 @@ public class ServerGameData
 	public const ushort S2C_OWN_EXT_PROP = 345;
 	public const ushort S2C_HOST_SKILL_DATA = 346;			// [i32 count]([i32 idSkill][u8 level]) x count
 	public const ushort S2C_OBJECT_IS_INVALID = 374;		// [i64 target]
+	public const ushort S2C_PLAYER_SWITCH_SKIN = 410;		// [i64 player][u32 skin_id] (Cmd.eCmdPlayerSwitchSkinRe)
 	public const ushort S2C_PLAYER_INFO_LIST = 451;			// [i32 count](UEGSS2CPlayerInfo.Info) x count
 	public const ushort S2C_SELF_INFO = 452;
 	public const ushort S2C_PLAYER_ENTER_WORLD = 454;
@@ -128,7 +129,25 @@ public class ServerGameData
 			OctetsStreamLE enter = Command(S2C_PLAYER_ENTER_WORLD);
 			MarshalPlayerInfo(enter, link.Role);
 			server.SendGameData(others[i], enter);
+			// the skins they wear, which their player info does not carry
+			server.SendGameData(link, SwitchSkin(others[i].Role));
+			server.SendGameData(others[i], SwitchSkin(link.Role));
 		}
+	}
+
+	private static OctetsStreamLE SwitchSkin(ServerRole role)
+	{
+		OctetsStreamLE os = Command(S2C_PLAYER_SWITCH_SKIN);
+		os.marshal(role.Id);
+		os.marshal(Skin(role));
+		return os;
+	}
+
+	// the skin a role wears: its class's default skin (no other is worn)
+	private static uint Skin(ServerRole role)
+	{
+		CHARACTER_CLASS_CONFIG conf = ServerSkill.ClassConfig(role);
+		return conf != null ? conf.default_skin_id : 0u;
 	}
 
 	/// <summary>
@@ -204,8 +223,7 @@ public class ServerGameData
 		self.marshal(role.Spouse);		// spouseId
 		self.marshal(role.MarriageState);	// marry_status (UEPlayerDef.MARRIAGE_STATE)
 		self.marshal(0);				// server_state
-		CHARACTER_CLASS_CONFIG conf = ServerSkill.ClassConfig(role);
-		self.marshal(conf != null ? conf.default_skin_id : 0u);	// skinId: the class's default skin (no other is worn)
+		self.marshal(Skin(role));		// skinId
 		MarshalPos(self, role);
 		return self;
 	}

@@ -398,6 +398,41 @@ public class MountTests : ClientTest
         other.Close();
     }
 
+    // on foot, the host asks a role riding the two-seat steed (loaded at the host's end once the
+    // role's skin is) from the target menu to share its ride: taken, and left with the mount button
+    [Fact]
+    public void TheTargetMenusAskToShareARideIsTakenAndLeftWithTheMountButton()
+    {
+        CreateRole("s7", "Leader");
+        ServerRole hostRole = ServerRole("s7");
+        hostRole.Level = 28;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        long id = OtherEnters(other, "s8", 28);
+        ServerRole("s8").Mounts.Add(new ServerMount.Mount { Id = STEED });
+        SendCommand(other, new UEGSC2SMountRide { tid = STEED, ride = 1 });
+        UEPlayer rider = UEGlobal.GetElsePlayer(id);
+        RunUntil(() => rider.MountEntity != null && rider.MountEntity.IsLoaded());
+        host.UCSelectTarget(id);
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("DlgTargetMenu/_MountRequestBtn  button");
+        Do("click DlgTargetMenu/_MountRequestBtn");
+        Assert.Equal(host.CID, ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_APPLY).unmarshal_long());
+        SendCommand(other, new UEGSC2SBindRideApplyReply { who = host.CID, param = 0 });
+        WaitFor("Member lets you share the ride.");
+        RunUntil(() => host.MultiMountLeader == id && host.MountID == STEED);
+        Assert.Equal(id, hostRole.BindRideLeader);
+
+        Do("click DlgMain/MountBtn");
+        RunUntil(() => hostRole.BindRideLeader == 0 && host.MountID == 0);
+        Assert.Empty(rider.MultiMountTakers);
+        other.Close();
+    }
+
     // the host in the world unlocks the Cloud Steed and rides it from the main screen
     UEHostPlayer RideSteed()
     {
@@ -409,11 +444,12 @@ public class MountTests : ClientTest
         return host;
     }
 
-    // a role "Member" of the account at that level enters the world beside the host on the test link; its id
+    // a role "Member" of the account (profession 1, which wears a skin) at that level enters the
+    // world beside the host on the test link; its id
     long OtherEnters(GameServerTests.TestLink other, string account, int level)
     {
         other.SignIn(mServer, account, "pw");
-        long id = other.CreateRole("Member", 1, 2).roleinfo.id;
+        long id = other.CreateRole("Member", 1, 1).roleinfo.id;
         ServerRole(account).Level = level;
         SelectRole select = new SelectRole();
         select.roleid = id;
