@@ -286,11 +286,7 @@ public class MountTests : ClientTest
     public void ASharedRideIsAskedForOrOfferedAnsweredAtTheMessageCentreAndLeft()
     {
         // the host at level 28 on the two-seat steed, beside another level-28 role on foot
-        CreateRole("s1", "Leader");
-        ServerRole hostRole = ServerRole("s1");
-        hostRole.Level = 28;
-        Do("click DlgSelectRole/_enterGame");
-        WaitFor("[DlgMain]");
+        ServerRole hostRole = EnterAtLevel28("s1");
         UEHostPlayer host = RideSteed();
 
         GameServerTests.TestLink other = new GameServerTests.TestLink();
@@ -349,11 +345,7 @@ public class MountTests : ClientTest
 
         GameServerTests.TestLink other = new GameServerTests.TestLink();
         long id = OtherEnters(other, "s4", 28);
-        host.UCSelectTarget(id);
-        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
-        Do("click DlgTargetMain/NormalTarget/_operateBtn");
-        WaitFor("DlgTargetMenu/_MountInviteBtn  button");
-        Do("click DlgTargetMenu/_MountInviteBtn");
+        ClickTargetMenu(host, id, "_MountInviteBtn");
         Assert.Contains("Shared rides open at level 28.", WaitFor("[DlgTipMan]"));
         RunFrames(10);
         Assert.Empty(ServerRole("s4").BindRideAsks);
@@ -366,10 +358,7 @@ public class MountTests : ClientTest
     [Fact]
     public void TheTargetMenusInviteToShareARideIsAnsweredAndTheRiderGetsOff()
     {
-        CreateRole("s5", "Leader");
-        ServerRole("s5").Level = 28;
-        Do("click DlgSelectRole/_enterGame");
-        WaitFor("[DlgMain]");
+        EnterAtLevel28("s5");
         UEHostPlayer host = RideSteed();
         RunUntil(() => host.MountEntity != null && host.MountEntity.IsLoaded());
 
@@ -378,11 +367,7 @@ public class MountTests : ClientTest
         ServerRole otherRole = ServerRole("s6");
         for (int answer = 1; answer >= 0; answer--)
         {
-            host.UCSelectTarget(id);
-            WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
-            Do("click DlgTargetMain/NormalTarget/_operateBtn");
-            WaitFor("DlgTargetMenu/_MountInviteBtn  button");
-            Do("click DlgTargetMenu/_MountInviteBtn");
+            ClickTargetMenu(host, id, "_MountInviteBtn");
             Assert.Equal(host.CID, ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_INVITE).unmarshal_long());
             SendCommand(other, new UEGSC2SBindRideInviteReply { who = host.CID, param = answer });
             WaitFor(answer == 1 ? "Member refused to share your ride." : "Member shares your ride.");
@@ -403,11 +388,7 @@ public class MountTests : ClientTest
     [Fact]
     public void TheTargetMenusAskToShareARideIsTakenAndLeftWithTheMountButton()
     {
-        CreateRole("s7", "Leader");
-        ServerRole hostRole = ServerRole("s7");
-        hostRole.Level = 28;
-        Do("click DlgSelectRole/_enterGame");
-        WaitFor("[DlgMain]");
+        ServerRole hostRole = EnterAtLevel28("s7");
         UEHostPlayer host = UEGlobal.GetHostPlayer();
 
         GameServerTests.TestLink other = new GameServerTests.TestLink();
@@ -416,11 +397,7 @@ public class MountTests : ClientTest
         SendCommand(other, new UEGSC2SMountRide { tid = STEED, ride = 1 });
         UEPlayer rider = UEGlobal.GetElsePlayer(id);
         RunUntil(() => rider.MountEntity != null && rider.MountEntity.IsLoaded());
-        host.UCSelectTarget(id);
-        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
-        Do("click DlgTargetMain/NormalTarget/_operateBtn");
-        WaitFor("DlgTargetMenu/_MountRequestBtn  button");
-        Do("click DlgTargetMenu/_MountRequestBtn");
+        ClickTargetMenu(host, id, "_MountRequestBtn");
         Assert.Equal(host.CID, ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_APPLY).unmarshal_long());
         SendCommand(other, new UEGSC2SBindRideApplyReply { who = host.CID, param = 0 });
         WaitFor("Member lets you share the ride.");
@@ -431,6 +408,27 @@ public class MountTests : ClientTest
         RunUntil(() => hostRole.BindRideLeader == 0 && host.MountID == 0);
         Assert.Empty(rider.MultiMountTakers);
         other.Close();
+    }
+
+    // a role "Leader" of the account enters the world at level 28, where shared rides open
+    ServerRole EnterAtLevel28(string account)
+    {
+        CreateRole(account, "Leader");
+        ServerRole role = ServerRole(account);
+        role.Level = 28;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        return role;
+    }
+
+    // the host selects the player "Member" and clicks that button of its target menu
+    void ClickTargetMenu(UEHostPlayer host, long id, string button)
+    {
+        host.UCSelectTarget(id);
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("DlgTargetMenu/" + button + "  button");
+        Do("click DlgTargetMenu/" + button);
     }
 
     // the host in the world unlocks the Cloud Steed and rides it from the main screen
