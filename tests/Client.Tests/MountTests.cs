@@ -286,11 +286,7 @@ public class MountTests : ClientTest
     public void ASharedRideIsAskedForOrOfferedAnsweredAtTheMessageCentreAndLeft()
     {
         // the host at level 28 on the two-seat steed, beside another level-28 role on foot
-        CreateRole("s1", "Leader");
-        ServerRole hostRole = ServerRole("s1");
-        hostRole.Level = 28;
-        Do("click DlgSelectRole/_enterGame");
-        WaitFor("[DlgMain]");
+        ServerRole hostRole = EnterAtLevel28("s1");
         UEHostPlayer host = RideSteed();
 
         GameServerTests.TestLink other = new GameServerTests.TestLink();
@@ -340,8 +336,7 @@ public class MountTests : ClientTest
     }
 
     // the target menu of a player on foot offers the riding host the invite, which the client
-    // itself refuses below level 28 (the stand-in's blank models never load a mount either, which
-    // the invite also waits for)
+    // itself refuses below level 28
     [Fact]
     public void TheTargetMenusInviteToShareARideIsRefusedBelowLevel28()
     {
@@ -350,15 +345,90 @@ public class MountTests : ClientTest
 
         GameServerTests.TestLink other = new GameServerTests.TestLink();
         long id = OtherEnters(other, "s4", 28);
-        host.UCSelectTarget(id);
-        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
-        Do("click DlgTargetMain/NormalTarget/_operateBtn");
-        WaitFor("DlgTargetMenu/_MountInviteBtn  button");
-        Do("click DlgTargetMenu/_MountInviteBtn");
+        ClickTargetMenu(host, id, "_MountInviteBtn");
         Assert.Contains("Shared rides open at level 28.", WaitFor("[DlgTipMan]"));
         RunFrames(10);
         Assert.Empty(ServerRole("s4").BindRideAsks);
         other.Close();
+    }
+
+    // the riding host invites a role on foot from the target menu (its mount loaded on the blank
+    // model once the host wears its class's default skin): refused once, then the role takes the
+    // second seat, the two ride together, and it gets off
+    [Fact]
+    public void TheTargetMenusInviteToShareARideIsAnsweredAndTheRiderGetsOff()
+    {
+        EnterAtLevel28("s5");
+        UEHostPlayer host = RideSteed();
+        RunUntil(() => host.MountEntity != null && host.MountEntity.IsLoaded());
+
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        long id = OtherEnters(other, "s6", 28);
+        ServerRole otherRole = ServerRole("s6");
+        for (int answer = 1; answer >= 0; answer--)
+        {
+            ClickTargetMenu(host, id, "_MountInviteBtn");
+            Assert.Equal(host.CID, ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_INVITE).unmarshal_long());
+            SendCommand(other, new UEGSC2SBindRideInviteReply { who = host.CID, param = answer });
+            WaitFor(answer == 1 ? "Member refused to share your ride." : "Member shares your ride.");
+        }
+        RunUntil(() => host.MultiMountTakers.ContainsValue(id) && UEGlobal.GetElsePlayer(id).MountID == STEED);
+        Assert.Equal(host.CID, otherRole.BindRideLeader);
+        Assert.True(host.isMultiMountLeader());
+
+        SendCommand(other, new UEGSC2SBindRideCancle());
+        RunUntil(() => host.MultiMountTakers.Count == 0 && UEGlobal.GetElsePlayer(id).MountID == 0);
+        Assert.Equal(0, otherRole.BindRideLeader);
+        Assert.Equal(STEED, (int)host.MountID);
+        other.Close();
+    }
+
+    // on foot, the host asks a role riding the two-seat steed (loaded at the host's end once the
+    // role's skin is) from the target menu to share its ride: taken, and left with the mount button
+    [Fact]
+    public void TheTargetMenusAskToShareARideIsTakenAndLeftWithTheMountButton()
+    {
+        ServerRole hostRole = EnterAtLevel28("s7");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        long id = OtherEnters(other, "s8", 28);
+        ServerRole("s8").Mounts.Add(new ServerMount.Mount { Id = STEED });
+        SendCommand(other, new UEGSC2SMountRide { tid = STEED, ride = 1 });
+        UEPlayer rider = UEGlobal.GetElsePlayer(id);
+        RunUntil(() => rider.MountEntity != null && rider.MountEntity.IsLoaded());
+        ClickTargetMenu(host, id, "_MountRequestBtn");
+        Assert.Equal(host.CID, ReceiveCommand(other, ServerMount.S2C_MOUNT_RIDE_APPLY).unmarshal_long());
+        SendCommand(other, new UEGSC2SBindRideApplyReply { who = host.CID, param = 0 });
+        WaitFor("Member lets you share the ride.");
+        RunUntil(() => host.MultiMountLeader == id && host.MountID == STEED);
+        Assert.Equal(id, hostRole.BindRideLeader);
+
+        Do("click DlgMain/MountBtn");
+        RunUntil(() => hostRole.BindRideLeader == 0 && host.MountID == 0);
+        Assert.Empty(rider.MultiMountTakers);
+        other.Close();
+    }
+
+    // a role "Leader" of the account enters the world at level 28, where shared rides open
+    ServerRole EnterAtLevel28(string account)
+    {
+        CreateRole(account, "Leader");
+        ServerRole role = ServerRole(account);
+        role.Level = 28;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        return role;
+    }
+
+    // the host selects the player "Member" and clicks that button of its target menu
+    void ClickTargetMenu(UEHostPlayer host, long id, string button)
+    {
+        host.UCSelectTarget(id);
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Member\"");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("DlgTargetMenu/" + button + "  button");
+        Do("click DlgTargetMenu/" + button);
     }
 
     // the host in the world unlocks the Cloud Steed and rides it from the main screen
@@ -372,11 +442,12 @@ public class MountTests : ClientTest
         return host;
     }
 
-    // a role "Member" of the account at that level enters the world beside the host on the test link; its id
+    // a role "Member" of the account (profession 1, which wears a skin) at that level enters the
+    // world beside the host on the test link; its id
     long OtherEnters(GameServerTests.TestLink other, string account, int level)
     {
         other.SignIn(mServer, account, "pw");
-        long id = other.CreateRole("Member", 1, 2).roleinfo.id;
+        long id = other.CreateRole("Member", 1, 1).roleinfo.id;
         ServerRole(account).Level = level;
         SelectRole select = new SelectRole();
         select.roleid = id;
