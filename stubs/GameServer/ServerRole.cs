@@ -160,7 +160,6 @@ public class ServerRole
 	public Dictionary<int, int> BuyBackTaken = new Dictionary<int, int>();	// by UIData BuyBack row: the missed rewards bought back or cleared
 	public bool OpenServerCleared;		// the new server gifts cleared from its welfare list
 	public Dictionary<int, int> WelfareDrawn = new Dictionary<int, int>();	// by scratch card (UIData ActivityAwardTempl id): the awards drawn, one bit each
-	public uint ActivityQueue;		// the calendar activity's team dungeon queued for (its instance id, 0 none)
 	public int CompensateDays;		// the days missed, and the experience missed in them, that EXP compensation offers (0 none)
 	public long CompensateExp;
 	// PVP: the battlefield queued for (its instance id, 0 none) and the tier chosen

@@ -1,7 +1,6 @@
 // Stand-in game server, WELFARE part: the welfare activities' award state (UEGSCmdActivityAward answers it),
 // computed from the role's login days, today's date, what it bought and the awards it has claimed, against the
-// client's UIData/ActivityAwardTempl rows; the missed rewards bought back (UIData BuyBack); the team queue of the
-// activity calendar's dungeons (UIData ActivityInfo dungeonTeamID) and the experience a role missed (EXP
+// client's UIData/ActivityAwardTempl rows; the missed rewards bought back (UIData BuyBack) and the experience a role missed (EXP
 // compensation), answered from the role's state and the client's records.
 using System.Collections.Generic;
 using BelraVex;
@@ -65,91 +64,10 @@ public static class ServerWelfare
 		return false;
 	}
 
-	/// <summary>
-	/// The team queue of the calendar's activity dungeons; true when one was taken.
-	/// </summary>
-	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
-	{
-		switch (protocol.getProtocolType())
-		{
-			case PlatformRegister.PROTOCOL_TYPE:
-				return OnRegister(server, link, (PlatformRegister)protocol);
-			case PlatformCancel.PROTOCOL_TYPE:
-				return OnCancel(server, link, (PlatformCancel)protocol);
-		}
-		return false;
-	}
-
 	public static void NewRole(ServerRole role, GameServerSettings settings)
 	{
 		role.CompensateDays = settings.CompensateDays;
 		role.CompensateExp = settings.CompensateExp;
-	}
-
-	// the dungeon of an activity calendar row's team run, or null when the instance is none
-	private static DYNAMIC_INSTANCE_CONFIG ActivityTeamDungeon(uint tid)
-	{
-		foreach (UIDataActivityInfo info in new UIDataMan().GetDataList<UIDataActivityInfo>(UIDataType.ActivityInfo))
-		{
-			if (info.dungeonTeamID == tid && tid > 0)
-			{
-				return ServerItem.Record(tid, ID_SPACE.ID_SPACE_CONFIG) as DYNAMIC_INSTANCE_CONFIG;
-			}
-		}
-		return null;
-	}
-
-	/// <summary>
-	/// A sign-up for an activity's team run: the role is queued at the dungeon's level while it has runs left
-	/// today; else ERR_ARENA_MIN_LEVEL (too low) or ERR_MAX_WAIT (no run left), and it stays out of the queue.
-	/// </summary>
-	private static bool OnRegister(GameServer server, ServerLink link, PlatformRegister p)
-	{
-		DYNAMIC_INSTANCE_CONFIG config = ActivityTeamDungeon(p.tid);
-		if (config == null)
-		{
-			return false;
-		}
-		ServerRole role = link.Role;
-		int times;
-		role.DungeonTimes.TryGetValue(p.tid, out times);
-		PlatformRegister_Re re = new PlatformRegister_Re();
-		re.roleid = role.Id;
-		re.tid = (int)p.tid;
-		re.random_register = (sbyte)p.random_register;
-		if (role.Level < config.level || role.Level < config.min_player_level)
-		{
-			re.retcode = ET.ERR.ERR_ARENA_MIN_LEVEL;
-			re.err_role = role.Id;
-		}
-		else if (times >= config.daily_limit)
-		{
-			re.retcode = ET.ERR.ERR_MAX_WAIT;
-			re.err_role = role.Id;
-		}
-		else
-		{
-			role.ActivityQueue = p.tid;
-		}
-		server.Send(link.Session, re);
-		return true;
-	}
-
-	// leaves the activity's queue
-	private static bool OnCancel(GameServer server, ServerLink link, PlatformCancel p)
-	{
-		if (ActivityTeamDungeon(p.tid) == null)
-		{
-			return false;
-		}
-		if (link.Role.ActivityQueue == p.tid)
-		{
-			link.Role.ActivityQueue = 0;
-		}
-		PlatformCancel_Re re = new PlatformCancel_Re();
-		re.tid = (int)p.tid;
-		server.Send(link.Session, re);
-		return true;
 	}
 
 	/// <summary>

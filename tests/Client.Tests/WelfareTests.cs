@@ -393,14 +393,14 @@ public class WelfareTests : ClientTest
 
         // Team: queued for the team run, which the screen then offers to cancel
         Do("click DlgActivityInfo/TeamBtn");
-        RunUntil(delegate { return role.ActivityQueue == 45202; });
+        RunUntil(delegate { return role.DungeonQueue == 45202; });
         // the queueing closes the stage's dialogs (DlgPanel.CloseAll), the HUD with them: it is opened again
         UEGlobal.GetUIMan().OpenDialog<DlgMain>(false);
         OpenTrial();
         WaitFor("DlgActivityInfo/CancelTeamBtn");
         Assert.DoesNotContain("DlgActivityInfo/TeamBtn", Screen());
         Do("click DlgActivityInfo/CancelTeamBtn");
-        RunUntil(delegate { return role.ActivityQueue == 0; });
+        RunUntil(delegate { return role.DungeonQueue == 0; });
 
         // Go: the solo run, once a day (the server's count); a second run today is refused
         OpenTrial();
