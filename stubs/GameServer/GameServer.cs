@@ -329,7 +329,8 @@ public class GameServer : Manager
 			|| ServerSocial.OnProtocol(this, link, protocol)
 			|| ServerLeague.OnProtocol(this, link, protocol)
 			|| ServerMap.OnProtocol(this, link, protocol)
-			|| ServerPvp.OnProtocol(this, link, protocol);
+			|| ServerPvp.OnProtocol(this, link, protocol)
+			|| ServerHome.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>

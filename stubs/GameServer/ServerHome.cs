@@ -1,8 +1,10 @@
-// Stand-in for the game server: the role's home (housing). It sends the host's home on entering and
-// sells the world's normal houses (INDOOR_CONFIG records) for home cash, answered from the roles'
-// stored homes.
+// Stand-in for the game server: the role's home (housing). It sends the host's home on entering,
+// sells the world's normal houses (INDOOR_CONFIG records) for home cash, activates a house's landmark
+// (HOME_CONFIG), keeps its upkeep deposit and takes roles into the house instance, answered from the
+// roles' stored homes.
 using System;
 using System.Collections.Generic;
+using GNET;
 using GNET.Common;
 
 public class ServerHome
@@ -11,6 +13,9 @@ public class ServerHome
 	public const ushort C2S_HOME_INVENTORY_QUERY = 172;		// (no fields)
 	public const ushort C2S_NORMAL_HOUSE_BUY = 173;			// [i32 house_type][i32 world_id]
 	public const ushort C2S_HOME_INDOOR_UPDATE = 185;		// [i32 homeType]
+	public const ushort C2S_ENTER_HOME = 154;				// [i64 owner_id]
+	public const ushort C2S_MAINTAIN_MONEY_CHANGE = 178;	// [i32 money]
+	public const ushort C2S_HOME_LANDMARK_ACTIVE = 186;		// (no fields)
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_HOME_INFO_SYNC = 309;			// [i32 house_id][i32 tid][i32 state][i32 world_id][i32 time][f32 livability]
@@ -18,10 +23,17 @@ public class ServerHome
 	public const ushort S2C_NORMAL_HOUSE_BUY_RE = 310;		// [i32 result] 0 bought
 	public const ushort S2C_HOME_HOUSE_QUERY_RE = 311;		// [i32 num] the normal houses left
 	public const ushort S2C_HOME_INDOOR_UPDATE_RE = 318;	// [i32 result] 0 upgraded
+	public const ushort S2C_FURNITURE_INFO = 304;			// [i64 owner_id][str owner_name][i32 landmark_tid][i32 home_tid][i32 gender]
+															// [i32 n]([i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ][i32 previewId]) x n
+															// [i32 m]([i32 tid][i32 index]) x m [i32 active tid][i32 active index]
+	public const ushort S2C_MAINTAIN_CHANGE_RE = 316;		// [i32 money][bool result]
+	public const ushort S2C_LANDMARK_ACTIVE_RE = 319;		// [i32 result] 0 activated
 
 	public const int HOME_CASH = 2523;						// the currency a house is bought with (DlgHomeAuctionFilterBuy)
 	// the indoor house types, by home_type (ClientSpecialConf indoorTypeTids)
 	private static readonly int[] INDOOR_TIDS = new int[] { 6001, 6002, 6003 };
+	public const int LANDMARK_TID = 9701;					// the normal houses' landmark (HOME_CONFIG; DlgHomeObjectMsgShare)
+	private const int UPKEEP_WEEK = 7 * 24 * 3600;			// an upkeep charge a week
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -36,6 +48,27 @@ public class ServerHome
 				return true;
 			case C2S_HOME_INDOOR_UPDATE:
 				OnIndoorUpdate(server, link, data.unmarshal_int());
+				return true;
+			case C2S_HOME_LANDMARK_ACTIVE:
+				OnLandMarkActive(server, link);
+				return true;
+			case C2S_MAINTAIN_MONEY_CHANGE:
+				OnMaintainSaveMoney(server, link, data.unmarshal_int());
+				return true;
+			case C2S_ENTER_HOME:
+				OnEnterHome(server, link, data.unmarshal_long());
+				return true;
+		}
+		return false;
+	}
+
+	// the home delivery protocols (UEC2SDlv)
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		switch (protocol.getProtocolType())
+		{
+			case HomeMaintainQuery.PROTOCOL_TYPE:
+				server.Send(link.Session, MaintainQueryRe(link.Role));
 				return true;
 		}
 		return false;
@@ -60,7 +93,7 @@ public class ServerHome
 			role.HouseTid = INDOOR_TIDS[houseType];
 			role.HomeWorld = worldId;
 		}
-		OctetsStreamLE re = Command(S2C_NORMAL_HOUSE_BUY_RE);
+		OctetsStreamLE re = ServerGameData.Command(S2C_NORMAL_HOUSE_BUY_RE);
 		re.marshal(bought ? 0 : 1);
 		server.SendGameData(link, re);
 		if (bought)
@@ -86,7 +119,7 @@ public class ServerHome
 		{
 			role.HouseTid = INDOOR_TIDS[homeType];
 		}
-		OctetsStreamLE re = Command(S2C_HOME_INDOOR_UPDATE_RE);
+		OctetsStreamLE re = ServerGameData.Command(S2C_HOME_INDOOR_UPDATE_RE);
 		re.marshal(upgraded ? 0 : 1);
 		server.SendGameData(link, re);
 		if (upgraded)
@@ -94,6 +127,149 @@ public class ServerHome
 			ServerItem.SendChanged(server, link);
 			server.SendGameData(link, HomeInfoSync(role));
 		}
+	}
+
+	/// <summary>
+	/// A house's landmark (LANDMARK_TID) is activated: its upkeep starts, the first charge a week on;
+	/// no house or a landmark already active is refused (result 1).
+	/// </summary>
+	private static void OnLandMarkActive(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		bool activated = role.HouseTid != 0 && role.HomeLandmark == 0 && Landmark(LANDMARK_TID) != null;
+		if (activated)
+		{
+			role.HomeLandmark = LANDMARK_TID;
+			role.HomeChargeTime = GameServer.Now() + UPKEEP_WEEK;
+		}
+		OctetsStreamLE re = ServerGameData.Command(S2C_LANDMARK_ACTIVE_RE);
+		re.marshal(activated ? 0 : 1);
+		server.SendGameData(link, re);
+		if (activated)
+		{
+			server.SendGameData(link, HomeInfoSync(role));
+		}
+	}
+
+	/// <summary>
+	/// Home cash is put into the upkeep deposit of an active landmark up to the house's
+	/// investment_upperlimit; no landmark, a sum not above 0, past the limit or more than the role
+	/// holds is refused (result false, the deposit as it was).
+	/// </summary>
+	private static void OnMaintainSaveMoney(GameServer server, ServerLink link, int money)
+	{
+		ServerRole role = link.Role;
+		INDOOR_CONFIG indoor = role.HomeLandmark != 0 ? Indoor(role.HouseTid) : null;
+		bool saved = indoor != null && money > 0 && role.HomeDeposit + money <= indoor.investment_upperlimit && role.TakeItem(HOME_CASH, money);
+		if (saved)
+		{
+			role.HomeDeposit += money;
+			Upkeep(role);
+		}
+		OctetsStreamLE re = ServerGameData.Command(S2C_MAINTAIN_CHANGE_RE);
+		re.marshal(role.HomeDeposit);
+		re.marshal(saved);
+		server.SendGameData(link, re);
+		if (saved)
+		{
+			ServerItem.SendChanged(server, link);
+			server.SendGameData(link, HomeInfoSync(role));
+		}
+	}
+
+	/// <summary>
+	/// A role goes into a house whose landmark is active and not frozen: it leaves the others where
+	/// it stands and is placed at the house's refresh point in the house's instance (INDOOR_CONFIG
+	/// home_instance_id), then is sent the house's owner and furniture. A house that is not there,
+	/// not active or frozen is not entered; its owner is sent its state.
+	/// </summary>
+	private static void OnEnterHome(GameServer server, ServerLink link, long ownerId)
+	{
+		ServerRole role = link.Role;
+		ServerRole owner = server.FindRole(ownerId);
+		INDOOR_CONFIG indoor = owner != null && owner.HomeLandmark != 0 ? Indoor(owner.HouseTid) : null;
+		if (indoor == null || Upkeep(owner) != UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL)
+		{
+			if (owner == role)
+			{
+				server.SendGameData(link, HomeInfoSync(role));
+			}
+			return;
+		}
+		ServerGameData.LeaveOthers(server, role, server.OthersInWorld(link));
+		if (role.InHomeOf == 0)
+		{
+			role.HomeLeftInstance = role.InstanceId;
+		}
+		role.InHomeOf = owner.Id;
+		role.InstanceId = indoor.home_instance_id;
+		role.PosX = indoor.refresh_point_x;
+		role.PosZ = indoor.refresh_point_z;
+		OctetsStreamLE pos = ServerGameData.Command(ServerGameData.S2C_NOTIFY_HOST_POS);
+		pos.marshal((byte)0);							// reason: a map enter
+		pos.marshal(role.InstanceId);
+		server.SendGameData(link, pos);
+		server.SendGameData(link, ServerGameData.SelfInfo(role));
+		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
+		server.SendGameData(link, FurnitureInfo(owner));
+	}
+
+	// the upkeep state of the role's house: weeks passed are charged from the deposit; a week it
+	// does not cover freezes the house
+	private static UEHostHomeMainTainState Upkeep(ServerRole role)
+	{
+		if (role.HomeLandmark == 0)
+		{
+			return UEHostHomeMainTainState.HOME_MAINTAIN_NOTACTIVE;
+		}
+		int charge = UpkeepCharge(role);
+		while (GameServer.Now() >= role.HomeChargeTime && role.HomeDeposit >= charge)
+		{
+			role.HomeDeposit -= charge;
+			role.HomeChargeTime += UPKEEP_WEEK;
+		}
+		return GameServer.Now() >= role.HomeChargeTime ? UEHostHomeMainTainState.HOME_MAINTAIN_FREEZE : UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL;
+	}
+
+	// a week's upkeep: the house's weekly_maintain_money times its landmark's maintain_money_rate
+	private static int UpkeepCharge(ServerRole role)
+	{
+		INDOOR_CONFIG indoor = Indoor(role.HouseTid);
+		HOME_CONFIG landmark = Landmark(role.HomeLandmark);
+		return indoor != null && landmark != null ? (int)Math.Round(indoor.weekly_maintain_money * landmark.maintain_money_rate) : 0;
+	}
+
+	// HomeMaintainQuery_Re: the deposit, the next charge and when; a role with no active landmark
+	// gets retcode 1
+	private static HomeMaintainQuery_Re MaintainQueryRe(ServerRole role)
+	{
+		HomeMaintainQuery_Re re = new HomeMaintainQuery_Re();
+		re.statu = (int)Upkeep(role);
+		if (role.HomeLandmark == 0)
+		{
+			re.retcode = 1;
+			return re;
+		}
+		re.time = role.HomeChargeTime;
+		re.money = role.HomeDeposit;
+		re.next_maintain_money = UpkeepCharge(role);
+		return re;
+	}
+
+	// UEGSS2CSyncFurnitureInfo: the owner of the house the role goes into, its landmark and house
+	private static OctetsStreamLE FurnitureInfo(ServerRole owner)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_FURNITURE_INFO);
+		os.marshal(owner.Id);
+		os.marshal(owner.Name);
+		os.marshal(owner.HomeLandmark);
+		os.marshal(owner.HouseTid);
+		os.marshal((int)owner.Gender);
+		os.marshal(0);									// furniture
+		os.marshal(0);									// maids
+		os.marshal(0);									// active maid: tid, index
+		os.marshal(0);
+		return os;
 	}
 
 	// the normal houses of the world (settings.xml) less those the roles own
@@ -112,23 +288,25 @@ public class ServerHome
 
 	private static OctetsStreamLE HouseQueryRe(GameServer server)
 	{
-		OctetsStreamLE os = Command(S2C_HOME_HOUSE_QUERY_RE);
+		OctetsStreamLE os = ServerGameData.Command(S2C_HOME_HOUSE_QUERY_RE);
 		os.marshal(HousesLeft(server));
 		return os;
 	}
 
-	// UEGSS2CHostHomeInfoSync: a normal house has no landmark (tid 0), so its upkeep is not active
+	// UEGSS2CHostHomeInfoSync: a house without a landmark (tid 0) has its upkeep not active; with one,
+	// its livability is the house's and the landmark's livable_point
 	private static OctetsStreamLE HomeInfoSync(ServerRole role)
 	{
 		INDOOR_CONFIG indoor = role.HouseTid != 0 ? Indoor(role.HouseTid) : null;
-		OctetsStreamLE os = Command(S2C_HOME_INFO_SYNC);
-		os.marshal(0);									// house_id
-		os.marshal(0);									// tid
+		HOME_CONFIG landmark = Landmark(role.HomeLandmark);
+		OctetsStreamLE os = ServerGameData.Command(S2C_HOME_INFO_SYNC);
+		os.marshal(landmark != null ? landmark.house_id : 0);
+		os.marshal(role.HomeLandmark);
 		os.marshal((int)(indoor != null ? UEHostHomeState.HOME_PLAYER_OWN : UEHostHomeState.HOME_PLAYER_NOHOME));
 		os.marshal(role.HomeWorld);
-		os.marshal(0);									// time
-		os.marshal(indoor != null ? (float)indoor.livable_point : 0f);
-		os.marshal((int)(indoor != null ? UEHostHomeMainTainState.HOME_MAINTAIN_NOTACTIVE : UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL));
+		os.marshal(role.HomeChargeTime);
+		os.marshal(indoor != null ? (float)(indoor.livable_point + (landmark != null ? landmark.livable_point : 0)) : 0f);
+		os.marshal((int)(indoor != null ? Upkeep(role) : UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL));
 		os.marshal(role.HouseTid);
 		os.marshal(false);								// ishavemaid
 		os.marshal(false);								// is_have_gift
@@ -141,10 +319,8 @@ public class ServerHome
 		return ServerItem.Record((uint)tid, ID_SPACE.ID_SPACE_CONFIG) as INDOOR_CONFIG;
 	}
 
-	private static OctetsStreamLE Command(ushort id)
+	private static HOME_CONFIG Landmark(int tid)
 	{
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(id);
-		return os;
+		return tid != 0 ? ServerItem.Record((uint)tid, ID_SPACE.ID_SPACE_CONFIG) as HOME_CONFIG : null;
 	}
 }

@@ -132,6 +132,13 @@ public class ServerRole
 	// HOME: the role's normal house (INDOOR_CONFIG id, 0 none) and the world it stands in
 	public int HouseTid;
 	public int HomeWorld;
+	// HOME: its activated landmark (HOME_CONFIG id, 0 none), the upkeep deposit in home cash and when the
+	// next week's upkeep is charged; the owner whose home the role is in (0 none) and the instance it left
+	public int HomeLandmark;
+	public int HomeDeposit;
+	public int HomeChargeTime;
+	public long InHomeOf;
+	public int HomeLeftInstance;
 	// WELFARE: the days logged in in a row, and by activity (UIData ActivityAwardTempl id) the award tiers claimed, one bit each
 	public int LoginDays = 1;
 	public Dictionary<int, int> WelfareClaimed = new Dictionary<int, int>();

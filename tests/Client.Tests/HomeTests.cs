@@ -81,4 +81,89 @@ public class HomeTests : ClientTest
         Assert.Equal(6001, ServerRole("tester").HouseTid);
         Assert.Equal(500, ServerRole("tester").CountItem(2523));
     }
+
+    // the home tab shows the house the server keeps; activating its landmark starts the upkeep and
+    // shows its livability; going home loads the house's instance, whose owner gets the decoration
+    // prompt; a second activation is refused
+    [Fact]
+    public void AHomeIsActivatedAndEntered()
+    {
+        CreateRole("tester", "Hero");
+        ServerRole("tester").HouseTid = 6001;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        Do("click DlgHomeInfo/activeHome_Button");
+        WaitFor("TextLabel  label \"The home is active: its upkeep has started\"");
+        string screen = WaitFor("DlgHomeInfo/livability_Label  label \"150\"");
+        Assert.Contains("DlgHomeInfo/homeName_Label  label \"Home Community\"", screen);
+        Assert.Contains("DlgHomeInfo/navHome_Button", screen);
+        Assert.Equal(9701, ServerRole("tester").HomeLandmark);
+
+        UEC2SCmd.HomeLandMarkActive();
+        WaitFor("TextLabel  label \"The home could not be activated\"");
+
+        UEC2SCmd.EnterHome(ServerRole("tester").Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        Assert.True(UEGlobal.GetHomelandMan().IsInHomeInstance());
+        Assert.Equal(311, ServerRole("tester").InstanceId);
+    }
+
+    // the upkeep deposit of an active home takes home cash from the deposit window, at least what the
+    // week's charge lacks and at most what the role holds; more than that is refused by the server
+    [Fact]
+    public void HomeCashIsPutIntoTheUpkeepDeposit()
+    {
+        CreateRole("tester", "Hero");
+        ServerRole("tester").HouseTid = 6001;
+        ServerRole("tester").HomeLandmark = 9701;
+        ServerRole("tester").HomeChargeTime = GameServer.Now() + 3600;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        WaitFor("DlgHomeInfo/needFund_Label  label \"Next week's upkeep: 500 (the deposit is short)\"");
+        Do("click DlgHomeInfo/saveMoney_Btn");
+        WaitFor("DlgHomeMainTenanceDeposit/minPrice_Label  label \"500\"");
+        Do("type DlgHomeMainTenanceDeposit/price_Input 700");
+        Do("click DlgHomeMainTenanceDeposit/buy_Btn");
+        WaitFor("Put 700 home cash into the upkeep deposit?");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgHomeInfo/curFund_Label  label \"Upkeep deposit: 700/10000\"");
+        WaitFor("DlgHomeInfo/needFund_Label  label \"Next week's upkeep: 500\"");
+        Assert.Equal(100, ServerRole("tester").CountItem(2523));
+
+        Do("click DlgHomeInfo/saveMoney_Btn");
+        WaitFor("DlgHomeMainTenanceDeposit/maxPrice_Label  label \"100\"");
+        UEC2SCmd.HomeMainTainSaveMoney(200);
+        WaitFor("TextLabel  label \"The deposit could not be made\"");
+        Assert.Equal(700, ServerRole("tester").HomeDeposit);
+    }
+
+    // a week passed is charged from the deposit; a week the deposit does not cover freezes the home,
+    // which is then not entered, and its owner is sent the frozen state
+    [Fact]
+    public void UpkeepIsChargedWeeklyAndAShortDepositFreezesTheHome()
+    {
+        CreateRole("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.HouseTid = 6001;
+        role.HomeLandmark = 9701;
+        role.HomeDeposit = 600;
+        role.HomeChargeTime = GameServer.Now() - 3600;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        Assert.Equal(100, role.HomeDeposit);
+        Assert.Equal((int)UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL, UEGlobal.GetHomelandMan().GetHostHomeInfo().maintainstate);
+
+        role.HomeChargeTime = GameServer.Now() - 3600;
+        UEC2SCmd.EnterHome(role.Id);
+        RunFrames(30);
+        Assert.Equal(4, role.InstanceId);
+        Assert.Equal(100, role.HomeDeposit);
+        RunUntil(delegate { return UEGlobal.GetHomelandMan().GetHostHomeInfo().maintainstate == (int)UEHostHomeMainTainState.HOME_MAINTAIN_FREEZE; });
+    }
 }
