@@ -16,6 +16,9 @@ public class ServerHome
 	public const ushort C2S_ENTER_HOME = 154;				// [i64 owner_id]
 	public const ushort C2S_MAINTAIN_MONEY_CHANGE = 178;	// [i32 money]
 	public const ushort C2S_HOME_LANDMARK_ACTIVE = 186;		// (no fields)
+	public const ushort C2S_BEGIN_DECORATION = 169;			// (no fields)
+	public const ushort C2S_END_DECORATION = 170;			// (no fields)
+	public const ushort C2S_HOME_KICK_OUT = 180;			// (no fields)
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_HOME_INFO_SYNC = 309;			// [i32 house_id][i32 tid][i32 state][i32 world_id][i32 time][f32 livability]
@@ -27,6 +30,7 @@ public class ServerHome
 															// [i32 n]([i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ][i32 previewId]) x n
 															// [i32 m]([i32 tid][i32 index]) x m [i32 active tid][i32 active index]
 	public const ushort S2C_MAINTAIN_CHANGE_RE = 316;		// [i32 money][bool result]
+	public const ushort S2C_BEGIN_DECORATION_RE = 307;		// [i32 result] 0 decorating, 1 others are in the house
 	public const ushort S2C_LANDMARK_ACTIVE_RE = 319;		// [i32 result] 0 activated
 
 	public const int HOME_CASH = 2523;						// the currency a house is bought with (DlgHomeAuctionFilterBuy)
@@ -58,6 +62,15 @@ public class ServerHome
 			case C2S_ENTER_HOME:
 				OnEnterHome(server, link, data.unmarshal_long());
 				return true;
+			case C2S_BEGIN_DECORATION:
+				OnBeginDecoration(server, link);
+				return true;
+			case C2S_END_DECORATION:
+				link.Role.HomeDecorating = false;
+				return true;
+			case C2S_HOME_KICK_OUT:
+				OnKickOut(server, link);
+				return true;
 		}
 		return false;
 	}
@@ -69,6 +82,12 @@ public class ServerHome
 		{
 			case HomeMaintainQuery.PROTOCOL_TYPE:
 				server.Send(link.Session, MaintainQueryRe(link.Role));
+				return true;
+			case HomeAccessQuery.PROTOCOL_TYPE:
+				server.Send(link.Session, AccessRe(link.Role, 0));
+				return true;
+			case HomeAccessUpdate.PROTOCOL_TYPE:
+				OnAccessUpdate(server, link, (HomeAccessUpdate)protocol);
 				return true;
 		}
 		return false;
@@ -188,7 +207,7 @@ public class ServerHome
 		ServerRole role = link.Role;
 		ServerRole owner = server.FindRole(ownerId);
 		INDOOR_CONFIG indoor = owner != null && owner.HomeLandmark != 0 ? Indoor(owner.HouseTid) : null;
-		if (indoor == null || Upkeep(owner) != UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL)
+		if (indoor == null || Upkeep(owner) != UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL || !MayVisit(server, owner, role))
 		{
 			if (owner == role)
 			{
@@ -196,22 +215,107 @@ public class ServerHome
 			}
 			return;
 		}
-		ServerGameData.LeaveOthers(server, role, server.OthersInWorld(link));
 		if (role.InHomeOf == 0)
 		{
 			role.HomeLeftInstance = role.InstanceId;
+			role.HomeLeftX = role.PosX;
+			role.HomeLeftZ = role.PosZ;
 		}
 		role.InHomeOf = owner.Id;
-		role.InstanceId = indoor.home_instance_id;
-		role.PosX = indoor.refresh_point_x;
-		role.PosZ = indoor.refresh_point_z;
+		MoveTo(server, link, indoor.home_instance_id, indoor.refresh_point_x, indoor.refresh_point_z);
+		server.SendGameData(link, FurnitureInfo(owner));
+	}
+
+	// the role leaves the others where it stands and meets those of the instance it is placed in
+	private static void MoveTo(GameServer server, ServerLink link, int instance, float x, float z)
+	{
+		ServerRole role = link.Role;
+		ServerGameData.LeaveOthers(server, role, server.OthersInWorld(link));
+		role.InstanceId = instance;
+		role.PosX = x;
+		role.PosZ = z;
 		OctetsStreamLE pos = ServerGameData.Command(ServerGameData.S2C_NOTIFY_HOST_POS);
 		pos.marshal((byte)0);							// reason: a map enter
 		pos.marshal(role.InstanceId);
 		server.SendGameData(link, pos);
 		server.SendGameData(link, ServerGameData.SelfInfo(role));
 		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
-		server.SendGameData(link, FurnitureInfo(owner));
+	}
+
+	// the owner, and whom its access rules let in: friends (either way), its league, anyone else
+	// (the stand-in keeps no couples or teams)
+	private static bool MayVisit(GameServer server, ServerRole owner, ServerRole role)
+	{
+		bool friend = owner.Friends.Contains(role.Id) || role.Friends.Contains(owner.Id);
+		bool league = owner.LeagueId != 0 && owner.LeagueId == role.LeagueId;
+		return owner == role || (owner.HomeAccess[1] != 0 && friend) || (owner.HomeAccess[2] != 0 && league)
+			|| (owner.HomeAccess[4] != 0 && !friend && !league);
+	}
+
+	// the visitors in the owner's house
+	private static List<ServerLink> Visitors(GameServer server, ServerRole owner)
+	{
+		List<ServerLink> visitors = new List<ServerLink>();
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role != owner && other.Role.InHomeOf == owner.Id)
+			{
+				visitors.Add(other);
+			}
+		}
+		return visitors;
+	}
+
+	/// <summary>
+	/// The owner in its own house starts decorating it when no visitor is there (result 0); with
+	/// visitors in, result 1 (the client offers to kick them out); anyone else, result 2.
+	/// </summary>
+	private static void OnBeginDecoration(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		int result = role.InHomeOf != role.Id ? 2 : Visitors(server, role).Count > 0 ? 1 : 0;
+		role.HomeDecorating = result == 0;
+		OctetsStreamLE re = ServerGameData.Command(S2C_BEGIN_DECORATION_RE);
+		re.marshal(result);
+		server.SendGameData(link, re);
+	}
+
+	// the owner in its own house sends its visitors back where they came from
+	private static void OnKickOut(GameServer server, ServerLink link)
+	{
+		if (link.Role.InHomeOf != link.Role.Id)
+		{
+			return;
+		}
+		foreach (ServerLink visitor in Visitors(server, link.Role))
+		{
+			visitor.Role.InHomeOf = 0;
+			MoveTo(server, visitor, visitor.Role.HomeLeftInstance, visitor.Role.HomeLeftX, visitor.Role.HomeLeftZ);
+		}
+	}
+
+	// who may visit, as stored; a role with no active landmark is refused (retcode 1)
+	private static void OnAccessUpdate(GameServer server, ServerLink link, HomeAccessUpdate update)
+	{
+		ServerRole role = link.Role;
+		if (role.HomeLandmark != 0)
+		{
+			role.HomeAccess = new sbyte[] { update.is_couple, update.is_friend, update.is_league, update.is_team, update.is_strange };
+		}
+		server.Send(link.Session, AccessRe(role, role.HomeLandmark != 0 ? 0 : 1));
+	}
+
+	// HomeAccessUpdate_Re: the role's access rules (the answer to the query as well)
+	private static HomeAccessUpdate_Re AccessRe(ServerRole role, int retcode)
+	{
+		HomeAccessUpdate_Re re = new HomeAccessUpdate_Re();
+		re.retcode = retcode;
+		re.is_couple = role.HomeAccess[0];
+		re.is_friend = role.HomeAccess[1];
+		re.is_league = role.HomeAccess[2];
+		re.is_team = role.HomeAccess[3];
+		re.is_strange = role.HomeAccess[4];
+		return re;
 	}
 
 	// the upkeep state of the role's house: weeks passed are charged from the deposit; a week it

@@ -139,6 +139,10 @@ public class ServerRole
 	public int HomeChargeTime;
 	public long InHomeOf;
 	public int HomeLeftInstance;
+	public float HomeLeftX;
+	public float HomeLeftZ;
+	public sbyte[] HomeAccess = new sbyte[] { 1, 1, 1, 1, 1 };	// who may visit: couple, friends, league, team, others
+	public bool HomeDecorating;
 	// WELFARE: the days logged in in a row, and by activity (UIData ActivityAwardTempl id) the award tiers claimed, one bit each
 	public int LoginDays = 1;
 	public Dictionary<int, int> WelfareClaimed = new Dictionary<int, int>();

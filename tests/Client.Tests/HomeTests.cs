@@ -1,9 +1,53 @@
 using System;
+using GNET;
+using GNET.Common;
 using Xunit;
 
-// The home (housing) part, as a person at the Player meets it.
-public class HomeTests : ClientTest
+// The home (housing) part, as a person at the Player meets it, with a second role on another
+// account (a test link) where a job needs a visitor.
+public class HomeTests : ClientTest, IDisposable
 {
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    public new void Dispose()
+    {
+        mOther.Close();
+        base.Dispose();
+    }
+
+    // the second role enters the world; its server role
+    ServerRole OtherEnters()
+    {
+        mOther.SignIn(mServer, "other", "pw");
+        long id = mOther.CreateRole("Guest", 1, 2).roleinfo.id;
+        SelectRole select = new SelectRole();
+        select.roleid = id;
+        mOther.Send(select);
+        Assert.Equal(0, mOther.Receive<SelectRole_Re>().retcode);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(id) != null; });
+        return ServerRole("other");
+    }
+
+    // the second role sends a game command
+    void OtherSends(UEGSCmd command)
+    {
+        LineData data = new LineData();
+        data.command_data = command.Marshal();
+        mOther.Send(data);
+    }
+
+    // a role whose house (INDOOR_CONFIG 6001) has its landmark active enters the world
+    ServerRole EnterWithActiveHome()
+    {
+        CreateRole("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.HouseTid = 6001;
+        role.HomeLandmark = 9701;
+        role.HomeChargeTime = GameServer.Now() + 3600;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        return role;
+    }
     // the home tab of the host window: a new role has no home and buys a normal house for home
     // cash; the world's houses left and the home tab follow the server's state
     [Fact]
@@ -116,12 +160,7 @@ public class HomeTests : ClientTest
     [Fact]
     public void HomeCashIsPutIntoTheUpkeepDeposit()
     {
-        CreateRole("tester", "Hero");
-        ServerRole("tester").HouseTid = 6001;
-        ServerRole("tester").HomeLandmark = 9701;
-        ServerRole("tester").HomeChargeTime = GameServer.Now() + 3600;
-        Do("click DlgSelectRole/_enterGame");
-        WaitFor("[DlgMain]");
+        EnterWithActiveHome();
         Do("click DlgMain/HostPlayer/_prof");
         WaitFor("[DlgHostMain]");
         Do("click DlgHostMain/_tabView/_uiGridBase/1");
@@ -165,5 +204,39 @@ public class HomeTests : ClientTest
         Assert.Equal(4, role.InstanceId);
         Assert.Equal(100, role.HomeDeposit);
         RunUntil(delegate { return UEGlobal.GetHomelandMan().GetHostHomeInfo().maintainstate == (int)UEHostHomeMainTainState.HOME_MAINTAIN_FREEZE; });
+    }
+
+    // the home tab's access rules keep strangers out of the home once turned off, and let them in
+    // again; the owner who starts decorating with a visitor in sends the visitor back out
+    [Fact]
+    public void AccessRulesKeepVisitorsOutAndTheOwnerKicksThemOut()
+    {
+        ServerRole role = EnterWithActiveHome();
+        ServerRole other = OtherEnters();
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        WaitFor("DlgHomeInfo/isOtherVisit_Btn");
+        Do("click DlgHomeInfo/isOtherVisit_Btn");
+        RunUntil(delegate { return role.HomeAccess[4] == 0; });
+        UEGSC2SEnterHome enter = new UEGSC2SEnterHome();
+        enter.owner_id = role.Id;
+        OtherSends(enter);
+        RunFrames(20);
+        Assert.Equal(4, other.InstanceId);
+
+        Do("click DlgHomeInfo/isOtherVisit_Btn");
+        RunUntil(delegate { return role.HomeAccess[4] == 1; });
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        OtherSends(enter);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(other.Id) != null; });
+        Assert.Equal(311, other.InstanceId);
+        Do("click DlgHomeDecorationPush/decorationBtn");
+        WaitFor("Visitors are in your home. Send them out to decorate?");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return other.InstanceId == 4; });
+        Do("click DlgHomeDecorationPush/decorationBtn");
+        WaitFor("[DlgHomeDecoration]");
     }
 }
