@@ -36,6 +36,8 @@ public class GameServerSettings
 	public List<int> Lines = new List<int>();	// MAP: the server's line ids
 	public int LineCapacity;					// MAP: the roles a line holds
 	public int HomeHouses;						// HOME: the normal houses the world sells
+	public List<int> HomeWorlds = new List<int>();		// HOME: the home worlds, each opened when the ones before are sold out
+	public List<int> HomeLandmarks = new List<int>();	// HOME: the houses each home world auctions (HOME_CONFIG ids)
 	public Dictionary<string, int> GiftCodes = new Dictionary<string, int>();	// WELFARE: gift code -> the UIData BatchAward row it gives
 
 	public static string DefaultPath()
@@ -118,6 +120,14 @@ public class GameServerSettings
 		}
 		settings.LineCapacity = int.Parse(Read(lines, "capacity"), CultureInfo.InvariantCulture);
 		settings.HomeHouses = int.Parse(Read(root["Home"], "houses"), CultureInfo.InvariantCulture);
+		foreach (string id in Read(root["Home"], "worlds").Split(' '))
+		{
+			settings.HomeWorlds.Add(int.Parse(id, CultureInfo.InvariantCulture));
+		}
+		foreach (string id in Read(root["Home"], "landmarks").Split(' '))
+		{
+			settings.HomeLandmarks.Add(int.Parse(id, CultureInfo.InvariantCulture));
+		}
 		return settings;
 	}
 

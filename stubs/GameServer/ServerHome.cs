@@ -19,6 +19,10 @@ public class ServerHome
 	public const ushort C2S_BEGIN_DECORATION = 169;			// (no fields)
 	public const ushort C2S_END_DECORATION = 170;			// (no fields)
 	public const ushort C2S_HOME_KICK_OUT = 180;			// (no fields)
+	public const ushort C2S_HOME_AUCTION = 157;				// [i32 world_id][i32 house_id][i32 price]
+	public const ushort C2S_GET_HOUSE_INFO = 167;			// [i32 world_id][i32 house_id]
+	public const ushort C2S_GET_ALL_HOUSE_INFO = 168;		// (no fields)
+	public const ushort C2S_CANCEL_HOUSE_BID = 171;			// [i32 world_id][i32 house_id]
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_HOME_INFO_SYNC = 309;			// [i32 house_id][i32 tid][i32 state][i32 world_id][i32 time][f32 livability]
@@ -31,6 +35,12 @@ public class ServerHome
 															// [i32 m]([i32 tid][i32 index]) x m [i32 active tid][i32 active index]
 	public const ushort S2C_MAINTAIN_CHANGE_RE = 316;		// [i32 money][bool result]
 	public const ushort S2C_BEGIN_DECORATION_RE = 307;		// [i32 result] 0 decorating, 1 others are in the house
+	public const ushort S2C_GET_HOUSE_INFO_RE = 305;		// (house)
+	public const ushort S2C_GET_ALL_HOUSE_INFO_RE = 306;	// [i32 n](house) x n; a house: [i32 world_id][i32 house_id][i32 house_type][i32 tid]
+															// [i32 house_state][i64 role_id][str owner_name][i32 price][i32 auction_over_time]
+	public const ushort S2C_CANCEL_BID_RE = 308;			// [i32 world_id][i32 house_id][i32 result] 0 cancelled
+	public const ushort S2C_HOME_AUCTION_RE = 323;			// [i64 owner_id][i32 house_id][str owner_name][i32 statu][i32 vip_level][i32 price]
+															// [i32 auction_over_time][i32 world_id][i32 retcode] (GS_ERROR)
 	public const ushort S2C_LANDMARK_ACTIVE_RE = 319;		// [i32 result] 0 activated
 
 	public const int HOME_CASH = 2523;						// the currency a house is bought with (DlgHomeAuctionFilterBuy)
@@ -38,6 +48,19 @@ public class ServerHome
 	private static readonly int[] INDOOR_TIDS = new int[] { 6001, 6002, 6003 };
 	public const int LANDMARK_TID = 9701;					// the normal houses' landmark (HOME_CONFIG; DlgHomeObjectMsgShare)
 	private const int UPKEEP_WEEK = 7 * 24 * 3600;			// an upkeep charge a week
+	private const float BID_RAISE = 1.1f;					// a bid beats the last by a tenth (UEHomeLandMan.BidCoef)
+
+	// an auctioned house of a home world, as the roles' bids and landmarks make it
+	private class House
+	{
+		public int World;
+		public HOME_CONFIG Config;
+		public int Tid;
+		public UEHouseState State;
+		public ServerRole Holder;		// the top bidder, or the owner
+		public int Price;
+		public int Over;
+	}
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -71,6 +94,22 @@ public class ServerHome
 			case C2S_HOME_KICK_OUT:
 				OnKickOut(server, link);
 				return true;
+			case C2S_GET_ALL_HOUSE_INFO:
+				server.SendGameData(link, AllHouseInfo(server));
+				return true;
+			case C2S_GET_HOUSE_INFO:
+				int world = data.unmarshal_int();
+				OnGetHouseInfo(server, link, world, data.unmarshal_int());
+				return true;
+			case C2S_HOME_AUCTION:
+				int auctionWorld = data.unmarshal_int();
+				int houseId = data.unmarshal_int();
+				OnAuction(server, link, auctionWorld, houseId, data.unmarshal_int());
+				return true;
+			case C2S_CANCEL_HOUSE_BID:
+				int cancelWorld = data.unmarshal_int();
+				OnCancelBid(server, link, cancelWorld, data.unmarshal_int());
+				return true;
 		}
 		return false;
 	}
@@ -82,6 +121,9 @@ public class ServerHome
 		{
 			case HomeMaintainQuery.PROTOCOL_TYPE:
 				server.Send(link.Session, MaintainQueryRe(link.Role));
+				return true;
+			case HomeWorldOpenCountDown.PROTOCOL_TYPE:
+				server.Send(link.Session, OpenCountDown(server));
 				return true;
 			case HomeAccessQuery.PROTOCOL_TYPE:
 				server.Send(link.Session, AccessRe(link.Role, 0));
@@ -95,7 +137,14 @@ public class ServerHome
 
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
+		Houses(server);
 		server.SendGameData(link, HomeInfoSync(link.Role));
+		HomeOpenWorldListGet_Re open = new HomeOpenWorldListGet_Re();
+		for (int i = 0; i < OpenWorlds(server); i++)
+		{
+			open.open_world_list.Add(server.Settings.HomeWorlds[i]);
+		}
+		server.Send(link.Session, open);
 	}
 
 	/// <summary>
@@ -376,6 +425,223 @@ public class ServerHome
 		return os;
 	}
 
+	/// <summary>
+	/// The houses of the home worlds (settings.xml), each with its state from the roles: owned by
+	/// the role whose landmark it is, under auction to the top bidder, or without a bid. An auction
+	/// whose time is up first goes to its top bidder, whose house gets it as its landmark.
+	/// </summary>
+	private static List<House> Houses(GameServer server)
+	{
+		List<ServerRole> roles = server.AllRoles();
+		List<House> houses = new List<House>();
+		foreach (int world in server.Settings.HomeWorlds)
+		{
+			foreach (int tid in server.Settings.HomeLandmarks)
+			{
+				House house = new House();
+				house.World = world;
+				house.Tid = tid;
+				house.Config = Landmark(tid);
+				house.State = UEHouseState.NO_ONE_AUCTION;
+				foreach (ServerRole role in roles)
+				{
+					if (role.HomeLandmark == tid && role.HomeWorld == world)
+					{
+						house.State = UEHouseState.HAVE_AUCTION;
+						house.Holder = role;
+					}
+					else if (house.State != UEHouseState.HAVE_AUCTION && role.HomeBid != null && role.HomeBid[0] == world
+						&& role.HomeBid[1] == house.Config.house_id && role.HomeBid[2] > house.Price)
+					{
+						house.State = UEHouseState.AUCTION;
+						house.Holder = role;
+						house.Price = role.HomeBid[2];
+						house.Over = role.HomeBid[3];
+					}
+				}
+				if (house.State == UEHouseState.AUCTION && GameServer.Now() >= house.Over)
+				{
+					house.Holder.HomeBid = null;
+					house.Holder.HomeLandmark = tid;
+					house.Holder.HomeWorld = world;
+					house.Holder.HomeChargeTime = GameServer.Now() + UPKEEP_WEEK;
+					house.State = UEHouseState.HAVE_AUCTION;
+				}
+				houses.Add(house);
+			}
+		}
+		return houses;
+	}
+
+	private static House FindHouse(GameServer server, int world, int houseId)
+	{
+		foreach (House house in Houses(server))
+		{
+			if (house.World == world && house.Config.house_id == houseId)
+			{
+				return house;
+			}
+		}
+		return null;
+	}
+
+	// how many home worlds are open: the first, and each whose worlds before it are sold out
+	private static int OpenWorlds(GameServer server)
+	{
+		int open = 1;
+		List<House> houses = Houses(server);
+		for (int i = 0; i < server.Settings.HomeWorlds.Count - 1; i++)
+		{
+			foreach (House house in houses)
+			{
+				if (house.World == server.Settings.HomeWorlds[i] && house.State != UEHouseState.HAVE_AUCTION)
+				{
+					return open;
+				}
+			}
+			open++;
+		}
+		return open;
+	}
+
+	// HomeWorldOpenCountDown_Re: the next world to open, and the houses sold of the open worlds' houses
+	private static HomeWorldOpenCountDown_Re OpenCountDown(GameServer server)
+	{
+		HomeWorldOpenCountDown_Re re = new HomeWorldOpenCountDown_Re();
+		int open = OpenWorlds(server);
+		if (open < server.Settings.HomeWorlds.Count)
+		{
+			re.index = (byte)server.Settings.HomeWorlds[open];
+			foreach (House house in Houses(server))
+			{
+				if (server.Settings.HomeWorlds.IndexOf(house.World) < open)
+				{
+					re.limit++;
+					re.now += house.State == UEHouseState.HAVE_AUCTION ? 1 : 0;
+				}
+			}
+		}
+		return re;
+	}
+
+	private static void MarshalHouse(OctetsStreamLE os, House house)
+	{
+		os.marshal(house.World);
+		os.marshal(house.Config.house_id);
+		os.marshal(house.Config.landmark_type);
+		os.marshal(house.Tid);
+		os.marshal((int)house.State);
+		os.marshal(house.Holder != null ? house.Holder.Id : 0L);
+		os.marshal(house.Holder != null ? house.Holder.Name : string.Empty);
+		os.marshal(house.Price);
+		os.marshal(house.Over);
+	}
+
+	private static OctetsStreamLE AllHouseInfo(GameServer server)
+	{
+		List<House> houses = Houses(server);
+		OctetsStreamLE os = ServerGameData.Command(S2C_GET_ALL_HOUSE_INFO_RE);
+		os.marshal(houses.Count);
+		foreach (House house in houses)
+		{
+			MarshalHouse(os, house);
+		}
+		return os;
+	}
+
+	// a world's house as it stands now; a house that is not there is not answered
+	private static void OnGetHouseInfo(GameServer server, ServerLink link, int world, int houseId)
+	{
+		House house = FindHouse(server, world, houseId);
+		if (house != null)
+		{
+			OctetsStreamLE os = ServerGameData.Command(S2C_GET_HOUSE_INFO_RE);
+			MarshalHouse(os, house);
+			server.SendGameData(link, os);
+		}
+	}
+
+	/// <summary>
+	/// A bid on a house of an open world takes its price in home cash: at least the base price of a
+	/// house with no bid, or a tenth above the top bid; the first bid starts the auction's
+	/// auction_hold_time. The bid it beats is given back. A role needs an active home whose house
+	/// type's landmark_mask takes the house's landmark_type, and no other bid; a house sold, too
+	/// low a bid, or too little home cash is refused (ERR_NOT_ENOUGH_ITEM for the cash,
+	/// ERR_INVALID_OPERATION else), nothing taken.
+	/// </summary>
+	private static void OnAuction(GameServer server, ServerLink link, int world, int houseId, int price)
+	{
+		ServerRole role = link.Role;
+		House house = FindHouse(server, world, houseId);
+		INDOOR_CONFIG indoor = Indoor(role.HouseTid);
+		GS_ERROR result = GS_ERROR.ERR_INVALID_OPERATION;
+		if (house != null && indoor != null && server.Settings.HomeWorlds.IndexOf(world) < OpenWorlds(server) && house.State != UEHouseState.HAVE_AUCTION
+			&& house.Holder != role && role.HomeBid == null && role.HomeLandmark != 0 && Upkeep(role) == UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL
+			&& (indoor.landmark_mask & (1 << house.Config.landmark_type)) != 0
+			&& price >= (house.State == UEHouseState.AUCTION ? (int)Math.Round(house.Price * BID_RAISE) : house.Config.auction_base_price))
+		{
+			result = role.TakeItem(HOME_CASH, price) ? GS_ERROR.ERR_SUCCESS : GS_ERROR.ERR_NOT_ENOUGH_ITEM;
+		}
+		if (result == GS_ERROR.ERR_SUCCESS)
+		{
+			if (house.Holder != null)
+			{
+				GiveBack(server, house.Holder, house.Holder.HomeBid[2]);
+			}
+			role.HomeBid = new int[] { world, houseId, price, house.State == UEHouseState.AUCTION ? house.Over : GameServer.Now() + house.Config.auction_hold_time };
+			house = FindHouse(server, world, houseId);
+			ServerItem.SendChanged(server, link);
+			server.SendGameData(link, HomeInfoSync(role));
+		}
+		OctetsStreamLE re = ServerGameData.Command(S2C_HOME_AUCTION_RE);
+		re.marshal(house != null && house.Holder != null ? house.Holder.Id : 0L);
+		re.marshal(houseId);
+		re.marshal(house != null && house.Holder != null ? house.Holder.Name : string.Empty);
+		re.marshal(house != null ? (int)house.State : (int)UEHouseState.ClOSE);
+		re.marshal(0);									// vip_level
+		re.marshal(house != null ? house.Price : 0);
+		re.marshal(house != null ? house.Over : 0);
+		re.marshal(world);
+		re.marshal((int)result);
+		server.SendGameData(link, re);
+	}
+
+	/// <summary>
+	/// The top bidder withdraws its bid and gets back its auction_return_rate of it; the house goes
+	/// back to no bid. A role that does not hold the top bid is refused (result 1).
+	/// </summary>
+	private static void OnCancelBid(GameServer server, ServerLink link, int world, int houseId)
+	{
+		ServerRole role = link.Role;
+		House house = FindHouse(server, world, houseId);
+		bool cancelled = house != null && house.State == UEHouseState.AUCTION && house.Holder == role;
+		if (cancelled)
+		{
+			role.HomeBid = null;
+			GiveBack(server, role, (int)(house.Price * house.Config.auction_return_rate));
+		}
+		OctetsStreamLE re = ServerGameData.Command(S2C_CANCEL_BID_RE);
+		re.marshal(world);
+		re.marshal(houseId);
+		re.marshal(cancelled ? 0 : 1);
+		server.SendGameData(link, re);
+	}
+
+	// home cash back to a bidder, and its bag and home to it where it is in the world
+	private static void GiveBack(GameServer server, ServerRole role, int cash)
+	{
+		role.HomeBid = null;
+		role.AddItem(HOME_CASH, cash);
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role == role)
+			{
+				ServerItem.SendChanged(server, other);
+				server.SendGameData(other, HomeInfoSync(role));
+			}
+		}
+	}
+
 	// the normal houses of the world (settings.xml) less those the roles own
 	private static int HousesLeft(GameServer server)
 	{
@@ -406,7 +672,7 @@ public class ServerHome
 		OctetsStreamLE os = ServerGameData.Command(S2C_HOME_INFO_SYNC);
 		os.marshal(landmark != null ? landmark.house_id : 0);
 		os.marshal(role.HomeLandmark);
-		os.marshal((int)(indoor != null ? UEHostHomeState.HOME_PLAYER_OWN : UEHostHomeState.HOME_PLAYER_NOHOME));
+		os.marshal((int)(role.HomeBid != null ? UEHostHomeState.HOME_PLAYER_AUCTION : indoor != null ? UEHostHomeState.HOME_PLAYER_OWN : UEHostHomeState.HOME_PLAYER_NOHOME));
 		os.marshal(role.HomeWorld);
 		os.marshal(role.HomeChargeTime);
 		os.marshal(indoor != null ? (float)(indoor.livable_point + (landmark != null ? landmark.livable_point : 0)) : 0f);

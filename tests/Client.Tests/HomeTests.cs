@@ -239,4 +239,52 @@ public class HomeTests : ClientTest, IDisposable
         Do("click DlgHomeDecorationPush/decorationBtn");
         WaitFor("[DlgHomeDecoration]");
     }
+
+    // the home tab's auction lists the houses of the open home world; a bid takes home cash and the
+    // second role's higher bid gives it back; the house goes to the top bidder when its time is up,
+    // after which a bid on it is refused; a bid withdrawn gives back its return rate
+    [Fact]
+    public void AHouseIsBidOnAndWon()
+    {
+        ServerRole role = EnterWithActiveHome();
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        Do("click DlgHomeInfo/auction_Button");
+        WaitFor("homeList/_uiGridBase/0/homeName_Label  label \"Lakeside Lot\"");
+        Assert.Contains("homeTypeList/_uiGridBase/1/lockHomeTypeLabel  label \"Homeland East\"", Screen());
+        Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/0/bid_button");
+        WaitFor("[DlgHomeAuctionBuy]");
+        Do("click DlgHomeAuctionBuy/confirmButton");
+        WaitFor("TextLabel  label \"Your bid leads\"");
+        WaitFor("homeList/_uiGridBase/0/curPrice_Label  label \"200\"");
+        Assert.Contains("homeList/_uiGridBase/0/bid_label  label \"Withdraw\"", Screen());
+        Assert.Equal(600, role.CountItem(2523));
+
+        ServerRole other = OtherEnters();
+        other.HouseTid = 6001;
+        other.HomeLandmark = 9701;
+        other.HomeChargeTime = GameServer.Now() + 3600;
+        UEGSC2SHomeAuction bid = new UEGSC2SHomeAuction();
+        bid.world_id = 301;
+        bid.house_id = 101;
+        bid.price = 220;
+        OtherSends(bid);
+        RunUntil(delegate { return role.CountItem(2523) == 800; });
+        other.HomeBid[3] = GameServer.Now() - 1;
+        UEC2SCmd.GetAllHouseInfo();
+        WaitFor("homeList/_uiGridBase/0/bidderName_Label2  label \"Guest\"");
+        Assert.Equal(44101, other.HomeLandmark);
+        Assert.Equal(580, other.CountItem(2523));
+        UEC2SCmd.HomeAuction(301, 101, 300);
+        WaitFor("TextLabel  label \"That can't be done.\"");
+
+        UEC2SCmd.HomeAuction(301, 102, 150);
+        WaitFor("homeList/_uiGridBase/1/bid_label  label \"Withdraw\"");
+        Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/1/bid_button");
+        WaitFor("Withdraw your bid? Part of it is kept");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("TextLabel  label \"The bid is withdrawn\"");
+        Assert.Equal(770, role.CountItem(2523));
+    }
 }
