@@ -55,11 +55,8 @@ public class UEPrtclHomeLand
 
     private static int On_Protocol_HomeAnnouncementUpdate_Re(GNET.Protocol protocol)
     {
+        // the dialog reads the retcode itself: nonzero, the announcement was stored
         HomeAnnouncementUpdate_Re p = protocol as HomeAnnouncementUpdate_Re;
-        if (!CheckRetcode(p.retcode))
-        {
-            return 0;
-        }
         DlgHomeInfo dlg = UEGlobal.GetUIMan().GetDialog<DlgHomeInfo>();
         if (dlg != null)
         {

@@ -49,6 +49,7 @@ public class ServerHome
 	public const int LANDMARK_TID = 9701;					// the normal houses' landmark (HOME_CONFIG; DlgHomeObjectMsgShare)
 	private const int UPKEEP_WEEK = 7 * 24 * 3600;			// an upkeep charge a week
 	private const float BID_RAISE = 1.1f;					// a bid beats the last by a tenth (UEHomeLandMan.BidCoef)
+	private const int BOARD_LENGTH = 100;					// an announcement's characters (DlgHomeInfo.INPUTCHARACTERLIMIT)
 
 	// an auctioned house of a home world, as the roles' bids and landmarks make it
 	private class House
@@ -124,6 +125,12 @@ public class ServerHome
 				return true;
 			case HomeWorldOpenCountDown.PROTOCOL_TYPE:
 				server.Send(link.Session, OpenCountDown(server));
+				return true;
+			case HomeAnnouncementQuery.PROTOCOL_TYPE:
+				OnBoardQuery(server, link, ((HomeAnnouncementQuery)protocol).roleid_Raise);
+				return true;
+			case HomeAnnouncementUpdate.PROTOCOL_TYPE:
+				OnBoardUpdate(server, link, ((HomeAnnouncementUpdate)protocol).data.getString("UNICODE"));
 				return true;
 			case HomeAccessQuery.PROTOCOL_TYPE:
 				server.Send(link.Session, AccessRe(link.Role, 0));
@@ -341,6 +348,38 @@ public class ServerHome
 			visitor.Role.InHomeOf = 0;
 			MoveTo(server, visitor, visitor.Role.HomeLeftInstance, visitor.Role.HomeLeftX, visitor.Role.HomeLeftZ);
 		}
+	}
+
+	// the announcement of a role's home, with its owner; a role that is not there gets retcode 1
+	private static void OnBoardQuery(GameServer server, ServerLink link, long ownerId)
+	{
+		ServerRole owner = server.FindRole(ownerId);
+		HomeAnnouncementQuery_Re re = new HomeAnnouncementQuery_Re();
+		re.retcode = (sbyte)(owner != null ? 0 : 1);
+		if (owner != null)
+		{
+			re.roleid = owner.Id;
+			re.data = Octets.wrap(owner.HomeBoard, "UNICODE");
+			re.prof = owner.Prof;
+			re.gender = owner.Gender;
+		}
+		server.Send(link.Session, re);
+	}
+
+	// the announcement of a home with an auctioned landmark (a community house has none), up to
+	// BOARD_LENGTH characters; the reply's retcode is 1 when it is stored (DlgHomeInfo.OnUpdateMsgReceive),
+	// 0 when refused
+	private static void OnBoardUpdate(GameServer server, ServerLink link, string text)
+	{
+		ServerRole role = link.Role;
+		bool stored = role.HomeLandmark != 0 && role.HomeLandmark != LANDMARK_TID && text.Length <= BOARD_LENGTH;
+		if (stored)
+		{
+			role.HomeBoard = text;
+		}
+		HomeAnnouncementUpdate_Re re = new HomeAnnouncementUpdate_Re();
+		re.retcode = (sbyte)(stored ? 1 : 0);
+		server.Send(link.Session, re);
 	}
 
 	// who may visit, as stored; a role with no active landmark is refused (retcode 1)

@@ -143,6 +143,7 @@ public class ServerRole
 	public float HomeLeftZ;
 	public sbyte[] HomeAccess = new sbyte[] { 1, 1, 1, 1, 1 };	// who may visit: couple, friends, league, team, others
 	public bool HomeDecorating;
+	public string HomeBoard = string.Empty;	// HOME: its home's announcement
 	public int[] HomeBid;		// HOME: its bid on an auctioned house: world, house_id, price, when the auction ends (null none)
 	// WELFARE: the days logged in in a row, and by activity (UIData ActivityAwardTempl id) the award tiers claimed, one bit each
 	public int LoginDays = 1;

@@ -36,13 +36,13 @@ public class HomeTests : ClientTest, IDisposable
         mOther.Send(data);
     }
 
-    // a role whose house (INDOOR_CONFIG 6001) has its landmark active enters the world
-    ServerRole EnterWithActiveHome()
+    // a role whose house (INDOOR_CONFIG 6001) has that landmark active enters the world
+    ServerRole EnterWithActiveHome(int landmark)
     {
         CreateRole("tester", "Hero");
         ServerRole role = ServerRole("tester");
         role.HouseTid = 6001;
-        role.HomeLandmark = 9701;
+        role.HomeLandmark = landmark;
         role.HomeChargeTime = GameServer.Now() + 3600;
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
@@ -160,7 +160,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void HomeCashIsPutIntoTheUpkeepDeposit()
     {
-        EnterWithActiveHome();
+        EnterWithActiveHome(9701);
         Do("click DlgMain/HostPlayer/_prof");
         WaitFor("[DlgHostMain]");
         Do("click DlgHostMain/_tabView/_uiGridBase/1");
@@ -211,7 +211,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void AccessRulesKeepVisitorsOutAndTheOwnerKicksThemOut()
     {
-        ServerRole role = EnterWithActiveHome();
+        ServerRole role = EnterWithActiveHome(9701);
         ServerRole other = OtherEnters();
         Do("click DlgMain/HostPlayer/_prof");
         WaitFor("[DlgHostMain]");
@@ -246,7 +246,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void AHouseIsBidOnAndWon()
     {
-        ServerRole role = EnterWithActiveHome();
+        ServerRole role = EnterWithActiveHome(9701);
         Do("click DlgMain/HostPlayer/_prof");
         WaitFor("[DlgHostMain]");
         Do("click DlgHostMain/_tabView/_uiGridBase/1");
@@ -286,5 +286,27 @@ public class HomeTests : ClientTest, IDisposable
         Do("click DlgMsgBox/_btnOK");
         WaitFor("TextLabel  label \"The bid is withdrawn\"");
         Assert.Equal(770, role.CountItem(2523));
+    }
+
+    // the home tab shows the announcement of a home with an auctioned landmark and stores an edit;
+    // a community house (landmark 9701) has none, and an edit is refused
+    [Fact]
+    public void AnAuctionedHomeKeepsItsAnnouncement()
+    {
+        ServerRole role = EnterWithActiveHome(44101);
+        role.HomeBoard = "Hello";
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        WaitFor("DlgHomeInfo/homeBoard_Input  input \"Hello\"");
+        Do("type DlgHomeInfo/homeBoard_Input Welcome all");
+        Do("click DlgHomeInfo/homeBoardSure_Btn");
+        WaitFor("TextLabel  label \"The announcement is up\"");
+        Assert.Equal("Welcome all", role.HomeBoard);
+
+        role.HomeLandmark = 9701;
+        UEC2SDlv.UpdateHomeBoard(role.Id, "Goodbye");
+        WaitFor("TextLabel  label \"The announcement could not be changed\"");
+        Assert.Equal("Welcome all", role.HomeBoard);
     }
 }
