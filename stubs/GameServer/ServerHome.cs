@@ -23,6 +23,7 @@ public class ServerHome
 	public const ushort C2S_GET_HOUSE_INFO = 167;			// [i32 world_id][i32 house_id]
 	public const ushort C2S_GET_ALL_HOUSE_INFO = 168;		// (no fields)
 	public const ushort C2S_CANCEL_HOUSE_BID = 171;			// [i32 world_id][i32 house_id]
+	public const ushort C2S_BUY_FURNITURE = 163;			// [i32 buyType][i32 n]([i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid][i32 previewId]) x n
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
 	public const ushort S2C_HOME_INFO_SYNC = 309;			// [i32 house_id][i32 tid][i32 state][i32 world_id][i32 time][f32 livability]
@@ -34,6 +35,7 @@ public class ServerHome
 															// [i32 n]([i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ][i32 previewId]) x n
 															// [i32 m]([i32 tid][i32 index]) x m [i32 active tid][i32 active index]
 	public const ushort S2C_MAINTAIN_CHANGE_RE = 316;		// [i32 money][bool result]
+	public const ushort S2C_BUY_FURNITURE_RE = 324;			// [i32 n](furniture with its previewId) x n [i32 buyType]
 	public const ushort S2C_BEGIN_DECORATION_RE = 307;		// [i32 result] 0 decorating, 1 others are in the house
 	public const ushort S2C_GET_HOUSE_INFO_RE = 305;		// (house)
 	public const ushort S2C_GET_ALL_HOUSE_INFO_RE = 306;	// [i32 n](house) x n; a house: [i32 world_id][i32 house_id][i32 house_type][i32 tid]
@@ -94,6 +96,9 @@ public class ServerHome
 				return true;
 			case C2S_HOME_KICK_OUT:
 				OnKickOut(server, link);
+				return true;
+			case C2S_BUY_FURNITURE:
+				OnBuyFurniture(server, link, data);
 				return true;
 			case C2S_GET_ALL_HOUSE_INFO:
 				server.SendGameData(link, AllHouseInfo(server));
@@ -457,7 +462,11 @@ public class ServerHome
 		os.marshal(owner.HomeLandmark);
 		os.marshal(owner.HouseTid);
 		os.marshal((int)owner.Gender);
-		os.marshal(0);									// furniture
+		os.marshal(owner.Furniture.Count);
+		foreach (int[] furniture in owner.Furniture)
+		{
+			MarshalFurniture(os, furniture, -1);
+		}
 		os.marshal(0);									// maids
 		os.marshal(0);									// active maid: tid, index
 		os.marshal(0);
@@ -679,6 +688,82 @@ public class ServerHome
 				server.SendGameData(other, HomeInfoSync(role));
 			}
 		}
+	}
+
+	/// <summary>
+	/// The owner decorating its house buys the previewed furniture (FURNITURE_CONFIG) for their
+	/// prices: buy_type 0 in home cash, 1 in cash, 2 in home cash and cash for what it lacks; each
+	/// gets the next index and stays where it was previewed. Furniture not in the records, or a
+	/// price not covered, buys nothing and is not answered.
+	/// </summary>
+	private static void OnBuyFurniture(GameServer server, ServerLink link, OctetsStreamLE data)
+	{
+		ServerRole role = link.Role;
+		int buyType = data.unmarshal_int();
+		int count = data.unmarshal_int();
+		List<int[]> bought = new List<int[]>();
+		List<int> previews = new List<int>();
+		int homeCash = 0;
+		int cash = 0;
+		int homeCashFirst = 0;
+		for (int i = 0; i < count; i++)
+		{
+			int dir = data.unmarshal_int();
+			int cellX = data.unmarshal_int();
+			int cellZ = data.unmarshal_int();
+			int statu = data.unmarshal_int();
+			int tid = data.unmarshal_int();
+			previews.Add(data.unmarshal_int());
+			FURNITURE_CONFIG config = ServerItem.Record((uint)tid, ID_SPACE.ID_SPACE_CONFIG) as FURNITURE_CONFIG;
+			if (config == null)
+			{
+				return;
+			}
+			homeCash += config.buy_type == 0 ? config.price : 0;
+			cash += config.buy_type == 1 ? config.price : 0;
+			homeCashFirst += config.buy_type == 2 ? config.price : 0;
+			bought.Add(new int[] { statu, tid, 0, dir, cellX, cellZ });
+		}
+		int held = role.CountItem(HOME_CASH);
+		int fromHomeCash = homeCash + Math.Min(homeCashFirst, Math.Max(held - homeCash, 0));
+		long fromCash = cash + homeCashFirst - (fromHomeCash - homeCash);
+		if (!role.HomeDecorating || role.InHomeOf != role.Id || bought.Count == 0 || held < fromHomeCash || role.BindCash + role.Cash < fromCash
+			|| !role.TakeItem(HOME_CASH, fromHomeCash))
+		{
+			return;
+		}
+		ServerEcon.PayCash(role, fromCash);
+		OctetsStreamLE re = ServerGameData.Command(S2C_BUY_FURNITURE_RE);
+		re.marshal(bought.Count);
+		for (int i = 0; i < bought.Count; i++)
+		{
+			bought[i][2] = NextFurnitureIndex(role);
+			role.Furniture.Add(bought[i]);
+			MarshalFurniture(re, bought[i], previews[i]);
+		}
+		re.marshal(buyType);
+		server.SendGameData(link, re);
+		ServerItem.SendChanged(server, link);
+	}
+
+	private static int NextFurnitureIndex(ServerRole role)
+	{
+		int index = 0;
+		foreach (int[] furniture in role.Furniture)
+		{
+			index = Math.Max(index, furniture[2]);
+		}
+		return index + 1;
+	}
+
+	// UEGSS2CSyncFurnitureInfo.Furniture_Info_AddPreViewInfo
+	private static void MarshalFurniture(OctetsStreamLE os, int[] furniture, int previewId)
+	{
+		foreach (int value in furniture)
+		{
+			os.marshal(value);
+		}
+		os.marshal(previewId);
 	}
 
 	// the normal houses of the world (settings.xml) less those the roles own

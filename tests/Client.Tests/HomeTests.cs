@@ -309,4 +309,38 @@ public class HomeTests : ClientTest, IDisposable
         WaitFor("TextLabel  label \"The announcement could not be changed\"");
         Assert.Equal("Welcome all", role.HomeBoard);
     }
+
+    // the owner decorating its home buys furniture picked in the shop, previewed at the house's
+    // first cell, for its FURNITURE_CONFIG price in home cash; a price the server's stored home
+    // cash does not cover buys nothing
+    [Fact]
+    public void FurnitureIsBoughtFromTheShop()
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        Do("click DlgHomeDecorationPush/decorationBtn");
+        WaitFor("[DlgHomeDecoration]");
+        Do("click DlgHomeDecoration/shopBtn");
+        WaitFor("furnitureView/_uiGridBase/0/furnitureNameLabel  label \"Oak Chair\"");
+        Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/0");
+        WaitFor("DlgHomeDecoration/priceLabel  label \"50\"");
+        Do("click DlgHomeDecoration/BuyBtn");
+        WaitFor("DlgHomeDecoration/state_haveBuy_Label");
+        Assert.Equal(750, role.CountItem(2523));
+        Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/1");
+        WaitFor("DlgHomeDecoration/selectedFurnitureLabel  label \"Pine Table\"");
+        Do("click DlgHomeDecoration/BuyBtn");
+        RunUntil(delegate { return role.Furniture.Count == 2; });
+        Assert.Equal(44202, role.Furniture[1][1]);
+        Assert.Equal(670, role.CountItem(2523));
+
+        role.TakeItem(2523, 640);
+        Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/0");
+        WaitFor("DlgHomeDecoration/state_needBuy_Label");
+        Do("click DlgHomeDecoration/BuyBtn");
+        RunFrames(30);
+        Assert.Equal(2, role.Furniture.Count);
+        Assert.Equal(30, role.CountItem(2523));
+    }
 }
