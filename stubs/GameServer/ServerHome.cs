@@ -23,6 +23,8 @@ public class ServerHome
 	public const ushort C2S_GET_HOUSE_INFO = 167;			// [i32 world_id][i32 house_id]
 	public const ushort C2S_GET_ALL_HOUSE_INFO = 168;		// (no fields)
 	public const ushort C2S_CANCEL_HOUSE_BID = 171;			// [i32 world_id][i32 house_id]
+	public const ushort C2S_HOME_GET_MAID = 175;			// [i32 tid]
+	public const ushort C2S_HOME_ACTIVE_MAID = 176;			// [i32 tid]
 	public const ushort C2S_BUY_FURNITURE = 163;			// [i32 buyType][i32 n]([i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid][i32 previewId]) x n
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
@@ -35,6 +37,8 @@ public class ServerHome
 															// [i32 n]([i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ][i32 previewId]) x n
 															// [i32 m]([i32 tid][i32 index]) x m [i32 active tid][i32 active index]
 	public const ushort S2C_MAINTAIN_CHANGE_RE = 316;		// [i32 money][bool result]
+	public const ushort S2C_GET_MAID_RE = 313;				// [i32 tid] 0 refused
+	public const ushort S2C_ACTIVE_MAID_RE = 314;			// [i32 tid][i32 index] tid 0 refused
 	public const ushort S2C_BUY_FURNITURE_RE = 324;			// [i32 n](furniture with its previewId) x n [i32 buyType]
 	public const ushort S2C_BEGIN_DECORATION_RE = 307;		// [i32 result] 0 decorating, 1 others are in the house
 	public const ushort S2C_GET_HOUSE_INFO_RE = 305;		// (house)
@@ -96,6 +100,12 @@ public class ServerHome
 				return true;
 			case C2S_HOME_KICK_OUT:
 				OnKickOut(server, link);
+				return true;
+			case C2S_HOME_GET_MAID:
+				OnBuyMaid(server, link, data.unmarshal_int());
+				return true;
+			case C2S_HOME_ACTIVE_MAID:
+				OnActiveMaid(server, link, data.unmarshal_int());
 				return true;
 			case C2S_BUY_FURNITURE:
 				OnBuyFurniture(server, link, data);
@@ -467,9 +477,14 @@ public class ServerHome
 		{
 			MarshalFurniture(os, furniture, -1);
 		}
-		os.marshal(0);									// maids
-		os.marshal(0);									// active maid: tid, index
-		os.marshal(0);
+		os.marshal(owner.Maids.Count);
+		for (int i = 0; i < owner.Maids.Count; i++)
+		{
+			os.marshal(owner.Maids[i]);
+			os.marshal(i);
+		}
+		os.marshal(owner.ActiveMaid);
+		os.marshal(owner.Maids.IndexOf(owner.ActiveMaid));
 		return os;
 	}
 
@@ -724,15 +739,10 @@ public class ServerHome
 			homeCashFirst += config.buy_type == 2 ? config.price : 0;
 			bought.Add(new int[] { statu, tid, 0, dir, cellX, cellZ });
 		}
-		int held = role.CountItem(HOME_CASH);
-		int fromHomeCash = homeCash + Math.Min(homeCashFirst, Math.Max(held - homeCash, 0));
-		long fromCash = cash + homeCashFirst - (fromHomeCash - homeCash);
-		if (!role.HomeDecorating || role.InHomeOf != role.Id || bought.Count == 0 || held < fromHomeCash || role.BindCash + role.Cash < fromCash
-			|| !role.TakeItem(HOME_CASH, fromHomeCash))
+		if (!role.HomeDecorating || role.InHomeOf != role.Id || bought.Count == 0 || !Pay(role, homeCash, cash, homeCashFirst))
 		{
 			return;
 		}
-		ServerEcon.PayCash(role, fromCash);
 		OctetsStreamLE re = ServerGameData.Command(S2C_BUY_FURNITURE_RE);
 		re.marshal(bought.Count);
 		for (int i = 0; i < bought.Count; i++)
@@ -744,6 +754,77 @@ public class ServerHome
 		re.marshal(buyType);
 		server.SendGameData(link, re);
 		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, HomeInfoSync(role));
+	}
+
+	// home cash only, cash only, and home cash first with cash for what it lacks (the furniture's and
+	// maids' buy types): all taken, or nothing when they are not covered
+	private static bool Pay(ServerRole role, int homeCash, int cash, int homeCashFirst)
+	{
+		int held = role.CountItem(HOME_CASH);
+		int fromHomeCash = homeCash + Math.Min(homeCashFirst, Math.Max(held - homeCash, 0));
+		long fromCash = cash + homeCashFirst - (fromHomeCash - homeCash);
+		if (held < fromHomeCash || role.BindCash + role.Cash < fromCash || !role.TakeItem(HOME_CASH, fromHomeCash))
+		{
+			return false;
+		}
+		ServerEcon.PayCash(role, fromCash);
+		return true;
+	}
+
+	/// <summary>
+	/// A maid (MAID_CONFIG) is hired into a role's active home whose livability reaches its
+	/// need_livable, for its price by its maid_buy_type; a maid hired already, not in the records, a
+	/// livability too low or a price not covered is refused (tid 0).
+	/// </summary>
+	private static void OnBuyMaid(GameServer server, ServerLink link, int tid)
+	{
+		ServerRole role = link.Role;
+		MAID_CONFIG config = ServerItem.Record((uint)tid, ID_SPACE.ID_SPACE_CONFIG) as MAID_CONFIG;
+		int type = config != null ? config.maid_buy_type : -1;
+		bool hired = config != null && role.HomeLandmark != 0 && !role.Maids.Contains(tid) && Livability(role) >= config.need_livable
+			&& Pay(role, type == 0 ? config.price : 0, type == 1 ? config.price : 0, type == 2 ? config.price : 0);
+		if (hired)
+		{
+			role.Maids.Add(tid);
+			ServerItem.SendChanged(server, link);
+		}
+		OctetsStreamLE re = ServerGameData.Command(S2C_GET_MAID_RE);
+		re.marshal(hired ? tid : 0);
+		server.SendGameData(link, re);
+		if (hired)
+		{
+			server.SendGameData(link, HomeInfoSync(role));
+		}
+	}
+
+	// a hired maid is put to work; one not hired is refused (tid 0)
+	private static void OnActiveMaid(GameServer server, ServerLink link, int tid)
+	{
+		ServerRole role = link.Role;
+		bool active = role.Maids.Contains(tid);
+		if (active)
+		{
+			role.ActiveMaid = tid;
+		}
+		OctetsStreamLE re = ServerGameData.Command(S2C_ACTIVE_MAID_RE);
+		re.marshal(active ? tid : 0);
+		re.marshal(role.Maids.IndexOf(tid));
+		server.SendGameData(link, re);
+	}
+
+	// a home's livability: its house's and its landmark's livable_point and its furniture's livable_value
+	private static int Livability(ServerRole role)
+	{
+		INDOOR_CONFIG indoor = Indoor(role.HouseTid);
+		HOME_CONFIG landmark = Landmark(role.HomeLandmark);
+		int livability = (indoor != null ? indoor.livable_point : 0) + (landmark != null ? landmark.livable_point : 0);
+		foreach (int[] furniture in role.Furniture)
+		{
+			FURNITURE_CONFIG config = ServerItem.Record((uint)furniture[1], ID_SPACE.ID_SPACE_CONFIG) as FURNITURE_CONFIG;
+			livability += config != null ? config.livable_value : 0;
+		}
+		return livability;
 	}
 
 	private static int NextFurnitureIndex(ServerRole role)
@@ -787,8 +868,7 @@ public class ServerHome
 		return os;
 	}
 
-	// UEGSS2CHostHomeInfoSync: a house without a landmark (tid 0) has its upkeep not active; with one,
-	// its livability is the house's and the landmark's livable_point
+	// UEGSS2CHostHomeInfoSync: a house without a landmark (tid 0) has its upkeep not active
 	private static OctetsStreamLE HomeInfoSync(ServerRole role)
 	{
 		INDOOR_CONFIG indoor = role.HouseTid != 0 ? Indoor(role.HouseTid) : null;
@@ -799,10 +879,10 @@ public class ServerHome
 		os.marshal((int)(role.HomeBid != null ? UEHostHomeState.HOME_PLAYER_AUCTION : indoor != null ? UEHostHomeState.HOME_PLAYER_OWN : UEHostHomeState.HOME_PLAYER_NOHOME));
 		os.marshal(role.HomeWorld);
 		os.marshal(role.HomeChargeTime);
-		os.marshal(indoor != null ? (float)(indoor.livable_point + (landmark != null ? landmark.livable_point : 0)) : 0f);
+		os.marshal((float)Livability(role));
 		os.marshal((int)(indoor != null ? Upkeep(role) : UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL));
 		os.marshal(role.HouseTid);
-		os.marshal(false);								// ishavemaid
+		os.marshal(role.Maids.Count > 0);				// ishavemaid
 		os.marshal(false);								// is_have_gift
 		os.marshal(0);									// comfortLevel
 		return os;

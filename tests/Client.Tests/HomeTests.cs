@@ -343,4 +343,33 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(2, role.Furniture.Count);
         Assert.Equal(30, role.CountItem(2523));
     }
+
+    // the owner decorating its home hires the valet for home cash from the maid window and puts it to
+    // work; the housekeeper, whose need_livable the home does not reach, is refused, and one not
+    // hired is not put to work
+    [Fact]
+    public void AMaidIsHiredAndPutToWork()
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        Do("click DlgHomeDecorationPush/decorationBtn");
+        WaitFor("[DlgHomeDecoration]");
+        Do("click DlgHomeDecoration/MaidBtn");
+        WaitFor("DlgMaid/needlivabelLabelWoman  label \"Needs livability 160\"");
+        Do("click DlgMaid/BuyBtnValet");
+        RunUntil(delegate { return UEGlobal.GetHomeMaidMan().isMaidHaveBuy(10071); });
+        Assert.Equal(700, role.CountItem(2523));
+        Do("click DlgMaid/UseBtnValet");
+        RunUntil(delegate { return UEGlobal.GetHomeMaidMan().GetCurentMaid() != null; });
+        Assert.Equal(10071u, UEGlobal.GetHomeMaidMan().GetCurentMaid().Tid);
+        Assert.Equal(10071, role.ActiveMaid);
+
+        Do("click DlgMaid/BuyBtnWoman");
+        Do("click DlgMaid/UseBtnWoman");
+        RunFrames(30);
+        Assert.Equal(new int[] { 10071 }, role.Maids.ToArray());
+        Assert.Equal(10071, role.ActiveMaid);
+        Assert.Equal(700, role.CountItem(2523));
+    }
 }
