@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using GNET;
 using GNET.Common;
+using GNET.Rpcdata;
 
 public class ServerHome
 {
@@ -25,6 +26,7 @@ public class ServerHome
 	public const ushort C2S_CANCEL_HOUSE_BID = 171;			// [i32 world_id][i32 house_id]
 	public const ushort C2S_HOME_GET_MAID = 175;			// [i32 tid]
 	public const ushort C2S_HOME_ACTIVE_MAID = 176;			// [i32 tid]
+	public const ushort C2S_OWNER_GET_ALL_GIFT = 189;		// (no fields)
 	public const ushort C2S_BUY_FURNITURE = 163;			// [i32 buyType][i32 n]([i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid][i32 previewId]) x n
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
@@ -37,6 +39,7 @@ public class ServerHome
 															// [i32 n]([i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ][i32 previewId]) x n
 															// [i32 m]([i32 tid][i32 index]) x m [i32 active tid][i32 active index]
 	public const ushort S2C_MAINTAIN_CHANGE_RE = 316;		// [i32 money][bool result]
+	public const ushort S2C_OWNER_OBTAIN_RESULT = 321;		// (no fields)
 	public const ushort S2C_GET_MAID_RE = 313;				// [i32 tid] 0 refused
 	public const ushort S2C_ACTIVE_MAID_RE = 314;			// [i32 tid][i32 index] tid 0 refused
 	public const ushort S2C_BUY_FURNITURE_RE = 324;			// [i32 n](furniture with its previewId) x n [i32 buyType]
@@ -55,6 +58,9 @@ public class ServerHome
 	public const int LANDMARK_TID = 9701;					// the normal houses' landmark (HOME_CONFIG; DlgHomeObjectMsgShare)
 	private const int UPKEEP_WEEK = 7 * 24 * 3600;			// an upkeep charge a week
 	private const float BID_RAISE = 1.1f;					// a bid beats the last by a tenth (UEHomeLandMan.BidCoef)
+	private const uint VISIT_CONFIG = 10433;				// HOME_VISIT_CONFIG (UEDataUtil.HOME_VISIT_CONFIG_TID): the gift bags
+	private const int MESSAGE_LENGTH = 40;					// a visitor's message's characters (DlgHomeBoardGuest.limitLength)
+	private const int MESSAGES_A_VISITOR = 3;				// the plain messages a visitor leaves a home (DlgHomeBoard.leaveMsgNumLimit)
 	private const int BOARD_LENGTH = 100;					// an announcement's characters (DlgHomeInfo.INPUTCHARACTERLIMIT)
 
 	// an auctioned house of a home world, as the roles' bids and landmarks make it
@@ -107,6 +113,9 @@ public class ServerHome
 			case C2S_HOME_ACTIVE_MAID:
 				OnActiveMaid(server, link, data.unmarshal_int());
 				return true;
+			case C2S_OWNER_GET_ALL_GIFT:
+				OnOwnerGetAllGift(server, link);
+				return true;
 			case C2S_BUY_FURNITURE:
 				OnBuyFurniture(server, link, data);
 				return true;
@@ -146,6 +155,12 @@ public class ServerHome
 				return true;
 			case HomeAnnouncementUpdate.PROTOCOL_TYPE:
 				OnBoardUpdate(server, link, ((HomeAnnouncementUpdate)protocol).data.getString("UNICODE"));
+				return true;
+			case HomeGetVisitorMessage.PROTOCOL_TYPE:
+				OnGetVisitorMessage(server, link, ((HomeGetVisitorMessage)protocol).owner_id);
+				return true;
+			case HomeSetVisitorMessage.PROTOCOL_TYPE:
+				OnSetVisitorMessage(server, link, (HomeSetVisitorMessage)protocol);
 				return true;
 			case HomeAccessQuery.PROTOCOL_TYPE:
 				server.Send(link.Session, AccessRe(link.Role, 0));
@@ -395,6 +410,87 @@ public class ServerHome
 		HomeAnnouncementUpdate_Re re = new HomeAnnouncementUpdate_Re();
 		re.retcode = (sbyte)(stored ? 1 : 0);
 		server.Send(link.Session, re);
+	}
+
+	// HomeGetVisitorMessage_Re: the messages left in a role's home and the gift bags waiting there
+	private static void OnGetVisitorMessage(GameServer server, ServerLink link, long ownerId)
+	{
+		ServerRole owner = server.FindRole(ownerId);
+		HomeGetVisitorMessage_Re re = new HomeGetVisitorMessage_Re();
+		if (owner != null)
+		{
+			foreach (VisitorMessage message in owner.HomeMessages)
+			{
+				re.message_vector.Add(message);
+			}
+			re.low = owner.HomeGifts[0];
+			re.middle = owner.HomeGifts[1];
+			re.high = owner.HomeGifts[2];
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// A visitor in a home leaves a message there, up to MESSAGE_LENGTH characters; a plain one
+	/// (trigger_type 0) MESSAGES_A_VISITOR times, one after gathering its gift (1) marked as with a
+	/// gift. The owner, or a role not in the home, leaves none; there is no reply.
+	/// </summary>
+	private static void OnSetVisitorMessage(GameServer server, ServerLink link, HomeSetVisitorMessage set)
+	{
+		ServerRole role = link.Role;
+		ServerRole owner = server.FindRole(set.owner_id);
+		string content = set.content.getString("UNICODE");
+		int left = 0;
+		if (owner == null || owner == role || role.InHomeOf != owner.Id || content.Length == 0 || content.Length > MESSAGE_LENGTH)
+		{
+			return;
+		}
+		foreach (VisitorMessage message in owner.HomeMessages)
+		{
+			left += message.roleid == role.Id && message.is_have_gift == 0 ? 1 : 0;
+		}
+		if (set.trigger_type == 0 && left >= MESSAGES_A_VISITOR)
+		{
+			return;
+		}
+		VisitorMessage left_message = new VisitorMessage();
+		left_message.roleid = role.Id;
+		left_message.name = Octets.wrap(role.Name, "UNICODE");
+		left_message.gender = role.Gender;
+		left_message.prof = role.Prof;
+		left_message.content = Octets.wrap(content, "UNICODE");
+		left_message.is_have_gift = (byte)(set.trigger_type == 1 ? 1 : 0);
+		left_message.house_id = Landmark(owner.HomeLandmark) != null ? Landmark(owner.HomeLandmark).house_id : 0;
+		left_message.world_id = owner.HomeWorld;
+		left_message.time = GameServer.Now();
+		owner.HomeMessages.Add(left_message);
+	}
+
+	// the owner takes the host gifts of each gift bag its visitors left (HOME_VISIT_CONFIG); with none
+	// waiting, not answered
+	private static void OnOwnerGetAllGift(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		HOME_VISIT_CONFIG config = ServerItem.Record(VISIT_CONFIG, ID_SPACE.ID_SPACE_CONFIG) as HOME_VISIT_CONFIG;
+		if (config == null || role.HomeGifts[0] + role.HomeGifts[1] + role.HomeGifts[2] == 0)
+		{
+			return;
+		}
+		HOME_VISIT_CONFIG.GiftBag[] bags = new HOME_VISIT_CONFIG.GiftBag[] { config.low_giftbag, config.middle_giftbag, config.high_giftbag };
+		for (int i = 0; i < bags.Length; i++)
+		{
+			foreach (HOME_VISIT_CONFIG.GiftBag.Gift gift in bags[i].host_gifts)
+			{
+				if (gift.tid != 0)
+				{
+					role.AddItem((int)gift.tid, (int)gift.count * role.HomeGifts[i]);
+				}
+			}
+			role.HomeGifts[i] = 0;
+		}
+		server.SendGameData(link, ServerGameData.Command(S2C_OWNER_OBTAIN_RESULT));
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, HomeInfoSync(role));
 	}
 
 	// who may visit, as stored; a role with no active landmark is refused (retcode 1)
@@ -883,7 +979,7 @@ public class ServerHome
 		os.marshal((int)(indoor != null ? Upkeep(role) : UEHostHomeMainTainState.HOME_MAINTAIN_NORMAL));
 		os.marshal(role.HouseTid);
 		os.marshal(role.Maids.Count > 0);				// ishavemaid
-		os.marshal(false);								// is_have_gift
+		os.marshal(role.HomeGifts[0] + role.HomeGifts[1] + role.HomeGifts[2] > 0);	// is_have_gift
 		os.marshal(0);									// comfortLevel
 		return os;
 	}

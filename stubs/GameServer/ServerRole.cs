@@ -144,6 +144,8 @@ public class ServerRole
 	public sbyte[] HomeAccess = new sbyte[] { 1, 1, 1, 1, 1 };	// who may visit: couple, friends, league, team, others
 	public bool HomeDecorating;
 	public string HomeBoard = string.Empty;	// HOME: its home's announcement
+	public List<GNET.Rpcdata.VisitorMessage> HomeMessages = new List<GNET.Rpcdata.VisitorMessage>();	// HOME: its visitors' messages
+	public int[] HomeGifts = new int[3];		// HOME: the gift bags its visitors left, low, middle, high (HOME_VISIT_CONFIG)
 	public List<int> Maids = new List<int>();			// HOME: the maids hired (MAID_CONFIG ids) and the one at work (0 none)
 	public int ActiveMaid;
 	public List<int[]> Furniture = new List<int[]>();	// HOME: its home's furniture: statu (1 placed), tid, index, dir, cellX, cellZ

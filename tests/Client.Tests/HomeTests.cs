@@ -372,4 +372,41 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(10071, role.ActiveMaid);
         Assert.Equal(700, role.CountItem(2523));
     }
+
+    // a visitor in the home leaves messages, three plain ones at most; the owner reads them from the
+    // home tab's message button and takes the gift bags its visitors left, once
+    [Fact]
+    public void VisitorsLeaveMessagesAndTheOwnerTakesTheirGifts()
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        role.HomeGifts = new int[] { 1, 0, 1 };
+        ServerRole other = OtherEnters();
+        UEGSC2SEnterHome enter = new UEGSC2SEnterHome();
+        enter.owner_id = role.Id;
+        OtherSends(enter);
+        RunUntil(delegate { return other.InstanceId == 311; });
+        for (int i = 0; i < 4; i++)
+        {
+            HomeSetVisitorMessage message = new HomeSetVisitorMessage();
+            message.owner_id = role.Id;
+            message.visitor_id = other.Id;
+            message.content = Octets.wrap("Nice place " + i, "UNICODE");
+            mOther.Send(message);
+        }
+        RunUntil(delegate { return role.HomeMessages.Count == 3; });
+
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        Do("click DlgHomeInfo/msgBtn");
+        WaitFor("DlgHomeBoard/scrollView/_uiGridBase/2/_msg  label \"Nice place 2\"");
+        string screen = WaitFor("dlgFoldingScrollView/_uiGridBase/2/nameLabel  label \"Rare gift bag\"");
+        Assert.Contains("DlgHomeBoard/scrollView/_uiGridBase/0/_nameLabel  label \"Guest\"", screen);
+        Assert.Contains("dlgFoldingScrollView/_uiGridBase/2/countLabel  label \"1\"", screen);
+        Do("click DlgHomeBoard/getGiftBtn");
+        RunUntil(delegate { return role.CountItem(2523) == 920; });
+        Do("click DlgHomeBoard/getGiftBtn");
+        RunFrames(30);
+        Assert.Equal(920, role.CountItem(2523));
+    }
 }
