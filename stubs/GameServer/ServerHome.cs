@@ -156,6 +156,9 @@ public class ServerHome
 			case HomeAnnouncementUpdate.PROTOCOL_TYPE:
 				OnBoardUpdate(server, link, ((HomeAnnouncementUpdate)protocol).data.getString("UNICODE"));
 				return true;
+			case NormalHouseListGet.PROTOCOL_TYPE:
+				server.Send(link.Session, NormalHouseList(server, link.Role, ((NormalHouseListGet)protocol).world_id));
+				return true;
 			case HomeGetVisitorMessage.PROTOCOL_TYPE:
 				OnGetVisitorMessage(server, link, ((HomeGetVisitorMessage)protocol).owner_id);
 				return true;
@@ -410,6 +413,36 @@ public class ServerHome
 		HomeAnnouncementUpdate_Re re = new HomeAnnouncementUpdate_Re();
 		re.retcode = (sbyte)(stored ? 1 : 0);
 		server.Send(link.Session, re);
+	}
+
+	// NormalHouseListGet_Re: the community's houses (active normal houses, LANDMARK_TID), numbered in
+	// the order of the roles, each marked as the asker's friend's or league mate's; one community
+	// stands in every world, so the world asked about is the one answered
+	private static NormalHouseListGet_Re NormalHouseList(GameServer server, ServerRole asker, int world)
+	{
+		NormalHouseListGet_Re re = new NormalHouseListGet_Re();
+		re.world_id = world;
+		foreach (ServerRole role in server.AllRoles())
+		{
+			INDOOR_CONFIG indoor = Indoor(role.HouseTid);
+			if (indoor == null || role.HomeLandmark != LANDMARK_TID)
+			{
+				continue;
+			}
+			HouseItem house = new HouseItem();
+			house.house_id = (ushort)(re.house_item_vector.Count + 1);
+			house.prof = role.Prof;
+			house.gender = role.Gender;
+			house.roleid = role.Id;
+			house.role_name = Octets.wrap(role.Name, "UNICODE");
+			house.house_type = indoor.home_type;
+			house.is_friend = (sbyte)(asker.Friends.Contains(role.Id) || role.Friends.Contains(asker.Id) ? 1 : 0);
+			house.is_leaguemate = (sbyte)(role.LeagueId != 0 && role.LeagueId == asker.LeagueId ? 1 : 0);
+			house.indoor_tid = role.HouseTid;
+			house.is_have_gift = (byte)(role.HomeGifts[0] + role.HomeGifts[1] + role.HomeGifts[2] > 0 ? 1 : 0);
+			re.house_item_vector.Add(house);
+		}
+		return re;
 	}
 
 	// HomeGetVisitorMessage_Re: the messages left in a role's home and the gift bags waiting there

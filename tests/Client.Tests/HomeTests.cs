@@ -409,4 +409,31 @@ public class HomeTests : ClientTest, IDisposable
         RunFrames(30);
         Assert.Equal(920, role.CountItem(2523));
     }
+
+    // the community's home prompt lists the active homes, the other role's among them; its access
+    // rules keep the host out until they let others in, and the visit loads that home
+    [Fact]
+    public void AnotherRolesHomeIsVisited()
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        ServerRole other = OtherEnters();
+        other.HouseTid = 6002;
+        other.HomeLandmark = 9701;
+        other.HomeChargeTime = GameServer.Now() + 3600;
+        other.HomeAccess[4] = 0;
+        UEGlobal.GetUIMan().OpenDialog<DlgHomeObjectMsgShare>();
+        Do("click DlgHomeObjectMsgShare/GotoOtherHome");
+        WaitFor("DlgHomeVisit/scrollview1/_uiGridBase/0/playerName_Label  label \"Guest\"");
+        string screen = WaitFor("DlgHomeVisit/scrollview1/_uiGridBase/0/houseType_Label  label \"Villa\"");
+        Assert.Contains("DlgHomeVisit/scrollview1/_uiGridBase/1/homeVisit_Label  label \"Go home\"", screen);
+        Do("click DlgHomeVisit/scrollview1/_uiGridBase/0/visit_Btn");
+        RunFrames(30);
+        Assert.Equal(4, role.InstanceId);
+
+        other.HomeAccess[4] = 1;
+        Do("click DlgHomeVisit/scrollview1/_uiGridBase/0/visit_Btn");
+        RunUntil(delegate { return UEGlobal.GetHomelandMan().IsInHomeInstance(); });
+        Assert.Equal(other.Id, UEGlobal.GetHomelandMan().CurrentHouseOwnerId);
+        Assert.Equal(312, role.InstanceId);
+    }
 }
