@@ -5,7 +5,7 @@ public enum FurnitureLogicType
     Error = -1,
     Normal = 0,
     SingleFixed = 1,
-    Copy = 2,           // several copies of one tid may stand at once
+    Copy = Normal,      // the grid pieces as UEHomeCellMan names them: several copies of one tid may stand at once
     OtherCustom = 3,
 }
 

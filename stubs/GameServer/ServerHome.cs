@@ -26,6 +26,7 @@ public class ServerHome
 	public const ushort C2S_CANCEL_HOUSE_BID = 171;			// [i32 world_id][i32 house_id]
 	public const ushort C2S_HOME_GET_MAID = 175;			// [i32 tid]
 	public const ushort C2S_HOME_ACTIVE_MAID = 176;			// [i32 tid]
+	public const ushort C2S_PUT_FURNITURE = 164;			// [i32 index][i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid]
 	public const ushort C2S_OWNER_GET_ALL_GIFT = 189;		// (no fields)
 	public const ushort C2S_BUY_FURNITURE = 163;			// [i32 buyType][i32 n]([i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid][i32 previewId]) x n
 
@@ -39,6 +40,7 @@ public class ServerHome
 															// [i32 n]([i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ][i32 previewId]) x n
 															// [i32 m]([i32 tid][i32 index]) x m [i32 active tid][i32 active index]
 	public const ushort S2C_MAINTAIN_CHANGE_RE = 316;		// [i32 money][bool result]
+	public const ushort S2C_PUT_FURNITURE_RE = 303;			// (furniture: [i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ])
 	public const ushort S2C_OWNER_OBTAIN_RESULT = 321;		// (no fields)
 	public const ushort S2C_GET_MAID_RE = 313;				// [i32 tid] 0 refused
 	public const ushort S2C_ACTIVE_MAID_RE = 314;			// [i32 tid][i32 index] tid 0 refused
@@ -112,6 +114,9 @@ public class ServerHome
 				return true;
 			case C2S_HOME_ACTIVE_MAID:
 				OnActiveMaid(server, link, data.unmarshal_int());
+				return true;
+			case C2S_PUT_FURNITURE:
+				OnPutFurniture(server, link, data);
 				return true;
 			case C2S_OWNER_GET_ALL_GIFT:
 				OnOwnerGetAllGift(server, link);
@@ -886,6 +891,38 @@ public class ServerHome
 		server.SendGameData(link, HomeInfoSync(role));
 	}
 
+	/// <summary>
+	/// The owner decorating its house puts a piece of its furniture at a cell and direction (statu
+	/// 1) or takes it back into storage (statu 0): PUT_FURNITURE_RE with the piece as stored, and
+	/// its home's livability. A piece it does not have is not answered.
+	/// </summary>
+	private static void OnPutFurniture(GameServer server, ServerLink link, OctetsStreamLE data)
+	{
+		ServerRole role = link.Role;
+		int index = data.unmarshal_int();
+		int dir = data.unmarshal_int();
+		int cellX = data.unmarshal_int();
+		int cellZ = data.unmarshal_int();
+		int statu = data.unmarshal_int();
+		int tid = data.unmarshal_int();
+		int[] furniture = role.Furniture.Find(delegate(int[] f) { return f[2] == index && f[1] == tid; });
+		if (furniture == null || !role.HomeDecorating || role.InHomeOf != role.Id)
+		{
+			return;
+		}
+		furniture[0] = statu != 0 ? 1 : 0;
+		furniture[3] = dir;
+		furniture[4] = cellX;
+		furniture[5] = cellZ;
+		OctetsStreamLE re = ServerGameData.Command(S2C_PUT_FURNITURE_RE);
+		foreach (int value in furniture)
+		{
+			re.marshal(value);
+		}
+		server.SendGameData(link, re);
+		server.SendGameData(link, HomeInfoSync(role));
+	}
+
 	// home cash only, cash only, and home cash first with cash for what it lacks (the furniture's and
 	// maids' buy types): all taken, or nothing when they are not covered
 	private static bool Pay(ServerRole role, int homeCash, int cash, int homeCashFirst)
@@ -942,7 +979,7 @@ public class ServerHome
 		server.SendGameData(link, re);
 	}
 
-	// a home's livability: its house's and its landmark's livable_point and its furniture's livable_value
+	// a home's livability: its house's and its landmark's livable_point and its placed furniture's livable_value
 	private static int Livability(ServerRole role)
 	{
 		INDOOR_CONFIG indoor = Indoor(role.HouseTid);
@@ -951,7 +988,7 @@ public class ServerHome
 		foreach (int[] furniture in role.Furniture)
 		{
 			FURNITURE_CONFIG config = ServerItem.Record((uint)furniture[1], ID_SPACE.ID_SPACE_CONFIG) as FURNITURE_CONFIG;
-			livability += config != null ? config.livable_value : 0;
+			livability += config != null && furniture[0] == 1 ? config.livable_value : 0;
 		}
 		return livability;
 	}

@@ -436,4 +436,38 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(other.Id, UEGlobal.GetHomelandMan().CurrentHouseOwnerId);
         Assert.Equal(312, role.InstanceId);
     }
+
+    // decorating, a stored piece taken from the storage window stands at the house's first cell; put
+    // at a cell and direction it counts toward the home's livability, put away it no longer does; a
+    // piece the owner does not have is not put
+    [Fact]
+    public void FurnitureIsTakenOutPutAndPutAway()
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        role.Furniture.Add(new int[] { 1, 44201, 1, 0, 4, 3 });
+        role.Furniture.Add(new int[] { 0, 44202, 2, 0, 0, 0 });
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        Do("click DlgHomeDecorationPush/decorationBtn");
+        WaitFor("[DlgHomeDecoration]");
+        Do("click DlgHomeDecoration/storeBtn");
+        WaitFor("furnitureView/_uiGridBase/0/furnitureNameLabel  label \"Pine Table\"");
+        Do("click DlgHomeFurnitureStore/furnitureView/_uiGridBase/0");
+        WaitFor("DlgHomeDecoration/selectedFurnitureLabel  label \"Pine Table\"");
+        Assert.Equal(0, UEGlobal.GetHomelandMan().GetFurnitureNumByTid(44202)[2]);
+
+        // the drag that commits a piece traces the house's collision, which the blank scene lacks:
+        // its PutFurniture is sent as the drag's end sends it
+        UEC2SCmd.PutFurniture(2, 1, 5, 1, true, 44202);
+        RunUntil(delegate { return UEGlobal.GetHomelandMan().GetHostHomeLivable() == 175f; });
+        Assert.Equal(new int[] { 1, 44202, 2, 1, 5, 1 }, role.Furniture[1]);
+        UEC2SCmd.PutFurniture(2, 0, 0, 0, false, 44202);
+        RunUntil(delegate { return UEGlobal.GetHomelandMan().GetFurnitureNumByTid(44202)[2] == 1; });
+        Assert.Null(UEGlobal.GetFurnitureMan().GetFurnitureObj(2));
+        Assert.Equal(160f, UEGlobal.GetHomelandMan().GetHostHomeLivable());
+        UEC2SCmd.PutFurniture(9, 0, 0, 0, false, 44202);
+        RunFrames(30);
+        Assert.Equal(2, role.Furniture.Count);
+        Assert.Equal(new int[] { 0, 44202, 2, 0, 0, 0 }, role.Furniture[1]);
+    }
 }
