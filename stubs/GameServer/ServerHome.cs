@@ -27,6 +27,8 @@ public class ServerHome
 	public const ushort C2S_HOME_GET_MAID = 175;			// [i32 tid]
 	public const ushort C2S_HOME_ACTIVE_MAID = 176;			// [i32 tid]
 	public const ushort C2S_PUT_FURNITURE = 164;			// [i32 index][i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid]
+	public const ushort C2S_HOME_INTERACTION = 177;			// [i32 furniture_index][i32 interaction_index][i64 roleId]
+	public const ushort C2S_HOME_INTERACTION_END = 179;		// (no fields)
 	public const ushort C2S_OWNER_GET_ALL_GIFT = 189;		// (no fields)
 	public const ushort C2S_BUY_FURNITURE = 163;			// [i32 buyType][i32 n]([i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid][i32 previewId]) x n
 
@@ -41,6 +43,8 @@ public class ServerHome
 															// [i32 m]([i32 tid][i32 index]) x m [i32 active tid][i32 active index]
 	public const ushort S2C_MAINTAIN_CHANGE_RE = 316;		// [i32 money][bool result]
 	public const ushort S2C_PUT_FURNITURE_RE = 303;			// (furniture: [i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ])
+	public const ushort S2C_INTERACTION_RE = 315;			// [bool isEnter][i32 furniture_index][i32 interaction_index][i64 roleId]
+	public const ushort S2C_INTERACTION_END_RE = 317;		// [i32 furniture_index][i32 interaction_index][i64 roleId]
 	public const ushort S2C_OWNER_OBTAIN_RESULT = 321;		// (no fields)
 	public const ushort S2C_GET_MAID_RE = 313;				// [i32 tid] 0 refused
 	public const ushort S2C_ACTIVE_MAID_RE = 314;			// [i32 tid][i32 index] tid 0 refused
@@ -117,6 +121,13 @@ public class ServerHome
 				return true;
 			case C2S_PUT_FURNITURE:
 				OnPutFurniture(server, link, data);
+				return true;
+			case C2S_HOME_INTERACTION:
+				int furnitureIndex = data.unmarshal_int();
+				OnInteraction(server, link, furnitureIndex, data.unmarshal_int());
+				return true;
+			case C2S_HOME_INTERACTION_END:
+				OnInteractionEnd(server, link);
 				return true;
 			case C2S_OWNER_GET_ALL_GIFT:
 				OnOwnerGetAllGift(server, link);
@@ -315,9 +326,84 @@ public class ServerHome
 			role.HomeLeftX = role.PosX;
 			role.HomeLeftZ = role.PosZ;
 		}
+		OnInteractionEnd(server, link);
 		role.InHomeOf = owner.Id;
 		MoveTo(server, link, indoor.home_instance_id, indoor.refresh_point_x, indoor.refresh_point_z);
 		server.SendGameData(link, FurnitureInfo(owner));
+		foreach (ServerLink other in InHome(server, owner))
+		{
+			if (other.Role.HomeInteraction != null)
+			{
+				server.SendGameData(link, Interaction(true, other.Role));
+			}
+		}
+	}
+
+	// the links of the roles in the owner's house, the owner's among them
+	private static List<ServerLink> InHome(GameServer server, ServerRole owner)
+	{
+		return server.InGame().FindAll(delegate(ServerLink l) { return l.Role.InHomeOf == owner.Id; });
+	}
+
+	/// <summary>
+	/// A role in a house uses a placed piece of it whose FURNITURE_CONFIG has that hang point
+	/// (interaction_number) and nobody else on it: all in the house are sent INTERACTION_RE. A piece
+	/// not placed, a hang point it lacks or one taken is not answered.
+	/// </summary>
+	private static void OnInteraction(GameServer server, ServerLink link, int furnitureIndex, int hang)
+	{
+		ServerRole role = link.Role;
+		ServerRole owner = server.FindRole(role.InHomeOf);
+		int[] piece = owner != null ? owner.Furniture.Find(delegate(int[] f) { return f[2] == furnitureIndex && f[0] == 1; }) : null;
+		FURNITURE_CONFIG config = piece != null ? ServerItem.Record((uint)piece[1], ID_SPACE.ID_SPACE_CONFIG) as FURNITURE_CONFIG : null;
+		if (config == null || hang < 0 || hang >= config.interaction_number)
+		{
+			return;
+		}
+		List<ServerLink> inHome = InHome(server, owner);
+		foreach (ServerLink other in inHome)
+		{
+			int[] used = other.Role.HomeInteraction;
+			if (used != null && used[0] == furnitureIndex && used[1] == hang)
+			{
+				return;
+			}
+		}
+		OnInteractionEnd(server, link);
+		role.HomeInteraction = new int[] { furnitureIndex, hang };
+		foreach (ServerLink other in inHome)
+		{
+			server.SendGameData(other, Interaction(false, role));
+		}
+	}
+
+	// the role gets up from the piece it uses: all in the house are sent INTERACTION_END_RE
+	private static void OnInteractionEnd(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		if (role.HomeInteraction == null)
+		{
+			return;
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_INTERACTION_END_RE);
+		os.marshal(role.HomeInteraction[0]);
+		os.marshal(role.HomeInteraction[1]);
+		os.marshal(role.Id);
+		role.HomeInteraction = null;
+		foreach (ServerLink other in InHome(server, server.FindRole(role.InHomeOf)))
+		{
+			server.SendGameData(other, os);
+		}
+	}
+
+	private static OctetsStreamLE Interaction(bool isEnter, ServerRole role)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_INTERACTION_RE);
+		os.marshal(isEnter);
+		os.marshal(role.HomeInteraction[0]);
+		os.marshal(role.HomeInteraction[1]);
+		os.marshal(role.Id);
+		return os;
 	}
 
 	// the role leaves the others where it stands and meets those of the instance it is placed in
@@ -383,6 +469,7 @@ public class ServerHome
 		}
 		foreach (ServerLink visitor in Visitors(server, link.Role))
 		{
+			OnInteractionEnd(server, visitor);
 			visitor.Role.InHomeOf = 0;
 			MoveTo(server, visitor, visitor.Role.HomeLeftInstance, visitor.Role.HomeLeftX, visitor.Role.HomeLeftZ);
 		}

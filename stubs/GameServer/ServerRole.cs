@@ -143,6 +143,7 @@ public class ServerRole
 	public float HomeLeftZ;
 	public sbyte[] HomeAccess = new sbyte[] { 1, 1, 1, 1, 1 };	// who may visit: couple, friends, league, team, others
 	public bool HomeDecorating;
+	public int[] HomeInteraction;	// HOME: the piece and hang point it uses in the home it is in (null none)
 	public string HomeBoard = string.Empty;	// HOME: its home's announcement
 	public List<GNET.Rpcdata.VisitorMessage> HomeMessages = new List<GNET.Rpcdata.VisitorMessage>();	// HOME: its visitors' messages
 	public int[] HomeGifts = new int[3];		// HOME: the gift bags its visitors left, low, middle, high (HOME_VISIT_CONFIG)

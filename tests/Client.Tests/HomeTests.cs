@@ -470,4 +470,35 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(2, role.Furniture.Count);
         Assert.Equal(new int[] { 0, 44202, 2, 0, 0, 0 }, role.Furniture[1]);
     }
+
+    // the chair clicked in the home seats the host on it; a visitor is refused the taken seat, and
+    // once the host gets up, sits on it, seen by the host
+    [Fact]
+    public void RolesTakeTurnsOnAChair()
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        role.Furniture.Add(new int[] { 1, 44201, 1, 0, 4, 3 });
+        ServerRole other = OtherEnters();
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        RunUntil(delegate { return UEGlobal.GetFurnitureMan().GetFurnitureObj(1) != null; });
+        UEGlobal.GetFurnitureMan().GetFurnitureObj(1).OnClick();
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().FSM.GetCurStateAs_FunritureInteraction() != null; });
+        UEGSC2SHomeInteraction sit = new UEGSC2SHomeInteraction();
+        sit.furniture_index = 1;
+        sit.roleId = other.Id;
+        UEGSC2SEnterHome enter = new UEGSC2SEnterHome();
+        enter.owner_id = role.Id;
+        OtherSends(enter);
+        OtherSends(sit);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(other.Id) != null; });
+        RunFrames(20);
+        Assert.Null(other.HomeInteraction);
+
+        UEGlobal.GetSession().SendGameData(new UEGSC2SHomeInteractionEnd());
+        RunUntil(delegate { return role.HomeInteraction == null; });
+        OtherSends(sit);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(other.Id).FSM.GetCurStateAs_FunritureInteraction() != null; });
+        Assert.Equal(new int[] { 1, 0 }, other.HomeInteraction);
+    }
 }
