@@ -1,7 +1,8 @@
 // Stand-in for the game server: the role's home (housing). It sends the host's home on entering,
-// sells the world's normal houses (INDOOR_CONFIG records) for home cash, activates a house's landmark
-// (HOME_CONFIG), keeps its upkeep deposit and takes roles into the house instance, answered from the
-// roles' stored homes.
+// sells the world's normal houses (INDOOR_CONFIG records) for home cash, auctions the home worlds'
+// houses (HOME_CONFIG), activates a house's landmark, keeps its upkeep deposit, access rules,
+// announcement, furniture, maids, visitors' messages and gifts, and takes roles into the house
+// instance, answered from the roles' stored homes.
 using System;
 using System.Collections.Generic;
 using GNET;
@@ -10,7 +11,7 @@ using GNET.Rpcdata;
 
 public class ServerHome
 {
-	// client to server (src/UEGSC2SHomeInventoryQuery.cs, UEGSC2SNormalHouseBuy.cs, UEGSC2SHomeIndoorUpdate.cs)
+	// client to server (src/UEGSC2S*.cs and the home commands of src/UEGSCmd.cs)
 	public const ushort C2S_HOME_INVENTORY_QUERY = 172;		// (no fields)
 	public const ushort C2S_NORMAL_HOUSE_BUY = 173;			// [i32 house_type][i32 world_id]
 	public const ushort C2S_HOME_INDOOR_UPDATE = 185;		// [i32 homeType]
@@ -63,6 +64,7 @@ public class ServerHome
 	private static readonly int[] INDOOR_TIDS = new int[] { 6001, 6002, 6003 };
 	public const int LANDMARK_TID = 9701;					// the normal houses' landmark (HOME_CONFIG; DlgHomeObjectMsgShare)
 	private const int UPKEEP_WEEK = 7 * 24 * 3600;			// an upkeep charge a week
+	private const int BUY_COMPOSE = 3;						// FURNITURE_CONFIG buy_type of a piece composed from materials
 	private const float BID_RAISE = 1.1f;					// a bid beats the last by a tenth (UEHomeLandMan.BidCoef)
 	private const uint VISIT_CONFIG = 10433;				// HOME_VISIT_CONFIG (UEDataUtil.HOME_VISIT_CONFIG_TID): the gift bags
 	private const int MESSAGE_LENGTH = 40;					// a visitor's message's characters (DlgHomeBoardGuest.limitLength)
@@ -191,16 +193,33 @@ public class ServerHome
 		return false;
 	}
 
+	// the role's home, to a role with a house the open home worlds its auction lists, and to one that
+	// left the world inside a house that house again, where it no longer decorates or sits
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
+		ServerRole role = link.Role;
 		Houses(server);
-		server.SendGameData(link, HomeInfoSync(link.Role));
+		server.SendGameData(link, HomeInfoSync(role));
+		if (role.HouseTid != 0)
+		{
+			server.Send(link.Session, OpenWorldList(server));
+		}
+		if (role.InHomeOf != 0)
+		{
+			role.HomeDecorating = false;
+			role.HomeInteraction = null;
+			server.SendGameData(link, FurnitureInfo(server.FindRole(role.InHomeOf)));
+		}
+	}
+
+	private static HomeOpenWorldListGet_Re OpenWorldList(GameServer server)
+	{
 		HomeOpenWorldListGet_Re open = new HomeOpenWorldListGet_Re();
 		for (int i = 0; i < OpenWorlds(server); i++)
 		{
 			open.open_world_list.Add(server.Settings.HomeWorlds[i]);
 		}
-		server.Send(link.Session, open);
+		return open;
 	}
 
 	/// <summary>
@@ -224,6 +243,7 @@ public class ServerHome
 		{
 			ServerItem.SendChanged(server, link);
 			server.SendGameData(link, HomeInfoSync(role));
+			server.Send(link.Session, OpenWorldList(server));
 		}
 	}
 
@@ -928,9 +948,10 @@ public class ServerHome
 
 	/// <summary>
 	/// The owner decorating its house buys the previewed furniture (FURNITURE_CONFIG) for their
-	/// prices: buy_type 0 in home cash, 1 in cash, 2 in home cash and cash for what it lacks; each
-	/// gets the next index and stays where it was previewed. Furniture not in the records, or a
-	/// price not covered, buys nothing and is not answered.
+	/// prices: buy_type 0 in home cash, 1 in cash, 2 in home cash and cash for what it lacks, 3
+	/// (composed) for its mixture materials and mixture_price in home cash; each gets the next index
+	/// and stays where it was previewed. Furniture not in the records, or a price or material not
+	/// covered, buys nothing and is not answered.
 	/// </summary>
 	private static void OnBuyFurniture(GameServer server, ServerLink link, OctetsStreamLE data)
 	{
@@ -939,6 +960,7 @@ public class ServerHome
 		int count = data.unmarshal_int();
 		List<int[]> bought = new List<int[]>();
 		List<int> previews = new List<int>();
+		Dictionary<int, int> materials = new Dictionary<int, int>();
 		int homeCash = 0;
 		int cash = 0;
 		int homeCashFirst = 0;
@@ -955,14 +977,34 @@ public class ServerHome
 			{
 				return;
 			}
-			homeCash += config.buy_type == 0 ? config.price : 0;
+			homeCash += config.buy_type == 0 ? config.price : config.buy_type == BUY_COMPOSE ? config.mixture_price : 0;
 			cash += config.buy_type == 1 ? config.price : 0;
 			homeCashFirst += config.buy_type == 2 ? config.price : 0;
+			for (int m = 0; config.buy_type == BUY_COMPOSE && m < config.mixture.Length; m++)
+			{
+				int need;
+				materials.TryGetValue(config.mixture[m], out need);
+				materials[config.mixture[m]] = need + config.mixture_number[m];
+			}
 			bought.Add(new int[] { statu, tid, 0, dir, cellX, cellZ });
+		}
+		foreach (KeyValuePair<int, int> material in materials)
+		{
+			if (material.Key > 0 && role.CountItem(material.Key) < material.Value)
+			{
+				return;
+			}
 		}
 		if (!role.HomeDecorating || role.InHomeOf != role.Id || bought.Count == 0 || !Pay(role, homeCash, cash, homeCashFirst))
 		{
 			return;
+		}
+		foreach (KeyValuePair<int, int> material in materials)
+		{
+			if (material.Key > 0)
+			{
+				role.TakeItem(material.Key, material.Value);
+			}
 		}
 		OctetsStreamLE re = ServerGameData.Command(S2C_BUY_FURNITURE_RE);
 		re.marshal(bought.Count);

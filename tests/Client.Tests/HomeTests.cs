@@ -311,8 +311,8 @@ public class HomeTests : ClientTest, IDisposable
     }
 
     // the owner decorating its home buys furniture picked in the shop, previewed at the house's
-    // first cell, for its FURNITURE_CONFIG price in home cash; a price the server's stored home
-    // cash does not cover buys nothing
+    // first cell, for its FURNITURE_CONFIG price in home cash, and composes one from its materials;
+    // without them, or with a price the server's stored home cash does not cover, nothing is had
     [Fact]
     public void FurnitureIsBoughtFromTheShop()
     {
@@ -335,12 +335,22 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(44202, role.Furniture[1][1]);
         Assert.Equal(670, role.CountItem(2523));
 
-        role.TakeItem(2523, 640);
+        Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/2");
+        WaitFor("DlgHomeDecoration/selectedFurnitureLabel  label \"Carved Bench\"");
+        Do("click DlgHomeDecoration/ComposeBtn");
+        RunUntil(delegate { return role.Furniture.Count == 3; });
+        Assert.Equal(0, role.CountItem(44301));
+        Assert.Equal(640, role.CountItem(2523));
+        Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/2");
+        Do("click DlgHomeDecoration/ComposeBtn");
+        WaitFor("TextLabel  label \"Not enough materials\"");
+
+        role.TakeItem(2523, 610);
         Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/0");
         WaitFor("DlgHomeDecoration/state_needBuy_Label");
         Do("click DlgHomeDecoration/BuyBtn");
         RunFrames(30);
-        Assert.Equal(2, role.Furniture.Count);
+        Assert.Equal(3, role.Furniture.Count);
         Assert.Equal(30, role.CountItem(2523));
     }
 
