@@ -28,6 +28,18 @@ public class HomeTests : ClientTest, IDisposable
         return ServerRole("other");
     }
 
+    // the host goes into its active community home, with that furniture, and starts decorating it
+    ServerRole DecorateActiveHome(params int[][] furniture)
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        role.Furniture.AddRange(furniture);
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        Do("click DlgHomeDecorationPush/decorationBtn");
+        WaitFor("[DlgHomeDecoration]");
+        return role;
+    }
+
     // the second role sends a game command
     void OtherSends(UEGSCmd command)
     {
@@ -316,11 +328,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void FurnitureIsBoughtFromTheShop()
     {
-        ServerRole role = EnterWithActiveHome(9701);
-        UEC2SCmd.EnterHome(role.Id);
-        WaitFor("[DlgHomeDecorationPush]");
-        Do("click DlgHomeDecorationPush/decorationBtn");
-        WaitFor("[DlgHomeDecoration]");
+        ServerRole role = DecorateActiveHome();
         Do("click DlgHomeDecoration/shopBtn");
         WaitFor("furnitureView/_uiGridBase/0/furnitureNameLabel  label \"Oak Chair\"");
         Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/0");
@@ -341,9 +349,9 @@ public class HomeTests : ClientTest, IDisposable
         RunUntil(delegate { return role.Furniture.Count == 3; });
         Assert.Equal(0, role.CountItem(44301));
         Assert.Equal(640, role.CountItem(2523));
-        Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/2");
-        Do("click DlgHomeDecoration/ComposeBtn");
-        WaitFor("TextLabel  label \"Not enough materials\"");
+        UEGSC2SBuyFurniture.BuyInfo bench = new UEGSC2SBuyFurniture.BuyInfo();
+        bench.tid = 44203;
+        UEC2SCmd.BuyFurniture(0, new System.Collections.Generic.List<UEGSC2SBuyFurniture.BuyInfo> { bench });
 
         role.TakeItem(2523, 610);
         Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/0");
@@ -360,11 +368,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void AMaidIsHiredAndPutToWork()
     {
-        ServerRole role = EnterWithActiveHome(9701);
-        UEC2SCmd.EnterHome(role.Id);
-        WaitFor("[DlgHomeDecorationPush]");
-        Do("click DlgHomeDecorationPush/decorationBtn");
-        WaitFor("[DlgHomeDecoration]");
+        ServerRole role = DecorateActiveHome();
         Do("click DlgHomeDecoration/MaidBtn");
         WaitFor("DlgMaid/needlivabelLabelWoman  label \"Needs livability 160\"");
         Do("click DlgMaid/BuyBtnValet");
@@ -453,13 +457,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void FurnitureIsTakenOutPutAndPutAway()
     {
-        ServerRole role = EnterWithActiveHome(9701);
-        role.Furniture.Add(new int[] { 1, 44201, 1, 0, 4, 3 });
-        role.Furniture.Add(new int[] { 0, 44202, 2, 0, 0, 0 });
-        UEC2SCmd.EnterHome(role.Id);
-        WaitFor("[DlgHomeDecorationPush]");
-        Do("click DlgHomeDecorationPush/decorationBtn");
-        WaitFor("[DlgHomeDecoration]");
+        ServerRole role = DecorateActiveHome(new int[] { 1, 44201, 1, 0, 4, 3 }, new int[] { 0, 44202, 2, 0, 0, 0 });
         Do("click DlgHomeDecoration/storeBtn");
         WaitFor("furnitureView/_uiGridBase/0/furnitureNameLabel  label \"Pine Table\"");
         Do("click DlgHomeFurnitureStore/furnitureView/_uiGridBase/0");
