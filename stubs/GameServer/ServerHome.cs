@@ -30,6 +30,7 @@ public class ServerHome
 	public const ushort C2S_PUT_FURNITURE = 164;			// [i32 index][i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid]
 	public const ushort C2S_HOME_INTERACTION = 177;			// [i32 furniture_index][i32 interaction_index][i64 roleId]
 	public const ushort C2S_HOME_INTERACTION_END = 179;		// (no fields)
+	public const ushort C2S_FURNITURE_UPGRADE = 192;		// [i32 dir][i32 cellX][i32 cellZ][i32 statu][u32 gain_id][u32 config_id][i32 previewId][i32 preindex]
 	public const ushort C2S_OWNER_GET_ALL_GIFT = 189;		// (no fields)
 	public const ushort C2S_BUY_FURNITURE = 163;			// [i32 buyType][i32 n]([i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid][i32 previewId]) x n
 
@@ -46,6 +47,7 @@ public class ServerHome
 	public const ushort S2C_PUT_FURNITURE_RE = 303;			// (furniture: [i32 statu][i32 tid][i32 index][i32 dir][i32 cellX][i32 cellZ])
 	public const ushort S2C_INTERACTION_RE = 315;			// [bool isEnter][i32 furniture_index][i32 interaction_index][i64 roleId]
 	public const ushort S2C_INTERACTION_END_RE = 317;		// [i32 furniture_index][i32 interaction_index][i64 roleId]
+	public const ushort S2C_FURNITURE_UPGRADE_RE = 322;		// (furniture with its previewId)[i32 deleteId]
 	public const ushort S2C_OWNER_OBTAIN_RESULT = 321;		// (no fields)
 	public const ushort S2C_GET_MAID_RE = 313;				// [i32 tid] 0 refused
 	public const ushort S2C_ACTIVE_MAID_RE = 314;			// [i32 tid][i32 index] tid 0 refused
@@ -131,6 +133,9 @@ public class ServerHome
 			case C2S_HOME_INTERACTION_END:
 				OnInteractionEnd(server, link);
 				return true;
+			case C2S_FURNITURE_UPGRADE:
+				OnFurnitureUpgrade(server, link, data);
+				return true;
 			case C2S_OWNER_GET_ALL_GIFT:
 				OnOwnerGetAllGift(server, link);
 				return true;
@@ -198,7 +203,7 @@ public class ServerHome
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		ServerRole role = link.Role;
-		Houses(server);
+		Houses(server);									// auctions whose time is up go to their bidders first
 		server.SendGameData(link, HomeInfoSync(role));
 		if (role.HouseTid != 0)
 		{
@@ -921,7 +926,6 @@ public class ServerHome
 		bool cancelled = house != null && house.State == UEHouseState.AUCTION && house.Holder == role;
 		if (cancelled)
 		{
-			role.HomeBid = null;
 			GiveBack(server, role, (int)(house.Price * house.Config.auction_return_rate));
 		}
 		OctetsStreamLE re = ServerGameData.Command(S2C_CANCEL_BID_RE);
@@ -1049,6 +1053,59 @@ public class ServerHome
 			re.marshal(value);
 		}
 		server.SendGameData(link, re);
+		server.SendGameData(link, HomeInfoSync(role));
+	}
+
+	/// <summary>
+	/// The owner decorating its house upgrades a stored piece to the piece its FURNITURE_UPGRADE_CONFIG
+	/// gives the house's type, for the cost of the tier the old piece stands in: the old piece is
+	/// gone, the new one stands where it was previewed: FURNITURE_UPGRADE_RE with it and the old
+	/// index, the bag. A piece it does not have, one of no lower tier, another result or materials
+	/// short: not answered.
+	/// </summary>
+	private static void OnFurnitureUpgrade(GameServer server, ServerLink link, OctetsStreamLE data)
+	{
+		ServerRole role = link.Role;
+		int[] gained = new int[] { data.unmarshal_int(), data.unmarshal_int(), data.unmarshal_int(), data.unmarshal_int() };
+		int gainId = (int)data.unmarshal_uint();
+		FURNITURE_UPGRADE_CONFIG config = ServerItem.Record(data.unmarshal_uint(), ID_SPACE.ID_SPACE_CONFIG) as FURNITURE_UPGRADE_CONFIG;
+		int previewId = data.unmarshal_int();
+		int oldIndex = data.unmarshal_int();
+		INDOOR_CONFIG indoor = Indoor(role.HouseTid);
+		int[] old = role.Furniture.Find(delegate(int[] f) { return f[2] == oldIndex && f[0] == 0; });
+		if (config == null || indoor == null || old == null || !role.HomeDecorating || role.InHomeOf != role.Id
+			|| indoor.home_type >= config.mconfig.Length || config.mconfig[indoor.home_type].furniture != gainId)
+		{
+			return;
+		}
+		int level = Array.FindIndex(config.mconfig, delegate(FURNITURE_UPGRADE_CONFIG.UpgradeConfig c) { return c.furniture == old[1]; });
+		if (level < 0 || level >= indoor.home_type)
+		{
+			return;
+		}
+		FURNITURE_UPGRADE_CONFIG.UpgradeConfig.FurnitureCost.CostItem[] costs = config.mconfig[indoor.home_type].costLst[level].cost;
+		foreach (FURNITURE_UPGRADE_CONFIG.UpgradeConfig.FurnitureCost.CostItem cost in costs)
+		{
+			if (cost.tid != 0 && role.CountItem((int)cost.tid) < cost.count)
+			{
+				return;
+			}
+		}
+		foreach (FURNITURE_UPGRADE_CONFIG.UpgradeConfig.FurnitureCost.CostItem cost in costs)
+		{
+			if (cost.tid != 0)
+			{
+				role.TakeItem((int)cost.tid, cost.count);
+			}
+		}
+		int[] furniture = new int[] { gained[3] != 0 ? 1 : 0, gainId, NextFurnitureIndex(role), gained[0], gained[1], gained[2] };
+		role.Furniture.Remove(old);
+		role.Furniture.Add(furniture);
+		OctetsStreamLE re = ServerGameData.Command(S2C_FURNITURE_UPGRADE_RE);
+		MarshalFurniture(re, furniture, previewId);
+		re.marshal(oldIndex);
+		server.SendGameData(link, re);
+		ServerItem.SendChanged(server, link);
 		server.SendGameData(link, HomeInfoSync(role));
 	}
 

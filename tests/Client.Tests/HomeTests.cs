@@ -28,10 +28,12 @@ public class HomeTests : ClientTest, IDisposable
         return ServerRole("other");
     }
 
-    // the host goes into its active community home, with that furniture, and starts decorating it
-    ServerRole DecorateActiveHome(params int[][] furniture)
+    // the host goes into its active community home, of that house type and with that furniture, and
+    // starts decorating it
+    ServerRole DecorateActiveHome(int house, params int[][] furniture)
     {
         ServerRole role = EnterWithActiveHome(9701);
+        role.HouseTid = house;
         role.Furniture.AddRange(furniture);
         UEC2SCmd.EnterHome(role.Id);
         WaitFor("[DlgHomeDecorationPush]");
@@ -328,7 +330,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void FurnitureIsBoughtFromTheShop()
     {
-        ServerRole role = DecorateActiveHome();
+        ServerRole role = DecorateActiveHome(6001);
         Do("click DlgHomeDecoration/shopBtn");
         WaitFor("furnitureView/_uiGridBase/0/furnitureNameLabel  label \"Oak Chair\"");
         Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/0");
@@ -368,7 +370,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void AMaidIsHiredAndPutToWork()
     {
-        ServerRole role = DecorateActiveHome();
+        ServerRole role = DecorateActiveHome(6001);
         Do("click DlgHomeDecoration/MaidBtn");
         WaitFor("DlgMaid/needlivabelLabelWoman  label \"Needs livability 160\"");
         Do("click DlgMaid/BuyBtnValet");
@@ -457,7 +459,7 @@ public class HomeTests : ClientTest, IDisposable
     [Fact]
     public void FurnitureIsTakenOutPutAndPutAway()
     {
-        ServerRole role = DecorateActiveHome(new int[] { 1, 44201, 1, 0, 4, 3 }, new int[] { 0, 44202, 2, 0, 0, 0 });
+        ServerRole role = DecorateActiveHome(6001, new int[] { 1, 44201, 1, 0, 4, 3 }, new int[] { 0, 44202, 2, 0, 0, 0 });
         Do("click DlgHomeDecoration/storeBtn");
         WaitFor("furnitureView/_uiGridBase/0/furnitureNameLabel  label \"Pine Table\"");
         Do("click DlgHomeFurnitureStore/furnitureView/_uiGridBase/0");
@@ -508,5 +510,26 @@ public class HomeTests : ClientTest, IDisposable
         OtherSends(sit);
         RunUntil(delegate { return UEGlobal.GetElsePlayer(other.Id).FSM.GetCurStateAs_FunritureInteraction() != null; });
         Assert.Equal(new int[] { 1, 0 }, other.HomeInteraction);
+    }
+
+    // in a Villa, the Cottage's wall in storage is shown upgraded to the Villa's, which UpgradeBtn
+    // gets for a Timber in its place; with no such wall left the upgrade is refused
+    [Fact]
+    public void AWallIsUpgradedToTheHousesType()
+    {
+        ServerRole role = DecorateActiveHome(6002, new int[] { 0, 44211, 1, 0, 0, 0 });
+        Do("click DlgHomeDecoration/storeBtn");
+        Do("click DlgHomeFurnitureStore/tabView/_uiGridBase/1");
+        WaitFor("furnitureView/_uiGridBase/0/furnitureNameLabel  label \"Plain Wall\"");
+        Do("click DlgHomeFurnitureStore/furnitureView/_uiGridBase/0");
+        WaitFor("DlgHomeDecoration/selectedFurnitureLabel  label \"Painted Wall\"");
+        Do("click DlgHomeDecoration/UpgradeBtn");
+        RunUntil(delegate { return UEGlobal.GetHomelandMan().GetFurnitureNumByTid(44212)[0] == 1; });
+        Assert.Equal(new int[] { 1, 44212, 2, 0, 0, 0 }, role.Furniture[0]);
+        Assert.Equal(1, role.CountItem(44301));
+        UEC2SCmd.UpgradeFurniture(0, 0, 0, true, 44212, 44221, -1, 1);
+        RunFrames(30);
+        Assert.Single(role.Furniture);
+        Assert.Equal(1, role.CountItem(44301));
     }
 }
