@@ -28,6 +28,14 @@ public class HomeTests : ClientTest, IDisposable
         return ServerRole("other");
     }
 
+    // the home tab of the host window (DlgMain's portrait)
+    void OpenHomeTab()
+    {
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("[DlgHostMain]");
+        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+    }
+
     // the host goes into its active community home, of that house type and with that furniture, and
     // starts decorating it
     ServerRole DecorateActiveHome(int house, params int[][] furniture)
@@ -69,9 +77,7 @@ public class HomeTests : ClientTest, IDisposable
     {
         mServer.Settings.HomeHouses = 2;
         EnterWorld("tester", "Hero");
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        OpenHomeTab();
         WaitFor("DlgHomeInfo/beforeHaveHome_Label  label \"You have no home yet");
         Do("click DlgHomeInfo/auctionInDoor_Button");
         WaitFor("DlgHomeAuctionFilterBuy/houseLeftNum_Label  label \"Houses left: 2\"");
@@ -96,9 +102,7 @@ public class HomeTests : ClientTest, IDisposable
         EnterWorld("tester", "Hero");
         UEC2SCmd.HomeNormalHouseBuy(55, 0);
         WaitFor("TextLabel  label \"The house is yours\"");
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        OpenHomeTab();
         Do("click DlgHomeInfo/auctionInDoor_Button");
         WaitFor("DlgHomeAuctionFilterBuy/homeCash_Label  label \"500\"");
         Do("click DlgHomeAuctionFilterBuy/nextType_Btn");
@@ -150,9 +154,7 @@ public class HomeTests : ClientTest, IDisposable
         ServerRole("tester").HouseTid = 6001;
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        OpenHomeTab();
         Do("click DlgHomeInfo/activeHome_Button");
         WaitFor("TextLabel  label \"The home is active: its upkeep has started\"");
         string screen = WaitFor("DlgHomeInfo/livability_Label  label \"150\"");
@@ -175,9 +177,7 @@ public class HomeTests : ClientTest, IDisposable
     public void HomeCashIsPutIntoTheUpkeepDeposit()
     {
         EnterWithActiveHome(9701);
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        OpenHomeTab();
         WaitFor("DlgHomeInfo/needFund_Label  label \"Next week's upkeep: 500 (the deposit is short)\"");
         Do("click DlgHomeInfo/saveMoney_Btn");
         WaitFor("DlgHomeMainTenanceDeposit/minPrice_Label  label \"500\"");
@@ -227,9 +227,7 @@ public class HomeTests : ClientTest, IDisposable
     {
         ServerRole role = EnterWithActiveHome(9701);
         ServerRole other = OtherEnters();
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        OpenHomeTab();
         WaitFor("DlgHomeInfo/isOtherVisit_Btn");
         Do("click DlgHomeInfo/isOtherVisit_Btn");
         RunUntil(delegate { return role.HomeAccess[4] == 0; });
@@ -261,9 +259,7 @@ public class HomeTests : ClientTest, IDisposable
     public void AHouseIsBidOnAndWon()
     {
         ServerRole role = EnterWithActiveHome(9701);
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        OpenHomeTab();
         Do("click DlgHomeInfo/auction_Button");
         WaitFor("homeList/_uiGridBase/0/homeName_Label  label \"Lakeside Lot\"");
         Assert.Contains("homeTypeList/_uiGridBase/1/lockHomeTypeLabel  label \"Homeland East\"", Screen());
@@ -309,9 +305,7 @@ public class HomeTests : ClientTest, IDisposable
     {
         ServerRole role = EnterWithActiveHome(44101);
         role.HomeBoard = "Hello";
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        OpenHomeTab();
         WaitFor("DlgHomeInfo/homeBoard_Input  input \"Hello\"");
         Do("type DlgHomeInfo/homeBoard_Input Welcome all");
         Do("click DlgHomeInfo/homeBoardSure_Btn");
@@ -411,9 +405,7 @@ public class HomeTests : ClientTest, IDisposable
         }
         RunUntil(delegate { return role.HomeMessages.Count == 3; });
 
-        Do("click DlgMain/HostPlayer/_prof");
-        WaitFor("[DlgHostMain]");
-        Do("click DlgHostMain/_tabView/_uiGridBase/1");
+        OpenHomeTab();
         Do("click DlgHomeInfo/msgBtn");
         WaitFor("DlgHomeBoard/scrollView/_uiGridBase/2/_msg  label \"Nice place 2\"");
         string screen = WaitFor("dlgFoldingScrollView/_uiGridBase/2/nameLabel  label \"Rare gift bag\"");
