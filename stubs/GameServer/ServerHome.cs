@@ -940,13 +940,11 @@ public class ServerHome
 	{
 		role.HomeBid = null;
 		role.AddItem(HOME_CASH, cash);
-		foreach (ServerLink other in server.InGame())
+		ServerLink link = server.FindInWorld(role.InstanceId, role.Id);
+		if (link != null)
 		{
-			if (other.Role == role)
-			{
-				ServerItem.SendChanged(server, other);
-				server.SendGameData(other, HomeInfoSync(role));
-			}
+			ServerItem.SendChanged(server, link);
+			server.SendGameData(link, HomeInfoSync(role));
 		}
 	}
 
