@@ -254,7 +254,8 @@ public class HomeTests : ClientTest, IDisposable
 
     // the home tab's auction lists the houses of the open home world; a bid takes home cash and the
     // second role's higher bid gives it back; the house goes to the top bidder when its time is up,
-    // after which a bid on it is refused; a bid withdrawn gives back its return rate
+    // after which a bid on it is refused; a bid withdrawn gives back its return rate; the next world
+    // stays locked until the first's houses are sold
     [Fact]
     public void AHouseIsBidOnAndWon()
     {
@@ -276,7 +277,7 @@ public class HomeTests : ClientTest, IDisposable
         other.HomeLandmark = 9701;
         other.HomeChargeTime = GameServer.Now() + 3600;
         UEGSC2SHomeAuction bid = new UEGSC2SHomeAuction();
-        bid.world_id = 301;
+        bid.world_id = 55;
         bid.house_id = 101;
         bid.price = 220;
         OtherSends(bid);
@@ -286,16 +287,18 @@ public class HomeTests : ClientTest, IDisposable
         WaitFor("homeList/_uiGridBase/0/bidderName_Label2  label \"Guest\"");
         Assert.Equal(44101, other.HomeLandmark);
         Assert.Equal(580, other.CountItem(2523));
-        UEC2SCmd.HomeAuction(301, 101, 300);
+        UEC2SCmd.HomeAuction(55, 101, 300);
         WaitFor("TextLabel  label \"That can't be done.\"");
 
-        UEC2SCmd.HomeAuction(301, 102, 150);
+        UEC2SCmd.HomeAuction(55, 102, 150);
         WaitFor("homeList/_uiGridBase/1/bid_label  label \"Withdraw\"");
         Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/1/bid_button");
         WaitFor("Withdraw your bid? Part of it is kept");
         Do("click DlgMsgBox/_btnOK");
         WaitFor("TextLabel  label \"The bid is withdrawn\"");
         Assert.Equal(770, role.CountItem(2523));
+        Do("click DlgHomeAuctionFilter/homeTypeList/_uiGridBase/1");
+        WaitFor("DlgHomeAuctionFilter/worldOpen_Label  label \"0/2\"");
     }
 
     // the home tab shows the announcement of a home with an auctioned landmark and stores an edit;
