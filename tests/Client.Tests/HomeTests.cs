@@ -144,14 +144,16 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(500, ServerRole("tester").CountItem(2523));
     }
 
-    // the home tab shows the house the server keeps; activating its landmark starts the upkeep and
-    // shows its livability; going home loads the house's instance, whose owner gets the decoration
-    // prompt; a second activation is refused
+    // in the homeland, the home tab shows the house the server keeps; activating its landmark starts
+    // the upkeep and shows its livability; going home from the community's prompt loads the house's
+    // instance, whose owner gets the decoration prompt; a second activation is refused
     [Fact]
     public void AHomeIsActivatedAndEntered()
     {
         CreateRole("tester", "Hero");
         ServerRole("tester").HouseTid = 6001;
+        ServerRole("tester").HomeWorld = 55;
+        ServerRole("tester").InstanceId = 55;
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
         OpenHomeTab();
@@ -165,7 +167,9 @@ public class HomeTests : ClientTest, IDisposable
         UEC2SCmd.HomeLandMarkActive();
         WaitFor("TextLabel  label \"The home could not be activated\"");
 
-        UEC2SCmd.EnterHome(ServerRole("tester").Id);
+        // the homeland's community prompt (a region of its scene) offers to go home
+        UEGlobal.GetUIMan().OpenDialog<DlgHomeObjectMsgShare>();
+        Do("click DlgHomeObjectMsgShare/GoToMyHome");
         WaitFor("[DlgHomeDecorationPush]");
         Assert.True(UEGlobal.GetHomelandMan().IsInHomeInstance());
         Assert.Equal(311, ServerRole("tester").InstanceId);
