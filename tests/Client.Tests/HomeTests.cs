@@ -531,4 +531,21 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Single(role.Furniture);
         Assert.Equal(1, role.CountItem(44301));
     }
+
+    // the previewed pieces go into the shopping cart, whose buyAllBtn buys them all at once
+    [Fact]
+    public void TheShoppingCartBuysThePreviewedFurniture()
+    {
+        ServerRole role = DecorateActiveHome(6001);
+        Do("click DlgHomeDecoration/shopBtn");
+        WaitFor("furnitureView/_uiGridBase/1/furnitureNameLabel  label \"Pine Table\"");
+        Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/1");
+        WaitFor("DlgHomeDecoration/selectedFurnitureLabel  label \"Pine Table\"");
+        Do("click DlgHomeDecoration/ShoppingCartBtn");
+        WaitFor("DlgHomeShoppingCart/homeCoinLabel  label \"80\"");
+        Do("click DlgHomeShoppingCart/buyAllBtn");
+        RunUntil(delegate { return role.Furniture.Count == 1; });
+        Assert.Equal(44202, role.Furniture[0][1]);
+        Assert.Equal(720, role.CountItem(2523));
+    }
 }
