@@ -285,7 +285,7 @@ public class HomeTests : ClientTest, IDisposable
         bid.house_id = 101;
         bid.price = 220;
         OtherSends(bid);
-        RunUntil(delegate { return role.CountItem(2523) == 800; });
+        RunUntil(delegate { return other.HomeBid != null && role.CountItem(2523) == 800; });
         other.HomeBid[3] = GameServer.Now() - 1;
         UEC2SCmd.GetAllHouseInfo();
         WaitFor("homeList/_uiGridBase/0/bidderName_Label2  label \"Guest\"");
