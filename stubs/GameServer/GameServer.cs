@@ -331,7 +331,8 @@ public class GameServer : Manager
 			|| ServerMap.OnProtocol(this, link, protocol)
 			|| ServerPvp.OnProtocol(this, link, protocol)
 			|| ServerMisc.OnProtocol(this, link, protocol)
-			|| ServerDungeon.OnProtocol(this, link, protocol);
+			|| ServerDungeon.OnProtocol(this, link, protocol)
+			|| ServerHome.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>

@@ -37,6 +37,8 @@ public class GameServerSettings
 	public List<int> Lines = new List<int>();	// MAP: the server's line ids
 	public int LineCapacity;					// MAP: the roles a line holds
 	public int HomeHouses;						// HOME: the normal houses the world sells
+	public List<int> HomeWorlds = new List<int>();		// HOME: the home worlds, each opened when the ones before are sold out
+	public List<int> HomeLandmarks = new List<int>();	// HOME: the houses each home world auctions (HOME_CONFIG ids)
 	public Dictionary<string, int> GiftCodes = new Dictionary<string, int>();	// WELFARE: gift code -> the UIData BatchAward row it gives
 	public List<uint> RandomDungeons = new List<uint>();	// DUNGEON: the team dungeons a random sign-up picks from
 	public int LeagueContribution;				// LEAGUE: a new role's contribution (KP)
@@ -138,6 +140,14 @@ public class GameServerSettings
 		foreach (string map in Read(root["LeagueWar"], "maps").Split(' '))
 		{
 			settings.LeagueWarMaps.Add(int.Parse(map, CultureInfo.InvariantCulture));
+		}
+		foreach (string id in Read(root["Home"], "worlds").Split(' '))
+		{
+			settings.HomeWorlds.Add(int.Parse(id, CultureInfo.InvariantCulture));
+		}
+		foreach (string id in Read(root["Home"], "landmarks").Split(' '))
+		{
+			settings.HomeLandmarks.Add(int.Parse(id, CultureInfo.InvariantCulture));
 		}
 		return settings;
 	}

@@ -152,6 +152,25 @@ public class ServerRole
 	// HOME: the role's normal house (INDOOR_CONFIG id, 0 none) and the world it stands in
 	public int HouseTid;
 	public int HomeWorld;
+	// HOME: its activated landmark (HOME_CONFIG id, 0 none), the upkeep deposit in home cash and when the
+	// next week's upkeep is charged; the owner whose home the role is in (0 none) and the instance it left
+	public int HomeLandmark;
+	public int HomeDeposit;
+	public int HomeChargeTime;
+	public long InHomeOf;
+	public int HomeLeftInstance;
+	public float HomeLeftX;
+	public float HomeLeftZ;
+	public sbyte[] HomeAccess = new sbyte[] { 1, 1, 1, 1, 1 };	// who may visit: couple, friends, league, team, others
+	public bool HomeDecorating;
+	public int[] HomeInteraction;	// HOME: the piece and hang point it uses in the home it is in (null none)
+	public string HomeBoard = string.Empty;	// HOME: its home's announcement
+	public List<GNET.Rpcdata.VisitorMessage> HomeMessages = new List<GNET.Rpcdata.VisitorMessage>();	// HOME: its visitors' messages
+	public int[] HomeGifts = new int[3];		// HOME: the gift bags its visitors left, low, middle, high (HOME_VISIT_CONFIG)
+	public List<int> Maids = new List<int>();			// HOME: the maids hired (MAID_CONFIG ids) and the one at work (0 none)
+	public int ActiveMaid;
+	public List<int[]> Furniture = new List<int[]>();	// HOME: its home's furniture: statu (1 placed), tid, index, dir, cellX, cellZ
+	public int[] HomeBid;		// HOME: its bid on an auctioned house: world, house_id, price, when the auction ends (null none)
 	// WELFARE: the days logged in in a row, and by activity (UIData ActivityAwardTempl id) the award tiers claimed, one bit each
 	public int LoginDays = 1;
 	public Dictionary<int, int> WelfareClaimed = new Dictionary<int, int>();
