@@ -127,6 +127,10 @@ public class UEGSCmdDungeon
 	public static int On_GSCmd_PLAYER_INSTANCE_INFO(UEGSCmd gsCmd)
 	{
 		UEGSS2CPlayerInstanceInfo uEGSS2CPlayerInstanceInfo = gsCmd as UEGSS2CPlayerInstanceInfo;
+		if (UEGlobal.GetDungeon() != null)
+		{
+			UEGlobal.GetDungeon().OnEnterDungeon(uEGSS2CPlayerInstanceInfo.inst_tid, uEGSS2CPlayerInstanceInfo.count_down, uEGSS2CPlayerInstanceInfo.used_time, uEGSS2CPlayerInstanceInfo.dying_times);
+		}
 		return 0;
 	}
 

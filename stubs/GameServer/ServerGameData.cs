@@ -76,7 +76,8 @@ public class ServerGameData
 			|| ServerLeague.OnCommand(server, link, id, data)
 			|| ServerMap.OnCommand(server, link, id, data)
 			|| ServerHome.OnCommand(server, link, id, data)
-			|| ServerWelfare.OnCommand(server, link, id, data);
+			|| ServerWelfare.OnCommand(server, link, id, data)
+			|| ServerPvp.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>

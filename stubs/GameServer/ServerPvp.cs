@@ -1,10 +1,87 @@
 // Stand-in for the game server: the PvP part. The battlefield's queue (the team platform's
 // PlatformRegister and PlatformCancel) is kept on the role and answered from the client's
 // DYNAMIC_INSTANCE_CONFIG and BATTLE_FIELD_CONFIG records: a tier is joined only at its level.
+// The queue is matched MATCH_WAIT seconds after a sign-up with the roles it holds, however few:
+// they are split into the two factions and put in the battlefield, whose round runs on the
+// stand-in's clock from those records (its start, kills of monsters and players, points, the
+// result and awards, and the way back). Duels agreed to (ServerSocial) are fought and won here.
+using System.Collections.Generic;
 using GNET;
+using GNET.Common;
+using GNET.Rpcdata;
 
 public class ServerPvp
 {
+	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_GET_BATTLE_INFO = 131;
+	public const ushort C2S_LEAVE_INSTANCE = 203;
+
+	// server to client (UEGSCmdDungeon, UEGSCmdDuel; the fields in the order the UEGSS2C* classes read them)
+	public const ushort S2C_PLAYER_INSTANCE_INFO = 107;	// [i32 tid: 0 none][u32 count_down][u32 used_time][u32 dying_times]
+	public const ushort S2C_BATTLE_BRIEF_INFO = 174;	// [i32 n]([i32 faction][i32 scores][i32 kills]) x n [i32 my_faction][i32 score][i32 mines][i32 npc_kills][i32 kills][i32 deaths]
+	public const ushort S2C_BATTLE_START = 175;			// [i32 count_down]
+	public const ushort S2C_BATTLE_RESULT = 176;		// [i32 n](battle_info) x n [i32 win_faction: -1 the ranking of a round going on]
+	public const ushort S2C_BATTLE_KILL_INFO = 190;		// victim, then killer (0 a monster): [i64 id][i32 faction][u32 len][name][u8 level][u8 prof][u8 gender][i32 cluster]
+	public const ushort S2C_DUEL_START = 195;			// [i64 player_id]
+	public const ushort S2C_DUEL_RESULT = 197;			// [i64 winner][i64 loser][u8 result: 1 won, 0 a draw]
+
+	private const int MATCH_WAIT = 5;					// s: the queue is matched this long after a sign-up
+	private const int MATCH_TIMEOUT = 10;				// s: PlatformTeamInvite's timeout
+	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
+	private const byte EXP_REASON_BATTLE = 0;			// UEGSS2CReceiveExp.reason: none of the client's own
+
+	/// <summary>
+	/// A role in a battlefield round: its faction, points, kills and deaths, and where it came from.
+	/// </summary>
+	public class Fighter
+	{
+		public Round Round;
+		public ServerRole Role;
+		public int Faction;
+		public int Score;
+		public int Kills;
+		public int NpcKills;
+		public int Deaths;
+		public int Exp;				// the result's awards
+		public int Items;
+		public int BackInstance;
+		public float BackX;
+		public float BackY;
+		public float BackZ;
+	}
+
+	/// <summary>
+	/// A battlefield round: its records, its fighters and each faction's points and kills.
+	/// </summary>
+	public class Round
+	{
+		public uint Tid;
+		public DYNAMIC_INSTANCE_CONFIG Instance;
+		public BATTLE_FIELD_CONFIG Field;
+		public List<Fighter> Fighters = new List<Fighter>();
+		public int[] Scores = new int[FACTIONS];
+		public int[] Kills = new int[FACTIONS];
+		public int StartTime;		// server seconds when the fighting starts
+		public bool Over;
+	}
+
+	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
+	{
+		Fighter fighter = link.Role.PvpFighter;
+		if (fighter == null || (id != C2S_GET_BATTLE_INFO && id != C2S_LEAVE_INSTANCE))
+		{
+			return false;
+		}
+		if (id == C2S_GET_BATTLE_INFO)
+		{
+			server.SendGameData(link, Result(fighter.Round, -1));
+		}
+		else
+		{
+			Leave(server, link);
+		}
+		return true;
+	}
 	/// <summary>
 	/// The delivery protocols of the part; true when one was taken.
 	/// </summary>
@@ -59,7 +136,426 @@ public class ServerPvp
 			role.PvpTier = p.random_register;
 		}
 		server.Send(link.Session, re);
+		if (re.retcode == 0)
+		{
+			Later(server, MATCH_WAIT, delegate { Match(server, p.tid); });
+		}
 		return true;
+	}
+
+	// runs the action on the stand-in's clock, that many seconds from now, under the server's lock
+	private static void Later(GameServer server, int seconds, System.Action action)
+	{
+		System.Threading.Timer timer = null;
+		timer = new System.Threading.Timer(delegate(object state)
+		{
+			timer.Dispose();
+			lock (server.Locker)
+			{
+				action();
+			}
+		}, null, seconds * 1000, System.Threading.Timeout.Infinite);
+	}
+
+	/// <summary>
+	/// The roles in the world queued for the battlefield make one round, however few: each is told
+	/// of the match (PlatformTeamInvite) and put in the battlefield, the factions taking turns.
+	/// </summary>
+	private static void Match(GameServer server, uint tid)
+	{
+		List<ServerLink> links = server.InGame().FindAll(delegate(ServerLink l) { return l.Role.PvpQueue == tid; });
+		if (links.Count == 0)
+		{
+			return;
+		}
+		Round round = new Round();
+		round.Tid = tid;
+		round.Instance = ServerItem.Record(tid, ID_SPACE.ID_SPACE_CONFIG) as DYNAMIC_INSTANCE_CONFIG;
+		round.Field = BattleField(tid);
+		round.StartTime = GameServer.Now() + round.Instance.start_battle_wait_seconds;
+		PlatformTeamInvite invite = new PlatformTeamInvite();
+		invite.tid = (int)tid;
+		invite.wait_team_id = links[0].Role.Id;
+		invite.timeout = MATCH_TIMEOUT;
+		for (int i = 0; i < links.Count; i++)
+		{
+			ServerRole role = links[i].Role;
+			PlatformMemberInfo member = new PlatformMemberInfo();
+			member.roleid = role.Id;
+			member.name = Octets.wrap(role.Name, "UNICODE");
+			member.level = role.Level;
+			member.prof = role.Prof;
+			member.gender = role.Gender;
+			invite.member_list.Add(member);
+			Fighter fighter = new Fighter();
+			fighter.Round = round;
+			fighter.Role = role;
+			fighter.Faction = i % FACTIONS;
+			round.Fighters.Add(fighter);
+		}
+		for (int i = 0; i < links.Count; i++)
+		{
+			links[i].Role.PvpQueue = 0;
+			server.Send(links[i].Session, invite);
+			Enter(server, links[i], round.Fighters[i]);
+		}
+		Later(server, round.Instance.start_battle_wait_seconds + round.Instance.last_seconds, delegate { End(server, round); });
+	}
+
+	/// <summary>
+	/// The role leaves its place for the battlefield's map, where it meets the others of the round;
+	/// it is told the battlefield (PLAYER_INSTANCE_INFO), its count down and the points.
+	/// </summary>
+	private static void Enter(GameServer server, ServerLink link, Fighter fighter)
+	{
+		ServerRole role = link.Role;
+		Round round = fighter.Round;
+		fighter.BackInstance = role.InstanceId;
+		fighter.BackX = role.PosX;
+		fighter.BackY = role.PosY;
+		fighter.BackZ = role.PosZ;
+		role.PvpFighter = fighter;
+		for (int i = 0; role.Npcs != null && i < role.Npcs.Count; i++)
+		{
+			// a new round's monsters
+			if (role.Npcs[i].Instance == round.Instance.id_instance)
+			{
+				role.Npcs[i].Hp = role.Npcs[i].MaxHp;
+			}
+		}
+		MoveTo(server, link, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
+		server.SendGameData(link, InstanceInfo(round.Tid, (uint)(round.Instance.start_battle_wait_seconds + round.Instance.last_seconds), 0));
+		OctetsStreamLE start = ServerGameData.Command(S2C_BATTLE_START);
+		start.marshal(round.StartTime - GameServer.Now());
+		server.SendGameData(link, start);
+		Brief(server, round);
+	}
+
+	// the role goes to that place of another instance: those it leaves lose sight of it, it meets those there
+	private static void MoveTo(GameServer server, ServerLink link, int instance, float x, float y, float z)
+	{
+		ServerRole role = link.Role;
+		ServerGameData.LeaveOthers(server, role, server.OthersInWorld(link));
+		role.InstanceId = instance;
+		role.PosX = x;
+		role.PosY = y;
+		role.PosZ = z;
+		OctetsStreamLE pos = ServerGameData.Command(ServerGameData.S2C_NOTIFY_HOST_POS);
+		pos.marshal((byte)0);
+		pos.marshal(instance);
+		server.SendGameData(link, pos);
+		server.SendGameData(link, ServerGameData.SelfInfo(role));
+		ServerWorld.EnterWorld(server, link);
+		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
+	}
+
+	// UEGSS2CPlayerInstanceInfo: the dungeon the host is in (0 none)
+	private static OctetsStreamLE InstanceInfo(uint tid, uint countDown, uint deaths)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_INSTANCE_INFO);
+		os.marshal((int)tid);
+		os.marshal(countDown);
+		os.marshal((uint)0);
+		os.marshal(deaths);
+		return os;
+	}
+
+	/// <summary>
+	/// The role leaves the battlefield back to where it came from; a round going on loses it.
+	/// </summary>
+	private static void Leave(GameServer server, ServerLink link)
+	{
+		Fighter fighter = link.Role.PvpFighter;
+		link.Role.PvpFighter = null;
+		fighter.Round.Fighters.Remove(fighter);
+		server.SendGameData(link, InstanceInfo(0, 0, 0));
+		MoveTo(server, link, fighter.BackInstance, fighter.BackX, fighter.BackY, fighter.BackZ);
+		if (!fighter.Round.Over)
+		{
+			Brief(server, fighter.Round);
+		}
+	}
+
+	// the links of the round's fighters in the game
+	private static List<ServerLink> Links(GameServer server, Round round)
+	{
+		return server.InGame().FindAll(delegate(ServerLink l) { return l.Role.PvpFighter != null && l.Role.PvpFighter.Round == round; });
+	}
+
+	// UEGSS2CBattleBriefInfo to each fighter: the factions' points and kills, and its own
+	private static void Brief(GameServer server, Round round)
+	{
+		foreach (ServerLink link in Links(server, round))
+		{
+			Fighter fighter = link.Role.PvpFighter;
+			OctetsStreamLE os = ServerGameData.Command(S2C_BATTLE_BRIEF_INFO);
+			os.marshal(FACTIONS);
+			for (int i = 0; i < FACTIONS; i++)
+			{
+				os.marshal(i);
+				os.marshal(round.Scores[i]);
+				os.marshal(round.Kills[i]);
+			}
+			os.marshal(fighter.Faction);
+			os.marshal(fighter.Score);
+			os.marshal(0);					// mine_num: no mines in the battlefield here
+			os.marshal(fighter.NpcKills);
+			os.marshal(fighter.Kills);
+			os.marshal(fighter.Deaths);
+			server.SendGameData(link, os);
+		}
+	}
+
+	/// <summary>
+	/// A monster of the battlefield's records killed by a fighter of a round going on gives it and
+	/// its faction the monster's points.
+	/// </summary>
+	public static void KilledNpc(GameServer server, ServerLink link, uint tid)
+	{
+		Fighter fighter = link.Role.PvpFighter;
+		if (fighter == null || !Fighting(fighter.Round))
+		{
+			return;
+		}
+		BATTLE_FIELD_CONFIG field = fighter.Round.Field;
+		for (int i = 0; i < field.monster_infos.Length; i++)
+		{
+			if (field.monster_infos[i].monster_tid != 0 && field.monster_infos[i].monster_tid == tid)
+			{
+				fighter.NpcKills++;
+				Score(server, fighter, field.monster_infos[i].kill_monster_score, field.monster_infos[i].kill_monster_faction_score);
+				return;
+			}
+		}
+	}
+
+	// a round whose count down is over and has not ended
+	private static bool Fighting(Round round)
+	{
+		return !round.Over && GameServer.Now() >= round.StartTime;
+	}
+
+	// points to the fighter and its faction; a faction at the win score ends the round
+	private static void Score(GameServer server, Fighter fighter, int score, int factionScore)
+	{
+		Round round = fighter.Round;
+		fighter.Score += score;
+		round.Scores[fighter.Faction] += factionScore;
+		Brief(server, round);
+		if (round.Scores[fighter.Faction] >= round.Field.win_score)
+		{
+			End(server, round);
+		}
+	}
+
+	/// <summary>
+	/// The round ends (a faction at the win score, or its time over): the faction with more points
+	/// wins (the attackers on a tie); each fighter gets the experience and tokens of its side and
+	/// rank band (BATTLE_FIELD_CONFIG by the level's TASK_FIX_CONFIG factor and its tier's rate)
+	/// and is shown the result; it leaves by itself or when the instance's count_down_on_finish is over.
+	/// </summary>
+	private static void End(GameServer server, Round round)
+	{
+		if (round.Over)
+		{
+			return;
+		}
+		round.Over = true;
+		int win = round.Scores[1] > round.Scores[0] ? 1 : 0;
+		BATTLE_FIELD_CONFIG field = round.Field;
+		TASK_FIX_CONFIG fix = ServerItem.Record((uint)field.exp_fix_config, ID_SPACE.ID_SPACE_CONFIG) as TASK_FIX_CONFIG;
+		List<Fighter> ranked = Ranked(round);
+		List<ServerLink> links = Links(server, round);
+		foreach (ServerLink link in links)
+		{
+			Fighter fighter = link.Role.PvpFighter;
+			ServerRole role = link.Role;
+			float coef = field.batch_infos[role.PvpTier].coef;
+			float factor = fix != null && role.Level > 0 && role.Level <= fix.task_factor.Length ? fix.task_factor[role.Level - 1] : 0;
+			int exp = (int)(field.base_exp * (fighter.Faction == win ? field.win_exp_coef : field.lose_exp_coef) * factor * coef);
+			int items = (int)(Band(field, ranked.IndexOf(fighter) + 1) * (fighter.Faction == win ? field.win_item_coef : field.lose_item_coef) * coef);
+			if (items > 0 && role.AddItem(field.award_item_tid, items))
+			{
+				ServerItem.SendChanged(server, link);
+			}
+			if (exp > 0)
+			{
+				ServerHud.GiveExp(server, link, exp, EXP_REASON_BATTLE, 0, 0, 0);
+			}
+			fighter.Exp = exp;
+			fighter.Items = items;
+		}
+		foreach (ServerLink link in links)
+		{
+			server.SendGameData(link, Result(round, win));
+		}
+		Later(server, (int)round.Instance.count_down_on_finish, delegate
+		{
+			foreach (ServerLink link in Links(server, round))
+			{
+				Leave(server, link);
+			}
+		});
+	}
+
+	// the round's fighters by points, the most first
+	private static List<Fighter> Ranked(Round round)
+	{
+		List<Fighter> ranked = new List<Fighter>(round.Fighters);
+		ranked.Sort(delegate(Fighter a, Fighter b) { return b.Score.CompareTo(a.Score); });
+		return ranked;
+	}
+
+	// the award items of a rank: those of the first band whose threshold reaches it (0 past the last)
+	private static int Band(BATTLE_FIELD_CONFIG field, int rank)
+	{
+		for (int i = 0; i < field.award_infos.Length && field.award_infos[i].threshold != 0; i++)
+		{
+			if (rank <= field.award_infos[i].threshold)
+			{
+				return field.award_infos[i].award_item_num;
+			}
+		}
+		return 0;
+	}
+
+	// UEGSS2CBattleResult: every fighter's points and awards, ranked; win_faction -1 for a ranking while it goes on
+	private static OctetsStreamLE Result(Round round, int win)
+	{
+		List<Fighter> ranked = Ranked(round);
+		OctetsStreamLE os = ServerGameData.Command(S2C_BATTLE_RESULT);
+		os.marshal(ranked.Count);
+		for (int i = 0; i < ranked.Count; i++)
+		{
+			ServerRole role = ranked[i].Role;
+			os.marshal((int)role.Prof);
+			os.marshal((int)role.Gender);
+			os.marshal(role.Id);
+			os.marshal(role.Name);
+			os.marshal(ranked[i].Kills);
+			os.marshal(ranked[i].Score);
+			os.marshal(ranked[i].Exp);
+			os.marshal(ranked[i].Items);
+			os.marshal(i + 1);
+			os.marshal((byte)ranked[i].Faction);
+		}
+		os.marshal(win);
+		return os;
+	}
+
+	/// <summary>
+	/// A skill cast at another role (the world's combat, ServerWorld): an enemy of the same battlefield
+	/// round, or the one it duels, loses the settings' skill damage. A fighter at no HP dies
+	/// (ServerHud.Kill), its killer and faction get the kill's points and all in the round are told
+	/// (BATTLE_KILL_INFO); a duel ends when one is at no HP. Any other target is not answered.
+	/// </summary>
+	public static void Strike(GameServer server, ServerLink link, int skill, long targetId)
+	{
+		ServerRole role = link.Role;
+		ServerLink target = server.FindInWorld(role.InstanceId, targetId);
+		if (target == null || target == link || role.Dead || target.Role.Dead || target.Role.Hp <= 0)
+		{
+			return;
+		}
+		Fighter fighter = role.PvpFighter;
+		Fighter enemy = target.Role.PvpFighter;
+		bool duel = role.DuelStarted && role.DuelTarget == targetId && target.Role.DuelTarget == role.Id;
+		bool battle = fighter != null && enemy != null && fighter.Round == enemy.Round && fighter.Faction != enemy.Faction && Fighting(fighter.Round);
+		if (!duel && !battle)
+		{
+			return;
+		}
+		int damage = System.Math.Min(server.Settings.SkillDamage, target.Role.Hp);
+		target.Role.Hp -= damage;
+		OctetsStreamLE hit = ServerWorld.BeAttacked(skill, damage, role.Id, targetId);
+		server.SendGameData(link, hit);
+		server.SendGameData(target, hit);
+		if (target.Role.Hp > 0)
+		{
+			return;
+		}
+		if (duel)
+		{
+			DuelOver(server, link, target, 1);
+			return;
+		}
+		enemy.Deaths++;
+		fighter.Kills++;
+		fighter.Round.Kills[fighter.Faction]++;
+		foreach (ServerLink other in Links(server, fighter.Round))
+		{
+			OctetsStreamLE os = ServerGameData.Command(S2C_BATTLE_KILL_INFO);
+			MarshalKilled(os, enemy);
+			MarshalKilled(os, fighter);
+			server.SendGameData(other, os);
+		}
+		ServerHud.Kill(server, target, role.Id);
+		Score(server, fighter, fighter.Round.Field.killer_score, fighter.Round.Field.killer_faction_score);
+	}
+
+	// UEGSS2CBattleKillInfo's victim_info or killer_info
+	private static void MarshalKilled(OctetsStreamLE os, Fighter fighter)
+	{
+		byte[] name = System.Text.Encoding.Unicode.GetBytes(fighter.Role.Name);
+		os.marshal(fighter.Role.Id);
+		os.marshal(fighter.Faction);
+		os.marshal((uint)name.Length);
+		os.marshal(name);
+		os.marshal((byte)fighter.Role.Level);
+		os.marshal(fighter.Role.Prof);
+		os.marshal(fighter.Role.Gender);
+		os.marshal(0);					// src_cluster_id
+	}
+
+	/// <summary>
+	/// Two roles agreed to a duel (ServerSocial sent them its preparing): when the preparing is
+	/// over and both still duel each other, the duel starts (DUEL_START to each); it ends in a draw
+	/// when SPECIAL_ID_CONFIG's player_duel_max_time is over.
+	/// </summary>
+	public static void DuelPrepared(GameServer server, ServerLink link, ServerLink other, int prepare)
+	{
+		ServerRole a = link.Role;
+		ServerRole b = other.Role;
+		Later(server, prepare, delegate
+		{
+			if (a.DuelTarget != b.Id || b.DuelTarget != a.Id || link.Role != a || other.Role != b)
+			{
+				return;
+			}
+			a.DuelStarted = true;
+			b.DuelStarted = true;
+			OctetsStreamLE start = ServerGameData.Command(S2C_DUEL_START);
+			start.marshal(b.Id);
+			server.SendGameData(link, start);
+			start = ServerGameData.Command(S2C_DUEL_START);
+			start.marshal(a.Id);
+			server.SendGameData(other, start);
+			SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+			Later(server, config.player_duel_max_time, delegate
+			{
+				if (a.DuelStarted && a.DuelTarget == b.Id && link.Role == a && other.Role == b)
+				{
+					DuelOver(server, link, other, 0);
+				}
+			});
+		});
+	}
+
+	// the duel ends: won by the first (result 1) or a draw (0); both are told and stand at full HP again
+	private static void DuelOver(GameServer server, ServerLink winner, ServerLink loser, byte result)
+	{
+		winner.Role.DuelTarget = 0;
+		loser.Role.DuelTarget = 0;
+		winner.Role.DuelStarted = false;
+		loser.Role.DuelStarted = false;
+		OctetsStreamLE os = ServerGameData.Command(S2C_DUEL_RESULT);
+		os.marshal(winner.Role.Id);
+		os.marshal(loser.Role.Id);
+		os.marshal(result);
+		server.SendGameData(winner, os);
+		server.SendGameData(loser, os);
+		ServerWorld.Revived(server, winner);
+		ServerWorld.Revived(server, loser);
 	}
 
 	// leaves the queue the role is in

@@ -139,6 +139,8 @@ public class ServerRole
 	// PVP: the battlefield queued for (its instance id, 0 none) and the tier chosen
 	public uint PvpQueue;
 	public int PvpTier;
+	public ServerPvp.Fighter PvpFighter;	// the role in a battlefield round, null none
+	public bool DuelStarted;				// the duel with DuelTarget is fought (its preparing is over)
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -18,7 +18,7 @@ public class ServerSocial
 	public const ushort S2C_DUEL_PREPARE = 193;				// [i64 player_id][i32 delay]
 	public const ushort S2C_RECEIVE_FLOWERS = 376;			// [i32 total_flowers][i32 recv_flowers][string sender_name]
 
-	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (the stand-in starts none: fighting is the world's)
+	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (ServerPvp starts it then)
 
 	private static int sNextMailId = 1;
 
@@ -79,6 +79,7 @@ public class ServerSocial
 		prepare = PlayerCommand(S2C_DUEL_PREPARE, link.Role.Id);
 		prepare.marshal(DUEL_PREPARE_SECONDS);
 		server.SendGameData(inviter, prepare);
+		ServerPvp.DuelPrepared(server, inviter, link, DUEL_PREPARE_SECONDS);
 	}
 
 	/// <summary>

@@ -159,6 +159,10 @@ public class ServerWorld
 	{
 		ServerRole role = link.Role;
 		Npc npc = FindNpc(role, target);
+		if (npc == null)
+		{
+			ServerPvp.Strike(server, link, skill, target);
+		}
 		if (role.Dead || role.Hp <= 0 || npc == null || !(ServerItem.Record(npc.Tid, ID_SPACE.ID_SPACE_CONFIG) is MONSTER_CONFIG))
 		{
 			return;
@@ -181,6 +185,7 @@ public class ServerWorld
 		os.marshal(npc.Id);
 		os.marshal(role.Id);
 		server.SendGameData(link, os);
+		ServerPvp.KilledNpc(server, link, npc.Tid);
 		if (npc.Exp > 0)
 		{
 			ServerHud.GiveExp(server, link, npc.Exp, UEGSS2CReceiveExp.ReasonType.KILL_MONSTER, (int)npc.Tid, npc.X, npc.Z);
@@ -298,7 +303,7 @@ public class ServerWorld
 	}
 
 	// UEGSS2CObjBeAttacked: a plain hit, no flags
-	private static OctetsStreamLE BeAttacked(int skill, int damage, long attacker, long victim)
+	public static OctetsStreamLE BeAttacked(int skill, int damage, long attacker, long victim)
 	{
 		OctetsStreamLE os = ServerGameData.Command(S2C_OBJECT_BE_ATTACKED);
 		os.marshal(skill);

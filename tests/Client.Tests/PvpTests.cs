@@ -11,12 +11,7 @@ public class PvpTests : ClientTest
     {
         mServer.Settings.Level = 30;
         EnterWorld("tester", "Hero");
-        Do("click DlgMain/_openMainButtons");
-        WaitFor("[DlgMainMenu]");
-        Do("click DlgMainMenu/ButtonPVP");
-        WaitFor("label \"Battlefield\"");
-        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
-        WaitFor("[DlgBattle]");
+        OpenBattlefield();
         ServerRole role = ServerRole("tester");
 
         // the highest tier open at level 30 is the second; the first is picked, the level-50 one can't be
@@ -55,12 +50,7 @@ public class PvpTests : ClientTest
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
         int ore = role.CountItem(30011);
-        Do("click DlgMain/_openMainButtons");
-        WaitFor("[DlgMainMenu]");
-        Do("click DlgMainMenu/ButtonPVP");
-        WaitFor("label \"Battlefield\"");
-        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
-        WaitFor("[DlgBattle]");
+        OpenBattlefield();
         Do("click DlgBattle/ExchangeBtn");
         WaitFor("DlgExchange/TypeInfo/NameLabel  label \"Battlefield Store\"");
         WaitFor("DlgExchange/TypeInfo/MoneyLabel  label \"8\"");
@@ -81,5 +71,70 @@ public class PvpTests : ClientTest
         RunFrames(10);
         Assert.Equal(1, role.CountItem(TOKEN));
         Assert.Equal(1, role.CountItem(3001));
+    }
+
+    // the battlefield page, as the main menu's PvP button reaches it
+    void OpenBattlefield()
+    {
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("label \"Battlefield\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
+        WaitFor("[DlgBattle]");
+    }
+
+    // the host taps the battlefield's nth monster of the settings and strikes it until it dies
+    void KillBattlefieldMonster(int n)
+    {
+        int index = mServer.Settings.Npcs.FindAll(delegate(ServerWorld.Npc npc) { return npc.Instance != 6779; }).Count + n;
+        long id = (UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | (long)(index + 1);
+        RunUntil(delegate { return UEGlobal.GetNPC(id) != null; });
+        Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(id));
+        while (!UEGlobal.GetNPC(id).IsDead())
+        {
+            Do("click DlgMain/MainSkill/Skill0");
+            RunFrames(20);
+        }
+    }
+
+    [Fact]
+    public void AMatchedBattlefieldRoundIsFoughtForPointsAwardedAndLeft()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenBattlefield();
+        Do("click DlgBattle/JoinBtn");
+
+        // alone in the queue: matched with those there are, into the battlefield, its count down first
+        RunUntil(delegate { return role.PvpFighter != null; });
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 6779; });
+        WaitFor("[DlgBattleStart]");
+        WaitFor("BattleRecord/AttackLabel  label \"0/50\"");
+        Assert.Equal(UETeamPlatformBaseMan.TeamPlatform_STATE.MatchOk, UEGlobal.GetBattleMan().GetBattleState(UEBattleMan.BATTLE_INSTANCEID));
+        RunUntil(delegate { return GameServer.Now() >= role.PvpFighter.Round.StartTime; });
+
+        // a wolf of the battlefield's records gives its points to the host and the attackers
+        KillBattlefieldMonster(0);
+        WaitFor("BattleRecord/AttackLabel  label \"25/50\"");
+        WaitFor("BattleRecord/PointLabel  label \"10\"");
+
+        // the second reaches the win score: the attackers win, the first rank's tokens and the win's experience
+        // (at the second tier's rate, x1.5)
+        int exp = role.Exp;
+        KillBattlefieldMonster(1);
+        string screen = WaitFor("MemberView/_uiGridBase/0/PointNumLabel  label \"20\"");
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgBattleResult>().WinRoot.activeSelf);
+        Assert.Contains("MemberView/_uiGridBase/0/ExpLabel  label \"2700\"", screen);
+        Assert.Contains("MemberView/_uiGridBase/0/ReputationLabel  label \"22\"", screen);
+        Assert.Equal(8 + 22, role.CountItem(TOKEN));
+        Assert.Equal(exp + 50 + 2700, role.Exp);		// the wolf's and the win's
+
+        // leaving returns the host where it came from
+        Do("click DlgBattleResult/LeaveBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+        Assert.Null(role.PvpFighter);
+        Assert.False(UEPlayerUtil.IsHostInInstance());
     }
 }
