@@ -531,6 +531,10 @@ public class ServerPvp
 			start.marshal(a.Id);
 			server.SendGameData(other, start);
 			SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+			if (config == null || config.player_duel_max_time <= 0)
+			{
+				return;
+			}
 			Later(server, config.player_duel_max_time, delegate
 			{
 				if (a.DuelStarted && a.DuelTarget == b.Id && link.Role == a && other.Role == b)

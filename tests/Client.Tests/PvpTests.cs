@@ -1,10 +1,39 @@
+using System;
+using GNET;
 using Xunit;
 
 // PvP, reached as a person reaches it: the main menu's PvP button (DlgArenaMain, its competitive tab's
 // activities), answered by the game server stand-in from the role's queue and the battlefield's records.
-public class PvpTests : ClientTest
+public class PvpTests : ClientTest, IDisposable
 {
     const int TOKEN = 46101;     // Battle Token
+
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    public new void Dispose()
+    {
+        mOther.Close();
+        base.Dispose();
+    }
+
+    // a second account's role enters the world beside the host; its id
+    long OtherEnters()
+    {
+        mOther.SignIn(mServer, "other", "pw");
+        SelectRole select = new SelectRole();
+        select.roleid = mOther.CreateRole("Other", 1, 2).roleinfo.id;
+        mOther.Send(select);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(select.roleid) != null; });
+        return select.roleid;
+    }
+
+    // the second role sends a game command
+    void OtherSends(UEGSCmd command)
+    {
+        LineData data = new LineData();
+        data.command_data = command.Marshal();
+        mOther.Send(data);
+    }
 
     [Fact]
     public void TheBattlefieldIsQueuedForAtTheRolesTierAndLeftAgain()
@@ -91,7 +120,7 @@ public class PvpTests : ClientTest
         long id = (UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | (long)(index + 1);
         RunUntil(delegate { return UEGlobal.GetNPC(id) != null; });
         Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(id));
-        while (!UEGlobal.GetNPC(id).IsDead())
+        for (int i = 0; i < 10 && !UEGlobal.GetNPC(id).IsDead(); i++)
         {
             Do("click DlgMain/MainSkill/Skill0");
             RunFrames(20);
@@ -136,5 +165,46 @@ public class PvpTests : ClientTest
         RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
         Assert.Null(role.PvpFighter);
         Assert.False(UEPlayerUtil.IsHostInInstance());
+    }
+
+    [Fact]
+    public void ADuelAgreedToStartsAfterItsPreparingAndIsWonByStrikingTheOtherDown()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters();
+        ServerRole them = ServerRole("other");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        host.UCSelectTarget(other);
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Other\"");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        Do("click DlgTargetMenu/_pkInviteBtn");
+        RunUntil(delegate { return them.DuelInviter == host.CID; });
+        UEGSC2SDuelReply agree = new UEGSC2SDuelReply();
+        agree.target = host.CID;
+        agree.reply = 1;
+        OtherSends(agree);
+        WaitFor("[DlgDuelPrepare]");
+
+        // while it prepares a strike does nothing
+        UEGSC2SCastSkill early = new UEGSC2SCastSkill();
+        early.skill_id = 31001;
+        early.target = other;
+        UEGlobal.GetSession().SendGameData(early);
+        RunFrames(10);
+        Assert.Equal(them.MaxHp, them.Hp);
+
+        RunUntil(delegate { return host.DuelInfo.DuelState == UEPlayer.DUEL_INFO.DUEL_STATE.STATE_IN_DUEL; });
+        host.UCSelectTarget(other);
+        for (int i = 0; i < 10 && them.DuelTarget != 0; i++)
+        {
+            Do("click DlgMain/MainSkill/Skill0");
+            RunFrames(20);
+        }
+        WaitFor("[DlgDuelResult]");
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgDuelResult>().WinNode.activeSelf);
+        // the duel is over: both stand at full HP, no one died
+        Assert.Equal(them.MaxHp, them.Hp);
+        Assert.False(them.Dead);
+        Assert.Equal(UEPlayer.DUEL_INFO.DUEL_STATE.STATE_NONE, host.DuelInfo.DuelState);
     }
 }
