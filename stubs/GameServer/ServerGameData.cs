@@ -227,6 +227,7 @@ public class ServerGameData
 		ServerLeague.EnterWorld(server, link);
 		ServerHome.EnterWorld(server, link);
 		ServerWelfare.EnterWorld(server, link);
+		ServerPvp.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with no equipment or bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -24,10 +24,14 @@ public class ServerPvp
 	public const ushort S2C_BATTLE_KILL_INFO = 190;		// victim, then killer (0 a monster): [i64 id][i32 faction][u32 len][name][u8 level][u8 prof][u8 gender][i32 cluster]
 	public const ushort S2C_DUEL_START = 195;			// [i64 player_id]
 	public const ushort S2C_DUEL_RESULT = 197;			// [i64 winner][i64 loser][u8 result: 1 won, 0 a draw]
+	public const ushort S2C_CAMP_WAR_SELF_INFO = 283;	// [i32 camp_index: 0 camp A, 1 camp B, -1 none]
+	public const ushort C2S_GET_CAMP_INFO = 146;
 
 	private const int MATCH_WAIT = 5;					// s: the queue is matched this long after a sign-up
 	private const int MATCH_TIMEOUT = 10;				// s: PlatformTeamInvite's timeout
 	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
+	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
+	private const byte CAMP_B = 2;
 	private const byte EXP_REASON_BATTLE = 0;			// UEGSS2CReceiveExp.reason: none of the client's own
 
 	/// <summary>
@@ -65,8 +69,16 @@ public class ServerPvp
 		public bool Over;
 	}
 
+	// the camp (UECampBattleMan.CAMP_ENUM) each league of a server has joined
+	private static Dictionary<GameServer, Dictionary<long, byte>> sCamps = new Dictionary<GameServer, Dictionary<long, byte>>();
+
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
+		if (id == C2S_GET_CAMP_INFO)
+		{
+			OnGetCampInfo(server, link);
+			return true;
+		}
 		Fighter fighter = link.Role.PvpFighter;
 		if (fighter == null || (id != C2S_GET_BATTLE_INFO && id != C2S_LEAVE_INSTANCE))
 		{
@@ -93,8 +105,128 @@ public class ServerPvp
 				return OnRegister(server, link, (PlatformRegister)protocol);
 			case PlatformCancel.PROTOCOL_TYPE:
 				return OnCancel(server, link, (PlatformCancel)protocol);
+			case GetAllCampInfo.PROTOCOL_TYPE:
+				OnGetAllCampInfo(server, link);
+				return true;
+			case JoinCamp.PROTOCOL_TYPE:
+				OnJoinCamp(server, link, ((JoinCamp)protocol).camp_id);
+				return true;
 		}
 		return false;
+	}
+
+	// the role's camp on entering (CAMP_WAR_SELF_INFO), which its league's camp gives
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		server.SendGameData(link, CampSelfInfo(server, link.Role));
+	}
+
+	// the leagues' camps of the server
+	private static Dictionary<long, byte> Camps(GameServer server)
+	{
+		Dictionary<long, byte> camps;
+		if (!sCamps.TryGetValue(server, out camps))
+		{
+			camps = new Dictionary<long, byte>();
+			sCamps[server] = camps;
+		}
+		return camps;
+	}
+
+	// the camp of the role's league, 0 none
+	private static byte CampOf(GameServer server, ServerRole role)
+	{
+		byte camp;
+		Camps(server).TryGetValue(role.LeagueId, out camp);
+		return role.LeagueId != 0 ? camp : (byte)0;
+	}
+
+	private static OctetsStreamLE CampSelfInfo(GameServer server, ServerRole role)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_CAMP_WAR_SELF_INFO);
+		os.marshal(CampOf(server, role) - 1);
+		return os;
+	}
+
+	// a camp's boom: the roles of the leagues that joined it
+	private static uint Boom(GameServer server, byte camp)
+	{
+		return (uint)server.AllRoles().FindAll(delegate(ServerRole r) { return CampOf(server, r) == camp; }).Count;
+	}
+
+	private static CampScore Score(GameServer server, byte camp)
+	{
+		CampScore score = new CampScore();
+		score.camp_id = camp;
+		score.boom = Boom(server, camp);
+		return score;
+	}
+
+	// GetAllCampInfo_Re: the two camps' booms
+	private static void OnGetAllCampInfo(GameServer server, ServerLink link)
+	{
+		GetAllCampInfo_Re re = new GetAllCampInfo_Re();
+		for (byte camp = CAMP_A; camp <= CAMP_B; camp++)
+		{
+			CampBoomInfo info = new CampBoomInfo();
+			info.camp_id = camp;
+			info.boom = Boom(server, camp);
+			re.camp_boom_infos.Add(info);
+		}
+		server.Send(link.Session, re);
+	}
+
+	/// <summary>
+	/// The role's league joins a camp: the leader only, once, and not the camp whose boom leads the
+	/// other's by more than CampBattleConfig's limit_join_camp_param. JoinCamp_Re gives the camp
+	/// joined first; the league's members in the world are told (CAMP_WAR_SELF_INFO). A role in no
+	/// league is refused with ERR_LEAGUE_NOT_FOUND, one not its leader with ERR_LEAGUE_NO_RIGHT; a
+	/// league in a camp or a camp too strong is not answered (the client has no code for it).
+	/// </summary>
+	private static void OnJoinCamp(GameServer server, ServerLink link, byte camp)
+	{
+		ServerRole role = link.Role;
+		CampBattleConfig config = ServerItem.Record(UEDataUtil.CAMP_BATTLE_ID, ID_SPACE.ID_SPACE_CONFIG) as CampBattleConfig;
+		JoinCamp_Re re = new JoinCamp_Re();
+		re.roleid = role.Id;
+		if (role.LeagueId == 0)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NOT_FOUND;
+		}
+		else if (role.LeagueCaste != (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
+		{
+			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_NO_RIGHT;
+		}
+		else if (config == null || (camp != CAMP_A && camp != CAMP_B) || CampOf(server, role) != 0
+			|| (int)Boom(server, camp) - (int)Boom(server, (byte)(CAMP_A + CAMP_B - camp)) > config.limit_join_camp_param)
+		{
+			return;
+		}
+		if (re.retcode != 0)
+		{
+			server.Send(link.Session, re);
+			return;
+		}
+		Camps(server)[role.LeagueId] = camp;
+		re.camp_scores.Add(Score(server, camp));
+		re.camp_scores.Add(Score(server, (byte)(CAMP_A + CAMP_B - camp)));
+		server.Send(link.Session, re);
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other != link && other.Role.LeagueId == role.LeagueId)
+			{
+				server.SendGameData(other, CampSelfInfo(server, other.Role));
+			}
+		}
+	}
+
+	// GetCampInfo_Re: the camps' scores (their booms; no war is fought here yet) and no level rewards
+	private static void OnGetCampInfo(GameServer server, ServerLink link)
+	{
+		GetCampInfo_Re re = new GetCampInfo_Re();
+		re.camp_scores.Add(Score(server, CAMP_A));
+		re.camp_scores.Add(Score(server, CAMP_B));
+		server.Send(link.Session, re);
 	}
 
 	// the battlefield of the instance, or null when the instance is no battlefield

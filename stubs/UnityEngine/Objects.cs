@@ -101,6 +101,7 @@ namespace UnityEngine
 
         // Copies the fields declared below the engine's base classes. Delegates and collections
         // other than arrays and List<> keep the fresh values the clone's constructor gave them.
+        // A [Serializable] class of the project is copied with its fields.
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             Behaviour fromBehaviour = from as Behaviour;
@@ -146,6 +147,17 @@ namespace UnityEngine
                     else if (v is IEnumerable && !(v is string))
                     {
                         continue;
+                    }
+                    else if (vt.IsClass && vt.IsDefined(typeof(SerializableAttribute), false) && vt.Assembly != typeof(object).Assembly && vt.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        // a [Serializable] class of the project is saved inline: the copy gets its own, pointing at the copies
+                        object copy = Activator.CreateInstance(vt);
+                        foreach (FieldInfo sf in vt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                        {
+                            object e = sf.GetValue(v);
+                            sf.SetValue(copy, e is Object ? Remap((Object)e, map) : e);
+                        }
+                        v = copy;
                     }
                     f.SetValue(to, v);
                 }

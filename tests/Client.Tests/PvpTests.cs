@@ -102,14 +102,19 @@ public class PvpTests : ClientTest, IDisposable
         Assert.Equal(1, role.CountItem(3001));
     }
 
-    // the battlefield page, as the main menu's PvP button reaches it
-    void OpenBattlefield()
+    // the PvP window's activity of that cell, as the main menu's PvP button reaches it
+    void OpenActivity(int cell)
     {
         Do("click DlgMain/_openMainButtons");
         WaitFor("[DlgMainMenu]");
         Do("click DlgMainMenu/ButtonPVP");
         WaitFor("label \"Battlefield\"");
-        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/" + cell);
+    }
+
+    void OpenBattlefield()
+    {
+        OpenActivity(0);
         WaitFor("[DlgBattle]");
     }
 
@@ -206,5 +211,37 @@ public class PvpTests : ClientTest, IDisposable
         Assert.Equal(them.MaxHp, them.Hp);
         Assert.False(them.Dead);
         Assert.Equal(UEPlayer.DUEL_INFO.DUEL_STATE.STATE_NONE, host.DuelInfo.DuelState);
+    }
+
+    [Fact]
+    public void ALeagueLeaderPicksACampForItsLeagueAndARoleInNoLeagueIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        // in no league: the client refuses, and so does the server when asked
+        OpenActivity(1);
+        WaitFor("DlgJoinTheCamp/CampB/CampNameLabel  label \"Crimson Camp\"");
+        Do("click DlgJoinTheCamp/CampB/JoinBtn");
+        WaitFor("Only a league can join a camp.");
+        UEC2SDlv.JoinCamp(UECampBattleMan.CAMP_ENUM.CAMP_B);
+        WaitFor("You are not in a league");
+        Do("click DlgJoinTheCamp/CloseButton");
+
+        // its league founded, the leader picks the camp: the camp screen, the host's camp
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonLeague");
+        Do("click DlgLeagueJoinOrCreate/CreateBtn");
+        Do("type DlgLeagueCreate/NameInput Dawn");
+        Do("click DlgLeagueCreate/CreateBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null; });
+        OpenActivity(1);
+        Do("click DlgJoinTheCamp/CampB/JoinBtn");
+        WaitFor("DlgTheCamp/NameLabel  label \"Crimson Camp\"");
+        Assert.Equal(UECampBattleMan.CAMP_ENUM.CAMP_B, UECampBattleMan.GetHostPlayerCamp());
+
+        // a league once in a camp picks no other: not answered
+        UEC2SDlv.JoinCamp(UECampBattleMan.CAMP_ENUM.CAMP_A);
+        RunFrames(10);
+        Assert.Equal(UECampBattleMan.CAMP_ENUM.CAMP_B, UECampBattleMan.GetHostPlayerCamp());
     }
 }
