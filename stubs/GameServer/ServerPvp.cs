@@ -67,6 +67,8 @@ public class ServerPvp
 		public int[] Kills = new int[FACTIONS];
 		public int StartTime;		// server seconds when the fighting starts
 		public bool Over;
+		public bool Entered;		// the blood arena's: all accepted the match and came in
+		public List<ServerRole> Accepted = new List<ServerRole>();	// the blood arena's: those who accepted it
 	}
 
 	// the camp (UECampBattleMan.CAMP_ENUM) each league of a server has joined
@@ -80,7 +82,8 @@ public class ServerPvp
 			return true;
 		}
 		Fighter fighter = link.Role.PvpFighter;
-		if (fighter == null || (id != C2S_GET_BATTLE_INFO && id != C2S_LEAVE_INSTANCE))
+		if (fighter == null || (fighter.Round.Field == null && !fighter.Round.Entered) || (id != C2S_GET_BATTLE_INFO && id != C2S_LEAVE_INSTANCE)
+			|| (id == C2S_GET_BATTLE_INFO && fighter.Round.Field == null))
 		{
 			return false;
 		}
@@ -108,6 +111,8 @@ public class ServerPvp
 			case GetAllCampInfo.PROTOCOL_TYPE:
 				OnGetAllCampInfo(server, link);
 				return true;
+			case PlatformEnter.PROTOCOL_TYPE:
+				return OnEnter(server, link, (PlatformEnter)protocol);
 			case JoinCamp.PROTOCOL_TYPE:
 				OnJoinCamp(server, link, ((JoinCamp)protocol).camp_id);
 				return true;
@@ -247,6 +252,10 @@ public class ServerPvp
 	/// </summary>
 	private static bool OnRegister(GameServer server, ServerLink link, PlatformRegister p)
 	{
+		if (p.tid == UEBloodArenaMan.BLOOD_INSTANCE_ID)
+		{
+			return OnRegisterBlood(server, link, p);
+		}
 		BATTLE_FIELD_CONFIG field = BattleField(p.tid);
 		if (field == null)
 		{
@@ -290,8 +299,9 @@ public class ServerPvp
 	}
 
 	/// <summary>
-	/// The roles in the world queued for the battlefield make one round, however few: each is told
-	/// of the match (PlatformTeamInvite) and put in the battlefield, the factions taking turns.
+	/// The roles in the world queued for the battlefield or the blood arena make one round, however
+	/// few, the factions taking turns: each is told of the match (PlatformTeamInvite); in the
+	/// battlefield it is put at once, the blood arena's match waits for each to accept it.
 	/// </summary>
 	private static void Match(GameServer server, uint tid)
 	{
@@ -309,29 +319,20 @@ public class ServerPvp
 		invite.tid = (int)tid;
 		invite.wait_team_id = links[0].Role.Id;
 		invite.timeout = MATCH_TIMEOUT;
-		for (int i = 0; i < links.Count; i++)
-		{
-			ServerRole role = links[i].Role;
-			PlatformMemberInfo member = new PlatformMemberInfo();
-			member.roleid = role.Id;
-			member.name = Octets.wrap(role.Name, "UNICODE");
-			member.level = role.Level;
-			member.prof = role.Prof;
-			member.gender = role.Gender;
-			invite.member_list.Add(member);
-			Fighter fighter = new Fighter();
-			fighter.Round = round;
-			fighter.Role = role;
-			fighter.Faction = i % FACTIONS;
-			round.Fighters.Add(fighter);
-		}
+		invite.member_list = Members(round, links);
 		for (int i = 0; i < links.Count; i++)
 		{
 			links[i].Role.PvpQueue = 0;
 			server.Send(links[i].Session, invite);
-			Enter(server, links[i], round.Fighters[i]);
+			if (round.Field != null)
+			{
+				Enter(server, links[i], round.Fighters[i]);
+			}
 		}
-		Later(server, round.Instance.start_battle_wait_seconds + round.Instance.last_seconds, delegate { End(server, round); });
+		if (round.Field != null)
+		{
+			Later(server, round.Instance.start_battle_wait_seconds + round.Instance.last_seconds, delegate { End(server, round); });
+		}
 	}
 
 	/// <summary>
@@ -346,7 +347,6 @@ public class ServerPvp
 		fighter.BackX = role.PosX;
 		fighter.BackY = role.PosY;
 		fighter.BackZ = role.PosZ;
-		role.PvpFighter = fighter;
 		for (int i = 0; role.Npcs != null && i < role.Npcs.Count; i++)
 		{
 			// a new round's monsters
@@ -402,7 +402,7 @@ public class ServerPvp
 		fighter.Round.Fighters.Remove(fighter);
 		server.SendGameData(link, InstanceInfo(0, 0, 0));
 		MoveTo(server, link, fighter.BackInstance, fighter.BackX, fighter.BackY, fighter.BackZ);
-		if (!fighter.Round.Over)
+		if (!fighter.Round.Over && fighter.Round.Field != null)
 		{
 			Brief(server, fighter.Round);
 		}
@@ -461,10 +461,10 @@ public class ServerPvp
 		}
 	}
 
-	// a round whose count down is over and has not ended
+	// a battlefield round whose count down is over and has not ended
 	private static bool Fighting(Round round)
 	{
-		return !round.Over && GameServer.Now() >= round.StartTime;
+		return round.Field != null && !round.Over && GameServer.Now() >= round.StartTime;
 	}
 
 	// points to the fighter and its faction; a faction at the win score ends the round
@@ -697,7 +697,7 @@ public class ServerPvp
 	// leaves the queue the role is in
 	private static bool OnCancel(GameServer server, ServerLink link, PlatformCancel p)
 	{
-		if (BattleField(p.tid) == null)
+		if (BattleField(p.tid) == null && p.tid != UEBloodArenaMan.BLOOD_INSTANCE_ID)
 		{
 			return false;
 		}
@@ -708,6 +708,122 @@ public class ServerPvp
 			link.Role.PvpQueue = 0;
 		}
 		server.Send(link.Session, re);
+		return true;
+	}
+
+	/// <summary>
+	/// A sign-up for the blood arena, alone or as its team (the stand-in matches those it has): a
+	/// role below the arena's level is refused with ERR_ARENA_MIN_LEVEL.
+	/// </summary>
+	private static bool OnRegisterBlood(GameServer server, ServerLink link, PlatformRegister p)
+	{
+		ServerRole role = link.Role;
+		DYNAMIC_INSTANCE_CONFIG instance = ServerItem.Record(p.tid, ID_SPACE.ID_SPACE_CONFIG) as DYNAMIC_INSTANCE_CONFIG;
+		PlatformRegister_Re re = new PlatformRegister_Re();
+		re.roleid = role.Id;
+		re.tid = (int)p.tid;
+		if (instance == null || role.Level < instance.level)
+		{
+			re.retcode = ET.ERR.ERR_ARENA_MIN_LEVEL;
+			re.err_role = role.Id;
+		}
+		else
+		{
+			role.PvpQueue = p.tid;
+			Later(server, MATCH_WAIT, delegate { Match(server, p.tid); });
+		}
+		server.Send(link.Session, re);
+		return true;
+	}
+
+	// the round's fighters, one a link, the factions taking turns; their PlatformMemberInfo
+	private static RpcDataVector<PlatformMemberInfo> Members(Round round, List<ServerLink> links)
+	{
+		RpcDataVector<PlatformMemberInfo> members = new RpcDataVector<PlatformMemberInfo>();
+		for (int i = 0; i < links.Count; i++)
+		{
+			ServerRole role = links[i].Role;
+			Fighter fighter = new Fighter();
+			fighter.Round = round;
+			fighter.Role = role;
+			fighter.Faction = i % FACTIONS;
+			round.Fighters.Add(fighter);
+			role.PvpFighter = fighter;
+			members.Add(Member(role));
+		}
+		return members;
+	}
+
+	private static PlatformMemberInfo Member(ServerRole role)
+	{
+		PlatformMemberInfo member = new PlatformMemberInfo();
+		member.roleid = role.Id;
+		member.name = Octets.wrap(role.Name, "UNICODE");
+		member.level = role.Level;
+		member.prof = role.Prof;
+		member.gender = role.Gender;
+		return member;
+	}
+
+	/// <summary>
+	/// A role offered the blood arena's match accepts it (all are told who has: the status notify;
+	/// when all have, they enter the arena) or refuses it (all are told: the reject notify, and the
+	/// match is dropped). A role offered no match is not answered.
+	/// </summary>
+	private static bool OnEnter(GameServer server, ServerLink link, PlatformEnter p)
+	{
+		if (p.tid != UEBloodArenaMan.BLOOD_INSTANCE_ID)
+		{
+			return false;
+		}
+		Fighter fighter = link.Role.PvpFighter;
+		if (fighter == null || fighter.Round.Tid != p.tid || fighter.Round.Entered)
+		{
+			return true;
+		}
+		Round round = fighter.Round;
+		List<ServerLink> links = Links(server, round);
+		if (p.agree == 0)
+		{
+			PlatformTeamInviteRejectNotify reject = new PlatformTeamInviteRejectNotify();
+			reject.tid = (int)p.tid;
+			reject.roleid = link.Role.Id;
+			foreach (ServerLink other in links)
+			{
+				other.Role.PvpFighter = null;
+				server.Send(other.Session, reject);
+			}
+			return true;
+		}
+		if (!round.Accepted.Contains(link.Role))
+		{
+			round.Accepted.Add(link.Role);
+		}
+		PlatformTeamInviteStatusNotify status = new PlatformTeamInviteStatusNotify();
+		status.tid = (int)p.tid;
+		foreach (Fighter f in round.Fighters)
+		{
+			(round.Accepted.Contains(f.Role) ? status.accept_list : status.wait_list).Add(Member(f.Role));
+		}
+		foreach (ServerLink other in links)
+		{
+			server.Send(other.Session, status);
+		}
+		if (round.Accepted.Count < round.Fighters.Count)
+		{
+			return true;
+		}
+		round.Entered = true;
+		foreach (ServerLink other in links)
+		{
+			Fighter f = other.Role.PvpFighter;
+			f.BackInstance = other.Role.InstanceId;
+			f.BackX = other.Role.PosX;
+			f.BackY = other.Role.PosY;
+			f.BackZ = other.Role.PosZ;
+			MoveTo(server, other, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
+			server.SendGameData(other, InstanceInfo(round.Tid, (uint)round.Instance.last_seconds, 0));
+		}
 		return true;
 	}
 }

@@ -244,4 +244,29 @@ public class PvpTests : ClientTest, IDisposable
         RunFrames(10);
         Assert.Equal(UECampBattleMan.CAMP_ENUM.CAMP_B, UECampBattleMan.GetHostPlayerCamp());
     }
+
+    [Fact]
+    public void TheBloodArenasMatchIsRefusedThenAcceptedAndTheArenaEntered()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenActivity(2);
+        WaitFor("[DlgVision3V3]");
+        Do("click DlgVision3V3/registerButton");
+        RunUntil(delegate { return role.PvpQueue == UEBloodArenaMan.BLOOD_INSTANCE_ID; });
+
+        // the match offered is refused: the sign-up is dropped
+        WaitFor("[DlgVision3V3Match]");
+        Do("click DlgVision3V3Match/CancelBtn");
+        RunUntil(delegate { return role.PvpFighter == null; });
+        Assert.Equal(UETeamPlatformBaseMan.TeamPlatform_STATE.UnRegister, UEGlobal.GetBloodArenaMan().GetArenaState());
+
+        // signed up again (the page's sign-up), the match accepted: ready, then into the arena
+        UEGlobal.GetBloodArenaMan().BloodArenaRegister();
+        WaitFor("[DlgVision3V3Match]");
+        Do("click DlgVision3V3Match/ReadyBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == UEBloodArenaMan.BLOOD_MAP_ID; });
+        Assert.Equal(UEBloodArenaMan.BLOOD_INSTANCE_ID, UEGlobal.GetDungeon().CurTemplID);
+    }
 }
