@@ -234,16 +234,18 @@ public class ServerPvp
 		server.Send(link.Session, re);
 	}
 
-	// the battlefield of the instance, or null when the instance is no battlefield
+	// the battlefield (the normal or the festival one) of the instance, or null when the instance is no battlefield
 	private static BATTLE_FIELD_CONFIG BattleField(uint tid)
 	{
 		DATA_TYPE type;
 		DYNAMIC_INSTANCE_CONFIG instance = ServerItem.Data().GetData(tid, ID_SPACE.ID_SPACE_CONFIG, out type) as DYNAMIC_INSTANCE_CONFIG;
-		if (instance == null || instance.type != (int)UEDungeon.DUNGEON_TYPE.BATTLE || tid != UEBattleMan.BATTLE_INSTANCEID)
+		if (instance == null || instance.type != (int)UEDungeon.DUNGEON_TYPE.BATTLE
+			|| (tid != UEBattleMan.BATTLE_INSTANCEID && tid != UEBattleMan.FESTIVAL_BATTLE_INSTANCEID))
 		{
 			return null;
 		}
-		return ServerItem.Data().GetData(UEBattleMan.BATTLE_ID, ID_SPACE.ID_SPACE_CONFIG, out type) as BATTLE_FIELD_CONFIG;
+		uint id = tid == UEBattleMan.BATTLE_INSTANCEID ? UEBattleMan.BATTLE_ID : UEBattleMan.FESTIVAL_BATTLE_ID;
+		return ServerItem.Data().GetData(id, ID_SPACE.ID_SPACE_CONFIG, out type) as BATTLE_FIELD_CONFIG;
 	}
 
 	/// <summary>

@@ -269,4 +269,24 @@ public class PvpTests : ClientTest, IDisposable
         RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == UEBloodArenaMan.BLOOD_MAP_ID; });
         Assert.Equal(UEBloodArenaMan.BLOOD_INSTANCE_ID, UEGlobal.GetDungeon().CurTemplID);
     }
+
+    [Fact]
+    public void TheFestivalBattleIsRefusedBelowItsTierAndJoinedThroughTheSameQueue()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenActivity(3);
+        WaitFor("[DlgActivityFestivalBattle]");
+        // its one tier asks level 20
+        Do("click DlgActivityFestivalBattle/JoinBtn");
+        WaitFor("label \"Your level is too low for this battlefield tier\"");
+        Assert.Equal(0u, role.PvpQueue);
+
+        role.Level = 20;
+        Do("click DlgActivityFestivalBattle/JoinBtn");
+        WaitFor("DlgActivityFestivalBattle/CancelBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == (int)UEBattleMan.FESTIVAL_BATTLE_INSTANCEID; });
+        WaitFor("[DlgBattleStart]");
+        Assert.Equal(UEBattleMan.FESTIVAL_BATTLE_INSTANCEID, role.PvpFighter.Round.Tid);
+    }
 }
