@@ -29,8 +29,8 @@ public class BLOOD_ARENA_SECTION_CONFIG : DATA_CONFIG
     public BLOOD_ARENA_SECTION_CONFIG.award_infos[] awards = new BLOOD_ARENA_SECTION_CONFIG.award_infos[4];
     public int buff_cumulative_num;         //可叠加boss buff个数
     public int buff_non_cumulative_num;     //不可叠加boss buff个数
-    BLOOD_ARENA_SECTION_CONFIG.Buff_Cumulative[] cumulative_buffs = new BLOOD_ARENA_SECTION_CONFIG.Buff_Cumulative[10];     //可叠加buff
-    BLOOD_ARENA_SECTION_CONFIG.Buff_Cumulative[] noncumulative_buffs = new BLOOD_ARENA_SECTION_CONFIG.Buff_Cumulative[10];        //不可叠加buff
+    public BLOOD_ARENA_SECTION_CONFIG.Buff_Cumulative[] cumulative_buffs = new BLOOD_ARENA_SECTION_CONFIG.Buff_Cumulative[10];     //可叠加buff
+    public BLOOD_ARENA_SECTION_CONFIG.Buff_Cumulative[] noncumulative_buffs = new BLOOD_ARENA_SECTION_CONFIG.Buff_Cumulative[10];        //不可叠加buff
 
     public override void load_data(BinaryReader br)
     {

@@ -24,11 +24,21 @@ public class ServerPvp
 	public const ushort S2C_BATTLE_KILL_INFO = 190;		// victim, then killer (0 a monster): [i64 id][i32 faction][u32 len][name][u8 level][u8 prof][u8 gender][i32 cluster]
 	public const ushort S2C_DUEL_START = 195;			// [i64 player_id]
 	public const ushort S2C_DUEL_RESULT = 197;			// [i64 winner][i64 loser][u8 result: 1 won, 0 a draw]
+	public const ushort S2C_BLOOD_ARENA_START = 288;	// [i32 count_down] 3 x ([i64 id][u32 len][name][u8 level][u8 prof][u8 gender]) 3 x ([i64 id][u8 isplayer][u8 prof][u8 gender][u32 fight_value])
+	public const ushort S2C_BLOOD_ARENA_RESULT = 289;	// [u32 pass] 3 x ([i64 id][u32 len][name][u8 level][u8 prof][u8 gender][i64 pass][u8 kills][u8 deaths])
+	public const ushort S2C_BLOOD_ARENA_BUFF_CHOOSE = 290;	// [i32 next_section][i32 pass][i32 n](npc) x n [u32 token][u32 time_out][u8 ready][i32 n]([i32 id][i32 price]) x n, twice
+	public const ushort S2C_BLOOD_BUFF_BUY = 293;		// [i32 buff][u32 tokens left][u8 bought]
+	public const ushort C2S_BLOOD_ARENA_PLAYER_READY = 155;
+	public const ushort C2S_BLOOD_ARENA_BUFF_BUY = 156;	// [i32 buff][u32 cost]
 	public const ushort S2C_CAMP_WAR_SELF_INFO = 283;	// [i32 camp_index: 0 camp A, 1 camp B, -1 none]
 	public const ushort C2S_GET_CAMP_INFO = 146;
 
 	private const int MATCH_WAIT = 5;					// s: the queue is matched this long after a sign-up
 	private const int MATCH_TIMEOUT = 10;				// s: PlatformTeamInvite's timeout
+	private const uint BUFF_TIME = 20;					// s: the buff choice before a section (the client shows a win above it)
+	private const uint WIN_TIME = 5;					// s: the win shown before the next section's choice
+	private const int SECTION_COUNT_DOWN = 3;			// s: a section's count down
+	private const int TEAM = 3;							// the blood arena's team (UEBloodArenaMan.MaxTeamMember)
 	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
 	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
 	private const byte CAMP_B = 2;
@@ -48,6 +58,9 @@ public class ServerPvp
 		public int Deaths;
 		public int Exp;				// the result's awards
 		public int Items;
+		public int Tokens;			// the blood arena's: its tokens for buffs
+		public bool Ready;			// and whether it is ready for the next section (a buff bought this choice)
+		public List<int> Buffs = new List<int>();
 		public int BackInstance;
 		public float BackX;
 		public float BackY;
@@ -68,6 +81,8 @@ public class ServerPvp
 		public int StartTime;		// server seconds when the fighting starts
 		public bool Over;
 		public bool Entered;		// the blood arena's: all accepted the match and came in
+		public int Section;			// and the section fought or chosen for next (0 the first), the sections passed
+		public bool InSection;
 		public List<ServerRole> Accepted = new List<ServerRole>();	// the blood arena's: those who accepted it
 	}
 
@@ -79,6 +94,18 @@ public class ServerPvp
 		if (id == C2S_GET_CAMP_INFO)
 		{
 			OnGetCampInfo(server, link);
+			return true;
+		}
+		if (id == C2S_BLOOD_ARENA_BUFF_BUY || id == C2S_BLOOD_ARENA_PLAYER_READY)
+		{
+			if (id == C2S_BLOOD_ARENA_BUFF_BUY)
+			{
+				OnBuffBuy(server, link, data.unmarshal_int());
+			}
+			else
+			{
+				OnReady(server, link);
+			}
 			return true;
 		}
 		Fighter fighter = link.Role.PvpFighter;
@@ -349,14 +376,7 @@ public class ServerPvp
 		fighter.BackX = role.PosX;
 		fighter.BackY = role.PosY;
 		fighter.BackZ = role.PosZ;
-		for (int i = 0; role.Npcs != null && i < role.Npcs.Count; i++)
-		{
-			// a new round's monsters
-			if (role.Npcs[i].Instance == round.Instance.id_instance)
-			{
-				role.Npcs[i].Hp = role.Npcs[i].MaxHp;
-			}
-		}
+		ReviveMonsters(server, link, round.Instance.id_instance);		// a new round's
 		MoveTo(server, link, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
 		server.SendGameData(link, InstanceInfo(round.Tid, (uint)(round.Instance.start_battle_wait_seconds + round.Instance.last_seconds), 0));
 		OctetsStreamLE start = ServerGameData.Command(S2C_BATTLE_START);
@@ -447,6 +467,12 @@ public class ServerPvp
 	public static void KilledNpc(GameServer server, ServerLink link, uint tid)
 	{
 		Fighter fighter = link.Role.PvpFighter;
+		if (fighter != null && fighter.Round.Entered)
+		{
+			fighter.NpcKills++;
+			SectionKill(server, link);
+			return;
+		}
 		if (fighter == null || !Fighting(fighter.Round))
 		{
 			return;
@@ -826,6 +852,220 @@ public class ServerPvp
 			MoveTo(server, other, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
 			server.SendGameData(other, InstanceInfo(round.Tid, (uint)round.Instance.last_seconds, 0));
 		}
+		Choose(server, round, BUFF_TIME);
 		return true;
+	}
+
+	// the blood arena's section of the round, null past the last
+	private static BLOOD_ARENA_SECTION_CONFIG Section(Round round)
+	{
+		BLOOD_ARENA_CONFIG config = ServerItem.Record(UEBloodArenaMan.BLOOD_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as BLOOD_ARENA_CONFIG;
+		if (config == null || round.Section >= config.section_num)
+		{
+			return null;
+		}
+		return ServerItem.Record(config.section_infos[round.Section].id, ID_SPACE.ID_SPACE_CONFIG) as BLOOD_ARENA_SECTION_CONFIG;
+	}
+
+	/// <summary>
+	/// Before a section each fighter gets its tokens (the section's token_num_per_player by its place
+	/// in the team) and the choice of the section's buffs (BLOOD_ARENA_BUFF_CHOOSE).
+	/// </summary>
+	private static void Choose(GameServer server, Round round, uint timeOut)
+	{
+		BLOOD_ARENA_SECTION_CONFIG section = Section(round);
+		for (int i = 0; i < round.Fighters.Count; i++)
+		{
+			Fighter fighter = round.Fighters[i];
+			fighter.Tokens += section.token_num_per_player[i % TEAM];
+			fighter.Ready = false;
+			fighter.Buffs.Clear();
+		}
+		foreach (ServerLink link in Links(server, round))
+		{
+			OctetsStreamLE os = ServerGameData.Command(S2C_BLOOD_ARENA_BUFF_CHOOSE);
+			os.marshal(round.Section + 1);
+			os.marshal(round.Section);
+			os.marshal(0);					// no rival team shown
+			os.marshal((uint)link.Role.PvpFighter.Tokens);
+			os.marshal(timeOut);
+			os.marshal(false);
+			os.marshal(section.buff_cumulative_num);
+			for (int i = 0; i < section.buff_cumulative_num; i++)
+			{
+				os.marshal(section.cumulative_buffs[i].id);
+				os.marshal(section.cumulative_buffs[i].price);
+			}
+			os.marshal(section.buff_non_cumulative_num);
+			for (int i = 0; i < section.buff_non_cumulative_num; i++)
+			{
+				os.marshal(section.noncumulative_buffs[i].id);
+				os.marshal(section.noncumulative_buffs[i].price);
+			}
+			server.SendGameData(link, os);
+		}
+	}
+
+	/// <summary>
+	/// A buff of the section chosen for next is bought once a choice, for its price in tokens, the
+	/// tokens short paid at BLOOD_ARENA_CONFIG's bind_cash_per_token in bound cash, then cash
+	/// (BLOOD_BUFF_BUY, bought); another buff, one bought, or too little: BLOOD_BUFF_BUY not bought.
+	/// </summary>
+	private static void OnBuffBuy(GameServer server, ServerLink link, int buff)
+	{
+		Fighter fighter = link.Role.PvpFighter;
+		if (fighter == null || !fighter.Round.Entered || fighter.Round.InSection)
+		{
+			return;
+		}
+		BLOOD_ARENA_SECTION_CONFIG section = Section(fighter.Round);
+		BLOOD_ARENA_CONFIG config = ServerItem.Record(UEBloodArenaMan.BLOOD_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as BLOOD_ARENA_CONFIG;
+		int price = -1;
+		for (int i = 0; i < section.buff_cumulative_num; i++)
+		{
+			price = section.cumulative_buffs[i].id == buff ? section.cumulative_buffs[i].price : price;
+		}
+		for (int i = 0; i < section.buff_non_cumulative_num; i++)
+		{
+			price = section.noncumulative_buffs[i].id == buff ? section.noncumulative_buffs[i].price : price;
+		}
+		long cash = System.Math.Max(0, price - fighter.Tokens) * (long)config.bind_cash_per_token;
+		bool bought = price >= 0 && fighter.Buffs.Count == 0 && link.Role.BindCash + link.Role.Cash >= cash;
+		if (bought)
+		{
+			fighter.Tokens = System.Math.Max(0, fighter.Tokens - price);
+			fighter.Buffs.Add(buff);
+			if (cash > 0)
+			{
+				ServerEcon.PayCash(link.Role, cash);
+				ServerItem.SendChanged(server, link);
+			}
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_BLOOD_BUFF_BUY);
+		os.marshal(buff);
+		os.marshal((uint)fighter.Tokens);
+		os.marshal(bought);
+		server.SendGameData(link, os);
+	}
+
+	/// <summary>
+	/// A fighter is ready for the section; all ready, it starts (BLOOD_ARENA_START): the arena's
+	/// monsters (settings.xml) stand again for each, who fights them down to pass the section.
+	/// </summary>
+	private static void OnReady(GameServer server, ServerLink link)
+	{
+		Fighter fighter = link.Role.PvpFighter;
+		if (fighter == null || !fighter.Round.Entered || fighter.Round.InSection)
+		{
+			return;
+		}
+		Round round = fighter.Round;
+		fighter.Ready = true;
+		if (round.Fighters.Exists(delegate(Fighter f) { return !f.Ready; }))
+		{
+			return;
+		}
+		round.InSection = true;
+		foreach (ServerLink other in Links(server, round))
+		{
+			OctetsStreamLE os = ServerGameData.Command(S2C_BLOOD_ARENA_START);
+			os.marshal(SECTION_COUNT_DOWN);
+			for (int i = 0; i < TEAM; i++)
+			{
+				ServerRole role = i < round.Fighters.Count ? round.Fighters[i].Role : null;
+				MarshalBloodRole(os, role);
+			}
+			for (int i = 0; i < TEAM; i++)
+			{
+				os.marshal(0L);				// no rival team here: its fighters are the arena's monsters
+				os.marshal(false);
+				os.marshal((byte)0);
+				os.marshal((byte)0);
+				os.marshal((uint)0);
+			}
+			server.SendGameData(other, os);
+			ReviveMonsters(server, other, round.Instance.id_instance);
+			ServerWorld.EnterWorld(server, other);
+		}
+	}
+
+	// a team place of BLOOD_ARENA_START or _RESULT: the role's id, name, level, profession and gender (all 0 for none)
+	private static void MarshalBloodRole(OctetsStreamLE os, ServerRole role)
+	{
+		byte[] name = System.Text.Encoding.Unicode.GetBytes(role != null ? role.Name : string.Empty);
+		os.marshal(role != null ? role.Id : 0L);
+		os.marshal((uint)name.Length);
+		os.marshal(name);
+		os.marshal((byte)(role != null ? role.Level : 0));
+		os.marshal(role != null ? role.Prof : (byte)0);
+		os.marshal(role != null ? role.Gender : (byte)0);
+	}
+
+	// the role's monsters of that instance stand again at full HP (they leave its sight, to come in again)
+	private static void ReviveMonsters(GameServer server, ServerLink link, int instance)
+	{
+		List<ServerWorld.Npc> npcs = link.Role.Npcs;
+		for (int i = 0; npcs != null && i < npcs.Count; i++)
+		{
+			if (npcs[i].Instance == instance)
+			{
+				npcs[i].Hp = npcs[i].MaxHp;
+				ServerWorld.LeaveSight(server, npcs[i].Id, new List<ServerLink> { link });
+			}
+		}
+	}
+
+	/// <summary>
+	/// A fighter of a section going on has killed its last monster of the arena: the section is
+	/// passed, its awards given to each; the next section's choice follows (after the win shown),
+	/// or, the last passed, the result (BLOOD_ARENA_RESULT) and the way back after the instance's
+	/// count_down_on_finish.
+	/// </summary>
+	private static void SectionKill(GameServer server, ServerLink link)
+	{
+		Round round = link.Role.PvpFighter.Round;
+		if (!round.InSection || link.Role.Npcs.Exists(delegate(ServerWorld.Npc n) { return n.Instance == round.Instance.id_instance && n.Hp > 0; }))
+		{
+			return;
+		}
+		BLOOD_ARENA_SECTION_CONFIG section = Section(round);
+		round.InSection = false;
+		round.Section++;
+		List<ServerLink> links = Links(server, round);
+		foreach (ServerLink other in links)
+		{
+			for (int i = 0; i < section.award_num; i++)
+			{
+				other.Role.AddItem(section.awards[i].award_item_tid, section.awards[i].award_item_num);
+			}
+			ServerItem.SendChanged(server, other);
+		}
+		if (Section(round) != null)
+		{
+			Choose(server, round, BUFF_TIME + WIN_TIME);
+			return;
+		}
+		round.Over = true;
+		foreach (ServerLink other in links)
+		{
+			OctetsStreamLE os = ServerGameData.Command(S2C_BLOOD_ARENA_RESULT);
+			os.marshal((uint)round.Section);
+			for (int i = 0; i < TEAM; i++)
+			{
+				Fighter fighter = i < round.Fighters.Count ? round.Fighters[i] : null;
+				MarshalBloodRole(os, fighter != null ? fighter.Role : null);
+				os.marshal((long)round.Section);
+				os.marshal((byte)(fighter != null ? fighter.NpcKills : 0));
+				os.marshal((byte)(fighter != null ? fighter.Deaths : 0));
+			}
+			server.SendGameData(other, os);
+		}
+		Later(server, (int)round.Instance.count_down_on_finish, delegate
+		{
+			foreach (ServerLink other in Links(server, round))
+			{
+				Leave(server, other);
+			}
+		});
 	}
 }

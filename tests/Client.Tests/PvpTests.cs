@@ -118,13 +118,14 @@ public class PvpTests : ClientTest, IDisposable
         WaitFor("[DlgBattle]");
     }
 
-    // the host taps the battlefield's nth monster of the settings and strikes it until it dies
-    void KillBattlefieldMonster(int n)
+    // the host taps the nth monster of that instance of the settings and strikes it until it dies
+    void KillMonster(int instance, int n)
     {
-        int index = mServer.Settings.Npcs.FindAll(delegate(ServerWorld.Npc npc) { return npc.Instance != 6779; }).Count + n;
+        int index = mServer.Settings.Npcs.FindIndex(delegate(ServerWorld.Npc npc) { return npc.Instance == instance; }) + n;
         long id = (UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | (long)(index + 1);
-        RunUntil(delegate { return UEGlobal.GetNPC(id) != null; });
-        Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(id));
+        RunUntil(delegate { return UEGlobal.GetNPC(id) != null && !UEGlobal.GetNPC(id).IsDead(); });
+        UEGlobal.GetHostPlayer().UCSelectTarget(id);
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().GetSelTarget() == id; });
         for (int i = 0; i < 10 && !UEGlobal.GetNPC(id).IsDead(); i++)
         {
             Do("click DlgMain/MainSkill/Skill0");
@@ -150,14 +151,14 @@ public class PvpTests : ClientTest, IDisposable
         RunUntil(delegate { return GameServer.Now() >= role.PvpFighter.Round.StartTime; });
 
         // a wolf of the battlefield's records gives its points to the host and the attackers
-        KillBattlefieldMonster(0);
+        KillMonster(6779, 0);
         WaitFor("BattleRecord/AttackLabel  label \"25/50\"");
         WaitFor("BattleRecord/PointLabel  label \"10\"");
 
         // the second reaches the win score: the attackers win, the first rank's tokens and the win's experience
         // (at the second tier's rate, x1.5)
         int exp = role.Exp;
-        KillBattlefieldMonster(1);
+        KillMonster(6779, 1);
         string screen = WaitFor("MemberView/_uiGridBase/0/PointNumLabel  label \"20\"");
         Assert.True(UEGlobal.GetUIMan().GetDialog<DlgBattleResult>().WinRoot.activeSelf);
         Assert.Contains("MemberView/_uiGridBase/0/ExpLabel  label \"2700\"", screen);
@@ -245,8 +246,8 @@ public class PvpTests : ClientTest, IDisposable
         Assert.Equal(UECampBattleMan.CAMP_ENUM.CAMP_B, UECampBattleMan.GetHostPlayerCamp());
     }
 
-    [Fact]
-    public void TheBloodArenasMatchIsRefusedThenAcceptedAndTheArenaEntered()
+    // the blood arena's page at level 30, signed up
+    ServerRole SignUpForTheBloodArena()
     {
         mServer.Settings.Level = 30;
         EnterWorld("tester", "Hero");
@@ -255,6 +256,13 @@ public class PvpTests : ClientTest, IDisposable
         WaitFor("[DlgVision3V3]");
         Do("click DlgVision3V3/registerButton");
         RunUntil(delegate { return role.PvpQueue == UEBloodArenaMan.BLOOD_INSTANCE_ID; });
+        return role;
+    }
+
+    [Fact]
+    public void TheBloodArenasMatchIsRefusedThenAcceptedAndTheArenaEntered()
+    {
+        ServerRole role = SignUpForTheBloodArena();
 
         // the match offered is refused: the sign-up is dropped
         WaitFor("[DlgVision3V3Match]");
@@ -268,6 +276,39 @@ public class PvpTests : ClientTest, IDisposable
         Do("click DlgVision3V3Match/ReadyBtn");
         RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == UEBloodArenaMan.BLOOD_MAP_ID; });
         Assert.Equal(UEBloodArenaMan.BLOOD_INSTANCE_ID, UEGlobal.GetDungeon().CurTemplID);
+    }
+
+    [Fact]
+    public void TheBloodArenasSectionsAreFoughtWithBuffsBoughtForTokensAndCash()
+    {
+        ServerRole role = SignUpForTheBloodArena();
+        WaitFor("[DlgVision3V3Match]");
+        Do("click DlgVision3V3Match/ReadyBtn");
+
+        // the first section's choice: its 6 tokens; the stacking buff for 4
+        WaitFor("DlgVision3V3Buff/CoinLabel  label \"6\"");
+        Do("click DlgVision3V3Buff/GridView/_uiGridBase/0/BuffBuyBtn");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgVision3V3Buff/CoinLabel  label \"2\"");
+        // bought, the host is ready: the section starts, its monster is fought down
+        WaitFor("[DlgVision3V3Start]");
+        KillMonster(UEBloodArenaMan.BLOOD_MAP_ID, 0);
+
+        // passed: its award, then the second section's choice with 2 more tokens; a buff it has not is refused
+        RunUntil(delegate { return role.CountItem(TOKEN) == 8 + 2; });
+        WaitFor("DlgVision3V3Buff/CoinLabel  label \"4\"");
+        UEC2SCmd.BloodArenaBuffBuy(999, 1);
+        WaitFor("The buff could not be bought.");
+        // the other buff costs 8: the 4 tokens short are paid in bound cash
+        long bindCash = role.BindCash;
+        Do("click DlgVision3V3Buff/GridView/_uiGridBase/1/BuffBuyBtn");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.BindCash == bindCash - 4; });
+        KillMonster(UEBloodArenaMan.BLOOD_MAP_ID, 0);
+
+        // the last section passed: the result
+        WaitFor("[DlgVision3V3Result]");
+        Assert.Equal(8 + 2 + 3, role.CountItem(TOKEN));
     }
 
     [Fact]
