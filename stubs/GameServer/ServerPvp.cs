@@ -30,6 +30,8 @@ public class ServerPvp
 	public const ushort S2C_BLOOD_BUFF_BUY = 293;		// [i32 buff][u32 tokens left][u8 bought]
 	public const ushort C2S_BLOOD_ARENA_PLAYER_READY = 155;
 	public const ushort C2S_BLOOD_ARENA_BUFF_BUY = 156;	// [i32 buff][u32 cost]
+	public const ushort C2S_BLOOD_ARENA_WIPE_OUT = 165;
+	public const ushort S2C_BLOOD_ARENA_PASS_DATA = 301;	// [i64 pass][i64 pass_today]
 	public const ushort S2C_CAMP_WAR_SELF_INFO = 283;	// [i32 camp_index: 0 camp A, 1 camp B, -1 none]
 	public const ushort C2S_GET_CAMP_INFO = 146;
 
@@ -39,6 +41,7 @@ public class ServerPvp
 	private const uint WIN_TIME = 5;					// s: the win shown before the next section's choice
 	private const int SECTION_COUNT_DOWN = 3;			// s: a section's count down
 	private const int TEAM = 3;							// the blood arena's team (UEBloodArenaMan.MaxTeamMember)
+	private const uint VIP_CONFIG_ID = 1478;
 	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
 	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
 	private const byte CAMP_B = 2;
@@ -96,6 +99,11 @@ public class ServerPvp
 			OnGetCampInfo(server, link);
 			return true;
 		}
+		if (id == C2S_BLOOD_ARENA_WIPE_OUT)
+		{
+			OnWipeOut(server, link);
+			return true;
+		}
 		if (id == C2S_BLOOD_ARENA_BUFF_BUY || id == C2S_BLOOD_ARENA_PLAYER_READY)
 		{
 			if (id == C2S_BLOOD_ARENA_BUFF_BUY)
@@ -151,6 +159,62 @@ public class ServerPvp
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		server.SendGameData(link, CampSelfInfo(server, link.Role));
+		server.SendGameData(link, PassData(link.Role));
+	}
+
+	// UEGSS2CBloodArenaPASSDATA: the blood arena's sections the role ever passed and those of today
+	private static OctetsStreamLE PassData(ServerRole role)
+	{
+		if (role.BloodDay != System.DateTime.Today)
+		{
+			role.BloodDay = System.DateTime.Today;
+			role.BloodPassedToday = 0;
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_BLOOD_ARENA_PASS_DATA);
+		os.marshal(role.BloodPassed);
+		os.marshal(role.BloodPassedToday);
+		return os;
+	}
+
+	/// <summary>
+	/// A sweep (a VIP level with wipeout_blood): each section below the highest ever passed and not
+	/// passed today is passed at once for its wipeout_cost_bindcash (bound cash first), its awards
+	/// given; PASSDATA tells the new state. Nothing to sweep or too little cash: not answered.
+	/// </summary>
+	private static void OnWipeOut(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		VIP_CONFIG vip = ServerItem.Record(VIP_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
+		PassData(role);
+		long cost = 0;
+		long swept = 0;
+		List<BLOOD_ARENA_SECTION_CONFIG> sections = new List<BLOOD_ARENA_SECTION_CONFIG>();
+		Round round = new Round();
+		for (round.Section = 0; Section(round) != null; round.Section++)
+		{
+			if ((role.BloodPassed >> round.Section) != 0 && (role.BloodPassedToday & (1L << round.Section)) == 0)
+			{
+				sections.Add(Section(round));
+				cost += Section(round).wipeout_cost_bindcash;
+				swept |= 1L << round.Section;
+			}
+		}
+		if (vip == null || role.VipLevel >= vip.level_conf.Length || vip.level_conf[role.VipLevel].wipeout_blood == 0
+			|| sections.Count == 0 || role.BindCash + role.Cash < cost)
+		{
+			return;
+		}
+		ServerEcon.PayCash(role, cost);
+		for (int i = 0; i < sections.Count; i++)
+		{
+			for (int j = 0; j < sections[i].award_num; j++)
+			{
+				role.AddItem(sections[i].awards[j].award_item_tid, sections[i].awards[j].award_item_num);
+			}
+		}
+		role.BloodPassedToday |= swept;
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, PassData(role));
 	}
 
 	// the leagues' camps of the server
@@ -1048,6 +1112,10 @@ public class ServerPvp
 		round.Over = true;
 		foreach (ServerLink other in links)
 		{
+			PassData(other.Role);
+			other.Role.BloodPassed |= (1L << round.Section) - 1;
+			other.Role.BloodPassedToday |= (1L << round.Section) - 1;
+			server.SendGameData(other, PassData(other.Role));
 			OctetsStreamLE os = ServerGameData.Command(S2C_BLOOD_ARENA_RESULT);
 			os.marshal((uint)round.Section);
 			for (int i = 0; i < TEAM; i++)

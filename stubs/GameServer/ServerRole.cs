@@ -141,6 +141,9 @@ public class ServerRole
 	public int PvpTier;
 	public ServerPvp.Fighter PvpFighter;	// the role in a battlefield round, null none
 	public bool DuelStarted;				// the duel with DuelTarget is fought (its preparing is over)
+	public long BloodPassed;				// the blood arena's sections ever passed, one bit each
+	public long BloodPassedToday;			// and those passed (or swept) on BloodDay
+	public System.DateTime BloodDay;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -330,4 +330,30 @@ public class PvpTests : ClientTest, IDisposable
         WaitFor("[DlgBattleStart]");
         Assert.Equal(UEBattleMan.FESTIVAL_BATTLE_INSTANCEID, role.PvpFighter.Round.Tid);
     }
+
+    [Fact]
+    public void TheSectionsPassedBeforeAreSweptOnceADayForBoundCash()
+    {
+        mServer.Settings.Level = 30;
+        mServer.Settings.CashAdd = 2000;       // VIP 4, whose level sweeps the blood arena
+        CreateRole("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.BloodPassed = 3;                  // both sections, on another day
+        long bindCash = role.BindCash;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        OpenActivity(2);
+        WaitFor("DlgVision3V3/sectionLabel  label \"Best: section 2\"");
+        Do("click DlgVision3V3/swapButton");
+        Do("click DlgMsgBox/_btnOK");
+        // both swept for their 20 and 30 bound cash, their awards given
+        RunUntil(delegate { return role.BloodPassedToday == 3; });
+        Assert.Equal(bindCash - 50, role.BindCash);
+        Assert.Equal(8 + 2 + 3, role.CountItem(TOKEN));
+
+        // nothing is left to sweep today
+        UEC2SCmd.BloodArenaWipe();
+        RunFrames(10);
+        Assert.Equal(bindCash - 50, role.BindCash);
+    }
 }
