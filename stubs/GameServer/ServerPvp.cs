@@ -34,6 +34,8 @@ public class ServerPvp
 	public const ushort S2C_BLOOD_ARENA_PASS_DATA = 301;	// [i64 pass][i64 pass_today]
 	public const ushort S2C_CAMP_WAR_SELF_INFO = 283;	// [i32 camp_index: 0 camp A, 1 camp B, -1 none]
 	public const ushort C2S_GET_CAMP_INFO = 146;
+	public const ushort C2S_ENTER_CAMP = 194;
+	public const ushort S2C_CAMP_WAR_PREPARE = 271;		// [i64 prepare_end_tm][i64 war_end_tm] server seconds
 
 	private const int MATCH_WAIT = 5;					// s: the queue is matched this long after a sign-up
 	private const int MATCH_TIMEOUT = 10;				// s: PlatformTeamInvite's timeout
@@ -42,6 +44,7 @@ public class ServerPvp
 	private const int SECTION_COUNT_DOWN = 3;			// s: a section's count down
 	private const int TEAM = 3;							// the blood arena's team (UEBloodArenaMan.MaxTeamMember)
 	private const uint VIP_CONFIG_ID = 1478;
+	private const uint CLIENT_SPECIAL_CONFIG_CAMP_SCENE = 50;	// ClientSpecialConf.xml's CampSceneId: the camp battle's map
 	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
 	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
 	private const byte CAMP_B = 2;
@@ -83,7 +86,7 @@ public class ServerPvp
 		public int[] Kills = new int[FACTIONS];
 		public int StartTime;		// server seconds when the fighting starts
 		public bool Over;
-		public bool Entered;		// the blood arena's: all accepted the match and came in
+		public bool Entered;		// the blood arena's: all accepted the match and came in (a camp war's: always)
 		public int Section;			// and the section fought or chosen for next (0 the first), the sections passed
 		public bool InSection;
 		public List<ServerRole> Accepted = new List<ServerRole>();	// the blood arena's: those who accepted it
@@ -91,12 +94,19 @@ public class ServerPvp
 
 	// the camp (UECampBattleMan.CAMP_ENUM) each league of a server has joined
 	private static Dictionary<GameServer, Dictionary<long, byte>> sCamps = new Dictionary<GameServer, Dictionary<long, byte>>();
+	// the camp war of each server going on: its fighters, its StartTime the preparing's end
+	private static Dictionary<GameServer, Round> sCampWars = new Dictionary<GameServer, Round>();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
 		if (id == C2S_GET_CAMP_INFO)
 		{
 			OnGetCampInfo(server, link);
+			return true;
+		}
+		if (id == C2S_ENTER_CAMP)
+		{
+			OnEnterCamp(server, link);
 			return true;
 		}
 		if (id == C2S_BLOOD_ARENA_WIPE_OUT)
@@ -316,6 +326,45 @@ public class ServerPvp
 		}
 	}
 
+	/// <summary>
+	/// A role whose league has a camp enters the camp battle's map (ClientSpecialConf's CampSceneId),
+	/// in the camp war going on or a new one: CampBattleConfig's time_count_down of preparing, then
+	/// time_each_battle of war (CAMP_WAR_PREPARE: their ends). It leaves as from the battlefield. A
+	/// role in no camp, or in a round already, is not answered.
+	/// </summary>
+	private static void OnEnterCamp(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		CampBattleConfig config = ServerItem.Record(UEDataUtil.CAMP_BATTLE_ID, ID_SPACE.ID_SPACE_CONFIG) as CampBattleConfig;
+		if (config == null || CampOf(server, role) == 0 || role.PvpFighter != null)
+		{
+			return;
+		}
+		Round war;
+		if (!sCampWars.TryGetValue(server, out war) || GameServer.Now() >= war.StartTime + config.time_each_battle)
+		{
+			war = new Round();
+			war.Entered = true;
+			war.StartTime = GameServer.Now() + config.time_count_down;
+			sCampWars[server] = war;
+		}
+		Fighter fighter = new Fighter();
+		fighter.Round = war;
+		fighter.Role = role;
+		fighter.Faction = CampOf(server, role) - 1;
+		fighter.BackInstance = role.InstanceId;
+		fighter.BackX = role.PosX;
+		fighter.BackY = role.PosY;
+		fighter.BackZ = role.PosZ;
+		war.Fighters.Add(fighter);
+		role.PvpFighter = fighter;
+		MoveTo(server, link, (int)CLIENT_SPECIAL_CONFIG_CAMP_SCENE, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
+		OctetsStreamLE os = ServerGameData.Command(S2C_CAMP_WAR_PREPARE);
+		os.marshal((long)war.StartTime);
+		os.marshal((long)(war.StartTime + config.time_each_battle));
+		server.SendGameData(link, os);
+	}
+
 	// GetCampInfo_Re: the camps' scores (their booms; no war is fought here yet) and no level rewards
 	private static void OnGetCampInfo(GameServer server, ServerLink link)
 	{
@@ -531,7 +580,7 @@ public class ServerPvp
 	public static void KilledNpc(GameServer server, ServerLink link, uint tid)
 	{
 		Fighter fighter = link.Role.PvpFighter;
-		if (fighter != null && fighter.Round.Entered)
+		if (fighter != null && fighter.Round.Entered && fighter.Round.Tid == UEBloodArenaMan.BLOOD_INSTANCE_ID)
 		{
 			fighter.NpcKills++;
 			SectionKill(server, link);

@@ -215,7 +215,7 @@ public class PvpTests : ClientTest, IDisposable
     }
 
     [Fact]
-    public void ALeagueLeaderPicksACampForItsLeagueAndARoleInNoLeagueIsRefused()
+    public void ALeagueLeaderPicksACampForItsLeagueWhoseRolesEnterTheCampBattleAndARoleInNoLeagueIsRefused()
     {
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
@@ -244,6 +244,15 @@ public class PvpTests : ClientTest, IDisposable
         UEC2SDlv.JoinCamp(UECampBattleMan.CAMP_ENUM.CAMP_A);
         RunFrames(10);
         Assert.Equal(UECampBattleMan.CAMP_ENUM.CAMP_B, UECampBattleMan.GetHostPlayerCamp());
+
+        // the camp screen enters the camp battle: its map, its preparing and its war's end
+        Do("click DlgTheCamp/EnterBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 50; });
+        WaitFor("[DlgCampSituation]");
+        WaitFor("[DlgBattleStart]");
+        Do("click DlgCampSituation/QuitBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+        Assert.Null(role.PvpFighter);
     }
 
     // the blood arena's page at level 30, signed up
