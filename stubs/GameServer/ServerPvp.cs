@@ -21,6 +21,9 @@ public class ServerPvp
 	public const ushort S2C_BATTLE_BRIEF_INFO = 174;	// [i32 n]([i32 faction][i32 scores][i32 kills]) x n [i32 my_faction][i32 score][i32 mines][i32 npc_kills][i32 kills][i32 deaths]
 	public const ushort S2C_BATTLE_START = 175;			// [i32 count_down]
 	public const ushort S2C_BATTLE_RESULT = 176;		// [i32 n](battle_info) x n [i32 win_faction: -1 the ranking of a round going on]
+	public const ushort S2C_CHAOS_WAR_START = 180;		// [i32 count_down]
+	public const ushort S2C_CHAOS_WAR_RESULT = 181;		// [i32 item_remain_num1: the war's items the role may still win today]
+	public const ushort S2C_CHAOS_WAR_INFO = 184;		// victim: [i64 id][u32 len][name][u8 level][u8 prof][u8 gender][i32 server][i8 rank], killer the same but rank
 	public const ushort S2C_BATTLE_KILL_INFO = 190;		// victim, then killer (0 a monster): [i64 id][i32 faction][u32 len][name][u8 level][u8 prof][u8 gender][i32 cluster]
 	public const ushort S2C_DUEL_START = 195;			// [i64 player_id]
 	public const ushort S2C_DUEL_RESULT = 197;			// [i64 winner][i64 loser][u8 result: 1 won, 0 a draw]
@@ -394,9 +397,9 @@ public class ServerPvp
 	/// </summary>
 	private static bool OnRegister(GameServer server, ServerLink link, PlatformRegister p)
 	{
-		if (p.tid == UEBloodArenaMan.BLOOD_INSTANCE_ID)
+		if (p.tid == UEBloodArenaMan.BLOOD_INSTANCE_ID || p.tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID)
 		{
-			return OnRegisterBlood(server, link, p);
+			return OnRegisterQueue(server, link, p);
 		}
 		BATTLE_FIELD_CONFIG field = BattleField(p.tid);
 		if (field == null)
@@ -441,9 +444,10 @@ public class ServerPvp
 	}
 
 	/// <summary>
-	/// The roles in the world queued for the battlefield or the blood arena make one round, however
-	/// few, the factions taking turns: each is told of the match (PlatformTeamInvite); in the
-	/// battlefield it is put at once, the blood arena's match waits for each to accept it.
+	/// The roles in the world queued for the battlefield, the chaos war or the blood arena make one
+	/// round, however few, the factions taking turns (each its own in the chaos war): each is told of
+	/// the match (PlatformTeamInvite); it is put in at once, but the blood arena's match waits for
+	/// each to accept it.
 	/// </summary>
 	private static void Match(GameServer server, uint tid)
 	{
@@ -466,12 +470,12 @@ public class ServerPvp
 		{
 			links[i].Role.PvpQueue = 0;
 			server.Send(links[i].Session, invite);
-			if (round.Field != null)
+			if (round.Tid != UEBloodArenaMan.BLOOD_INSTANCE_ID)
 			{
 				Enter(server, links[i], round.Fighters[i]);
 			}
 		}
-		if (round.Field != null)
+		if (round.Tid != UEBloodArenaMan.BLOOD_INSTANCE_ID)
 		{
 			Later(server, round.Instance.start_battle_wait_seconds + round.Instance.last_seconds, delegate { End(server, round); });
 		}
@@ -492,10 +496,13 @@ public class ServerPvp
 		ReviveMonsters(server, link, round.Instance.id_instance);		// a new round's
 		MoveTo(server, link, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
 		server.SendGameData(link, InstanceInfo(round.Tid, (uint)(round.Instance.start_battle_wait_seconds + round.Instance.last_seconds), 0));
-		OctetsStreamLE start = ServerGameData.Command(S2C_BATTLE_START);
+		OctetsStreamLE start = ServerGameData.Command(round.Field != null ? S2C_BATTLE_START : S2C_CHAOS_WAR_START);
 		start.marshal(round.StartTime - GameServer.Now());
 		server.SendGameData(link, start);
-		Brief(server, round);
+		if (round.Field != null)
+		{
+			Brief(server, round);
+		}
 	}
 
 	// the role goes to that place of another instance: those it leaves lose sight of it, it meets those there
@@ -591,7 +598,7 @@ public class ServerPvp
 			return;
 		}
 		BATTLE_FIELD_CONFIG field = fighter.Round.Field;
-		for (int i = 0; i < field.monster_infos.Length; i++)
+		for (int i = 0; field != null && i < field.monster_infos.Length; i++)
 		{
 			if (field.monster_infos[i].monster_tid != 0 && field.monster_infos[i].monster_tid == tid)
 			{
@@ -602,10 +609,10 @@ public class ServerPvp
 		}
 	}
 
-	// a battlefield round whose count down is over and has not ended
+	// a battlefield or chaos war round whose count down is over and has not ended
 	private static bool Fighting(Round round)
 	{
-		return round.Field != null && !round.Over && GameServer.Now() >= round.StartTime;
+		return (round.Field != null || round.Tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID) && !round.Over && GameServer.Now() >= round.StartTime;
 	}
 
 	// points to the fighter and its faction; a faction at the win score ends the round
@@ -634,6 +641,11 @@ public class ServerPvp
 			return;
 		}
 		round.Over = true;
+		if (round.Field == null)
+		{
+			EndChaos(server, round);
+			return;
+		}
 		int win = round.Scores[1] > round.Scores[0] ? 1 : 0;
 		BATTLE_FIELD_CONFIG field = round.Field;
 		TASK_FIX_CONFIG fix = ServerItem.Record((uint)field.exp_fix_config, ID_SPACE.ID_SPACE_CONFIG) as TASK_FIX_CONFIG;
@@ -662,6 +674,49 @@ public class ServerPvp
 		{
 			server.SendGameData(link, Result(round, win));
 		}
+		LeaveLater(server, round);
+	}
+
+	/// <summary>
+	/// The chaos war's time is over: each fighter gets the award of the last band its kills reach
+	/// (CHAOS_WAR_CONFIG): the war's items, up to chaos_war_item_max_num a day, and the band's item;
+	/// CHAOS_WAR_RESULT tells how many of the war's items it may still win today. It leaves as the
+	/// battlefield's fighters do.
+	/// </summary>
+	private static void EndChaos(GameServer server, Round round)
+	{
+		CHAOS_WAR_CONFIG config = ServerItem.Record((uint)UEChaorsWarMan.CHAORS_WAR_ID, ID_SPACE.ID_SPACE_CONFIG) as CHAOS_WAR_CONFIG;
+		foreach (ServerLink link in Links(server, round))
+		{
+			ServerRole role = link.Role;
+			if (role.ChaosDay != System.DateTime.Today)
+			{
+				role.ChaosDay = System.DateTime.Today;
+				role.ChaosItemsToday = 0;
+			}
+			int band = -1;
+			for (int i = 0; i < config.awardInfos.Length; i++)
+			{
+				band = config.awardInfos[i].award_chaos_war_item_num > 0 && link.Role.PvpFighter.Kills >= config.awardInfos[i].threshold ? i : band;
+			}
+			if (band >= 0)
+			{
+				int items = System.Math.Min(config.awardInfos[band].award_chaos_war_item_num, config.chaos_war_item_max_num - role.ChaosItemsToday);
+				role.ChaosItemsToday += items;
+				role.AddItem(config.chaos_war_item_tid, items);
+				role.AddItem(config.awardInfos[band].award_item_tid, config.awardInfos[band].award_item_num);
+				ServerItem.SendChanged(server, link);
+			}
+			OctetsStreamLE os = ServerGameData.Command(S2C_CHAOS_WAR_RESULT);
+			os.marshal(config.chaos_war_item_max_num - role.ChaosItemsToday);
+			server.SendGameData(link, os);
+		}
+		LeaveLater(server, round);
+	}
+
+	// those still in the round leave it when the instance's count_down_on_finish is over
+	private static void LeaveLater(GameServer server, Round round)
+	{
 		Later(server, (int)round.Instance.count_down_on_finish, delegate
 		{
 			foreach (ServerLink link in Links(server, round))
@@ -754,6 +809,21 @@ public class ServerPvp
 		}
 		enemy.Deaths++;
 		fighter.Kills++;
+		if (fighter.Round.Field == null)
+		{
+			foreach (ServerLink other in Links(server, fighter.Round))
+			{
+				OctetsStreamLE info = ServerGameData.Command(S2C_CHAOS_WAR_INFO);
+				MarshalBloodRole(info, enemy.Role);
+				info.marshal(0);			// src_serverId
+				info.marshal((sbyte)0);		// rank
+				MarshalBloodRole(info, role);
+				info.marshal(0);
+				server.SendGameData(other, info);
+			}
+			ServerHud.Kill(server, target, role.Id);
+			return;
+		}
 		fighter.Round.Kills[fighter.Faction]++;
 		foreach (ServerLink other in Links(server, fighter.Round))
 		{
@@ -838,7 +908,7 @@ public class ServerPvp
 	// leaves the queue the role is in
 	private static bool OnCancel(GameServer server, ServerLink link, PlatformCancel p)
 	{
-		if (BattleField(p.tid) == null && p.tid != UEBloodArenaMan.BLOOD_INSTANCE_ID)
+		if (BattleField(p.tid) == null && p.tid != UEBloodArenaMan.BLOOD_INSTANCE_ID && p.tid != UEChaorsWarMan.CHAORS_WAR_INSTANCEID)
 		{
 			return false;
 		}
@@ -853,10 +923,10 @@ public class ServerPvp
 	}
 
 	/// <summary>
-	/// A sign-up for the blood arena, alone or as its team (the stand-in matches those it has): a
-	/// role below the arena's level is refused with ERR_ARENA_MIN_LEVEL.
+	/// A sign-up for the blood arena or the chaos war (the stand-in matches those there are): a role
+	/// below the instance's level is refused with ERR_ARENA_MIN_LEVEL.
 	/// </summary>
-	private static bool OnRegisterBlood(GameServer server, ServerLink link, PlatformRegister p)
+	private static bool OnRegisterQueue(GameServer server, ServerLink link, PlatformRegister p)
 	{
 		ServerRole role = link.Role;
 		DYNAMIC_INSTANCE_CONFIG instance = ServerItem.Record(p.tid, ID_SPACE.ID_SPACE_CONFIG) as DYNAMIC_INSTANCE_CONFIG;
@@ -887,7 +957,7 @@ public class ServerPvp
 			Fighter fighter = new Fighter();
 			fighter.Round = round;
 			fighter.Role = role;
-			fighter.Faction = i % FACTIONS;
+			fighter.Faction = round.Tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID ? i : i % FACTIONS;
 			round.Fighters.Add(fighter);
 			role.PvpFighter = fighter;
 			members.Add(Member(role));
@@ -1177,12 +1247,6 @@ public class ServerPvp
 			}
 			server.SendGameData(other, os);
 		}
-		Later(server, (int)round.Instance.count_down_on_finish, delegate
-		{
-			foreach (ServerLink other in Links(server, round))
-			{
-				Leave(server, other);
-			}
-		});
+		LeaveLater(server, round);
 	}
 }

@@ -144,6 +144,8 @@ public class ServerRole
 	public long BloodPassed;				// the blood arena's sections ever passed, one bit each
 	public long BloodPassedToday;			// and those passed (or swept) on BloodDay
 	public System.DateTime BloodDay;
+	public int ChaosItemsToday;				// the chaos war's items won on ChaosDay
+	public System.DateTime ChaosDay;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

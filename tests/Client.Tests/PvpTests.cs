@@ -365,4 +365,24 @@ public class PvpTests : ClientTest, IDisposable
         RunFrames(10);
         Assert.Equal(bindCash - 50, role.BindCash);
     }
+
+    [Fact]
+    public void TheChaosWarIsQueuedForFoughtUntilItsTimeIsOverAndItsItemsAwarded()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenActivity(4);
+        WaitFor("DlgChaosBattle/StateLabel  label \"Not queued\"");
+        Do("click DlgChaosBattle/JoinBtn");
+        WaitFor("DlgChaosBattle/StateLabel  label \"In the queue\"");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == (int)UEChaorsWarMan.CHAORS_WAR_INSTANCEID; });
+        WaitFor("[DlgBattleStart]");
+
+        // its time over, no kills: the first band, 3 of the war's 10 a day and a Battle Token
+        WaitFor("DlgChaosBattleResult/RemainLabel  label \"7\"");
+        Assert.Equal(3, role.CountItem(46102));
+        Assert.Equal(8 + 1, role.CountItem(TOKEN));
+        Do("click DlgChaosBattleResult/LeaveBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+    }
 }
