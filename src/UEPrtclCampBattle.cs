@@ -105,7 +105,11 @@ public class UEPrtclCampBattle
     private static int On_Protocol_GetCampRoleRankRe(GNET.Protocol protocol)
     {
         GNET.GetCampRoleRank_Re protocolRe = protocol as GNET.GetCampRoleRank_Re;
-
+        DlgCampResult dlg = UEGlobal.GetUIMan().GetDialog<DlgCampResult>();
+        if (dlg != null)
+        {
+            dlg.SetInfo(protocolRe);
+        }
         return 0;
     }
 

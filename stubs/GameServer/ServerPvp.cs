@@ -39,6 +39,7 @@ public class ServerPvp
 	public const ushort C2S_GET_CAMP_INFO = 146;
 	public const ushort C2S_ENTER_CAMP = 194;
 	public const ushort S2C_CAMP_WAR_PREPARE = 271;		// [i64 prepare_end_tm][i64 war_end_tm] server seconds
+	public const ushort S2C_CAMP_WAR_PVP_POINT = 273;	// [i32 camp A's points][i32 camp B's][i32 win camp: 0 A, 1 B, -1 going on]
 
 	private const int MATCH_WAIT = 5;					// s: the queue is matched this long after a sign-up
 	private const int MATCH_TIMEOUT = 10;				// s: PlatformTeamInvite's timeout
@@ -48,6 +49,7 @@ public class ServerPvp
 	private const int TEAM = 3;							// the blood arena's team (UEBloodArenaMan.MaxTeamMember)
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint CLIENT_SPECIAL_CONFIG_CAMP_SCENE = 50;	// ClientSpecialConf.xml's CampSceneId: the camp battle's map
+	private const int CAMP_RESULT_SHOW = 5;				// s: the camp war's result shown (DlgCampResult, 3 s) before the way back
 	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
 	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
 	private const byte CAMP_B = 2;
@@ -332,8 +334,8 @@ public class ServerPvp
 	/// <summary>
 	/// A role whose league has a camp enters the camp battle's map (ClientSpecialConf's CampSceneId),
 	/// in the camp war going on or a new one: CampBattleConfig's time_count_down of preparing, then
-	/// time_each_battle of war (CAMP_WAR_PREPARE: their ends). It leaves as from the battlefield. A
-	/// role in no camp, or in a round already, is not answered.
+	/// time_each_battle of war (CAMP_WAR_PREPARE: their ends; CAMP_WAR_PVP_POINT: the points so far).
+	/// It leaves as from the battlefield. A role in no camp, or in a round already, is not answered.
 	/// </summary>
 	private static void OnEnterCamp(GameServer server, ServerLink link)
 	{
@@ -344,12 +346,14 @@ public class ServerPvp
 			return;
 		}
 		Round war;
-		if (!sCampWars.TryGetValue(server, out war) || GameServer.Now() >= war.StartTime + config.time_each_battle)
+		if (!sCampWars.TryGetValue(server, out war) || war.Over)
 		{
 			war = new Round();
+			war.Tid = UEDataUtil.CAMP_BATTLE_ID;
 			war.Entered = true;
 			war.StartTime = GameServer.Now() + config.time_count_down;
 			sCampWars[server] = war;
+			Later(server, config.time_count_down + config.time_each_battle, delegate { EndCampWar(server, war); });
 		}
 		Fighter fighter = new Fighter();
 		fighter.Round = war;
@@ -366,6 +370,53 @@ public class ServerPvp
 		os.marshal((long)war.StartTime);
 		os.marshal((long)(war.StartTime + config.time_each_battle));
 		server.SendGameData(link, os);
+		server.SendGameData(link, PvpPoint(war, -1));
+	}
+
+	// UEGSS2CCampWarPVPPoint: the camps' points, and the winner (-1 while it goes on)
+	private static OctetsStreamLE PvpPoint(Round war, int win)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_CAMP_WAR_PVP_POINT);
+		os.marshal(war.Scores[0]);
+		os.marshal(war.Scores[1]);
+		os.marshal(win);
+		return os;
+	}
+
+	/// <summary>
+	/// A camp war ends, its time over or a camp at CampBattleConfig's winner_need_pvp_point: the
+	/// camp with more points wins (camp A on a tie); its fighters are told (CAMP_WAR_PVP_POINT with
+	/// the winner, then GetCampRoleRank_Re: the fighters by their own points and each one's place)
+	/// and go back after the result is shown.
+	/// </summary>
+	private static void EndCampWar(GameServer server, Round war)
+	{
+		if (war.Over)
+		{
+			return;
+		}
+		war.Over = true;
+		List<Fighter> ranked = Ranked(war);
+		GetCampRoleRank_Re ranks = new GetCampRoleRank_Re();
+		for (int i = 0; i < ranked.Count; i++)
+		{
+			CampRoleRank rank = new CampRoleRank();
+			rank.rank = (byte)(i + 1);
+			rank.camp_id = (byte)(ranked[i].Faction + 1);
+			rank.prof = ranked[i].Role.Prof;
+			rank.gender = ranked[i].Role.Gender;
+			rank.name = Octets.wrap(ranked[i].Role.Name, "UNICODE");
+			rank.score = ranked[i].Score;
+			ranks.role_ranks.Add(rank);
+		}
+		foreach (ServerLink link in Links(server, war))
+		{
+			server.SendGameData(link, PvpPoint(war, war.Scores[1] > war.Scores[0] ? 1 : 0));
+			ranks.my_rank.rank = (byte)(ranked.IndexOf(link.Role.PvpFighter) + 1);
+			ranks.my_rank.score = link.Role.PvpFighter.Score;
+			server.Send(link.Session, ranks);
+		}
+		LeaveLater(server, war, CAMP_RESULT_SHOW);
 	}
 
 	// GetCampInfo_Re: the camps' scores (their booms; no war is fought here yet) and no level rewards
@@ -609,10 +660,11 @@ public class ServerPvp
 		}
 	}
 
-	// a battlefield or chaos war round whose count down is over and has not ended
+	// a battlefield, chaos war or camp war round whose count down is over and has not ended
 	private static bool Fighting(Round round)
 	{
-		return (round.Field != null || round.Tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID) && !round.Over && GameServer.Now() >= round.StartTime;
+		return (round.Field != null || round.Tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID || round.Tid == UEDataUtil.CAMP_BATTLE_ID)
+			&& !round.Over && GameServer.Now() >= round.StartTime;
 	}
 
 	// points to the fighter and its faction; a faction at the win score ends the round
@@ -674,7 +726,7 @@ public class ServerPvp
 		{
 			server.SendGameData(link, Result(round, win));
 		}
-		LeaveLater(server, round);
+		LeaveLater(server, round, (int)round.Instance.count_down_on_finish);
 	}
 
 	/// <summary>
@@ -711,13 +763,13 @@ public class ServerPvp
 			os.marshal(config.chaos_war_item_max_num - role.ChaosItemsToday);
 			server.SendGameData(link, os);
 		}
-		LeaveLater(server, round);
+		LeaveLater(server, round, (int)round.Instance.count_down_on_finish);
 	}
 
-	// those still in the round leave it when the instance's count_down_on_finish is over
-	private static void LeaveLater(GameServer server, Round round)
+	// those still in the round leave it that many seconds from now
+	private static void LeaveLater(GameServer server, Round round, int seconds)
 	{
-		Later(server, (int)round.Instance.count_down_on_finish, delegate
+		Later(server, seconds, delegate
 		{
 			foreach (ServerLink link in Links(server, round))
 			{
@@ -809,6 +861,12 @@ public class ServerPvp
 		}
 		enemy.Deaths++;
 		fighter.Kills++;
+		if (fighter.Round.Tid == UEDataUtil.CAMP_BATTLE_ID)
+		{
+			CampKill(server, fighter);
+			ServerHud.Kill(server, target, role.Id);
+			return;
+		}
 		if (fighter.Round.Field == null)
 		{
 			foreach (ServerLink other in Links(server, fighter.Round))
@@ -834,6 +892,24 @@ public class ServerPvp
 		}
 		ServerHud.Kill(server, target, role.Id);
 		Score(server, fighter, fighter.Round.Field.killer_score, fighter.Round.Field.killer_faction_score);
+	}
+
+	// a camp war's kill: CampBattleConfig's killer_gain_pvp_point to the killer's camp, killer_gain_self_score to it;
+	// all are told the points; a camp at winner_need_pvp_point wins
+	private static void CampKill(GameServer server, Fighter fighter)
+	{
+		CampBattleConfig config = ServerItem.Record(UEDataUtil.CAMP_BATTLE_ID, ID_SPACE.ID_SPACE_CONFIG) as CampBattleConfig;
+		Round war = fighter.Round;
+		war.Scores[fighter.Faction] += config.killer_gain_pvp_point;
+		fighter.Score += config.killer_gain_self_score;
+		foreach (ServerLink other in Links(server, war))
+		{
+			server.SendGameData(other, PvpPoint(war, -1));
+		}
+		if (war.Scores[fighter.Faction] >= config.winner_need_pvp_point)
+		{
+			EndCampWar(server, war);
+		}
 	}
 
 	// UEGSS2CBattleKillInfo's victim_info or killer_info
@@ -1247,6 +1323,6 @@ public class ServerPvp
 			}
 			server.SendGameData(other, os);
 		}
-		LeaveLater(server, round);
+		LeaveLater(server, round, (int)round.Instance.count_down_on_finish);
 	}
 }

@@ -215,7 +215,7 @@ public class PvpTests : ClientTest, IDisposable
     }
 
     [Fact]
-    public void ALeagueLeaderPicksACampForItsLeagueWhoseRolesEnterTheCampBattleAndARoleInNoLeagueIsRefused()
+    public void ALeagueLeaderPicksACampForItsLeagueWhoseRolesFightTheCampWarAndARoleInNoLeagueIsRefused()
     {
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
@@ -253,6 +253,13 @@ public class PvpTests : ClientTest, IDisposable
         Do("click DlgCampSituation/QuitBtn");
         RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
         Assert.Null(role.PvpFighter);
+
+        // back in the same war, to its end: no points on either side, camp A wins; the host's place, then the way back
+        Do("click DlgTheCamp/EnterBtn");
+        WaitFor("[DlgCampResult]");
+        Assert.False(UEGlobal.GetUIMan().GetDialog<DlgCampResult>().WinRoot.IsShow());
+        WaitFor("DlgCampResult/MyRankLabel  label \"1\"");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
     }
 
     // the blood arena's page at level 30, signed up
