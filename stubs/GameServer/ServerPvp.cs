@@ -99,6 +99,8 @@ public class ServerPvp
 
 	// the camp (UECampBattleMan.CAMP_ENUM) each league of a server has joined
 	private static Dictionary<GameServer, Dictionary<long, byte>> sCamps = new Dictionary<GameServer, Dictionary<long, byte>>();
+	// by server and camp: the score its camp wars won
+	private static Dictionary<string, int> sCampScores = new Dictionary<string, int>();
 	// the camp war of each server going on: its fighters, its StartTime the preparing's end
 	private static Dictionary<GameServer, Round> sCampWars = new Dictionary<GameServer, Round>();
 
@@ -265,12 +267,21 @@ public class ServerPvp
 		return (uint)server.AllRoles().FindAll(delegate(ServerRole r) { return CampOf(server, r) == camp; }).Count;
 	}
 
+	// a camp's score (what its camp wars won) and boom
 	private static CampScore Score(GameServer server, byte camp)
 	{
+		int won;
+		sCampScores.TryGetValue(CampKey(server, camp), out won);
 		CampScore score = new CampScore();
 		score.camp_id = camp;
+		score.camp_score = (uint)won;
 		score.boom = Boom(server, camp);
 		return score;
+	}
+
+	private static string CampKey(GameServer server, byte camp)
+	{
+		return server.GetHashCode() + "/" + camp;
 	}
 
 	// GetAllCampInfo_Re: the two camps' booms
@@ -385,7 +396,8 @@ public class ServerPvp
 
 	/// <summary>
 	/// A camp war ends, its time over or a camp at CampBattleConfig's winner_need_pvp_point: the
-	/// camp with more points wins (camp A on a tie); its fighters are told (CAMP_WAR_PVP_POINT with
+	/// camp with more points wins (camp A on a tie) and gains CampBattleConfig's win_gain_score to its
+	/// camp's score; its fighters are told (CAMP_WAR_PVP_POINT with
 	/// the winner, then GetCampRoleRank_Re: the fighters by their own points and each one's place)
 	/// and go back after the result is shown.
 	/// </summary>
@@ -396,6 +408,11 @@ public class ServerPvp
 			return;
 		}
 		war.Over = true;
+		int win = war.Scores[1] > war.Scores[0] ? 1 : 0;
+		CampBattleConfig config = ServerItem.Record(UEDataUtil.CAMP_BATTLE_ID, ID_SPACE.ID_SPACE_CONFIG) as CampBattleConfig;
+		int won;
+		sCampScores.TryGetValue(CampKey(server, (byte)(win + 1)), out won);
+		sCampScores[CampKey(server, (byte)(win + 1))] = won + config.win_gain_score;
 		List<Fighter> ranked = Ranked(war);
 		GetCampRoleRank_Re ranks = new GetCampRoleRank_Re();
 		for (int i = 0; i < ranked.Count; i++)
@@ -411,7 +428,7 @@ public class ServerPvp
 		}
 		foreach (ServerLink link in Links(server, war))
 		{
-			server.SendGameData(link, PvpPoint(war, war.Scores[1] > war.Scores[0] ? 1 : 0));
+			server.SendGameData(link, PvpPoint(war, win));
 			ranks.my_rank.rank = (byte)(ranked.IndexOf(link.Role.PvpFighter) + 1);
 			ranks.my_rank.score = link.Role.PvpFighter.Score;
 			server.Send(link.Session, ranks);
@@ -419,7 +436,7 @@ public class ServerPvp
 		LeaveLater(server, war, CAMP_RESULT_SHOW);
 	}
 
-	// GetCampInfo_Re: the camps' scores (their booms; no war is fought here yet) and no level rewards
+	// GetCampInfo_Re: the camps' scores (their camp wars' wins) and booms; no level rewards
 	private static void OnGetCampInfo(GameServer server, ServerLink link)
 	{
 		GetCampInfo_Re re = new GetCampInfo_Re();

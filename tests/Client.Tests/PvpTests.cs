@@ -260,6 +260,10 @@ public class PvpTests : ClientTest, IDisposable
         Assert.False(UEGlobal.GetUIMan().GetDialog<DlgCampResult>().WinRoot.IsShow());
         WaitFor("DlgCampResult/MyRankLabel  label \"1\"");
         RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+        // the war's win is camp A's score: the camp screen's bar of camp B's share falls from half to none
+        Do("click DlgTheCamp/CloseButton");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/1");
+        WaitFor("DlgTheCamp/CampScroeProgress  progress 0\n");
     }
 
     // the blood arena's page at level 30, signed up
