@@ -37,6 +37,7 @@ public class GameServerSettings
 	public int LineCapacity;					// MAP: the roles a line holds
 	public int HomeHouses;						// HOME: the normal houses the world sells
 	public Dictionary<string, int> GiftCodes = new Dictionary<string, int>();	// WELFARE: gift code -> the UIData BatchAward row it gives
+	public int LadderChallenges;				// PVP: the PvP ladder's challenges a day
 
 	public static string DefaultPath()
 	{
@@ -118,6 +119,7 @@ public class GameServerSettings
 		}
 		settings.LineCapacity = int.Parse(Read(lines, "capacity"), CultureInfo.InvariantCulture);
 		settings.HomeHouses = int.Parse(Read(root["Home"], "houses"), CultureInfo.InvariantCulture);
+		settings.LadderChallenges = int.Parse(Read(root["PvpLadder"], "challenges"), CultureInfo.InvariantCulture);
 		return settings;
 	}
 

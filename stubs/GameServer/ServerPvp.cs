@@ -37,6 +37,10 @@ public class ServerPvp
 	public const ushort S2C_BLOOD_ARENA_PASS_DATA = 301;	// [i64 pass][i64 pass_today]
 	public const ushort S2C_CAMP_WAR_SELF_INFO = 283;	// [i32 camp_index: 0 camp A, 1 camp B, -1 none]
 	public const ushort C2S_GET_CAMP_INFO = 146;
+	public const ushort C2S_QUERY_PVP_LADDER_DATA = 112;
+	public const ushort C2S_ENTER_PVP_LADDER_COMBAT = 114;
+	public const ushort S2C_PVP_LADDER_CHALLENGE_DATA = 238;	// [i32 challenges left][i32 bought][i32 made today]
+	public const ushort S2C_PVP_LADDER_CHALLENGE_AWARD = 241;	// [i32 defender_rank][i8 won][i32 duration][i32 bind_cash][i32 last_high_rank]
 	public const ushort C2S_ENTER_CAMP = 194;
 	public const ushort S2C_CAMP_WAR_PREPARE = 271;		// [i64 prepare_end_tm][i64 war_end_tm] server seconds
 	public const ushort S2C_CAMP_WAR_PVP_POINT = 273;	// [i32 camp A's points][i32 camp B's][i32 win camp: 0 A, 1 B, -1 going on]
@@ -49,6 +53,7 @@ public class ServerPvp
 	private const int TEAM = 3;							// the blood arena's team (UEBloodArenaMan.MaxTeamMember)
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint CLIENT_SPECIAL_CONFIG_CAMP_SCENE = 50;	// ClientSpecialConf.xml's CampSceneId: the camp battle's map
+	private const uint PVP_LADDER_CONFIG_ID = 4293;		// UEDataUtil.PVP_LADDER_CONFIG_TID
 	private const int CAMP_RESULT_SHOW = 5;				// s: the camp war's result shown (DlgCampResult, 3 s) before the way back
 	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
 	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
@@ -99,6 +104,8 @@ public class ServerPvp
 
 	// the camp (UECampBattleMan.CAMP_ENUM) each league of a server has joined
 	private static Dictionary<GameServer, Dictionary<long, byte>> sCamps = new Dictionary<GameServer, Dictionary<long, byte>>();
+	// by server, the PvP ladder's places held by roles (rank -> role); the others are PVPLADDER_CONFIG's shadows
+	private static Dictionary<GameServer, Dictionary<int, ServerRole>> sLadders = new Dictionary<GameServer, Dictionary<int, ServerRole>>();
 	// by server and camp: the score its camp wars won
 	private static Dictionary<string, int> sCampScores = new Dictionary<string, int>();
 	// the camp war of each server going on: its fighters, its StartTime the preparing's end
@@ -114,6 +121,15 @@ public class ServerPvp
 		if (id == C2S_ENTER_CAMP)
 		{
 			OnEnterCamp(server, link);
+			return true;
+		}
+		if (id == C2S_QUERY_PVP_LADDER_DATA || id == C2S_ENTER_PVP_LADDER_COMBAT)
+		{
+			if (id == C2S_ENTER_PVP_LADDER_COMBAT)
+			{
+				OnLadderChallenge(server, link);
+			}
+			server.SendGameData(link, LadderData(server, link.Role));
 			return true;
 		}
 		if (id == C2S_BLOOD_ARENA_WIPE_OUT)
@@ -265,6 +281,89 @@ public class ServerPvp
 	private static uint Boom(GameServer server, byte camp)
 	{
 		return (uint)server.AllRoles().FindAll(delegate(ServerRole r) { return CampOf(server, r) == camp; }).Count;
+	}
+
+	// UEGSS2CPvpLadderChallengeData: the role's challenges left today (settings.xml's PvpLadder), none bought, made
+	private static OctetsStreamLE LadderData(GameServer server, ServerRole role)
+	{
+		if (role.LadderDay != System.DateTime.Today)
+		{
+			role.LadderDay = System.DateTime.Today;
+			role.LadderChallenges = 0;
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_PVP_LADDER_CHALLENGE_DATA);
+		os.marshal(System.Math.Max(0, server.Settings.LadderChallenges - role.LadderChallenges));
+		os.marshal(0);
+		os.marshal(role.LadderChallenges);
+		return os;
+	}
+
+	/// <summary>
+	/// A ladder challenge, while the day's are not used up: the role, at its place (below the last
+	/// band of PVPLADDER_CONFIG when it has none), fights the one a place above: the role holding
+	/// it or the band's shadow, by their stored level (the higher wins, the challenger on a tie).
+	/// Won, the two change places and a new best gives the bands' rise award in bound cash
+	/// (PVP_LADDER_CHALLENGE_AWARD). No challenge left, or at the top: not answered.
+	/// </summary>
+	private static void OnLadderChallenge(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		PVPLADDER_CONFIG config = ServerItem.Record(PVP_LADDER_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as PVPLADDER_CONFIG;
+		Dictionary<int, ServerRole> ladder;
+		if (!sLadders.TryGetValue(server, out ladder))
+		{
+			ladder = new Dictionary<int, ServerRole>();
+			sLadders[server] = ladder;
+		}
+		int last = config.dataArray[config.dataArray.Length - 1].rank_limit;
+		int rank = last + 1;
+		foreach (KeyValuePair<int, ServerRole> place in ladder)
+		{
+			rank = place.Value == role ? place.Key : rank;
+		}
+		LadderData(server, role);
+		if (rank <= 1 || role.LadderChallenges >= server.Settings.LadderChallenges)
+		{
+			return;
+		}
+		role.LadderChallenges++;
+		int defenderRank = rank - 1;
+		ServerRole defender;
+		int level = 0;
+		if (ladder.TryGetValue(defenderRank, out defender))
+		{
+			level = defender.Level;
+		}
+		else
+		{
+			for (int i = config.dataArray.Length - 1; i >= 0 && config.dataArray[i].rank_limit >= defenderRank; i--)
+			{
+				level = config.dataArray[i].level;
+			}
+		}
+		bool won = role.Level >= level;
+		int best = role.LadderBest > 0 ? role.LadderBest : last + 1;
+		int cash = 0;
+		if (won)
+		{
+			ladder.Remove(rank);
+			if (defender != null)
+			{
+				ladder[rank] = defender;
+			}
+			ladder[defenderRank] = role;
+			cash = config.GetNewHighRankAward(best, defenderRank);
+			role.BindCash += cash;
+			role.LadderBest = System.Math.Min(best, defenderRank);
+			ServerItem.SendChanged(server, link);
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_PVP_LADDER_CHALLENGE_AWARD);
+		os.marshal(defenderRank);
+		os.marshal((sbyte)(won ? 1 : 0));
+		os.marshal(0);					// duration: the stored data is compared, no fight is played
+		os.marshal(cash);
+		os.marshal(best);
+		server.SendGameData(link, os);
 	}
 
 	// a camp's score (what its camp wars won) and boom

@@ -146,6 +146,9 @@ public class ServerRole
 	public System.DateTime BloodDay;
 	public int ChaosItemsToday;				// the chaos war's items won on ChaosDay
 	public System.DateTime ChaosDay;
+	public int LadderBest;					// the PvP ladder's best rank (0 none), its challenges made on LadderDay
+	public int LadderChallenges;
+	public System.DateTime LadderDay;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -396,4 +396,34 @@ public class PvpTests : ClientTest, IDisposable
         Do("click DlgChaosBattleResult/LeaveBtn");
         RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
     }
+
+    [Fact]
+    public void LadderChallengesClimbPastTheWeakerShadowsUntilTheDaysAreUsed()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        long bindCash = role.BindCash;
+        OpenActivity(5);
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"2/2\"");
+
+        // below the ladder, the level-21 shadow of rank 30 is beaten: its place, a new best and its rise award
+        Do("click DlgArenaOffLine/ChallengeBtn");
+        WaitFor("[DlgArenaResult]");
+        string screen = WaitFor("DlgArenaBestRanking/RankLabel  label \"30\"");
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgArenaResult>().WinRoot.activeSelf);
+        Assert.Equal(30, role.LadderBest);
+        Assert.True(role.BindCash > bindCash);
+        Assert.Contains("BindCashLabel  label \"" + (role.BindCash - bindCash) + "\"", screen);
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"1/2\"");
+        Do("click DlgArenaOffLine/ChallengeBtn");
+        RunUntil(delegate { return role.LadderBest == 29; });
+
+        // the day's challenges used: refused, nothing changes
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"0/2\"");
+        UEGlobal.GetSession().SendGameData(new UEGSC2SEnterPVPLadderCombat());
+        RunFrames(10);
+        Assert.Equal(29, role.LadderBest);
+        Assert.Equal(2, role.LadderChallenges);
+    }
 }
