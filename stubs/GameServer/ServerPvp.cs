@@ -24,6 +24,9 @@ public class ServerPvp
 	public const ushort S2C_CHAOS_WAR_START = 180;		// [i32 count_down]
 	public const ushort S2C_CHAOS_WAR_RESULT = 181;		// [i32 item_remain_num1: the war's items the role may still win today]
 	public const ushort S2C_CHAOS_WAR_INFO = 184;		// victim: [i64 id][u32 len][name][u8 level][u8 prof][u8 gender][i32 server][i8 rank], killer the same but rank
+	public const ushort S2C_ARENA_START = 155;			// [i32 count_down][i8 n]([i64 id][u32 len][name][u8 faction][u8 level][u8 prof][u8 gender][i32 server]) x n
+	public const ushort S2C_ARENA_RESULT = 156;			// [i8 win_faction][i8 n](the same, [u8 kills][i64 damage]) x n
+	public const ushort S2C_ARENA_INFO = 162;			// [i32 status][i32 day wins][i32 day fights][i32 week wins][i32 week fights], 4 x best, [i32 resets]
 	public const ushort S2C_BATTLE_KILL_INFO = 190;		// victim, then killer (0 a monster): [i64 id][i32 faction][u32 len][name][u8 level][u8 prof][u8 gender][i32 cluster]
 	public const ushort S2C_DUEL_START = 195;			// [i64 player_id]
 	public const ushort S2C_DUEL_RESULT = 197;			// [i64 winner][i64 loser][u8 result: 1 won, 0 a draw]
@@ -53,7 +56,10 @@ public class ServerPvp
 	private const int TEAM = 3;							// the blood arena's team (UEBloodArenaMan.MaxTeamMember)
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint CLIENT_SPECIAL_CONFIG_CAMP_SCENE = 50;	// ClientSpecialConf.xml's CampSceneId: the camp battle's map
-	private const uint PVP_LADDER_CONFIG_ID = 4293;		// UEDataUtil.PVP_LADDER_CONFIG_TID
+	private const uint PVP_LADDER_CONFIG_ID = 4293;
+	private const int ARENA_NONE = 0;					// UEArenaMan.ArenaState
+	private const int ARENA_QUEUED = 1;
+	private const int ARENA_FIGHTING = 3;		// UEDataUtil.PVP_LADDER_CONFIG_TID
 	private const int CAMP_RESULT_SHOW = 5;				// s: the camp war's result shown (DlgCampResult, 3 s) before the way back
 	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
 	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
@@ -193,6 +199,56 @@ public class ServerPvp
 	{
 		server.SendGameData(link, CampSelfInfo(server, link.Role));
 		server.SendGameData(link, PassData(link.Role));
+		server.SendGameData(link, ArenaInfo(link.Role, ARENA_NONE));
+	}
+
+	// UEGSS2CArenaInfo: the 3v3 arena's state of the role and its wins and fights (the bests the same, no resets)
+	private static OctetsStreamLE ArenaInfo(ServerRole role, int status)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_ARENA_INFO);
+		os.marshal(status);
+		for (int i = 0; i < 2; i++)
+		{
+			for (int j = 0; j < role.ArenaTimes.Length; j++)
+			{
+				os.marshal(role.ArenaTimes[j]);
+			}
+		}
+		os.marshal(0);
+		return os;
+	}
+
+	// ARENA_START (the count down, win -1) or ARENA_RESULT (the winning faction): each fighter, with its kills for a result
+	private static OctetsStreamLE ArenaPlayers(Round round, ushort id, int value)
+	{
+		OctetsStreamLE os = ServerGameData.Command(id);
+		if (id == S2C_ARENA_START)
+		{
+			os.marshal(value);
+		}
+		else
+		{
+			os.marshal((sbyte)value);
+		}
+		os.marshal((sbyte)round.Fighters.Count);
+		foreach (Fighter fighter in round.Fighters)
+		{
+			byte[] name = System.Text.Encoding.Unicode.GetBytes(fighter.Role.Name);
+			os.marshal(fighter.Role.Id);
+			os.marshal((uint)name.Length);
+			os.marshal(name);
+			os.marshal((byte)fighter.Faction);
+			os.marshal((byte)fighter.Role.Level);
+			os.marshal(fighter.Role.Prof);
+			os.marshal(fighter.Role.Gender);
+			os.marshal(0);				// src_serverId
+			if (id == S2C_ARENA_RESULT)
+			{
+				os.marshal((byte)fighter.Kills);
+				os.marshal(0L);			// damage
+			}
+		}
+		return os;
 	}
 
 	// UEGSS2CBloodArenaPASSDATA: the blood arena's sections the role ever passed and those of today
@@ -564,7 +620,7 @@ public class ServerPvp
 	/// </summary>
 	private static bool OnRegister(GameServer server, ServerLink link, PlatformRegister p)
 	{
-		if (p.tid == UEBloodArenaMan.BLOOD_INSTANCE_ID || p.tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID)
+		if (p.tid == UEBloodArenaMan.BLOOD_INSTANCE_ID || p.tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID || p.tid == DlgArena3V3.ARENA_3V3_INSTANCE_ID)
 		{
 			return OnRegisterQueue(server, link, p);
 		}
@@ -663,6 +719,12 @@ public class ServerPvp
 		ReviveMonsters(server, link, round.Instance.id_instance);		// a new round's
 		MoveTo(server, link, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
 		server.SendGameData(link, InstanceInfo(round.Tid, (uint)(round.Instance.start_battle_wait_seconds + round.Instance.last_seconds), 0));
+		if (round.Tid == DlgArena3V3.ARENA_3V3_INSTANCE_ID)
+		{
+			server.SendGameData(link, ArenaInfo(role, ARENA_FIGHTING));
+			server.SendGameData(link, ArenaPlayers(round, S2C_ARENA_START, round.StartTime - GameServer.Now()));
+			return;
+		}
 		OctetsStreamLE start = ServerGameData.Command(round.Field != null ? S2C_BATTLE_START : S2C_CHAOS_WAR_START);
 		start.marshal(round.StartTime - GameServer.Now());
 		server.SendGameData(link, start);
@@ -779,7 +841,8 @@ public class ServerPvp
 	// a battlefield, chaos war or camp war round whose count down is over and has not ended
 	private static bool Fighting(Round round)
 	{
-		return (round.Field != null || round.Tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID || round.Tid == UEDataUtil.CAMP_BATTLE_ID)
+		return (round.Field != null || round.Tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID || round.Tid == UEDataUtil.CAMP_BATTLE_ID
+			|| round.Tid == DlgArena3V3.ARENA_3V3_INSTANCE_ID)
 			&& !round.Over && GameServer.Now() >= round.StartTime;
 	}
 
@@ -809,6 +872,11 @@ public class ServerPvp
 			return;
 		}
 		round.Over = true;
+		if (round.Tid == DlgArena3V3.ARENA_3V3_INSTANCE_ID)
+		{
+			EndArena(server, round);
+			return;
+		}
 		if (round.Field == null)
 		{
 			EndChaos(server, round);
@@ -878,6 +946,32 @@ public class ServerPvp
 			OctetsStreamLE os = ServerGameData.Command(S2C_CHAOS_WAR_RESULT);
 			os.marshal(config.chaos_war_item_max_num - role.ChaosItemsToday);
 			server.SendGameData(link, os);
+		}
+		LeaveLater(server, round, (int)round.Instance.count_down_on_finish);
+	}
+
+	/// <summary>
+	/// The 3v3 arena's time is over: the faction with more kills wins (the first on a tie); each
+	/// fighter's win and fight are counted, it is shown the result (ARENA_RESULT) and its counts
+	/// (ARENA_INFO), and it leaves as the battlefield's fighters do.
+	/// </summary>
+	private static void EndArena(GameServer server, Round round)
+	{
+		int[] kills = new int[FACTIONS];
+		foreach (Fighter fighter in round.Fighters)
+		{
+			kills[fighter.Faction] += fighter.Kills;
+		}
+		int win = kills[1] > kills[0] ? 1 : 0;
+		foreach (ServerLink link in Links(server, round))
+		{
+			int won = link.Role.PvpFighter.Faction == win ? 1 : 0;
+			link.Role.ArenaTimes[0] += won;
+			link.Role.ArenaTimes[1]++;
+			link.Role.ArenaTimes[2] += won;
+			link.Role.ArenaTimes[3]++;
+			server.SendGameData(link, ArenaPlayers(round, S2C_ARENA_RESULT, win));
+			server.SendGameData(link, ArenaInfo(link.Role, ARENA_NONE));
 		}
 		LeaveLater(server, round, (int)round.Instance.count_down_on_finish);
 	}
@@ -980,6 +1074,11 @@ public class ServerPvp
 		if (fighter.Round.Tid == UEDataUtil.CAMP_BATTLE_ID)
 		{
 			CampKill(server, fighter);
+			ServerHud.Kill(server, target, role.Id);
+			return;
+		}
+		if (fighter.Round.Field == null && fighter.Round.Tid != UEChaorsWarMan.CHAORS_WAR_INSTANCEID)
+		{
 			ServerHud.Kill(server, target, role.Id);
 			return;
 		}
@@ -1100,7 +1199,8 @@ public class ServerPvp
 	// leaves the queue the role is in
 	private static bool OnCancel(GameServer server, ServerLink link, PlatformCancel p)
 	{
-		if (BattleField(p.tid) == null && p.tid != UEBloodArenaMan.BLOOD_INSTANCE_ID && p.tid != UEChaorsWarMan.CHAORS_WAR_INSTANCEID)
+		if (BattleField(p.tid) == null && p.tid != UEBloodArenaMan.BLOOD_INSTANCE_ID && p.tid != UEChaorsWarMan.CHAORS_WAR_INSTANCEID
+			&& p.tid != DlgArena3V3.ARENA_3V3_INSTANCE_ID)
 		{
 			return false;
 		}
@@ -1111,6 +1211,7 @@ public class ServerPvp
 			link.Role.PvpQueue = 0;
 		}
 		server.Send(link.Session, re);
+		server.SendGameData(link, ArenaInfo(link.Role, ARENA_NONE));
 		return true;
 	}
 
@@ -1136,6 +1237,7 @@ public class ServerPvp
 			Later(server, MATCH_WAIT, delegate { Match(server, p.tid); });
 		}
 		server.Send(link.Session, re);
+		server.SendGameData(link, ArenaInfo(role, role.PvpQueue == p.tid ? ARENA_QUEUED : ARENA_NONE));
 		return true;
 	}
 

@@ -426,4 +426,27 @@ public class PvpTests : ClientTest, IDisposable
         Assert.Equal(29, role.LadderBest);
         Assert.Equal(2, role.LadderChallenges);
     }
+
+    [Fact]
+    public void TheArenaIsQueuedForLeftAndFoughtWithItsWinCounted()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenActivity(6);
+        WaitFor("DlgArena3V3/TodayLabel  label \"0/0\"");
+        Do("click DlgArena3V3/JoinBtn");
+        WaitFor("DlgArena3V3/CancelBtn");
+        Do("click DlgArena3V3/CancelBtn");
+        RunUntil(delegate { return role.PvpQueue == 0; });
+        WaitFor("DlgArena3V3/JoinBtn");
+
+        // queued again, matched with those there are: the arena, its start, and after its time the result
+        Do("click DlgArena3V3/JoinBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == (int)DlgArena3V3.ARENA_3V3_INSTANCE_ID; });
+        WaitFor("[DlgArena3V3Start]");
+        WaitFor("[DlgArena3V3Result]");
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgArena3V3Result>().WinRoot.activeSelf);
+        Assert.Equal(new int[] { 1, 1, 1, 1 }, role.ArenaTimes);
+        Assert.Equal(1, UEGlobal.GetArenaMan().TodayWinNum);
+    }
 }
