@@ -119,42 +119,32 @@ public class ServerPvp
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
-		if (id == C2S_GET_CAMP_INFO)
+		switch (id)
 		{
-			OnGetCampInfo(server, link);
-			return true;
-		}
-		if (id == C2S_ENTER_CAMP)
-		{
-			OnEnterCamp(server, link);
-			return true;
-		}
-		if (id == C2S_QUERY_PVP_LADDER_DATA || id == C2S_ENTER_PVP_LADDER_COMBAT)
-		{
-			if (id == C2S_ENTER_PVP_LADDER_COMBAT)
-			{
+			case C2S_GET_CAMP_INFO:
+				OnGetCampInfo(server, link);
+				return true;
+			case C2S_ENTER_CAMP:
+				OnEnterCamp(server, link);
+				return true;
+			case C2S_ENTER_PVP_LADDER_COMBAT:
 				OnLadderChallenge(server, link);
-			}
-			server.SendGameData(link, LadderData(server, link.Role));
-			return true;
-		}
-		if (id == C2S_BLOOD_ARENA_WIPE_OUT)
-		{
-			OnWipeOut(server, link);
-			return true;
-		}
-		if (id == C2S_BLOOD_ARENA_BUFF_BUY || id == C2S_BLOOD_ARENA_PLAYER_READY)
-		{
-			if (id == C2S_BLOOD_ARENA_BUFF_BUY)
-			{
+				server.SendGameData(link, LadderData(server, link.Role));
+				return true;
+			case C2S_QUERY_PVP_LADDER_DATA:
+				server.SendGameData(link, LadderData(server, link.Role));
+				return true;
+			case C2S_BLOOD_ARENA_WIPE_OUT:
+				OnWipeOut(server, link);
+				return true;
+			case C2S_BLOOD_ARENA_BUFF_BUY:
 				OnBuffBuy(server, link, data.unmarshal_int());
-			}
-			else
-			{
+				return true;
+			case C2S_BLOOD_ARENA_PLAYER_READY:
 				OnReady(server, link);
-			}
-			return true;
+				return true;
 		}
+		// a battlefield's ranking, and leaving a round's instance; else another part's
 		Fighter fighter = link.Role.PvpFighter;
 		if (fighter == null || (fighter.Round.Field == null && !fighter.Round.Entered) || (id != C2S_GET_BATTLE_INFO && id != C2S_LEAVE_INSTANCE)
 			|| (id == C2S_GET_BATTLE_INFO && fighter.Round.Field == null))
@@ -171,6 +161,7 @@ public class ServerPvp
 		}
 		return true;
 	}
+
 	/// <summary>
 	/// The delivery protocols of the part; true when one was taken.
 	/// </summary>
