@@ -45,6 +45,7 @@ public class GameServerSettings
 	public List<int> LeagueWarMaps = new List<int>();	// LEAGUE: the maps the league war is fought on
 	public int CompensateDays;					// WELFARE: the days a new role has missed
 	public long CompensateExp;					// WELFARE: the experience it missed in them
+	public int LadderChallenges;				// PVP: the PvP ladder's challenges a day
 
 	public static string DefaultPath()
 	{
@@ -149,6 +150,7 @@ public class GameServerSettings
 		{
 			settings.HomeLandmarks.Add(int.Parse(id, CultureInfo.InvariantCulture));
 		}
+		settings.LadderChallenges = int.Parse(Read(root["PvpLadder"], "challenges"), CultureInfo.InvariantCulture);
 		return settings;
 	}
 

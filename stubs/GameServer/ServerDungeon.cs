@@ -58,6 +58,10 @@ public class ServerDungeon
 				OnResetInstanceTimes(server, link, data.unmarshal_uint());
 				return true;
 			case C2S_LEAVE_INSTANCE:
+				if (link.Role.DungeonIn == 0)
+				{
+					return false;	// another part's instance
+				}
 				Leave(server, link, LEAVE_ASKED);
 				return true;
 		}

@@ -77,7 +77,8 @@ public class ServerGameData
 			|| ServerLeague.OnCommand(server, link, id, data)
 			|| ServerMap.OnCommand(server, link, id, data)
 			|| ServerHome.OnCommand(server, link, id, data)
-			|| ServerWelfare.OnCommand(server, link, id, data);
+			|| ServerWelfare.OnCommand(server, link, id, data)
+			|| ServerPvp.OnCommand(server, link, id, data);
 	}
 
 	/// <summary>
@@ -245,6 +246,7 @@ public class ServerGameData
 		ServerLeague.EnterWorld(server, link);
 		ServerHome.EnterWorld(server, link);
 		ServerWelfare.EnterWorld(server, link);
+		ServerPvp.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with these stats and no other bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

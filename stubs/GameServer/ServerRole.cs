@@ -186,6 +186,17 @@ public class ServerRole
 	public int PvpTier;
 	// MISC: the game settings the client stored last (UEConfig.MarshalGameConfig), null before its first save
 	public GNET.Common.Octets GameConfig;
+	public ServerPvp.Fighter PvpFighter;	// the role in a battlefield round, null none
+	public bool DuelStarted;				// the duel with DuelTarget is fought (its preparing is over)
+	public long BloodPassed;				// the blood arena's sections ever passed, one bit each
+	public long BloodPassedToday;			// and those passed (or swept) on BloodDay
+	public System.DateTime BloodDay;
+	public int ChaosItemsToday;				// the chaos war's items won on ChaosDay
+	public System.DateTime ChaosDay;
+	public int LadderBest;					// the PvP ladder's best rank (0 none), its challenges made on LadderDay
+	public int LadderChallenges;
+	public System.DateTime LadderDay;
+	public int[] ArenaTimes = new int[4];	// the 3v3 arena's wins and fights today, then this week (the stand-in keeps no days)
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

@@ -21,7 +21,7 @@ public class ServerSocial
 	public const ushort S2C_RECEIVE_FLOWERS = 376;			// [i32 total_flowers][i32 recv_flowers][string sender_name]
 	public const ushort S2C_BROAD_BECOME_COUPLE = 270;		// [i64 husband][i64 wife][i32 status: UEPlayerDef.MARRIAGE_STATE]
 
-	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (the stand-in starts none: fighting is the world's)
+	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (ServerPvp starts it then)
 
 	private static int sNextMailId = 1;
 
@@ -147,6 +147,7 @@ public class ServerSocial
 		prepare = PlayerCommand(S2C_DUEL_PREPARE, link.Role.Id);
 		prepare.marshal(DUEL_PREPARE_SECONDS);
 		server.SendGameData(inviter, prepare);
+		ServerPvp.DuelPrepared(server, inviter, link, DUEL_PREPARE_SECONDS);
 	}
 
 	/// <summary>

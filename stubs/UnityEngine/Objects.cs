@@ -157,7 +157,7 @@ namespace UnityEngine
         }
 
         // An engine object remapped; a [Serializable] class of the project copied as Unity copies it,
-        // a new one with its public fields copied the same way; other values as they are.
+        // a new one with its fields copied the same way; other values as they are.
         static object CopyValue(object v, Dictionary<Object, Object> map)
         {
             if (v is Object)
@@ -170,7 +170,7 @@ namespace UnityEngine
                 return v;
             }
             object copy = Activator.CreateInstance(vt);
-            foreach (FieldInfo f in vt.GetFields(BindingFlags.Instance | BindingFlags.Public))
+            foreach (FieldInfo f in vt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
                 f.SetValue(copy, CopyValue(f.GetValue(v), map));
             }

@@ -518,8 +518,8 @@ public class LeagueTests : ClientTest
         Do("click DlgMain/_openMainButtons");
         WaitFor("[DlgMainMenu]");
         Do("click DlgMainMenu/ButtonPVP");
-        WaitFor("_uiGridBase/1/ActivityName  label \"League war\"");
-        Do("click DlgArenaChoice/ActivityView/_uiGridBase/1");
+        WaitFor("_uiGridBase/7/ActivityName  label \"League war\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/7");
         // days:hours:minutes:seconds, within the week: the war's from the activity table, the
         // purgatory war's from the stand-in's GetLeagueActivityCfg_Re (none would leave it at int.MaxValue)
         string screen = WaitFor("DlgLeagueWarInfo/PurgatoryLeftTime  label \"0");

@@ -1,22 +1,46 @@
+using System;
+using GNET;
 using Xunit;
 
 // PvP, reached as a person reaches it: the main menu's PvP button (DlgArenaMain, its competitive tab's
 // activities), answered by the game server stand-in from the role's queue and the battlefield's records.
-public class PvpTests : ClientTest
+public class PvpTests : ClientTest, IDisposable
 {
     const int TOKEN = 46101;     // Battle Token
+
+    GameServerTests.TestLink mOther = new GameServerTests.TestLink();
+
+    public new void Dispose()
+    {
+        mOther.Close();
+        base.Dispose();
+    }
+
+    // a second account's role enters the world beside the host; its id
+    long OtherEnters()
+    {
+        mOther.SignIn(mServer, "other", "pw");
+        SelectRole select = new SelectRole();
+        select.roleid = mOther.CreateRole("Other", 1, 2).roleinfo.id;
+        mOther.Send(select);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(select.roleid) != null; });
+        return select.roleid;
+    }
+
+    // the second role sends a game command
+    void OtherSends(UEGSCmd command)
+    {
+        LineData data = new LineData();
+        data.command_data = command.Marshal();
+        mOther.Send(data);
+    }
 
     [Fact]
     public void TheBattlefieldIsQueuedForAtTheRolesTierAndLeftAgain()
     {
         mServer.Settings.Level = 30;
         EnterWorld("tester", "Hero");
-        Do("click DlgMain/_openMainButtons");
-        WaitFor("[DlgMainMenu]");
-        Do("click DlgMainMenu/ButtonPVP");
-        WaitFor("label \"Battlefield\"");
-        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
-        WaitFor("[DlgBattle]");
+        OpenBattlefield();
         ServerRole role = ServerRole("tester");
 
         // the highest tier open at level 30 is the second; the first is picked, the level-50 one can't be
@@ -55,12 +79,7 @@ public class PvpTests : ClientTest
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
         int ore = role.CountItem(30011);
-        Do("click DlgMain/_openMainButtons");
-        WaitFor("[DlgMainMenu]");
-        Do("click DlgMainMenu/ButtonPVP");
-        WaitFor("label \"Battlefield\"");
-        Do("click DlgArenaChoice/ActivityView/_uiGridBase/0");
-        WaitFor("[DlgBattle]");
+        OpenBattlefield();
         Do("click DlgBattle/ExchangeBtn");
         WaitFor("DlgExchange/TypeInfo/NameLabel  label \"Battlefield Store\"");
         WaitFor("DlgExchange/TypeInfo/MoneyLabel  label \"8\"");
@@ -81,5 +100,353 @@ public class PvpTests : ClientTest
         RunFrames(10);
         Assert.Equal(1, role.CountItem(TOKEN));
         Assert.Equal(1, role.CountItem(3001));
+    }
+
+    // the PvP window's activity of that cell, as the main menu's PvP button reaches it
+    void OpenActivity(int cell)
+    {
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("label \"Battlefield\"");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/" + cell);
+    }
+
+    void OpenBattlefield()
+    {
+        OpenActivity(0);
+        WaitFor("[DlgBattle]");
+    }
+
+    // the host taps the nth monster of that instance of the settings and strikes it until it dies
+    void KillMonster(int instance, int n)
+    {
+        int index = mServer.Settings.Npcs.FindIndex(delegate(ServerWorld.Npc npc) { return npc.Instance == instance; }) + n;
+        long id = (UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | (long)(index + 1);
+        RunUntil(delegate { return UEGlobal.GetNPC(id) != null && !UEGlobal.GetNPC(id).IsDead(); });
+        UEGlobal.GetHostPlayer().UCSelectTarget(id);
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().GetSelTarget() == id; });
+        for (int i = 0; i < 10 && !UEGlobal.GetNPC(id).IsDead(); i++)
+        {
+            Do("click DlgMain/MainSkill/Skill0");
+            RunFrames(20);
+        }
+    }
+
+    [Fact]
+    public void AMatchedBattlefieldRoundIsFoughtForPointsAwardedAndLeft()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenBattlefield();
+        Do("click DlgBattle/JoinBtn");
+
+        // alone in the queue: matched with those there are, into the battlefield, its count down first
+        RunUntil(delegate { return role.PvpFighter != null; });
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 6779; });
+        WaitFor("[DlgBattleStart]");
+        WaitFor("BattleRecord/AttackLabel  label \"0/50\"");
+        Assert.Equal(UETeamPlatformBaseMan.TeamPlatform_STATE.MatchOk, UEGlobal.GetBattleMan().GetBattleState(UEBattleMan.BATTLE_INSTANCEID));
+        RunUntil(delegate { return GameServer.Now() >= role.PvpFighter.Round.StartTime; });
+
+        // a wolf of the battlefield's records gives its points to the host and the attackers
+        KillMonster(6779, 0);
+        WaitFor("BattleRecord/AttackLabel  label \"25/50\"");
+        WaitFor("BattleRecord/PointLabel  label \"10\"");
+
+        // the second reaches the win score: the attackers win, the first rank's tokens and the win's experience
+        // (at the second tier's rate, x1.5)
+        int exp = role.Exp;
+        KillMonster(6779, 1);
+        string screen = WaitFor("MemberView/_uiGridBase/0/PointNumLabel  label \"20\"");
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgBattleResult>().WinRoot.activeSelf);
+        Assert.Contains("MemberView/_uiGridBase/0/ExpLabel  label \"2700\"", screen);
+        Assert.Contains("MemberView/_uiGridBase/0/ReputationLabel  label \"22\"", screen);
+        Assert.Equal(8 + 22, role.CountItem(TOKEN));
+        Assert.Equal(exp + 50 + 2700, role.Exp);		// the wolf's and the win's
+
+        // leaving returns the host where it came from
+        Do("click DlgBattleResult/LeaveBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+        Assert.Null(role.PvpFighter);
+        Assert.False(UEPlayerUtil.IsHostInInstance());
+    }
+
+    [Fact]
+    public void ADuelAgreedToStartsAfterItsPreparingAndIsWonByStrikingTheOtherDown()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters();
+        ServerRole them = ServerRole("other");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        host.UCSelectTarget(other);
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Other\"");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        Do("click DlgTargetMenu/_pkInviteBtn");
+        RunUntil(delegate { return them.DuelInviter == host.CID; });
+        UEGSC2SDuelReply agree = new UEGSC2SDuelReply();
+        agree.target = host.CID;
+        agree.reply = 1;
+        OtherSends(agree);
+        WaitFor("[DlgDuelPrepare]");
+
+        // while it prepares a strike does nothing
+        UEGSC2SCastSkill early = new UEGSC2SCastSkill();
+        early.skill_id = 31001;
+        early.target = other;
+        UEGlobal.GetSession().SendGameData(early);
+        RunFrames(10);
+        Assert.Equal(them.MaxHp, them.Hp);
+
+        RunUntil(delegate { return host.DuelInfo.DuelState == UEPlayer.DUEL_INFO.DUEL_STATE.STATE_IN_DUEL; });
+        host.UCSelectTarget(other);
+        for (int i = 0; i < 10 && them.DuelTarget != 0; i++)
+        {
+            Do("click DlgMain/MainSkill/Skill0");
+            RunFrames(20);
+        }
+        WaitFor("[DlgDuelResult]");
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgDuelResult>().WinNode.activeSelf);
+        // the duel is over: both stand at full HP, no one died
+        Assert.Equal(them.MaxHp, them.Hp);
+        Assert.False(them.Dead);
+        Assert.Equal(UEPlayer.DUEL_INFO.DUEL_STATE.STATE_NONE, host.DuelInfo.DuelState);
+    }
+
+    [Fact]
+    public void ALeagueLeaderPicksACampForItsLeagueWhoseRolesFightTheCampWarAndARoleInNoLeagueIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        // in no league: the client refuses, and so does the server when asked
+        OpenActivity(1);
+        WaitFor("DlgJoinTheCamp/CampB/CampNameLabel  label \"Crimson Camp\"");
+        Do("click DlgJoinTheCamp/CampB/JoinBtn");
+        WaitFor("Only a league can join a camp.");
+        UEC2SDlv.JoinCamp(UECampBattleMan.CAMP_ENUM.CAMP_B);
+        WaitFor("You are not in a league");
+        Do("click DlgJoinTheCamp/CloseButton");
+
+        // its league founded, the leader picks the camp: the camp screen, the host's camp
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonLeague");
+        Do("click DlgLeagueJoinOrCreate/CreateBtn");
+        Do("type DlgLeagueCreate/NameInput Dawn");
+        Do("click DlgLeagueCreate/CreateBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null; });
+        OpenActivity(1);
+        Do("click DlgJoinTheCamp/CampB/JoinBtn");
+        WaitFor("DlgTheCamp/NameLabel  label \"Crimson Camp\"");
+        Assert.Equal(UECampBattleMan.CAMP_ENUM.CAMP_B, UECampBattleMan.GetHostPlayerCamp());
+
+        // a league once in a camp picks no other: not answered
+        UEC2SDlv.JoinCamp(UECampBattleMan.CAMP_ENUM.CAMP_A);
+        RunFrames(10);
+        Assert.Equal(UECampBattleMan.CAMP_ENUM.CAMP_B, UECampBattleMan.GetHostPlayerCamp());
+
+        // the camp screen enters the camp battle: its map, its preparing and its war's end
+        Do("click DlgTheCamp/EnterBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 50; });
+        WaitFor("[DlgCampSituation]");
+        WaitFor("[DlgBattleStart]");
+        Do("click DlgCampSituation/QuitBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+        Assert.Null(role.PvpFighter);
+
+        // back in the same war, to its end: no points on either side, camp A wins; the host's place, then the way back
+        Do("click DlgTheCamp/EnterBtn");
+        WaitFor("[DlgCampResult]");
+        Assert.False(UEGlobal.GetUIMan().GetDialog<DlgCampResult>().WinRoot.IsShow());
+        WaitFor("DlgCampResult/MyRankLabel  label \"1\"");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+        // the war's win is camp A's score: the camp screen's bar of camp B's share falls from half to none
+        Do("click DlgTheCamp/CloseButton");
+        Do("click DlgArenaChoice/ActivityView/_uiGridBase/1");
+        WaitFor("DlgTheCamp/CampScroeProgress  progress 0\n");
+    }
+
+    // the blood arena's page at level 30, signed up
+    ServerRole SignUpForTheBloodArena()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenActivity(2);
+        WaitFor("[DlgVision3V3]");
+        Do("click DlgVision3V3/registerButton");
+        RunUntil(delegate { return role.PvpQueue == UEBloodArenaMan.BLOOD_INSTANCE_ID; });
+        return role;
+    }
+
+    [Fact]
+    public void TheBloodArenasMatchIsRefusedThenAcceptedAndTheArenaEntered()
+    {
+        ServerRole role = SignUpForTheBloodArena();
+
+        // the match offered is refused: the sign-up is dropped
+        WaitFor("[DlgVision3V3Match]");
+        Do("click DlgVision3V3Match/CancelBtn");
+        RunUntil(delegate { return role.PvpFighter == null; });
+        Assert.Equal(UETeamPlatformBaseMan.TeamPlatform_STATE.UnRegister, UEGlobal.GetBloodArenaMan().GetArenaState());
+
+        // signed up again (the page's sign-up), the match accepted: ready, then into the arena
+        UEGlobal.GetBloodArenaMan().BloodArenaRegister();
+        WaitFor("[DlgVision3V3Match]");
+        Do("click DlgVision3V3Match/ReadyBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == UEBloodArenaMan.BLOOD_MAP_ID; });
+        Assert.Equal(UEBloodArenaMan.BLOOD_INSTANCE_ID, UEGlobal.GetDungeon().CurTemplID);
+    }
+
+    [Fact]
+    public void TheBloodArenasSectionsAreFoughtWithBuffsBoughtForTokensAndCash()
+    {
+        ServerRole role = SignUpForTheBloodArena();
+        WaitFor("[DlgVision3V3Match]");
+        Do("click DlgVision3V3Match/ReadyBtn");
+
+        // the first section's choice: its 6 tokens; the stacking buff for 4
+        WaitFor("DlgVision3V3Buff/CoinLabel  label \"6\"");
+        Do("click DlgVision3V3Buff/GridView/_uiGridBase/0/BuffBuyBtn");
+        Do("click DlgMsgBox/_btnOK");
+        WaitFor("DlgVision3V3Buff/CoinLabel  label \"2\"");
+        // bought, the host is ready: the section starts, its monster is fought down
+        WaitFor("[DlgVision3V3Start]");
+        KillMonster(UEBloodArenaMan.BLOOD_MAP_ID, 0);
+
+        // passed: its award, then the second section's choice with 2 more tokens; a buff it has not is refused
+        RunUntil(delegate { return role.CountItem(TOKEN) == 8 + 2; });
+        WaitFor("DlgVision3V3Buff/CoinLabel  label \"4\"");
+        UEC2SCmd.BloodArenaBuffBuy(999, 1);
+        WaitFor("The buff could not be bought.");
+        // the other buff costs 8: the 4 tokens short are paid in bound cash
+        long bindCash = role.BindCash;
+        Do("click DlgVision3V3Buff/GridView/_uiGridBase/1/BuffBuyBtn");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.BindCash == bindCash - 4; });
+        KillMonster(UEBloodArenaMan.BLOOD_MAP_ID, 0);
+
+        // the last section passed: the result
+        WaitFor("[DlgVision3V3Result]");
+        Assert.Equal(8 + 2 + 3, role.CountItem(TOKEN));
+    }
+
+    [Fact]
+    public void TheFestivalBattleIsRefusedBelowItsTierAndJoinedThroughTheSameQueue()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenActivity(3);
+        WaitFor("[DlgActivityFestivalBattle]");
+        // its one tier asks level 20
+        Do("click DlgActivityFestivalBattle/JoinBtn");
+        WaitFor("label \"Your level is too low for this battlefield tier\"");
+        Assert.Equal(0u, role.PvpQueue);
+
+        role.Level = 20;
+        Do("click DlgActivityFestivalBattle/JoinBtn");
+        WaitFor("DlgActivityFestivalBattle/CancelBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == (int)UEBattleMan.FESTIVAL_BATTLE_INSTANCEID; });
+        WaitFor("[DlgBattleStart]");
+        Assert.Equal(UEBattleMan.FESTIVAL_BATTLE_INSTANCEID, role.PvpFighter.Round.Tid);
+    }
+
+    [Fact]
+    public void TheSectionsPassedBeforeAreSweptOnceADayForBoundCash()
+    {
+        mServer.Settings.Level = 30;
+        mServer.Settings.CashAdd = 2000;       // VIP 4, whose level sweeps the blood arena
+        CreateRole("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.BloodPassed = 3;                  // both sections, on another day
+        long bindCash = role.BindCash;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        OpenActivity(2);
+        WaitFor("DlgVision3V3/sectionLabel  label \"Best: section 2\"");
+        Do("click DlgVision3V3/swapButton");
+        Do("click DlgMsgBox/_btnOK");
+        // both swept for their 20 and 30 bound cash, their awards given
+        RunUntil(delegate { return role.BloodPassedToday == 3; });
+        Assert.Equal(bindCash - 50, role.BindCash);
+        Assert.Equal(8 + 2 + 3, role.CountItem(TOKEN));
+
+        // nothing is left to sweep today
+        UEC2SCmd.BloodArenaWipe();
+        RunFrames(10);
+        Assert.Equal(bindCash - 50, role.BindCash);
+    }
+
+    [Fact]
+    public void TheChaosWarIsQueuedForFoughtUntilItsTimeIsOverAndItsItemsAwarded()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenActivity(4);
+        WaitFor("DlgChaosBattle/StateLabel  label \"Not queued\"");
+        Do("click DlgChaosBattle/JoinBtn");
+        WaitFor("DlgChaosBattle/StateLabel  label \"In the queue\"");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == (int)UEChaorsWarMan.CHAORS_WAR_INSTANCEID; });
+        WaitFor("[DlgBattleStart]");
+
+        // its time over, no kills: the first band, 3 of the war's 10 a day and a Battle Token
+        WaitFor("DlgChaosBattleResult/RemainLabel  label \"7\"");
+        Assert.Equal(3, role.CountItem(46102));
+        Assert.Equal(8 + 1, role.CountItem(TOKEN));
+        Do("click DlgChaosBattleResult/LeaveBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+    }
+
+    [Fact]
+    public void LadderChallengesClimbPastTheWeakerShadowsUntilTheDaysAreUsed()
+    {
+        mServer.Settings.Level = 30;
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        long bindCash = role.BindCash;
+        OpenActivity(5);
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"2/2\"");
+
+        // below the ladder, the level-21 shadow of rank 30 is beaten: its place, a new best and its rise award
+        Do("click DlgArenaOffLine/ChallengeBtn");
+        WaitFor("[DlgArenaResult]");
+        string screen = WaitFor("DlgArenaBestRanking/RankLabel  label \"30\"");
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgArenaResult>().WinRoot.activeSelf);
+        Assert.Equal(30, role.LadderBest);
+        Assert.True(role.BindCash > bindCash);
+        Assert.Contains("BindCashLabel  label \"" + (role.BindCash - bindCash) + "\"", screen);
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"1/2\"");
+        Do("click DlgArenaOffLine/ChallengeBtn");
+        RunUntil(delegate { return role.LadderBest == 29; });
+
+        // the day's challenges used: refused, nothing changes
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"0/2\"");
+        UEGlobal.GetSession().SendGameData(new UEGSC2SEnterPVPLadderCombat());
+        RunFrames(10);
+        Assert.Equal(29, role.LadderBest);
+        Assert.Equal(2, role.LadderChallenges);
+    }
+
+    [Fact]
+    public void TheArenaIsQueuedForLeftAndFoughtWithItsWinCounted()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenActivity(6);
+        WaitFor("DlgArena3V3/TodayLabel  label \"0/0\"");
+        Do("click DlgArena3V3/JoinBtn");
+        WaitFor("DlgArena3V3/CancelBtn");
+        Do("click DlgArena3V3/CancelBtn");
+        RunUntil(delegate { return role.PvpQueue == 0; });
+        WaitFor("DlgArena3V3/JoinBtn");
+
+        // queued again, matched with those there are: the arena, its start, and after its time the result
+        Do("click DlgArena3V3/JoinBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == (int)DlgArena3V3.ARENA_3V3_INSTANCE_ID; });
+        WaitFor("[DlgArena3V3Start]");
+        WaitFor("[DlgArena3V3Result]");
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgArena3V3Result>().WinRoot.activeSelf);
+        Assert.Equal(new int[] { 1, 1, 1, 1 }, role.ArenaTimes);
+        Assert.Equal(1, UEGlobal.GetArenaMan().TodayWinNum);
     }
 }
