@@ -167,11 +167,15 @@ public class ProgTests : ClientTest
         Do("click DlgTaskMain/_gridViewTab/_uiGridBase/0");
         WaitFor("label \"Second Errand\"");
         Do("click DlgFeederTask/TaskView/_uiGridBase/1");
-        WaitFor("label \"Fetch the mail from the post.\"");
+        WaitFor("label \"Collect your welcome gift in the welfare hall.\"");
+        Assert.DoesNotContain("DlgFeederTask/GoBtn", Screen());
         Do("click DlgFeederTask/AcceptBtn");
         RunUntil(delegate { return UEGlobal.GetHostTaskMan().GetActiveTaskByID(39052) != null; });
         ServerRole role = ServerRole("tester");
         Assert.Equal(0, role.Tasks[39052].Progress);
+        // the task taken, its go button opens the screen its help names (link 0)
+        Do("click DlgFeederTask/GoBtn");
+        WaitFor("[DlgWelfare]");
 
         Do("click DlgFeederTask/TaskView/_uiGridBase/0");
         Do("click DlgFeederTask/GetAwardBtn");
