@@ -355,4 +355,27 @@ public class ProgTests : ClientTest
         Assert.DoesNotContain("DlgMainMenu/_adventureButton/YellowPoint", Screen());
         Assert.Equal(10, role.AchievementPoint);
     }
+
+    [Fact]
+    public void TheWelfareSkillAndMinionBadgesFollowTheStoredState()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        // today's sign-in is open, a skill rune can be raised with the role's money, a servant's shape or slot waits
+        WaitFor("DlgMainMenu/_welfareButton/YellowPoint");
+        WaitFor("DlgMainMenu/_skillButton/RedPoint");
+        WaitFor("DlgMainMenu/_minionButton/RedPoint");
+
+        // without the money no rune can be raised: the skill badge goes, and comes back with it
+        ServerRole role = ServerRole("tester");
+        long money = role.Money;
+        role.Money = 0;
+        ServerItem.SendChanged(mServer, LinkOf(role));
+        WaitFor("DlgMainMenu/_skillButton  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/_skillButton/RedPoint", Screen());
+        role.Money = money;
+        ServerItem.SendChanged(mServer, LinkOf(role));
+        WaitFor("DlgMainMenu/_skillButton/RedPoint");
+    }
 }
