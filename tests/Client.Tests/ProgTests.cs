@@ -167,11 +167,15 @@ public class ProgTests : ClientTest
         Do("click DlgTaskMain/_gridViewTab/_uiGridBase/0");
         WaitFor("label \"Second Errand\"");
         Do("click DlgFeederTask/TaskView/_uiGridBase/1");
-        WaitFor("label \"Fetch the mail from the post.\"");
+        WaitFor("label \"Collect your welcome gift in the welfare hall.\"");
+        Assert.DoesNotContain("DlgFeederTask/GoBtn", Screen());
         Do("click DlgFeederTask/AcceptBtn");
         RunUntil(delegate { return UEGlobal.GetHostTaskMan().GetActiveTaskByID(39052) != null; });
         ServerRole role = ServerRole("tester");
         Assert.Equal(0, role.Tasks[39052].Progress);
+        // the task taken, its go button opens the screen its help names (link 0)
+        Do("click DlgFeederTask/GoBtn");
+        WaitFor("[DlgWelfare]");
 
         Do("click DlgFeederTask/TaskView/_uiGridBase/0");
         Do("click DlgFeederTask/GetAwardBtn");
@@ -350,5 +354,28 @@ public class ProgTests : ClientTest
         RunFrames(60);
         Assert.DoesNotContain("DlgMainMenu/_adventureButton/YellowPoint", Screen());
         Assert.Equal(10, role.AchievementPoint);
+    }
+
+    [Fact]
+    public void TheWelfareSkillAndMinionBadgesFollowTheStoredState()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        // today's sign-in is open, a skill rune can be raised with the role's money, a servant's shape or slot waits
+        WaitFor("DlgMainMenu/_welfareButton/YellowPoint");
+        WaitFor("DlgMainMenu/_skillButton/RedPoint");
+        WaitFor("DlgMainMenu/_minionButton/RedPoint");
+
+        // without the money no rune can be raised: the skill badge goes, and comes back with it
+        ServerRole role = ServerRole("tester");
+        long money = role.Money;
+        role.Money = 0;
+        ServerItem.SendChanged(mServer, LinkOf(role));
+        WaitFor("DlgMainMenu/_skillButton  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/_skillButton/RedPoint", Screen());
+        role.Money = money;
+        ServerItem.SendChanged(mServer, LinkOf(role));
+        WaitFor("DlgMainMenu/_skillButton/RedPoint");
     }
 }
