@@ -42,6 +42,7 @@ public class ServerPvp
 	public const ushort C2S_GET_CAMP_INFO = 146;
 	public const ushort C2S_QUERY_PVP_LADDER_DATA = 112;
 	public const ushort C2S_ENTER_PVP_LADDER_COMBAT = 114;
+	public const ushort C2S_PLAYER_CHARGE_PVPLADDER_COUNT = 116;
 	public const ushort S2C_PVP_LADDER_CHALLENGE_DATA = 238;	// [i32 challenges left][i32 bought][i32 made today]
 	public const ushort S2C_PVP_LADDER_CHALLENGE_AWARD = 241;	// [i32 defender_rank][i8 won][i32 duration][i32 bind_cash][i32 last_high_rank]
 	public const ushort C2S_ENTER_CAMP = 194;
@@ -132,6 +133,10 @@ public class ServerPvp
 				server.SendGameData(link, LadderData(server, link.Role));
 				return true;
 			case C2S_QUERY_PVP_LADDER_DATA:
+				server.SendGameData(link, LadderData(server, link.Role));
+				return true;
+			case C2S_PLAYER_CHARGE_PVPLADDER_COUNT:
+				OnLadderCharge(server, link);
 				server.SendGameData(link, LadderData(server, link.Role));
 				return true;
 			case C2S_BLOOD_ARENA_WIPE_OUT:
@@ -330,19 +335,41 @@ public class ServerPvp
 		return (uint)server.AllRoles().FindAll(delegate(ServerRole r) { return CampOf(server, r) == camp; }).Count;
 	}
 
-	// UEGSS2CPvpLadderChallengeData: the role's challenges left today (settings.xml's PvpLadder), none bought, made
+	// UEGSS2CPvpLadderChallengeData: the role's challenges left today (settings.xml's PvpLadder and those bought), bought, made
 	private static OctetsStreamLE LadderData(GameServer server, ServerRole role)
 	{
 		if (role.LadderDay != System.DateTime.Today)
 		{
 			role.LadderDay = System.DateTime.Today;
 			role.LadderChallenges = 0;
+			role.LadderBought = 0;
 		}
 		OctetsStreamLE os = ServerGameData.Command(S2C_PVP_LADDER_CHALLENGE_DATA);
-		os.marshal(System.Math.Max(0, server.Settings.LadderChallenges - role.LadderChallenges));
-		os.marshal(0);
+		os.marshal(System.Math.Max(0, server.Settings.LadderChallenges + role.LadderBought - role.LadderChallenges));
+		os.marshal(role.LadderBought);
 		os.marshal(role.LadderChallenges);
 		return os;
+	}
+
+	/// <summary>
+	/// A challenge bought: the day's nth costs the nth cash of SPECIAL_ID_CONFIG's
+	/// buy_pvpladder_cash_tid price record (bound cash first). Past the prices, or too little cash:
+	/// nothing bought.
+	/// </summary>
+	private static void OnLadderCharge(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		LadderData(server, role);
+		SPECIAL_ID_CONFIG special = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
+		DUNGEON_TIMES_PRICE_CONFIG prices = ServerItem.Record((uint)special.buy_pvpladder_cash_tid, ID_SPACE.ID_SPACE_CONFIG) as DUNGEON_TIMES_PRICE_CONFIG;
+		int price = prices != null && role.LadderBought < prices.price_conf.Length ? prices.price_conf[role.LadderBought] : 0;
+		if (price <= 0 || role.Cash + role.BindCash < price)
+		{
+			return;
+		}
+		ServerEcon.PayCash(role, price);
+		role.LadderBought++;
+		ServerItem.SendChanged(server, link);
 	}
 
 	/// <summary>
@@ -369,7 +396,7 @@ public class ServerPvp
 			rank = place.Value == role ? place.Key : rank;
 		}
 		LadderData(server, role);
-		if (rank <= 1 || role.LadderChallenges >= server.Settings.LadderChallenges)
+		if (rank <= 1 || role.LadderChallenges >= server.Settings.LadderChallenges + role.LadderBought)
 		{
 			return;
 		}

@@ -196,6 +196,7 @@ public class ServerRole
 	public int LadderBest;					// the PvP ladder's best rank (0 none), its challenges made on LadderDay
 	public int LadderChallenges;
 	public System.DateTime LadderDay;
+	public int LadderBought;				// the PvP ladder's challenges bought on LadderDay
 	public int[] ArenaTimes = new int[4];	// the 3v3 arena's wins and fights today, then this week (the stand-in keeps no days)
 
 	/// <summary>

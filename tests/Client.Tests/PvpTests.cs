@@ -428,6 +428,31 @@ public class PvpTests : ClientTest, IDisposable
     }
 
     [Fact]
+    public void LadderChallengesAreBoughtAtTheDaysRisingPricesWhileTheCashLasts()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.BindCash = 5;
+        role.Cash = 30;
+        OpenActivity(5);
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"2/2\"");
+        Do("click DlgArenaOffLine/BuyTimesBtn");
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"3/3\"");
+        Assert.Equal(0, role.BindCash);
+        Assert.Equal(25, role.Cash);
+        Do("click DlgArenaOffLine/BuyTimesBtn");
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"4/4\"");
+        Assert.Equal(5, role.Cash);
+
+        // the third costs 40: too little cash, nothing bought
+        Do("click DlgArenaOffLine/BuyTimesBtn");
+        RunFrames(10);
+        Assert.Equal(5, role.Cash);
+        Assert.Equal(2, role.LadderBought);
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"4/4\"");
+    }
+
+    [Fact]
     public void TheArenaIsQueuedForLeftAndFoughtWithItsWinCounted()
     {
         EnterWorld("tester", "Hero");
