@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The 3v3 arena: today's and this week's wins and losses (UEArenaMan), whether it is open, and
-/// queueing or leaving the queue on the arena platform.
+/// queueing or leaving the queue on the arena platform; buying tickets (DlgArena3V3Ticket) and
+/// resetting today's record.
 /// </summary>
 public class DlgArena3V3 : DlgPanel
 {
@@ -13,6 +14,8 @@ public class DlgArena3V3 : DlgPanel
     public UILabel ResetLabel;
     public DlgButton JoinBtn;
     public DlgButton CancelBtn;
+    public DlgButton TicketBtn;
+    public DlgButton ResetBtn;
 
     public override void OnPostInit()
     {
@@ -24,6 +27,14 @@ public class DlgArena3V3 : DlgPanel
         if (CancelBtn != null)
         {
             CancelBtn.SetOnClickCallback(OnCancelClick);
+        }
+        if (TicketBtn != null)
+        {
+            TicketBtn.SetOnClickCallback(OnTicketClick);
+        }
+        if (ResetBtn != null)
+        {
+            ResetBtn.SetOnClickCallback(OnResetClick);
         }
     }
 
@@ -78,6 +89,20 @@ public class DlgArena3V3 : DlgPanel
         if (man != null)
         {
             man.DoRegisterCancel(ARENA_3V3_INSTANCE_ID);
+        }
+    }
+
+    void OnTicketClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgArena3V3Ticket>(false);
+    }
+
+    void OnResetClick()
+    {
+        UESession session = UEGlobal.GetSession();
+        if (session != null)
+        {
+            session.SendGameData(new UEGSC2SResetArenaRecord());
         }
     }
 }

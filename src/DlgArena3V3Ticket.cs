@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Buying the 3v3 arena's extra tries: with money or with diamonds, at the arena table's ticket
-/// prices; buying opens the quick buy of the ticket item.
+/// Buying the 3v3 arena's tickets: with money or with diamonds, at the arena table's ticket
+/// prices (UEGSC2SPayArenaTicket).
 /// </summary>
 public class DlgArena3V3Ticket : DlgPanel
 {
@@ -42,32 +42,25 @@ public class DlgArena3V3Ticket : DlgPanel
         }
     }
 
-    // Opens the quick buy of the ticket item.
-    void Buy(int ticketTid)
+    // Pays for a ticket: 0 with money, 1 with cash; the arena info that answers closes the dialog.
+    void Buy(sbyte type)
     {
-        DlgGeneralItemBuy dlg = UEGlobal.GetUIMan().OpenDialog<DlgGeneralItemBuy>(false);
-        if (dlg != null)
+        UESession session = UEGlobal.GetSession();
+        if (session != null)
         {
-            dlg.InitData((uint)ticketTid);
+            UEGSC2SPayArenaTicket cmd = new UEGSC2SPayArenaTicket();
+            cmd.type = type;
+            session.SendGameData(cmd);
         }
-        Close();
     }
 
     void OnMoneyClick()
     {
-        ARENA_CONFIG config = UEDataUtil.GetArenaConfig();
-        if (config != null)
-        {
-            Buy(config.money_ticket_tid);
-        }
+        Buy(0);
     }
 
     void OnCashClick()
     {
-        ARENA_CONFIG config = UEDataUtil.GetArenaConfig();
-        if (config != null)
-        {
-            Buy(config.cash_ticket_tid);
-        }
+        Buy(1);
     }
 }

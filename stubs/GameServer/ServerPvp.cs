@@ -43,6 +43,8 @@ public class ServerPvp
 	public const ushort C2S_QUERY_PVP_LADDER_DATA = 112;
 	public const ushort C2S_ENTER_PVP_LADDER_COMBAT = 114;
 	public const ushort C2S_PLAYER_CHARGE_PVPLADDER_COUNT = 116;
+	public const ushort C2S_PAY_ARENA_TICKET = 75;		// [i8 type: 0 money, 1 cash]
+	public const ushort C2S_RESET_ARENA_RECORD = 76;
 	public const ushort S2C_PVP_LADDER_CHALLENGE_DATA = 238;	// [i32 challenges left][i32 bought][i32 made today]
 	public const ushort S2C_PVP_LADDER_CHALLENGE_AWARD = 241;	// [i32 defender_rank][i8 won][i32 duration][i32 bind_cash][i32 last_high_rank]
 	public const ushort C2S_ENTER_CAMP = 194;
@@ -58,6 +60,7 @@ public class ServerPvp
 	private const uint VIP_CONFIG_ID = 1478;
 	private const uint CLIENT_SPECIAL_CONFIG_CAMP_SCENE = 50;	// ClientSpecialConf.xml's CampSceneId: the camp battle's map
 	private const uint PVP_LADDER_CONFIG_ID = 4293;
+	private const uint ARENA_CONFIG_ID = 5470;			// UEDataUtil's ARNEA3V3_CONFIG_TID
 	private const int ARENA_NONE = 0;					// UEArenaMan.ArenaState
 	private const int ARENA_QUEUED = 1;
 	private const int ARENA_FIGHTING = 3;		// UEDataUtil.PVP_LADDER_CONFIG_TID
@@ -139,6 +142,12 @@ public class ServerPvp
 				OnLadderCharge(server, link);
 				server.SendGameData(link, LadderData(server, link.Role));
 				return true;
+			case C2S_PAY_ARENA_TICKET:
+				OnPayArenaTicket(server, link, data.unmarshal_sbyte());
+				return true;
+			case C2S_RESET_ARENA_RECORD:
+				OnResetArenaRecord(server, link);
+				return true;
 			case C2S_BLOOD_ARENA_WIPE_OUT:
 				OnWipeOut(server, link);
 				return true;
@@ -198,7 +207,7 @@ public class ServerPvp
 		server.SendGameData(link, ArenaInfo(link.Role, ARENA_NONE));
 	}
 
-	// UEGSS2CArenaInfo: the 3v3 arena's state of the role and its wins and fights (the bests the same, no resets)
+	// UEGSS2CArenaInfo: the 3v3 arena's state of the role and its wins and fights (the bests the same), its resets
 	private static OctetsStreamLE ArenaInfo(ServerRole role, int status)
 	{
 		OctetsStreamLE os = ServerGameData.Command(S2C_ARENA_INFO);
@@ -210,8 +219,59 @@ public class ServerPvp
 				os.marshal(role.ArenaTimes[j]);
 			}
 		}
-		os.marshal(0);
+		os.marshal(role.ArenaResets);
 		return os;
+	}
+
+	/// <summary>
+	/// An arena ticket bought (DlgArena3V3Ticket): type 0 ARENA_CONFIG's money ticket for its money
+	/// price, 1 its cash ticket for its cash price (bound cash first), into the bag; ARENA_INFO (the
+	/// client closes the ticket dialog). Another type, no such ticket, too little or a full bag: not
+	/// answered.
+	/// </summary>
+	private static void OnPayArenaTicket(GameServer server, ServerLink link, sbyte type)
+	{
+		ServerRole role = link.Role;
+		ARENA_CONFIG config = ServerItem.Record(ARENA_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as ARENA_CONFIG;
+		int tid = type == 0 ? config.money_ticket_tid : type == 1 ? config.cash_ticket_tid : 0;
+		long price = type == 0 ? config.money_ticket_price : config.cash_ticket_price;
+		if (tid == 0 || (type == 0 ? role.Money : role.Cash + role.BindCash) < price || !role.AddItem(tid, 1))
+		{
+			return;
+		}
+		if (type == 0)
+		{
+			role.Money -= price;
+		}
+		else
+		{
+			ServerEcon.PayCash(role, price);
+		}
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, ArenaInfo(role, role.PvpQueue == DlgArena3V3.ARENA_3V3_INSTANCE_ID ? ARENA_QUEUED : ARENA_NONE));
+	}
+
+	/// <summary>
+	/// Today's arena record reset (DlgArena3V3's ResetBtn): the nth reset costs the nth cash of
+	/// ARENA_CONFIG's cash_reset_tid price record (bound cash first); today's wins and fights are
+	/// zero again: ARENA_INFO. No fight today, past the prices or too little cash: not answered.
+	/// </summary>
+	private static void OnResetArenaRecord(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		ARENA_CONFIG config = ServerItem.Record(ARENA_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as ARENA_CONFIG;
+		DUNGEON_TIMES_PRICE_CONFIG prices = ServerItem.Record((uint)config.cash_reset_tid, ID_SPACE.ID_SPACE_CONFIG) as DUNGEON_TIMES_PRICE_CONFIG;
+		int price = prices != null && role.ArenaResets < prices.price_conf.Length ? prices.price_conf[role.ArenaResets] : 0;
+		if (role.ArenaTimes[1] == 0 || price <= 0 || role.Cash + role.BindCash < price)
+		{
+			return;
+		}
+		ServerEcon.PayCash(role, price);
+		role.ArenaTimes[0] = 0;
+		role.ArenaTimes[1] = 0;
+		role.ArenaResets++;
+		ServerItem.SendChanged(server, link);
+		server.SendGameData(link, ArenaInfo(role, role.PvpQueue == DlgArena3V3.ARENA_3V3_INSTANCE_ID ? ARENA_QUEUED : ARENA_NONE));
 	}
 
 	// ARENA_START (the count down, win -1) or ARENA_RESULT (the winning faction): each fighter, with its kills for a result

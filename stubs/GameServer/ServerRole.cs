@@ -198,6 +198,7 @@ public class ServerRole
 	public System.DateTime LadderDay;
 	public int LadderBought;				// the PvP ladder's challenges bought on LadderDay
 	public int[] ArenaTimes = new int[4];	// the 3v3 arena's wins and fights today, then this week (the stand-in keeps no days)
+	public int ArenaResets;					// the 3v3 arena's records reset (ResetArenaRecord)
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

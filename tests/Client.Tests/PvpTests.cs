@@ -474,4 +474,47 @@ public class PvpTests : ClientTest, IDisposable
         Assert.Equal(new int[] { 1, 1, 1, 1 }, role.ArenaTimes);
         Assert.Equal(1, UEGlobal.GetArenaMan().TodayWinNum);
     }
+
+    [Fact]
+    public void ArenaTicketsAreBoughtAtTheirPricesAndTodaysRecordResetForCash()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.Money = 150;
+        role.Cash = 15;
+        role.BindCash = 0;
+        OpenActivity(6);
+        WaitFor("DlgArena3V3/TodayLabel  label \"0/0\"");
+        Do("click DlgArena3V3/TicketBtn");
+        WaitFor("DlgArena3V3Ticket/MoneyPriceLabel  label \"100\"");
+        Do("click DlgArena3V3Ticket/MoneyBtn");
+        RunUntil(delegate { return UEGlobal.GetUIMan().GetDialog<DlgArena3V3Ticket>() == null; });
+        Assert.Equal(1, role.CountItem(46103));
+        Assert.Equal(50, role.Money);
+        Do("click DlgArena3V3/TicketBtn");
+        Do("click DlgArena3V3Ticket/CashBtn");
+        RunUntil(delegate { return UEGlobal.GetUIMan().GetDialog<DlgArena3V3Ticket>() == null; });
+        Assert.Equal(1, role.CountItem(46104));
+        Assert.Equal(5, role.Cash);
+
+        // too little money: no ticket, the dialog stays
+        Do("click DlgArena3V3/TicketBtn");
+        Do("click DlgArena3V3Ticket/MoneyBtn");
+        RunFrames(10);
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgArena3V3Ticket>().IsShow());
+        Assert.Equal(1, role.CountItem(46103));
+        Do("click DlgArena3V3Ticket/CloseButton");
+
+        // a win in two fights today, reset for the first reset's 5 cash; with no fight left to reset, refused
+        role.ArenaTimes = new int[] { 1, 2, 1, 2 };
+        Do("click DlgArena3V3/ResetBtn");
+        WaitFor("DlgArena3V3/ResetLabel  label \"1\"");
+        Assert.Equal(new int[] { 0, 0, 1, 2 }, role.ArenaTimes);
+        Assert.Equal(0, role.Cash);
+        role.Cash = 10;
+        Do("click DlgArena3V3/ResetBtn");
+        RunFrames(10);
+        Assert.Equal(1, role.ArenaResets);
+        Assert.Equal(10, role.Cash);
+    }
 }
