@@ -264,6 +264,17 @@ public class PvpTests : ClientTest, IDisposable
         Do("click DlgTheCamp/CloseButton");
         Do("click DlgArenaChoice/ActivityView/_uiGridBase/1");
         WaitFor("DlgTheCamp/CampScroeProgress  progress 0\n");
+
+        // the camp screen's lottery (the camps' draws at their records' costs), revealed map with its battle info, and award rules
+        Do("click DlgTheCamp/LotteryBtn");
+        WaitFor("DlgLottery/CampAOneLottery/CostLabel  label \"50\"");
+        WaitFor("DlgLottery/CampBTenLottery/CostLabel  label \"540\"");
+        Do("click DlgLottery/CloseButton");
+        Do("click DlgTheCamp/InfoBtn");
+        Do("click DlgCampReveal/HelpBtn");
+        WaitFor("[DlgCampBattleInfo]");
+        Do("click DlgTheCamp/HelpBtn");
+        WaitFor("[DlgCampAwardDesc]");
     }
 
     // the blood arena's page at level 30, signed up
