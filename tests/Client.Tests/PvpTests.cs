@@ -354,6 +354,15 @@ public class PvpTests : ClientTest, IDisposable
         WaitFor("label \"Your level is too low for this battlefield tier\"");
         Assert.Equal(0u, role.PvpQueue);
 
+        // its store: a Chaos Crystal for 3 of the 8 tokens
+        Do("click DlgActivityFestivalBattle/ExchangeBtn");
+        WaitFor("DlgExchange/TypeInfo/NameLabel  label \"Festival Store\"");
+        Do("click DlgExchange/ItemView/_uiGridBase/1");
+        Do("click DlgExchange/ExchangeBtn");
+        RunUntil(delegate { return role.CountItem(TOKEN) == 8 - 3; });
+        Assert.Equal(1, role.CountItem(46102));
+        Do("click DlgExchangeMain/CloseButton");
+
         role.Level = 20;
         Do("click DlgActivityFestivalBattle/JoinBtn");
         WaitFor("DlgActivityFestivalBattle/CancelBtn");
