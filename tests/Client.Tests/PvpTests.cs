@@ -264,6 +264,17 @@ public class PvpTests : ClientTest, IDisposable
         Do("click DlgTheCamp/CloseButton");
         Do("click DlgArenaChoice/ActivityView/_uiGridBase/1");
         WaitFor("DlgTheCamp/CampScroeProgress  progress 0\n");
+
+        // the camp screen's lottery (the camps' draws at their records' costs), revealed map with its battle info, and award rules
+        Do("click DlgTheCamp/LotteryBtn");
+        WaitFor("DlgLottery/CampAOneLottery/CostLabel  label \"50\"");
+        WaitFor("DlgLottery/CampBTenLottery/CostLabel  label \"540\"");
+        Do("click DlgLottery/CloseButton");
+        Do("click DlgTheCamp/InfoBtn");
+        Do("click DlgCampReveal/HelpBtn");
+        WaitFor("[DlgCampBattleInfo]");
+        Do("click DlgTheCamp/HelpBtn");
+        WaitFor("[DlgCampAwardDesc]");
     }
 
     // the blood arena's page at level 30, signed up
@@ -342,6 +353,15 @@ public class PvpTests : ClientTest, IDisposable
         Do("click DlgActivityFestivalBattle/JoinBtn");
         WaitFor("label \"Your level is too low for this battlefield tier\"");
         Assert.Equal(0u, role.PvpQueue);
+
+        // its store: a Chaos Crystal for 3 of the 8 tokens
+        Do("click DlgActivityFestivalBattle/ExchangeBtn");
+        WaitFor("DlgExchange/TypeInfo/NameLabel  label \"Festival Store\"");
+        Do("click DlgExchange/ItemView/_uiGridBase/1");
+        Do("click DlgExchange/ExchangeBtn");
+        RunUntil(delegate { return role.CountItem(TOKEN) == 8 - 3; });
+        Assert.Equal(1, role.CountItem(46102));
+        Do("click DlgExchangeMain/CloseButton");
 
         role.Level = 20;
         Do("click DlgActivityFestivalBattle/JoinBtn");
@@ -428,6 +448,31 @@ public class PvpTests : ClientTest, IDisposable
     }
 
     [Fact]
+    public void LadderChallengesAreBoughtAtTheDaysRisingPricesWhileTheCashLasts()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.BindCash = 5;
+        role.Cash = 30;
+        OpenActivity(5);
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"2/2\"");
+        Do("click DlgArenaOffLine/BuyTimesBtn");
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"3/3\"");
+        Assert.Equal(0, role.BindCash);
+        Assert.Equal(25, role.Cash);
+        Do("click DlgArenaOffLine/BuyTimesBtn");
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"4/4\"");
+        Assert.Equal(5, role.Cash);
+
+        // the third costs 40: too little cash, nothing bought
+        Do("click DlgArenaOffLine/BuyTimesBtn");
+        RunFrames(10);
+        Assert.Equal(5, role.Cash);
+        Assert.Equal(2, role.LadderBought);
+        WaitFor("DlgArenaOffLine/TimesLabel  label \"4/4\"");
+    }
+
+    [Fact]
     public void TheArenaIsQueuedForLeftAndFoughtWithItsWinCounted()
     {
         EnterWorld("tester", "Hero");
@@ -448,5 +493,48 @@ public class PvpTests : ClientTest, IDisposable
         Assert.True(UEGlobal.GetUIMan().GetDialog<DlgArena3V3Result>().WinRoot.activeSelf);
         Assert.Equal(new int[] { 1, 1, 1, 1 }, role.ArenaTimes);
         Assert.Equal(1, UEGlobal.GetArenaMan().TodayWinNum);
+    }
+
+    [Fact]
+    public void ArenaTicketsAreBoughtAtTheirPricesAndTodaysRecordResetForCash()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.Money = 150;
+        role.Cash = 15;
+        role.BindCash = 0;
+        OpenActivity(6);
+        WaitFor("DlgArena3V3/TodayLabel  label \"0/0\"");
+        Do("click DlgArena3V3/TicketBtn");
+        WaitFor("DlgArena3V3Ticket/MoneyPriceLabel  label \"100\"");
+        Do("click DlgArena3V3Ticket/MoneyBtn");
+        RunUntil(delegate { return UEGlobal.GetUIMan().GetDialog<DlgArena3V3Ticket>() == null; });
+        Assert.Equal(1, role.CountItem(46103));
+        Assert.Equal(50, role.Money);
+        Do("click DlgArena3V3/TicketBtn");
+        Do("click DlgArena3V3Ticket/CashBtn");
+        RunUntil(delegate { return UEGlobal.GetUIMan().GetDialog<DlgArena3V3Ticket>() == null; });
+        Assert.Equal(1, role.CountItem(46104));
+        Assert.Equal(5, role.Cash);
+
+        // too little money: no ticket, the dialog stays
+        Do("click DlgArena3V3/TicketBtn");
+        Do("click DlgArena3V3Ticket/MoneyBtn");
+        RunFrames(10);
+        Assert.True(UEGlobal.GetUIMan().GetDialog<DlgArena3V3Ticket>().IsShow());
+        Assert.Equal(1, role.CountItem(46103));
+        Do("click DlgArena3V3Ticket/CloseButton");
+
+        // a win in two fights today, reset for the first reset's 5 cash; with no fight left to reset, refused
+        role.ArenaTimes = new int[] { 1, 2, 1, 2 };
+        Do("click DlgArena3V3/ResetBtn");
+        WaitFor("DlgArena3V3/ResetLabel  label \"1\"");
+        Assert.Equal(new int[] { 0, 0, 1, 2 }, role.ArenaTimes);
+        Assert.Equal(0, role.Cash);
+        role.Cash = 10;
+        Do("click DlgArena3V3/ResetBtn");
+        RunFrames(10);
+        Assert.Equal(1, role.ArenaResets);
+        Assert.Equal(10, role.Cash);
     }
 }
