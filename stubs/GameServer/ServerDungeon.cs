@@ -142,7 +142,7 @@ public class ServerDungeon
 		}
 		else if (queued == 1)
 		{
-			Later(server, MATCH_WAIT, delegate { Match(server, tid, config); });
+			ServerGameData.Later(server, MATCH_WAIT, delegate { Match(server, tid, config); });
 		}
 		return true;
 	}
@@ -464,27 +464,13 @@ public class ServerDungeon
 	{
 		ServerRole role = link.Role;
 		int run = ++role.DungeonRun;
-		Later(server, seconds, delegate
+		ServerGameData.Later(server, seconds, delegate
 		{
 			if (link.Phase == ServerLink.PHASE_IN_GAME && link.Role == role && role.DungeonRun == run)
 			{
 				Leave(server, link, reason);
 			}
 		});
-	}
-
-	// the job runs in that many seconds, on a timer thread, holding the server's lock
-	private static void Later(GameServer server, long seconds, System.Action job)
-	{
-		System.Threading.Timer timer = null;
-		timer = new System.Threading.Timer(delegate(object state)
-		{
-			timer.Dispose();
-			lock (server.Locker)
-			{
-				job();
-			}
-		}, null, seconds * 1000, System.Threading.Timeout.Infinite);
 	}
 
 	/// <summary>

@@ -113,6 +113,20 @@ public class ServerGameData
 		return os;
 	}
 
+	// runs the job on the stand-in's clock, that many seconds from now, on a timer thread holding the server's lock
+	public static void Later(GameServer server, long seconds, System.Action job)
+	{
+		System.Threading.Timer timer = null;
+		timer = new System.Threading.Timer(delegate(object state)
+		{
+			timer.Dispose();
+			lock (server.Locker)
+			{
+				job();
+			}
+		}, null, seconds * 1000, System.Threading.Timeout.Infinite);
+	}
+
 	/// <summary>
 	/// A role comes into its instance: it is sent the roles already there, and they are sent it.
 	/// </summary>

@@ -597,7 +597,7 @@ public class ServerPvp
 			war.Entered = true;
 			war.StartTime = GameServer.Now() + config.time_count_down;
 			sCampWars[server] = war;
-			Later(server, config.time_count_down + config.time_each_battle, delegate { EndCampWar(server, war); });
+			ServerGameData.Later(server, config.time_count_down + config.time_each_battle, delegate { EndCampWar(server, war); });
 		}
 		Fighter fighter = new Fighter();
 		fighter.Round = war;
@@ -725,23 +725,9 @@ public class ServerPvp
 		server.Send(link.Session, re);
 		if (re.retcode == 0)
 		{
-			Later(server, MATCH_WAIT, delegate { Match(server, p.tid); });
+			ServerGameData.Later(server, MATCH_WAIT, delegate { Match(server, p.tid); });
 		}
 		return true;
-	}
-
-	// runs the action on the stand-in's clock, that many seconds from now, under the server's lock
-	private static void Later(GameServer server, int seconds, System.Action action)
-	{
-		System.Threading.Timer timer = null;
-		timer = new System.Threading.Timer(delegate(object state)
-		{
-			timer.Dispose();
-			lock (server.Locker)
-			{
-				action();
-			}
-		}, null, seconds * 1000, System.Threading.Timeout.Infinite);
 	}
 
 	/// <summary>
@@ -778,7 +764,7 @@ public class ServerPvp
 		}
 		if (round.Tid != UEBloodArenaMan.BLOOD_INSTANCE_ID)
 		{
-			Later(server, round.Instance.start_battle_wait_seconds + round.Instance.last_seconds, delegate { End(server, round); });
+			ServerGameData.Later(server, round.Instance.start_battle_wait_seconds + round.Instance.last_seconds, delegate { End(server, round); });
 		}
 	}
 
@@ -1057,7 +1043,7 @@ public class ServerPvp
 	// those still in the round leave it that many seconds from now
 	private static void LeaveLater(GameServer server, Round round, int seconds)
 	{
-		Later(server, seconds, delegate
+		ServerGameData.Later(server, seconds, delegate
 		{
 			foreach (ServerLink link in Links(server, round))
 			{
@@ -1228,7 +1214,7 @@ public class ServerPvp
 	{
 		ServerRole a = link.Role;
 		ServerRole b = other.Role;
-		Later(server, prepare, delegate
+		ServerGameData.Later(server, prepare, delegate
 		{
 			if (a.DuelTarget != b.Id || b.DuelTarget != a.Id || link.Role != a || other.Role != b)
 			{
@@ -1247,7 +1233,7 @@ public class ServerPvp
 			{
 				return;
 			}
-			Later(server, config.player_duel_max_time, delegate
+			ServerGameData.Later(server, config.player_duel_max_time, delegate
 			{
 				if (a.DuelStarted && a.DuelTarget == b.Id && link.Role == a && other.Role == b)
 				{
@@ -1312,7 +1298,7 @@ public class ServerPvp
 		else
 		{
 			role.PvpQueue = p.tid;
-			Later(server, MATCH_WAIT, delegate { Match(server, p.tid); });
+			ServerGameData.Later(server, MATCH_WAIT, delegate { Match(server, p.tid); });
 		}
 		server.Send(link.Session, re);
 		server.SendGameData(link, ArenaInfo(role, role.PvpQueue == p.tid ? ARENA_QUEUED : ARENA_NONE));
