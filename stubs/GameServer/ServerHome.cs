@@ -49,6 +49,7 @@ public class ServerHome
 	public const ushort S2C_INTERACTION_END_RE = 317;		// [i32 furniture_index][i32 interaction_index][i64 roleId]
 	public const ushort S2C_FURNITURE_UPGRADE_RE = 322;		// (furniture with its previewId)[i32 deleteId]
 	public const ushort S2C_OWNER_OBTAIN_RESULT = 321;		// (no fields)
+	public const ushort S2C_VISTOR_GATHER_RE = 320;			// [i32 n]([u32 tid][i32 cnt]) x n [i32 giftbag_type]
 	public const ushort S2C_GET_MAID_RE = 313;				// [i32 tid] 0 refused
 	public const ushort S2C_ACTIVE_MAID_RE = 314;			// [i32 tid][i32 index] tid 0 refused
 	public const ushort S2C_BUY_FURNITURE_RE = 324;			// [i32 n](furniture with its previewId) x n [i32 buyType]
@@ -72,6 +73,8 @@ public class ServerHome
 	private const int MESSAGE_LENGTH = 40;					// a visitor's message's characters (DlgHomeBoardGuest.limitLength)
 	private const int MESSAGES_A_VISITOR = 3;				// the plain messages a visitor leaves a home (DlgHomeBoard.leaveMsgNumLimit)
 	private const int BOARD_LENGTH = 100;					// an announcement's characters (DlgHomeInfo.INPUTCHARACTERLIMIT)
+
+	private static System.Random sRandom = new System.Random();
 
 	// an auctioned house of a home world, as the roles' bids and landmarks make it
 	private class House
@@ -614,6 +617,44 @@ public class ServerHome
 		left_message.world_id = owner.HomeWorld;
 		left_message.time = GameServer.Now();
 		owner.HomeMessages.Add(left_message);
+	}
+
+	/// <summary>
+	/// A visitor in a house gathered its gift mine (HOME_VISIT_CONFIG indoor_mine_tid): a gift bag,
+	/// low, middle or high by the config's rates, waits for the owner, and the visitor gets the bag's
+	/// guest gifts: VISTOR_GATHER_RE with them and the bag's type; the owner, if in the world, its
+	/// HOME_INFO_SYNC. Another mine, or the owner's own, gives none.
+	/// </summary>
+	public static void MineGathered(GameServer server, ServerLink link, uint tid)
+	{
+		ServerRole role = link.Role;
+		HOME_VISIT_CONFIG config = ServerItem.Record(VISIT_CONFIG, ID_SPACE.ID_SPACE_CONFIG) as HOME_VISIT_CONFIG;
+		ServerRole owner = role.InHomeOf != 0 ? server.FindRole(role.InHomeOf) : null;
+		if (config == null || tid != config.indoor_mine_tid || owner == null || owner == role)
+		{
+			return;
+		}
+		double roll = sRandom.NextDouble() * (config.low_giftbag_rate + config.middle_giftbag_rate + config.high_giftbag_rate);
+		int type = roll < config.low_giftbag_rate ? 0 : roll < config.low_giftbag_rate + config.middle_giftbag_rate ? 1 : 2;
+		HOME_VISIT_CONFIG.GiftBag bag = new HOME_VISIT_CONFIG.GiftBag[] { config.low_giftbag, config.middle_giftbag, config.high_giftbag }[type];
+		owner.HomeGifts[type]++;
+		List<HOME_VISIT_CONFIG.GiftBag.Gift> gifts = new List<HOME_VISIT_CONFIG.GiftBag.Gift>(bag.guest_gifts);
+		gifts.RemoveAll(delegate(HOME_VISIT_CONFIG.GiftBag.Gift g) { return g.tid == 0; });
+		OctetsStreamLE os = ServerGameData.Command(S2C_VISTOR_GATHER_RE);
+		os.marshal(gifts.Count);
+		foreach (HOME_VISIT_CONFIG.GiftBag.Gift gift in gifts)
+		{
+			role.AddItem((int)gift.tid, (int)gift.count);
+			os.marshal(gift.tid);
+			os.marshal((int)gift.count);
+		}
+		os.marshal(type);
+		server.SendGameData(link, os);
+		ServerLink ownerLink = server.FindInWorld(owner.InstanceId, owner.Id);
+		if (ownerLink != null)
+		{
+			server.SendGameData(ownerLink, HomeInfoSync(owner));
+		}
 	}
 
 	// the owner takes the host gifts of each gift bag its visitors left (HOME_VISIT_CONFIG); with none

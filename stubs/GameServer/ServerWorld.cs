@@ -296,6 +296,7 @@ public class ServerWorld
 				role.AddItem(items[j][0], items[j][1]);
 			}
 		}
+		ServerHome.MineGathered(server, link, mine.Tid);
 		OctetsStreamLE end = ServerGameData.Command(S2C_PLAYER_GATHER_END);
 		end.marshal(role.Id);
 		server.SendGameData(link, end);

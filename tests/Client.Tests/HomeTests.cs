@@ -390,18 +390,24 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(700, role.CountItem(2523));
     }
 
-    // a visitor in the home leaves messages, three plain ones at most; the owner reads them from the
-    // home tab's message button and takes the gift bags its visitors left, once
+    // a visitor in the home gathers its gift mine, which leaves a gift bag and gives the visitor the
+    // bag's guest gifts, and leaves messages, three plain ones at most; the owner reads them from the
+    // home tab's message button and takes the gift bag, once
     [Fact]
     public void VisitorsLeaveMessagesAndTheOwnerTakesTheirGifts()
     {
         ServerRole role = EnterWithActiveHome(9701);
-        role.HomeGifts = new int[] { 1, 0, 1 };
         ServerRole other = OtherEnters();
         UEGSC2SEnterHome enter = new UEGSC2SEnterHome();
         enter.owner_id = role.Id;
         OtherSends(enter);
         RunUntil(delegate { return other.InstanceId == 311; });
+        UEGSC2SGatherMatter gather = new UEGSC2SGatherMatter();
+        gather.mid = other.Matters.Find(delegate(ServerWorld.Matter m) { return m.Tid == 44401 && m.Instance == 311; }).Id;
+        OtherSends(gather);
+        RunUntil(delegate { return role.HomeGifts[0] + role.HomeGifts[1] + role.HomeGifts[2] == 1; });
+        int type = Array.IndexOf(role.HomeGifts, 1);
+        Assert.Equal(800 + new int[] { 5, 10, 20 }[type], other.CountItem(2523));
         for (int i = 0; i < 4; i++)
         {
             HomeSetVisitorMessage message = new HomeSetVisitorMessage();
@@ -415,14 +421,14 @@ public class HomeTests : ClientTest, IDisposable
         OpenHomeTab();
         Do("click DlgHomeInfo/msgBtn");
         WaitFor("DlgHomeBoard/scrollView/_uiGridBase/2/_msg  label \"Nice place 2\"");
-        string screen = WaitFor("dlgFoldingScrollView/_uiGridBase/2/nameLabel  label \"Rare gift bag\"");
+        string screen = WaitFor("dlgFoldingScrollView/_uiGridBase/" + type + "/countLabel  label \"1\"");
         Assert.Contains("DlgHomeBoard/scrollView/_uiGridBase/0/_nameLabel  label \"Guest\"", screen);
-        Assert.Contains("dlgFoldingScrollView/_uiGridBase/2/countLabel  label \"1\"", screen);
+        int cash = 800 + new int[] { 20, 50, 100 }[type];
         Do("click DlgHomeBoard/getGiftBtn");
-        RunUntil(delegate { return role.CountItem(2523) == 920; });
+        RunUntil(delegate { return role.CountItem(2523) == cash; });
         Do("click DlgHomeBoard/getGiftBtn");
         RunFrames(30);
-        Assert.Equal(920, role.CountItem(2523));
+        Assert.Equal(cash, role.CountItem(2523));
     }
 
     // the community's home prompt lists the active homes, the other role's among them; its access
