@@ -307,6 +307,11 @@ public class UEWorld
         {
             UEGlobal.GetHomelandMan().SetHomeActionAnimation(true);
         }
+
+        if (UEGlobal.GetAutoMoveAgent() != null)
+        {
+            UEGlobal.GetAutoMoveAgent().FinishedOnLoadWorld();
+        }
     }
 
     /// <summary>

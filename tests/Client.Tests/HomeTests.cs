@@ -58,12 +58,13 @@ public class HomeTests : ClientTest, IDisposable
         mOther.Send(data);
     }
 
-    // a role whose house (INDOOR_CONFIG 6001) has that landmark active enters the world
+    // a role whose house (INDOOR_CONFIG 6001, in home world 55) has that landmark active enters the world
     ServerRole EnterWithActiveHome(int landmark)
     {
         CreateRole("tester", "Hero");
         ServerRole role = ServerRole("tester");
         role.HouseTid = 6001;
+        role.HomeWorld = 55;
         role.HomeLandmark = landmark;
         role.HomeChargeTime = GameServer.Now() + 3600;
         Do("click DlgSelectRole/_enterGame");
@@ -553,5 +554,40 @@ public class HomeTests : ClientTest, IDisposable
         RunUntil(delegate { return role.Furniture.Count == 1; });
         Assert.Equal(44202, role.Furniture[0][1]);
         Assert.Equal(720, role.CountItem(2523));
+    }
+
+    // the home tab's navigation walks the host to its home world's transfer point, which takes it
+    // into that world, and on to its landmark (UIData HomeLandObj); an auctioned house's cell
+    // shows it on the home world's map and walks there; from inside a house it is refused
+    [Fact]
+    public void TheHostNavigatesToItsHomeAndToAnAuctionedHouse()
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        OpenHomeTab();
+        Do("click DlgHomeInfo/navHome_Button");
+        RunUntil(delegate { return role.InstanceId == 55 && UEGlobal.GetCurWorld().InstanceID == 55; });
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsAutoMoving(); });
+        Assert.True(BelraVex.UEMathUtil.MagnitudeH(UEGlobal.GetHostPlayer().GetPos() - new UnityEngine.Vector3(10, 0, 10)) < 1.5f);
+
+        // the navigation closed all dialogs (DlgPanel.CloseAll), the stand-in UI's main view among them
+        UEGlobal.GetUIMan().OpenDialog<DlgMain>();
+        OpenHomeTab();
+        Do("click DlgHomeInfo/auction_Button");
+        WaitFor("homeList/_uiGridBase/1/homeName_Label  label \"Hillside Lot\"");
+        Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/1/position_Btn");
+        WaitFor("[DlgMapHomePosition]");
+        Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/1/navToHouse_Btn");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().IsAutoMoving(); });
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsAutoMoving(); });
+        Assert.True(BelraVex.UEMathUtil.MagnitudeH(UEGlobal.GetHostPlayer().GetPos() - new UnityEngine.Vector3(20, 0, 20)) < 1.5f);
+
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        UEGlobal.GetUIMan().OpenDialog<DlgMain>();
+        OpenHomeTab();
+        Do("click DlgHomeInfo/auction_Button");
+        WaitFor("homeList/_uiGridBase/1/homeName_Label  label \"Hillside Lot\"");
+        Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/1/navToHouse_Btn");
+        WaitFor("TextLabel  label \"You can't navigate from inside a house\"");
     }
 }
