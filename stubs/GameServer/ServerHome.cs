@@ -32,6 +32,7 @@ public class ServerHome
 	public const ushort C2S_HOME_INTERACTION_END = 179;		// (no fields)
 	public const ushort C2S_FURNITURE_UPGRADE = 192;		// [i32 dir][i32 cellX][i32 cellZ][i32 statu][u32 gain_id][u32 config_id][i32 previewId][i32 preindex]
 	public const ushort C2S_OWNER_GET_ALL_GIFT = 189;		// (no fields)
+	public const ushort C2S_TRANSPORT = 216;				// [i32 world_id][i32 pos_id] (a map's transfer point, InstanceList.xml)
 	public const ushort C2S_BUY_FURNITURE = 163;			// [i32 buyType][i32 n]([i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid][i32 previewId]) x n
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
@@ -49,6 +50,7 @@ public class ServerHome
 	public const ushort S2C_INTERACTION_END_RE = 317;		// [i32 furniture_index][i32 interaction_index][i64 roleId]
 	public const ushort S2C_FURNITURE_UPGRADE_RE = 322;		// (furniture with its previewId)[i32 deleteId]
 	public const ushort S2C_OWNER_OBTAIN_RESULT = 321;		// (no fields)
+	public const ushort S2C_VISTOR_GATHER_RE = 320;			// [i32 n]([u32 tid][i32 cnt]) x n [i32 giftbag_type]
 	public const ushort S2C_GET_MAID_RE = 313;				// [i32 tid] 0 refused
 	public const ushort S2C_ACTIVE_MAID_RE = 314;			// [i32 tid][i32 index] tid 0 refused
 	public const ushort S2C_BUY_FURNITURE_RE = 324;			// [i32 n](furniture with its previewId) x n [i32 buyType]
@@ -72,6 +74,8 @@ public class ServerHome
 	private const int MESSAGE_LENGTH = 40;					// a visitor's message's characters (DlgHomeBoardGuest.limitLength)
 	private const int MESSAGES_A_VISITOR = 3;				// the plain messages a visitor leaves a home (DlgHomeBoard.leaveMsgNumLimit)
 	private const int BOARD_LENGTH = 100;					// an announcement's characters (DlgHomeInfo.INPUTCHARACTERLIMIT)
+
+	private static System.Random sRandom = new System.Random();
 
 	// an auctioned house of a home world, as the roles' bids and landmarks make it
 	private class House
@@ -108,6 +112,9 @@ public class ServerHome
 			case C2S_ENTER_HOME:
 				OnEnterHome(server, link, data.unmarshal_long());
 				return true;
+			case C2S_TRANSPORT:
+				int transportWorld = data.unmarshal_int();
+				return OnTransport(server, link, transportWorld, data.unmarshal_int());
 			case C2S_BEGIN_DECORATION:
 				OnBeginDecoration(server, link);
 				return true;
@@ -364,6 +371,29 @@ public class ServerHome
 		}
 	}
 
+	/// <summary>
+	/// A role's way to a home world (DlgHomeInfo.navHome_Button, DlgHomeAuctionFilterCell.navToHouse_Btn)
+	/// ends at that world's transfer point (the client's InstanceList.xml): it is put there. A world
+	/// that is not a home world is left to the other parts; a home world not open, or a transfer
+	/// point it lacks, is not answered.
+	/// </summary>
+	private static bool OnTransport(GameServer server, ServerLink link, int world, int posId)
+	{
+		int open = server.Settings.HomeWorlds.IndexOf(world);
+		if (open < 0)
+		{
+			return false;
+		}
+		UEInstance instances = UEXmlConfigMan.GetInstance().GetConfig<UEInstance>(UEXmlConfigMan.ConfigType.Instance);
+		InstanceInfo info = instances != null && open < OpenWorlds(server) ? instances.GetInstanceInfo(world) : null;
+		InstanceInfo.TransPoint point = info != null ? info.transPointList.Find(delegate(InstanceInfo.TransPoint t) { return t.id == posId; }) : null;
+		if (point != null && link.Role.InHomeOf == 0)
+		{
+			MoveTo(server, link, world, point.pos.x, point.pos.z);
+		}
+		return true;
+	}
+
 	// the links of the roles in the owner's house, the owner's among them
 	private static List<ServerLink> InHome(GameServer server, ServerRole owner)
 	{
@@ -614,6 +644,44 @@ public class ServerHome
 		left_message.world_id = owner.HomeWorld;
 		left_message.time = GameServer.Now();
 		owner.HomeMessages.Add(left_message);
+	}
+
+	/// <summary>
+	/// A visitor in a house gathered its gift mine (HOME_VISIT_CONFIG indoor_mine_tid): a gift bag,
+	/// low, middle or high by the config's rates, waits for the owner, and the visitor gets the bag's
+	/// guest gifts: VISTOR_GATHER_RE with them and the bag's type; the owner, if in the world, its
+	/// HOME_INFO_SYNC. Another mine, or the owner's own, gives none.
+	/// </summary>
+	public static void MineGathered(GameServer server, ServerLink link, uint tid)
+	{
+		ServerRole role = link.Role;
+		HOME_VISIT_CONFIG config = ServerItem.Record(VISIT_CONFIG, ID_SPACE.ID_SPACE_CONFIG) as HOME_VISIT_CONFIG;
+		ServerRole owner = role.InHomeOf != 0 ? server.FindRole(role.InHomeOf) : null;
+		if (config == null || tid != config.indoor_mine_tid || owner == null || owner == role)
+		{
+			return;
+		}
+		double roll = sRandom.NextDouble() * (config.low_giftbag_rate + config.middle_giftbag_rate + config.high_giftbag_rate);
+		int type = roll < config.low_giftbag_rate ? 0 : roll < config.low_giftbag_rate + config.middle_giftbag_rate ? 1 : 2;
+		HOME_VISIT_CONFIG.GiftBag bag = new HOME_VISIT_CONFIG.GiftBag[] { config.low_giftbag, config.middle_giftbag, config.high_giftbag }[type];
+		owner.HomeGifts[type]++;
+		List<HOME_VISIT_CONFIG.GiftBag.Gift> gifts = new List<HOME_VISIT_CONFIG.GiftBag.Gift>(bag.guest_gifts);
+		gifts.RemoveAll(delegate(HOME_VISIT_CONFIG.GiftBag.Gift g) { return g.tid == 0; });
+		OctetsStreamLE os = ServerGameData.Command(S2C_VISTOR_GATHER_RE);
+		os.marshal(gifts.Count);
+		foreach (HOME_VISIT_CONFIG.GiftBag.Gift gift in gifts)
+		{
+			role.AddItem((int)gift.tid, (int)gift.count);
+			os.marshal(gift.tid);
+			os.marshal((int)gift.count);
+		}
+		os.marshal(type);
+		server.SendGameData(link, os);
+		ServerLink ownerLink = server.FindInWorld(owner.InstanceId, owner.Id);
+		if (ownerLink != null)
+		{
+			server.SendGameData(ownerLink, HomeInfoSync(owner));
+		}
 	}
 
 	// the owner takes the host gifts of each gift bag its visitors left (HOME_VISIT_CONFIG); with none

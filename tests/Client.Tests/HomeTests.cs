@@ -58,12 +58,13 @@ public class HomeTests : ClientTest, IDisposable
         mOther.Send(data);
     }
 
-    // a role whose house (INDOOR_CONFIG 6001) has that landmark active enters the world
+    // a role whose house (INDOOR_CONFIG 6001, in home world 55) has that landmark active enters the world
     ServerRole EnterWithActiveHome(int landmark)
     {
         CreateRole("tester", "Hero");
         ServerRole role = ServerRole("tester");
         role.HouseTid = 6001;
+        role.HomeWorld = 55;
         role.HomeLandmark = landmark;
         role.HomeChargeTime = GameServer.Now() + 3600;
         Do("click DlgSelectRole/_enterGame");
@@ -390,18 +391,24 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(700, role.CountItem(2523));
     }
 
-    // a visitor in the home leaves messages, three plain ones at most; the owner reads them from the
-    // home tab's message button and takes the gift bags its visitors left, once
+    // a visitor in the home gathers its gift mine, which leaves a gift bag and gives the visitor the
+    // bag's guest gifts, and leaves messages, three plain ones at most; the owner reads them from the
+    // home tab's message button and takes the gift bag, once
     [Fact]
     public void VisitorsLeaveMessagesAndTheOwnerTakesTheirGifts()
     {
         ServerRole role = EnterWithActiveHome(9701);
-        role.HomeGifts = new int[] { 1, 0, 1 };
         ServerRole other = OtherEnters();
         UEGSC2SEnterHome enter = new UEGSC2SEnterHome();
         enter.owner_id = role.Id;
         OtherSends(enter);
         RunUntil(delegate { return other.InstanceId == 311; });
+        UEGSC2SGatherMatter gather = new UEGSC2SGatherMatter();
+        gather.mid = other.Matters.Find(delegate(ServerWorld.Matter m) { return m.Tid == 44401 && m.Instance == 311; }).Id;
+        OtherSends(gather);
+        RunUntil(delegate { return role.HomeGifts[0] + role.HomeGifts[1] + role.HomeGifts[2] == 1; });
+        int type = Array.IndexOf(role.HomeGifts, 1);
+        Assert.Equal(800 + new int[] { 5, 10, 20 }[type], other.CountItem(2523));
         for (int i = 0; i < 4; i++)
         {
             HomeSetVisitorMessage message = new HomeSetVisitorMessage();
@@ -415,14 +422,14 @@ public class HomeTests : ClientTest, IDisposable
         OpenHomeTab();
         Do("click DlgHomeInfo/msgBtn");
         WaitFor("DlgHomeBoard/scrollView/_uiGridBase/2/_msg  label \"Nice place 2\"");
-        string screen = WaitFor("dlgFoldingScrollView/_uiGridBase/2/nameLabel  label \"Rare gift bag\"");
+        string screen = WaitFor("dlgFoldingScrollView/_uiGridBase/" + type + "/countLabel  label \"1\"");
         Assert.Contains("DlgHomeBoard/scrollView/_uiGridBase/0/_nameLabel  label \"Guest\"", screen);
-        Assert.Contains("dlgFoldingScrollView/_uiGridBase/2/countLabel  label \"1\"", screen);
+        int cash = 800 + new int[] { 20, 50, 100 }[type];
         Do("click DlgHomeBoard/getGiftBtn");
-        RunUntil(delegate { return role.CountItem(2523) == 920; });
+        RunUntil(delegate { return role.CountItem(2523) == cash; });
         Do("click DlgHomeBoard/getGiftBtn");
         RunFrames(30);
-        Assert.Equal(920, role.CountItem(2523));
+        Assert.Equal(cash, role.CountItem(2523));
     }
 
     // the community's home prompt lists the active homes, the other role's among them; its access
@@ -547,5 +554,40 @@ public class HomeTests : ClientTest, IDisposable
         RunUntil(delegate { return role.Furniture.Count == 1; });
         Assert.Equal(44202, role.Furniture[0][1]);
         Assert.Equal(720, role.CountItem(2523));
+    }
+
+    // the home tab's navigation walks the host to its home world's transfer point, which takes it
+    // into that world, and on to its landmark (UIData HomeLandObj); an auctioned house's cell
+    // shows it on the home world's map and walks there; from inside a house it is refused
+    [Fact]
+    public void TheHostNavigatesToItsHomeAndToAnAuctionedHouse()
+    {
+        ServerRole role = EnterWithActiveHome(9701);
+        OpenHomeTab();
+        Do("click DlgHomeInfo/navHome_Button");
+        RunUntil(delegate { return role.InstanceId == 55 && UEGlobal.GetCurWorld().InstanceID == 55; });
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsAutoMoving(); });
+        Assert.True(BelraVex.UEMathUtil.MagnitudeH(UEGlobal.GetHostPlayer().GetPos() - new UnityEngine.Vector3(10, 0, 10)) < 1.5f);
+
+        // the navigation closed all dialogs (DlgPanel.CloseAll), the stand-in UI's main view among them
+        UEGlobal.GetUIMan().OpenDialog<DlgMain>();
+        OpenHomeTab();
+        Do("click DlgHomeInfo/auction_Button");
+        WaitFor("homeList/_uiGridBase/1/homeName_Label  label \"Hillside Lot\"");
+        Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/1/position_Btn");
+        WaitFor("[DlgMapHomePosition]");
+        Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/1/navToHouse_Btn");
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().IsAutoMoving(); });
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsAutoMoving(); });
+        Assert.True(BelraVex.UEMathUtil.MagnitudeH(UEGlobal.GetHostPlayer().GetPos() - new UnityEngine.Vector3(20, 0, 20)) < 1.5f);
+
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("[DlgHomeDecorationPush]");
+        UEGlobal.GetUIMan().OpenDialog<DlgMain>();
+        OpenHomeTab();
+        Do("click DlgHomeInfo/auction_Button");
+        WaitFor("homeList/_uiGridBase/1/homeName_Label  label \"Hillside Lot\"");
+        Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/1/navToHouse_Btn");
+        WaitFor("TextLabel  label \"You can't navigate from inside a house\"");
     }
 }
