@@ -267,19 +267,14 @@ public class ServerWorld
 		os.marshal(mid);
 		os.marshal(role.Id);
 		server.SendGameData(link, os);
-		System.Threading.Timer timer = null;
-		timer = new System.Threading.Timer(delegate(object state)
+		ServerGameData.Later(server, conf.time_min, delegate
 		{
-			timer.Dispose();
-			lock (server.Locker)
+			// a role that has left no longer gathers
+			if (link.Role == role)
 			{
-				// a role that has left no longer gathers
-				if (link.Role == role)
-				{
-					EndGather(server, link, mine, conf);
-				}
+				EndGather(server, link, mine, conf);
 			}
-		}, null, conf.time_min * 1000, System.Threading.Timeout.Infinite);
+		});
 	}
 
 	// the gathering's time is over: the mine's drops go to the bag and the mine is gone
