@@ -183,7 +183,7 @@ public class ServerDungeon
 		{
 			team[i].Role.DungeonMatch = invite.wait_team_id;
 			team[i].Role.DungeonAccepted = false;
-			invite.member_list.Add(Member(team[i].Role));
+			invite.member_list.Add(ServerGameData.PlatformMember(team[i].Role));
 		}
 		for (int i = 0; i < team.Count; i++)
 		{
@@ -196,17 +196,6 @@ public class ServerDungeon
 	{
 		List<ServerLink> links = server.InGame();
 		return links.FindAll(delegate(ServerLink l) { return l.Role.DungeonQueue == tid && l.Role.DungeonMatch == match; });
-	}
-
-	private static PlatformMemberInfo Member(ServerRole role)
-	{
-		PlatformMemberInfo member = new PlatformMemberInfo();
-		member.roleid = role.Id;
-		member.name = Octets.wrap(role.Name, "UNICODE");
-		member.level = role.Level;
-		member.prof = role.Prof;
-		member.gender = role.Gender;
-		return member;
 	}
 
 	/// <summary>
@@ -250,7 +239,7 @@ public class ServerDungeon
 		status.pool_id = (int)p.tid;
 		for (int i = 0; i < team.Count; i++)
 		{
-			(team[i].Role.DungeonAccepted ? status.accept_list : status.wait_list).Add(Member(team[i].Role));
+			(team[i].Role.DungeonAccepted ? status.accept_list : status.wait_list).Add(ServerGameData.PlatformMember(team[i].Role));
 		}
 		for (int i = 0; i < team.Count; i++)
 		{

@@ -113,6 +113,18 @@ public class ServerGameData
 		return os;
 	}
 
+	// the role as the team platform's match lists it
+	public static GNET.Rpcdata.PlatformMemberInfo PlatformMember(ServerRole role)
+	{
+		GNET.Rpcdata.PlatformMemberInfo member = new GNET.Rpcdata.PlatformMemberInfo();
+		member.roleid = role.Id;
+		member.name = Octets.wrap(role.Name, "UNICODE");
+		member.level = role.Level;
+		member.prof = role.Prof;
+		member.gender = role.Gender;
+		return member;
+	}
+
 	// runs the job on the stand-in's clock, that many seconds from now, on a timer thread holding the server's lock
 	public static void Later(GameServer server, long seconds, System.Action job)
 	{

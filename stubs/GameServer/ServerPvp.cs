@@ -1318,20 +1318,9 @@ public class ServerPvp
 			fighter.Faction = round.Tid == UEChaorsWarMan.CHAORS_WAR_INSTANCEID ? i : i % FACTIONS;
 			round.Fighters.Add(fighter);
 			role.PvpFighter = fighter;
-			members.Add(Member(role));
+			members.Add(ServerGameData.PlatformMember(role));
 		}
 		return members;
-	}
-
-	private static PlatformMemberInfo Member(ServerRole role)
-	{
-		PlatformMemberInfo member = new PlatformMemberInfo();
-		member.roleid = role.Id;
-		member.name = Octets.wrap(role.Name, "UNICODE");
-		member.level = role.Level;
-		member.prof = role.Prof;
-		member.gender = role.Gender;
-		return member;
 	}
 
 	/// <summary>
@@ -1372,7 +1361,7 @@ public class ServerPvp
 		status.tid = (int)p.tid;
 		foreach (Fighter f in round.Fighters)
 		{
-			(round.Accepted.Contains(f.Role) ? status.accept_list : status.wait_list).Add(Member(f.Role));
+			(round.Accepted.Contains(f.Role) ? status.accept_list : status.wait_list).Add(ServerGameData.PlatformMember(f.Role));
 		}
 		foreach (ServerLink other in links)
 		{
