@@ -93,7 +93,7 @@ public class DlgPanel : DlgChild
         Destroy(gameObject);
     }
 
-    // Closes every dialog of the current stage.
+    // Closes every dialog of the current stage but the main HUD.
     public static void CloseAll()
     {
         UIManager.Instance.CloseAll();

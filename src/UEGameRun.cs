@@ -118,7 +118,7 @@ public class UEGameRun
             mInGame = false;
         }
         mQueMsg.Clear();
-        DlgPanel.CloseAll();
+        UEGlobal.GetUIMan().CloseStage(UIStage.UIStageType.Game);
         UEGlobal.GetUIMan().CloseDialog<DlgLoading>();
     }
 

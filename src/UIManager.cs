@@ -22,6 +22,8 @@ public class UIManager : MonoBehaviour
 
     public const string DIALOG_PATH = "Interface&Dialog&{0}";
     public const string UI_ROOT_NAME = "UIRoot";
+    // The main HUD: DlgMain, the dialogs the game opens with it and the exp bar it keeps open.
+    static readonly string[] MAIN_HUD = { "DlgMain", "DlgTargetMain", "DlgJoystick", "DlgExpProgress" };
 
     private static Dictionary<string, Type> msDialogTypes = new Dictionary<string, Type>();
     private static Dictionary<string, UIStage.UIStageType> msDialogStages = new Dictionary<string, UIStage.UIStageType>();
@@ -200,20 +202,27 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    // Closes every loaded dialog of the current stage.
+    // Closes every loaded dialog of the current stage but the main HUD, so the client lands on
+    // the main view.
     public void CloseAll()
     {
-        CloseStage(mCurStage);
+        CloseStage(mCurStage, MAIN_HUD);
     }
 
     public void CloseStage(UIStage.UIStageType stage)
+    {
+        CloseStage(stage, new string[0]);
+    }
+
+    void CloseStage(UIStage.UIStageType stage, string[] kept)
     {
         List<DlgPanel> dialogs = new List<DlgPanel>(mDialogs.Values);
         dialogs.AddRange(mInstances);
         for (int i = 0; i < dialogs.Count; i++)
         {
             UIStage.UIStageType dlgStage;
-            if (dialogs[i] != null && msDialogStages.TryGetValue(dialogs[i].GetType().Name, out dlgStage) && dlgStage == stage)
+            if (dialogs[i] != null && msDialogStages.TryGetValue(dialogs[i].GetType().Name, out dlgStage) && dlgStage == stage
+                && Array.IndexOf(kept, dialogs[i].GetType().Name) < 0)
             {
                 dialogs[i].Close();
             }

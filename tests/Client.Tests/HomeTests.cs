@@ -569,8 +569,6 @@ public class HomeTests : ClientTest, IDisposable
         RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsAutoMoving(); });
         Assert.True(BelraVex.UEMathUtil.MagnitudeH(UEGlobal.GetHostPlayer().GetPos() - new UnityEngine.Vector3(10, 0, 10)) < 1.5f);
 
-        // the navigation closed all dialogs (DlgPanel.CloseAll), the stand-in UI's main view among them
-        UEGlobal.GetUIMan().OpenDialog<DlgMain>();
         OpenHomeTab();
         Do("click DlgHomeInfo/auction_Button");
         WaitFor("homeList/_uiGridBase/1/homeName_Label  label \"Hillside Lot\"");
@@ -583,7 +581,6 @@ public class HomeTests : ClientTest, IDisposable
 
         UEC2SCmd.EnterHome(role.Id);
         WaitFor("[DlgHomeDecorationPush]");
-        UEGlobal.GetUIMan().OpenDialog<DlgMain>();
         OpenHomeTab();
         Do("click DlgHomeInfo/auction_Button");
         WaitFor("homeList/_uiGridBase/1/homeName_Label  label \"Hillside Lot\"");

@@ -230,7 +230,7 @@ public class UITests : IDisposable
     }
 
     [Fact]
-    public void CloseAllClosesTheDialogsOfTheStageButNotTheMessageBoxes()
+    public void CloseAllClosesTheDialogsOfTheStageButNotTheMainHudOrTheMessageBoxes()
     {
         Do("click DlgLogin/_chooseSeverButton");
         UEGlobal.PopupMsgBox(DlgMsgBox.MB_STYLE.OK, "Kept", string.Empty, OnAnswer, null, null, null);
@@ -244,6 +244,17 @@ public class UITests : IDisposable
         Do("click DlgMsgBox/_btnOKCenter");
         Assert.Single(mAnswers);
         Assert.Equal("(no dialog shown)\n--\n", Screen().Replace("\r", ""));
+
+        // in the game the main HUD stays
+        UEMainFrame.Get().ClientState = UEMainFrame.CLIENT_STATE.GAMEGAME;
+        PlayerLoop.RunFrame();
+        UIManager.Instance.OpenDialog<DlgJoystick>();
+        UIManager.Instance.OpenDialog<DlgConsole>();
+        DlgPanel.CloseAll();
+        PlayerLoop.RunFrame();
+        screen = Screen();
+        Assert.Contains("[DlgJoystick]", screen);
+        Assert.DoesNotContain("[DlgConsole]", screen);
     }
     #endregion
 }

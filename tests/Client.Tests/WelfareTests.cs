@@ -394,8 +394,6 @@ public class WelfareTests : ClientTest
         // Team: queued for the team run, which the screen then offers to cancel
         Do("click DlgActivityInfo/TeamBtn");
         RunUntil(delegate { return role.DungeonQueue == 45202; });
-        // the queueing closes the stage's dialogs (DlgPanel.CloseAll), the HUD with them: it is opened again
-        UEGlobal.GetUIMan().OpenDialog<DlgMain>(false);
         OpenTrial();
         WaitFor("DlgActivityInfo/CancelTeamBtn");
         Assert.DoesNotContain("DlgActivityInfo/TeamBtn", Screen());
