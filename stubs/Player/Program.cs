@@ -318,6 +318,8 @@ public class Player
             return "checkbox " + (Call(c, "IsChecked") is bool && (bool)Call(c, "IsChecked") ? "[x]" : "[ ]");
         if (IsA(type, "DlgButton"))
             return "button" + (Call(c, "IsEnable") is bool && !(bool)Call(c, "IsEnable") ? " (disabled)" : "");
+        if (c is UIEventTrigger)
+            return "button";
         return null;
     }
 

@@ -1,13 +1,15 @@
-// Stand-in for NGUI's helpers: EventDelegate, UICamera, NGUIMath, NGUITools, atlases, fonts and popup lists.
+// Stand-in for NGUI's helpers: EventDelegate, UIEventTrigger, UICamera, NGUIMath, NGUITools, atlases, fonts and popup lists.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
 /// <summary>
-/// A callback kept in a widget's event list: a delegate, or a method named on a behaviour.
-/// A one-shot delegate leaves its list the first time it runs.
+/// A callback kept in a widget's event list: a delegate, or a method named on a behaviour (a
+/// prefab's serialized event, copied with the prefab). A one-shot delegate leaves its list the
+/// first time it runs.
 /// </summary>
+[Serializable]
 public class EventDelegate
 {
     public delegate void Callback();
@@ -17,6 +19,10 @@ public class EventDelegate
     Callback mCallback;
     MonoBehaviour mTarget;
     string mMethodName;
+
+    public EventDelegate()
+    {
+    }
 
     public EventDelegate(Callback call)
     {
@@ -152,6 +158,19 @@ public class EventDelegate
             }
         }
         return false;
+    }
+}
+
+/// <summary>
+/// NGUI's event trigger: the events its prefab gives it run on the object's touch (a click here).
+/// </summary>
+public class UIEventTrigger : MonoBehaviour
+{
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+
+    void OnClick()
+    {
+        EventDelegate.Execute(onClick);
     }
 }
 

@@ -143,6 +143,18 @@ public class HudTests : ClientTest
         ServerHud.NpcTalk(mServer, link, npc, 1);
         string screen = WaitFor("DlgFSDialog/content  label \"Welcome, traveller. The town gate is to the north.\"");
         Assert.Contains("DlgFSDialog/LeftTalker/talkerNameLeft  label \"Guide\"", screen);
+        // a click on the text moves to the next step; on the last step it ends the talk
+        Do("click DlgFSDialog/content");
+        screen = WaitFor("DlgFSDialog/content  label \"Show your pass at the gate.\"");
+        Assert.Contains("DlgFSDialog/RightTalker/talkerNameRight  label \"Guard\"", screen);
+        Assert.DoesNotContain("DlgFSDialog/LeftTalker", screen);
+        Do("click DlgFSDialog/content");
+        RunFrames(10);
+        Assert.DoesNotContain("[DlgFSDialog]", Screen());
+
+        // the end button ends it at its first step
+        ServerHud.NpcTalk(mServer, link, npc, 1);
+        WaitFor("DlgFSDialog/content  label \"Welcome, traveller. The town gate is to the north.\"");
         Do("click DlgFSDialog/_endTalkBtn");
         RunFrames(10);
         Assert.DoesNotContain("[DlgFSDialog]", Screen());
