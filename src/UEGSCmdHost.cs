@@ -1648,10 +1648,12 @@ public class UEGSCmdHost
             if (world != null)
             {
                 bool bUpdate = false;
+                int lastValue = 0;
                 Dictionary<int, int>.Enumerator enumerator = cmd.data.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     KeyValuePair<int, int> kvp = enumerator.Current;
+                    lastValue = kvp.Value;
                     // This merges into the existing map. Changed or new keys mark an update, and
                     // keys absent from the message are kept.
                     if (world.sceneVarInfo.ContainsKey(kvp.Key))
@@ -1680,7 +1682,8 @@ public class UEGSCmdHost
                     //通知本地九条尾的修改
                     if (UEGlobal.GetDungeon().GetDungeonType() == UEDungeon.DUNGEON_TYPE.CHAOS_WAR && UEGlobal.GetChaorsWarMan()!=null)
                     {
-                        UEGlobal.GetChaorsWarMan().SetSaveArean(enumerator.Current.Value);
+                        // the last pair's value: past the end the enumerator's Current is reset
+                        UEGlobal.GetChaorsWarMan().SetSaveArean(lastValue);
                     }
 
                     //势力值鲜花榜

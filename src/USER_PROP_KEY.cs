@@ -1,7 +1,7 @@
 /// <summary>
-/// Bits of the user property mask that the server sends.
+/// Slots of UEPlayer.Reputation that the server sends, past those of UEHostDef.ReputationIndex.
 /// </summary>
 public enum USER_PROP_KEY
 {
-    CAMPBATTLE_VALUE = 0x01,
+    CAMPBATTLE_VALUE = 0x05,
 }

@@ -23,6 +23,7 @@ public class ServerPvp
 	public const ushort S2C_BATTLE_RESULT = 176;		// [i32 n](battle_info) x n [i32 win_faction: -1 the ranking of a round going on]
 	public const ushort S2C_CHAOS_WAR_START = 180;		// [i32 count_down]
 	public const ushort S2C_CHAOS_WAR_RESULT = 181;		// [i32 item_remain_num1: the war's items the role may still win today]
+	public const ushort S2C_SCENE_VAR_DATA = 375;		// [i32 n]([i32 key][i32 value]) x n
 	public const ushort S2C_CHAOS_WAR_INFO = 184;		// victim: [i64 id][u32 len][name][u8 level][u8 prof][u8 gender][i32 server][i8 rank], killer the same but rank
 	public const ushort S2C_ARENA_START = 155;			// [i32 count_down][i8 n]([i64 id][u32 len][name][u8 faction][u8 level][u8 prof][u8 gender][i32 server]) x n
 	public const ushort S2C_ARENA_RESULT = 156;			// [i8 win_faction][i8 n](the same, [u8 kills][i64 damage]) x n
@@ -50,6 +51,8 @@ public class ServerPvp
 	public const ushort C2S_ENTER_CAMP = 194;
 	public const ushort S2C_CAMP_WAR_PREPARE = 271;		// [i64 prepare_end_tm][i64 war_end_tm] server seconds
 	public const ushort S2C_CAMP_WAR_PVP_POINT = 273;	// [i32 camp A's points][i32 camp B's][i32 win camp: 0 A, 1 B, -1 going on]
+	public const ushort C2S_GET_CAMP_REWARD = 150;		// [u8 level: 1-5]
+	public const ushort S2C_GAIN_CAMP_REWARD_ITEM_RE = 285;	// [u8 reward_level][i32 result: GS_ERROR]
 
 	private const int MATCH_WAIT = 5;					// s: the queue is matched this long after a sign-up
 	private const int MATCH_TIMEOUT = 10;				// s: PlatformTeamInvite's timeout
@@ -69,6 +72,7 @@ public class ServerPvp
 	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
 	private const byte CAMP_B = 2;
 	private const byte EXP_REASON_BATTLE = 0;			// UEGSS2CReceiveExp.reason: none of the client's own
+	private const int CHAOS_WAR_ZONE_VAR = 1;			// the scene var whose value (UIData ChaosWar's param) names the chaos war's safe zone
 
 	/// <summary>
 	/// A role in a battlefield round: its faction, points, kills and deaths, and where it came from.
@@ -110,6 +114,7 @@ public class ServerPvp
 		public int Section;			// and the section fought or chosen for next (0 the first), the sections passed
 		public bool InSection;
 		public List<ServerRole> Accepted = new List<ServerRole>();	// the blood arena's: those who accepted it
+		public int Zone;			// the chaos war's safe zone (UIData ChaosWar's param)
 	}
 
 	// the camp (UECampBattleMan.CAMP_ENUM) each league of a server has joined
@@ -120,6 +125,7 @@ public class ServerPvp
 	private static Dictionary<string, int> sCampScores = new Dictionary<string, int>();
 	// the camp war of each server going on: its fighters, its StartTime the preparing's end
 	private static Dictionary<GameServer, Round> sCampWars = new Dictionary<GameServer, Round>();
+	private static readonly System.Random sRandom = new System.Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
@@ -130,6 +136,9 @@ public class ServerPvp
 				return true;
 			case C2S_ENTER_CAMP:
 				OnEnterCamp(server, link);
+				return true;
+			case C2S_GET_CAMP_REWARD:
+				OnGetCampReward(server, link, data.unmarshal_byte());
 				return true;
 			case C2S_ENTER_PVP_LADDER_COMBAT:
 				OnLadderChallenge(server, link);
@@ -199,10 +208,11 @@ public class ServerPvp
 		return false;
 	}
 
-	// the role's camp on entering (CAMP_WAR_SELF_INFO), which its league's camp gives
+	// the role's camp on entering (CAMP_WAR_SELF_INFO), which its league's camp gives, and its own camp score
 	public static void EnterWorld(GameServer server, ServerLink link)
 	{
 		server.SendGameData(link, CampSelfInfo(server, link.Role));
+		server.SendGameData(link, CampScore(link.Role));
 		server.SendGameData(link, PassData(link.Role));
 		server.SendGameData(link, ArenaInfo(link.Role, ARENA_NONE));
 	}
@@ -669,13 +679,74 @@ public class ServerPvp
 		LeaveLater(server, war, CAMP_RESULT_SHOW);
 	}
 
-	// GetCampInfo_Re: the camps' scores (their camp wars' wins) and booms; no level rewards
+	// GetCampInfo_Re: the camps' scores (their camp wars' wins) and booms, the level the role's own score
+	// reached and which level rewards it has taken
 	private static void OnGetCampInfo(GameServer server, ServerLink link)
 	{
+		CampBattleConfig config = ServerItem.Record(UEDataUtil.CAMP_BATTLE_ID, ID_SPACE.ID_SPACE_CONFIG) as CampBattleConfig;
 		GetCampInfo_Re re = new GetCampInfo_Re();
 		re.camp_scores.Add(Score(server, CAMP_A));
 		re.camp_scores.Add(Score(server, CAMP_B));
+		re.Camp_rewards.reward_level = (byte)CampLevel(config, link.Role.CampScore);
+		for (int i = 0; i < config.self_score_lv.Length; i++)
+		{
+			CampRewardState state = new CampRewardState();
+			state.reward_state = (byte)((link.Role.CampRewardsTaken >> i) & 1);
+			re.Camp_rewards.rewards_state.Add(state);
+		}
 		server.Send(link.Session, re);
+	}
+
+	// the thresholds of CampBattleConfig's self_score_lv that an own score reached
+	private static int CampLevel(CampBattleConfig config, int score)
+	{
+		int level = 0;
+		while (level < config.self_score_lv.Length && score >= config.self_score_lv[level])
+		{
+			level++;
+		}
+		return level;
+	}
+
+	// PLAYER_CHANGE_REPUTATION of the role's own camp score (the slot UECampBattleMan.GetPrivateScore reads)
+	private static OctetsStreamLE CampScore(ServerRole role)
+	{
+		OctetsStreamLE os = ServerGameData.Command(ServerProg.S2C_PLAYER_CHANGE_REPUTATION);
+		os.marshal((int)USER_PROP_KEY.CAMPBATTLE_VALUE);
+		os.marshal(role.CampScore);
+		os.marshal((byte)0);
+		return os;
+	}
+
+	/// <summary>
+	/// A camp level reward claimed (GetCampReward): a level that the role's own score reached and that it
+	/// has not taken gives its camp's CampBattleConfig lvAwards items; GAIN_CAMP_REWARD_ITEM_RE. A role in
+	/// no camp, a level not reached or taken before: ERR_INVALID_OPERATION, nothing given.
+	/// </summary>
+	private static void OnGetCampReward(GameServer server, ServerLink link, int level)
+	{
+		ServerRole role = link.Role;
+		CampBattleConfig config = ServerItem.Record(UEDataUtil.CAMP_BATTLE_ID, ID_SPACE.ID_SPACE_CONFIG) as CampBattleConfig;
+		byte camp = CampOf(server, role);
+		GS_ERROR result = GS_ERROR.ERR_INVALID_OPERATION;
+		if (camp != 0 && level >= 1 && level <= CampLevel(config, role.CampScore) && (role.CampRewardsTaken & (1 << (level - 1))) == 0)
+		{
+			CampBattleConfig.PveRewardLevel awards = (camp == CAMP_A ? config.campA_lvAwards : config.campB_lvAwards)[level - 1];
+			for (int i = 0; i < awards.awards.Length; i++)
+			{
+				if (awards.awards[i].item_id != 0)
+				{
+					role.AddItem(awards.awards[i].item_id, awards.awards[i].item_num);
+				}
+			}
+			role.CampRewardsTaken |= 1 << (level - 1);
+			ServerItem.SendChanged(server, link);
+			result = GS_ERROR.ERR_SUCCESS;
+		}
+		OctetsStreamLE os = ServerGameData.Command(S2C_GAIN_CAMP_REWARD_ITEM_RE);
+		os.marshal((byte)level);
+		os.marshal((int)result);
+		server.SendGameData(link, os);
 	}
 
 	// the battlefield (the normal or the festival one) of the instance, or null when the instance is no battlefield
@@ -748,6 +819,14 @@ public class ServerPvp
 		round.Instance = ServerItem.Record(tid, ID_SPACE.ID_SPACE_CONFIG) as DYNAMIC_INSTANCE_CONFIG;
 		round.Field = BattleField(tid);
 		round.StartTime = GameServer.Now() + round.Instance.start_battle_wait_seconds;
+		List<UIDataChaosWar> zones = new UIDataMan().GetDataList<UIDataChaosWar>(UIDataType.ChaosWar).FindAll(delegate(UIDataChaosWar z) { return z.ArenaId == tid; });
+		if (zones.Count > 0)
+		{
+			lock (sRandom)
+			{
+				round.Zone = zones[sRandom.Next(zones.Count)].param;
+			}
+		}
 		PlatformTeamInvite invite = new PlatformTeamInvite();
 		invite.tid = (int)tid;
 		invite.wait_team_id = links[0].Role.Id;
@@ -792,6 +871,14 @@ public class ServerPvp
 		OctetsStreamLE start = ServerGameData.Command(round.Field != null ? S2C_BATTLE_START : S2C_CHAOS_WAR_START);
 		start.marshal(round.StartTime - GameServer.Now());
 		server.SendGameData(link, start);
+		if (round.Zone != 0)
+		{
+			OctetsStreamLE zone = ServerGameData.Command(S2C_SCENE_VAR_DATA);
+			zone.marshal(1);
+			zone.marshal(CHAOS_WAR_ZONE_VAR);
+			zone.marshal(round.Zone);
+			server.SendGameData(link, zone);
+		}
 		if (round.Field != null)
 		{
 			Brief(server, round);
@@ -1138,6 +1225,7 @@ public class ServerPvp
 		if (fighter.Round.Tid == UEDataUtil.CAMP_BATTLE_ID)
 		{
 			CampKill(server, fighter);
+			server.SendGameData(link, CampScore(role));
 			ServerHud.Kill(server, target, role.Id);
 			return;
 		}
@@ -1173,7 +1261,7 @@ public class ServerPvp
 		Score(server, fighter, fighter.Round.Field.killer_score, fighter.Round.Field.killer_faction_score);
 	}
 
-	// a camp war's kill: CampBattleConfig's killer_gain_pvp_point to the killer's camp, killer_gain_self_score to it;
+	// a camp war's kill: CampBattleConfig's killer_gain_pvp_point to the killer's camp, killer_gain_self_score to it and its own camp score;
 	// all are told the points; a camp at winner_need_pvp_point wins
 	private static void CampKill(GameServer server, Fighter fighter)
 	{
@@ -1181,6 +1269,7 @@ public class ServerPvp
 		Round war = fighter.Round;
 		war.Scores[fighter.Faction] += config.killer_gain_pvp_point;
 		fighter.Score += config.killer_gain_self_score;
+		fighter.Role.CampScore += config.killer_gain_self_score;
 		foreach (ServerLink other in Links(server, war))
 		{
 			server.SendGameData(other, PvpPoint(war, -1));

@@ -199,6 +199,8 @@ public class ServerRole
 	public int LadderBought;				// the PvP ladder's challenges bought on LadderDay
 	public int[] ArenaTimes = new int[4];	// the 3v3 arena's wins and fights today, then this week (the stand-in keeps no days)
 	public int ArenaResets;					// the 3v3 arena's records reset (ResetArenaRecord)
+	public int CampScore;					// the camp battle's own score (its kills), and its level rewards taken (a bit a level)
+	public int CampRewardsTaken;
 
 	/// <summary>
 	/// A deleting role is gone once the wait has passed.

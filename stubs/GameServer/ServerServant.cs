@@ -388,7 +388,8 @@ public class ServerServant
 
 	/// <summary>
 	/// One or ten draws of a fund type's LOTTERY_CONFIG at random by the awards' odds (those of the
-	/// role's level and profession), paid in its currency (gold or diamonds); what is drawn joins
+	/// role's level and profession), paid in its currency (gold or diamonds, or the item its record's
+	/// cost_id names: the camps' draws); what is drawn joins
 	/// the role: items to the bag, a servant it lacks to its servants, else that servant's stones.
 	/// A draw the money doesn't cover, past its limit or of no record is refused: no reply.
 	/// </summary>
@@ -406,7 +407,9 @@ public class ServerServant
 		int[] draws = ten ? role.LuckyDrawTen : role.LuckyDrawOne;
 		bool money = fund == FUND_MONEY || fund == FUND_MONEY_MOUNT;
 		bool cash = fund == FUND_CASH || fund == FUND_CASH_MOUNT;
-		if ((!money && !cash) || (money ? role.Money : role.Cash) < cost || (limit > 0 && draws[fund] >= limit))
+		bool item = conf.cost_id != 0;
+		if ((!money && !cash && !item) || (item ? role.CountItem(conf.cost_id) : money ? role.Money : role.Cash) < cost
+			|| (limit > 0 && draws[fund] >= limit))
 		{
 			return;
 		}
@@ -427,7 +430,11 @@ public class ServerServant
 		{
 			return;
 		}
-		if (money)
+		if (item)
+		{
+			role.TakeItem(conf.cost_id, cost);
+		}
+		else if (money)
 		{
 			role.Money -= cost;
 		}

@@ -229,15 +229,7 @@ public class PvpTests : ClientTest, IDisposable
         Do("click DlgJoinTheCamp/CloseButton");
 
         // its league founded, the leader picks the camp: the camp screen, the host's camp
-        Do("click DlgMain/_openMainButtons");
-        Do("click DlgMainMenu/ButtonLeague");
-        Do("click DlgLeagueJoinOrCreate/CreateBtn");
-        Do("type DlgLeagueCreate/NameInput Dawn");
-        Do("click DlgLeagueCreate/CreateBtn");
-        RunUntil(delegate { return UEGlobal.GetHostLeague() != null; });
-        OpenActivity(1);
-        Do("click DlgJoinTheCamp/CampB/JoinBtn");
-        WaitFor("DlgTheCamp/NameLabel  label \"Crimson Camp\"");
+        FoundALeagueInCampB();
         Assert.Equal(UECampBattleMan.CAMP_ENUM.CAMP_B, UECampBattleMan.GetHostPlayerCamp());
 
         // a league once in a camp picks no other: not answered
@@ -265,16 +257,71 @@ public class PvpTests : ClientTest, IDisposable
         Do("click DlgArenaChoice/ActivityView/_uiGridBase/1");
         WaitFor("DlgTheCamp/CampScroeProgress  progress 0\n");
 
-        // the camp screen's lottery (the camps' draws at their records' costs), revealed map with its battle info, and award rules
-        Do("click DlgTheCamp/LotteryBtn");
-        WaitFor("DlgLottery/CampAOneLottery/CostLabel  label \"50\"");
-        WaitFor("DlgLottery/CampBTenLottery/CostLabel  label \"540\"");
-        Do("click DlgLottery/CloseButton");
+        // the camp screen's revealed map with its battle info, and award rules
         Do("click DlgTheCamp/InfoBtn");
         Do("click DlgCampReveal/HelpBtn");
         WaitFor("[DlgCampBattleInfo]");
         Do("click DlgTheCamp/HelpBtn");
         WaitFor("[DlgCampAwardDesc]");
+    }
+
+    // the host founds a league and, its leader, picks camp B for it: the camp screen
+    void FoundALeagueInCampB()
+    {
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonLeague");
+        Do("click DlgLeagueJoinOrCreate/CreateBtn");
+        Do("type DlgLeagueCreate/NameInput Dawn");
+        Do("click DlgLeagueCreate/CreateBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null; });
+        OpenActivity(1);
+        Do("click DlgJoinTheCamp/CampB/JoinBtn");
+        WaitFor("DlgTheCamp/NameLabel  label \"Crimson Camp\"");
+    }
+
+    [Fact]
+    public void CampLevelRewardsAreClaimedUpToTheOwnScoresLevelAndTheCampDrawsPaidInTokens()
+    {
+        CreateRole("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.CampScore = 25;				// the camp record's levels are at 10, 20, 30 ...: two reached
+        role.AddItem(TOKEN, 3);
+        int ore = role.CountItem(30011);
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        FoundALeagueInCampB();
+
+        // camp B's first two level rewards are claimed; the third, not reached, is refused
+        WaitFor("DlgTheCamp/PrivateScroeProgress  progress 0.5");
+        string screen = WaitFor("LvAwardGrid/_uiGridBase/1/CanGetRoot/CanGetMark");
+        Assert.Contains("LvAwardGrid/_uiGridBase/2/NormalRoot/NormalMark", screen);
+        Assert.DoesNotContain("LvAwardGrid/_uiGridBase/2/CanGetRoot", screen);
+        Do("click DlgTheCamp/LvAwardGrid/_uiGridBase/0/AwardBtn");
+        WaitFor("Level reward claimed.");
+        Do("click DlgTheCamp/LvAwardGrid/_uiGridBase/1/AwardBtn");
+        RunUntil(delegate { return role.CountItem(46102) == 1; });
+        Assert.Equal(ore + 2, role.CountItem(30011));
+        Do("click DlgTheCamp/LvAwardGrid/_uiGridBase/2/AwardBtn");
+        WaitFor("That can't be done.");
+        WaitFor("LvAwardGrid/_uiGridBase/1/FinishRoot/FinishMark");
+        Assert.Equal(3, role.CampRewardsTaken);
+
+        // the camps' draws at their records' costs in Battle Tokens: camp A's and camp B's, then too few for camp B's
+        Do("click DlgTheCamp/LotteryBtn");
+        WaitFor("DlgLottery/CampAOneLottery/CostLabel  label \"5\"");
+        WaitFor("DlgLottery/CampBTenLottery/CostLabel  label \"54\"");
+        Do("click DlgLottery/CampAOneLottery/LotteryBtn");
+        WaitFor("[DlgLotteryResult]");
+        Assert.Equal(6, role.CountItem(TOKEN));
+        UEGSS2CLuckyDrawResult.Item drawn = UEGlobal.GetLottery().ResultItems[0];
+        Assert.Equal(drawn.id, (int)UEDataUtil.GetCampALotteryConfig().awards[drawn.index].tid);
+        Do("click DlgLottery/CampBOneLottery/LotteryBtn");
+        RunUntil(delegate { return UEGlobal.GetLottery().LastFundType == UELottery.FUND_TYPE.CAMPB && role.CountItem(TOKEN) == 0; });
+        int crystals = role.CountItem(46102);
+        Do("click DlgLottery/CampBOneLottery/LotteryBtn");
+        RunFrames(10);
+        Assert.Equal(crystals, role.CountItem(46102));
+        Assert.Equal(1, role.LuckyDrawOne[(int)UELottery.FUND_TYPE.CAMPB]);
     }
 
     // the blood arena's page at level 30, signed up
@@ -408,6 +455,11 @@ public class PvpTests : ClientTest, IDisposable
         WaitFor("DlgChaosBattle/StateLabel  label \"In the queue\"");
         RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == (int)UEChaorsWarMan.CHAORS_WAR_INSTANCEID; });
         WaitFor("[DlgBattleStart]");
+        // its safe zone, one of its map's (UIData ChaosWar), kept for the map until its time comes
+        UEChaorsWarMan war = UEGlobal.GetChaorsWarMan();
+        RunUntil(delegate { return war.mUIChaosWar != null; });
+        Assert.True(war.showSaveArenaTick);
+        Assert.Contains(UIDataUtil.GetLstChaosWar(), delegate(UIDataChaosWar z) { return z.ArenaId == 7250 && z.x == war.mUIChaosWar.worldCenter.x && z.width == war.mUIChaosWar.length; });
 
         // its time over, no kills: the first band, 3 of the war's 10 a day and a Battle Token
         WaitFor("DlgChaosBattleResult/RemainLabel  label \"7\"");
