@@ -324,6 +324,43 @@ public class PvpTests : ClientTest, IDisposable
         Assert.Equal(1, role.LuckyDrawOne[(int)UELottery.FUND_TYPE.CAMPB]);
     }
 
+    [Fact]
+    public void AKillInTheCampWarRaisesTheKillersOwnCampScore()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        FoundALeagueInCampB();
+        long other = OtherEnters();
+        ServerRole them = ServerRole("other");
+        // the other founds a league (DlgLeagueCreate's command: the name, then 0), picks camp A for it and enters the war
+        byte[] name = System.Text.Encoding.Unicode.GetBytes("Dusk");
+        UEGSC2SLeagueOP found = new UEGSC2SLeagueOP();
+        found.leagueCmdID = 1;
+        found.content = new byte[8 + name.Length];
+        BitConverter.GetBytes(name.Length).CopyTo(found.content, 0);
+        name.CopyTo(found.content, 4);
+        found.len = (uint)found.content.Length;
+        OtherSends(found);
+        JoinCamp join = new JoinCamp();
+        join.camp_id = (byte)UECampBattleMan.CAMP_ENUM.CAMP_A;
+        mOther.Send(join);
+        OtherSends(new UEGSC2SENTERCAMP());
+        RunUntil(delegate { return them.PvpFighter != null; });
+
+        // the host in the war strikes the other down after the preparing: the kill's own score is the host's
+        Do("click DlgTheCamp/EnterBtn");
+        RunUntil(delegate { return role.PvpFighter != null && GameServer.Now() >= role.PvpFighter.Round.StartTime && UEGlobal.GetElsePlayer(other) != null; });
+        UEGlobal.GetHostPlayer().UCSelectTarget(other);
+        for (int i = 0; i < 10 && !them.Dead; i++)
+        {
+            Do("click DlgMain/MainSkill/Skill0");
+            RunFrames(20);
+        }
+        RunUntil(delegate { return UEGlobal.GetCampBattleMan().GetPrivateScore() == 10; });
+        Assert.Equal(10, role.CampScore);
+        Assert.Equal(0, them.CampScore);
+    }
+
     // the blood arena's page at level 30, signed up
     ServerRole SignUpForTheBloodArena()
     {
