@@ -378,4 +378,58 @@ public class ProgTests : ClientTest
         ServerItem.SendChanged(mServer, LinkOf(role));
         WaitFor("DlgMainMenu/_skillButton/RedPoint");
     }
+
+    [Fact]
+    public void TheSkinAndRanksBadgesFollowTheHeldItemsAndTheServerStage()
+    {
+        // Ember Cloak (SKIN_CONFIG 39073) unlocks with 5 Ember Threads; stage II wants its top role at level 20
+        mServer.Settings.Level = 20;
+        mServer.Settings.BagItems.Add(new int[] { 39504, 5 });
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonSkin/YellowPoint");
+        WaitFor("DlgMainMenu/ButtonRanks/NewPoint");
+        Do("click DlgMainMenu/ButtonSkin");
+        WaitFor("DlgSkin/_scrollView/_uiGridBase/2/YellowPoint");
+        Assert.DoesNotContain("_uiGridBase/1/YellowPoint", Screen());
+
+        // a thread fewer: nothing to unlock
+        ServerRole role = ServerRole("tester");
+        role.TakeItem(39504, 1);
+        ServerItem.SendChanged(mServer, LinkOf(role));
+        Do("click DlgSkinMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonRanks/NewPoint");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonSkin/YellowPoint", Screen());
+
+        // the server level tab seen, the news goes
+        Do("click DlgMainMenu/ButtonRanks");
+        Do("click DlgRanksMain/TabView/_uiGridBase/1");
+        WaitFor("[DlgServerLevel]");
+        Do("click DlgRanksMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonRanks  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonRanks/NewPoint", Screen());
+    }
+
+    [Fact]
+    public void TheExchangeAndPvpBadgesShowNewRandomGoodsAndAnOpenArena()
+    {
+        // entering rolls the random shop's goods for the time slot; the 3v3 arena (ARENA_CONFIG 5470) is open all day
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonExchange/RedPoint");
+        WaitFor("DlgMainMenu/ButtonPVP/TimeLimitPoint");
+        // the random shops seen, their news goes
+        Do("click DlgMainMenu/ButtonExchange");
+        Do("click DlgExchangeMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("[DlgExchangeRandom]");
+        Do("click DlgExchangeMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonPVP/TimeLimitPoint");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonExchange/RedPoint", Screen());
+    }
 }
