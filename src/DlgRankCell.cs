@@ -31,6 +31,10 @@ public class DlgRankCell : DlgGridCell
         {
             _name.text = data.name != null ? data.name.getString("UNICODE") : string.Empty;
         }
+        if (_lv != null)
+        {
+            _lv.text = data.show1.ToString();
+        }
     }
 
     protected virtual void ResetUI()

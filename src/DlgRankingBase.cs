@@ -27,6 +27,7 @@ public class DlgRankingBase : DlgPanel
     protected int REQUEST_ID = 0;       // the ranking table
     protected int curIndex = 0;         // the page shown
     private int mPageCount = 1;
+    private static DlgRankingBase msAsking;     // the page that asked last
 
     public override void OnPostInit()
     {
@@ -49,6 +50,7 @@ public class DlgRankingBase : DlgPanel
             Init();
         }
         REQUEST_ID = requestId;
+        msAsking = this;
         _data.Clear();
         mPageCount = 1;
         RequestPageData(0);
@@ -86,6 +88,17 @@ public class DlgRankingBase : DlgPanel
         {
             RefreshView();
         }
+    }
+
+    // GetTopTable_Re: a page for the ranking page that asked
+    public static int On_Protocol_GetTopTable_Re(GNET.Protocol protocol)
+    {
+        GNET.GetTopTable_Re p = protocol as GNET.GetTopTable_Re;
+        if (p != null && msAsking != null && msAsking.IsShow())
+        {
+            msAsking.OnPageData(p.table_id, p.page, p.page_count, p.items);
+        }
+        return 0;
     }
 
     void RefreshView()

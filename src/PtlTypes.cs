@@ -82,5 +82,8 @@ namespace UEngine
 
 		// game settings
 		PTLOADGAMECONFIG_RE = 2370,
+
+		// rankings
+		PTGETTOPTABLE_RE = 2360,
 	}
 }

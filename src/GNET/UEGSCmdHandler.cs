@@ -83,6 +83,7 @@ namespace GNET
             UEPrtclMarry.RegisterPrtclMarry(this);
             UEPrtclCampBattle.RegisterPrtclMarry(this);
             UEPrtclHomeLand.RegisterPrtclHomeLand(this);
+			RegisterHandler(GetTopTable_Re.PROTOCOL_TYPE, new HandlerStub(DlgRankingBase.On_Protocol_GetTopTable_Re, (int)PrtclState.GAME));
 		}
 
 		// 注册协议

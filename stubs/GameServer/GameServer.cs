@@ -332,7 +332,8 @@ public class GameServer : Manager
 			|| ServerPvp.OnProtocol(this, link, protocol)
 			|| ServerMisc.OnProtocol(this, link, protocol)
 			|| ServerDungeon.OnProtocol(this, link, protocol)
-			|| ServerHome.OnProtocol(this, link, protocol);
+			|| ServerHome.OnProtocol(this, link, protocol)
+			|| ServerProg.OnProtocol(this, link, protocol);
 	}
 
 	/// <summary>

@@ -173,6 +173,7 @@ public class ServerHud
 		power.marshal(selfPower);
 		power.marshal(0);				// skill_power
 		power.marshal(0);				// horcrux_power
+		role.FightPower = equipPower + selfPower;
 		server.SendGameData(link, power);
 	}
 

@@ -64,6 +64,52 @@ public class ServerProg
 	}
 
 	/// <summary>
+	/// GetTopTable: a page of a ranking (DlgRankingBase's pages ask for their table + 2000) computed from every stored
+	/// role: the level (table 1) or the fight power (table 2), the higher first, a tie by level then by the older role.
+	/// Another table is not kept here: not answered.
+	/// </summary>
+	public static bool OnProtocol(GameServer server, ServerLink link, GNET.Protocol protocol)
+	{
+		GNET.GetTopTable ask = protocol as GNET.GetTopTable;
+		if (ask == null)
+		{
+			return false;
+		}
+		int table = ask.table_id >= 2000 ? ask.table_id - 2000 : ask.table_id;
+		if (table != 1 && table != 2)
+		{
+			return true;
+		}
+		List<ServerRole> roles = server.AllRoles();
+		roles.Sort(delegate(ServerRole a, ServerRole b)
+		{
+			int byValue = RankValue(b, table).CompareTo(RankValue(a, table));
+			int byLevel = b.Level.CompareTo(a.Level);
+			return byValue != 0 ? byValue : (byLevel != 0 ? byLevel : a.Id.CompareTo(b.Id));
+		});
+		GNET.GetTopTable_Re re = new GNET.GetTopTable_Re();
+		re.table_id = ask.table_id;
+		re.page = ask.page;
+		re.page_count = System.Math.Max(1, (roles.Count + DlgRankingBase.PAGE_CELL_COUNT - 1) / DlgRankingBase.PAGE_CELL_COUNT);
+		for (int i = ask.page * DlgRankingBase.PAGE_CELL_COUNT; ask.page >= 0 && i < roles.Count && i < (ask.page + 1) * DlgRankingBase.PAGE_CELL_COUNT; i++)
+		{
+			GNET.Rpcdata.TopItem item = new GNET.Rpcdata.TopItem();
+			item.id = roles[i].Id;
+			item.name = Octets.wrap(roles[i].Name, "UNICODE");
+			item.value = RankValue(roles[i], table);
+			item.show1 = roles[i].Level;
+			re.items.Add(item);
+		}
+		server.Send(link.Session, re);
+		return true;
+	}
+
+	private static long RankValue(ServerRole role, int table)
+	{
+		return table == 1 ? role.Level : role.FightPower;
+	}
+
+	/// <summary>
 	/// On entering: the role's tasks and its achievement points.
 	/// </summary>
 	public static void EnterWorld(GameServer server, ServerLink link)

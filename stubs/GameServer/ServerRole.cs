@@ -121,6 +121,7 @@ public class ServerRole
 	public Dictionary<int, int> Titles = new Dictionary<int, int>();
 	public int CurTitle;
 	public List<uint> Skins = new List<uint>();
+	public int FightPower;			// PROG: the fight power SELF_POWER gave last (HUD's SendProps), for the rankings
 	// DUNGEON: the runs made of each dungeon (its record id) today
 	public Dictionary<uint, int> DungeonTimes = new Dictionary<uint, int>();
 	public Dictionary<int, int> DungeonResets = new Dictionary<int, int>();	// difficulty -> its resets today

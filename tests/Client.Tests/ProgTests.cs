@@ -432,4 +432,31 @@ public class ProgTests : ClientTest
         RunFrames(60);
         Assert.DoesNotContain("DlgMainMenu/ButtonExchange/RedPoint", Screen());
     }
+
+    [Fact]
+    public void TheRankingsOrderTheStoredRolesByLevelAndByFightPower()
+    {
+        // a stronger role on another account that has never entered: level 30, no fight power yet
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        other.CreateRole("Veteran", 1, 2);
+        other.Close();
+        ServerRole("other").Level = 30;
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonRanks");
+        // the fight power ranking opens first: the host's power (SELF_POWER) above none
+        WaitFor("DlgRankPlayerFightPoint/ScrollView/_uiGridBase/1/_name  label \"Veteran\"");
+        Assert.Contains("DlgRankPlayerFightPoint/ScrollView/_uiGridBase/0/_name  label \"Hero\"", Screen());
+        Assert.True(ServerRole("tester").FightPower > 0);
+
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/1");
+        string screen = WaitFor("DlgRankPlayerlevel/ScrollView/_uiGridBase/1/_name  label \"Hero\"");
+        Assert.Contains("DlgRankPlayerlevel/ScrollView/_uiGridBase/0/_name  label \"Veteran\"", screen);
+        Assert.Contains("DlgRankPlayerlevel/ScrollView/_uiGridBase/0/_lv  label \"30\"", screen);
+        // one page of two roles: there is no next one
+        Do("click DlgRankPlayerlevel/NextBtn");
+        RunFrames(30);
+        Assert.Contains("DlgRankPlayerlevel/PageLabel  label \"1/1\"", Screen());
+    }
 }
