@@ -459,4 +459,48 @@ public class ProgTests : ClientTest
         RunFrames(30);
         Assert.Contains("DlgRankPlayerlevel/PageLabel  label \"1/1\"", Screen());
     }
+
+    [Fact]
+    public void TheAuctionBadgeShowsASalesMoneyWaitingUntilItIsTaken()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole seller = ServerRole("tester");
+        ServerIvtrItem[] pack = seller.Packs[(int)IVTR_TYPE.IVTR_NORMAL_PACK];
+        UEC2SCmd.AuctionOpen(30011, (int)IVTR_TYPE.IVTR_NORMAL_PACK, (uint)System.Array.FindIndex(pack, delegate(ServerIvtrItem i) { return i != null && i.Tid == 30011; }), 2, 10);
+        RunUntil(delegate { return seller.AuctionListings.Count == 1; });
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonAuction  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonAuction/YellowPoint", Screen());
+
+        // another role buys the ore: the seller hears of it
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        GNET.SelectRole select = new GNET.SelectRole();
+        select.roleid = other.CreateRole("Buyer", 1, 2).roleinfo.id;
+        other.Send(select);
+        ServerRole buyer = ServerRole("other");
+        RunUntil(delegate { return buyer.InstanceId != 0; });
+        GNET.AuctionBid bid = new GNET.AuctionBid();
+        bid.roleid = buyer.Id;
+        bid.auction_id = seller.AuctionListings[0].auction_id;
+        bid.price = 20;
+        other.Send(bid);
+        WaitFor("DlgMainMenu/ButtonAuction/YellowPoint");
+        other.Close();
+
+        // the money taken from the sale's mail, the badge goes
+        Do("click DlgMainMenu/ButtonAuction");
+        Do("click DlgAuctionMain/TabView/_uiGridBase/1");
+        WaitFor("DlgAuctionSell/SellView/_uiGridBase/0");
+        Do("click DlgAuctionSell/SellView/_uiGridBase/0");
+        WaitFor("DlgAuctionSell/PutBagBtn");
+        Do("click DlgAuctionSell/PutBagBtn");
+        RunUntil(delegate { return seller.AuctionMails.Count == 0; });
+        Do("click DlgAuctionMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonAuction  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonAuction/YellowPoint", Screen());
+    }
 }
