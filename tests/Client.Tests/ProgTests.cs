@@ -74,7 +74,8 @@ public class ProgTests : ClientTest
         Do("click DlgMain/_openMainButtons");
         WaitFor("[DlgMainMenu]");
         Do("click DlgMainMenu/_dailyTaskButton");
-        WaitFor("[DlgTaskMain]");
+        // the daily and weekly tabs' badges: done tasks wait
+        WaitFor("DlgTaskMain/_gridViewTab/_uiGridBase/1/YellowPoint");
         Do("click DlgTaskMain/_gridViewTab/_uiGridBase/1");
         WaitFor("label \"Morning Patrol\"");
 
@@ -86,6 +87,9 @@ public class ProgTests : ClientTest
         ServerRole role = ServerRole("tester");
         Assert.Equal(1, role.TaskFinishCounts[39032]);
         Assert.Equal(500, role.Exp);
+        WaitFor("DlgTaskMain/_gridViewTab/_uiGridBase/2/YellowPoint");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgTaskMain/_gridViewTab/_uiGridBase/1/YellowPoint", Screen());
 
         // the wolf hunt is 1 of 3: it can only be gone to, and the server refuses its claim
         Assert.DoesNotContain("_uiGridBase/0/_getAwardBtn", Screen());
@@ -345,6 +349,7 @@ public class ProgTests : ClientTest
         WaitFor("DlgMainMenu/_adventureButton/YellowPoint");
         Assert.DoesNotContain("DlgMainMenu/_dailyTaskButton/YellowPoint", Screen());
         Do("click DlgMainMenu/_adventureButton");
+        WaitFor("DlgAdventureMain/_gridViewTab/_uiGridBase/1/YellowPoint");
         Do("click DlgAdventureMain/_gridViewTab/_uiGridBase/1");
         Do("click DlgAdventureAchieve/ContentView/_uiGridBase/0/_getAwardBtn");
         RunUntil(delegate { return role.AchievementPoint == 10; });
@@ -390,6 +395,7 @@ public class ProgTests : ClientTest
         WaitFor("DlgMainMenu/ButtonSkin/YellowPoint");
         WaitFor("DlgMainMenu/ButtonRanks/NewPoint");
         Do("click DlgMainMenu/ButtonSkin");
+        WaitFor("DlgSkinMain/_gridViewTab/_uiGridBase/0/YellowPoint");
         WaitFor("DlgSkin/_scrollView/_uiGridBase/2/YellowPoint");
         Assert.DoesNotContain("_uiGridBase/1/YellowPoint", Screen());
 
@@ -405,6 +411,7 @@ public class ProgTests : ClientTest
 
         // the server level tab seen, the news goes
         Do("click DlgMainMenu/ButtonRanks");
+        WaitFor("DlgRanksMain/TabView/_uiGridBase/1/NewPoint");
         Do("click DlgRanksMain/TabView/_uiGridBase/1");
         WaitFor("[DlgServerLevel]");
         Do("click DlgRanksMain/CloseButton");
