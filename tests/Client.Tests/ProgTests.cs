@@ -382,6 +382,23 @@ public class ProgTests : ClientTest
         role.Money = money;
         ServerItem.SendChanged(mServer, LinkOf(role));
         WaitFor("DlgMainMenu/_skillButton/RedPoint");
+
+        // in the windows, on the tabs that lead on: the welfare's, the active skills' (gone without the money), the servants' and the wings'
+        Do("click DlgMainMenu/_welfareButton");
+        WaitFor("DlgChargeMain/_gridViewTab/_uiGridBase/3/YellowPoint");
+        Do("click DlgChargeMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_skillButton");
+        WaitFor("DlgSkillMain/_gridViewTab/_uiGridBase/0/RedPoint");
+        role.Money = 0;
+        ServerItem.SendChanged(mServer, LinkOf(role));
+        RunFrames(60);
+        Assert.DoesNotContain("DlgSkillMain/_gridViewTab/_uiGridBase/0/RedPoint", Screen());
+        Do("click DlgSkillMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_minionButton");
+        WaitFor("DlgMinionMain/_gridViewTab/_uiGridBase/0/RedPoint");
+        WaitFor("DlgMinionMain/_gridViewTab/_uiGridBase/2/YellowPoint");
     }
 
     [Fact]
