@@ -527,4 +527,25 @@ public class ProgTests : ClientTest
         RunFrames(60);
         Assert.DoesNotContain("DlgMainMenu/ButtonAuction/YellowPoint", Screen());
     }
+
+    [Fact]
+    public void TheMainScreensBadgesShowTheSevenDaysAwardAndAFrozenHome()
+    {
+        // a house whose deposit pays this week's upkeep, and no more
+        CreateRole("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.HouseTid = 6001;
+        role.HomeLandmark = 9701;
+        role.HomeDeposit = 600;
+        role.HomeChargeTime = GameServer.Now() - 3600;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/WelfareBtn/WelfareSevenDaysBtn/YellowPoint");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMain/HostPlayer/_prof/WarningPoint", Screen());
+
+        // the next week unpaid freezes the house: a warning on the profession icon
+        role.HomeChargeTime = GameServer.Now() - 3600;
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("DlgMain/HostPlayer/_prof/WarningPoint");
+    }
 }
