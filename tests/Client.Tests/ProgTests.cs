@@ -364,7 +364,11 @@ public class ProgTests : ClientTest
     [Fact]
     public void TheWelfareSkillAndMinionBadgesFollowTheStoredState()
     {
-        EnterWorld("tester", "Hero");
+        // VIP 1, its gift not bought yet
+        CreateRole("tester", "Hero");
+        ServerRole("tester").VipLevel = 1;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
         Do("click DlgMain/_openMainButtons");
         // today's sign-in is open, a skill rune can be raised with the role's money, a servant's shape or slot waits
         WaitFor("DlgMainMenu/_welfareButton/YellowPoint");
@@ -383,9 +387,10 @@ public class ProgTests : ClientTest
         ServerItem.SendChanged(mServer, LinkOf(role));
         WaitFor("DlgMainMenu/_skillButton/RedPoint");
 
-        // in the windows, on the tabs that lead on: the welfare's, the active skills' (gone without the money), the servants' and the wings'
+        // in the windows, on the tabs that lead on: the welfare's, the VIP gift's, the active skills' (gone without the money), the servants' and the wings'
         Do("click DlgMainMenu/_welfareButton");
         WaitFor("DlgChargeMain/_gridViewTab/_uiGridBase/3/YellowPoint");
+        WaitFor("DlgChargeMain/_gridViewTab/_uiGridBase/1/YellowPoint");
         Do("click DlgChargeMain/CloseButton");
         Do("click DlgMain/_openMainButtons");
         Do("click DlgMainMenu/_skillButton");
