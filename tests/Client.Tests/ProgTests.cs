@@ -391,6 +391,9 @@ public class ProgTests : ClientTest
         Do("click DlgMainMenu/_welfareButton");
         WaitFor("DlgChargeMain/_gridViewTab/_uiGridBase/3/YellowPoint");
         WaitFor("DlgChargeMain/_gridViewTab/_uiGridBase/1/YellowPoint");
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/0/YellowPoint");
+        Do("click DlgChargeMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("DlgChargeVIP/ScrollView/_uiGridBase/0/YellowPoint");
         Do("click DlgChargeMain/CloseButton");
         Do("click DlgMain/_openMainButtons");
         Do("click DlgMainMenu/_skillButton");
@@ -460,6 +463,11 @@ public class ProgTests : ClientTest
         WaitFor("DlgMainMenu/ButtonPVP/TimeLimitPoint");
         RunFrames(60);
         Assert.DoesNotContain("DlgMainMenu/ButtonExchange/RedPoint", Screen());
+        // the PvP window's competitive tab and the 3v3 arena's row
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("DlgArenaMain/_gridViewTab/_uiGridBase/0/TimeLimitPoint");
+        string screen = WaitFor("DlgArenaChoice/ActivityView/_uiGridBase/6/TimeLimitPoint");
+        Assert.Contains("DlgArenaChoice/ActivityView/_uiGridBase/6/ActivityName  label \"3v3 Arena\"", screen);
     }
 
     [Fact]
@@ -552,5 +560,7 @@ public class ProgTests : ClientTest
         role.HomeChargeTime = GameServer.Now() - 3600;
         UEC2SCmd.EnterHome(role.Id);
         WaitFor("DlgMain/HostPlayer/_prof/WarningPoint");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("DlgHostMain/_tabView/_uiGridBase/1/WarningPoint");
     }
 }
