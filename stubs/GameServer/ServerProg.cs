@@ -1,5 +1,5 @@
-// Stand-in for the game server: a role's progression (tasks, achievements, adventure level, titles) and the server's
-// stage, answered from the stored state, the client's task table (src/Resources/Data/tasks.txt, read through its
+// Stand-in for the game server: a role's progression (tasks, achievements, adventure level, titles), the server's
+// stage and the rankings, answered from the stored state, the client's task table (src/Resources/Data/tasks.txt, read through its
 // UETaskMan), UIData rows and records.
 using System.Collections.Generic;
 using System.Globalization;
