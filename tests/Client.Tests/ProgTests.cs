@@ -74,7 +74,8 @@ public class ProgTests : ClientTest
         Do("click DlgMain/_openMainButtons");
         WaitFor("[DlgMainMenu]");
         Do("click DlgMainMenu/_dailyTaskButton");
-        WaitFor("[DlgTaskMain]");
+        // the daily and weekly tabs' badges: done tasks wait
+        WaitFor("DlgTaskMain/_gridViewTab/_uiGridBase/1/YellowPoint");
         Do("click DlgTaskMain/_gridViewTab/_uiGridBase/1");
         WaitFor("label \"Morning Patrol\"");
 
@@ -86,6 +87,9 @@ public class ProgTests : ClientTest
         ServerRole role = ServerRole("tester");
         Assert.Equal(1, role.TaskFinishCounts[39032]);
         Assert.Equal(500, role.Exp);
+        WaitFor("DlgTaskMain/_gridViewTab/_uiGridBase/2/YellowPoint");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgTaskMain/_gridViewTab/_uiGridBase/1/YellowPoint", Screen());
 
         // the wolf hunt is 1 of 3: it can only be gone to, and the server refuses its claim
         Assert.DoesNotContain("_uiGridBase/0/_getAwardBtn", Screen());
@@ -345,6 +349,7 @@ public class ProgTests : ClientTest
         WaitFor("DlgMainMenu/_adventureButton/YellowPoint");
         Assert.DoesNotContain("DlgMainMenu/_dailyTaskButton/YellowPoint", Screen());
         Do("click DlgMainMenu/_adventureButton");
+        WaitFor("DlgAdventureMain/_gridViewTab/_uiGridBase/1/YellowPoint");
         Do("click DlgAdventureMain/_gridViewTab/_uiGridBase/1");
         Do("click DlgAdventureAchieve/ContentView/_uiGridBase/0/_getAwardBtn");
         RunUntil(delegate { return role.AchievementPoint == 10; });
@@ -359,7 +364,11 @@ public class ProgTests : ClientTest
     [Fact]
     public void TheWelfareSkillAndMinionBadgesFollowTheStoredState()
     {
-        EnterWorld("tester", "Hero");
+        // VIP 1, its gift not bought yet
+        CreateRole("tester", "Hero");
+        ServerRole("tester").VipLevel = 1;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
         Do("click DlgMain/_openMainButtons");
         // today's sign-in is open, a skill rune can be raised with the role's money, a servant's shape or slot waits
         WaitFor("DlgMainMenu/_welfareButton/YellowPoint");
@@ -377,5 +386,181 @@ public class ProgTests : ClientTest
         role.Money = money;
         ServerItem.SendChanged(mServer, LinkOf(role));
         WaitFor("DlgMainMenu/_skillButton/RedPoint");
+
+        // in the windows, on the tabs that lead on: the welfare's, the VIP gift's, the active skills' (gone without the money), the servants' and the wings'
+        Do("click DlgMainMenu/_welfareButton");
+        WaitFor("DlgChargeMain/_gridViewTab/_uiGridBase/3/YellowPoint");
+        WaitFor("DlgChargeMain/_gridViewTab/_uiGridBase/1/YellowPoint");
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/0/YellowPoint");
+        Do("click DlgChargeMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("DlgChargeVIP/ScrollView/_uiGridBase/0/YellowPoint");
+        Do("click DlgChargeMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_skillButton");
+        WaitFor("DlgSkillMain/_gridViewTab/_uiGridBase/0/RedPoint");
+        role.Money = 0;
+        ServerItem.SendChanged(mServer, LinkOf(role));
+        RunFrames(60);
+        Assert.DoesNotContain("DlgSkillMain/_gridViewTab/_uiGridBase/0/RedPoint", Screen());
+        Do("click DlgSkillMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/_minionButton");
+        WaitFor("DlgMinionMain/_gridViewTab/_uiGridBase/0/RedPoint");
+        WaitFor("DlgMinionMain/_gridViewTab/_uiGridBase/2/YellowPoint");
+    }
+
+    [Fact]
+    public void TheSkinAndRanksBadgesFollowTheHeldItemsAndTheServerStage()
+    {
+        // Ember Cloak (SKIN_CONFIG 39073) unlocks with 5 Ember Threads; stage II wants its top role at level 20
+        mServer.Settings.Level = 20;
+        mServer.Settings.BagItems.Add(new int[] { 39504, 5 });
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonSkin/YellowPoint");
+        WaitFor("DlgMainMenu/ButtonRanks/NewPoint");
+        Do("click DlgMainMenu/ButtonSkin");
+        WaitFor("DlgSkinMain/_gridViewTab/_uiGridBase/0/YellowPoint");
+        WaitFor("DlgSkin/_scrollView/_uiGridBase/2/YellowPoint");
+        Assert.DoesNotContain("_uiGridBase/1/YellowPoint", Screen());
+
+        // a thread fewer: nothing to unlock
+        ServerRole role = ServerRole("tester");
+        role.TakeItem(39504, 1);
+        ServerItem.SendChanged(mServer, LinkOf(role));
+        Do("click DlgSkinMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonRanks/NewPoint");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonSkin/YellowPoint", Screen());
+
+        // the server level tab seen, the news goes
+        Do("click DlgMainMenu/ButtonRanks");
+        WaitFor("DlgRanksMain/TabView/_uiGridBase/1/NewPoint");
+        Do("click DlgRanksMain/TabView/_uiGridBase/1");
+        WaitFor("[DlgServerLevel]");
+        Do("click DlgRanksMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonRanks  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonRanks/NewPoint", Screen());
+    }
+
+    [Fact]
+    public void TheExchangeAndPvpBadgesShowNewRandomGoodsAndAnOpenArena()
+    {
+        // entering rolls the random shop's goods for the time slot; the 3v3 arena (ARENA_CONFIG 5470) is open all day
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonExchange/RedPoint");
+        WaitFor("DlgMainMenu/ButtonPVP/TimeLimitPoint");
+        // the random shops seen, their news goes
+        Do("click DlgMainMenu/ButtonExchange");
+        Do("click DlgExchangeMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("[DlgExchangeRandom]");
+        Do("click DlgExchangeMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonPVP/TimeLimitPoint");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonExchange/RedPoint", Screen());
+        // the PvP window's competitive tab and the 3v3 arena's row
+        Do("click DlgMainMenu/ButtonPVP");
+        WaitFor("DlgArenaMain/_gridViewTab/_uiGridBase/0/TimeLimitPoint");
+        string screen = WaitFor("DlgArenaChoice/ActivityView/_uiGridBase/6/TimeLimitPoint");
+        Assert.Contains("DlgArenaChoice/ActivityView/_uiGridBase/6/ActivityName  label \"3v3 Arena\"", screen);
+    }
+
+    [Fact]
+    public void TheRankingsOrderTheStoredRolesByLevelAndByFightPower()
+    {
+        // a stronger role on another account that has never entered: level 30, no fight power yet
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        other.CreateRole("Veteran", 1, 2);
+        other.Close();
+        ServerRole("other").Level = 30;
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonRanks");
+        // the fight power ranking opens first: the host's power (SELF_POWER) above none
+        WaitFor("DlgRankPlayerFightPoint/ScrollView/_uiGridBase/1/_name  label \"Veteran\"");
+        Assert.Contains("DlgRankPlayerFightPoint/ScrollView/_uiGridBase/0/_name  label \"Hero\"", Screen());
+        Assert.True(ServerRole("tester").FightPower > 0);
+
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/1");
+        string screen = WaitFor("DlgRankPlayerlevel/ScrollView/_uiGridBase/1/_name  label \"Hero\"");
+        Assert.Contains("DlgRankPlayerlevel/ScrollView/_uiGridBase/0/_name  label \"Veteran\"", screen);
+        Assert.Contains("DlgRankPlayerlevel/ScrollView/_uiGridBase/0/_lv  label \"30\"", screen);
+        // one page of two roles: there is no next one
+        Do("click DlgRankPlayerlevel/NextBtn");
+        RunFrames(30);
+        Assert.Contains("DlgRankPlayerlevel/PageLabel  label \"1/1\"", Screen());
+    }
+
+    [Fact]
+    public void TheAuctionBadgeShowsASalesMoneyWaitingUntilItIsTaken()
+    {
+        EnterWorld("tester", "Hero");
+        ServerRole seller = ServerRole("tester");
+        ServerIvtrItem[] pack = seller.Packs[(int)IVTR_TYPE.IVTR_NORMAL_PACK];
+        UEC2SCmd.AuctionOpen(30011, (int)IVTR_TYPE.IVTR_NORMAL_PACK, (uint)System.Array.FindIndex(pack, delegate(ServerIvtrItem i) { return i != null && i.Tid == 30011; }), 2, 10);
+        RunUntil(delegate { return seller.AuctionListings.Count == 1; });
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonAuction  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonAuction/YellowPoint", Screen());
+
+        // another role buys the ore: the seller hears of it
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        GNET.SelectRole select = new GNET.SelectRole();
+        select.roleid = other.CreateRole("Buyer", 1, 2).roleinfo.id;
+        other.Send(select);
+        ServerRole buyer = ServerRole("other");
+        RunUntil(delegate { return buyer.InstanceId != 0; });
+        GNET.AuctionBid bid = new GNET.AuctionBid();
+        bid.roleid = buyer.Id;
+        bid.auction_id = seller.AuctionListings[0].auction_id;
+        bid.price = 20;
+        other.Send(bid);
+        WaitFor("DlgMainMenu/ButtonAuction/YellowPoint");
+        other.Close();
+
+        // the money taken from the sale's mail, the badge goes
+        Do("click DlgMainMenu/ButtonAuction");
+        Do("click DlgAuctionMain/TabView/_uiGridBase/1");
+        WaitFor("DlgAuctionSell/SellView/_uiGridBase/0");
+        Do("click DlgAuctionSell/SellView/_uiGridBase/0");
+        WaitFor("DlgAuctionSell/PutBagBtn");
+        Do("click DlgAuctionSell/PutBagBtn");
+        RunUntil(delegate { return seller.AuctionMails.Count == 0; });
+        Do("click DlgAuctionMain/CloseButton");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/ButtonAuction  button");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMainMenu/ButtonAuction/YellowPoint", Screen());
+    }
+
+    [Fact]
+    public void TheMainScreensBadgesShowTheSevenDaysAwardAndAFrozenHome()
+    {
+        // a house whose deposit pays this week's upkeep, and no more
+        CreateRole("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        role.HouseTid = 6001;
+        role.HomeLandmark = 9701;
+        role.HomeDeposit = 600;
+        role.HomeChargeTime = GameServer.Now() - 3600;
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("DlgMain/WelfareBtn/WelfareSevenDaysBtn/YellowPoint");
+        RunFrames(60);
+        Assert.DoesNotContain("DlgMain/HostPlayer/_prof/WarningPoint", Screen());
+
+        // the next week unpaid freezes the house: a warning on the profession icon
+        role.HomeChargeTime = GameServer.Now() - 3600;
+        UEC2SCmd.EnterHome(role.Id);
+        WaitFor("DlgMain/HostPlayer/_prof/WarningPoint");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("DlgHostMain/_tabView/_uiGridBase/1/WarningPoint");
     }
 }
