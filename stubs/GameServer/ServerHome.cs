@@ -1232,7 +1232,7 @@ public class ServerHome
 	}
 
 	// a home's livability: its house's and its landmark's livable_point and its placed furniture's livable_value
-	private static int Livability(ServerRole role)
+	public static int Livability(ServerRole role)
 	{
 		INDOOR_CONFIG indoor = Indoor(role.HouseTid);
 		HOME_CONFIG landmark = Landmark(role.HomeLandmark);

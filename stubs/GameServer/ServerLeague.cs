@@ -1565,7 +1565,7 @@ public class ServerLeague
 		return (int)(up.member_num + up.reserve_num);
 	}
 
-	private static List<League> Leagues(GameServer server)
+	public static List<League> Leagues(GameServer server)
 	{
 		lock (sLeagues)
 		{

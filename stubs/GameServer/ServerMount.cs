@@ -729,7 +729,7 @@ public class ServerMount
 	}
 
 	// the stage record of a mount's stage (1-based), as UEHostMount.GetMountStageConfigByLevel
-	private static MOUNT_STAGE_CONFIG Stage(int tid, int level)
+	public static MOUNT_STAGE_CONFIG Stage(int tid, int level)
 	{
 		MOUNT_CONFIG conf = Config<MOUNT_CONFIG>(tid);
 		if (conf == null || level < 1 || level > conf.stage_mount_ids.Length)

@@ -65,8 +65,13 @@ public class ServerProg
 
 	/// <summary>
 	/// GetTopTable: a page of a ranking (DlgRankingBase's pages ask for their table + 2000) computed from every stored
-	/// role: the level (table 1) or the fight power (table 2), the higher first, a tie by level then by the older role.
-	/// Another table is not kept here: not answered.
+	/// role, the higher value first, a tie by level then by the older role: the level (table 1, and by profession
+	/// 8, 10, 9, 11, 16 as DlgRanksMainCell's tabs ask them), the fight power (2), the worn equipment's (3), the
+	/// strongest mount's (5, as UEHostMount.GetBattleNum adds its stage's attributes), wing's (6, its stage in show2)
+	/// and servant's (7, as UEHostServant's, its star in show2), the PK value (12), the flowers received (13), the
+	/// achievement points (14), the home's livability (17: show1 its landmark, show2 its world, for the visit), the
+	/// camp battle score (18), the leagues by level (101) and the PvP ladder's places held (8001, a place as its
+	/// negative). The stand-in keeps no skill power (4), no prestige (15) and no week of flowers (6013): not answered.
 	/// </summary>
 	public static bool OnProtocol(GameServer server, ServerLink link, GNET.Protocol protocol)
 	{
@@ -76,37 +81,180 @@ public class ServerProg
 			return false;
 		}
 		int table = ask.table_id >= 2000 ? ask.table_id - 2000 : ask.table_id;
-		if (table != 1 && table != 2)
+		if (System.Array.IndexOf(new int[] { 1, 2, 3, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 16, 17, 18, 101, 8001 }, table) < 0)
 		{
 			return true;
 		}
 		List<ServerRole> roles = server.AllRoles();
 		roles.Sort(delegate(ServerRole a, ServerRole b)
 		{
-			int byValue = RankValue(b, table).CompareTo(RankValue(a, table));
 			int byLevel = b.Level.CompareTo(a.Level);
-			return byValue != 0 ? byValue : (byLevel != 0 ? byLevel : a.Id.CompareTo(b.Id));
+			return byLevel != 0 ? byLevel : a.Id.CompareTo(b.Id);
+		});
+		List<GNET.Rpcdata.TopItem> items = new List<GNET.Rpcdata.TopItem>();
+		if (table == 101)
+		{
+			foreach (ServerLeague.League league in ServerLeague.Leagues(server))
+			{
+				items.Add(TopItem(league.Id, league.Name, league.Level, league.Level, 0));
+			}
+		}
+		for (int i = 0; i < roles.Count; i++)
+		{
+			GNET.Rpcdata.TopItem item = RankItem(server, roles[i], table);
+			if (item != null)
+			{
+				items.Add(item);
+			}
+		}
+		List<GNET.Rpcdata.TopItem> byLevel = new List<GNET.Rpcdata.TopItem>(items);
+		items.Sort(delegate(GNET.Rpcdata.TopItem a, GNET.Rpcdata.TopItem b)
+		{
+			int byValue = b.value.CompareTo(a.value);
+			return byValue != 0 ? byValue : byLevel.IndexOf(a).CompareTo(byLevel.IndexOf(b));
 		});
 		GNET.GetTopTable_Re re = new GNET.GetTopTable_Re();
 		re.table_id = ask.table_id;
 		re.page = ask.page;
-		re.page_count = System.Math.Max(1, (roles.Count + DlgRankingBase.PAGE_CELL_COUNT - 1) / DlgRankingBase.PAGE_CELL_COUNT);
-		for (int i = ask.page * DlgRankingBase.PAGE_CELL_COUNT; ask.page >= 0 && i < roles.Count && i < (ask.page + 1) * DlgRankingBase.PAGE_CELL_COUNT; i++)
+		re.page_count = System.Math.Max(1, (items.Count + DlgRankingBase.PAGE_CELL_COUNT - 1) / DlgRankingBase.PAGE_CELL_COUNT);
+		for (int i = ask.page * DlgRankingBase.PAGE_CELL_COUNT; ask.page >= 0 && i < items.Count && i < (ask.page + 1) * DlgRankingBase.PAGE_CELL_COUNT; i++)
 		{
-			GNET.Rpcdata.TopItem item = new GNET.Rpcdata.TopItem();
-			item.id = roles[i].Id;
-			item.name = Octets.wrap(roles[i].Name, "UNICODE");
-			item.value = RankValue(roles[i], table);
-			item.show1 = roles[i].Level;
-			re.items.Add(item);
+			re.items.Add(items[i]);
 		}
 		server.Send(link.Session, re);
 		return true;
 	}
 
-	private static long RankValue(ServerRole role, int table)
+	private static GNET.Rpcdata.TopItem TopItem(long id, string name, long value, long show1, long show2)
 	{
-		return table == 1 ? role.Level : role.FightPower;
+		GNET.Rpcdata.TopItem item = new GNET.Rpcdata.TopItem();
+		item.id = id;
+		item.name = Octets.wrap(name, "UNICODE");
+		item.value = value;
+		item.show1 = show1;
+		item.show2 = show2;
+		return item;
+	}
+
+	// the role's row of a ranking table, null when it has none there
+	private static GNET.Rpcdata.TopItem RankItem(GameServer server, ServerRole role, int table)
+	{
+		int prof = System.Array.IndexOf(new int[] { 8, 10, 9, 11, 16 }, table) + 1;
+		long value = 0, show2 = 0;
+		switch (table)
+		{
+			case 1:
+				value = role.Level;
+				break;
+			case 2:
+				value = role.FightPower;
+				break;
+			case 3:
+				ServerIvtrItem[] worn = role.Packs[(int)IVTR_TYPE.IVTR_EQUIPMENT];
+				for (int i = 0; worn != null && i < worn.Length; i++)
+				{
+					EQUIPMENT_ESSENCE essence = worn[i] != null ? ServerItem.Essence(worn[i].Tid) as EQUIPMENT_ESSENCE : null;
+					value += essence != null ? essence.fight_power : 0;
+				}
+				break;
+			case 5:
+				foreach (ServerMount.Mount mount in role.Mounts)
+				{
+					MOUNT_STAGE_CONFIG stage = ServerMount.Stage(mount.Id, mount.Level);
+					long power = 0;
+					for (int i = 0; stage != null && i < ServerMount.STARS; i++)
+					{
+						power += mount.Stars[i] * stage.attrs[i].incr_power_each_up + stage.attrs[i].fight_power_base;
+					}
+					value = System.Math.Max(value, power);
+				}
+				if (role.Mounts.Count == 0)
+				{
+					return null;
+				}
+				break;
+			case 6:
+				foreach (ServerWing.Wing wing in role.Wings)
+				{
+					WING_UPGRADE_CONFIG upgrade = ServerWing.Upgrade(wing.Tid);
+					long power = 0;
+					for (int i = 0; upgrade != null && i < upgrade.attr_item.Length && i < wing.SubLevel.Length; i++)
+					{
+						power += upgrade.attr_item[i].is_open_attr > 0 ? upgrade.attr_item[i].fight_power_base + wing.SubLevel[i] * upgrade.attr_item[i].incr_power_each_up : 0;
+					}
+					if (power >= value)
+					{
+						value = power;
+						show2 = wing.Stage;
+					}
+				}
+				if (role.Wings.Count == 0)
+				{
+					return null;
+				}
+				break;
+			case 7:
+				for (int i = 0; role.Servants != null && i < role.Servants.Count; i++)
+				{
+					ServerServant.Servant servant = role.Servants[i];
+					SERVANT_CONFIG conf = ServerItem.Record(servant.Tid, ID_SPACE.ID_SPACE_CONFIG) as SERVANT_CONFIG;
+					long power = conf == null ? 0 : conf.base_power
+						+ UEServantUitl.GetServantItemProp(conf.init_attack, servant.RateFactor, conf.attack_grow, servant.Level, servant.Star)
+						+ UEServantUitl.GetServantItemProp(conf.init_defense, servant.RateFactor, conf.defense_grow, servant.Level, servant.Star)
+						+ UEServantUitl.GetServantItemProp(conf.init_hp, servant.RateFactor, conf.hp_grow, servant.Level, servant.Star) / 10;
+					if (power >= value)
+					{
+						value = power;
+						show2 = servant.Star;
+					}
+				}
+				if (role.Servants == null || role.Servants.Count == 0)
+				{
+					return null;
+				}
+				break;
+			case 12:
+				value = role.PkValue;
+				break;
+			case 13:
+				value = role.Flowers;
+				break;
+			case 14:
+				value = role.AchievementPoint;
+				break;
+			case 17:
+				if (role.HomeLandmark == 0)
+				{
+					return null;
+				}
+				return TopItem(role.Id, role.Name, ServerHome.Livability(role), role.HomeLandmark, role.HomeWorld);
+			case 18:
+				value = role.CampScore;
+				break;
+			case 8001:
+				Dictionary<int, ServerRole> ladder;
+				value = int.MinValue;
+				if (ServerPvp.sLadders.TryGetValue(server, out ladder))
+				{
+					foreach (KeyValuePair<int, ServerRole> place in ladder)
+					{
+						value = place.Value == role ? -place.Key : value;
+					}
+				}
+				if (value == int.MinValue)
+				{
+					return null;
+				}
+				break;
+			default:
+				if (prof == 0 || role.Prof != prof)
+				{
+					return null;
+				}
+				value = role.Level;
+				break;
+		}
+		return TopItem(role.Id, role.Name, value, role.Level, show2);
 	}
 
 	/// <summary>

@@ -120,7 +120,7 @@ public class ServerPvp
 	// the camp (UECampBattleMan.CAMP_ENUM) each league of a server has joined
 	private static Dictionary<GameServer, Dictionary<long, byte>> sCamps = new Dictionary<GameServer, Dictionary<long, byte>>();
 	// by server, the PvP ladder's places held by roles (rank -> role); the others are PVPLADDER_CONFIG's shadows
-	private static Dictionary<GameServer, Dictionary<int, ServerRole>> sLadders = new Dictionary<GameServer, Dictionary<int, ServerRole>>();
+	public static Dictionary<GameServer, Dictionary<int, ServerRole>> sLadders = new Dictionary<GameServer, Dictionary<int, ServerRole>>();
 	// by server and camp: the score its camp wars won
 	private static Dictionary<string, int> sCampScores = new Dictionary<string, int>();
 	// the camp war of each server going on: its fighters, its StartTime the preparing's end

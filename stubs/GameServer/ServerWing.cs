@@ -467,7 +467,7 @@ public class ServerWing
 		return true;
 	}
 
-	private static WING_UPGRADE_CONFIG Upgrade(int tid)
+	public static WING_UPGRADE_CONFIG Upgrade(int tid)
 	{
 		WING_CONFIG config = Record<WING_CONFIG>(tid);
 		return config != null ? Record<WING_UPGRADE_CONFIG>((int)config.upgrade_tid) : null;

@@ -470,14 +470,29 @@ public class ProgTests : ClientTest
         Assert.Contains("DlgArenaChoice/ActivityView/_uiGridBase/6/ActivityName  label \"3v3 Arena\"", screen);
     }
 
+    // a role on a second account that has never entered
+    ServerRole OtherRole(string name)
+    {
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        other.CreateRole(name, 1, 2);
+        other.Close();
+        return ServerRole("other");
+    }
+
+    // the main menu's rankings window, on its first ranking
+    void OpenRanks()
+    {
+        Do("click DlgMain/_openMainButtons");
+        Do("click DlgMainMenu/ButtonRanks");
+        WaitFor("[DlgRankPlayerFightPoint]");
+    }
+
     [Fact]
     public void TheRankingsOrderTheStoredRolesByLevelAndByFightPower()
     {
         // a stronger role on another account that has never entered: level 30, no fight power yet
-        GameServerTests.TestLink other = new GameServerTests.TestLink();
-        other.SignIn(mServer, "other", "pw");
-        other.CreateRole("Veteran", 1, 2);
-        other.Close();
+        OtherRole("Veteran");
         ServerRole("other").Level = 30;
         EnterWorld("tester", "Hero");
         Do("click DlgMain/_openMainButtons");
@@ -495,6 +510,59 @@ public class ProgTests : ClientTest
         Do("click DlgRankPlayerlevel/NextBtn");
         RunFrames(30);
         Assert.Contains("DlgRankPlayerlevel/PageLabel  label \"1/1\"", Screen());
+    }
+
+    // the list's other rankings, each from what the parts store: the flowers received, a profession's
+    // levels (a sub tab), the achievement points; the prestige, which the stand-in keeps nowhere, stays empty
+    [Fact]
+    public void TheOtherRankingsFollowWhatThePartsStore()
+    {
+        OtherRole("Veteran");
+        ServerRole("other").Flowers = 9;
+        ServerRole("other").AchievementPoint = 4;
+        EnterWorld("tester", "Hero");
+        ServerRole("tester").Flowers = 3;
+        ServerRole("tester").AchievementPoint = 7;
+        OpenRanks();
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/6");
+        WaitFor("DlgRankFlower/ScrollView/_uiGridBase/0/_name  label \"Veteran\"");
+        Assert.Contains("DlgRankFlower/ScrollView/_uiGridBase/1/_name  label \"Hero\"", Screen());
+
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/1");
+        WaitFor("[DlgRankPlayerlevel]");
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/1/SubScrollView/_uiGridBase/2");
+        string screen = WaitFor("DlgRankOccupationLevel/ScrollView/_uiGridBase/0/_name  label \"Veteran\"");
+        Assert.DoesNotContain("DlgRankOccupationLevel/ScrollView/_uiGridBase/1/", screen);
+
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/7");
+        WaitFor("DlgRankAchievement/ScrollView/_uiGridBase/1/_name  label \"Veteran\"");
+        Assert.Contains("DlgRankAchievement/ScrollView/_uiGridBase/0/_name  label \"Hero\"", Screen());
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/8");
+        WaitFor("[DlgRankPretige]");
+        RunFrames(30);
+        Assert.DoesNotContain("DlgRankPretige/ScrollView/_uiGridBase/0/", Screen());
+    }
+
+    // the home points ranking lists the homes by livability; a row's visit walks the host to that
+    // home's landmark in its home world (the HOME part's navigation)
+    [Fact]
+    public void ARankedHomeIsVisitedFromTheHomePointsRanking()
+    {
+        ServerRole guest = OtherRole("Guest");
+        guest.HouseTid = 6002;
+        guest.HomeWorld = 55;
+        guest.HomeLandmark = 44101;
+        EnterWorld("tester", "Hero");
+        OpenRanks();
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/10");
+        string screen = WaitFor("DlgRankHomePoint/ScrollView/_uiGridBase/0/_name  label \"Guest\"");
+        Assert.Contains("DlgRankHomePoint/ScrollView/_uiGridBase/0/value  label \"" + ServerHome.Livability(guest) + "\"", screen);
+        Assert.DoesNotContain("DlgRankHomePoint/ScrollView/_uiGridBase/1/", screen);
+        Do("click DlgRankHomePoint/ScrollView/_uiGridBase/0/visit_Btn");
+        ServerRole host = ServerRole("tester");
+        RunUntil(delegate { return host.InstanceId == 55 && UEGlobal.GetCurWorld().InstanceID == 55; });
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsAutoMoving(); });
+        Assert.True(BelraVex.UEMathUtil.MagnitudeH(UEGlobal.GetHostPlayer().GetPos() - new UnityEngine.Vector3(-20, 0, 20)) < 1.5f);
     }
 
     [Fact]
