@@ -409,6 +409,22 @@ public class ProgTests : ClientTest
         WaitFor("DlgMinionMain/_gridViewTab/_uiGridBase/2/YellowPoint");
     }
 
+    // a welfare activity newly open (what UEWelfareMan's check of the activities' new marks sets) shows
+    // the welfare button's new badge, above today's sign-in, until it is seen
+    [Fact]
+    public void ANewWelfareActivityShowsOnTheWelfareButton()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("DlgMainMenu/_welfareButton/YellowPoint");
+        UEGlobal.GetRedPointMan().ShowNewRedPoint(UERedPointMan.RedPointNewType.Welfare, true);
+        WaitFor("DlgMainMenu/_welfareButton/NewPoint");
+        Assert.DoesNotContain("DlgMainMenu/_welfareButton/YellowPoint", Screen());
+        UEGlobal.GetRedPointMan().ShowNewRedPoint(UERedPointMan.RedPointNewType.Welfare, false);
+        WaitFor("DlgMainMenu/_welfareButton/YellowPoint");
+        Assert.DoesNotContain("DlgMainMenu/_welfareButton/NewPoint", Screen());
+    }
+
     [Fact]
     public void TheSkinAndRanksBadgesFollowTheHeldItemsAndTheServerStage()
     {
