@@ -369,8 +369,7 @@ public class LeagueTests : ClientTest
         Do("click DlgLeagueSkill/GetLeagueWelfareBtn");
         WaitFor("[DlgLeagueWelfare]");
         Do("click DlgLeagueWelfare/AwardGridVeiw/_uiGridBase/4/CostRepuBtn");
-        RunUntil(delegate { return ServerRole("hero").CountItem(41201) == 5; });
-        Assert.Equal(90, ServerRole("hero").LeagueContribution);
+        RunUntil(delegate { return ServerRole("hero").CountItem(41201) == 5 && ServerRole("hero").LeagueContribution == 90; });
         Do("click DlgLeagueWelfare/AwardGridVeiw/_uiGridBase/4/CostRepuBtn");
         WaitFor("That can't be done.");
         Assert.Equal(5, ServerRole("hero").CountItem(41201));
