@@ -511,8 +511,7 @@ public class ProgTests : ClientTest
         OtherRole("Veteran");
         ServerRole("other").Level = 30;
         EnterWorld("tester", "Hero");
-        Do("click DlgMain/_openMainButtons");
-        Do("click DlgMainMenu/ButtonRanks");
+        OpenRanks();
         // the fight power ranking opens first: the host's power (SELF_POWER) above none
         WaitFor("DlgRankPlayerFightPoint/ScrollView/_uiGridBase/1/_name  label \"Veteran\"");
         Assert.Contains("DlgRankPlayerFightPoint/ScrollView/_uiGridBase/0/_name  label \"Hero\"", Screen());
