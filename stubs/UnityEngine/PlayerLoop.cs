@@ -132,7 +132,8 @@ namespace UnityEngine
             sBehaviours.RemoveAll(delegate(MonoBehaviour b) { return b.mDestroyed; });
         }
 
-        // Destroys every object, template or not, and starts the clock and Time over.
+        // Destroys every object, template or not, and starts the frames over. The clocks run on, as
+        // in one process: what a static of the client kept of a time stays in the past.
         public static void Reset()
         {
             foreach (GameObject go in sObjects.ToArray())
@@ -150,13 +151,11 @@ namespace UnityEngine
             Resources.ClearCache();
             Input.Clear();
             QuitRequested = false;
-            Time.time = 0f;
             Time.deltaTime = 0f;
             Time.unscaledDeltaTime = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
-            sClock.Restart();
-            sLastFrame = 0;
+            sLastFrame = sClock.Elapsed.TotalSeconds;
         }
 
         internal static void Register(Component c)

@@ -38,10 +38,20 @@ public class ClientTest : IDisposable
         mServer.Stop();
     }
 
-    // a typed command that the Player must take
+    // a typed command that the Player must take; one on what is not drawn yet waits for it, at
+    // most 30 seconds (a loaded machine is slow)
     protected void Do(string command)
     {
+        DateTime end = DateTime.Now.AddSeconds(30);
+        int from = mScreen.GetStringBuilder().Length;
         Assert.True(mPlayer.Execute(command), command);
+        while (mScreen.GetStringBuilder().ToString(from, mScreen.GetStringBuilder().Length - from).Contains("no such object: ") && DateTime.Now < end)
+        {
+            PlayerLoop.RunFrame();
+            Thread.Sleep(10);
+            from = mScreen.GetStringBuilder().Length;
+            Assert.True(mPlayer.Execute(command), command);
+        }
     }
 
     // what `screen` shows now
@@ -63,7 +73,7 @@ public class ClientTest : IDisposable
             Thread.Sleep(10);
             screen = Screen();
         }
-        Assert.Contains(text, screen);
+        Assert.True(screen.Contains(text), "not shown: " + text + "\n" + screen);
         return screen;
     }
 
@@ -107,6 +117,8 @@ public class ClientTest : IDisposable
         CreateRole(account, name);
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
+        // the main HUD opens behind the loading screen, before the host is set up
+        RunUntil(delegate { return UEGlobal.GetHostPlayer() != null && UEGlobal.GetHostPlayer().mFirstInited; });
     }
 
     // the account's first role as the server keeps it

@@ -406,7 +406,7 @@ public class HomeTests : ClientTest, IDisposable
         UEGSC2SGatherMatter gather = new UEGSC2SGatherMatter();
         gather.mid = other.Matters.Find(delegate(ServerWorld.Matter m) { return m.Tid == 44401 && m.Instance == 311; }).Id;
         OtherSends(gather);
-        RunUntil(delegate { return role.HomeGifts[0] + role.HomeGifts[1] + role.HomeGifts[2] == 1; });
+        RunUntil(delegate { return role.HomeGifts[0] + role.HomeGifts[1] + role.HomeGifts[2] == 1 && other.CountItem(2523) > 800; });
         int type = Array.IndexOf(role.HomeGifts, 1);
         Assert.Equal(800 + new int[] { 5, 10, 20 }[type], other.CountItem(2523));
         for (int i = 0; i < 4; i++)

@@ -498,10 +498,10 @@ public class LeagueTests : ClientTest
             {
                 RunFrames(30);
             }
-            screen = WaitFor("[DlgLeagueWarResult]");
+            // the winner's name is drawn once the league is known
+            screen = WaitFor("DlgLeagueWarResult/LeagueName  label \"Dusk\"");
             Assert.Contains("DlgLeagueWarResult/Score  label \"1\"", screen);
             Assert.Contains("DlgLeagueWarResult/Kp  label \"400\"", screen);
-            Assert.Contains("DlgLeagueWarResult/LeagueName  label \"Dusk\"", screen);
             Assert.Equal(520, ServerRole("hero").LeagueContribution);
         }
         finally
