@@ -22,6 +22,9 @@ public class ClientTest : IDisposable
         mServer.Start();
 
         PlayerLoop.Reset();
+        // a new client in this process: the last one's tip, which a repeat within a second would
+        // not show again, goes with it
+        typeof(UETipMan).GetField("msInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ClientTests" + Guid.NewGuid().ToString("N"));
         Player.Start();
         PlayerLoop.RunFrame();
