@@ -79,6 +79,8 @@ public class PvpTests : ClientTest, IDisposable
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
         int ore = role.CountItem(30011);
+        // the store shows the tokens of the bag as it opens
+        RunUntil(delegate { return UEGlobal.GetHostPackSet().GetItemNum((uint)TOKEN, true) == 8; });
         OpenBattlefield();
         Do("click DlgBattle/ExchangeBtn");
         WaitFor("DlgExchange/TypeInfo/NameLabel  label \"Battlefield Store\"");
