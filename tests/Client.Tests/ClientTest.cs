@@ -120,8 +120,10 @@ public class ClientTest : IDisposable
         CreateRole(account, name);
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
-        // the main HUD opens behind the loading screen, before the host is set up
+        // the main HUD opens behind the loading screen, before the host is set up; the rest of what
+        // the stand-in sends on entering (the bag, the parts' state) is taken in the frames after
         RunUntil(delegate { return UEGlobal.GetHostPlayer() != null && UEGlobal.GetHostPlayer().mFirstInited; });
+        RunFrames(10);
     }
 
     // the account's first role as the server keeps it
