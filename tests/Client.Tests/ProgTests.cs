@@ -198,7 +198,9 @@ public class ProgTests : ClientTest
     {
         // stage II (ServerProgressConfig) wants its top role at level 20 on average
         mServer.Settings.Level = 20;
-        EnterWorld("tester", "Hero");
+        CreateRole("tester", "Hero");
+        // the news shows as the host enters, for a while
+        Do("click DlgSelectRole/_enterGame");
         WaitFor("label \"Stage II: the roads open\"");
         Assert.Equal(1, UEGlobal.GetHostPlayer().ServerStage);
         Assert.Equal(1.2f, UEGlobal.GetHostPlayer().ServerExpRatio);
