@@ -89,6 +89,7 @@ public class ItemTests : ClientTest
     [Fact]
     public void GemComposeMakesTheNextGemFromThreeAndBuysTheMissingOnesWithCash()
     {
+        mServer.Settings.BagItems.Add(new int[] { 4001, 4 });
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
         OpenBag();
@@ -120,6 +121,16 @@ public class ItemTests : ClientTest
         UEC2SCmd.GemCompose(30023, DlgGemCompose.GEM_COMPOSE_TYPE.Normal);
         WaitFor("That can't be done.");
         Assert.Equal(45000, role.Money);
+
+        // a Ruby II takes three Ruby I too (Ruby I's compose_need_essence): four make one, the one left makes none
+        Do("click DlgGemCompose/GemFoldingView/_uiGridBase/0/_gemGridView/_uiGrid/0");
+        Do("click DlgGemCompose/ComposeBtn");
+        RunUntil(delegate() { return UEGlobal.GetHostPackSet().GetItemNum(4002) == 1; });
+        Assert.Equal(1, UEGlobal.GetHostPackSet().GetItemNum(4001));
+        Do("click DlgGemCompose/ComposeBtn");
+        RunFrames(30);
+        Assert.Equal(1, role.CountItem(4001));
+        Assert.Equal(44000, role.Money);
     }
 
     [Fact]
