@@ -15,6 +15,18 @@ public class DlgFightPointTip : DlgPanel, UETipTweenMan.ITipTween
 
     private float mLeftTime = 0;
 
+    // Opened on its own (DlgHostInfo's fight power button) it shows the host's power, unchanged;
+    // from the tip queue, Init follows with the change.
+    public override void OnShow()
+    {
+        base.OnShow();
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        if (host != null)
+        {
+            Init(host.FightPower, host.FightPower);
+        }
+    }
+
     public void Init(int oldPower, int newPower)
     {
         int diff = newPower - oldPower;
