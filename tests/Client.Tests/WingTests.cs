@@ -54,7 +54,7 @@ public class WingTests : ClientTest
         OpenWings();
 
         Do("click DlgWing/ScrollView/_uiGridBase/0");
-        Do("click DlgWing/UnlockBtn");
+        Do("click DlgWing/LockedRoot/UnlockBtn");
         WaitFor("Wings unlocked");
         List<ServerWing.Wing> wings = ServerRole("tester").Wings;
         Assert.Single(wings);
@@ -80,7 +80,7 @@ public class WingTests : ClientTest
         EnterWorld("tester", "Hero");
         OpenWings();
         Do("click DlgWing/ScrollView/_uiGridBase/0");
-        Do("click DlgWing/UnlockBtn");
+        Do("click DlgWing/LockedRoot/UnlockBtn");
         WaitFor("Wings unlocked");
         ServerRole role = ServerRole("tester");
         ServerWing.Wing wing = role.Wings[0];
@@ -91,7 +91,7 @@ public class WingTests : ClientTest
         for (int step = 1; step <= 5; step++)
         {
             UEHostWing.WingInfo.UnLock before = hostWing.GetUnlockInfo(AZURE);
-            Do("click DlgWing/UpgradeBtn");
+            Do("click DlgWing/ReinforceRoot/UpgradeBtn");
             RunUntil(delegate { return hostWing.GetUnlockInfo(AZURE) != before; });
         }
         Assert.Equal(new int[] { 2, 2, 1 }, new int[] { wing.SubLevel[0], wing.SubLevel[1], wing.SubLevel[2] });
@@ -119,11 +119,11 @@ public class WingTests : ClientTest
         ServerRole role = ServerRole("tester");
 
         // the Azure Wings' record gives no chance but the blessing: +50 a failure, sure at 100
-        Do("click DlgWing/BreakBtn");
+        Do("click DlgWing/BreakRoot/BreakBtn");
         WaitFor("Blessing 50");
-        Do("click DlgWing/BreakBtn");
+        Do("click DlgWing/BreakRoot/BreakBtn");
         WaitFor("Blessing 100");
-        Do("click DlgWing/BreakBtn");
+        Do("click DlgWing/BreakRoot/BreakBtn");
         WaitFor("Breakthrough! The wings are complete");
         Assert.Equal(ServerWing.STAGE_DONE, role.Wings[0].Stage);
         Assert.Equal(4 - 3, role.CountItem(33511));
