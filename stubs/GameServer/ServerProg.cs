@@ -26,6 +26,7 @@ public class ServerProg
 	public const ushort S2C_PLAYER_ADD_TITLE = 421;			// [i32 title][i32 expire_time]
 
 	private const uint VIP_CONFIG_ID = 1478;
+	private const uint SERVANT_COMMON_CONFIG_ID = 1122;		// SERVANT_COMMNON_CONFIG (UEDataUtil's)
 
 	/// <summary>
 	/// A task the role has taken.
@@ -136,6 +137,12 @@ public class ServerProg
 		return item;
 	}
 
+	// a servant's attribute as the client's UEServantUitl.GetServantItemProp counts it, its star's coefficient read here
+	private static int ServantProp(int init, float grow, ServerServant.Servant servant, float star)
+	{
+		return (int)((init + grow * servant.RateFactor * System.Math.Max(servant.Level - 1, 0)) * star);
+	}
+
 	// the role's row of a ranking table, null when it has none there
 	private static GNET.Rpcdata.TopItem RankItem(GameServer server, ServerRole role, int table)
 	{
@@ -194,14 +201,17 @@ public class ServerProg
 				}
 				break;
 			case 7:
+				SERVANT_COMMNON_CONFIG common = ServerItem.Record(SERVANT_COMMON_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SERVANT_COMMNON_CONFIG;
 				for (int i = 0; role.Servants != null && i < role.Servants.Count; i++)
 				{
 					ServerServant.Servant servant = role.Servants[i];
 					SERVANT_CONFIG conf = ServerItem.Record(servant.Tid, ID_SPACE.ID_SPACE_CONFIG) as SERVANT_CONFIG;
+					float star = common != null && servant.Star >= 1 && servant.Star <= common.star_conf.Length && common.star_conf[servant.Star - 1].coefficient > 0
+						? common.star_conf[servant.Star - 1].coefficient : 1.0f;
 					long power = conf == null ? 0 : conf.base_power
-						+ UEServantUitl.GetServantItemProp(conf.init_attack, servant.RateFactor, conf.attack_grow, servant.Level, servant.Star)
-						+ UEServantUitl.GetServantItemProp(conf.init_defense, servant.RateFactor, conf.defense_grow, servant.Level, servant.Star)
-						+ UEServantUitl.GetServantItemProp(conf.init_hp, servant.RateFactor, conf.hp_grow, servant.Level, servant.Star) / 10;
+						+ ServantProp(conf.init_attack, conf.attack_grow, servant, star)
+						+ ServantProp(conf.init_defense, conf.defense_grow, servant, star)
+						+ ServantProp(conf.init_hp, conf.hp_grow, servant, star) / 10;
 					if (power >= value)
 					{
 						value = power;

@@ -529,6 +529,45 @@ public class ProgTests : ClientTest
         Assert.Contains("DlgRankPlayerlevel/PageLabel  label \"1/1\"", Screen());
     }
 
+    // the servant power ranking lists each role by its strongest servant as the servant window counts
+    // it, the star's coefficient from the records: the other role's Stone Golem at star 2 (120 + 36
+    // attack + 48 defence + a tenth of 1080 HP) above the host's at star 1; the server counts it the
+    // same with no client beside it, as on its own
+    [Fact]
+    public void TheServantPowerRankingListsTheStrongestServantsPower()
+    {
+        GameServerTests.TestLink other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        GNET.SelectRole select = new GNET.SelectRole();
+        select.roleid = other.CreateRole("Veteran", 1, 2).roleinfo.id;
+        other.Send(select);
+        RunUntil(delegate { return ServerRole("other").Servants != null; });
+        ServerRole("other").Servants[1].Star = 2;
+        EnterWorld("tester", "Hero");
+        OpenRanks();
+        Do("click DlgRanksList/_rankScrollView/_uiGridBase/0/SubScrollView/_uiGridBase/5");
+        string screen = WaitFor("DlgRankServentFightPoint/ScrollView/_uiGridBase/0/_fightPower  label \"312\"");
+        Assert.Contains("DlgRankServentFightPoint/ScrollView/_uiGridBase/0/_star  label \"2\"", screen);
+        Assert.Contains("DlgRankServentFightPoint/ScrollView/_uiGridBase/1/_name  label \"Hero\"", screen);
+        Assert.Contains("DlgRankServentFightPoint/ScrollView/_uiGridBase/1/_fightPower  label \"280\"", screen);
+
+        // the client gone, and with it the client's data it read (a server on its own never had them)
+        UnityEngine.PlayerLoop.Reset();
+        typeof(UEDataUtil).GetField("mServantCommonConf", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        other = new GameServerTests.TestLink();
+        other.SignIn(mServer, "other", "pw");
+        other.Send(select);
+        GNET.GetTopTable ask = new GNET.GetTopTable();
+        ask.table_id = 2007;
+        other.Send(ask);
+        GNET.Protocol reply = other.ReceiveAny();
+        while (!(reply is GNET.GetTopTable_Re))
+        {
+            reply = other.ReceiveAny();
+        }
+        Assert.Equal(312, ((GNET.GetTopTable_Re)reply).items[0].value);
+    }
+
     // the list's other rankings, each from what the parts store: the flowers received, a profession's
     // levels (a sub tab), the achievement points; the prestige, which the stand-in keeps nowhere, stays empty
     [Fact]
