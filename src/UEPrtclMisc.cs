@@ -1,8 +1,8 @@
 using GNET;
 
 /// <summary>
-/// Handlers for miscellaneous protocols: server errors, the GM shutdown countdown, account bans
-/// and the altar-help result.
+/// Handlers for miscellaneous protocols: server errors, the GM shutdown countdown, account bans,
+/// the altar-help result and the delivery server's welfare state.
 /// </summary>
 public class UEPrtclMisc
 {
@@ -124,6 +124,32 @@ public class UEPrtclMisc
         return 0;
     }
 
+    // the delivery server's welfare activities (level, fight value, VIP, one charge): their state, then the login pack
+    private static int On_Protocol_GetChargeAwardInfo_Re(GNET.Protocol protocol)
+    {
+        GetChargeAwardInfo_Re p = protocol as GetChargeAwardInfo_Re;
+        if (UEGlobal.GetWelfareMan() == null)
+        {
+            return 0;
+        }
+        UEWelfareActivity.ServerDataInfo[] infos = new UEWelfareActivity.ServerDataInfo[p.infos.Count];
+        for (int i = 0; i < infos.Length; i++)
+        {
+            GNET.Rpcdata.ChargeAwardInfo award = p.infos[i];
+            infos[i] = new UEWelfareActivity.ServerDataInfo();
+            infos[i].tid = (uint)award.tid;
+            // these activities are not bought: the record carries no qualification
+            infos[i].award_qualification = 1;
+            infos[i].award_value = award.award_value;
+            infos[i].award_idx = award.award_idx;
+            infos[i].award_mask = award.award_mask;
+            infos[i].last_award_time = award.last_award_time;
+        }
+        UEGlobal.GetWelfareMan().OnReceiveServerData(true, infos, false);
+        UEWelfareUtil.PopDlgWelfarePackage();
+        return 0;
+    }
+
     // 注册
     public static void RegisterPrtclMisc(GNET.ProtocolHandler handler)
     {
@@ -140,5 +166,6 @@ public class UEPrtclMisc
         handler.RegisterHandler(GetEnemyInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEnemyInfo_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(PlayerChangeLine_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlayerChangeLine_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LoadGameConfig_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LoadGameConfig_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetChargeAwardInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetChargeAwardInfo_Re, (int)PrtclState.GAME));
     }
 }

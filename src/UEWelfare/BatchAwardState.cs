@@ -6,9 +6,9 @@ namespace UEWelfare
     public enum BatchAwardState
     {
         None = -1,          // not known yet
-        Unfinished = 0,     // its condition isn't met
+        Unfinished = 0,     // its condition isn't met (not reached, not bought)
         Ungeted = 1,        // met, waits to be claimed
         Geted = 2,          // claimed
-        Failed = 3,         // can no longer be met
+        Failed = 0,         // the same state as the GoTo button sees it: reached by buying or following the link
     }
 }

@@ -331,6 +331,7 @@ public class GameServer : Manager
 			|| ServerMap.OnProtocol(this, link, protocol)
 			|| ServerPvp.OnProtocol(this, link, protocol)
 			|| ServerMisc.OnProtocol(this, link, protocol)
+			|| ServerWelfare.OnProtocol(this, link, protocol)
 			|| ServerDungeon.OnProtocol(this, link, protocol)
 			|| ServerHome.OnProtocol(this, link, protocol)
 			|| ServerProg.OnProtocol(this, link, protocol);

@@ -243,6 +243,7 @@ public class ServerHud
 		if (role.Level != level)
 		{
 			SendProps(server, link, 1);
+			ServerWelfare.SendChargeAwardInfo(server, link);
 		}
 	}
 

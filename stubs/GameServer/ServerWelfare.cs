@@ -1,7 +1,9 @@
 // Stand-in game server, WELFARE part: the welfare activities' award state (UEGSCmdActivityAward answers it),
 // computed from the role's login days, today's date, what it bought and the awards it has claimed, against the
 // client's UIData/ActivityAwardTempl rows; the missed rewards bought back (UIData BuyBack) and the experience a role missed (EXP
-// compensation), answered from the role's state and the client's records.
+// compensation), answered from the role's state and the client's records; and the activities whose state the
+// delivery server keeps (level, fight value, VIP, one charge: GetChargeAwardInfo, answered with the stand-in's own
+// GetChargeAwardInfo_Re 2050 from the role's level, fight power, VIP level and cash charged).
 using System.Collections.Generic;
 using BelraVex;
 using GNET;
@@ -62,6 +64,22 @@ public static class ServerWelfare
 				return true;
 		}
 		return false;
+	}
+
+	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
+	{
+		if (!(protocol is GetChargeAwardInfo))
+		{
+			return false;
+		}
+		SendChargeAwardInfo(server, link);
+		return true;
+	}
+
+	// the delivery server's activities again, as the role's level or fight power changed
+	public static void SendChargeAwardInfo(GameServer server, ServerLink link)
+	{
+		server.Send(link.Session, ChargeAwardInfo(link.Role));
 	}
 
 	public static void NewRole(ServerRole role, GameServerSettings settings)
@@ -168,7 +186,18 @@ public static class ServerWelfare
 				ServerItem.SendChanged(server, link);
 			}
 		}
-		server.SendGameData(link, ActivityAwardInfo(role));
+		SendAwardInfo(server, link, templ);
+	}
+
+	// the state of the template's side: the game server's (ACTIVITY_AWARD_INFO) or the delivery server's (GetChargeAwardInfo_Re)
+	private static void SendAwardInfo(GameServer server, ServerLink link, UIDataActivityAwardTempl templ)
+	{
+		if (templ != null && !IsFromGS(templ))
+		{
+			SendChargeAwardInfo(server, link);
+			return;
+		}
+		server.SendGameData(link, ActivityAwardInfo(link.Role));
 	}
 
 	/// <summary>
@@ -190,7 +219,69 @@ public static class ServerWelfare
 		{
 			DrawScratchCard(server, link, templ);
 		}
-		server.SendGameData(link, ActivityAwardInfo(role));
+		else if (templ != null && templ.award_cond == cond && GiftOnSale(role, templ) >= 0)
+		{
+			BuyGift(server, link, templ, GiftOnSale(role, templ));
+		}
+		SendAwardInfo(server, link, templ);
+	}
+
+	// the gift a VIP gift list (COND_VIP) sells the role, that of its VIP level, or the new server gift of the day
+	// (COND_OPEN_SERVER) while open; -1 none
+	private static int GiftOnSale(ServerRole role, UIDataActivityAwardTempl templ)
+	{
+		string[] thresholds = templ.threshold_list.Split(',');
+		if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_VIP)
+		{
+			return System.Array.IndexOf(thresholds, role.VipLevel.ToString());
+		}
+		int day = ConditionValue(role, templ);
+		if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_OPEN_SERVER && !role.OpenServerCleared && day <= thresholds.Length)
+		{
+			return day - 1;
+		}
+		return -1;
+	}
+
+	/// <summary>
+	/// A gift on sale (award_number_list: once) not bought yet, at its award_price_list price, bound cash first where
+	/// award_cond_param2 is 0 as the client's CanCostBindCash has it: into the bag (the bag that changed), kept
+	/// bought in WelfareClaimed. Bought before, too little cash or no room: nothing taken.
+	/// </summary>
+	private static void BuyGift(GameServer server, ServerLink link, UIDataActivityAwardTempl templ, int index)
+	{
+		ServerRole role = link.Role;
+		int bought;
+		role.WelfareClaimed.TryGetValue(templ.id, out bought);
+		string[] prices = templ.award_price_list.Split(',');
+		string[] awards = templ.award_content_id_list.Split(',');
+		int price;
+		if ((bought & (1 << index)) != 0 || index >= prices.Length || !int.TryParse(prices[index], out price)
+			|| (templ.award_cond_param2 == 0 ? role.BindCash + role.Cash : role.Cash) < price)
+		{
+			return;
+		}
+		List<UIDataBatchAward> gifts = new List<UIDataBatchAward>();
+		gifts.Add(new UIDataMan().GetData(UIDataType.BatchAward, int.Parse(awards[index])) as UIDataBatchAward);
+		if (GiveGifts(role, gifts))
+		{
+			Pay(role, templ, price);
+			role.WelfareClaimed[templ.id] = bought | (1 << index);
+			ServerItem.SendChanged(server, link);
+		}
+	}
+
+	// the price taken: bound cash first where award_cond_param2 is 0, else cash
+	private static void Pay(ServerRole role, UIDataActivityAwardTempl templ, int price)
+	{
+		if (templ.award_cond_param2 == 0)
+		{
+			ServerEcon.PayCash(role, price);
+		}
+		else
+		{
+			role.Cash -= price;
+		}
 	}
 
 	/// <summary>
@@ -224,14 +315,7 @@ public static class ServerWelfare
 			int weight;
 			if ((drawn & (1 << i)) == 0 && int.TryParse(weights[i], out weight) && (roll -= weight) < 0)
 			{
-				if (templ.award_cond_param2 == 0)
-				{
-					ServerEcon.PayCash(role, price);
-				}
-				else
-				{
-					role.Cash -= price;
-				}
+				Pay(role, templ, price);
 				role.WelfareDrawn[templ.id] = drawn | (1 << i);
 				ServerItem.SendChanged(server, link);
 				return;
@@ -388,7 +472,7 @@ public static class ServerWelfare
 		List<UIDataActivityAwardTempl> templs = new List<UIDataActivityAwardTempl>();
 		foreach (UIDataActivityAwardTempl templ in new UIDataMan().GetDataList<UIDataActivityAwardTempl>(UIDataType.ActivityAwardTempl))
 		{
-			if (ConditionValue(role, templ) >= 0)
+			if (ConditionValue(role, templ) >= 0 && IsFromGS(templ))
 			{
 				templs.Add(templ);
 			}
@@ -402,11 +486,7 @@ public static class ServerWelfare
 			int mask = Claimable(role, templ);
 			int claimed;
 			role.WelfareClaimed.TryGetValue(templ.id, out claimed);
-			int idx = -1;
-			while (((mask | claimed) >> (idx + 1)) != 0)
-			{
-				idx++;
-			}
+			int idx = Highest(mask | claimed);
 			int bought;
 			bool paid = role.WelfareBought.TryGetValue(templ.id, out bought);
 			if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_BUY)
@@ -421,7 +501,7 @@ public static class ServerWelfare
 			{
 				// the day's gift, open until the list is cleared or the week is over
 				idx = value - 1;
-				mask = role.OpenServerCleared || value > templ.threshold_list.Split(',').Length ? 0 : 1 << (value - 1);
+				mask = role.OpenServerCleared || value > templ.threshold_list.Split(',').Length ? 0 : (1 << (value - 1)) & ~claimed;
 			}
 			os.marshal((uint)templ.id);
 			os.marshal((byte)(!IsBought(templ) || paid ? 1 : 0));	// award_qualification: a pack or fund once bought
@@ -435,13 +515,56 @@ public static class ServerWelfare
 		return os;
 	}
 
+	// the highest bit set, -1 none
+	private static int Highest(int bits)
+	{
+		int idx = -1;
+		while ((bits >> (idx + 1)) != 0)
+		{
+			idx++;
+		}
+		return idx;
+	}
+
+	// GetChargeAwardInfo_Re: every activity whose state the delivery server keeps (level, fight value, VIP level, cash
+	// charged): the value reached, the highest tier reached and the tiers reached and not yet claimed
+	private static GetChargeAwardInfo_Re ChargeAwardInfo(ServerRole role)
+	{
+		GetChargeAwardInfo_Re re = new GetChargeAwardInfo_Re();
+		re.roleid = role.Id;
+		foreach (UIDataActivityAwardTempl templ in new UIDataMan().GetDataList<UIDataActivityAwardTempl>(UIDataType.ActivityAwardTempl))
+		{
+			if (!IsFromGS(templ))
+			{
+				GNET.Rpcdata.ChargeAwardInfo info = new GNET.Rpcdata.ChargeAwardInfo();
+				int claimed;
+				role.WelfareClaimed.TryGetValue(templ.id, out claimed);
+				info.tid = templ.id;
+				info.roleid = role.Id;
+				info.award_value = ConditionValue(role, templ);
+				info.award_mask = Claimable(role, templ);
+				info.award_idx = Highest(info.award_mask | claimed);
+				re.infos.Add(info);
+			}
+		}
+		return re;
+	}
+
+	// the game server keeps the state of the conditions after COND_CHARGE_ONCE and of COND_NULL, the delivery server the
+	// others (the client's UEWelfareActivity.IsServerDataFormGS)
+	private static bool IsFromGS(UIDataActivityAwardTempl templ)
+	{
+		return templ.award_cond > (int)UEWelfare.WelfareCondition.COND_CHARGE_ONCE || templ.award_cond == (int)UEWelfare.WelfareCondition.COND_NULL;
+	}
+
 	// the tiers whose threshold the role's value reaches, less those claimed, one bit each; none of the new
-	// server gifts, which are bought
+	// server gifts or VIP gifts, which are bought
 	private static int Claimable(ServerRole role, UIDataActivityAwardTempl templ)
 	{
 		int claimed;
 		role.WelfareClaimed.TryGetValue(templ.id, out claimed);
-		if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_OPEN_SERVER)
+		if ((UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_OPEN_SERVER
+			|| (UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_VIP)
 		{
 			return 0;
 		}
@@ -504,6 +627,14 @@ public static class ServerWelfare
 		{
 			case UEWelfare.WelfareCondition.COND_NULL:
 				return role.LoginDays;
+			case UEWelfare.WelfareCondition.COND_LEVEL:
+				return role.Level;
+			case UEWelfare.WelfareCondition.COND_FIGHT_VALUE:
+				return role.FightPower;
+			case UEWelfare.WelfareCondition.COND_VIP:
+				return role.VipLevel;
+			case UEWelfare.WelfareCondition.COND_CHARGE_ONCE:
+				return role.CashAdd;
 			case UEWelfare.WelfareCondition.COND_SIGN_IN:
 				return SignInDay();
 			case UEWelfare.WelfareCondition.COND_ACC_SIGN_IN:

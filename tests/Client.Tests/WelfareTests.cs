@@ -148,6 +148,104 @@ public class WelfareTests : ClientTest
         Assert.Equal(cash - 60, role.Cash);
     }
 
+    [Fact]
+    public void ALevelGiftIsClaimedAtItsLevelAndRefusedBelow()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/2/Name  label \"Level Gifts\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/2");
+        // the delivery's state of a level 10 role: the level 10 gift waits, the level 20 one is 10 levels away
+        WaitFor("DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        Assert.Contains("DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/1/NeedDesc  label \"10 more levels\"", Screen());
+        Assert.Contains("DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/1/GoToBtn", Screen());
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+
+        Do("click DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        WaitFor("DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/0/Geted");
+        Assert.Equal(stones + 2, role.CountItem(30041));
+
+        // level 20 is not reached: nothing given
+        UEC2SCmd.CmdAcceptActivityAward(3, new int[] { 1 });
+        RunFrames(20);
+        Assert.Equal(stones + 2, role.CountItem(30041));
+        Assert.Equal(1, role.WelfareClaimed[3]);
+    }
+
+    [Fact]
+    public void TheVipLevelsGiftIsBoughtThroughItsButtonAndRefusedShortOfCash()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/8/Name  label \"VIP Gifts\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/8");
+        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/GoToBtn");
+        ServerRole role = ServerRole("welfare");
+        long cash = role.Cash;
+        long bindCash = role.BindCash;
+        int stones = role.CountItem(30041);
+
+        // no diamonds: refused, nothing given
+        role.Cash = 0;
+        role.BindCash = 0;
+        UEC2SCmd.PayActivityAward(11, UEWelfare.WelfareCondition.COND_VIP);
+        RunFrames(20);
+        Assert.Equal(stones, role.CountItem(30041));
+        role.Cash = cash;
+        role.BindCash = bindCash;
+
+        // VIP 0's gift for 10 diamonds, bound ones first
+        Do("click DlgWelfareVipLimit/CurVipBatchAwardCell/GoToBtn");
+        WaitFor("label \"Pay 10 diamonds?\"");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.CountItem(30041) == stones + 1; });
+        Assert.Equal(bindCash - 10, role.BindCash);
+    }
+
+    [Fact]
+    public void AMissedRewardIsBoughtBackThroughItsRowAndRefusedShortOfCash()
+    {
+        ServerRole role = OpenBuyBack();
+        int crystals = role.CountItem(30021);
+
+        // 100 effort, none held: 10 diamonds, and 9 is too little
+        role.Cash = 9;
+        UEC2SCmd.PayBuyBackActivity(45302);
+        RunFrames(20);
+        Assert.Equal(9, role.Cash);
+        role.Cash = 100;
+
+        Do("click DlgWelfareBuyBack/BatchAwardScrollView/_uiGridBase/1/GoToBtn");
+        WaitFor("label \"Buy back for 100 effort? You lack effort: pay 10 diamonds\"");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return role.Cash == 90; });
+        Assert.Equal(crystals + 2, role.CountItem(30021));
+        Assert.Equal(1, role.BuyBackTaken[45302]);
+    }
+
+    [Fact]
+    public void TheWelfarePackPopsOnEnteringOnceAndNotAgainAfterNoMorePop()
+    {
+        EnterWorld("welfare", "Welfarer");
+        // the day's first entering pops the pack; its box is ticked: not again today
+        WaitFor("DlgWelfarePackageActivity/ActivityName  label \"Cash Pack\"");
+        Assert.Contains("DlgWelfarePackage/NoMorePopBtn  checkbox [x]", Screen());
+        Do("click DlgWelfarePackage/CloseButton");
+
+        // the welfare state again: not this login
+        UEC2SDlv.GetChargeAwardInfo();
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgWelfarePackage]", Screen());
+
+        // in again: not again
+        UEC2SDlv.ReLogin(true);
+        WaitFor("[DlgSelectRole]");
+        Do("click DlgSelectRole/_enterGame");
+        WaitFor("[DlgMain]");
+        RunUntil(delegate { return UEGlobal.GetWelfareMan().GetActivityByID(3).HasServerData(); });
+        RunFrames(20);
+        Assert.DoesNotContain("[DlgWelfarePackage]", Screen());
+    }
+
     // a new role with no missed experience to offer (the HUD's buy-back button takes the slot), on the buy-back list
     ServerRole OpenBuyBack()
     {
