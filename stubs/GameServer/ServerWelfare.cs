@@ -76,7 +76,7 @@ public static class ServerWelfare
 		return true;
 	}
 
-	// the delivery server's activities again, as the role's level or fight power changed
+	// the delivery server's activities, asked for on entering and sent again after a claim, a purchase or a level up
 	public static void SendChargeAwardInfo(GameServer server, ServerLink link)
 	{
 		server.Send(link.Session, ChargeAwardInfo(link.Role));
