@@ -148,8 +148,17 @@ public class UEHomeFurnitureObjBase : UEObject
         {
             return false;
         }
+        float hitDist = traceInfo.traceRt.hitDist;
+        Vector3 hitPos = traceInfo.traceRt.hitPos;
         float dist;
-        return mEntity.IntersectRayForConvex(traceInfo, out dist);
+        if (!mEntity.IntersectRayForConvex(traceInfo, out dist))
+        {
+            return false;
+        }
+        // The convex trace writes its own hit; the nearest one is kept as the piece (its MID)
+        traceInfo.traceRt.hitDist = hitDist;
+        traceInfo.traceRt.hitPos = hitPos;
+        return traceInfo.SetHit(dist, traceInfo.ray.origin + traceInfo.ray.direction * dist, (uint)UETraceRt.EntityTag.Furniture, MID);
     }
 
     /// <summary>

@@ -143,6 +143,11 @@ public class UEMatter : UEObject
         return mMatterEntity;
     }
 
+    public override bool RayTrace(UERayTrace traceInfo)
+    {
+        return RayTrace(traceInfo, (uint)UETraceRt.EntityTag.Matter, MID);
+    }
+
     /// <summary>
     /// The type codes are 0 for mine, 1 for dynamic object, 2 for item and 16 for money. All of
     /// these return false before Init has stored the info.

@@ -102,6 +102,11 @@ public class UENPC : UEObject
         return mNPCEntity;
     }
 
+    public override bool RayTrace(UERayTrace traceInfo)
+    {
+        return RayTrace(traceInfo, (uint)UETraceRt.EntityTag.Npc, NID);
+    }
+
     // The server's short info of the NPC came
     public void SetNPCInfo0(UEGSS2CNPCInfo0 cmd)
     {

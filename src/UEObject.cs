@@ -441,13 +441,26 @@ public class UEObject
 
     public virtual bool RayTrace(UERayTrace traceInfo)
     {
-        UEActorEntity entity = GetActiveEntity(false);
-        float dist;
-        if (entity == null || !entity.IntersectRay(traceInfo, out dist))
+        return RayTrace(traceInfo, (uint)UETraceRt.EntityTag.None, 0);
+    }
+
+    /// <summary>
+    /// The ray on a plain box where the object stands, TouchRadius about it and 2 high, times its
+    /// scale: a hit nearer than the trace's best is kept as what the class gives (UENPC: Npc and
+    /// its NID, UEMatter: Matter and its MID)
+    /// </summary>
+    protected bool RayTrace(UERayTrace traceInfo, uint hitEntity, long objectID)
+    {
+        float r = TouchRadius * GetObjScale();
+        Vector3 mins = GetPos() - new Vector3(r, 0, r);
+        Vector3 maxs = GetPos() + new Vector3(r, 2.0f * GetObjScale(), r);
+        Vector3 normal, hitPos;
+        float t;
+        if (!UECollisionUtil.RayToAABB3(traceInfo.ray.origin, traceInfo.ray.direction * traceInfo.traceDist, mins, maxs, out normal, out t, out hitPos))
         {
             return false;
         }
-        return true;
+        return traceInfo.SetHit(traceInfo.traceDist * t, hitPos, hitEntity, objectID);
     }
 
     //------------------------------------ head plate

@@ -145,9 +145,32 @@ namespace BelraVex
         }
 
         /// <summary>
-        /// 射线对地形和凸包; flag为0时检测全部, 否则只检测标志相符的凸包
+        /// 射线对地形和凸包; flag为0时检测全部, 否则只检测标志相符的凸包. A tap's trace: flag 0
+        /// also reaches the world's players, NPCs and matters, a flag with ET_USE_MASK_PLAYER the
+        /// home's furniture (UEWorld.RayTrace); the nearest hit is kept
         /// </summary>
         public static bool RayTrace(Vector3 origin, Vector3 dir, float dist, out UETraceRt rt, uint flag)
+        {
+            bool ret = TraceEnv(origin, dir, dist, out rt, flag);
+            UEWorld world = UEGlobal.GetCurWorld();
+            if (world == null)
+            {
+                return ret;
+            }
+            UERayTrace trace = new UERayTrace(new Ray(origin, dir), dist);
+            trace.traceRt = rt;
+            if (flag == 0)
+            {
+                ret |= world.RayTrace(trace, UERayTraceDef.RAYTRACE_FOR_CURRENT_MOUSEPOS);
+            }
+            if ((flag & UEETraceUseMask.ET_USE_MASK_PLAYER) != 0)
+            {
+                ret |= world.RayTrace(trace, UERayTraceDef.RAYTRACE_FOR_HOMELAND_CLICK);
+            }
+            return ret;
+        }
+
+        private static bool TraceEnv(Vector3 origin, Vector3 dir, float dist, out UETraceRt rt, uint flag)
         {
             rt = new UETraceRt();
             rt.hitDist = dist;
@@ -189,7 +212,7 @@ namespace BelraVex
         {
             UETraceRt rt;
             float dist = delta.magnitude;
-            if (dist <= 0 || !RayTrace(start, delta, dist, out rt, 0))
+            if (dist <= 0 || !TraceEnv(start, delta, dist, out rt, 0))
             {
                 pos = start + delta;
                 fraction = 1.0f;

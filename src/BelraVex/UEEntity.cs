@@ -26,10 +26,11 @@ namespace BelraVex
         LOADING_NO_WAITING = 3,
     }
 
+    // What UEPlayer.RayTrace reports it hit: USERPLAYER is the trace's UETraceRt.EntityTag.Player
     public enum ENTITY_TYPE
     {
         NORMAL = 0,
-        USERPLAYER = 1,
+        USERPLAYER = 4,
     }
 
     /// <summary>
@@ -432,14 +433,17 @@ namespace BelraVex
             return null;
         }
 
+        /// <summary>
+        /// 挂到parent下时放在parent的位置和朝向上, 随它移动(玩家的模型, 坐骑)
+        /// </summary>
         protected virtual void SetParent(Transform parent)
         {
             mParent = parent;
             if (mGameObject != null)
             {
                 mGameObject.transform.parent = parent;
-                mGameObject.transform.position = mPosition;
-                mGameObject.transform.rotation = mRotation;
+                mGameObject.transform.position = parent != null ? parent.position : mPosition;
+                mGameObject.transform.rotation = parent != null ? parent.rotation : mRotation;
             }
         }
 

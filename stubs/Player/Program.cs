@@ -1,7 +1,7 @@
 // Stand-in for the Unity player: does the player's part and no more. It points Application.dataPath at src/
 // (Unity's Assets folder), creates the GameObject "MainFramework" with the client's UEMainFrame on it (what the
 // start scene would hold), runs frames, and between frames reads typed commands, one a line, as a person's
-// screen and mouse: screen, click, press, release, type, key, drag, wait, quit.
+// screen and mouse: screen, click, press, release, type, key, tap, drag, wait, quit.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -128,7 +128,12 @@ public class Player
                     TypeInto(words);
                     break;
                 case "key":
-                    Input.SimulateKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                    // key <keycode> <seconds>: held that long
+                    Input.SimulateKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true),
+                        words.Length > 2 ? float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture) : 0f);
+                    break;
+                case "tap":
+                    Tap(words);
                     break;
                 case "drag":
                     Drag(line);
@@ -187,6 +192,19 @@ public class Player
         }
         input.value = words.Length > 2 ? words[2] : string.Empty;
         input.Submit();
+    }
+
+    // EasyTouch's simple tap of one finger at the screen point X, Y
+    void Tap(string[] words)
+    {
+        Gesture gesture = new Gesture();
+        gesture.touchCount = 1;
+        gesture.position = new Vector2(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture),
+            float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+        gesture.startPosition = gesture.position;
+        gesture.pickedObjType = EasyTouch.PickedType.Scene;
+        if (EasyTouch.On_SimpleTap != null)
+            EasyTouch.On_SimpleTap(gesture);
     }
 
     void Drag(string line)

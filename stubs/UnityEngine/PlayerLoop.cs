@@ -111,7 +111,6 @@ namespace UnityEngine
             }
 
             DestroyPending();
-            Input.EndFrame();
         }
 
         static void DestroyPending()
@@ -343,6 +342,9 @@ namespace UnityEngine
     public static class Input
     {
         static HashSet<KeyCode> sQueued = new HashSet<KeyCode>();
+        // the keys held down and the time (realtimeSinceStartup) each is let go
+        static Dictionary<KeyCode, float> sHeld = new Dictionary<KeyCode, float>();
+        static HashSet<KeyCode> sPressed = new HashSet<KeyCode>();
         static HashSet<KeyCode> sDown = new HashSet<KeyCode>();
         static HashSet<KeyCode> sUp = new HashSet<KeyCode>();
 
@@ -353,7 +355,7 @@ namespace UnityEngine
 
         public static bool GetKeyDown(KeyCode key)
         {
-            return sDown.Contains(key);
+            return sPressed.Contains(key);
         }
 
         public static bool GetKeyUp(KeyCode key)
@@ -361,27 +363,34 @@ namespace UnityEngine
             return sUp.Contains(key);
         }
 
-        // Stand-in API: the key is down (GetKeyDown, GetKey) in the next frame, up the frame after.
-        public static void SimulateKeyDown(KeyCode key)
+        // Stand-in API: the key goes down in the next frame (GetKeyDown, GetKey) and is held
+        // (GetKey) for that many seconds, at least that frame; it is up the frame after.
+        public static void SimulateKeyDown(KeyCode key, float seconds)
         {
             sQueued.Add(key);
+            sHeld[key] = Time.realtimeSinceStartup + seconds;
         }
 
         internal static void BeginFrame()
         {
-            sDown = sQueued;
+            HashSet<KeyCode> last = sDown;
+            sPressed = sQueued;
             sQueued = new HashSet<KeyCode>();
-        }
-
-        internal static void EndFrame()
-        {
-            sUp = sDown;
-            sDown = new HashSet<KeyCode>();
+            sDown = new HashSet<KeyCode>(sPressed);
+            foreach (KeyValuePair<KeyCode, float> held in sHeld)
+            {
+                if (Time.realtimeSinceStartup < held.Value)
+                    sDown.Add(held.Key);
+            }
+            last.ExceptWith(sDown);
+            sUp = last;
         }
 
         internal static void Clear()
         {
             sQueued.Clear();
+            sHeld.Clear();
+            sPressed.Clear();
             sDown.Clear();
             sUp.Clear();
         }

@@ -57,6 +57,13 @@ public class ClientTest : IDisposable
         }
     }
 
+    // a tap on the screen where the camera sees the point of the world
+    protected void TapAt(Vector3 pos)
+    {
+        Vector3 at = BelraVex.BelraVexRoot.UECamera.Camera.WorldToScreenPoint(pos);
+        Do(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", at.x, at.y));
+    }
+
     // what `screen` shows now
     protected string Screen()
     {

@@ -7,8 +7,9 @@ using UnityEngine;
 using Xunit;
 
 // Another role in the same instance: a second link enters the world beside the Player's host,
-// shows in the client's player manager where the server puts it, is selected, and is no longer
-// the host's target, nor in sight, when its link logs out. The one's walking is seen by the other.
+// shows in the client's player manager where the server puts it, is selected by a tap, and is no
+// longer the host's target, nor in sight, when its link logs out. The one's walking is seen by the
+// other.
 public class OthersTests : ClientTest
 {
     GameServerTests.TestLink mOther = new GameServerTests.TestLink();
@@ -24,8 +25,9 @@ public class OthersTests : ClientTest
         GameServerSettings settings = mServer.Settings;
         Assert.Equal(new Vector3(settings.StartX, settings.StartY, settings.StartZ), UEGlobal.GetElsePlayer(id).GetPos());
 
-        // Tab picks only attackable players; a tap on the player selects it the same way
-        Assert.True(host.UCSelectTarget(id));
+        // Tab picks only attackable players; a tap on the player selects it
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(id).IsPlayerEntitySet; });
+        TapAt(UEGlobal.GetElsePlayer(id).GetPos() + Vector3.up);
         RunUntil(delegate { return host.GetSelTarget() == id; });
 
         PlayerLogout logout = new PlayerLogout();

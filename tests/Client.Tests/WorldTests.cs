@@ -105,6 +105,20 @@ public class WorldTests : ClientTest
         WaitFor("DlgFSDialog/content  label \"Welcome, traveller. The town gate is to the north.\"");
     }
 
+    [Fact]
+    public void ATapOnTheElderOpensItsTalkAndOneOnTheGroundSelectsNothing()
+    {
+        UEHostPlayer host = EnterWorldAtRest();
+        RunUntil(delegate { return Npc(2) != null; });
+        Do("tap 640 20");
+        RunFrames(5);
+        Assert.Equal(0, host.GetSelTarget());
+
+        TapAt(Npc(2).GetPos() + Vector3.up);
+        WaitFor("DlgFSDialog/content  label \"Welcome, traveller. The town gate is to the north.\"");
+        Assert.Equal(Npc(2).NID, host.GetSelTarget());
+    }
+
     // the dropped items in sight
     static List<UEMatter> Drops()
     {
