@@ -116,7 +116,7 @@ public class UEMessageCenterMan
                 continue;
             }
             Message msg = mMessages[i];
-            msg.waitTime += delTime;
+            msg.waitTime += delTime / 1000.0f;     // UEHostUser.Tick's milliseconds
             if (msg.type == MessageType.Invite && msg.waitTime >= MESSAGE_TIMEOUT)
             {
                 Answer(msg, false);
