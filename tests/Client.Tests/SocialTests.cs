@@ -154,6 +154,21 @@ public class SocialTests : ClientTest, IDisposable
         Assert.Equal(money - 50, role.Money);
     }
 
+    [Fact]
+    public void ADuelRequestWaitsForItsAnswerSecondsOn()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        UEGSC2SDuelRequest request = new UEGSC2SDuelRequest();
+        request.target = UEGlobal.GetHostPlayerID();
+        OtherSends(request);
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other challenges you to a duel.\"");
+        RunFrames(60);
+        Do("click DlgInviteMessage/AcceptBtn");
+        WaitFor("[DlgDuelPrepare]");
+        Assert.Equal(other, ServerRole("tester").DuelTarget);
+    }
+
     // the other client sends a game command
     void OtherSends(UEGSCmd command)
     {
