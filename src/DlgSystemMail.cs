@@ -12,7 +12,7 @@ public class DlgSystemMail : DlgPanel
     public UILabel TitleLabel;
     public UILabel SenderLabel;
 
-    private List<MailHeader> mMails = new List<MailHeader>();
+    private List<Mail> mMails = new List<Mail>();
 
     public override void OnShow()
     {
@@ -21,10 +21,10 @@ public class DlgSystemMail : DlgPanel
         UEMailMan man = UEGlobal.GetMailMan();
         if (man != null)
         {
-            List<MailHeader> all = man.GetMailList();
+            List<Mail> all = man.GetMailList();
             for (int i = all.Count - 1; i >= 0; i--)
             {
-                if (all[i].sender != (uint)UEPrtclAuction.MAIL_SENDER_TYPE.MAILBOX_NORMAL)
+                if (all[i].header.sender != (uint)UEPrtclAuction.MAIL_SENDER_TYPE.MAILBOX_NORMAL)
                 {
                     mMails.Add(all[i]);
                 }
@@ -42,8 +42,8 @@ public class DlgSystemMail : DlgPanel
         UILabel label = cell.GetComponentInChildren<UILabel>();
         if (label != null && index < mMails.Count)
         {
-            label.text = mMails[index].title.getString("UNICODE");
-            label.SetGray((mMails[index].attribute & GNET.MAIL_ATTRIBUTE.UNREAD) == 0);
+            label.text = mMails[index].header.title.getString("UNICODE");
+            label.SetGray((mMails[index].header.attribute & GNET.MAIL_ATTRIBUTE.UNREAD) == 0);
         }
     }
 
@@ -53,18 +53,18 @@ public class DlgSystemMail : DlgPanel
         {
             return;
         }
-        MailHeader mail = mMails[index];
+        Mail mail = mMails[index];
         if (TitleLabel != null)
         {
-            TitleLabel.text = mail.title.getString("UNICODE");
+            TitleLabel.text = mail.header.title.getString("UNICODE");
         }
         if (SenderLabel != null)
         {
-            SenderLabel.text = mail.sndr_name.getString("UNICODE");
+            SenderLabel.text = mail.header.sndr_name.getString("UNICODE");
         }
         if (UEGlobal.GetMailMan() != null)
         {
-            UEGlobal.GetMailMan().SetMailRead(mail.id);
+            UEGlobal.GetMailMan().SetMailRead(mail.header.id);
         }
     }
 }

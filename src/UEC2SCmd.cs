@@ -76,6 +76,10 @@ public class UEC2SCmd
 	private const uint AUCTION_OP_REOPEN = 2;
 	private const uint AUCTION_OP_PUT_BAG = 3;
 
+	// mail sub-commands carried by UEGSC2SMailOP: [u16 mail id]
+	private const uint MAIL_OP_READ = 1;
+	private const uint MAIL_OP_GET_ATTACH = 2;
+
 	private static CmdCache s_CmdCache = new CmdCache();
 
 	public static CmdCache GetCmdCache()
@@ -755,6 +759,27 @@ public class UEC2SCmd
 		UEGSC2SAuctionOP cmd = new UEGSC2SAuctionOP();
 		cmd.cmdID = op;
 		cmd.content = ms.ToArray();
+		cmd.len = (uint)cmd.content.Length;
+		SendCmd(cmd);
+	}
+	#endregion
+
+	#region 邮件
+	public static void MailRead(ushort mailId)
+	{
+		SendMailOP(MAIL_OP_READ, mailId);
+	}
+
+	public static void MailGetAttach(ushort mailId)
+	{
+		SendMailOP(MAIL_OP_GET_ATTACH, mailId);
+	}
+
+	private static void SendMailOP(uint op, ushort mailId)
+	{
+		UEGSC2SMailOP cmd = new UEGSC2SMailOP();
+		cmd.mailCmdID = op;
+		cmd.content = System.BitConverter.GetBytes(mailId);
 		cmd.len = (uint)cmd.content.Length;
 		SendCmd(cmd);
 	}

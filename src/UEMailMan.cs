@@ -4,50 +4,60 @@ using GNET.Common;
 using GNET.Rpcdata;
 
 /// <summary>
-/// The host's mail box: the mail headers the server lists (with the friend data), the unread
-/// count that the HUD badge shows, and sending a mail with an item.
+/// The host's mail box: the mails the server lists (GetMailAndFriendData_Re), each with its text
+/// and attachment, the unread count that the HUD's mail button shows (announced with a new mail,
+/// counted again from each list), reading a mail and taking its attachment, and sending a mail
+/// with an item.
 /// </summary>
 public class UEMailMan
 {
-    List<MailHeader> mMails = new List<MailHeader>();
+    List<Mail> mMails = new List<Mail>();
+    int mNewMailNum = 0;
 
     // The mail list arrived: it replaces the one held.
-    public void SetMailList(RpcDataVector<MailHeader> mails)
+    public void SetMailList(RpcDataVector<Mail> mails)
     {
         mMails.Clear();
+        mNewMailNum = 0;
         for (int i = 0; mails != null && i < mails.Count; i++)
         {
-            mMails.Add(mails[i] as MailHeader);
+            Mail mail = mails[i] as Mail;
+            mMails.Add(mail);
+            if ((mail.header.attribute & MAIL_ATTRIBUTE.UNREAD) != 0)
+            {
+                mNewMailNum++;
+            }
         }
     }
 
-    public List<MailHeader> GetMailList()
+    public List<Mail> GetMailList()
     {
         return mMails;
     }
 
+    // An unread mail is read: the server is told.
     public void SetMailRead(int id)
     {
         for (int i = 0; i < mMails.Count; i++)
         {
-            if (mMails[i].id == id)
+            if (mMails[i].header.id == id && (mMails[i].header.attribute & MAIL_ATTRIBUTE.UNREAD) != 0)
             {
-                mMails[i].attribute = (byte)(mMails[i].attribute & ~MAIL_ATTRIBUTE.UNREAD);
+                mMails[i].header.attribute = (byte)(mMails[i].header.attribute & ~MAIL_ATTRIBUTE.UNREAD);
+                mNewMailNum--;
+                UEC2SCmd.MailRead((ushort)id);
             }
         }
     }
 
+    // A new mail is announced with the unread ones the server holds.
+    public void SetNewMailNum(int num)
+    {
+        mNewMailNum = num;
+    }
+
     public int GetNewMailNum()
     {
-        int num = 0;
-        for (int i = 0; i < mMails.Count; i++)
-        {
-            if ((mMails[i].attribute & MAIL_ATTRIBUTE.UNREAD) != 0)
-            {
-                num++;
-            }
-        }
-        return num;
+        return mNewMailNum;
     }
 
     // The mail list comes with the mail-and-friend data.

@@ -1,7 +1,8 @@
 using GNET;
 
 /// <summary>
-/// Handler for the new-mail announcement: the mail list is fetched again.
+/// Handlers for the new-mail announcement (its unread count, and the mail list is fetched again)
+/// and for the mail list.
 /// </summary>
 public class UEPrtclMail
 {
@@ -12,7 +13,25 @@ public class UEPrtclMail
         UEMailMan mailMan = UEGlobal.GetMailMan();
         if (mailMan != null && p.unread_count > 0)
         {
+            mailMan.SetNewMailNum(p.unread_count);
             mailMan.RequestMailList();
+        }
+        return 0;
+    }
+
+    // the mail list: the mail man holds it and the open list shows it
+    private static int On_Protocol_GetMailAndFriendData_Re(GNET.Protocol protocol)
+    {
+        GetMailAndFriendData_Re p = protocol as GetMailAndFriendData_Re;
+        UEMailMan mailMan = UEGlobal.GetMailMan();
+        if (mailMan != null)
+        {
+            mailMan.SetMailList(p.mails);
+        }
+        DlgChatMail dlg = UEGlobal.GetUIMan().GetDialog<DlgChatMail>();
+        if (dlg != null && dlg.IsShow())
+        {
+            dlg.Refresh();
         }
         return 0;
     }
@@ -26,5 +45,6 @@ public class UEPrtclMail
         }
 
         handler.RegisterHandler(AnnounceNewMail.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AnnounceNewMail, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetMailAndFriendData_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMailAndFriendData_Re, (int)PrtclState.GAME));
     }
 }

@@ -9,6 +9,7 @@ using GNET.Rpcdata;
 public class ServerSocial
 {
 	// client to server (src/UEGSCmd.cs)
+	public const ushort C2S_MAIL_OP = 58;					// [u32 mailCmdID][u32 len][u16 mail id]: UEC2SCmd's MAIL_OP_*
 	public const ushort C2S_DUEL_REQUEST = 89;				// [i64 target]
 	public const ushort C2S_DUEL_REPLY = 90;				// [i64 target][i32 reply: 1 agrees]
 	public const ushort C2S_SEND_FLOWERS = 126;				// [i64 target][i32 num]
@@ -23,12 +24,20 @@ public class ServerSocial
 
 	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (ServerPvp starts it then)
 
+	private const uint MAIL_OP_READ = 1;
+	private const uint MAIL_OP_GET_ATTACH = 2;
+
 	private static int sNextMailId = 1;
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
 		switch (id)
 		{
+			case C2S_MAIL_OP:
+				uint op = data.unmarshal_uint();
+				data.unmarshal_uint();		// the content's length
+				OnMailOP(server, link, op, data.unmarshal_ushort());
+				return true;
 			case C2S_DUEL_REQUEST:
 				OnDuelRequest(server, link, data.unmarshal_long());
 				return true;
@@ -215,6 +224,9 @@ public class ServerSocial
 			case PlayerSendMail.PROTOCOL_TYPE:
 				OnPlayerSendMail(server, link, (PlayerSendMail)protocol);
 				return true;
+			case GetMailAndFriendData.PROTOCOL_TYPE:
+				server.Send(link.Session, MailList(link.Role));
+				return true;
 			case GetPlayerBaseInfo.PROTOCOL_TYPE:
 				server.Send(link.Session, BaseInfo(server, ((GetPlayerBaseInfo)protocol).playerlist));
 				return true;
@@ -391,6 +403,7 @@ public class ServerSocial
 		role.Money -= cost;
 		Mail mail = new Mail();
 		mail.header.id = sNextMailId++;
+		mail.header.sender = (uint)UEPrtclAuction.MAIL_SENDER_TYPE.MAILBOX_NORMAL;
 		mail.header.sndr_roleid = role.Id;
 		mail.header.sndr_name = Octets.wrap(role.Name, "UNICODE");
 		mail.header.send_time = GameServer.Now();
@@ -427,6 +440,43 @@ public class ServerSocial
 				}
 				server.Send(other.Session, announce);
 			}
+		}
+	}
+
+	// the role's mails, with their texts and attachments (GetMailAndFriendData_Re, the stand-in's own id)
+	private static GetMailAndFriendData_Re MailList(ServerRole role)
+	{
+		GetMailAndFriendData_Re re = new GetMailAndFriendData_Re();
+		re.roleid = role.Id;
+		foreach (Mail mail in role.Mails)
+		{
+			re.mails.Add(mail);
+		}
+		return re;
+	}
+
+	/// <summary>
+	/// A mail of the role's read is no longer unread; its item taken goes to the bag, the mail
+	/// keeps no attachment and the mail list comes again. No such mail, no item or no room in the
+	/// bag leaves it as it was, unanswered.
+	/// </summary>
+	private static void OnMailOP(GameServer server, ServerLink link, uint op, int mailId)
+	{
+		Mail mail = link.Role.Mails.Find(delegate(Mail m) { return m.header.id == mailId; });
+		if (mail == null)
+		{
+			return;
+		}
+		if (op == MAIL_OP_READ)
+		{
+			mail.header.attribute = (byte)(mail.header.attribute & ~MAIL_ATTRIBUTE.UNREAD);
+		}
+		else if (op == MAIL_OP_GET_ATTACH && (mail.header.attribute & MAIL_ATTRIBUTE.ATTACH_OBJ) != 0 && link.Role.AddItem((int)mail.attach_item.item_id, mail.attach_item.count))
+		{
+			mail.header.attribute = (byte)(mail.header.attribute & ~MAIL_ATTRIBUTE.ATTACH_OBJ);
+			mail.attach_item = new AuctionItemInfo();
+			ServerItem.SendChanged(server, link);
+			server.Send(link.Session, MailList(link.Role));
 		}
 	}
 }

@@ -155,6 +155,35 @@ public class SocialTests : ClientTest, IDisposable
     }
 
     [Fact]
+    public void AMailFromTheOtherShowsUnreadIsReadAndItsItemIsTakenIntoTheBag()
+    {
+        EnterWorld("tester", "Hero");
+        OtherEnters("Other");
+        ServerRole host = ServerRole("tester");
+        int swords = host.CountItem(30001);
+        PlayerSendMail send = new PlayerSendMail();
+        send.receiver = host.Id;
+        send.context = Octets.wrap("for you", "UNICODE");
+        send.pack = (int)ServerItem.PackOf(30001);
+        send.slot = 0;
+        send.count = 1;
+        mOther.Send(send);
+        WaitFor("DlgMain/MailBtn  button");
+        Do("click DlgMain/MailBtn");
+        WaitFor("DlgChatMail/MailView/_uiGridBase/0/Label  label \"Other\"");
+        Do("click DlgChatMail/MailView/_uiGridBase/0");
+        WaitFor("DlgChatMail/ContentLabel  label \"for you\"");
+        RunUntil(delegate { return host.Mails[0].header.attribute == MAIL_ATTRIBUTE.ATTACH_OBJ; });
+
+        // the item into the bag: the mail keeps none
+        Do("click DlgChatMail/AttachBtn");
+        RunUntil(delegate { return host.CountItem(30001) == swords + 1; });
+        RunUntil(delegate { return !Screen().Contains("DlgChatMail/AttachBtn"); });
+        Assert.Equal(0, host.Mails[0].header.attribute);
+        RunUntil(delegate { return !Screen().Contains("DlgMain/MailBtn"); });
+    }
+
+    [Fact]
     public void ADuelRequestWaitsForItsAnswerSecondsOn()
     {
         EnterWorld("tester", "Hero");
