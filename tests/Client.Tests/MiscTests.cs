@@ -172,11 +172,11 @@ public class MiscTests : ClientTest
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
         UEConfig config = UEGlobal.GetConfig();
-        // nothing goes up before the server's copy has come (none yet: the settings held are kept)
+        // nothing goes up before the server's copy has come (none yet: the settings held are kept;
+        // the login pack's pop then stores its choice)
         FieldInfo loading = typeof(UEConfig).GetField("mIsDefaultState", BindingFlags.NonPublic | BindingFlags.Instance);
         RunUntil(delegate { return !(bool)loading.GetValue(config); });
         bool follow = config.GameSet.joyStickFollow;
-        Assert.Null(role.GameConfig);
         OpenSettings(2);
         WaitFor("[DlgPushSetting]");
         Do("press DlgPushSetting/BtnJoyStickFollow");
