@@ -94,6 +94,18 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(6002, ServerRole("tester").HouseTid);
     }
 
+    // the home tab's rankings open the rankings window on the home ranking, not on its first page
+    [Fact]
+    public void TheHomeTabsRankingsOpenOnTheHomeRanking()
+    {
+        EnterWorld("tester", "Hero");
+        OpenHomeTab();
+        Do("click DlgHomeInfo/homeRank_Button");
+        string screen = WaitFor("[DlgRankHomePoint]");
+        Assert.Contains("[DlgRanksList]", screen);
+        Assert.DoesNotContain("[DlgRankPlayerFightPoint]", screen);
+    }
+
     // a house is upgraded in the same window for the new type's price less half the old one's;
     // a type the home cash does not cover asks to get more instead
     [Fact]
