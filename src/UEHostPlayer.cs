@@ -4268,6 +4268,13 @@ public class UEHostPlayer : UEPlayer
         {
             PlayEnterWorldEffect();
         }
+
+        // The scene's opening banner, unless the instance has none.
+        UEWorld world = UEGlobal.GetCurWorld();
+        if (world != null && world.InstInfo != null && !world.InstInfo.NoSceneOpen)
+        {
+            UEGlobal.GetUIMan().OpenDialog<DlgSceneOpen>();
+        }
     }
 
     void PlayEnterWorldEffect()

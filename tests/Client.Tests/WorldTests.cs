@@ -32,6 +32,17 @@ public class WorldTests : ClientTest
         return host;
     }
 
+    // the capital's opening banner shows as the host enters, then goes
+    [Fact]
+    public void EnteringTheCapitalShowsItsOpening()
+    {
+        CreateRole("tester", "Hero");
+        Do("click DlgSelectRole/_enterGame");
+        string screen = WaitFor("[DlgSceneOpen]");
+        Assert.Contains("DlgSceneOpen/NameLabelEn  label \"Capital\"", screen);
+        RunUntil(delegate { return !Screen().Contains("[DlgSceneOpen]"); });
+    }
+
     [Fact]
     public void TheHeldJoystickMovesTheHostOnTheGroundAndTheCameraFollows()
     {
