@@ -18,6 +18,11 @@ public class UEGSCmdObject
         {
             npc.CurHP = System.Math.Max(npc.CurHP - cmd.damage, 0);
             UEObjectUtil.ShowDamageInfo(cmd.attacker, cmd.victim, cmd.damage, cmd.flags);
+            // a stage of the host's QTE hit its boss
+            if (hostPlayer != null && cmd.attacker == hostPlayer.CID && hostPlayer.InQTEState && cmd.skill == hostPlayer.QTEMan.lastSendQTESkillId)
+            {
+                hostPlayer.QTEMan.ShowDamage(cmd.damage);
+            }
         }
         return 0;
     }

@@ -5,8 +5,9 @@ using UnityEngine;
 /// <summary>
 /// The host's QTE: while the host is in QTE state, each stage of the profession config
 /// (CHARACTER_CLASS_CONFIG.qte_stage) shows its buttons on DlgQTE, each after its delay and for its
-/// duration. Pressing every button of a stage casts the stage's trigger skill; a button left to
-/// run out ends the QTE.
+/// duration. Pressing every button of a stage casts the stage's trigger skill, whose hit on the boss
+/// shows under the total; a button left to run out ends the QTE. At the end the result (the stages
+/// hit, the damage increase of the last) shows for a while before the dialog closes.
 /// </summary>
 public class UEHostQTEMan
 {
@@ -23,6 +24,12 @@ public class UEHostQTEMan
     private List<QTEButton> mButtons = new List<QTEButton>();
     private int mStage = -1;
     private int mStageNum = 0;
+    private List<GameObject> mDamageCells = new List<GameObject>();
+    private int mTotalDamage = 0;
+    private int mHitStages = 0;
+    // ms the result still shows; 0 while no result shows
+    private int mResultLeft = 0;
+    private const int RESULT_SHOW_MILL = 2000;
 
     // The last skill sent for the QTE; its stop shows the next stage
     public int lastSendQTESkillId { get; set; }
@@ -72,11 +79,38 @@ public class UEHostQTEMan
     {
         mStage = -1;
         ClearButtons();
+        ClearDamage();
         mDlg = UEGlobal.GetUIMan().OpenDialog<DlgQTE>();
         // the button the stages copy is a template only
         if (mDlg != null && mDlg._qteBtnObj != null)
         {
             mDlg._qteBtnObj.SetActive(false);
+        }
+        if (mDlg != null && mDlg._qteResult != null)
+        {
+            mDlg._qteResult.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// The trigger skill of the current stage hit the boss: its damage shows, and the total.
+    /// </summary>
+    public void ShowDamage(int damage)
+    {
+        if (mDlg == null || mStage < 0 || mDlg._qteDamageCell == null || mDlg._qteDamageShowOffset == null)
+        {
+            return;
+        }
+        mTotalDamage += damage;
+        mHitStages = mStage + 1;
+        GameObject go = NGUITools.AddChild(mDlg._qteDamageShowOffset.gameObject, mDlg._qteDamageCell.gameObject);
+        go.name = "Hit" + mStage;
+        go.SetActive(true);
+        go.GetComponent<DlgQTEDamageCell>()._damageText.text = damage.ToString();
+        mDamageCells.Add(go);
+        if (mDlg._totalDamageText != null)
+        {
+            mDlg._totalDamageText.text = mTotalDamage.ToString();
         }
     }
 
@@ -119,6 +153,15 @@ public class UEHostQTEMan
 
     public void Tick(uint deltime)
     {
+        if (mResultLeft > 0)
+        {
+            mResultLeft -= (int)deltime;
+            if (mResultLeft <= 0)
+            {
+                RealQuit();
+            }
+            return;
+        }
         if (mButtons.Count == 0)
         {
             return;
@@ -180,14 +223,40 @@ public class UEHostQTEMan
         }
     }
 
+    /// <summary>
+    /// Ends the QTE: the host leaves the QTE state and the result shows; the dialog closes once it
+    /// has shown (at once when there is none to show).
+    /// </summary>
     public void QuitQTE()
     {
+        if (mResultLeft > 0)
+        {
+            return;
+        }
         ClearButtons();
         mStage = -1;
         UEHostPlayer host = UEGlobal.GetHostPlayer();
         if (host != null)
         {
             host.InQTEState = false;
+        }
+        DlgQTEResult result = mDlg != null && mDlg._qteResult != null ? mDlg._qteResult.GetComponent<DlgQTEResult>() : null;
+        if (result == null || mConf == null)
+        {
+            RealQuit();
+            return;
+        }
+        mDlg._qteResult.SetActive(true);
+        int percent = mHitStages > 0 ? mConf.qte_stage[mHitStages - 1].valuePerLevel : 0;
+        result.SetSpriteName(string.Format(UEGlobal.GetString("QTE_RESULT"), mHitStages, mStageNum), percent, Color.white);
+        mResultLeft = RESULT_SHOW_MILL;
+    }
+
+    private void RealQuit()
+    {
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        if (host != null)
+        {
             host.DoRealQuitQTE();
         }
         else
@@ -199,6 +268,7 @@ public class UEHostQTEMan
     public void Close()
     {
         ClearButtons();
+        ClearDamage();
         if (mDlg != null)
         {
             mDlg.Close();
@@ -217,5 +287,21 @@ public class UEHostQTEMan
             }
         }
         mButtons.Clear();
+    }
+
+    private void ClearDamage()
+    {
+        for (int i = 0; i < mDamageCells.Count; i++)
+        {
+            GameObject.Destroy(mDamageCells[i]);
+        }
+        mDamageCells.Clear();
+        mTotalDamage = 0;
+        mHitStages = 0;
+        mResultLeft = 0;
+        if (mDlg != null && mDlg._totalDamageText != null)
+        {
+            mDlg._totalDamageText.text = "";
+        }
     }
 }

@@ -114,6 +114,7 @@ public class GameServerSettings
 			n.Talk = uint.Parse(Read(npc, "talk"), CultureInfo.InvariantCulture);
 			n.Faction = uint.Parse(Read(npc, "faction"), CultureInfo.InvariantCulture);
 			n.Level = int.Parse(Read(npc, "level"), CultureInfo.InvariantCulture);
+			n.Qte = npc.GetAttribute("qte") == "1";
 			settings.Npcs.Add(n);
 		}
 		foreach (XmlElement mine in world.GetElementsByTagName("Mine"))

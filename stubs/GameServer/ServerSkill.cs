@@ -398,10 +398,6 @@ public class ServerSkill
 	}
 
 	/// <summary>
-	/// The host comes to a boss that breaks into a QTE (the world's combat calls this when the host
-	/// fights one): PLAYER_QTE_NOTIFY; the host's casts of the QTE's skills are then answered here.
-	/// </summary>
-	/// <summary>
 	/// True while the cool-down of a learnt skill runs; else one that the settings give a length starts
 	/// again (SET_COOLDOWN, which the client's skill buttons show and cast by).
 	/// </summary>
@@ -428,6 +424,11 @@ public class ServerSkill
 		return false;
 	}
 
+	/// <summary>
+	/// The host comes to a boss that breaks into a QTE (the world's combat calls this when the host
+	/// strikes one the settings mark): PLAYER_QTE_NOTIFY; the host's casts of the QTE's skills are then
+	/// answered here.
+	/// </summary>
 	public static void StartQTE(GameServer server, ServerLink link, long bossId)
 	{
 		link.Role.QTEStep = 0;
@@ -448,7 +449,8 @@ public class ServerSkill
 	/// A learnt skill whose cool-down (its record's cooldown_id) is still running is not cast: true, and
 	/// the world does not strike. Else it starts its cool-down, and a cast during a QTE is judged by the
 	/// profession's class record: the skill due (the enter skill, then each stage's trigger skill) ends
-	/// at once (STOP_SKILL), which shows the next stage; after the last stage the QTE ends. Any other
+	/// at once (STOP_SKILL), which shows the next stage, a trigger skill striking the boss first
+	/// (ServerWorld.QTEHit); after the last stage, or the boss fallen, the QTE ends. Any other
 	/// cast is not the QTE's: false.
 	/// </summary>
 	private static bool OnCastSkill(GameServer server, ServerLink link, int skillId)
@@ -464,13 +466,14 @@ public class ServerSkill
 		{
 			return false;
 		}
+		bool killed = role.QTEStep > 0 && ServerWorld.QTEHit(server, link, skillId, conf.qte_stage[role.QTEStep - 1].valuePerLevel);
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(S2C_STOP_SKILL);
 		os.marshal(role.Id);
 		os.marshal(skillId);
 		server.SendGameData(link, os);
 		role.QTEStep++;
-		if (role.QTEStep > stages)
+		if (role.QTEStep > stages || killed)
 		{
 			role.QTEStep = -1;
 			server.SendGameData(link, QTENotify(false, role.QTEBoss));

@@ -63,6 +63,7 @@ public class ServerWorld
 		public uint Talk;		// TALK_PROC id
 		public uint Faction;	// its faction bits (2 the monsters')
 		public int Level;
+		public bool Qte;		// a boss that breaks into a QTE when struck
 
 		// this NPC as one role sees it: its own id, at full HP
 		public Npc Copy(long id)
@@ -152,8 +153,9 @@ public class ServerWorld
 	/// <summary>
 	/// A skill cast at a living monster the role sees: it loses the settings' skill damage; at no
 	/// HP it dies, gives its experience and drops its drop table's items where it fell, else it
-	/// strikes back and the role, at no HP, dies (ServerHud.Kill). A dead role, another target or an
-	/// NPC that is no monster is not answered.
+	/// strikes back and the role, at no HP, dies (ServerHud.Kill); a monster the settings mark with
+	/// qte then breaks into the profession's QTE (ServerSkill.StartQTE). A dead role, another target
+	/// or an NPC that is no monster is not answered.
 	/// </summary>
 	private static void OnCastSkill(GameServer server, ServerLink link, int skill, long target)
 	{
@@ -179,8 +181,41 @@ public class ServerWorld
 			{
 				ServerHud.Kill(server, link, npc.Id);
 			}
+			else if (npc.Qte)
+			{
+				ServerSkill.StartQTE(server, link, npc.Id);
+			}
 			return;
 		}
+		Killed(server, link, npc);
+	}
+
+	/// <summary>
+	/// A stage of the role's QTE strikes its boss: the settings' skill damage raised by the stage's
+	/// percent, with no strike back. True when the boss falls (as by any other cast).
+	/// </summary>
+	public static bool QTEHit(GameServer server, ServerLink link, int skill, int percent)
+	{
+		Npc npc = FindNpc(link.Role, link.Role.QTEBoss);
+		if (npc == null)
+		{
+			return false;
+		}
+		int damage = System.Math.Min(server.Settings.SkillDamage * (100 + percent) / 100, npc.Hp);
+		npc.Hp -= damage;
+		server.SendGameData(link, BeAttacked(skill, damage, link.Role.Id, npc.Id));
+		if (npc.Hp > 0)
+		{
+			return false;
+		}
+		Killed(server, link, npc);
+		return true;
+	}
+
+	// the monster dies by the role: its experience, and its drops where it fell
+	private static void Killed(GameServer server, ServerLink link, Npc npc)
+	{
+		ServerRole role = link.Role;
 		OctetsStreamLE os = ServerGameData.Command(S2C_NPC_DIED);
 		os.marshal(npc.Id);
 		os.marshal(role.Id);

@@ -164,6 +164,7 @@ public class WorldTests : ClientTest
     [Fact]
     public void TheWolfKingStrikesBackUntilTheHostDiesAndADeadHostStrikesNoMoreUntilRevived()
     {
+        mServer.Settings.Npcs[1].Qte = false;
         EnterWorld("tester", "Hero");
         RunUntil(delegate { return Npc(1) != null; });
         UEHostPlayer host = UEGlobal.GetHostPlayer();
@@ -193,6 +194,30 @@ public class WorldTests : ClientTest
         // revived, at full HP
         Do("click DlgRevive/PayBtn");
         RunUntil(delegate { return !host.IsDead() && role.Hp == mServer.Settings.Hp && host.CurHP == mServer.Settings.Hp; });
+    }
+
+    // the Wolf King, struck, breaks into the profession's QTE: a stage pressed in time hits it (its
+    // damage raised by the stage's percent) and shows the hit and the total; a stage missed ends it,
+    // and the result shows until the QTE's dialog closes
+    [Fact]
+    public void StrikingTheWolfKingOpensAQteWhoseHitsAndResultShow()
+    {
+        EnterWorld("tester", "Hero");
+        RunUntil(delegate { return Npc(1) != null; });
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        Assert.True(host.UCSelectTarget(Npc(1).NID));
+        Strike();
+        WaitFor("DlgQTE/_qteBtnParent/Btn1/_btn  button");
+        Do("click DlgQTE/_qteBtnParent/Btn0/_btn");
+        Do("click DlgQTE/_qteBtnParent/Btn1/_btn");
+        string screen = WaitFor("DlgQTE/_qteDamageShowOffset/Hit0/_damageText  label \"132\"");
+        Assert.Contains("DlgQTE/_totalDamageText  label \"132\"", screen);
+        Assert.Equal(2000 - 120 - 132, ServerRole("tester").Npcs[1].Hp);
+
+        screen = WaitFor("DlgQTE/_qteResult/_result  label \"Stages cleared: 1/2\"");
+        Assert.Contains("DlgQTE/_qteResult/_content  label \"Damage +10%\"", screen);
+        Assert.False(host.InQTEState);
+        RunUntil(delegate { return !Screen().Contains("[DlgQTE]"); });
     }
 
     // the host stands at pos, as the server is told by its stop
