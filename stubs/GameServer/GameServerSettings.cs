@@ -33,6 +33,7 @@ public class GameServerSettings
 	public int Hp;
 	public int SkillDamage;
 	public List<ServerWorld.Npc> Npcs = new List<ServerWorld.Npc>();
+	public List<ServerWorld.Npc> LeagueBosses = new List<ServerWorld.Npc>();	// LEAGUE: the monsters a league boss's summoning brings
 	public List<ServerWorld.Matter> Mines = new List<ServerWorld.Matter>();
 	public List<int> Lines = new List<int>();	// MAP: the server's line ids
 	public int LineCapacity;					// MAP: the roles a line holds
@@ -101,21 +102,19 @@ public class GameServerSettings
 		settings.SkillDamage = int.Parse(Read(world, "skillDamage"), CultureInfo.InvariantCulture);
 		foreach (XmlElement npc in world.GetElementsByTagName("Npc"))
 		{
-			ServerWorld.Npc n = new ServerWorld.Npc();
+			ServerWorld.Npc n = ReadNpc(npc);
 			n.Instance = int.Parse(Read(npc, "instance"), CultureInfo.InvariantCulture);
-			n.Tid = uint.Parse(Read(npc, "tid"), CultureInfo.InvariantCulture);
 			n.X = float.Parse(Read(npc, "x"), CultureInfo.InvariantCulture);
 			n.Y = float.Parse(Read(npc, "y"), CultureInfo.InvariantCulture);
 			n.Z = float.Parse(Read(npc, "z"), CultureInfo.InvariantCulture);
-			n.MaxHp = int.Parse(Read(npc, "hp"), CultureInfo.InvariantCulture);
-			n.Damage = int.Parse(Read(npc, "damage"), CultureInfo.InvariantCulture);
-			n.Exp = int.Parse(Read(npc, "exp"), CultureInfo.InvariantCulture);
-			n.Drop = uint.Parse(Read(npc, "drop"), CultureInfo.InvariantCulture);
-			n.Talk = uint.Parse(Read(npc, "talk"), CultureInfo.InvariantCulture);
-			n.Faction = uint.Parse(Read(npc, "faction"), CultureInfo.InvariantCulture);
-			n.Level = int.Parse(Read(npc, "level"), CultureInfo.InvariantCulture);
 			n.Qte = npc.GetAttribute("qte") == "1";
 			settings.Npcs.Add(n);
+		}
+		foreach (XmlElement npc in world.GetElementsByTagName("LeagueBoss"))
+		{
+			ServerWorld.Npc n = ReadNpc(npc);
+			n.Shared = true;
+			settings.LeagueBosses.Add(n);
 		}
 		foreach (XmlElement mine in world.GetElementsByTagName("Mine"))
 		{
@@ -153,6 +152,21 @@ public class GameServerSettings
 		}
 		settings.LadderChallenges = int.Parse(Read(root["PvpLadder"], "challenges"), CultureInfo.InvariantCulture);
 		return settings;
+	}
+
+	// a monster's or NPC's kind and strength as an element gives them (WORLD): where it stands is its caller's
+	private static ServerWorld.Npc ReadNpc(XmlElement npc)
+	{
+		ServerWorld.Npc n = new ServerWorld.Npc();
+		n.Tid = uint.Parse(Read(npc, "tid"), CultureInfo.InvariantCulture);
+		n.MaxHp = int.Parse(Read(npc, "hp"), CultureInfo.InvariantCulture);
+		n.Damage = int.Parse(Read(npc, "damage"), CultureInfo.InvariantCulture);
+		n.Exp = int.Parse(Read(npc, "exp"), CultureInfo.InvariantCulture);
+		n.Drop = uint.Parse(Read(npc, "drop"), CultureInfo.InvariantCulture);
+		n.Talk = uint.Parse(Read(npc, "talk"), CultureInfo.InvariantCulture);
+		n.Faction = uint.Parse(Read(npc, "faction"), CultureInfo.InvariantCulture);
+		n.Level = int.Parse(Read(npc, "level"), CultureInfo.InvariantCulture);
+		return n;
 	}
 
 	private static string Read(XmlElement element, string name)

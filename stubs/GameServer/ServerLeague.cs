@@ -31,11 +31,13 @@ public class ServerLeague
 	public const ushort S2C_OBJECT_BUFF_NOTIFY = 486;		// [i64 id][i32 n] n x ([i32 level][i32 persist][u16 buff][i32 end][i64 sender])
 	public const ushort S2C_LEAGUE_KILLER_TOPLIST = 481;	// [i64 league][i32 n] n x ([i32 prof][i32 gender][name][i32 kills][i32 score][i64 role])
 	public const ushort S2C_LEAGUE_FREE_WAR_RESULT = 484;	// [i32 exp][i32 score][i32 kp][i32 winner league]
+	public const ushort S2C_LEAGUE_BOSS_ACTIVITY_INFO = 483;	// [u32 boss_id][i32 left_time]
 	public const ushort S2C_GET_LEAGUE_SKILL_ITEM_INFO_RE = 267;	// [u8 taken][u8 caste taken as][u8 caste today][i64 league today]
 
 	private const uint LEAGUE_CONFIG_TID = 1119;			// UEDataUtil.LEAGUE_CONFIG_TID
 	private const uint VIP_CONFIG_TID = 1478;				// UEDataUtil's
 	private const uint LEAGUE_ACTIVITY_CONFIG_TID = 5493;	// UEDataUtil.LEAGUE_ACTIVITY_CONFIG_TID
+	private const int LEAGUE_BOSS_NPC = 10000;				// the NPC id of the league bosses, from this on by their place in the config
 	private const int REPUTATION_EXP = 1;					// the reputations a level-up asks (DlgLeague): its experience,
 	private const int REPUTATION_FUNDS = 2;					// and its funds, which donations raise
 	private const int LIST_PAGE = 5;						// leagues a list page holds
@@ -75,6 +77,8 @@ public class ServerLeague
 		public System.DateTime WarEnd;
 		public Dictionary<long, int> WarKills = new Dictionary<long, int>();	// that war's kills by member
 		public List<long> WarResults = new List<long>();	// the members told its result
+		public Dictionary<uint, int> BossCalls = new Dictionary<uint, int>();	// the bosses summoned, by boss_id
+		public ServerWorld.Npc Boss;						// the boss last summoned, while it stands
 	}
 
 	// the leagues of each server, across its accounts
@@ -946,6 +950,74 @@ public class ServerLeague
 		{
 			link.Role.LeagueContribution -= contribution;
 			SendContribution(server, link);
+		}
+	}
+
+	/// <summary>
+	/// A member gathers a league boss's summoning stone (LEAGUE_ACTIVITY_CONFIG mine_id) while it holds
+	/// that boss's guide task: with the summon right, fewer calls of it than call_times_per_week, no
+	/// boss of the league standing, and the boss's cost_kp in its contribution and cost_league_repu_money
+	/// in the league's funds, these are taken, the task is done, and the boss (the settings' LeagueBoss
+	/// of its boss_id) stands where the member does: a monster of every member who is in that instance
+	/// (one for all), and LEAGUE_BOSS_ACTIVITY_INFO (483) of its boss_war_time to the members in the world.
+	/// Anything else leaves the state as it was.
+	/// </summary>
+	public static void MineGathered(GameServer server, ServerLink link, uint mineTid)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		for (int i = 0; league != null && config != null && i < config.arr_league_boss.Length; i++)
+		{
+			LEAGUE_ACTIVITY_CONFIG.LeagueBoss boss = config.arr_league_boss[i];
+			ServerWorld.Npc kind = server.Settings.LeagueBosses.Find(delegate(ServerWorld.Npc n) { return n.Tid == boss.boss_id; });
+			int calls;
+			league.BossCalls.TryGetValue(boss.boss_id, out calls);
+			if (boss.mine_id != mineTid || kind == null || !role.Tasks.ContainsKey(boss.guide_task_id)
+				|| !HasRight(league, role, LEAGUE_RIGHTS.LEAGUE_PR_SUMMON_BOSS) || calls >= boss.call_times_per_week
+				|| (league.Boss != null && league.Boss.Hp > 0) || role.LeagueContribution < boss.cost_kp
+				|| league.Reputations[REPUTATION_FUNDS] < boss.cost_league_repu_money)
+			{
+				continue;
+			}
+			league.BossCalls[boss.boss_id] = calls + 1;
+			league.Reputations[REPUTATION_FUNDS] -= boss.cost_league_repu_money;
+			TakeContribution(server, link, boss.cost_kp);
+			ServerProg.Claim(server, link, boss.guide_task_id);
+			server.SendGameData(link, ServerProg.TaskData(role));
+			league.Boss = kind.Copy((UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | (long)(LEAGUE_BOSS_NPC + i));
+			league.Boss.Instance = role.InstanceId;
+			league.Boss.X = role.PosX;
+			league.Boss.Y = role.PosY;
+			league.Boss.Z = role.PosZ;
+			OctetsStreamLE os = ServerGameData.Command(S2C_LEAGUE_BOSS_ACTIVITY_INFO);
+			os.marshal(boss.boss_id);
+			os.marshal(boss.boss_war_time);
+			foreach (ServerRole member in league.Members)
+			{
+				ServerLink other = server.FindInWorld(member.InstanceId, member.Id);
+				if (other != null)
+				{
+					ServerWorld.AddNpc(server, other, league.Boss);
+					server.SendGameData(other, os);
+				}
+			}
+			SendToMembers(server, league);
+			return;
+		}
+	}
+
+	// the league's boss fell: the other members who see it see it die
+	public static void BossKilled(GameServer server, ServerLink link, ServerWorld.Npc boss)
+	{
+		League league = Find(server, link.Role.LeagueId);
+		for (int i = 0; league != null && league.Boss == boss && i < league.Members.Count; i++)
+		{
+			ServerLink other = league.Members[i] != link.Role ? server.FindInWorld(boss.Instance, league.Members[i].Id) : null;
+			if (other != null)
+			{
+				server.SendGameData(other, ServerWorld.NpcDied(boss.Id, link.Role.Id));
+			}
 		}
 	}
 

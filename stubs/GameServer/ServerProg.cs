@@ -674,7 +674,7 @@ public class ServerProg
 
 	// the task's award: its exp and achievement points once, the task off and counted finished; an
 	// adventure level's task raises the role's adventure level to it
-	private static void Claim(GameServer server, ServerLink link, uint taskId)
+	public static void Claim(GameServer server, ServerLink link, uint taskId)
 	{
 		ServerRole role = link.Role;
 		UETaskDef.UETask temp = Template(taskId);

@@ -64,6 +64,7 @@ public class ServerWorld
 		public uint Faction;	// its faction bits (2 the monsters')
 		public int Level;
 		public bool Qte;		// a boss that breaks into a QTE when struck
+		public bool Shared;		// a league boss: one for all the members who see it
 
 		// this NPC as one role sees it: its own id, at full HP
 		public Npc Copy(long id)
@@ -216,10 +217,11 @@ public class ServerWorld
 	private static void Killed(GameServer server, ServerLink link, Npc npc)
 	{
 		ServerRole role = link.Role;
-		OctetsStreamLE os = ServerGameData.Command(S2C_NPC_DIED);
-		os.marshal(npc.Id);
-		os.marshal(role.Id);
-		server.SendGameData(link, os);
+		server.SendGameData(link, NpcDied(npc.Id, role.Id));
+		if (npc.Shared)
+		{
+			ServerLeague.BossKilled(server, link, npc);
+		}
 		ServerPvp.KilledNpc(server, link, npc.Tid);
 		if (npc.Exp > 0)
 		{
@@ -327,6 +329,7 @@ public class ServerWorld
 			}
 		}
 		ServerHome.MineGathered(server, link, mine.Tid);
+		ServerLeague.MineGathered(server, link, mine.Tid);
 		OctetsStreamLE end = ServerGameData.Command(S2C_PLAYER_GATHER_END);
 		end.marshal(role.Id);
 		server.SendGameData(link, end);
@@ -373,23 +376,10 @@ public class ServerWorld
 		server.SendGameData(link, SelfInfo0(role));
 		for (int i = 0; i < role.Npcs.Count; i++)
 		{
-			Npc npc = role.Npcs[i];
-			if (npc.Instance != role.InstanceId || npc.Hp <= 0)
+			if (role.Npcs[i].Instance == role.InstanceId && role.Npcs[i].Hp > 0)
 			{
-				continue;
+				server.SendGameData(link, NpcEnter(role.Npcs[i]));
 			}
-			OctetsStreamLE os = ServerGameData.Command(S2C_NPC_ENTER_SLICE);
-			os.marshal(npc.Id);
-			os.marshal(npc.Tid);
-			os.marshal(npc.X);
-			os.marshal(npc.Y);
-			os.marshal(npc.Z);
-			os.marshal((byte)0);
-			os.marshal(npc.Hp);
-			os.marshal(npc.MaxHp);
-			os.marshal(npc.Faction);
-			os.marshal(npc.Level);
-			server.SendGameData(link, os);
 		}
 		for (int i = 0; i < role.Matters.Count; i++)
 		{
@@ -398,6 +388,46 @@ public class ServerWorld
 				server.SendGameData(link, MatterEnter(role.Matters[i]));
 			}
 		}
+	}
+
+	// a monster comes among the role's NPCs (a league boss summoned), in its sight when in its instance
+	public static void AddNpc(GameServer server, ServerLink link, Npc npc)
+	{
+		if (link.Role.Npcs == null)
+		{
+			return;
+		}
+		link.Role.Npcs.Add(npc);
+		if (npc.Instance == link.Role.InstanceId)
+		{
+			server.SendGameData(link, NpcEnter(npc));
+		}
+	}
+
+	// UEGSS2CNpcEnterSlice
+	private static OctetsStreamLE NpcEnter(Npc npc)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_NPC_ENTER_SLICE);
+		os.marshal(npc.Id);
+		os.marshal(npc.Tid);
+		os.marshal(npc.X);
+		os.marshal(npc.Y);
+		os.marshal(npc.Z);
+		os.marshal((byte)0);
+		os.marshal(npc.Hp);
+		os.marshal(npc.MaxHp);
+		os.marshal(npc.Faction);
+		os.marshal(npc.Level);
+		return os;
+	}
+
+	// UEGSS2CNpcDied
+	public static OctetsStreamLE NpcDied(long npcId, long killer)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_NPC_DIED);
+		os.marshal(npcId);
+		os.marshal(killer);
+		return os;
 	}
 
 	// the role selected an NPC it sees: one with a talk starts it

@@ -291,8 +291,8 @@ public class LeagueTests : ClientTest
         Assert.True(UELeagueUtils.DoHaveRight(LEAGUE_RIGHTS.LEAGUE_PR_CHAT, LEAGUE_CASTES.CASTE_ELITE));
     }
 
-    [Fact]
-    public void AMemberImpeachesTheLeaderOnlyWhileTheLeaderIsAway()
+    // the host joins Dawn, which a role of another account founded, as a plain member
+    void JoinFoundersLeague()
     {
         EnterOther(mFounder, mServer, "founder", "Founder");
         Found(mFounder, "Dawn");
@@ -305,6 +305,12 @@ public class LeagueTests : ClientTest
         RunFrames(30);
         mFounder.Send(audit);
         RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+    }
+
+    [Fact]
+    public void AMemberImpeachesTheLeaderOnlyWhileTheLeaderIsAway()
+    {
+        JoinFoundersLeague();
 
         // the leader is in the world: no impeachment
         OpenLeague();
@@ -524,5 +530,69 @@ public class LeagueTests : ClientTest
         string screen = WaitFor("DlgLeagueWarInfo/PurgatoryLeftTime  label \"0");
         Assert.Matches("NormalLeftTime  label \"0[0-6]:", screen);
         Assert.Matches("PurgatoryLeftTime  label \"0[0-6]:", screen);
+    }
+
+    // the league's boss tab, the Stone Golem's cell
+    void OpenBossTab()
+    {
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/2");
+        WaitFor("BossScrollView/_uiGridBase/0/CallLabel  label \"Summon\"");
+    }
+
+    // the leader's call button takes the Stone Golem's guide task and walks to the summoning stone,
+    // whose gathering takes the summon's KP and funds and brings the boss where the leader stands: a
+    // monster of each member there, one for all, which a member's strike hurts
+    [Fact]
+    public void TheLeaderSummonsTheLeagueBossThroughItsGuideTaskAndAMemberFightsIt()
+    {
+        EnterWorld("hero", "Hero");
+        FoundAtPlayer("Dusk");
+        ServerLeague.League league = ServerLeague.Leagues(mServer).Find(delegate(ServerLeague.League l) { return l.Name == "Dusk"; });
+        league.Reputations[2] = 1000;		// its funds
+        long other = EnterOther(mOther, mServer, "other", "Other");
+        Apply(mOther, league.Id);
+        RunUntil(delegate { return league.Applicants.Count == 1; });
+        LeagueAuditApply audit = new LeagueAuditApply();
+        audit.apply_player_id = other;
+        audit.bAgree = 1;
+        UEGlobal.GetSession().SendNetData(audit);
+        RunUntil(delegate { return ServerRole("other").LeagueId == league.Id; });
+
+        OpenBossTab();
+        Do("click DlgLeagueBoss/BossScrollView/_uiGridBase/0/CallButton");
+        WaitFor("[DlgLeagueBossActivity]");
+        ServerWorld.Npc golem = league.Boss;
+        RunUntil(delegate { return UEGlobal.GetNPC(golem.Id) != null; });
+        Assert.Equal(20, ServerRole("hero").LeagueContribution);
+        Assert.Equal(0, league.Reputations[2]);
+        Assert.Contains(golem, ServerRole("other").Npcs);
+
+        UEGSC2SCastSkill cast = new UEGSC2SCastSkill();
+        cast.skill_id = 31001;
+        cast.target = golem.Id;
+        LineData data = new LineData();
+        data.command_data = cast.Marshal();
+        mOther.Send(data);
+        RunUntil(delegate { return golem.Hp == golem.MaxHp - mServer.Settings.SkillDamage; });
+    }
+
+    // a member without the summon right is told so at the boss's call button, and gathering the
+    // stone with the guide task taken brings nothing
+    [Fact]
+    public void AMemberWithoutTheSummonRightIsRefused()
+    {
+        JoinFoundersLeague();
+
+        OpenBossTab();
+        Do("click DlgLeagueBoss/BossScrollView/_uiGridBase/0/CallButton");
+        WaitFor("You have no right to summon the league boss.");
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Accept, 39061);
+        RunUntil(delegate { return ServerRole("hero").Tasks.ContainsKey(39061); });
+        UEGlobal.GetHostPlayer().NavToPos(new UnityEngine.Vector3(8, 0, -4), 4, null, false, true, false);
+        RunUntil(delegate { return !ServerRole("hero").Matters.Exists(delegate(ServerWorld.Matter m) { return m.Tid == 38031; }); });
+        Assert.Null(ServerLeague.Leagues(mServer)[0].Boss);
+        Assert.True(ServerRole("hero").Tasks.ContainsKey(39061));
     }
 }

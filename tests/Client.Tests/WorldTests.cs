@@ -236,7 +236,7 @@ public class WorldTests : ClientTest
     public void TheHostGathersAMineItStandsByIntoItsBag()
     {
         EnterWorld("tester", "Hero");
-        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 2; });
+        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 3; });
         ServerRole role = ServerRole("tester");
         int ore = role.CountItem(30011);
         UEMatterMine vein = UEGlobal.GetMatterMan().FindNearestMine(38030, false);
@@ -249,7 +249,7 @@ public class WorldTests : ClientTest
         HostStandsAt(vein.GetPos());
         RunUntil(delegate { return role.Gathering == vein.MID; });
         RunUntil(delegate { return role.CountItem(30011) == ore + 3; });
-        RunUntil(delegate { return UEGlobal.GetMatter(vein.MID) == null && UEGlobal.GetMatterMan().GetMatterDict().Count == 1; });
+        RunUntil(delegate { return UEGlobal.GetMatter(vein.MID) == null && UEGlobal.GetMatterMan().GetMatterDict().Count == 2; });
         Assert.Equal(0, role.Gathering);
     }
 }
