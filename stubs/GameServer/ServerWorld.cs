@@ -285,8 +285,8 @@ public class ServerWorld
 	/// <summary>
 	/// The role gathers a mine it sees and stands near (the mine's stop_gather_dist): it gathers for
 	/// the mine's time_min seconds (GATHER_OP_START), then the items of the mine's drop tables go to
-	/// its bag (GATHER_END) and the mine is gone. A dead role, a busy one, another matter or one too
-	/// far is not answered.
+	/// its bag (GATHER_END) and the mine is gone until its refresh_time (s) has passed. A dead role, a
+	/// busy one, another matter or one too far is not answered.
 	/// </summary>
 	private static void OnGatherMatter(GameServer server, ServerLink link, long mid)
 	{
@@ -314,7 +314,7 @@ public class ServerWorld
 		});
 	}
 
-	// the gathering's time is over: the mine's drops go to the bag and the mine is gone
+	// the gathering's time is over: the mine's drops go to the bag and the mine is gone until its refresh_time has passed
 	private static void EndGather(GameServer server, ServerLink link, Matter mine, MINE_CONFIG conf)
 	{
 		ServerRole role = link.Role;
@@ -335,6 +335,15 @@ public class ServerWorld
 		server.SendGameData(link, end);
 		ServerItem.SendChanged(server, link);
 		LeaveSight(server, mine.Id, new List<ServerLink> { link });
+		// the mine stands again after its refresh_time (a league boss's stone for its next summoning)
+		ServerGameData.Later(server, conf.refresh_time, delegate
+		{
+			role.Matters.Add(mine);
+			if (link.Role == role && mine.Instance == role.InstanceId)
+			{
+				server.SendGameData(link, MatterEnter(mine));
+			}
+		});
 	}
 
 	// UEGSS2CObjBeAttacked: a plain hit, no flags
