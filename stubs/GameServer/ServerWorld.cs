@@ -63,6 +63,8 @@ public class ServerWorld
 		public uint Talk;		// TALK_PROC id
 		public uint Faction;	// its faction bits (2 the monsters')
 		public int Level;
+		public bool Qte;		// a boss that breaks into a QTE when struck
+		public bool Shared;		// a league boss: one for all the members who see it
 
 		// this NPC as one role sees it: its own id, at full HP
 		public Npc Copy(long id)
@@ -152,8 +154,9 @@ public class ServerWorld
 	/// <summary>
 	/// A skill cast at a living monster the role sees: it loses the settings' skill damage; at no
 	/// HP it dies, gives its experience and drops its drop table's items where it fell, else it
-	/// strikes back and the role, at no HP, dies (ServerHud.Kill). A dead role, another target or an
-	/// NPC that is no monster is not answered.
+	/// strikes back and the role, at no HP, dies (ServerHud.Kill); a monster the settings mark with
+	/// qte then breaks into the profession's QTE (ServerSkill.StartQTE). A dead role, another target
+	/// or an NPC that is no monster is not answered.
 	/// </summary>
 	private static void OnCastSkill(GameServer server, ServerLink link, int skill, long target)
 	{
@@ -179,12 +182,46 @@ public class ServerWorld
 			{
 				ServerHud.Kill(server, link, npc.Id);
 			}
+			else if (npc.Qte)
+			{
+				ServerSkill.StartQTE(server, link, npc.Id);
+			}
 			return;
 		}
-		OctetsStreamLE os = ServerGameData.Command(S2C_NPC_DIED);
-		os.marshal(npc.Id);
-		os.marshal(role.Id);
-		server.SendGameData(link, os);
+		Killed(server, link, npc);
+	}
+
+	/// <summary>
+	/// A stage of the role's QTE strikes its boss: the settings' skill damage raised by the stage's
+	/// percent, with no strike back. True when the boss falls (as by any other cast).
+	/// </summary>
+	public static bool QTEHit(GameServer server, ServerLink link, int skill, int percent)
+	{
+		Npc npc = FindNpc(link.Role, link.Role.QTEBoss);
+		if (npc == null)
+		{
+			return false;
+		}
+		int damage = System.Math.Min(server.Settings.SkillDamage * (100 + percent) / 100, npc.Hp);
+		npc.Hp -= damage;
+		server.SendGameData(link, BeAttacked(skill, damage, link.Role.Id, npc.Id));
+		if (npc.Hp > 0)
+		{
+			return false;
+		}
+		Killed(server, link, npc);
+		return true;
+	}
+
+	// the monster dies by the role: its experience, and its drops where it fell
+	private static void Killed(GameServer server, ServerLink link, Npc npc)
+	{
+		ServerRole role = link.Role;
+		server.SendGameData(link, NpcDied(npc.Id, role.Id));
+		if (npc.Shared)
+		{
+			ServerLeague.BossKilled(server, link, npc);
+		}
 		ServerPvp.KilledNpc(server, link, npc.Tid);
 		if (npc.Exp > 0)
 		{
@@ -248,8 +285,8 @@ public class ServerWorld
 	/// <summary>
 	/// The role gathers a mine it sees and stands near (the mine's stop_gather_dist): it gathers for
 	/// the mine's time_min seconds (GATHER_OP_START), then the items of the mine's drop tables go to
-	/// its bag (GATHER_END) and the mine is gone. A dead role, a busy one, another matter or one too
-	/// far is not answered.
+	/// its bag (GATHER_END) and the mine is gone until its refresh_time (s) has passed. A dead role, a
+	/// busy one, another matter or one too far is not answered.
 	/// </summary>
 	private static void OnGatherMatter(GameServer server, ServerLink link, long mid)
 	{
@@ -277,7 +314,7 @@ public class ServerWorld
 		});
 	}
 
-	// the gathering's time is over: the mine's drops go to the bag and the mine is gone
+	// the gathering's time is over: the mine's drops go to the bag and the mine is gone until its refresh_time has passed
 	private static void EndGather(GameServer server, ServerLink link, Matter mine, MINE_CONFIG conf)
 	{
 		ServerRole role = link.Role;
@@ -292,11 +329,21 @@ public class ServerWorld
 			}
 		}
 		ServerHome.MineGathered(server, link, mine.Tid);
+		ServerLeague.MineGathered(server, link, mine.Tid);
 		OctetsStreamLE end = ServerGameData.Command(S2C_PLAYER_GATHER_END);
 		end.marshal(role.Id);
 		server.SendGameData(link, end);
 		ServerItem.SendChanged(server, link);
 		LeaveSight(server, mine.Id, new List<ServerLink> { link });
+		// the mine stands again after its refresh_time (a league boss's stone for its next summoning)
+		ServerGameData.Later(server, conf.refresh_time, delegate
+		{
+			role.Matters.Add(mine);
+			if (link.Role == role && mine.Instance == role.InstanceId)
+			{
+				server.SendGameData(link, MatterEnter(mine));
+			}
+		});
 	}
 
 	// UEGSS2CObjBeAttacked: a plain hit, no flags
@@ -338,23 +385,10 @@ public class ServerWorld
 		server.SendGameData(link, SelfInfo0(role));
 		for (int i = 0; i < role.Npcs.Count; i++)
 		{
-			Npc npc = role.Npcs[i];
-			if (npc.Instance != role.InstanceId || npc.Hp <= 0)
+			if (role.Npcs[i].Instance == role.InstanceId && role.Npcs[i].Hp > 0)
 			{
-				continue;
+				server.SendGameData(link, NpcEnter(role.Npcs[i]));
 			}
-			OctetsStreamLE os = ServerGameData.Command(S2C_NPC_ENTER_SLICE);
-			os.marshal(npc.Id);
-			os.marshal(npc.Tid);
-			os.marshal(npc.X);
-			os.marshal(npc.Y);
-			os.marshal(npc.Z);
-			os.marshal((byte)0);
-			os.marshal(npc.Hp);
-			os.marshal(npc.MaxHp);
-			os.marshal(npc.Faction);
-			os.marshal(npc.Level);
-			server.SendGameData(link, os);
 		}
 		for (int i = 0; i < role.Matters.Count; i++)
 		{
@@ -363,6 +397,46 @@ public class ServerWorld
 				server.SendGameData(link, MatterEnter(role.Matters[i]));
 			}
 		}
+	}
+
+	// a monster comes among the role's NPCs (a league boss summoned), in its sight when in its instance
+	public static void AddNpc(GameServer server, ServerLink link, Npc npc)
+	{
+		if (link.Role.Npcs == null)
+		{
+			return;
+		}
+		link.Role.Npcs.Add(npc);
+		if (npc.Instance == link.Role.InstanceId)
+		{
+			server.SendGameData(link, NpcEnter(npc));
+		}
+	}
+
+	// UEGSS2CNpcEnterSlice
+	private static OctetsStreamLE NpcEnter(Npc npc)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_NPC_ENTER_SLICE);
+		os.marshal(npc.Id);
+		os.marshal(npc.Tid);
+		os.marshal(npc.X);
+		os.marshal(npc.Y);
+		os.marshal(npc.Z);
+		os.marshal((byte)0);
+		os.marshal(npc.Hp);
+		os.marshal(npc.MaxHp);
+		os.marshal(npc.Faction);
+		os.marshal(npc.Level);
+		return os;
+	}
+
+	// UEGSS2CNpcDied
+	public static OctetsStreamLE NpcDied(long npcId, long killer)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_NPC_DIED);
+		os.marshal(npcId);
+		os.marshal(killer);
+		return os;
 	}
 
 	// the role selected an NPC it sees: one with a talk starts it

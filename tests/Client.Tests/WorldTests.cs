@@ -32,6 +32,17 @@ public class WorldTests : ClientTest
         return host;
     }
 
+    // the capital's opening banner shows as the host enters, then goes
+    [Fact]
+    public void EnteringTheCapitalShowsItsOpening()
+    {
+        CreateRole("tester", "Hero");
+        Do("click DlgSelectRole/_enterGame");
+        string screen = WaitFor("[DlgSceneOpen]");
+        Assert.Contains("DlgSceneOpen/NameLabelEn  label \"Capital\"", screen);
+        RunUntil(delegate { return !Screen().Contains("[DlgSceneOpen]"); });
+    }
+
     [Fact]
     public void TheHeldJoystickMovesTheHostOnTheGroundAndTheCameraFollows()
     {
@@ -167,6 +178,7 @@ public class WorldTests : ClientTest
     [Fact]
     public void TheWolfKingStrikesBackUntilTheHostDiesAndADeadHostStrikesNoMoreUntilRevived()
     {
+        mServer.Settings.Npcs[1].Qte = false;
         EnterWorld("tester", "Hero");
         RunUntil(delegate { return Npc(1) != null; });
         UEHostPlayer host = UEGlobal.GetHostPlayer();
@@ -198,6 +210,30 @@ public class WorldTests : ClientTest
         RunUntil(delegate { return !host.IsDead() && role.Hp == mServer.Settings.Hp && host.CurHP == mServer.Settings.Hp; });
     }
 
+    // the Wolf King, struck, breaks into the profession's QTE: a stage pressed in time hits it (its
+    // damage raised by the stage's percent) and shows the hit and the total; a stage missed ends it,
+    // and the result shows until the QTE's dialog closes
+    [Fact]
+    public void StrikingTheWolfKingOpensAQteWhoseHitsAndResultShow()
+    {
+        EnterWorld("tester", "Hero");
+        RunUntil(delegate { return Npc(1) != null; });
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        Assert.True(host.UCSelectTarget(Npc(1).NID));
+        Strike();
+        WaitFor("DlgQTE/_qteBtnParent/Btn1/_btn  button");
+        Do("click DlgQTE/_qteBtnParent/Btn0/_btn");
+        Do("click DlgQTE/_qteBtnParent/Btn1/_btn");
+        string screen = WaitFor("DlgQTE/_qteDamageShowOffset/Hit0/_damageText  label \"132\"");
+        Assert.Contains("DlgQTE/_totalDamageText  label \"132\"", screen);
+        Assert.Equal(2000 - 120 - 132, ServerRole("tester").Npcs[1].Hp);
+
+        screen = WaitFor("DlgQTE/_qteResult/_result  label \"Stages cleared: 1/2\"");
+        Assert.Contains("DlgQTE/_qteResult/_content  label \"Damage +10%\"", screen);
+        Assert.False(host.InQTEState);
+        RunUntil(delegate { return !Screen().Contains("[DlgQTE]"); });
+    }
+
     // the host stands at pos, as the server is told by its stop
     static void HostStandsAt(Vector3 pos)
     {
@@ -214,7 +250,7 @@ public class WorldTests : ClientTest
     public void TheHostGathersAMineItStandsByIntoItsBag()
     {
         EnterWorld("tester", "Hero");
-        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 2; });
+        RunUntil(delegate { return UEGlobal.GetMatterMan().GetMatterDict().Count == 3; });
         ServerRole role = ServerRole("tester");
         int ore = role.CountItem(30011);
         UEMatterMine vein = UEGlobal.GetMatterMan().FindNearestMine(38030, false);
@@ -227,7 +263,7 @@ public class WorldTests : ClientTest
         HostStandsAt(vein.GetPos());
         RunUntil(delegate { return role.Gathering == vein.MID; });
         RunUntil(delegate { return role.CountItem(30011) == ore + 3; });
-        RunUntil(delegate { return UEGlobal.GetMatter(vein.MID) == null && UEGlobal.GetMatterMan().GetMatterDict().Count == 1; });
+        RunUntil(delegate { return UEGlobal.GetMatter(vein.MID) == null && UEGlobal.GetMatterMan().GetMatterDict().Count == 2; });
         Assert.Equal(0, role.Gathering);
     }
 }
