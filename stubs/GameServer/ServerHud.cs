@@ -294,7 +294,8 @@ public class ServerHud
 	/// <summary>
 	/// A dead role revives where it fell: free once the wait of its death count has passed, or
 	/// paid at once with the step's items when the bag holds them, else its price in bound cash,
-	/// else in cash. All in the instance see it; a refused one leaves the role dead.
+	/// else in cash; with the share of its HP that the free revive or the step restores (what
+	/// DlgRevive shows). All in the instance see it; a refused one leaves the role dead.
 	/// </summary>
 	private static void OnRessurect(GameServer server, ServerLink link, int type)
 	{
@@ -327,7 +328,7 @@ public class ServerHud
 			}
 		}
 		role.Dead = false;
-		ServerWorld.Revived(server, link);
+		ServerWorld.Revived(server, link, type == REVIVE_FREE ? Config<RESURRECT_TIME_CONFIG>(RESURRECT_TIME_CONFIG_ID).resurrect_free_hp_recover : step.resurrect_hp_recover);
 		ServerItem.SendChanged(server, link);
 		OctetsStreamLE revive = ServerGameData.Command(S2C_PLAYER_REVIVE);
 		revive.marshal(role.Id);

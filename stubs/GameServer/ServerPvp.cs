@@ -1345,8 +1345,8 @@ public class ServerPvp
 		os.marshal(result);
 		server.SendGameData(winner, os);
 		server.SendGameData(loser, os);
-		ServerWorld.Revived(server, winner);
-		ServerWorld.Revived(server, loser);
+		ServerWorld.Revived(server, winner, 1f);
+		ServerWorld.Revived(server, loser, 1f);
 	}
 
 	// leaves the queue the role is in

@@ -375,10 +375,10 @@ public class ServerWorld
 		}
 	}
 
-	// the role revived (ServerHud): at full HP again
-	public static void Revived(GameServer server, ServerLink link)
+	// the role revived (ServerHud) or out of its duel: at that share of its full HP again
+	public static void Revived(GameServer server, ServerLink link, float share)
 	{
-		link.Role.Hp = link.Role.MaxHp;
+		link.Role.Hp = (int)(link.Role.MaxHp * share);
 		server.SendGameData(link, SelfInfo0(link.Role));
 	}
 

@@ -97,12 +97,13 @@ public class HudTests : ClientTest
         role.AddItem(37001, 1);
         ServerItem.SendChanged(mServer, link);
 
-        // the first death: the paid revive takes the charm the bag holds
+        // the first death: the paid revive takes the charm the bag holds, and gives the HP it shows
         ServerHud.Kill(mServer, link, 0);
         string screen = WaitFor("DlgRevive/DiamondLabel  label \"1\"");
         Assert.Contains("DlgRevive/FreeBtn  button (disabled)", screen);
+        Assert.Contains("DlgRevive/HpLabel2  label \"300(50%)\"", screen);
         Do("click DlgRevive/PayBtn");
-        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead() && UEGlobal.GetHostPlayer().CurHP == 300; });
         Assert.Equal(0, role.CountItem(37001));
         Assert.Equal(300, role.BindCash);
         // the fight power advice, each part against the level's helper row: nothing is worn
@@ -117,15 +118,15 @@ public class HudTests : ClientTest
         RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
         Assert.Equal(280, role.BindCash);
 
-        // the third: a free revive before the wait is refused
+        // the third: a free revive before the wait is refused; after it, the free revive's HP
         ServerHud.Kill(mServer, link, 0);
-        WaitFor("[DlgRevive]");
+        WaitFor("DlgRevive/HpLabel1  label \"180(30%)\"");
         UEC2SCmd.UEGSC2SRessurect(1);
         RunFrames(20);
         Assert.True(UEGlobal.GetHostPlayer().IsDead());
         role.DeadTime -= 15;
         UEC2SCmd.UEGSC2SRessurect(1);
-        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead() && UEGlobal.GetHostPlayer().CurHP == 180; });
         Assert.False(role.Dead);
     }
 

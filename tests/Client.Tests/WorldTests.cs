@@ -179,9 +179,9 @@ public class WorldTests : ClientTest
         Assert.Equal(kingHp, king.CurHP);
         Assert.Equal(kingHp, role.Npcs[1].Hp);
 
-        // revived, at full HP
+        // revived, at half its HP (the first paid revive's)
         Do("click DlgRevive/PayBtn");
-        RunUntil(delegate { return !host.IsDead() && role.Hp == mServer.Settings.Hp && host.CurHP == mServer.Settings.Hp; });
+        RunUntil(delegate { return !host.IsDead() && role.Hp == mServer.Settings.Hp / 2 && host.CurHP == mServer.Settings.Hp / 2; });
     }
 
     // the host stands at pos, as the server is told by its stop
