@@ -200,7 +200,8 @@ public class ServerDungeon
 
 	/// <summary>
 	/// A member answers its match offer: one who accepts is told to all with who has and who has
-	/// not; when all have, they enter the dungeon together, each as it may. One who declines leaves
+	/// not; when all have, they are out of the queue (PlatformCancel_Re: the client drops the
+	/// sign-up and closes its match dialog) and enter the dungeon together, each as it may. One who declines leaves
 	/// the queue, and so do the others, told of it. An answer to no offer is not answered.
 	/// </summary>
 	private static bool OnMatchEnter(GameServer server, ServerLink link, PlatformEnter p)
@@ -249,11 +250,14 @@ public class ServerDungeon
 		{
 			return true;
 		}
+		PlatformCancel_Re done = new PlatformCancel_Re();
+		done.tid = (int)p.tid;
 		for (int i = 0; i < team.Count; i++)
 		{
 			ServerRole member = team[i].Role;
 			member.DungeonQueue = 0;
 			member.DungeonMatch = 0;
+			server.Send(team[i].Session, done);
 			if (Refusal(member, p.tid, config) == ENTER_OK)
 			{
 				server.SendGameData(team[i], CreateResult(CREATE_OK, member, p.tid));

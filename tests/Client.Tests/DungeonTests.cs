@@ -317,6 +317,9 @@ public class DungeonTests : ClientTest, IDisposable
         Assert.Equal(1, host.DungeonTimes[CAVE_TEAM]);
         Assert.Equal(1, mate.DungeonTimes[CAVE_TEAM]);
         RunUntil(delegate { return UEGlobal.GetElsePlayer(other) != null; });
+        // out of the queue: the match dialog is closed before its countdown ends
+        Assert.True(UEGlobal.GetTeamDungeonMan().IsAllUnRegister());
+        Assert.DoesNotContain("[DlgTeamMatch]", Screen());
     }
 
     [Fact]
