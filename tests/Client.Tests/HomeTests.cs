@@ -375,16 +375,18 @@ public class HomeTests : ClientTest, IDisposable
         ServerRole role = DecorateActiveHome(6001);
         Do("click DlgHomeDecoration/MaidBtn");
         WaitFor("DlgMaid/needlivabelLabelWoman  label \"Needs livability 160\"");
-        Do("click DlgMaid/BuyBtnValet");
-        RunUntil(delegate { return UEGlobal.GetHomeMaidMan().isMaidHaveBuy(10071); });
+        Do("click DlgMaid/BuyNodeValet/BuyBtnValet");
+        // hired: its buy part gives way to its use button, which goes while it works
+        string screen = WaitFor("DlgMaid/HaveBuyNodeValet/UseBtnValet  button");
+        Assert.DoesNotContain("BuyBtnValet", screen);
         Assert.Equal(700, role.CountItem(2523));
-        Do("click DlgMaid/UseBtnValet");
-        RunUntil(delegate { return UEGlobal.GetHomeMaidMan().GetCurentMaid() != null; });
+        Do("click DlgMaid/HaveBuyNodeValet/UseBtnValet");
+        RunUntil(delegate { return UEGlobal.GetHomeMaidMan().GetCurentMaid() != null && !Screen().Contains("UseBtnValet"); });
         Assert.Equal(10071u, UEGlobal.GetHomeMaidMan().GetCurentMaid().Tid);
         Assert.Equal(10071, role.ActiveMaid);
 
-        Do("click DlgMaid/BuyBtnWoman");
-        Do("click DlgMaid/UseBtnWoman");
+        Do("click DlgMaid/BuyNodeWoman/BuyBtnWoman");
+        UEC2SCmd.HomeActiveMaid(10070);
         RunFrames(30);
         Assert.Equal(new int[] { 10071 }, role.Maids.ToArray());
         Assert.Equal(10071, role.ActiveMaid);
