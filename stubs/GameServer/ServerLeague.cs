@@ -38,6 +38,7 @@ public class ServerLeague
 	private const uint LEAGUE_ACTIVITY_CONFIG_TID = 5493;	// UEDataUtil.LEAGUE_ACTIVITY_CONFIG_TID
 	private const int REPUTATION_EXP = 1;					// the reputations a level-up asks (DlgLeague): its experience,
 	private const int REPUTATION_FUNDS = 2;					// and its funds, which donations raise
+	private static readonly uint[] DONATION_TASKS = { 736, 884, 885 };	// DlgLeague's count of today's donation: a tier's task done
 	private const int LIST_PAGE = 5;						// leagues a list page holds
 	private const uint SACRIFICE_CONFIG_FIRST = 41001;		// the altar offerings, from this id on while they last
 	private const int ALTAR_SLOTS = 5;						// UEGSS2CSacrifiteData.Infos
@@ -407,7 +408,8 @@ public class ServerLeague
 
 	/// <summary>
 	/// A member gives the money of its VIP level's donation of that tier (VIP_CONFIG donation_1-3):
-	/// the league's funds and experience rise by it. Too little money is not answered.
+	/// the league's funds and experience rise by it, and the tier's task is done (TASK_DATA), which
+	/// DlgLeague counts as today's donation. Too little money is not answered.
 	/// </summary>
 	private static void OnDonate(GameServer server, ServerLink link, byte tier)
 	{
@@ -426,6 +428,10 @@ public class ServerLeague
 		}
 		role.Money -= cost;
 		ServerItem.SendChanged(server, link);
+		int done;
+		role.TaskFinishCounts.TryGetValue(DONATION_TASKS[tier], out done);
+		role.TaskFinishCounts[DONATION_TASKS[tier]] = done + 1;
+		server.SendGameData(link, ServerProg.TaskData(role));
 		league.Reputations[REPUTATION_FUNDS] += cost;
 		league.Reputations[REPUTATION_EXP] += cost;
 		SendToMembers(server, league);

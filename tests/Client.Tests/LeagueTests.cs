@@ -154,12 +154,14 @@ public class LeagueTests : ClientTest
         // the level asks 200 experience and 300 funds (LEAGUE_CONFIG); a donation of 300 gives both
         Do("click DlgLeague/LevelBtn");
         WaitFor("The league needs 200 more experience and 300 more funds.");
+        WaitFor("DlgLeague/LeagueDonationCounterLabel  label \"0/1\"");
         Do("click DlgLeague/DonationBtn");
         Assert.Contains("DlgLeagueDonation/Donation3/CostLabel  label \"300\"", WaitFor("[DlgLeagueDonation]"));
         Do("click DlgLeagueDonation/Donation3/DonateBtn");
         RunUntil(delegate { return ServerRole("hero").Money == 40000 - 300; });
         OpenLeague();
         WaitFor("DlgLeague/MoneyProgressLabel  label \"300\"");
+        WaitFor("DlgLeague/LeagueDonationCounterLabel  label \"1/1\"");
         Do("click DlgLeague/LevelBtn");
         WaitFor("[DlgMsgBox]");
         Do("click DlgMsgBox/_btnOK");
