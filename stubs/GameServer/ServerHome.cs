@@ -53,6 +53,7 @@ public class ServerHome
 	public const ushort S2C_VISTOR_GATHER_RE = 320;			// [i32 n]([u32 tid][i32 cnt]) x n [i32 giftbag_type]
 	public const ushort S2C_GET_MAID_RE = 313;				// [i32 tid] 0 refused
 	public const ushort S2C_ACTIVE_MAID_RE = 314;			// [i32 tid][i32 index] tid 0 refused
+	private const int ACTIVE_MAID_INDEX = 0;				// UEHomeMaidMan.currentMaidId: the maid at work's index
 	public const ushort S2C_BUY_FURNITURE_RE = 324;			// [i32 n](furniture with its previewId) x n [i32 buyType]
 	public const ushort S2C_BEGIN_DECORATION_RE = 307;		// [i32 result] 0 decorating, 1 others are in the house
 	public const ushort S2C_GET_HOUSE_INFO_RE = 305;		// (house)
@@ -798,7 +799,7 @@ public class ServerHome
 			os.marshal(i);
 		}
 		os.marshal(owner.ActiveMaid);
-		os.marshal(owner.Maids.IndexOf(owner.ActiveMaid));
+		os.marshal(ACTIVE_MAID_INDEX);
 		return os;
 	}
 
@@ -1216,7 +1217,8 @@ public class ServerHome
 		}
 	}
 
-	// a hired maid is put to work; one not hired is refused (tid 0)
+	// a hired maid is put to work in the place of the one working (the active maid's index, which
+	// the client keeps its maid at work under); one not hired is refused (tid 0)
 	private static void OnActiveMaid(GameServer server, ServerLink link, int tid)
 	{
 		ServerRole role = link.Role;
@@ -1227,7 +1229,7 @@ public class ServerHome
 		}
 		OctetsStreamLE re = ServerGameData.Command(S2C_ACTIVE_MAID_RE);
 		re.marshal(active ? tid : 0);
-		re.marshal(role.Maids.IndexOf(tid));
+		re.marshal(ACTIVE_MAID_INDEX);
 		server.SendGameData(link, re);
 	}
 

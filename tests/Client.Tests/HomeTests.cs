@@ -393,6 +393,26 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(700, role.CountItem(2523));
     }
 
+    // with a placed chair the home reaches the housekeeper's livability: both maids hired, the one put
+    // to work takes the other's place
+    [Fact]
+    public void AMaidPutToWorkTakesTheWorkingOnesPlace()
+    {
+        ServerRole role = DecorateActiveHome(6001, new int[] { 1, 44201, 1, 0, 4, 3 });
+        Do("click DlgHomeDecoration/MaidBtn");
+        Do("click DlgMaid/BuyNodeWoman/BuyBtnWoman");
+        WaitFor("DlgMaid/HaveBuyNodeWoman/UseBtnWoman  button");
+        Do("click DlgMaid/BuyNodeValet/BuyBtnValet");
+        WaitFor("DlgMaid/HaveBuyNodeValet/UseBtnValet  button");
+        Do("click DlgMaid/HaveBuyNodeWoman/UseBtnWoman");
+        RunUntil(delegate { return !Screen().Contains("UseBtnWoman"); });
+        Do("click DlgMaid/HaveBuyNodeValet/UseBtnValet");
+        WaitFor("DlgMaid/HaveBuyNodeWoman/UseBtnWoman  button");
+        Assert.DoesNotContain("UseBtnValet", Screen());
+        Assert.Equal(10071u, UEGlobal.GetHomeMaidMan().GetCurentMaid().Tid);
+        Assert.Equal(10071, role.ActiveMaid);
+    }
+
     // a visitor in the home gathers its gift mine, which leaves a gift bag and gives the visitor the
     // bag's guest gifts, and leaves messages, three plain ones at most; the owner reads them from the
     // home tab's message button and takes the gift bag, once
