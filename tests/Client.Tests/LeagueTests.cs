@@ -158,7 +158,8 @@ public class LeagueTests : ClientTest
         Do("click DlgLeague/DonationBtn");
         Assert.Contains("DlgLeagueDonation/Donation3/CostLabel  label \"300\"", WaitFor("[DlgLeagueDonation]"));
         Do("click DlgLeagueDonation/Donation3/DonateBtn");
-        RunUntil(delegate { return ServerRole("hero").Money == 40000 - 300; });
+        RunUntil(delegate { return UEGlobal.GetHostTaskMan().IsTaskComplete(885, 1); });
+        Assert.Equal(40000 - 300, ServerRole("hero").Money);
         OpenLeague();
         WaitFor("DlgLeague/MoneyProgressLabel  label \"300\"");
         WaitFor("DlgLeague/LeagueDonationCounterLabel  label \"1/1\"");
