@@ -387,20 +387,42 @@ public class HomeTests : ClientTest, IDisposable
         ServerRole role = DecorateActiveHome(6001);
         Do("click DlgHomeDecoration/MaidBtn");
         WaitFor("DlgMaid/needlivabelLabelWoman  label \"Needs livability 160\"");
-        Do("click DlgMaid/BuyBtnValet");
-        RunUntil(delegate { return UEGlobal.GetHomeMaidMan().isMaidHaveBuy(10071); });
+        Do("click DlgMaid/BuyNodeValet/BuyBtnValet");
+        // hired: its buy part gives way to its use button, which goes while it works
+        string screen = WaitFor("DlgMaid/HaveBuyNodeValet/UseBtnValet  button");
+        Assert.DoesNotContain("BuyBtnValet", screen);
         Assert.Equal(700, role.CountItem(2523));
-        Do("click DlgMaid/UseBtnValet");
-        RunUntil(delegate { return UEGlobal.GetHomeMaidMan().GetCurentMaid() != null; });
+        Do("click DlgMaid/HaveBuyNodeValet/UseBtnValet");
+        RunUntil(delegate { return UEGlobal.GetHomeMaidMan().GetCurentMaid() != null && !Screen().Contains("UseBtnValet"); });
         Assert.Equal(10071u, UEGlobal.GetHomeMaidMan().GetCurentMaid().Tid);
         Assert.Equal(10071, role.ActiveMaid);
 
-        Do("click DlgMaid/BuyBtnWoman");
-        Do("click DlgMaid/UseBtnWoman");
+        Do("click DlgMaid/BuyNodeWoman/BuyBtnWoman");
+        UEC2SCmd.HomeActiveMaid(10070);
         RunFrames(30);
         Assert.Equal(new int[] { 10071 }, role.Maids.ToArray());
         Assert.Equal(10071, role.ActiveMaid);
         Assert.Equal(700, role.CountItem(2523));
+    }
+
+    // with a placed chair the home reaches the housekeeper's livability: both maids hired, the one put
+    // to work takes the other's place
+    [Fact]
+    public void AMaidPutToWorkTakesTheWorkingOnesPlace()
+    {
+        ServerRole role = DecorateActiveHome(6001, new int[] { 1, 44201, 1, 0, 4, 3 });
+        Do("click DlgHomeDecoration/MaidBtn");
+        Do("click DlgMaid/BuyNodeWoman/BuyBtnWoman");
+        WaitFor("DlgMaid/HaveBuyNodeWoman/UseBtnWoman  button");
+        Do("click DlgMaid/BuyNodeValet/BuyBtnValet");
+        WaitFor("DlgMaid/HaveBuyNodeValet/UseBtnValet  button");
+        Do("click DlgMaid/HaveBuyNodeWoman/UseBtnWoman");
+        RunUntil(delegate { return !Screen().Contains("UseBtnWoman"); });
+        Do("click DlgMaid/HaveBuyNodeValet/UseBtnValet");
+        WaitFor("DlgMaid/HaveBuyNodeWoman/UseBtnWoman  button");
+        Assert.DoesNotContain("UseBtnValet", Screen());
+        Assert.Equal(10071u, UEGlobal.GetHomeMaidMan().GetCurentMaid().Tid);
+        Assert.Equal(10071, role.ActiveMaid);
     }
 
     // a visitor in the home gathers its gift mine, which leaves a gift bag and gives the visitor the
