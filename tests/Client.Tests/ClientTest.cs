@@ -130,6 +130,8 @@ public class ClientTest : IDisposable
         // the main HUD opens behind the loading screen, before the host is set up; the rest of what
         // the stand-in sends on entering (the bag, the parts' state) is taken in the frames after
         RunUntil(delegate { return UEGlobal.GetHostPlayer() != null && UEGlobal.GetHostPlayer().mFirstInited; });
+        // the loading screen's close enters the world, whose opening banner hides the main HUD a while
+        RunUntil(delegate { string screen = Screen(); return !screen.Contains("[DlgLoading]") && !screen.Contains("[DlgSceneOpen]"); });
         RunFrames(10);
     }
 

@@ -172,16 +172,18 @@ public class MiscTests : ClientTest
         EnterWorld("tester", "Hero");
         ServerRole role = ServerRole("tester");
         UEConfig config = UEGlobal.GetConfig();
-        // nothing goes up before the server's copy has come (none yet: the settings held are kept;
-        // the login pack's pop then stores its choice)
+        // nothing goes up before the server's copy has come (none yet: the settings held are kept);
+        // the login pack's pop is the first to store its choice
         FieldInfo loading = typeof(UEConfig).GetField("mIsDefaultState", BindingFlags.NonPublic | BindingFlags.Instance);
         RunUntil(delegate { return !(bool)loading.GetValue(config); });
+        RunUntil(delegate { return UEGlobal.GetWelfareMan().IsPoppedWelPackThisLogin && role.GameConfig != null; });
+        GNET.Common.Octets popped = role.GameConfig;
         bool follow = config.GameSet.joyStickFollow;
         OpenSettings(2);
         WaitFor("[DlgPushSetting]");
         Do("press DlgPushSetting/BtnJoyStickFollow");
         Do("release DlgPushSetting/BtnJoyStickFollow");
-        RunUntil(delegate { return role.GameConfig != null; });
+        RunUntil(delegate { return role.GameConfig != popped; });
 
         // back at the role list a fresh client would hold the defaults again
         UEC2SDlv.ReLogin(true);
