@@ -98,9 +98,11 @@ public class UEGameRun
         UEGlobal.GetUIMan().OpenDialog<DlgLoading>(false);
     }
 
-    // leaves the game: the world, the host and the posted messages go
+    // leaves the game: the game's dialogs close first, while the host and the parts they read on
+    // closing are still there; then the world, the host and the posted messages go
     public void EndGame()
     {
+        UEGlobal.GetUIMan().CloseStage(UIStage.UIStageType.Game);
         ReleaseWorld();
         if (mHostPlayer != null)
         {
@@ -118,7 +120,6 @@ public class UEGameRun
             mInGame = false;
         }
         mQueMsg.Clear();
-        UEGlobal.GetUIMan().CloseStage(UIStage.UIStageType.Game);
         UEGlobal.GetUIMan().CloseDialog<DlgLoading>();
     }
 

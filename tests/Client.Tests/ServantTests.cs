@@ -143,9 +143,8 @@ public class ServantTests : ClientTest
         RunUntil(() => ServerRole("tester").Cash == 250);
     }
 
-    // ten-draws until servants come: each is shown in turn, and they join the host's servants
-    [Fact]
-    public void DrawnServantsAreShownOneAtATime()
+    // gold ten-draws from the main menu's lottery until servants come; the first one is shown
+    List<UELottery.WaitServant> DrawServants()
     {
         EnterWorld("tester", "Hero");
         ServerRole("tester").Money = 1000000;
@@ -163,6 +162,14 @@ public class ServantTests : ClientTest
         List<UELottery.WaitServant> shown = new List<UELottery.WaitServant>(lottery.WaitShowServant);
         Assert.NotEmpty(shown);
         WaitFor("DlgLotteryServant/NameLabel  label \"" + shown[0].Servant.GetName() + "\"");
+        return shown;
+    }
+
+    // ten-draws until servants come: each is shown in turn, and they join the host's servants
+    [Fact]
+    public void DrawnServantsAreShownOneAtATime()
+    {
+        List<UELottery.WaitServant> shown = DrawServants();
         for (int i = 1; i < shown.Count; i++)
         {
             Do("click DlgLotteryServant/EndBtn");
@@ -175,6 +182,17 @@ public class ServantTests : ClientTest
             Assert.NotNull(UEGlobal.GetHostServant().GetServantItem(shown[i].Servant.GetID()));
         }
         Assert.Equal(ServerRole("tester").Servants.Count, UEGlobal.GetHostServant().GetActivedServants().Count);
+    }
+
+    // the host leaves for role select while a drawn servant is shown: the game's dialogs close
+    // before the host's parts go, so the game ends whole and role select shows
+    [Fact]
+    public void TheHostLeavesForRoleSelectWhileADrawnServantIsShown()
+    {
+        DrawServants();
+        UEC2SDlv.ReLogin(true);
+        WaitFor("[DlgSelectRole]");
+        Assert.Null(UEGlobal.GetHostPlayer());
     }
 
     // a servant's details: fed exp stones it rises a level, its stones buy a star, refining takes
