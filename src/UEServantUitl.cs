@@ -13,14 +13,19 @@ public class UEServantUitl
     /// </summary>
     public static int GetServantItemProp(int init, float rateFactor, float grow, int level, int star)
     {
+        return GetServantItemProp(init, rateFactor, grow, level, star, UEDataUtil.GetServantCommonConfig());
+    }
+
+    // the same with the common config given (the game server stand-in reads its own)
+    public static int GetServantItemProp(int init, float rateFactor, float grow, int level, int star, SERVANT_COMMNON_CONFIG conf)
+    {
         float value = init + grow * rateFactor * Mathf.Max(level - 1, 0);
-        return (int)(value * GetStarCoefficient(star));
+        return (int)(value * GetStarCoefficient(star, conf));
     }
 
     // 1 when the star has no coefficient
-    public static float GetStarCoefficient(int star)
+    static float GetStarCoefficient(int star, SERVANT_COMMNON_CONFIG conf)
     {
-        SERVANT_COMMNON_CONFIG conf = UEDataUtil.GetServantCommonConfig();
         if (conf == null || star < 1 || star > conf.star_conf.Length || conf.star_conf[star - 1].coefficient <= 0)
         {
             return 1.0f;

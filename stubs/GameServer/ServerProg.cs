@@ -137,12 +137,6 @@ public class ServerProg
 		return item;
 	}
 
-	// a servant's attribute as the client's UEServantUitl.GetServantItemProp counts it, its star's coefficient read here
-	private static int ServantProp(int init, float grow, ServerServant.Servant servant, float star)
-	{
-		return (int)((init + grow * servant.RateFactor * System.Math.Max(servant.Level - 1, 0)) * star);
-	}
-
 	// the role's row of a ranking table, null when it has none there
 	private static GNET.Rpcdata.TopItem RankItem(GameServer server, ServerRole role, int table)
 	{
@@ -206,12 +200,10 @@ public class ServerProg
 				{
 					ServerServant.Servant servant = role.Servants[i];
 					SERVANT_CONFIG conf = ServerItem.Record(servant.Tid, ID_SPACE.ID_SPACE_CONFIG) as SERVANT_CONFIG;
-					float star = common != null && servant.Star >= 1 && servant.Star <= common.star_conf.Length && common.star_conf[servant.Star - 1].coefficient > 0
-						? common.star_conf[servant.Star - 1].coefficient : 1.0f;
 					long power = conf == null ? 0 : conf.base_power
-						+ ServantProp(conf.init_attack, conf.attack_grow, servant, star)
-						+ ServantProp(conf.init_defense, conf.defense_grow, servant, star)
-						+ ServantProp(conf.init_hp, conf.hp_grow, servant, star) / 10;
+						+ UEServantUitl.GetServantItemProp(conf.init_attack, servant.RateFactor, conf.attack_grow, servant.Level, servant.Star, common)
+						+ UEServantUitl.GetServantItemProp(conf.init_defense, servant.RateFactor, conf.defense_grow, servant.Level, servant.Star, common)
+						+ UEServantUitl.GetServantItemProp(conf.init_hp, servant.RateFactor, conf.hp_grow, servant.Level, servant.Star, common) / 10;
 					if (power >= value)
 					{
 						value = power;
