@@ -98,7 +98,7 @@ public class WingTests : ClientTest
         Assert.Equal(8 - 3, role.CountItem(33501));
         Assert.Equal(3 - 2, role.CountItem(33502));
         Assert.Equal(50000 - 500, role.Money);
-        WaitFor("DlgWing/BreakStone  label \"4/1\"");
+        WaitFor("DlgWing/BreakRoot/BreakStone  label \"4/1\"");
         Assert.Equal(WING_STATE.WING_STATE_BREAK, hostWing.GetUnlockInfo(AZURE).state);
 
         // full: no more training; the answers come in order
@@ -130,7 +130,7 @@ public class WingTests : ClientTest
         Assert.Equal(50000 - 3 * 500, role.Money);
         // the first complete wing is worn at once
         RunUntil(delegate { return role.WingId == AZURE; });
-        WaitFor("DlgWing/SwitchLabel  label \"Worn\"");
+        WaitFor("DlgWing/SwitchShapeBtn/SwitchLabel  label \"Worn\"");
 
         // no stone left: the Ember Wings' breakthrough is refused and nothing is taken
         role.TakeItem(33511, 1);
@@ -169,10 +169,10 @@ public class WingTests : ClientTest
         EnterWorldWithWings("tester", ServerWing.STAGE_DONE, AZURE, EMBER);
         OpenWings();
         Do("click DlgWing/ScrollView/_uiGridBase/1");
-        WaitFor("DlgWing/SwitchLabel  label \"Wear\"");
+        WaitFor("DlgWing/SwitchShapeBtn/SwitchLabel  label \"Wear\"");
         Do("click DlgWing/SwitchShapeBtn");
         RunUntil(delegate { return UEGlobal.GetHostPlayer().WingID == EMBER; });
-        WaitFor("DlgWing/SwitchLabel  label \"Worn\"");
+        WaitFor("DlgWing/SwitchShapeBtn/SwitchLabel  label \"Worn\"");
         Assert.Equal(EMBER, ServerRole("tester").WingId);
 
         // another role in the instance wears its complete wing; a wing it lacks is refused
