@@ -156,7 +156,7 @@ public class WelfareTests : ClientTest
         Do("click DlgWelfare/WelfareScrollView/_uiGridBase/2");
         // the delivery's state of a level 10 role: the level 10 gift waits, the level 20 one is 10 levels away
         WaitFor("DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
-        Assert.Contains("DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/1/NeedDesc  label \"10 more levels\"", Screen());
+        Assert.Contains("DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/1/GoToBtn/NeedDesc  label \"10 more levels\"", Screen());
         Assert.Contains("DlgWelfareLevelGift/BatchAwardScrollView/_uiGridBase/1/GoToBtn", Screen());
         ServerRole role = ServerRole("welfare");
         int stones = role.CountItem(30041);
