@@ -103,6 +103,8 @@ public class ServerRole
 	public int[] PerfusionTimes = new int[5];	// by skill type: how many times it was poured into
 	public int QTEStep = -1;				// in a QTE: 0 its enter skill is due, n the trigger skill of stage n; -1 none
 	public long QTEBoss;
+	public bool Fighting;				// struck by a monster within ServerWorld's OUT_OF_COMBAT seconds
+	public int CombatStrikes;			// the strikes it took, so that only the last one's wait ends the fight
 	// SOCIAL
 	public List<long> Friends = new List<long>();	// the roles this one has added as friends
 	public List<Mail> Mails = new List<Mail>();		// mails from other roles

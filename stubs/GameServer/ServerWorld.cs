@@ -1,7 +1,8 @@
 // Stand-in for the game server: the world (the host's moves kept and told to the others in its instance,
 // objects leaving sight, the NPCs and monsters of the instance from settings.xml), answered from the roles'
 // stored state: a skill cast at a monster hurts it by the settings' skill damage, kills it and drops its
-// drop table's items, which the role picks up by walking onto them; a monster strikes back and can kill it;
+// drop table's items, which the role picks up by walking onto them; a monster strikes back and can kill it,
+// and the role it strikes fights until a few seconds pass with no strike;
 // the settings' mines are gathered into the bag (the gather's end comes from a timer thread).
 using System.Collections.Generic;
 using GNET.Common;
@@ -27,6 +28,7 @@ public class ServerWorld
 	private const int MATTER_MINE = 0;						// InfoMatter.type of a mine
 	private const int MATTER_ITEM = 2;						// and of a dropped item
 	private const float PICKUP_RANGE = 1.5f;				// m: a drop this near where the role stops is picked up
+	private const int OUT_OF_COMBAT = 7;						// s: a role struck by no monster this long leaves combat (UEPlayer.CntOutOfFighting)
 
 	private static System.Random sRandom = new System.Random();
 
@@ -178,6 +180,7 @@ public class ServerWorld
 			damage = System.Math.Min(npc.Damage, role.Hp);
 			role.Hp -= damage;
 			server.SendGameData(link, BeAttacked(0, damage, npc.Id, role.Id));
+			InCombat(server, link);
 			if (role.Hp == 0)
 			{
 				ServerHud.Kill(server, link, npc.Id);
@@ -382,6 +385,7 @@ public class ServerWorld
 				AddMatter(role, mine.Instance, MATTER_MINE, mine.Tid, 0, mine.X, mine.Y, mine.Z);
 			}
 		}
+		role.Fighting = false;
 		server.SendGameData(link, SelfInfo0(role));
 		for (int i = 0; i < role.Npcs.Count; i++)
 		{
@@ -456,6 +460,27 @@ public class ServerWorld
 		server.SendGameData(link, SelfInfo0(link.Role));
 	}
 
+	// a monster struck the role: SELF_INFO_0 tells it it fights (the client's Fighting), and again
+	// that it no longer does once OUT_OF_COMBAT seconds pass with no other strike
+	private static void InCombat(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		int strike = ++role.CombatStrikes;
+		if (!role.Fighting)
+		{
+			role.Fighting = true;
+			server.SendGameData(link, SelfInfo0(role));
+		}
+		ServerGameData.Later(server, OUT_OF_COMBAT, delegate
+		{
+			if (role.CombatStrikes == strike && role.Fighting)
+			{
+				role.Fighting = false;
+				server.SendGameData(link, SelfInfo0(role));
+			}
+		});
+	}
+
 	// the NPC of that id the role sees, or null
 	public static Npc FindNpc(ServerRole role, long id)
 	{
@@ -469,7 +494,7 @@ public class ServerWorld
 		return null;
 	}
 
-	// UEGSS2CSelfInfo0: the role's HP and level (no mana, XP or fight power here)
+	// UEGSS2CSelfInfo0: the role's HP, level and whether it fights (no mana or XP here)
 	private static OctetsStreamLE SelfInfo0(ServerRole role)
 	{
 		OctetsStreamLE os = ServerGameData.Command(S2C_SELF_INFO_0);
@@ -480,7 +505,7 @@ public class ServerWorld
 		os.marshal(role.Level);
 		os.marshal(0);
 		os.marshal(0);
-		os.marshal(0);
+		os.marshal(role.Fighting ? 1 : 0);
 		return os;
 	}
 

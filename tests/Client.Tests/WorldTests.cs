@@ -175,6 +175,24 @@ public class WorldTests : ClientTest
         RunUntil(delegate { return Drops().Count == 0; });
     }
 
+    // the wolf's strike back puts the host in a fight (SELF_INFO_0), in which the client refuses a
+    // duel or a carry; seven seconds with no strike end it
+    [Fact]
+    public void AMonstersStrikeBackPutsTheHostInAFightThatEndsWhenNoStrikeFollows()
+    {
+        EnterWorld("tester", "Hero");
+        RunUntil(delegate { return Npc(0) != null; });
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        Assert.True(host.UCSelectTarget(Npc(0).NID));
+        Assert.False(host.Fighting);
+
+        Strike();
+        RunUntil(delegate { return host.Fighting && host.PrepareFighting; });
+        DateTime struck = DateTime.Now;
+        RunUntil(delegate { return !host.Fighting; });
+        Assert.True(DateTime.Now - struck > TimeSpan.FromSeconds(5));
+    }
+
     [Fact]
     public void TheWolfKingStrikesBackUntilTheHostDiesAndADeadHostStrikesNoMoreUntilRevived()
     {
