@@ -140,7 +140,7 @@ public class ServerGameData
 	}
 
 	/// <summary>
-	/// A role comes into its instance: it is sent the roles already there, and they are sent it.
+	/// A role comes into its instance: it is sent the roles already there, and they are sent it, each with its HP.
 	/// </summary>
 	public static void MeetOthers(GameServer server, ServerLink link, List<ServerLink> others)
 	{
@@ -159,6 +159,9 @@ public class ServerGameData
 			// the skins they wear, which their player info does not carry
 			server.SendGameData(link, SwitchSkin(others[i].Role));
 			server.SendGameData(others[i], SwitchSkin(link.Role));
+			// and their HP
+			server.SendGameData(link, ServerWorld.PlayerInfo0(others[i].Role));
+			server.SendGameData(others[i], ServerWorld.PlayerInfo0(link.Role));
 		}
 	}
 

@@ -1186,9 +1186,11 @@ public class ServerPvp
 
 	/// <summary>
 	/// A skill cast at another role (the world's combat, ServerWorld): an enemy of the same battlefield
-	/// round, or the one it duels, loses the settings' skill damage. A fighter at no HP dies
-	/// (ServerHud.Kill), its killer and faction get the kill's points and all in the round are told
-	/// (BATTLE_KILL_INFO); a duel ends when one is at no HP. Any other target is not answered.
+	/// round, the one it duels, or, out of any round, a role the striker's PK mode attacks (KillMode)
+	/// loses the settings' skill damage, which the others in the instance see (PLAYER_INFO_0). A
+	/// fighter at no HP dies (ServerHud.Kill), its killer and faction get the kill's points and all in
+	/// the round are told (BATTLE_KILL_INFO); a duel ends when one is at no HP; a role struck down in
+	/// the world dies by its striker. Any other target is not answered.
 	/// </summary>
 	public static void Strike(GameServer server, ServerLink link, int skill, long targetId)
 	{
@@ -1202,7 +1204,8 @@ public class ServerPvp
 		Fighter enemy = target.Role.PvpFighter;
 		bool duel = role.DuelStarted && role.DuelTarget == targetId && target.Role.DuelTarget == role.Id;
 		bool battle = fighter != null && enemy != null && fighter.Round == enemy.Round && fighter.Faction != enemy.Faction && Fighting(fighter.Round);
-		if (!duel && !battle)
+		bool world = !duel && fighter == null && enemy == null && KillMode(role, target.Role);
+		if (!duel && !battle && !world)
 		{
 			return;
 		}
@@ -1211,6 +1214,7 @@ public class ServerPvp
 		OctetsStreamLE hit = ServerWorld.BeAttacked(skill, damage, role.Id, targetId);
 		server.SendGameData(link, hit);
 		server.SendGameData(target, hit);
+		ServerWorld.HpChanged(server, target);
 		if (target.Role.Hp > 0)
 		{
 			return;
@@ -1218,6 +1222,11 @@ public class ServerPvp
 		if (duel)
 		{
 			DuelOver(server, link, target, 1);
+			return;
+		}
+		if (world)
+		{
+			ServerHud.Kill(server, target, role.Id);
 			return;
 		}
 		enemy.Deaths++;
@@ -1259,6 +1268,18 @@ public class ServerPvp
 		}
 		ServerHud.Kill(server, target, role.Id);
 		Score(server, fighter, fighter.Round.Field.killer_score, fighter.Round.Field.killer_faction_score);
+	}
+
+	// the client's rules for a player in the world (UEHostPlayer.IsEnemyElsePlayer): both from the PK mode's
+	// level, not of one league, and the striker's mode attacking the other's name, white (no PK level:
+	// Kill mode only, PVPMASK_WHITE) or red (PVPMASK_RED); the stand-in keeps no teams
+	private static bool KillMode(ServerRole role, ServerRole target)
+	{
+		if (role.Level < ServerHud.PVP_MODEL_LEVEL || target.Level < ServerHud.PVP_MODEL_LEVEL || (role.LeagueId != 0 && role.LeagueId == target.LeagueId))
+		{
+			return false;
+		}
+		return (role.PkMask & (target.PkLevel == 0 ? UENetDef.PVP_MASK.PVPMASK_WHITE : UENetDef.PVP_MASK.PVPMASK_RED)) != 0;
 	}
 
 	// a camp war's kill: CampBattleConfig's killer_gain_pvp_point to the killer's camp, killer_gain_self_score to it and its own camp score;

@@ -21,6 +21,7 @@ public class ServerWorld
 	public const ushort S2C_MATTER_ENTER_SLICE = 492;		// [i64 mid][u32 tid][i32 type][f32 x][f32 y][f32 z][u8 sdir]
 	public const ushort S2C_OBJECT_BE_ATTACKED = 485;		// [i32 skill][i32 damage][i64 attacker][i32 flags][i64 victim][i32 actAni][i32 attack_stage]
 	public const ushort S2C_SELF_INFO_0 = 457;
+	public const ushort S2C_PLAYER_INFO_0 = 455;			// [i64 id][i32 level][i32 hp][i32 maxHp][i32 mp][i32 maxMp][i64 target]
 	public const ushort S2C_PLAYER_GATHER_OP_START = 407;	// [i32 use_time_in_sec][i64 mid][i64 pid]
 	public const ushort S2C_PLAYER_GATHER_END = 409;		// [i64 pid]				// [i32 hp][i32 maxHp][i32 mp][i32 maxMp][i32 level][i32 xp][i32 maxXp][i32 fight]
 
@@ -178,6 +179,7 @@ public class ServerWorld
 			damage = System.Math.Min(npc.Damage, role.Hp);
 			role.Hp -= damage;
 			server.SendGameData(link, BeAttacked(0, damage, npc.Id, role.Id));
+			HpChanged(server, link);
 			if (role.Hp == 0)
 			{
 				ServerHud.Kill(server, link, npc.Id);
@@ -454,6 +456,30 @@ public class ServerWorld
 	{
 		link.Role.Hp = (int)(link.Role.MaxHp * share);
 		server.SendGameData(link, SelfInfo0(link.Role));
+		HpChanged(server, link);
+	}
+
+	// the others in the role's instance see its HP now (the frame of a selected player)
+	public static void HpChanged(GameServer server, ServerLink link)
+	{
+		foreach (ServerLink other in server.OthersInWorld(link))
+		{
+			server.SendGameData(other, PlayerInfo0(link.Role));
+		}
+	}
+
+	// UEGSS2CPlayerInfo0: another role's level and HP (no mana here, no target kept)
+	public static OctetsStreamLE PlayerInfo0(ServerRole role)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_INFO_0);
+		os.marshal(role.Id);
+		os.marshal(role.Level);
+		os.marshal(role.Hp);
+		os.marshal(role.MaxHp);
+		os.marshal(0);
+		os.marshal(0);
+		os.marshal(0L);
+		return os;
 	}
 
 	// the NPC of that id the role sees, or null

@@ -301,6 +301,48 @@ public class HudTests : ClientTest
         RunUntil(delegate { return UEGlobal.GetHostPlayer().GetSelTarget() == id; });
         string screen = WaitFor("DlgTargetMain/NormalTarget/_lv  label \"Lv.30\"");
         Assert.Contains("DlgTargetMain/NormalTarget/Icon  sprite prof_icon_2", screen);
+        // its HP came with it into sight
+        Assert.Contains("DlgTargetMain/NormalTarget/_hpBar/_hpLabel  label \"600/600\"", screen);
+    }
+
+    [Fact]
+    public void InKillModeStrikesLowerAnotherPlayersHpUntilItFallsByTheStriker()
+    {
+        NewRoleLevel(30);
+        mServer.Settings.Npcs.Clear();
+        EnterWorld("tester", "Hero");
+        long id = AnotherRoleInTheWorld();
+        ServerRole them = ServerRole("other");
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        // in peace mode the server refuses a strike at a player of no PK level
+        UEGSC2SCastSkill cast = new UEGSC2SCastSkill();
+        cast.skill_id = 31001;
+        cast.target = id;
+        UEGlobal.GetSession().SendGameData(cast);
+        RunFrames(10);
+        Assert.Equal(600, them.Hp);
+
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/_peaceChangeBtn");
+        WaitFor("DlgMain/HostPlayer/_pvpModel  label \"Kill\"");
+        Do("click DlgMain/_tabButton");
+        RunUntil(delegate { return host.GetSelTarget() == id; });
+        Do("click DlgMain/MainSkill/Skill0");
+        WaitFor("DlgTargetMain/NormalTarget/_hpBar/_hpLabel  label \"480/600\"");
+
+        // nor one at a player below level 30
+        them.Level = 29;
+        UEGlobal.GetSession().SendGameData(cast);
+        RunFrames(10);
+        Assert.Equal(480, them.Hp);
+        them.Level = 30;
+        for (int i = 0; i < 10 && !them.Dead; i++)
+        {
+            Do("click DlgMain/MainSkill/Skill0");
+            RunFrames(20);
+        }
+        Assert.True(them.Dead);
+        Assert.Equal(host.CID, them.Enemies[0].roleid);
     }
 
     [Fact]
