@@ -42,6 +42,12 @@ public class UEGSS2COwnExtProp : UEGSCmd
 	public override void UnMarshal(OctetsStreamLE os)
 	{
 		base.UnMarshal(os);
+		UnMarshalProp(os);
+	}
+
+	// the fields, which an observed player's properties (UEGSS2CPlayerExtProp) carry too
+	public void UnMarshalProp(OctetsStreamLE os)
+	{
 		diffTip = os.unmarshal_int();
 		maxHp = os.unmarshal_int();
 		dmgHigh = os.unmarshal_int();

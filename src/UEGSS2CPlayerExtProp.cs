@@ -3,6 +3,7 @@ using GNET.Common;
 public class UEGSS2CPlayerExtProp : UEGSCmd
 {
 	public long roleid;
+	public UEGSS2COwnExtProp prop = new UEGSS2COwnExtProp();	// the player's properties, as the host's own come
 
 	public UEGSS2CPlayerExtProp()
 		: base((int)Cmd.eCmdPlayerExtProp)
@@ -13,5 +14,6 @@ public class UEGSS2CPlayerExtProp : UEGSCmd
 	{
 		base.UnMarshal(os);
 		roleid = os.unmarshal_long();
+		prop.UnMarshalProp(os);
 	}
 }

@@ -2230,6 +2230,12 @@ public class UEHostPlayer : UEPlayer
 
         MaxHP = cmd.maxHp;
         MaxMP = cmd.maxMp;
+        SetExtProp(ExtProp, cmd);
+    }
+
+    // the properties of a UEGSS2COwnExtProp (the host's, or an observed player's) into a prop set
+    public static void SetExtProp(UEHostDef.HostProp ExtProp, UEGSS2COwnExtProp cmd)
+    {
         ExtProp.maxXP = cmd.maxXp;
         ExtProp.hpGen = cmd.hpGen;
         ExtProp.mpGen = cmd.mpGen;

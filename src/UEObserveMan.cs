@@ -48,10 +48,9 @@ public class UEObserveMan
         {
             return;
         }
-        // the command only tells that the properties are sent; they are those of the player in sight
-        UEPlayer player = UEGlobal.GetPlayer(cmd.roleid);
         ExtProp = new UEHostDef.HostProp();
-        MaxHP = player != null ? player.MaxHP : 0;
+        UEHostPlayer.SetExtProp(ExtProp, cmd.prop);
+        MaxHP = cmd.prop.maxHp;
         mHasExtProp = true;
     }
 

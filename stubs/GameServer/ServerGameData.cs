@@ -283,6 +283,13 @@ public class ServerGameData
 	{
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(S2C_OWN_EXT_PROP);
+		MarshalExtProp(os, diffTip, maxHp, dmgHigh, dmgLow, def);
+		return os;
+	}
+
+	// UEGSS2COwnExtProp's fields (also those of an observed role's PLAYER_EXT_PROP)
+	public static void MarshalExtProp(OctetsStreamLE os, int diffTip, int maxHp, int dmgHigh, int dmgLow, int def)
+	{
 		os.marshal(diffTip);
 		os.marshal(maxHp);
 		os.marshal(dmgHigh);
@@ -314,7 +321,6 @@ public class ServerGameData
 		os.marshal(0);					// directDmgRate
 		os.marshal(0);					// expAddon
 		os.marshal(0);					// healAddon
-		return os;
 	}
 
 	// an int array: its count, then that many zeros

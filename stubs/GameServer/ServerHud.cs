@@ -33,7 +33,7 @@ public class ServerHud
 	public const ushort S2C_PLAYER_REVIVE = 401;			// [i64 idPlayer][i32 sReviveType][f32 x][f32 y][f32 z]
 	public const ushort S2C_PLAYER_LEVEL_UP = 402;			// [i64 idPlayer][i32 LV]
 	public const ushort S2C_PLAYER_RENAME = 414;			// [i64 playerID][string newName]
-	public const ushort S2C_PLAYER_EXT_PROP = 418;			// [i64 roleid]
+	public const ushort S2C_PLAYER_EXT_PROP = 418;			// [i64 roleid](UEGSS2COwnExtProp's fields)
 	public const ushort S2C_PLAYER_INFO_FOR_OBSERVE = 419;	// [i64 roleid](UEGSS2CPlayerInfo.Info)
 	public const ushort S2C_SET_EXP = 459;					// [i32 exp][i64 storeExp]
 	public const ushort S2C_SELF_POWER = 416;				// UEGSS2CPlayerFightValue: [i32 x 9] the fight power by part
@@ -131,6 +131,25 @@ public class ServerHud
 	public static void SendProps(GameServer server, ServerLink link, int diffTip)
 	{
 		ServerRole role = link.Role;
+		int[] props = Props(role);
+		server.SendGameData(link, ServerGameData.OwnExtProp(diffTip, role.MaxHp, props[1], props[0], props[2]));
+		OctetsStreamLE power = ServerGameData.Command(S2C_SELF_POWER);
+		power.marshal(props[4]);
+		power.marshal(0);				// servant_power
+		power.marshal(0);				// gem_power
+		power.marshal(0);				// skill_power_for_helper
+		power.marshal(0);				// wing_power
+		power.marshal(0);				// mount_power
+		power.marshal(props[3]);
+		power.marshal(0);				// skill_power
+		power.marshal(0);				// horcrux_power
+		role.FightPower = props[4] + props[3];
+		server.SendGameData(link, power);
+	}
+
+	// the role's attack (low, high), defence, own power and equipment's power, as SendProps tells them
+	private static int[] Props(ServerRole role)
+	{
 		SPECIAL_ID_CONFIG special = Config<SPECIAL_ID_CONFIG>(SPECIAL_ID_CONFIG_ID);
 		CHARACTER_CLASS_CONFIG conf = role.Prof < special.character_class_conf_id.Length ? Config<CHARACTER_CLASS_CONFIG>(special.character_class_conf_id[role.Prof]) : null;
 		CHARACTER_CLASS_CONFIG.PROF_LVL_PROP prop = null;
@@ -162,19 +181,7 @@ public class ServerHud
 				equipPower += essence.fight_power;
 			}
 		}
-		server.SendGameData(link, ServerGameData.OwnExtProp(diffTip, role.MaxHp, dmgHigh, dmgLow, def));
-		OctetsStreamLE power = ServerGameData.Command(S2C_SELF_POWER);
-		power.marshal(equipPower);
-		power.marshal(0);				// servant_power
-		power.marshal(0);				// gem_power
-		power.marshal(0);				// skill_power_for_helper
-		power.marshal(0);				// wing_power
-		power.marshal(0);				// mount_power
-		power.marshal(selfPower);
-		power.marshal(0);				// skill_power
-		power.marshal(0);				// horcrux_power
-		role.FightPower = equipPower + selfPower;
-		server.SendGameData(link, power);
+		return new int[] { dmgLow, dmgHigh, def, selfPower, equipPower };
 	}
 
 	// a record the client reads (ServerItem.Record loads them once)
@@ -408,8 +415,8 @@ public class ServerHud
 	}
 
 	/// <summary>
-	/// Another role in the link's instance is observed: its properties are told sent, then its
-	/// appearance; any other id is answered as gone.
+	/// Another role in the link's instance is observed: its properties (its HP, attack and defence,
+	/// as OWN_EXT_PROP gives the role's own), then its appearance; any other id is answered as gone.
 	/// </summary>
 	private static void OnPlayerEquipDetail(GameServer server, ServerLink link, long id)
 	{
@@ -421,8 +428,10 @@ public class ServerHud
 			server.SendGameData(link, invalid);
 			return;
 		}
+		int[] props = Props(target.Role);
 		OctetsStreamLE prop = ServerGameData.Command(S2C_PLAYER_EXT_PROP);
 		prop.marshal(id);
+		ServerGameData.MarshalExtProp(prop, 0, target.Role.MaxHp, props[1], props[0], props[2]);
 		server.SendGameData(link, prop);
 		OctetsStreamLE info = ServerGameData.Command(S2C_PLAYER_INFO_FOR_OBSERVE);
 		info.marshal(id);

@@ -348,8 +348,10 @@ public class HudTests : ClientTest
     [Fact]
     public void TheTargetMenuObservesAPlayerInSightAndComparesTheStats()
     {
+        NewRoleLevel(30);
         EnterWorld("tester", "Hero");
         long id = AnotherRoleInTheWorld();
+        ServerRole("other").Prof = 1;		// a profession whose level props give it attack
         // a tap on the player selects it
         Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(id));
         WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
@@ -357,8 +359,9 @@ public class HudTests : ClientTest
         WaitFor("[DlgTargetMenu]");
         Do("click DlgTargetMenu/_observeBtn");
         string screen = WaitFor("[DlgObservePlayerProp]");
-        Assert.Contains("DlgObserveMain/LevelLabel  label \"" + mServer.Settings.Level + "\"", screen);
-        Assert.Contains("DlgObservePlayerProp/_gridView/_uiGrid/1/Value1  label \"0-0\"", screen);
+        Assert.Contains("DlgObserveMain/LevelLabel  label \"30\"", screen);
+        Assert.Contains("DlgObservePlayerProp/_gridView/_uiGrid/0/Value1  label \"600\"", screen);
+        Assert.Contains("DlgObservePlayerProp/_gridView/_uiGrid/1/Value1  label \"156-234\"", screen);
 
         // a player out of sight is answered as gone: nothing opens
         UEGlobal.GetUIMan().CloseDialog<DlgObserveMain>();
