@@ -44,7 +44,7 @@ public class ServerHud
 	private const uint FATIGUE_CONFIG_ID = 5402;
 	private const uint RESURRECT_TIME_CONFIG_ID = 2583;
 	private const int RESURRECT_STEPS = 10;					// RESURRECT_TIME_CONFIG.ResurrectList
-	private const int REVIVE_FREE = 1;
+	public const int REVIVE_FREE = 1;
 	private const byte EXP_TYPE_CURRENT = 0;				// UEGSS2CReceiveExp.ExpType
 
 	// the level from which the PK mode may change (DlgHostInfo checks it too)
@@ -335,9 +335,16 @@ public class ServerHud
 				return;
 			}
 		}
-		role.Dead = false;
-		ServerWorld.Revived(server, link, type == REVIVE_FREE ? Config<RESURRECT_TIME_CONFIG>(RESURRECT_TIME_CONFIG_ID).resurrect_free_hp_recover : step.resurrect_hp_recover);
 		ServerItem.SendChanged(server, link);
+		Revive(server, link, type, type == REVIVE_FREE ? Config<RESURRECT_TIME_CONFIG>(RESURRECT_TIME_CONFIG_ID).resurrect_free_hp_recover : step.resurrect_hp_recover);
+	}
+
+	// the dead role stands again where it fell, at that share of its HP (a revive, or a PvP round left dead); all in the instance see it
+	public static void Revive(GameServer server, ServerLink link, int type, float share)
+	{
+		ServerRole role = link.Role;
+		role.Dead = false;
+		ServerWorld.Revived(server, link, share);
 		OctetsStreamLE revive = ServerGameData.Command(S2C_PLAYER_REVIVE);
 		revive.marshal(role.Id);
 		revive.marshal(type);

@@ -915,13 +915,18 @@ public class ServerPvp
 	}
 
 	/// <summary>
-	/// The role leaves the battlefield back to where it came from; a round going on loses it.
+	/// The role leaves the battlefield back to where it came from, revived at full HP if it fell; a
+	/// round going on loses it.
 	/// </summary>
 	private static void Leave(GameServer server, ServerLink link)
 	{
 		Fighter fighter = link.Role.PvpFighter;
 		link.Role.PvpFighter = null;
 		fighter.Round.Fighters.Remove(fighter);
+		if (link.Role.Dead)
+		{
+			ServerHud.Revive(server, link, ServerHud.REVIVE_FREE, 1f);
+		}
 		server.SendGameData(link, InstanceInfo(0, 0, 0));
 		MoveTo(server, link, fighter.BackInstance, fighter.BackX, fighter.BackY, fighter.BackZ);
 		if (!fighter.Round.Over && fighter.Round.Field != null)

@@ -168,9 +168,13 @@ public class PvpTests : ClientTest, IDisposable
         Assert.Equal(8 + 22, role.CountItem(TOKEN));
         Assert.Equal(exp + 50 + 2700, role.Exp);		// the wolf's and the win's
 
-        // leaving returns the host where it came from
+        // leaving returns the host where it came from, revived if it fell
+        ServerHud.Kill(mServer, LinkOf(role), 0);
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().IsDead(); });
         Do("click DlgBattleResult/LeaveBtn");
         RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 4; });
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsDead(); });
+        Assert.Equal(role.MaxHp, role.Hp);
         Assert.Null(role.PvpFighter);
         Assert.False(UEPlayerUtil.IsHostInInstance());
     }
