@@ -140,7 +140,7 @@ public class ServerGameData
 	}
 
 	/// <summary>
-	/// A role comes into its instance: it is sent the roles already there, and they are sent it.
+	/// A role comes into its instance: it is sent the roles already there, and they are sent it, each with its HP.
 	/// </summary>
 	public static void MeetOthers(GameServer server, ServerLink link, List<ServerLink> others)
 	{
@@ -159,6 +159,9 @@ public class ServerGameData
 			// the skins they wear, which their player info does not carry
 			server.SendGameData(link, SwitchSkin(others[i].Role));
 			server.SendGameData(others[i], SwitchSkin(link.Role));
+			// and their HP
+			server.SendGameData(link, ServerWorld.PlayerInfo0(others[i].Role));
+			server.SendGameData(others[i], ServerWorld.PlayerInfo0(link.Role));
 		}
 	}
 
@@ -280,6 +283,13 @@ public class ServerGameData
 	{
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(S2C_OWN_EXT_PROP);
+		MarshalExtProp(os, diffTip, maxHp, dmgHigh, dmgLow, def);
+		return os;
+	}
+
+	// UEGSS2COwnExtProp's fields (also those of an observed role's PLAYER_EXT_PROP)
+	public static void MarshalExtProp(OctetsStreamLE os, int diffTip, int maxHp, int dmgHigh, int dmgLow, int def)
+	{
 		os.marshal(diffTip);
 		os.marshal(maxHp);
 		os.marshal(dmgHigh);
@@ -311,7 +321,6 @@ public class ServerGameData
 		os.marshal(0);					// directDmgRate
 		os.marshal(0);					// expAddon
 		os.marshal(0);					// healAddon
-		return os;
 	}
 
 	// an int array: its count, then that many zeros
