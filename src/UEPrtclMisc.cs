@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using GNET;
 
 /// <summary>
@@ -144,6 +145,24 @@ public class UEPrtclMisc
             infos[i].award_idx = award.award_idx;
             infos[i].award_mask = award.award_mask;
             infos[i].last_award_time = award.last_award_time;
+            // a VIP gift list's mask holds the gifts bought, each one of its award_number_list used: the count left
+            // (BatchAward.GetNumber) and the Buy button follow the purchase
+            UEWelfareActivity activity = UEGlobal.GetWelfareMan().GetActivityByID(award.tid);
+            if (activity != null && activity.GetCondition() == UEWelfare.WelfareCondition.COND_VIP)
+            {
+                List<UEWelfareActivity.ServerDataInfo.IndexInfo> bought = new List<UEWelfareActivity.ServerDataInfo.IndexInfo>();
+                for (int idx = 0; idx < activity.GetAwardCount(); idx++)
+                {
+                    if ((award.award_mask & (1 << idx)) != 0)
+                    {
+                        UEWelfareActivity.ServerDataInfo.IndexInfo used = new UEWelfareActivity.ServerDataInfo.IndexInfo();
+                        used.idx = idx;
+                        used.number = 1;
+                        bought.Add(used);
+                    }
+                }
+                infos[i].idxInfos = bought.ToArray();
+            }
         }
         UEGlobal.GetWelfareMan().OnReceiveServerData(true, infos, false);
         UEWelfareUtil.PopDlgWelfarePackage();

@@ -527,7 +527,8 @@ public static class ServerWelfare
 	}
 
 	// GetChargeAwardInfo_Re: every activity whose state the delivery server keeps (level, fight value, VIP level, cash
-	// charged): the value reached, the highest tier reached and the tiers reached and not yet claimed
+	// charged): the value reached, the highest tier reached and the tiers reached and not yet claimed; a VIP gift list's
+	// mask the gifts bought, which are not claimed
 	private static GetChargeAwardInfo_Re ChargeAwardInfo(ServerRole role)
 	{
 		GetChargeAwardInfo_Re re = new GetChargeAwardInfo_Re();
@@ -542,7 +543,7 @@ public static class ServerWelfare
 				info.tid = templ.id;
 				info.roleid = role.Id;
 				info.award_value = ConditionValue(role, templ);
-				info.award_mask = Claimable(role, templ);
+				info.award_mask = (UEWelfare.WelfareCondition)templ.award_cond == UEWelfare.WelfareCondition.COND_VIP ? claimed : Claimable(role, templ);
 				info.award_idx = Highest(info.award_mask | claimed);
 				re.infos.Add(info);
 			}

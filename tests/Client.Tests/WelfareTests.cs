@@ -199,6 +199,9 @@ public class WelfareTests : ClientTest
         Do("click DlgMsgBox/_btnOK");
         RunUntil(delegate { return role.CountItem(30041) == stones + 1; });
         Assert.Equal(bindCash - 10, role.BindCash);
+        // bought: none left, no Buy button
+        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/LeftNumLabel  label \"0 left\"");
+        Assert.DoesNotContain("DlgWelfareVipLimit/CurVipBatchAwardCell/GoToBtn", Screen());
     }
 
     [Fact]
