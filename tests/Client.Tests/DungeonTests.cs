@@ -23,6 +23,7 @@ public class DungeonTests : ClientTest, IDisposable
     const int KEY = 42201;
     const int CAPITAL = 4;
     const int CAVE_MAP = 42;       // the cave's map, where its two wolves stand
+    const int TRIAL_MAP = 2410;    // the ruins trial's map (WELFARE), its wolf and Wolf King
 
     void OpenDungeons()
     {
@@ -153,10 +154,10 @@ public class DungeonTests : ClientTest, IDisposable
         Assert.Equal(90, ServerRole("tester").Vital);
     }
 
-    // the client's NPC of the settings' i-th entry of the cave's map
-    UENPC CaveNpc(int i)
+    // the client's NPC of the settings' i-th entry of the cave's map (or another)
+    UENPC CaveNpc(int i, int map = CAVE_MAP)
     {
-        int first = mServer.Settings.Npcs.FindIndex(delegate(ServerWorld.Npc npc) { return npc.Instance == CAVE_MAP; });
+        int first = mServer.Settings.Npcs.FindIndex(delegate(ServerWorld.Npc npc) { return npc.Instance == map; });
         return UEGlobal.GetNPC((UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | (long)(first + i + 1));
     }
 
@@ -267,6 +268,29 @@ public class DungeonTests : ClientTest, IDisposable
             Do("click DlgInstanceResult/_leaveBtn");
             RunUntilIn(CAPITAL);
         }
+    }
+
+    [Fact]
+    public void TheCalendarsRuinsTrialIsEnteredOnItsOwnMapWhoseMonstersAreFought()
+    {
+        ServerRole role = EnterAtLevel10();
+        Do("click DlgMain/_openMainButtons");
+        WaitFor("[DlgMainMenu]");
+        Do("click DlgMainMenu/_activeButton");
+        WaitFor("DlgActivity/ActivityView/_uiGridBase/3/ActivityName  label \"Ruins Trial\"");
+        Do("click DlgActivity/ActivityView/_uiGridBase/3");
+        WaitFor("DlgActivityInfo/GoBtn");
+
+        // Go: the trial's map (45201's id_instance), not the login's, with its wolf and Wolf King
+        Do("click DlgActivityInfo/GoBtn");
+        RunUntilIn(TRIAL_MAP);
+        Assert.Equal(TRIAL_MAP, role.InstanceId);
+        WaitFor("DlgMain/_map  label \"Ruins Trial\"");
+        RunUntil(delegate { return CaveNpc(0, TRIAL_MAP) != null && CaveNpc(1, TRIAL_MAP) != null; });
+        Assert.Equal(600, CaveNpc(1, TRIAL_MAP).CurHP);
+        KillNearest();
+        Assert.True(CaveNpc(0, TRIAL_MAP).IsDead());
+        Assert.False(role.DungeonCleared);
     }
 
     [Fact]
