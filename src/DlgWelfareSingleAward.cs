@@ -32,6 +32,8 @@ public class DlgWelfareSingleAward : DlgWelfareBase
 
         if (BatchAwardCell != null)
         {
+            // the cell stands alone, in no grid: its index is the award's, which its claim names
+            BatchAwardCell.Index = mActivity.GetAwards().IndexOf(mBatchAward);
             BatchAwardCell.Show(mBatchAward != null);
             BatchAwardCell.Init(mBatchAward);
         }

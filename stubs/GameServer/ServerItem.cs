@@ -773,6 +773,7 @@ public class ServerItem
 		if (worn)
 		{
 			ServerHud.SendProps(server, link, 1);
+			ServerWelfare.SendChargeAwardInfo(server, link);
 		}
 		if (changed)
 		{

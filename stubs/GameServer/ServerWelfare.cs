@@ -76,7 +76,8 @@ public static class ServerWelfare
 		return true;
 	}
 
-	// the delivery server's activities, asked for on entering and sent again after a claim, a purchase or a level up
+	// the delivery server's activities, asked for on entering and sent again after a claim, a purchase, a level up or a
+	// change of worn equipment (the fight power)
 	public static void SendChargeAwardInfo(GameServer server, ServerLink link)
 	{
 		server.Send(link.Session, ChargeAwardInfo(link.Role));

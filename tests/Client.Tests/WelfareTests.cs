@@ -18,6 +18,12 @@ public class WelfareTests : ClientTest
         ServerRole("welfare").WelfareClaimed[2] = claimed;
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
+        OpenWelfareTab();
+    }
+
+    // the welfare tab, from the main menu
+    void OpenWelfareTab()
+    {
         Do("click DlgMain/_openMainButtons");
         WaitFor("[DlgMainMenu]");
         Do("click DlgMainMenu/_welfareButton");
@@ -170,6 +176,62 @@ public class WelfareTests : ClientTest
         RunFrames(20);
         Assert.Equal(stones + 2, role.CountItem(30041));
         Assert.Equal(1, role.WelfareClaimed[3]);
+    }
+
+    [Fact]
+    public void TheFirstTopUpsGiftShowsAndIsRefusedBeforeATopUpAndClaimedAfter()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/11/Name  label \"First Top-up\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/11");
+        // its gift, not to be claimed before a top-up, to which its GoTo button leads
+        WaitFor("DlgWelfareFirstCharge/BatchAwardCell/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Bronze Reinforce Stone\"");
+        ServerRole role = ServerRole("welfare");
+        int stones = role.CountItem(30041);
+        UEC2SCmd.CmdAcceptActivityAward(13, new int[] { 0 });
+        RunFrames(20);
+        Assert.Equal(stones, role.CountItem(30041));
+        Do("click DlgWelfareFirstCharge/BatchAwardCell/GoToBtn");
+        WaitFor("DlgCharge/BuyBtn");
+
+        // the store paid 60 diamonds (the test's own top-up): the gift is claimed
+        role.CashAdd = 60;
+        UEC2SDlv.GetChargeAwardInfo();
+        WaitFor("DlgWelfareFirstCharge/BatchAwardCell/GetPrizeBtn");
+        Do("click DlgWelfareFirstCharge/BatchAwardCell/GetPrizeBtn");
+        WaitFor("DlgWelfareFirstCharge/BatchAwardCell/Geted");
+        Assert.Equal(stones + 5, role.CountItem(30041));
+    }
+
+    [Fact]
+    public void TheFightPowerGiftIsRefusedBelowItsThresholdAndClaimedOnceReached()
+    {
+        OpenWelfare(1, 0);
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/12/Name  label \"Power Gift\"");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/12");
+        // a new role's 280 of 300
+        WaitFor("DlgWelfareSingleAward/BatchAwardCell/NeedDesc  label \"20 more fight power\"");
+        ServerRole role = ServerRole("welfare");
+        int crystals = role.CountItem(30021);
+        UEC2SCmd.CmdAcceptActivityAward(14, new int[] { 0 });
+        RunFrames(20);
+        Assert.Equal(crystals, role.CountItem(30021));
+
+        // the sword worn (50 more): the gift waits and is claimed
+        Do("click DlgChargeMain/CloseButton");
+        Do("click DlgMain/BagBtn");
+        WaitFor("DlgInventory/_girdView/_uiGridBase/0");
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        Do("click DlgInventory/_useBtn");
+        RunUntil(delegate { return role.FightPower == 330; });
+        Do("click DlgInventory/CloseButton");
+        OpenWelfareTab();
+        WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/12");
+        Do("click DlgWelfare/WelfareScrollView/_uiGridBase/12");
+        WaitFor("DlgWelfareSingleAward/BatchAwardCell/GetPrizeBtn");
+        Do("click DlgWelfareSingleAward/BatchAwardCell/GetPrizeBtn");
+        RunUntil(delegate { return role.CountItem(30021) == crystals + 3; });
+        WaitFor("DlgWelfareSingleAward/BatchAwardCell/Geted");
     }
 
     [Fact]
