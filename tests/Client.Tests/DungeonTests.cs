@@ -291,6 +291,8 @@ public class DungeonTests : ClientTest, IDisposable
         KillNearest();
         Assert.True(CaveNpc(0, TRIAL_MAP).IsDead());
         Assert.False(role.DungeonCleared);
+        KillNearest();
+        RunUntil(delegate { return role.DungeonCleared; });
     }
 
     [Fact]
