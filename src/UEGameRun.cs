@@ -176,7 +176,8 @@ public class UEGameRun
         mQueMsg.Enqueue(new UEMsg((uint)msg, param0, param1, param2, param3, param4));
     }
 
-    // the camera takes its messages, the home editor its own, the host the rest
+    // the camera takes its messages, the home editor its own (a home's tap outside decoration is
+    // the furniture's: a seat's use), the host the rest
     private void ProcessMessage(UEMsg msg)
     {
         if (mCamCtrlMan.ProcessMessage(msg))
@@ -184,6 +185,12 @@ public class UEGameRun
             return;
         }
         UEHomeCellMan homeCellMan = UEGlobal.GetHomeCellMan();
+        UEHomeFurnitureMan furnitureMan = UEGlobal.GetFurnitureMan();
+        if (msg.id == (uint)UEDEFINE.MSG_WRD.MSG_TOUCH_SELECT_FURNITUE && furnitureMan != null && mCamCtrlMan.GetCurCtrlAsHome() == null)
+        {
+            furnitureMan.ProcessMessage(msg);
+            return;
+        }
         if (msg.id >= HOME_MSG_BEGIN && homeCellMan != null)
         {
             homeCellMan.ProcessMessage(msg);

@@ -433,8 +433,8 @@ public class ServerHome
 		}
 	}
 
-	// the role gets up from the piece it uses: all in the house are sent INTERACTION_END_RE
-	private static void OnInteractionEnd(GameServer server, ServerLink link)
+	// the role gets up from the piece it uses (or walks off it): all in the house are sent INTERACTION_END_RE
+	public static void OnInteractionEnd(GameServer server, ServerLink link)
 	{
 		ServerRole role = link.Role;
 		if (role.HomeInteraction == null)

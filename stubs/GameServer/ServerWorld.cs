@@ -96,7 +96,7 @@ public class ServerWorld
 
 	/// <summary>
 	/// The role stands where its stamp says (and stands there when it logs in again); the others in
-	/// its instance see it move there.
+	/// its instance see it move there. A role on a piece of its home gets up from it.
 	/// </summary>
 	private static void OnPlayerMove(GameServer server, ServerLink link, OctetsStreamLE data)
 	{
@@ -112,6 +112,7 @@ public class ServerWorld
 		role.PosY = y;
 		role.PosZ = z;
 		role.Dir = dir;
+		ServerHome.OnInteractionEnd(server, link);
 
 		List<ServerLink> others = server.OthersInWorld(link);
 		for (int i = 0; i < others.Count; i++)

@@ -521,8 +521,8 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(new int[] { 0, 44202, 2, 0, 0, 0 }, role.Furniture[1]);
     }
 
-    // the chair clicked in the home seats the host on it; a visitor is refused the taken seat, and
-    // once the host gets up, sits on it, seen by the host
+    // the chair tapped in the home, outside decoration, seats the host on it; a visitor is refused
+    // the taken seat, and once the host walks off it, sits on it, seen by the host
     [Fact]
     public void RolesTakeTurnsOnAChair()
     {
@@ -532,8 +532,11 @@ public class HomeTests : ClientTest, IDisposable
         UEC2SCmd.EnterHome(role.Id);
         WaitFor("[DlgHomeDecorationPush]");
         RunUntil(delegate { return UEGlobal.GetFurnitureMan().GetFurnitureObj(1) != null; });
-        UEGlobal.GetFurnitureMan().GetFurnitureObj(1).OnClick();
+        RunFrames(10);
+        TapAt(UEGlobal.GetFurnitureMan().GetFurnitureObj(1).ObjTransform.position + UnityEngine.Vector3.up * 0.5f);
         RunUntil(delegate { return UEGlobal.GetHostPlayer().FSM.GetCurStateAs_FunritureInteraction() != null; });
+        RunFrames(30);
+        Assert.Equal(new int[] { 1, 0 }, role.HomeInteraction);
         UEGSC2SHomeInteraction sit = new UEGSC2SHomeInteraction();
         sit.furniture_index = 1;
         sit.roleId = other.Id;
@@ -545,7 +548,7 @@ public class HomeTests : ClientTest, IDisposable
         RunFrames(20);
         Assert.Null(other.HomeInteraction);
 
-        UEGlobal.GetSession().SendGameData(new UEGSC2SHomeInteractionEnd());
+        Do("key W 1");
         RunUntil(delegate { return role.HomeInteraction == null; });
         OtherSends(sit);
         RunUntil(delegate { return UEGlobal.GetElsePlayer(other.Id).FSM.GetCurStateAs_FunritureInteraction() != null; });
