@@ -17,6 +17,12 @@ public class DlgLeagueBoss : DlgPanel
 	public override void OnInit()
 	{
 		base.OnInit();
+		SetData();
+	}
+
+	// the bosses with the league's counts
+	public void SetData()
+	{
 		if(BossScrollView != null && UEGlobal.GetLeagueBossMan() != null)
 		{
 			mLstBoss = UEGlobal.GetLeagueBossMan().GetBossLst();

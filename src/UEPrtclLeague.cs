@@ -32,6 +32,10 @@ public class UEPrtclLeague
             leagueMan.OnLeagueDataReceived(p.league_info);
             leagueMan.FireHostLeagueUpdateEvent();
         }
+        if (UEGlobal.GetLeagueBossMan() != null && p.league_info != null)
+        {
+            UEGlobal.GetLeagueBossMan().SetLeagueBossInfo(p.league_info.boss_infos);
+        }
         // the league's pages that are open show the new state
         DlgLeague dlgLeague = UEGlobal.GetUIMan().GetDialog<DlgLeague>();
         if (dlgLeague != null && dlgLeague.IsShow())
@@ -47,6 +51,11 @@ public class UEPrtclLeague
         if (dlgApply != null && dlgApply.IsShow())
         {
             dlgApply.SetData();
+        }
+        DlgLeagueBoss dlgBoss = UEGlobal.GetUIMan().GetDialog<DlgLeagueBoss>();
+        if (dlgBoss != null && dlgBoss.IsShow())
+        {
+            dlgBoss.SetData();
         }
         return 0;
     }

@@ -79,6 +79,7 @@ public class ServerLeague
 		public Dictionary<long, int> WarKills = new Dictionary<long, int>();	// that war's kills by member
 		public List<long> WarResults = new List<long>();	// the members told its result
 		public Dictionary<uint, int> BossCalls = new Dictionary<uint, int>();	// the bosses summoned, by boss_id
+		public Dictionary<uint, int> BossKills = new Dictionary<uint, int>();	// and those of them killed
 		public ServerWorld.Npc Boss;						// the boss last summoned, while it stands
 	}
 
@@ -413,14 +414,15 @@ public class ServerLeague
 	/// <summary>
 	/// A member gives the money of its VIP level's donation of that tier (VIP_CONFIG donation_1-3):
 	/// the league's funds and experience rise by it, and the tier's task is done (TASK_DATA), which
-	/// DlgLeague counts as today's donation. Too little money is not answered.
+	/// DlgLeague counts as today's donation. Too little money, or a second donation the same day, is
+	/// not answered.
 	/// </summary>
 	private static void OnDonate(GameServer server, ServerLink link, byte tier)
 	{
 		ServerRole role = link.Role;
 		League league = Find(server, role.LeagueId);
 		VIP_CONFIG config = ServerItem.Record(VIP_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
-		if (league == null || config == null || tier > 2 || role.VipLevel >= config.level_conf.Length)
+		if (league == null || config == null || tier > 2 || role.VipLevel >= config.level_conf.Length || role.DonationDay == System.DateTime.Today)
 		{
 			return;
 		}
@@ -431,10 +433,13 @@ public class ServerLeague
 			return;
 		}
 		role.Money -= cost;
+		role.DonationDay = System.DateTime.Today;
 		ServerItem.SendChanged(server, link);
-		int done;
-		role.TaskFinishCounts.TryGetValue(DONATION_TASKS[tier], out done);
-		role.TaskFinishCounts[DONATION_TASKS[tier]] = done + 1;
+		foreach (uint task in DONATION_TASKS)
+		{
+			role.TaskFinishCounts.Remove(task);		// an earlier day's donation
+		}
+		role.TaskFinishCounts[DONATION_TASKS[tier]] = 1;
 		server.SendGameData(link, ServerProg.TaskData(role));
 		league.Reputations[REPUTATION_FUNDS] += cost;
 		league.Reputations[REPUTATION_EXP] += cost;
@@ -1013,11 +1018,16 @@ public class ServerLeague
 		}
 	}
 
-	// the league's boss fell: the other members who see it see it die
+	// the league's boss fell: the other members who see it see it die, and its kill counts (the
+	// league to the members)
 	public static void BossKilled(GameServer server, ServerLink link, ServerWorld.Npc boss)
 	{
 		League league = Find(server, link.Role.LeagueId);
-		for (int i = 0; league != null && league.Boss == boss && i < league.Members.Count; i++)
+		if (league == null || league.Boss != boss)
+		{
+			return;
+		}
+		for (int i = 0; i < league.Members.Count; i++)
 		{
 			ServerLink other = league.Members[i] != link.Role ? server.FindInWorld(boss.Instance, league.Members[i].Id) : null;
 			if (other != null)
@@ -1025,6 +1035,10 @@ public class ServerLeague
 				server.SendGameData(other, ServerWorld.NpcDied(boss.Id, link.Role.Id));
 			}
 		}
+		int kills;
+		league.BossKills.TryGetValue(boss.Tid, out kills);
+		league.BossKills[boss.Tid] = kills + 1;
+		SendToMembers(server, league);
 	}
 
 	// the role's contribution as PLAYER_CHANGE_REPUTATION (PLAYER_REPU_CONTRIBUTION)
@@ -1586,6 +1600,17 @@ public class ServerLeague
 			a.name = Octets.wrap(applicant.Name, "UNICODE");
 			a.apply_time = league.ApplyTimes[applicant.Id];
 			info.applys.Add(a);
+		}
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		for (int i = 0; config != null && i < config.arr_league_boss.Length; i++)
+		{
+			int calls, kills;
+			league.BossCalls.TryGetValue(config.arr_league_boss[i].boss_id, out calls);
+			league.BossKills.TryGetValue(config.arr_league_boss[i].boss_id, out kills);
+			LeagueBossInfo boss = new LeagueBossInfo();
+			boss.call_nums = (byte)calls;
+			boss.kill_nums = (byte)kills;
+			info.boss_infos.Add(boss);
 		}
 		server.Send(link.Session, re);
 	}

@@ -147,6 +147,7 @@ public class ServerRole
 	public int LeagueContribution = -1;		// the role's contribution (KP) to spend, -1 until it first enters: settings.xml's League
 	public System.DateTime WelfareDay;			// the day it last took its rank's daily welfare, and the rank it took it as
 	public byte WelfareCaste;
+	public System.DateTime DonationDay;			// the day of its last league donation (one a day)
 	// MAP: the line the role is on
 	public int Line;
 	public List<EnemyInfo> Enemies = new List<EnemyInfo>();	// the roles that killed it

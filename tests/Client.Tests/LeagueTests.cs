@@ -163,6 +163,13 @@ public class LeagueTests : ClientTest
         OpenLeague();
         WaitFor("DlgLeague/MoneyProgressLabel  label \"300\"");
         WaitFor("DlgLeague/LeagueDonationCounterLabel  label \"1/1\"");
+        // today's donation is done: a second is refused
+        Do("click DlgLeague/DonationBtn");
+        WaitFor("[DlgLeagueDonation]");
+        Do("click DlgLeagueDonation/Donation1/DonateBtn");
+        RunFrames(20);
+        Assert.Equal(40000 - 300, ServerRole("hero").Money);
+        OpenLeague();
         Do("click DlgLeague/LevelBtn");
         WaitFor("[DlgMsgBox]");
         Do("click DlgMsgBox/_btnOK");
@@ -571,6 +578,13 @@ public class LeagueTests : ClientTest
         Assert.Equal(20, ServerRole("hero").LeagueContribution);
         Assert.Equal(0, league.Reputations[2]);
         Assert.Contains(golem, ServerRole("other").Npcs);
+        // the cell shows the fight under way (kills/calls), and offers no summon while it stands
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/2");
+        string screen = WaitFor("BossScrollView/_uiGridBase/0/DoingNode  sprite");
+        Assert.Contains("BossScrollView/_uiGridBase/0/CountLabel  label \"0/1\"", screen);
+        Assert.DoesNotContain("BossScrollView/_uiGridBase/0/CallButton", screen);
 
         UEGSC2SCastSkill cast = new UEGSC2SCastSkill();
         cast.skill_id = 31001;
@@ -579,6 +593,11 @@ public class LeagueTests : ClientTest
         data.command_data = cast.Marshal();
         mOther.Send(data);
         RunUntil(delegate { return golem.Hp == golem.MaxHp - mServer.Settings.SkillDamage; });
+        // the kill counts: the week's second summon is offered
+        golem.Hp = 1;
+        mOther.Send(data);
+        screen = WaitFor("BossScrollView/_uiGridBase/0/CountLabel  label \"1/1\"");
+        Assert.DoesNotContain("DoingNode", screen);
     }
 
     // a member without the summon right is told so at the boss's call button, and gathering the

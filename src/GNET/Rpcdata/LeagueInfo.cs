@@ -3,7 +3,7 @@ using GNET.Common;
 namespace GNET.Rpcdata
 {
 	/// <summary>
-	/// The whole of a league: settings, members, applications, castes.
+	/// The whole of a league: settings, members, applications, castes, its bosses' counts.
 	/// </summary>
 	public class LeagueInfo : MarshalData
 	{
@@ -25,6 +25,7 @@ namespace GNET.Rpcdata
 		public RpcDataVector<LeagueApplyInfo> applys;
 		public RpcDataVector<LeagueRightsInfo> rights;
 		public RpcDataVector<LeagueCasteNameInfo> castenames;
+		public RpcDataVector<LeagueBossInfo> boss_infos;		// the week's kills and calls of each boss, in LEAGUE_ACTIVITY_CONFIG's order
 
 		public LeagueInfo()
 		{
@@ -46,6 +47,7 @@ namespace GNET.Rpcdata
 			applys = new RpcDataVector<LeagueApplyInfo>();
 			rights = new RpcDataVector<LeagueRightsInfo>();
 			castenames = new RpcDataVector<LeagueCasteNameInfo>();
+			boss_infos = new RpcDataVector<LeagueBossInfo>();
 		}
 
 		public override object Clone()
@@ -69,6 +71,7 @@ namespace GNET.Rpcdata
 			o.applys = (RpcDataVector<LeagueApplyInfo>)applys.Clone();
 			o.rights = (RpcDataVector<LeagueRightsInfo>)rights.Clone();
 			o.castenames = (RpcDataVector<LeagueCasteNameInfo>)castenames.Clone();
+			o.boss_infos = (RpcDataVector<LeagueBossInfo>)boss_infos.Clone();
 			return o;
 		}
 
@@ -92,6 +95,7 @@ namespace GNET.Rpcdata
 			os.marshal(applys);
 			os.marshal(rights);
 			os.marshal(castenames);
+			os.marshal(boss_infos);
 			return os;
 		}
 
@@ -115,6 +119,7 @@ namespace GNET.Rpcdata
 			os.unmarshal(applys);
 			os.unmarshal(rights);
 			os.unmarshal(castenames);
+			os.unmarshal(boss_infos);
 			return os;
 		}
 	}
