@@ -19,6 +19,7 @@ public class UEMessageCenterMan
         MultiInvite,    // to ride on another's mount
         MultiReQuest,   // asks to ride on the host's mount
         DuelInvite,
+        LeagueInvite,   // to join the inviter's league
     }
 
     // The answer: true accepts; info is the message's info.

@@ -74,9 +74,64 @@ public class UEPrtclLeague
         else if (protocol is LeagueRefuseAllApply_Re) retcode = ((LeagueRefuseAllApply_Re)protocol).retcode;
         else if (protocol is LeagueRename_Re) retcode = ((LeagueRename_Re)protocol).retcode;
         else if (protocol is LeagueResign_Re) retcode = ((LeagueResign_Re)protocol).retcode;
-        else if (protocol is AgreeJoinLeague_Re) retcode = ((AgreeJoinLeague_Re)protocol).retcode;
 
         if (CheckRetcode(retcode))
+        {
+            UEC2SDlv.GetLeague();
+        }
+        return 0;
+    }
+
+    // 帮派邀请: 发给被邀请者的在消息中心回答(同意或拒绝), 发给邀请者的是操作回复
+    private static int On_Protocol_LeagueInvite_Re(GNET.Protocol protocol)
+    {
+        LeagueInvite_Re p = protocol as LeagueInvite_Re;
+        if (p.target_player_id != UEGlobal.GetHostPlayerID())
+        {
+            return On_Protocol_LeagueOperation_Re(protocol);
+        }
+        string name = UEGlobal.GetPlayerName(p.roleid, false);
+        UEPlayer inviter = UEGlobal.GetPlayer(p.roleid);
+        UEMessageCenterMan msgMan = UEGlobal.GetMessageCenter();
+        if (string.IsNullOrEmpty(name) || inviter == null)
+        {
+            UEGlobal.GetSession().RequestPlayerBriefInfo(p.roleid);
+            return 2;
+        }
+        if (msgMan != null)
+        {
+            long leagueID = inviter.GetLeagueID();
+            UEMessageCenterMan.InviteInfo info = new UEMessageCenterMan.InviteInfo();
+            info.Roleid = p.roleid;
+            info.Name = name;
+            info.Desc = string.Format(UEGlobal.GetString("LEAGUE_INVITE_MSG"), name);
+            info.time = UETimeUtil.GetTime();
+            info.InvType = UEMessageCenterMan.InviteType.LeagueInvite;
+            info.Level = inviter.Level;
+            info.Profession = inviter.Profession;
+            msgMan.AddMessage(info.Desc, UEMessageCenterMan.MessageType.Invite, delegate(bool accept, object obj)
+            {
+                UEGlobal.GetLeagueMan().RequestAgreeJoinLeague(leagueID, info.Roleid, accept);
+            }, info);
+        }
+        return 0;
+    }
+
+    // 入帮邀请的回答: 自己的回答的结果, 或者邀请者得知被拒绝
+    private static int On_Protocol_AgreeJoinLeague_Re(GNET.Protocol protocol)
+    {
+        AgreeJoinLeague_Re p = protocol as AgreeJoinLeague_Re;
+        if (p.roleid != UEGlobal.GetHostPlayerID())
+        {
+            string name = UEGlobal.GetPlayerName(p.roleid, false);
+            if (string.IsNullOrEmpty(name))
+            {
+                UEGlobal.GetSession().RequestPlayerBriefInfo(p.roleid);
+                return 2;
+            }
+            UEGlobal.ShowNotify(string.Format(UEGlobal.GetString("LEAGUE_INVITE_REFUSED"), name), DlgTipMan.MessageType.ERROR);
+        }
+        else if (CheckRetcode(p.retcode) && p.agree != 0)
         {
             UEC2SDlv.GetLeague();
         }
@@ -164,13 +219,13 @@ public class UEPrtclLeague
         handler.RegisterHandler(LeagueCommission_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueDemise_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueExpel_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueInvite_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueInvite_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueInvite_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueModifyCasteName_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueModifyRights_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueRefuseAllApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueRename_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueResign_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(AgreeJoinLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(AgreeJoinLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AgreeJoinLeague_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueAddMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueSyncMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueListGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueListGet_Re, (int)PrtclState.GAME));

@@ -517,8 +517,9 @@ public class ServerLeague
 
 	/// <summary>
 	/// A member with the invite right invites a role in no league while the league has room:
-	/// LeagueInvite_Re, and the invite is kept for the role's AgreeJoinLeague; else
-	/// ERR_LEAGUE_NO_RIGHT, ERR_LEAGUE_IN_LEAGUE or ERR_LEAGUE_FULL.
+	/// LeagueInvite_Re, and the invite is kept for the role's AgreeJoinLeague, to which it is sent too
+	/// (with the inviter's LEAGUE_INFO_NOTIFY, the league it is asked to); else ERR_LEAGUE_NO_RIGHT,
+	/// ERR_LEAGUE_IN_LEAGUE or ERR_LEAGUE_FULL.
 	/// </summary>
 	private static void OnInvite(GameServer server, ServerLink link, long targetId)
 	{
@@ -539,9 +540,14 @@ public class ServerLeague
 		{
 			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
 		}
-		else if (!league.Invited.Contains(targetId))
+		else
 		{
-			league.Invited.Add(targetId);
+			if (!league.Invited.Contains(targetId))
+			{
+				league.Invited.Add(targetId);
+			}
+			server.SendGameData(target, InfoNotify(link.Role));
+			server.Send(target.Session, re);
 		}
 
 		server.Send(link.Session, re);
@@ -550,7 +556,7 @@ public class ServerLeague
 	/// <summary>
 	/// The invited role answers: agreed, it joins as a member while it is in no league and the league
 	/// has room; AgreeJoinLeague_Re, else ERR_LEAGUE_NOT_FOUND (no such invite), ERR_LEAGUE_IN_LEAGUE
-	/// or ERR_LEAGUE_FULL.
+	/// or ERR_LEAGUE_FULL. A refusal is sent to the inviter too.
 	/// </summary>
 	private static void OnAgreeJoin(GameServer server, ServerLink link, AgreeJoinLeague agree)
 	{
@@ -571,9 +577,15 @@ public class ServerLeague
 			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
 		}
 		server.Send(link.Session, re);
+		ServerRole inviter = server.FindRole(agree.inviter_id);
+		ServerLink inviterLink = inviter != null ? server.FindInWorld(inviter.InstanceId, inviter.Id) : null;
 		if (re.retcode == 0 && agree.agree != 0)
 		{
 			Join(server, league, link.Role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+		}
+		else if (re.retcode == 0 && inviterLink != null)
+		{
+			server.Send(inviterLink.Session, re);
 		}
 	}
 

@@ -258,7 +258,8 @@ public class LeagueTests : ClientTest
         EnterOther(mFounder, mServer, "second", "Second");
         RunUntil(delegate { return UEGlobal.GetElsePlayer(other) != null; });
 
-        // the target menu's invite, answered by the invited role
+        // the target menu's invite, answered by the invited role: refused (the leader is told), then
+        // accepted
         Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(other));
         WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
         Do("click DlgTargetMain/NormalTarget/_operateBtn");
@@ -267,6 +268,12 @@ public class LeagueTests : ClientTest
         AgreeJoinLeague agree = new AgreeJoinLeague();
         agree.league_id = dusk;
         agree.inviter_id = ServerRole("hero").Id;
+        RunFrames(30);
+        mOther.Send(agree);
+        WaitFor("Other declined to join your league.");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+        Do("click DlgTargetMenu/_leagueInviteBtn");
         agree.agree = 1;
         RunFrames(30);
         mOther.Send(agree);
@@ -315,6 +322,30 @@ public class LeagueTests : ClientTest
         RunFrames(30);
         mFounder.Send(audit);
         RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+    }
+
+    // the role a league's leader invites answers in the message centre: refused it stays out, its
+    // acceptance of the next invite makes it a member
+    [Fact]
+    public void TheInvitedRoleRefusesThenAcceptsInTheMessageCentre()
+    {
+        EnterWorld("hero", "Hero");
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        RunUntil(delegate { return ServerRole("founder").LeagueId != 0; });
+        LeagueInvite invite = new LeagueInvite();
+        invite.target_player_id = ServerRole("hero").Id;
+        mFounder.Send(invite);
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Founder invites you to join their league.\"");
+        Do("click DlgInviteMessage/RefuseBtn");
+        RunUntil(delegate { return ServerLeague.Leagues(mServer)[0].Invited.Count == 0; });
+        Assert.Equal(0, ServerRole("hero").LeagueId);
+
+        mFounder.Send(invite);
+        WaitFor("[DlgInviteMessage]");
+        Do("click DlgInviteMessage/AcceptBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().GetName() == "Dawn"; });
+        Assert.Equal(ServerRole("founder").LeagueId, ServerRole("hero").LeagueId);
     }
 
     [Fact]
