@@ -17,6 +17,7 @@ public class DlgChatMain : DlgPanel
     public DlgButton SendBtn;
     public DlgButton MailBtn;
     public DlgVoiceItem VoiceItem;      // the channel's latest voice line; a tap plays it
+    public DlgButton LinkBtn;           // the channel's latest link (a league member's call for sacrifice help ...); a tap follows it
 
     private USER_CHANNEL_TYPE mChannel = USER_CHANNEL_TYPE.COMPLEX;
     private DlgPanel mSubDlg = null;
@@ -51,6 +52,10 @@ public class DlgChatMain : DlgPanel
         if (VoiceItem != null)
         {
             VoiceItem.SetOnClickCallback(OnVoiceClick);
+        }
+        if (LinkBtn != null)
+        {
+            LinkBtn.SetOnClickCallback(OnLinkClick);
         }
         if (ChannelTab != null)
         {
@@ -193,6 +198,28 @@ public class DlgChatMain : DlgPanel
         }
         OutputLabel.text = sb.ToString();
         RefreshVoice(msgs);
+        mLink = null;
+        for (int i = msgs != null ? msgs.Count - 1 : -1; i >= 0 && mLink == null; i--)
+        {
+            if (msgs[i].voiceItem == null && UEEditItemBase.GetUrl(msgs[i].msg) != null)
+            {
+                mLink = UEEditItemBase.Unserialize(msgs[i].msg);
+            }
+        }
+        if (LinkBtn != null)
+        {
+            LinkBtn.Show(mLink != null);
+        }
+    }
+
+    UEEditItemBase mLink = null;
+
+    void OnLinkClick()
+    {
+        if (mLink != null)
+        {
+            mLink.DoLink();
+        }
     }
 
     ChatMsg mVoiceMsg = null;

@@ -18,6 +18,7 @@ public class ServerLeague
 	public const ushort C2S_LEAGUE_RENAME = 970;			// [i32 n][n bytes UTF-16]
 	public const ushort C2S_GET_SACRIFICE_DATA = 85;
 	public const ushort C2S_SACRIFICE = 86;					// [i32 altar_id]
+	public const ushort C2S_RELEASE_SACRIFICE_HELP = 87;	// [i32 altar_id]
 	public const ushort C2S_LEAGUE_DINNER_DONATE = 124;
 	public const ushort C2S_GET_LEAGUE_KILLER_TOPLIST = 130;	// [i64 league_id]
 	public const ushort C2S_GAIN_LEAGUE_SKILL_ITEM = 144;
@@ -96,6 +97,11 @@ public class ServerLeague
 			{
 				OnSacrifice(server, link, id == C2S_SACRIFICE ? data.unmarshal_int() : -1);
 			}
+			return true;
+		}
+		if (id == C2S_RELEASE_SACRIFICE_HELP)
+		{
+			OnReleaseSacrificeHelp(server, link, data.unmarshal_int());
 			return true;
 		}
 		if (id == C2S_LEAGUE_DINNER_DONATE)
@@ -217,6 +223,9 @@ public class ServerLeague
 				return true;
 			case AgreeJoinLeague.PROTOCOL_TYPE:
 				OnAgreeJoin(server, link, (AgreeJoinLeague)protocol);
+				return true;
+			case HelpSacrifice.PROTOCOL_TYPE:
+				OnHelpSacrifice(server, link, (HelpSacrifice)protocol);
 				return true;
 			case LeagueModifyRights.PROTOCOL_TYPE:
 				OnModifyRights(server, link, ((LeagueModifyRights)protocol).rights);
@@ -1435,6 +1444,7 @@ public class ServerLeague
 			}
 			role.Sacrifices = new int[ALTAR_SLOTS];
 			role.SacrificesDone = new bool[ALTAR_SLOTS];
+			role.SacrificeTokens = new int[ALTAR_SLOTS];
 			role.SacrificeDay = System.DateTime.Today;
 			for (int i = 0; i < ALTARS && configs.Count > 0; i++)
 			{
@@ -1461,13 +1471,115 @@ public class ServerLeague
 			{
 				role.SacrificesDone[altar] = true;
 				ServerItem.SendChanged(server, link);
-				OctetsStreamLE re = new OctetsStreamLE();
-				re.marshal(S2C_SACRIFICE_RE);
-				re.marshal(altar);
-				re.marshal(0L);
-				server.SendGameData(link, re);
+				server.SendGameData(link, SacrificeRe(altar, 0L));
 			}
 		}
+		server.SendGameData(link, SacrificeData(role));
+	}
+
+	/// <summary>
+	/// A member asks its league's help with an altar of today not done nor asked before: the altar
+	/// gets a token, and the members in the world are sent the league chat's MSG_LEAGUE_HELP_SACRIFICE
+	/// (the asker, the altar, its offering, the time, the asker's name, the token), whose link helps
+	/// (HelpSacrifice). Else not answered.
+	/// </summary>
+	private static void OnReleaseSacrificeHelp(GameServer server, ServerLink link, int altar)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		if (league == null || role.Sacrifices == null || role.SacrificeDay != System.DateTime.Today || altar < 0 || altar >= ALTAR_SLOTS
+			|| role.Sacrifices[altar] == 0 || role.SacrificesDone[altar] || role.SacrificeTokens[altar] != 0)
+		{
+			return;
+		}
+		role.SacrificeTokens[altar] = sRandom.Next(1, int.MaxValue);
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(role.Id);
+		os.marshal(altar);
+		os.marshal(role.Sacrifices[altar]);
+		os.marshal((long)GameServer.Now());
+		os.marshal(role.Name);
+		os.marshal(role.SacrificeTokens[altar]);
+		SendLeagueChat(server, league, CHAT_SRC_TYPE.MSG_LEAGUE_HELP_SACRIFICE, os);
+	}
+
+	/// <summary>
+	/// A member helps another of its league with the altar the token names: the helper's items pay the
+	/// offering and the altar is done: the helper's bag and HelpSacrifice_Re, the owner's SACRIFICE_RE
+	/// with the helper and SACRIFICE_DATA, and the league chat's MSG_LEAGUE_HELP_SACRIFICE_RE (the
+	/// helper, the altar, its offering, the time, both names). No such help asked of its league, one
+	/// done, or too few items: premise_not_enough, nothing taken.
+	/// </summary>
+	private static void OnHelpSacrifice(GameServer server, ServerLink link, HelpSacrifice help)
+	{
+		ServerRole role = link.Role;
+		ServerRole owner = server.FindRole(help.target_rid);
+		League league = Find(server, role.LeagueId);
+		int altar = league != null && owner != null && owner != role && owner.LeagueId == league.Id && owner.SacrificeDay == System.DateTime.Today
+			&& owner.SacrificeTokens != null && help.token != 0 ? System.Array.IndexOf(owner.SacrificeTokens, help.token) : -1;
+		HelpSacrifice_Re re = new HelpSacrifice_Re();
+		re.roleid = role.Id;
+		re.target_rid = help.target_rid;
+		re.token = help.token;
+		SACRIFICE_CONFIG config = altar >= 0 && !owner.SacrificesDone[altar] ? (SACRIFICE_CONFIG)ServerItem.Record((uint)owner.Sacrifices[altar], ID_SPACE.ID_SPACE_CONFIG) : null;
+		if (config == null || !role.TakeItem(config.info.ItemId, config.info.ItemCount))
+		{
+			re.retcode = (int)NET_ERROR.premise_not_enough;
+			server.Send(link.Session, re);
+			return;
+		}
+		re.altar_id = (byte)altar;
+		re.sacrifice_tid = owner.Sacrifices[altar];
+		owner.SacrificesDone[altar] = true;
+		ServerItem.SendChanged(server, link);
+		server.Send(link.Session, re);
+		ServerLink ownerLink = server.FindInWorld(owner.InstanceId, owner.Id);
+		if (ownerLink != null)
+		{
+			server.SendGameData(ownerLink, SacrificeRe(altar, role.Id));
+			server.SendGameData(ownerLink, SacrificeData(owner));
+		}
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(role.Id);
+		os.marshal(altar);
+		os.marshal(owner.Sacrifices[altar]);
+		os.marshal((long)GameServer.Now());
+		os.marshal(role.Name);
+		os.marshal(owner.Name);
+		SendLeagueChat(server, league, CHAT_SRC_TYPE.MSG_LEAGUE_HELP_SACRIFICE_RE, os);
+	}
+
+	// SACRIFICE_RE: the altar done, by the helper (0 the owner itself)
+	private static OctetsStreamLE SacrificeRe(int altar, long helper)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_SACRIFICE_RE);
+		os.marshal(altar);
+		os.marshal(helper);
+		return os;
+	}
+
+	// a line of the league chat from a special source (its content as the message) to each member in the world
+	private static void SendLeagueChat(GameServer server, League league, CHAT_SRC_TYPE source, OctetsStreamLE content)
+	{
+		ChatMessage chat = new ChatMessage();
+		chat.channel = (byte)UENetDef.ChatChannel.LEAGUE;
+		chat.src_roleid = (long)source;
+		chat.msg = new Octets(content.getBytes());
+		chat.data = new Octets();
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink other = server.FindInWorld(member.InstanceId, member.Id);
+			if (other != null)
+			{
+				server.Send(other.Session, chat);
+			}
+		}
+	}
+
+	// SACRIFICE_DATA: the role's altars today
+	private static OctetsStreamLE SacrificeData(ServerRole role)
+	{
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(S2C_SACRIFICE_DATA);
 		for (int i = 0; i < ALTAR_SLOTS; i++)
@@ -1479,7 +1591,7 @@ public class ServerLeague
 		os.marshal((byte)0);					// HelpTime
 		os.marshal(0L);							// Refresh_timestamp
 		os.marshal((byte)0);					// no chaos war entries
-		server.SendGameData(link, os);
+		return os;
 	}
 
 	// the role's rank has the right in the league: the rank the client's UELeagueDef.LEAGUE_RIGTH_DICT

@@ -143,6 +143,7 @@ public class ServerRole
 	public byte LeagueCaste;
 	public int[] Sacrifices;				// by altar: today's offering (SACRIFICE_CONFIG id), null until asked
 	public bool[] SacrificesDone;
+	public int[] SacrificeTokens;			// and the token of its call for the league's help (0 none)
 	public System.DateTime SacrificeDay;
 	public int LeagueContribution = -1;		// the role's contribution (KP) to spend, -1 until it first enters: settings.xml's League
 	public System.DateTime WelfareDay;			// the day it last took its rank's daily welfare, and the rank it took it as

@@ -400,6 +400,29 @@ public class LeagueTests : ClientTest
         Assert.Equal(2, ServerRole("hero").CountItem(41102));
     }
 
+    // the leader's call for help at an altar comes to a member as the league chat's link, whose tap
+    // pays the offering from the member's bag and the leader's altar is done; a second tap is refused
+    [Fact]
+    public void AMemberHelpsTheLeadersAltarFromTheLeagueChatLink()
+    {
+        JoinFoundersLeague();
+        LineData data = new LineData();
+        data.command_data = new UEGSC2SGetSacrificeData().Marshal();
+        mFounder.Send(data);
+        UEGSC2SReleaseSacrificeHelpInfo release = new UEGSC2SReleaseSacrificeHelpInfo();
+        data.command_data = release.Marshal();
+        mFounder.Send(data);
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatMain/ChannelTab/_uiGridBase/2");
+        WaitFor("DlgChatMain/LinkBtn  button");
+        Do("click DlgChatMain/LinkBtn");
+        RunUntil(delegate { return ServerRole("founder").SacrificesDone[0]; });
+        SACRIFICE_CONFIG offering = UESacrificeMan.GetSacrificeConfig(ServerRole("founder").Sacrifices[0]);
+        Assert.Equal(offering.info.ItemId == 41101 ? 4 - 2 : 5 - 3, ServerRole("hero").CountItem(offering.info.ItemId));
+        Do("click DlgChatMain/LinkBtn");
+        WaitFor("You do not have what this asks");
+    }
+
     [Fact]
     public void GuildSkillsCostContributionAndTheDailyWelfareIsTakenOnce()
     {
