@@ -1493,14 +1493,7 @@ public class ServerLeague
 			return;
 		}
 		role.SacrificeTokens[altar] = sRandom.Next(1, int.MaxValue);
-		OctetsStreamLE os = new OctetsStreamLE();
-		os.marshal(role.Id);
-		os.marshal(altar);
-		os.marshal(role.Sacrifices[altar]);
-		os.marshal((long)GameServer.Now());
-		os.marshal(role.Name);
-		os.marshal(role.SacrificeTokens[altar]);
-		SendLeagueChat(server, league, CHAT_SRC_TYPE.MSG_LEAGUE_HELP_SACRIFICE, os);
+		SendLeagueChat(server, league, CHAT_SRC_TYPE.MSG_LEAGUE_HELP_SACRIFICE, SacrificeLine(role, altar, role.Sacrifices[altar]).marshal(role.SacrificeTokens[altar]));
 	}
 
 	/// <summary>
@@ -1539,14 +1532,19 @@ public class ServerLeague
 			server.SendGameData(ownerLink, SacrificeRe(altar, role.Id));
 			server.SendGameData(ownerLink, SacrificeData(owner));
 		}
+		SendLeagueChat(server, league, CHAT_SRC_TYPE.MSG_LEAGUE_HELP_SACRIFICE_RE, SacrificeLine(role, altar, owner.Sacrifices[altar]).marshal(owner.Name));
+	}
+
+	// the start of a league chat's sacrifice line: the role, the altar, its offering, the time, the role's name
+	private static OctetsStreamLE SacrificeLine(ServerRole role, int altar, int sacrifice)
+	{
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(role.Id);
 		os.marshal(altar);
-		os.marshal(owner.Sacrifices[altar]);
+		os.marshal(sacrifice);
 		os.marshal((long)GameServer.Now());
 		os.marshal(role.Name);
-		os.marshal(owner.Name);
-		SendLeagueChat(server, league, CHAT_SRC_TYPE.MSG_LEAGUE_HELP_SACRIFICE_RE, os);
+		return os;
 	}
 
 	// SACRIFICE_RE: the altar done, by the helper (0 the owner itself)
