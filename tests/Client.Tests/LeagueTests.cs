@@ -420,7 +420,7 @@ public class LeagueTests : ClientTest
         SACRIFICE_CONFIG offering = UESacrificeMan.GetSacrificeConfig(ServerRole("founder").Sacrifices[0]);
         Assert.Equal(offering.info.ItemId == 41101 ? 4 - 2 : 5 - 3, ServerRole("hero").CountItem(offering.info.ItemId));
         Do("click DlgChatMain/LinkBtn");
-        WaitFor("You do not have what this asks");
+        WaitFor("A condition for this is not met");
     }
 
     [Fact]
