@@ -91,24 +91,28 @@ public class UEPrtclLeague
             return On_Protocol_LeagueOperation_Re(protocol);
         }
         string name = UEGlobal.GetPlayerName(p.roleid, false);
-        UEPlayer inviter = UEGlobal.GetPlayer(p.roleid);
         UEMessageCenterMan msgMan = UEGlobal.GetMessageCenter();
-        if (string.IsNullOrEmpty(name) || inviter == null)
+        if (string.IsNullOrEmpty(name))
         {
             UEGlobal.GetSession().RequestPlayerBriefInfo(p.roleid);
             return 2;
         }
         if (msgMan != null)
         {
-            long leagueID = inviter.GetLeagueID();
+            // the inviter's league, which the server told with the invite
+            UEPlayer inviter = UEGlobal.GetPlayer(p.roleid);
+            long leagueID = inviter != null ? inviter.GetLeagueID() : 0;
             UEMessageCenterMan.InviteInfo info = new UEMessageCenterMan.InviteInfo();
             info.Roleid = p.roleid;
             info.Name = name;
             info.Desc = string.Format(UEGlobal.GetString("LEAGUE_INVITE_MSG"), name);
             info.time = UETimeUtil.GetTime();
             info.InvType = UEMessageCenterMan.InviteType.LeagueInvite;
-            info.Level = inviter.Level;
-            info.Profession = inviter.Profession;
+            if (inviter != null)
+            {
+                info.Level = inviter.Level;
+                info.Profession = inviter.Profession;
+            }
             msgMan.AddMessage(info.Desc, UEMessageCenterMan.MessageType.Invite, delegate(bool accept, object obj)
             {
                 UEGlobal.GetLeagueMan().RequestAgreeJoinLeague(leagueID, info.Roleid, accept);
