@@ -18,6 +18,7 @@ public class ServerLeague
 	public const ushort C2S_LEAGUE_RENAME = 970;			// [i32 n][n bytes UTF-16]
 	public const ushort C2S_GET_SACRIFICE_DATA = 85;
 	public const ushort C2S_SACRIFICE = 86;					// [i32 altar_id]
+	public const ushort C2S_RELEASE_SACRIFICE_HELP = 87;	// [i32 altar_id]
 	public const ushort C2S_LEAGUE_DINNER_DONATE = 124;
 	public const ushort C2S_GET_LEAGUE_KILLER_TOPLIST = 130;	// [i64 league_id]
 	public const ushort C2S_GAIN_LEAGUE_SKILL_ITEM = 144;
@@ -79,6 +80,7 @@ public class ServerLeague
 		public Dictionary<long, int> WarKills = new Dictionary<long, int>();	// that war's kills by member
 		public List<long> WarResults = new List<long>();	// the members told its result
 		public Dictionary<uint, int> BossCalls = new Dictionary<uint, int>();	// the bosses summoned, by boss_id
+		public Dictionary<uint, int> BossKills = new Dictionary<uint, int>();	// and those of them killed
 		public ServerWorld.Npc Boss;						// the boss last summoned, while it stands
 	}
 
@@ -95,6 +97,11 @@ public class ServerLeague
 			{
 				OnSacrifice(server, link, id == C2S_SACRIFICE ? data.unmarshal_int() : -1);
 			}
+			return true;
+		}
+		if (id == C2S_RELEASE_SACRIFICE_HELP)
+		{
+			OnReleaseSacrificeHelp(server, link, data.unmarshal_int());
 			return true;
 		}
 		if (id == C2S_LEAGUE_DINNER_DONATE)
@@ -216,6 +223,9 @@ public class ServerLeague
 				return true;
 			case AgreeJoinLeague.PROTOCOL_TYPE:
 				OnAgreeJoin(server, link, (AgreeJoinLeague)protocol);
+				return true;
+			case HelpSacrifice.PROTOCOL_TYPE:
+				OnHelpSacrifice(server, link, (HelpSacrifice)protocol);
 				return true;
 			case LeagueModifyRights.PROTOCOL_TYPE:
 				OnModifyRights(server, link, ((LeagueModifyRights)protocol).rights);
@@ -413,14 +423,15 @@ public class ServerLeague
 	/// <summary>
 	/// A member gives the money of its VIP level's donation of that tier (VIP_CONFIG donation_1-3):
 	/// the league's funds and experience rise by it, and the tier's task is done (TASK_DATA), which
-	/// DlgLeague counts as today's donation. Too little money is not answered.
+	/// DlgLeague counts as today's donation. Too little money, or a second donation the same day, is
+	/// not answered.
 	/// </summary>
 	private static void OnDonate(GameServer server, ServerLink link, byte tier)
 	{
 		ServerRole role = link.Role;
 		League league = Find(server, role.LeagueId);
 		VIP_CONFIG config = ServerItem.Record(VIP_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as VIP_CONFIG;
-		if (league == null || config == null || tier > 2 || role.VipLevel >= config.level_conf.Length)
+		if (league == null || config == null || tier > 2 || role.VipLevel >= config.level_conf.Length || role.DonationDay == System.DateTime.Today)
 		{
 			return;
 		}
@@ -431,10 +442,13 @@ public class ServerLeague
 			return;
 		}
 		role.Money -= cost;
+		role.DonationDay = System.DateTime.Today;
 		ServerItem.SendChanged(server, link);
-		int done;
-		role.TaskFinishCounts.TryGetValue(DONATION_TASKS[tier], out done);
-		role.TaskFinishCounts[DONATION_TASKS[tier]] = done + 1;
+		foreach (uint task in DONATION_TASKS)
+		{
+			role.TaskFinishCounts.Remove(task);		// an earlier day's donation
+		}
+		role.TaskFinishCounts[DONATION_TASKS[tier]] = 1;
 		server.SendGameData(link, ServerProg.TaskData(role));
 		league.Reputations[REPUTATION_FUNDS] += cost;
 		league.Reputations[REPUTATION_EXP] += cost;
@@ -512,8 +526,9 @@ public class ServerLeague
 
 	/// <summary>
 	/// A member with the invite right invites a role in no league while the league has room:
-	/// LeagueInvite_Re, and the invite is kept for the role's AgreeJoinLeague; else
-	/// ERR_LEAGUE_NO_RIGHT, ERR_LEAGUE_IN_LEAGUE or ERR_LEAGUE_FULL.
+	/// LeagueInvite_Re, and the invite is kept for the role's AgreeJoinLeague, to which it is sent too
+	/// (with the inviter's LEAGUE_INFO_NOTIFY, the league it is asked to); else ERR_LEAGUE_NO_RIGHT,
+	/// ERR_LEAGUE_IN_LEAGUE or ERR_LEAGUE_FULL.
 	/// </summary>
 	private static void OnInvite(GameServer server, ServerLink link, long targetId)
 	{
@@ -534,9 +549,14 @@ public class ServerLeague
 		{
 			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
 		}
-		else if (!league.Invited.Contains(targetId))
+		else
 		{
-			league.Invited.Add(targetId);
+			if (!league.Invited.Contains(targetId))
+			{
+				league.Invited.Add(targetId);
+			}
+			server.SendGameData(target, InfoNotify(link.Role));
+			server.Send(target.Session, re);
 		}
 
 		server.Send(link.Session, re);
@@ -545,7 +565,7 @@ public class ServerLeague
 	/// <summary>
 	/// The invited role answers: agreed, it joins as a member while it is in no league and the league
 	/// has room; AgreeJoinLeague_Re, else ERR_LEAGUE_NOT_FOUND (no such invite), ERR_LEAGUE_IN_LEAGUE
-	/// or ERR_LEAGUE_FULL.
+	/// or ERR_LEAGUE_FULL. A refusal is sent to the inviter too.
 	/// </summary>
 	private static void OnAgreeJoin(GameServer server, ServerLink link, AgreeJoinLeague agree)
 	{
@@ -566,9 +586,15 @@ public class ServerLeague
 			re.retcode = (uint)NET_ERROR.ERR_LEAGUE_FULL;
 		}
 		server.Send(link.Session, re);
+		ServerRole inviter = server.FindRole(agree.inviter_id);
+		ServerLink inviterLink = inviter != null ? server.FindInWorld(inviter.InstanceId, inviter.Id) : null;
 		if (re.retcode == 0 && agree.agree != 0)
 		{
 			Join(server, league, link.Role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+		}
+		else if (re.retcode == 0 && inviterLink != null)
+		{
+			server.Send(inviterLink.Session, re);
 		}
 	}
 
@@ -1013,11 +1039,16 @@ public class ServerLeague
 		}
 	}
 
-	// the league's boss fell: the other members who see it see it die
+	// the league's boss fell: the other members who see it see it die, and its kill counts (the
+	// league to the members)
 	public static void BossKilled(GameServer server, ServerLink link, ServerWorld.Npc boss)
 	{
 		League league = Find(server, link.Role.LeagueId);
-		for (int i = 0; league != null && league.Boss == boss && i < league.Members.Count; i++)
+		if (league == null || league.Boss != boss)
+		{
+			return;
+		}
+		for (int i = 0; i < league.Members.Count; i++)
 		{
 			ServerLink other = league.Members[i] != link.Role ? server.FindInWorld(boss.Instance, league.Members[i].Id) : null;
 			if (other != null)
@@ -1025,6 +1056,10 @@ public class ServerLeague
 				server.SendGameData(other, ServerWorld.NpcDied(boss.Id, link.Role.Id));
 			}
 		}
+		int kills;
+		league.BossKills.TryGetValue(boss.Tid, out kills);
+		league.BossKills[boss.Tid] = kills + 1;
+		SendToMembers(server, league);
 	}
 
 	// the role's contribution as PLAYER_CHANGE_REPUTATION (PLAYER_REPU_CONTRIBUTION)
@@ -1409,6 +1444,7 @@ public class ServerLeague
 			}
 			role.Sacrifices = new int[ALTAR_SLOTS];
 			role.SacrificesDone = new bool[ALTAR_SLOTS];
+			role.SacrificeTokens = new int[ALTAR_SLOTS];
 			role.SacrificeDay = System.DateTime.Today;
 			for (int i = 0; i < ALTARS && configs.Count > 0; i++)
 			{
@@ -1435,13 +1471,113 @@ public class ServerLeague
 			{
 				role.SacrificesDone[altar] = true;
 				ServerItem.SendChanged(server, link);
-				OctetsStreamLE re = new OctetsStreamLE();
-				re.marshal(S2C_SACRIFICE_RE);
-				re.marshal(altar);
-				re.marshal(0L);
-				server.SendGameData(link, re);
+				server.SendGameData(link, SacrificeRe(altar, 0L));
 			}
 		}
+		server.SendGameData(link, SacrificeData(role));
+	}
+
+	/// <summary>
+	/// A member asks its league's help with an altar of today not done nor asked before: the altar
+	/// gets a token, and the members in the world are sent the league chat's MSG_LEAGUE_HELP_SACRIFICE
+	/// (the asker, the altar, its offering, the time, the asker's name, the token), whose link helps
+	/// (HelpSacrifice). Else not answered.
+	/// </summary>
+	private static void OnReleaseSacrificeHelp(GameServer server, ServerLink link, int altar)
+	{
+		ServerRole role = link.Role;
+		League league = Find(server, role.LeagueId);
+		if (league == null || role.Sacrifices == null || role.SacrificeDay != System.DateTime.Today || altar < 0 || altar >= ALTAR_SLOTS
+			|| role.Sacrifices[altar] == 0 || role.SacrificesDone[altar] || role.SacrificeTokens[altar] != 0)
+		{
+			return;
+		}
+		role.SacrificeTokens[altar] = sRandom.Next(1, int.MaxValue);
+		SendLeagueChat(server, league, CHAT_SRC_TYPE.MSG_LEAGUE_HELP_SACRIFICE, SacrificeLine(role, altar, role.Sacrifices[altar]).marshal(role.SacrificeTokens[altar]));
+	}
+
+	/// <summary>
+	/// A member helps another of its league with the altar the token names: the helper's items pay the
+	/// offering and the altar is done: the helper's bag and HelpSacrifice_Re, the owner's SACRIFICE_RE
+	/// with the helper and SACRIFICE_DATA, and the league chat's MSG_LEAGUE_HELP_SACRIFICE_RE (the
+	/// helper, the altar, its offering, the time, both names). No such help asked of its league, one
+	/// done, or too few items: premise_not_enough, nothing taken.
+	/// </summary>
+	private static void OnHelpSacrifice(GameServer server, ServerLink link, HelpSacrifice help)
+	{
+		ServerRole role = link.Role;
+		ServerRole owner = server.FindRole(help.target_rid);
+		League league = Find(server, role.LeagueId);
+		int altar = league != null && owner != null && owner != role && owner.LeagueId == league.Id && owner.SacrificeDay == System.DateTime.Today
+			&& owner.SacrificeTokens != null && help.token != 0 ? System.Array.IndexOf(owner.SacrificeTokens, help.token) : -1;
+		HelpSacrifice_Re re = new HelpSacrifice_Re();
+		re.roleid = role.Id;
+		re.target_rid = help.target_rid;
+		re.token = help.token;
+		SACRIFICE_CONFIG config = altar >= 0 && !owner.SacrificesDone[altar] ? (SACRIFICE_CONFIG)ServerItem.Record((uint)owner.Sacrifices[altar], ID_SPACE.ID_SPACE_CONFIG) : null;
+		if (config == null || !role.TakeItem(config.info.ItemId, config.info.ItemCount))
+		{
+			re.retcode = (int)NET_ERROR.premise_not_enough;
+			server.Send(link.Session, re);
+			return;
+		}
+		re.altar_id = (byte)altar;
+		re.sacrifice_tid = owner.Sacrifices[altar];
+		owner.SacrificesDone[altar] = true;
+		ServerItem.SendChanged(server, link);
+		server.Send(link.Session, re);
+		ServerLink ownerLink = server.FindInWorld(owner.InstanceId, owner.Id);
+		if (ownerLink != null)
+		{
+			server.SendGameData(ownerLink, SacrificeRe(altar, role.Id));
+			server.SendGameData(ownerLink, SacrificeData(owner));
+		}
+		SendLeagueChat(server, league, CHAT_SRC_TYPE.MSG_LEAGUE_HELP_SACRIFICE_RE, SacrificeLine(role, altar, owner.Sacrifices[altar]).marshal(owner.Name));
+	}
+
+	// the start of a league chat's sacrifice line: the role, the altar, its offering, the time, the role's name
+	private static OctetsStreamLE SacrificeLine(ServerRole role, int altar, int sacrifice)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(role.Id);
+		os.marshal(altar);
+		os.marshal(sacrifice);
+		os.marshal((long)GameServer.Now());
+		os.marshal(role.Name);
+		return os;
+	}
+
+	// SACRIFICE_RE: the altar done, by the helper (0 the owner itself)
+	private static OctetsStreamLE SacrificeRe(int altar, long helper)
+	{
+		OctetsStreamLE os = new OctetsStreamLE();
+		os.marshal(S2C_SACRIFICE_RE);
+		os.marshal(altar);
+		os.marshal(helper);
+		return os;
+	}
+
+	// a line of the league chat from a special source (its content as the message) to each member in the world
+	private static void SendLeagueChat(GameServer server, League league, CHAT_SRC_TYPE source, OctetsStreamLE content)
+	{
+		ChatMessage chat = new ChatMessage();
+		chat.channel = (byte)UENetDef.ChatChannel.LEAGUE;
+		chat.src_roleid = (long)source;
+		chat.msg = new Octets(content.getBytes());
+		chat.data = new Octets();
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink other = server.FindInWorld(member.InstanceId, member.Id);
+			if (other != null)
+			{
+				server.Send(other.Session, chat);
+			}
+		}
+	}
+
+	// SACRIFICE_DATA: the role's altars today
+	private static OctetsStreamLE SacrificeData(ServerRole role)
+	{
 		OctetsStreamLE os = new OctetsStreamLE();
 		os.marshal(S2C_SACRIFICE_DATA);
 		for (int i = 0; i < ALTAR_SLOTS; i++)
@@ -1453,7 +1589,7 @@ public class ServerLeague
 		os.marshal((byte)0);					// HelpTime
 		os.marshal(0L);							// Refresh_timestamp
 		os.marshal((byte)0);					// no chaos war entries
-		server.SendGameData(link, os);
+		return os;
 	}
 
 	// the role's rank has the right in the league: the rank the client's UELeagueDef.LEAGUE_RIGTH_DICT
@@ -1586,6 +1722,17 @@ public class ServerLeague
 			a.name = Octets.wrap(applicant.Name, "UNICODE");
 			a.apply_time = league.ApplyTimes[applicant.Id];
 			info.applys.Add(a);
+		}
+		LEAGUE_ACTIVITY_CONFIG config = ServerItem.Record(LEAGUE_ACTIVITY_CONFIG_TID, ID_SPACE.ID_SPACE_CONFIG) as LEAGUE_ACTIVITY_CONFIG;
+		for (int i = 0; config != null && i < config.arr_league_boss.Length; i++)
+		{
+			int calls, kills;
+			league.BossCalls.TryGetValue(config.arr_league_boss[i].boss_id, out calls);
+			league.BossKills.TryGetValue(config.arr_league_boss[i].boss_id, out kills);
+			LeagueBossInfo boss = new LeagueBossInfo();
+			boss.call_nums = (byte)calls;
+			boss.kill_nums = (byte)kills;
+			info.boss_infos.Add(boss);
 		}
 		server.Send(link.Session, re);
 	}

@@ -163,6 +163,13 @@ public class LeagueTests : ClientTest
         OpenLeague();
         WaitFor("DlgLeague/MoneyProgressLabel  label \"300\"");
         WaitFor("DlgLeague/LeagueDonationCounterLabel  label \"1/1\"");
+        // today's donation is done: a second is refused
+        Do("click DlgLeague/DonationBtn");
+        WaitFor("[DlgLeagueDonation]");
+        Do("click DlgLeagueDonation/Donation1/DonateBtn");
+        RunFrames(20);
+        Assert.Equal(40000 - 300, ServerRole("hero").Money);
+        OpenLeague();
         Do("click DlgLeague/LevelBtn");
         WaitFor("[DlgMsgBox]");
         Do("click DlgMsgBox/_btnOK");
@@ -251,7 +258,8 @@ public class LeagueTests : ClientTest
         EnterOther(mFounder, mServer, "second", "Second");
         RunUntil(delegate { return UEGlobal.GetElsePlayer(other) != null; });
 
-        // the target menu's invite, answered by the invited role
+        // the target menu's invite, answered by the invited role: refused (the leader is told), then
+        // accepted
         Assert.True(UEGlobal.GetHostPlayer().UCSelectTarget(other));
         WaitFor("DlgTargetMain/NormalTarget/_operateBtn");
         Do("click DlgTargetMain/NormalTarget/_operateBtn");
@@ -260,6 +268,12 @@ public class LeagueTests : ClientTest
         AgreeJoinLeague agree = new AgreeJoinLeague();
         agree.league_id = dusk;
         agree.inviter_id = ServerRole("hero").Id;
+        RunFrames(30);
+        mOther.Send(agree);
+        WaitFor("Other declined to join your league.");
+        Do("click DlgTargetMain/NormalTarget/_operateBtn");
+        WaitFor("[DlgTargetMenu]");
+        Do("click DlgTargetMenu/_leagueInviteBtn");
         agree.agree = 1;
         RunFrames(30);
         mOther.Send(agree);
@@ -308,6 +322,30 @@ public class LeagueTests : ClientTest
         RunFrames(30);
         mFounder.Send(audit);
         RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().IsDetialed(); });
+    }
+
+    // the role a league's leader invites answers in the message centre: refused it stays out, its
+    // acceptance of the next invite makes it a member
+    [Fact]
+    public void TheInvitedRoleRefusesThenAcceptsInTheMessageCentre()
+    {
+        EnterWorld("hero", "Hero");
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        RunUntil(delegate { return ServerRole("founder").LeagueId != 0; });
+        LeagueInvite invite = new LeagueInvite();
+        invite.target_player_id = ServerRole("hero").Id;
+        mFounder.Send(invite);
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Founder invites you to join their league.\"");
+        Do("click DlgInviteMessage/RefuseBtn");
+        RunUntil(delegate { return ServerLeague.Leagues(mServer)[0].Invited.Count == 0; });
+        Assert.Equal(0, ServerRole("hero").LeagueId);
+
+        mFounder.Send(invite);
+        WaitFor("[DlgInviteMessage]");
+        Do("click DlgInviteMessage/AcceptBtn");
+        RunUntil(delegate { return UEGlobal.GetHostLeague() != null && UEGlobal.GetHostLeague().GetName() == "Dawn"; });
+        Assert.Equal(ServerRole("founder").LeagueId, ServerRole("hero").LeagueId);
     }
 
     [Fact]
@@ -360,6 +398,29 @@ public class LeagueTests : ClientTest
         Do("click DlgLeagueSacrifice/SacrificeBtn");
         WaitFor("You do not have what this offering asks.");
         Assert.Equal(2, ServerRole("hero").CountItem(41102));
+    }
+
+    // the leader's call for help at an altar comes to a member as the league chat's link, whose tap
+    // pays the offering from the member's bag and the leader's altar is done; a second tap is refused
+    [Fact]
+    public void AMemberHelpsTheLeadersAltarFromTheLeagueChatLink()
+    {
+        JoinFoundersLeague();
+        LineData data = new LineData();
+        data.command_data = new UEGSC2SGetSacrificeData().Marshal();
+        mFounder.Send(data);
+        UEGSC2SReleaseSacrificeHelpInfo release = new UEGSC2SReleaseSacrificeHelpInfo();
+        data.command_data = release.Marshal();
+        mFounder.Send(data);
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatMain/ChannelTab/_uiGridBase/2");
+        WaitFor("DlgChatMain/LinkBtn  button");
+        Do("click DlgChatMain/LinkBtn");
+        RunUntil(delegate { return ServerRole("founder").SacrificesDone[0]; });
+        SACRIFICE_CONFIG offering = UESacrificeMan.GetSacrificeConfig(ServerRole("founder").Sacrifices[0]);
+        Assert.Equal(offering.info.ItemId == 41101 ? 4 - 2 : 5 - 3, ServerRole("hero").CountItem(offering.info.ItemId));
+        Do("click DlgChatMain/LinkBtn");
+        WaitFor("A condition for this is not met");
     }
 
     [Fact]
@@ -571,6 +632,13 @@ public class LeagueTests : ClientTest
         Assert.Equal(20, ServerRole("hero").LeagueContribution);
         Assert.Equal(0, league.Reputations[2]);
         Assert.Contains(golem, ServerRole("other").Npcs);
+        // the cell shows the fight under way (kills/calls), and offers no summon while it stands
+        OpenLeague();
+        WaitFor("[DlgLeagueMain]");
+        Do("click DlgLeagueMain/_gridViewTab/_uiGridBase/2");
+        string screen = WaitFor("BossScrollView/_uiGridBase/0/DoingNode  sprite");
+        Assert.Contains("BossScrollView/_uiGridBase/0/CountLabel  label \"0/1\"", screen);
+        Assert.DoesNotContain("BossScrollView/_uiGridBase/0/CallButton", screen);
 
         UEGSC2SCastSkill cast = new UEGSC2SCastSkill();
         cast.skill_id = 31001;
@@ -579,6 +647,11 @@ public class LeagueTests : ClientTest
         data.command_data = cast.Marshal();
         mOther.Send(data);
         RunUntil(delegate { return golem.Hp == golem.MaxHp - mServer.Settings.SkillDamage; });
+        // the kill counts: the week's second summon is offered
+        golem.Hp = 1;
+        mOther.Send(data);
+        screen = WaitFor("BossScrollView/_uiGridBase/0/CountLabel  label \"1/1\"");
+        Assert.DoesNotContain("DoingNode", screen);
     }
 
     // a member without the summon right is told so at the boss's call button, and gathering the
