@@ -79,7 +79,7 @@ public class HomeTests : ClientTest, IDisposable
         mServer.Settings.HomeHouses = 2;
         EnterWorld("tester", "Hero");
         OpenHomeTab();
-        WaitFor("DlgHomeInfo/beforeHaveHome_Label  label \"You have no home yet");
+        WaitFor("DlgHomeInfo/beforeHaveHome_Label  label \"No active home");
         Do("click DlgHomeInfo/auctionInDoor_Button");
         WaitFor("DlgHomeAuctionFilterBuy/houseLeftNum_Label  label \"Houses left: 2\"");
         Do("click DlgHomeAuctionFilterBuy/nextType_Btn");

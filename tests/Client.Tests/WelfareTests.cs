@@ -210,7 +210,7 @@ public class WelfareTests : ClientTest
         WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/12/Name  label \"Power Gift\"");
         Do("click DlgWelfare/WelfareScrollView/_uiGridBase/12");
         // a new role's 280 of 300
-        WaitFor("DlgWelfareSingleAward/BatchAwardCell/NeedDesc  label \"20 more fight power\"");
+        WaitFor("DlgWelfareSingleAward/BatchAwardCell/GoToBtn/NeedDesc  label \"20 more fight power\"");
         ServerRole role = ServerRole("welfare");
         int crystals = role.CountItem(30021);
         UEC2SCmd.CmdAcceptActivityAward(14, new int[] { 0 });
