@@ -51,7 +51,7 @@ public class WelfareTests : ClientTest
         OpenWelfare(2, 1);
         WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/1");
         Do("click DlgWelfare/WelfareScrollView/_uiGridBase/1");
-        WaitFor("DlgWelfareContiLogin/LoginView/_uiGrid/1/BtnLabel  label \"Claim\"");
+        WaitFor("DlgWelfareContiLogin/LoginView/_uiGrid/1/GoToBtn/BtnLabel  label \"Claim\"");
         ServerRole role = ServerRole("welfare");
         int stones = role.CountItem(30041);
 
@@ -430,11 +430,11 @@ public class WelfareTests : ClientTest
         WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/8/Name  label \"VIP Gifts\"");
         Do("click DlgWelfare/WelfareScrollView/_uiGridBase/8");
         // a new role is VIP 0: its level's gift and VIP 1's
-        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/NeedDesc  label \"VIP 0\"");
-        Assert.Contains("DlgWelfareVipLimit/NextVipBatchAwardCell/NeedDesc  label \"VIP 1\"", Screen());
+        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/NeedDesc  label \"0 more VIP levels\"");
+        Assert.Contains("DlgWelfareVipLimit/NextVipBatchAwardCell/NeedDesc  label \"1 more VIP levels\"", Screen());
         Assert.Contains("DlgWelfareVipLimit/CurVipBatchAwardCell/LeftNumLabel  label \"1 left\"", Screen());
         Do("click DlgWelfareVipLimit/PreviewBtn");
-        WaitFor("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/NeedDesc  label \"VIP 3\"");
+        WaitFor("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/NeedDesc  label \"3 more VIP levels\"");
         Assert.Contains("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/PriceLabel  label \"80\"", Screen());
     }
 
