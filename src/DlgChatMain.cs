@@ -18,6 +18,7 @@ public class DlgChatMain : DlgPanel
     public DlgButton MailBtn;
     public DlgVoiceItem VoiceItem;      // the channel's latest voice line; a tap plays it
     public DlgButton LinkBtn;           // the channel's latest link (a league member's call for sacrifice help ...); a tap follows it
+    public DlgButton EmotionBtn;        // the emotions to put into the input (DlgChatEmotion)
 
     private USER_CHANNEL_TYPE mChannel = USER_CHANNEL_TYPE.COMPLEX;
     private DlgPanel mSubDlg = null;
@@ -56,6 +57,10 @@ public class DlgChatMain : DlgPanel
         if (LinkBtn != null)
         {
             LinkBtn.SetOnClickCallback(OnLinkClick);
+        }
+        if (EmotionBtn != null)
+        {
+            EmotionBtn.SetOnClickCallback(OnEmotionClick);
         }
         if (ChannelTab != null)
         {
@@ -111,6 +116,11 @@ public class DlgChatMain : DlgPanel
     {
         SelectUserChannel(USER_CHANNEL_TYPE.FRIEND);
         OpenSub<DlgChatMail>();
+    }
+
+    void OnEmotionClick()
+    {
+        UEGlobal.GetUIMan().OpenDialog<DlgChatEmotion>(false);
     }
 
     void OpenSub<T>() where T : DlgPanel
@@ -194,7 +204,7 @@ public class DlgChatMain : DlgPanel
             {
                 sb.Append(name).Append(":");
             }
-            sb.Append(msgs[i].msg).Append('\n');
+            sb.Append(UEEmotionItem.ReplaceEmotionMark(msgs[i].msg)).Append('\n');
         }
         OutputLabel.text = sb.ToString();
         RefreshVoice(msgs);

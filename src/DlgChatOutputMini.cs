@@ -74,7 +74,7 @@ public class DlgChatOutputMini : DlgChild
             {
                 sb.Append(name).Append(":");
             }
-            sb.Append(shown[i].msg).Append('\n');
+            sb.Append(UEEmotionItem.ReplaceEmotionMark(shown[i].msg)).Append('\n');
         }
         OutputLabel.text = sb.ToString();
     }

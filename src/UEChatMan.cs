@@ -497,7 +497,8 @@ public class UEChatMan
         }
         UEEmotionItem item = UEEditItemBase.CreateItem(UEEditItemType.Emotion) as UEEmotionItem;
         item.Name = emotionName;
-        if (mEditInput.GetText().Length + item.Name.Length > MAX_MSG_LENGTH)
+        string text = mEditInput.GetText();     // null for an empty input
+        if ((text != null ? text.Length : 0) + item.Name.Length > MAX_MSG_LENGTH)
         {
             error = EMOTION_TOO_LONG;
             return false;

@@ -80,6 +80,30 @@ public class SocialTests : ClientTest, IDisposable
         Assert.Equal(config.world_chat_cost_money - 1, ServerRole("tester").Money);
     }
 
+    [Fact]
+    public void EmotionsPickedIntoAWorldLineGoAsMarksAndShowAsTheirLabelsAndASixthIsRefused()
+    {
+        EnterWorld("tester", "Hero");
+        OtherEnters("Other");
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatMain/ChannelTab/_uiGridBase/1");
+        Do("type DlgChatMain/Input hi");
+        Do("click DlgChatMain/EmotionBtn");
+        Do("click DlgChatEmotion/EmotionView/_uiGridBase/0");
+        WaitFor("DlgChatMain/Input  input \"hi[Smile]\"");
+        Do("click DlgChatMain/SendBtn");
+        Assert.Equal("hi*#img=smile_01#*", OtherReceives<WorldChat>().msg.getString("UNICODE"));
+        WaitFor("[World][-]Me:hi[Smile]");
+
+        // five emotions fill a line: a sixth is refused
+        for (int i = 0; i < 6; i++)
+        {
+            Do("click DlgChatEmotion/EmotionView/_uiGridBase/1");
+        }
+        WaitFor("No more emotions fit in this line.");
+        WaitFor("DlgChatMain/Input  input \"[Laugh][Laugh][Laugh][Laugh][Laugh]\"");
+    }
+
     // the host selects the other role and opens the menu on it
     void OpenTargetMenu(long other)
     {
