@@ -6,7 +6,8 @@ using UnityEngine;
 /// Friend conversations: the friends (and strangers who wrote), latest conversations first, the
 /// lines with the one chosen, and the input that sends to them. Opening a conversation fetches its
 /// saved lines (UEC2SDlv.GetNewMessage) and clears its unread count. The block list and the foes
-/// (who killed the host, GetEnemyInfo) open from here and lead back here.
+/// (who killed the host, GetEnemyInfo) open from here and lead back here; AddBlackBtn blocks the
+/// friend chosen.
 /// </summary>
 public class DlgChatFriend : DlgPanel
 {
@@ -15,6 +16,7 @@ public class DlgChatFriend : DlgPanel
     public UIInput Input;
     public DlgButton SendBtn;
     public DlgButton BlackBtn;
+    public DlgButton AddBlackBtn;
     public DlgButton FoeBtn;
 
     private List<UEFriendMan.FRIEND> mFriends = new List<UEFriendMan.FRIEND>();
@@ -34,6 +36,22 @@ public class DlgChatFriend : DlgPanel
         {
             FoeBtn.SetOnClickCallback(OnFoeClick);
         }
+        if (AddBlackBtn != null)
+        {
+            AddBlackBtn.SetOnClickCallback(OnAddBlackClick);
+        }
+    }
+
+    // the friend chosen goes on the black list
+    void OnAddBlackClick()
+    {
+        UEChatMan chatMan = UEGlobal.GetChatMan();
+        if (chatMan == null || chatMan.ChattingFriendID == 0)
+        {
+            UEGlobal.ShowNotify(UEGlobal.GetString("FIREND_CHOOSE_ONE_FIRST"), DlgTipMan.MessageType.ERROR, false);
+            return;
+        }
+        UEC2SDlv.AddToBlackList(chatMan.ChattingFriendID);
     }
 
     void OnBlackClick()

@@ -162,6 +162,14 @@ public class UEC2SDlv
 		Send(p);
 	}
 
+	public static void AddToBlackList(long roleid)
+	{
+		GNET.AddToBlackList p = new GNET.AddToBlackList();
+		p.src_roleid = HostID();
+		p.dst_roleid = roleid;
+		Send(p);
+	}
+
 	public static void GetBlackList()
 	{
 		GNET.GetBlackList p = new GNET.GetBlackList();

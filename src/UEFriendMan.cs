@@ -98,16 +98,27 @@ public class UEFriendMan
         mBlackList.Clear();
         for (int i = 0; infos != null && i < infos.Count; i++)
         {
-            BlackInfo info = infos[i] as BlackInfo;
-            BLACK b = new BLACK();
-            b.id = info.roleid;
-            b.name = UEDataUtil.UnmarshalString(info.name);
-            b.level = info.level;
-            b.prof = info.prof;
-            b.gender = info.gender;
-            b.online = info.blonline != 0;
-            mBlackList.Add(b);
+            AddBlack(infos[i] as BlackInfo);
         }
+    }
+
+    // A role blocked (AddToBlackList_Re) or listed; one already held is replaced.
+    public void AddBlack(BlackInfo info)
+    {
+        BLACK b = new BLACK();
+        b.id = info.roleid;
+        b.name = UEDataUtil.UnmarshalString(info.name);
+        b.level = info.level;
+        b.prof = info.prof;
+        b.gender = info.gender;
+        b.online = info.blonline != 0;
+        RemoveBlack(b.id);
+        mBlackList.Add(b);
+    }
+
+    public void RemoveBlack(long roleid)
+    {
+        mBlackList.RemoveAll(delegate(BLACK old) { return old.id == roleid; });
     }
 
     public void SetEnemies(RpcDataVector<EnemyInfo> infos)

@@ -2,8 +2,9 @@ using GNET;
 using GNET.Rpcdata;
 
 /// <summary>
-/// Handlers for friend protocols: the results of adding a friend or a black-list entry, being
-/// added by someone, and account friend invites.
+/// Handlers for friend protocols: the results of adding a friend or a black-list entry, the black
+/// list and its removals, being added by someone, account friend invites and other players'
+/// names.
 /// </summary>
 public class UEPrtclFriend
 {
@@ -51,9 +52,42 @@ public class UEPrtclFriend
         if (CheckRetcode(p.retcode) && p.blackinfo != null)
         {
             string name = UEDataUtil.UnmarshalString(p.blackinfo.name);
+            UEGlobal.GetFriendMan().AddBlack(p.blackinfo);
+            RefreshBlackList();
             UEGlobal.ShowNotify(string.Format(UEGlobal.GetString("BLACKLIST_ADD_SUCCESS"), name), DlgTipMan.MessageType.SUCCES);
         }
         return 0;
+    }
+
+    // the black list the server keeps
+    private static int On_Protocol_GetBlackList_Re(GNET.Protocol protocol)
+    {
+        GetBlackList_Re p = protocol as GetBlackList_Re;
+        UEGlobal.GetFriendMan().SetBlackList(p.blacklist);
+        RefreshBlackList();
+        return 0;
+    }
+
+    // a role taken off the black list: its row goes
+    private static int On_Protocol_DelFromBlackList_Re(GNET.Protocol protocol)
+    {
+        DelFromBlackList_Re p = protocol as DelFromBlackList_Re;
+        if (CheckRetcode(p.retcode))
+        {
+            UEGlobal.GetFriendMan().RemoveBlack(p.dst_roleid);
+            RefreshBlackList();
+        }
+        return 0;
+    }
+
+    // an open black list shows the list as it is now
+    private static void RefreshBlackList()
+    {
+        DlgChatBlack dlg = UEGlobal.GetUIMan().GetDialog<DlgChatBlack>();
+        if (dlg != null && dlg.IsShow())
+        {
+            dlg.UpdateView();
+        }
     }
 
     //邀请账号好友结果
@@ -67,7 +101,7 @@ public class UEPrtclFriend
         return 0;
     }
 
-    // other players' base info: their names (on their heads, in the target, menus and chat) and what the cache keeps
+    // other players' base info, of those seen or asked by id (GetPlayerBriefInfo_Re): their names (on their heads, in the target, menus and chat) and what the cache keeps
     private static int On_Protocol_GetPlayerBaseInfo_Re(GNET.Protocol protocol)
     {
         GetPlayerBaseInfo_Re p = protocol as GetPlayerBaseInfo_Re;
@@ -97,7 +131,10 @@ public class UEPrtclFriend
         handler.RegisterHandler(GetPlayerBaseInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetPlayerBaseInfo_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(AddFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriend_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(AddFriendResponse.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriendResponse, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetPlayerBriefInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetPlayerBaseInfo_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(AddToBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddToBlackList_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetBlackList_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(DelFromBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_DelFromBlackList_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(InviteAccountFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_InviteAccountFriend_Re, (int)PrtclState.GAME));
     }
 }

@@ -19,7 +19,7 @@ public class UEPrtclMail
         return 0;
     }
 
-    // the mail list: the mail man holds it and the open list shows it
+    // the mail list and the friends: the mail man and the friend man hold them and the open list shows the mails
     private static int On_Protocol_GetMailAndFriendData_Re(GNET.Protocol protocol)
     {
         GetMailAndFriendData_Re p = protocol as GetMailAndFriendData_Re;
@@ -27,6 +27,10 @@ public class UEPrtclMail
         if (mailMan != null)
         {
             mailMan.SetMailList(p.mails);
+        }
+        if (UEGlobal.GetFriendMan() != null)
+        {
+            UEGlobal.GetFriendMan().SetFriends(p.friends);
         }
         DlgChatMail dlg = UEGlobal.GetUIMan().GetDialog<DlgChatMail>();
         if (dlg != null && dlg.IsShow())

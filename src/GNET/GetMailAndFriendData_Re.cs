@@ -4,20 +4,22 @@ using GNET.Rpcdata;
 namespace GNET
 {
     /// <summary>
-    /// The requester's mails, each with its text and attachment, that GetMailAndFriendData asked
-    /// for; the mail man holds them.
+    /// The requester's mails, each with its text and attachment, and its friends, that
+    /// GetMailAndFriendData asked for; the mail man and the friend man hold them.
     /// </summary>
     public class GetMailAndFriendData_Re : Protocol
     {
         public const int PROTOCOL_TYPE = 2051;
         public long roleid;
         public RpcDataVector<Mail> mails;
+        public RpcDataVector<FriendInfo> friends;
 
         public GetMailAndFriendData_Re()
             : base(2051)
         {
             roleid = 0L;
             mails = new RpcDataVector<Mail>();
+            friends = new RpcDataVector<FriendInfo>();
         }
 
         public override object Clone()
@@ -25,6 +27,7 @@ namespace GNET
             GetMailAndFriendData_Re r = new GetMailAndFriendData_Re();
             r.roleid = roleid;
             r.mails = (RpcDataVector<Mail>)mails.Clone();
+            r.friends = (RpcDataVector<FriendInfo>)friends.Clone();
             return r;
         }
 
@@ -32,6 +35,7 @@ namespace GNET
         {
             os.marshal(roleid);
             os.marshal(mails);
+            os.marshal(friends);
             return os;
         }
 
@@ -39,6 +43,7 @@ namespace GNET
         {
             os.unmarshal(ref roleid);
             os.unmarshal(mails);
+            os.unmarshal(friends);
             return os;
         }
 

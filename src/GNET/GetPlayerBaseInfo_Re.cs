@@ -14,7 +14,13 @@ namespace GNET
         public RpcDataVector<ElsePlayerBaseInfo> playerlist;
 
         public GetPlayerBaseInfo_Re()
-            : base(2049)
+            : this(2049)
+        {
+        }
+
+        // GetPlayerBriefInfo_Re is laid out the same under its own id
+        protected GetPlayerBaseInfo_Re(int type)
+            : base(type)
         {
             roleid = 0L;
             playerlist = new RpcDataVector<ElsePlayerBaseInfo>();

@@ -108,6 +108,8 @@ public class ServerRole
 	// SOCIAL
 	public List<long> Friends = new List<long>();	// the roles this one has added as friends
 	public List<Mail> Mails = new List<Mail>();		// mails from other roles
+	public List<long> BlackList = new List<long>();	// the roles this one has blocked
+	public List<MessageInfo> SavedMessages = new List<MessageInfo>();	// private lines that came while it was away, not yet fetched
 	public long DuelInviter;		// the role whose duel request awaits this one's reply
 	public long DuelTarget;			// the role this one is preparing to duel
 	public int Flowers;				// flowers received in all

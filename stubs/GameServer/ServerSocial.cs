@@ -1,4 +1,4 @@
-// Stand-in for the game server: the social part (chat, friends, mail, duels, flowers, engagements),
+// Stand-in for the game server: the social part (chat, friends, black lists, mail, duels, flowers, engagements),
 // relayed between the roles in the world and answered from their stored state and the client's
 // own records.
 using System.Collections.Generic;
@@ -225,10 +225,25 @@ public class ServerSocial
 				OnPlayerSendMail(server, link, (PlayerSendMail)protocol);
 				return true;
 			case GetMailAndFriendData.PROTOCOL_TYPE:
-				server.Send(link.Session, MailList(link.Role));
+				server.Send(link.Session, MailList(server, link.Role));
 				return true;
 			case GetPlayerBaseInfo.PROTOCOL_TYPE:
-				server.Send(link.Session, BaseInfo(server, ((GetPlayerBaseInfo)protocol).playerlist));
+				server.Send(link.Session, BaseInfo(server, ((GetPlayerBaseInfo)protocol).playerlist, new GetPlayerBaseInfo_Re()));
+				return true;
+			case GetPlayerBriefInfo.PROTOCOL_TYPE:
+				server.Send(link.Session, BaseInfo(server, ((GetPlayerBriefInfo)protocol).playerlist, new GetPlayerBriefInfo_Re()));
+				return true;
+			case AddToBlackList.PROTOCOL_TYPE:
+				OnAddToBlackList(server, link, ((AddToBlackList)protocol).dst_roleid);
+				return true;
+			case GetBlackList.PROTOCOL_TYPE:
+				server.Send(link.Session, BlackList(server, link.Role));
+				return true;
+			case DelFromBlackList.PROTOCOL_TYPE:
+				OnDelFromBlackList(server, link, ((DelFromBlackList)protocol).dst_roleid);
+				return true;
+			case GetNewMessage.PROTOCOL_TYPE:
+				server.Send(link.Session, NewMessages(link.Role, ((GetNewMessage)protocol).opposite_roleid));
 				return true;
 			case GetEngagedNotify.PROTOCOL_TYPE:
 				OnEngagedAnswer(server, link, (GetEngagedNotify)protocol);
@@ -237,10 +252,9 @@ public class ServerSocial
 		return false;
 	}
 
-	// the stored name, gender, profession and branch of each role asked for that exists
-	private static GetPlayerBaseInfo_Re BaseInfo(GameServer server, LongVector roles)
+	// the stored name, gender, profession and branch of each role asked for that exists (base and brief info alike)
+	private static GetPlayerBaseInfo_Re BaseInfo(GameServer server, LongVector roles, GetPlayerBaseInfo_Re re)
 	{
-		GetPlayerBaseInfo_Re re = new GetPlayerBaseInfo_Re();
 		for (int i = 0; i < roles.Count; i++)
 		{
 			ServerRole role = server.FindRole(roles[i]);
@@ -316,19 +330,140 @@ public class ServerSocial
 		return false;
 	}
 
-	// a line to one role in the world, with the speaker's stored name; a role not in the world does not get it
+	// a line to one role in the world, with the speaker's stored name; a role not in the world keeps it until it fetches it (GetNewMessage)
 	private static void OnPrivateChat(GameServer server, ServerLink link, PrivateChat chat)
 	{
-		foreach (ServerLink other in server.InGame())
+		ServerRole receiver = server.FindRole(chat.dst_roleid);
+		ServerLink other = InWorld(server, chat.dst_roleid);
+		if (receiver == null || receiver == link.Role)
 		{
-			if (other.Role.Id == chat.dst_roleid && other != link)
+			return;
+		}
+		if (other != null)
+		{
+			chat.src_roleid = link.Role.Id;
+			chat.src_name = Octets.wrap(link.Role.Name, "UNICODE");
+			chat.src_vip = link.Role.VipLevel;
+			server.Send(other.Session, chat);
+			return;
+		}
+		MessageInfo kept = new MessageInfo();
+		kept.roleid = link.Role.Id;
+		kept.orientation = (byte)MsgOrientation.IN;
+		kept.emotion = chat.emotion;
+		kept.msg = chat.msg;
+		kept.data = chat.data;
+		kept.timestamp = GameServer.Now();
+		kept.src_vip = link.Role.VipLevel;
+		receiver.SavedMessages.Add(kept);
+	}
+
+	// the link of the role when it is in the world, else null
+	private static ServerLink InWorld(GameServer server, long roleId)
+	{
+		foreach (ServerLink inGame in server.InGame())
+		{
+			if (inGame.Role.Id == roleId)
 			{
-				chat.src_roleid = link.Role.Id;
-				chat.src_name = Octets.wrap(link.Role.Name, "UNICODE");
-				chat.src_vip = link.Role.VipLevel;
-				server.Send(other.Session, chat);
+				return inGame;
 			}
 		}
+		return null;
+	}
+
+	/// <summary>
+	/// On entering: each role that wrote while this one was away is named (NotifyNewMessage), and
+	/// the client fetches its lines when it opens that conversation.
+	/// </summary>
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		List<long> writers = new List<long>();
+		foreach (MessageInfo kept in link.Role.SavedMessages)
+		{
+			if (!writers.Contains(kept.roleid))
+			{
+				writers.Add(kept.roleid);
+				NotifyNewMessage notify = new NotifyNewMessage();
+				notify.opposite_roleid = kept.roleid;
+				server.Send(link.Session, notify);
+			}
+		}
+	}
+
+	// the lines kept from that role (GetNewMessage_Re), which are then fetched and kept no longer
+	private static GetNewMessage_Re NewMessages(ServerRole role, long writerId)
+	{
+		GetNewMessage_Re re = new GetNewMessage_Re();
+		re.opposite_roleid = writerId;
+		foreach (MessageInfo kept in role.SavedMessages)
+		{
+			if (kept.roleid == writerId)
+			{
+				re.messages.Add(kept);
+			}
+		}
+		role.SavedMessages.RemoveAll(delegate(MessageInfo kept) { return kept.roleid == writerId; });
+		return re;
+	}
+
+	/// <summary>
+	/// A role blocks another: AddToBlackList_Re with its info (a role already blocked is answered
+	/// the same, listed once). Itself or no such role is refused (ERR_ROLE_NOT_FOUND).
+	/// </summary>
+	private static void OnAddToBlackList(GameServer server, ServerLink link, long blackId)
+	{
+		ServerRole black = server.FindRole(blackId);
+		AddToBlackList_Re re = new AddToBlackList_Re();
+		if (black == null || black == link.Role)
+		{
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NOT_FOUND;
+		}
+		else
+		{
+			if (!link.Role.BlackList.Contains(blackId))
+			{
+				link.Role.BlackList.Add(blackId);
+			}
+			re.blackinfo = BlackOf(server, black);
+		}
+		server.Send(link.Session, re);
+	}
+
+	// the roles it blocked, as they are now
+	private static GetBlackList_Re BlackList(GameServer server, ServerRole role)
+	{
+		GetBlackList_Re re = new GetBlackList_Re();
+		re.roleid = role.Id;
+		foreach (long blackId in role.BlackList)
+		{
+			re.blacklist.Add(BlackOf(server, server.FindRole(blackId)));
+		}
+		return re;
+	}
+
+	private static BlackInfo BlackOf(GameServer server, ServerRole black)
+	{
+		BlackInfo info = new BlackInfo();
+		info.roleid = black.Id;
+		info.name = Octets.wrap(black.Name, "UNICODE");
+		info.level = (byte)black.Level;
+		info.prof = black.Prof;
+		info.gender = black.Gender;
+		info.blonline = (sbyte)(InWorld(server, black.Id) != null ? 1 : 0);
+		return info;
+	}
+
+	// a blocked role taken off the list (DelFromBlackList_Re names it); one not on it: ERR_ROLE_NOT_FOUND, the list as it was
+	private static void OnDelFromBlackList(GameServer server, ServerLink link, long blackId)
+	{
+		DelFromBlackList_Re re = new DelFromBlackList_Re();
+		re.roleid = link.Role.Id;
+		re.dst_roleid = blackId;
+		if (!link.Role.BlackList.Remove(blackId))
+		{
+			re.retcode = (int)NET_ERROR.ERR_ROLE_NOT_FOUND;
+		}
+		server.Send(link.Session, re);
 	}
 
 	/// <summary>
@@ -353,23 +488,8 @@ public class ServerSocial
 		else
 		{
 			role.Friends.Add(friendId);
-			ServerLink other = null;
-			foreach (ServerLink inGame in server.InGame())
-			{
-				if (inGame.Role == friend)
-				{
-					other = inGame;
-				}
-			}
-			FriendInfo info = new FriendInfo();
-			info.roleid = friend.Id;
-			info.name = Octets.wrap(friend.Name, "UNICODE");
-			info.level = (byte)friend.Level;
-			info.prof = friend.Prof;
-			info.gender = friend.Gender;
-			info.blonline = (sbyte)(other != null ? 1 : 0);
-			info.bltwoway = (sbyte)(friend.Friends.Contains(role.Id) ? 1 : 0);
-			re.friendinfo = info;
+			ServerLink other = InWorld(server, friendId);
+			re.friendinfo = FriendOf(server, role, friend);
 			if (other != null)
 			{
 				AddFriendResponse response = new AddFriendResponse();
@@ -379,6 +499,20 @@ public class ServerSocial
 			}
 		}
 		server.Send(link.Session, re);
+	}
+
+	// a friend of the role as it is now: online, and two-way when it has added the role too
+	private static FriendInfo FriendOf(GameServer server, ServerRole role, ServerRole friend)
+	{
+		FriendInfo info = new FriendInfo();
+		info.roleid = friend.Id;
+		info.name = Octets.wrap(friend.Name, "UNICODE");
+		info.level = (byte)friend.Level;
+		info.prof = friend.Prof;
+		info.gender = friend.Gender;
+		info.blonline = (sbyte)(InWorld(server, friend.Id) != null ? 1 : 0);
+		info.bltwoway = (sbyte)(friend.Friends.Contains(role.Id) ? 1 : 0);
+		return info;
 	}
 
 	/// <summary>
@@ -443,14 +577,18 @@ public class ServerSocial
 		}
 	}
 
-	// the role's mails, with their texts and attachments (GetMailAndFriendData_Re, the stand-in's own id)
-	private static GetMailAndFriendData_Re MailList(ServerRole role)
+	// the role's mails, with their texts and attachments, and its friends (GetMailAndFriendData_Re, the stand-in's own id)
+	private static GetMailAndFriendData_Re MailList(GameServer server, ServerRole role)
 	{
 		GetMailAndFriendData_Re re = new GetMailAndFriendData_Re();
 		re.roleid = role.Id;
 		foreach (Mail mail in role.Mails)
 		{
 			re.mails.Add(mail);
+		}
+		foreach (long friendId in role.Friends)
+		{
+			re.friends.Add(FriendOf(server, role, server.FindRole(friendId)));
 		}
 		return re;
 	}
@@ -476,7 +614,7 @@ public class ServerSocial
 			mail.header.attribute = (byte)(mail.header.attribute & ~MAIL_ATTRIBUTE.ATTACH_OBJ);
 			mail.attach_item = new AuctionItemInfo();
 			ServerItem.SendChanged(server, link);
-			server.Send(link.Session, MailList(link.Role));
+			server.Send(link.Session, MailList(server, link.Role));
 		}
 	}
 }

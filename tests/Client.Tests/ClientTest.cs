@@ -125,6 +125,12 @@ public class ClientTest : IDisposable
     protected void EnterWorld(string account, string name)
     {
         CreateRole(account, name);
+        EnterCreated();
+    }
+
+    // the role created enters the world
+    protected void EnterCreated()
+    {
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
         // the main HUD opens behind the loading screen, before the host is set up; the rest of what

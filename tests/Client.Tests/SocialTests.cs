@@ -18,14 +18,25 @@ public class SocialTests : ClientTest, IDisposable
     // the second role enters the world; its id
     long OtherEnters(string name)
     {
+        long id = OtherCreates(name);
+        OtherSelects(id);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(id) != null; });
+        return id;
+    }
+
+    // the second role, not yet in the world; its id
+    long OtherCreates(string name)
+    {
         mOther.SignIn(mServer, "other", "pw");
-        long id = mOther.CreateRole(name, 1, 2).roleinfo.id;
+        return mOther.CreateRole(name, 1, 2).roleinfo.id;
+    }
+
+    void OtherSelects(long id)
+    {
         SelectRole select = new SelectRole();
         select.roleid = id;
         mOther.Send(select);
         Assert.Equal(0, mOther.Receive<SelectRole_Re>().retcode);
-        RunUntil(delegate { return UEGlobal.GetElsePlayer(id) != null; });
-        return id;
     }
 
     // the next protocol of that type the second role gets, past the others
@@ -427,5 +438,80 @@ public class SocialTests : ClientTest, IDisposable
         Do("click DlgTeamWaiting/Cell0/CancelBtn");
         RunUntil(delegate { return ServerRole("tester").PvpQueue == 0; });
         RunUntil(delegate { return !Screen().Contains("DlgMain/TeamMatchBtn"); });
+    }
+
+    [Fact]
+    public void AFriendBlockedFromTheFriendWindowIsListedRefusedALineAndRemoved()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_friendInviteBtn");
+        WaitFor("Other is now your friend.");
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatFriend/FriendView/_uiGridBase/0");
+        Do("click DlgChatFriend/AddBlackBtn");
+        WaitFor("Other is now on your blacklist.");
+        Assert.Equal(other, ServerRole("tester").BlackList[0]);
+
+        // a line to it is refused by the client's own check
+        Do("type DlgChatFriend/Input hello");
+        Do("click DlgChatFriend/SendBtn");
+        WaitFor("This player is on your blacklist.");
+
+        Do("click DlgChatFriend/BlackBtn");
+        WaitFor("DlgChatBlack/ChatBlackView/_uiGridBase/0/NameLabel  label \"Other\"");
+        Do("click DlgChatBlack/ChatBlackView/_uiGridBase/0");
+        Do("click DlgChatBlack/DeleteBtn");
+        RunUntil(delegate { return !Screen().Contains("DlgChatBlack/ChatBlackView/_uiGridBase/0"); });
+        Assert.Empty(ServerRole("tester").BlackList);
+    }
+
+    [Fact]
+    public void TheBlackListTheServerKeepsComesAtLogin()
+    {
+        CreateRole("tester", "Hero");
+        ServerRole("tester").BlackList.Add(OtherCreates("Other"));
+        EnterCreated();
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatFriend/BlackBtn");
+        WaitFor("DlgChatBlack/ChatBlackView/_uiGridBase/0/NameLabel  label \"Other\"");
+    }
+
+    [Fact]
+    public void LinesToAFriendAwayAreKeptAndReachItsChatWindowWhenItComesIn()
+    {
+        CreateRole("tester", "Hero");
+        long other = OtherCreates("Other");
+        OtherSelects(other);
+        ServerRole("tester").Friends.Add(other);
+        PrivateChat line = new PrivateChat();
+        line.dst_roleid = ServerRole("tester").Id;
+        line.msg = Octets.wrap("are you there", "UNICODE");
+        mOther.Send(line);
+        RunUntil(delegate { return ServerRole("tester").SavedMessages.Count == 1; });
+
+        // coming in, the host is told of them (unread) and fetches them when it opens the friend's conversation
+        EnterCreated();
+        RunUntil(delegate { return UEGlobal.GetChatMan().GetSavedFriendNewMsgNum() == 1; });
+        Do("click DlgMain/FriendBtn");
+        WaitFor("DlgChatFriend/FriendView/_uiGridBase/0/Label  label \"Other\"");
+        Do("click DlgChatFriend/FriendView/_uiGridBase/0");
+        WaitFor("DlgChatFriend/ContentLabel  label \"Other:are you there");
+        Assert.Empty(ServerRole("tester").SavedMessages);
+    }
+
+    [Fact]
+    public void AnUnseenPlayersNameIsAskedByIdAndTheMessageWaitingForItShows()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherCreates("Other");
+        ServerRole("other").InstanceId = 42;
+        OtherSelects(other);
+        AddFriend add = new AddFriend();
+        add.dst_roleid = UEGlobal.GetHostPlayerID();
+        mOther.Send(add);
+        WaitFor("Other added you as a friend.");
+        Assert.Null(UEGlobal.GetElsePlayer(other));
     }
 }
