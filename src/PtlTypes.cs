@@ -59,6 +59,10 @@ namespace UEngine
 		PTGETLEAGUEACTIVITYCFG_RE = 1002,
 		PTGETLEAGUEWARMAPLIST_RE = 1004,
 
+		// league war map owners, league brief info
+		PTGETMAPOWNERLEAGUE_RE = 2750,
+		PTLEAGUEBRIEFINFOGET_RE = 2751,
+
 		// camp battle (JoinCamp_Re keeps its own 1104)
 		PTJOINCAMP_RE = 1104,
 		PTGETALLCAMPINFO_RE = 1106,

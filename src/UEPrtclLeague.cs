@@ -210,6 +210,35 @@ public class UEPrtclLeague
         return 0;
     }
 
+    //各地图的占领联盟: 按地图id记下
+    private static int On_Protocol_GetMapOwnerLeague_Re(GNET.Protocol protocol)
+    {
+        GetMapOwnerLeague_Re p = protocol as GetMapOwnerLeague_Re;
+        UEGameRun gameRun = UEGlobal.GetGameRun();
+        if (gameRun != null && gameRun.MapIDLeagugeOccupationID != null)
+        {
+            gameRun.MapIDLeagugeOccupationID.Clear();
+            for (int i = 0; i < p.owners.Count; i++)
+            {
+                MapOwnerLeague owner = p.owners[i] as MapOwnerLeague;
+                gameRun.MapIDLeagugeOccupationID[owner.map_id] = owner;
+            }
+        }
+        return 0;
+    }
+
+    //其他帮派的简要信息
+    private static int On_Protocol_LeagueBriefInfoGet_Re(GNET.Protocol protocol)
+    {
+        LeagueBriefInfoGet_Re p = protocol as LeagueBriefInfoGet_Re;
+        UELeagueMan leagueMan = UEGlobal.GetLeagueMan();
+        if (p.retcode == 0 && leagueMan != null && p.league_info != null)
+        {
+            leagueMan.OnLeagueDataReceived(p.league_info);
+        }
+        return 0;
+    }
+
     // 注册
     public static void RegisterPrtclLeague(GNET.ProtocolHandler handler)
     {
@@ -236,5 +265,7 @@ public class UEPrtclLeague
         handler.RegisterHandler(JoinLeagueResult.PROTOCOL_TYPE, new HandlerStub(On_Protocol_JoinLeagueResult, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueBroadcast.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueBroadcast, (int)PrtclState.GAME));
         handler.RegisterHandler(LeagueImpeachApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueImpeachApply_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetMapOwnerLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMapOwnerLeague_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueBriefInfoGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueBriefInfoGet_Re, (int)PrtclState.GAME));
     }
 }

@@ -87,6 +87,9 @@ public class ServerLeague
 	// the leagues of each server, across its accounts
 	private static Dictionary<GameServer, List<League>> sLeagues = new Dictionary<GameServer, List<League>>();
 	private static long sNextLeagueId = 1;
+	// each server's war maps held: map -> the end of the last war won on it, and its winner
+	private static Dictionary<GameServer, Dictionary<int, KeyValuePair<System.DateTime, League>>> sMapOwners =
+		new Dictionary<GameServer, Dictionary<int, KeyValuePair<System.DateTime, League>>>();
 	private static System.Random sRandom = new System.Random();
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
@@ -171,6 +174,12 @@ public class ServerLeague
 				return true;
 			case SetLeagueActivity.PROTOCOL_TYPE:
 				OnSetWarMap(server, link, (SetLeagueActivity)protocol);
+				return true;
+			case GetMapOwnerLeague.PROTOCOL_TYPE:
+				server.Send(link.Session, MapOwners(server));
+				return true;
+			case LeagueBriefInfoGet.PROTOCOL_TYPE:
+				server.Send(link.Session, BriefInfo(server, ((LeagueBriefInfoGet)protocol).league_id));
 				return true;
 			case GetLeagueActivityCfg.PROTOCOL_TYPE:
 				return OnGetActivityConfig(server, link, ((GetLeagueActivityCfg)protocol).cfg_type);
@@ -1238,6 +1247,7 @@ public class ServerLeague
 		}
 		if (league.WarEnd != end)
 		{
+			KeepMapOwners(server);
 			league.WarKills.Clear();
 			league.WarResults.Clear();
 		}
@@ -1344,14 +1354,7 @@ public class ServerLeague
 			place += other > kills ? 1 : 0;
 		}
 		int kp = kills > 0 && place < config.free_war_award_threshold && place < config.free_war_award_kp.Length ? config.free_war_award_kp[place] : 0;
-		League winner = league;
-		foreach (League other in Leagues(server))
-		{
-			if (other.WarMap == league.WarMap && other.WarEnd == league.WarEnd && Total(other.WarKills) > Total(winner.WarKills))
-			{
-				winner = other;
-			}
-		}
+		League winner = Winner(server, league);
 		role.LeagueContribution += kp;
 		SendContribution(server, link);
 		OctetsStreamLE os = ServerGameData.Command(S2C_LEAGUE_FREE_WAR_RESULT);
@@ -1360,6 +1363,78 @@ public class ServerLeague
 		os.marshal(kp);
 		os.marshal((int)winner.Id);
 		server.SendGameData(link, os);
+	}
+
+	// the league of the most kills in the war the league fought (on its map, ending with it), itself on a tie
+	private static League Winner(GameServer server, League league)
+	{
+		League winner = league;
+		foreach (League other in Leagues(server))
+		{
+			if (other.WarMap == league.WarMap && other.WarEnd == league.WarEnd && Total(other.WarKills) > Total(winner.WarKills))
+			{
+				winner = other;
+			}
+		}
+		return winner;
+	}
+
+	// each war that has ended, later than the one kept for its map, leaves its winner holding the map
+	private static Dictionary<int, KeyValuePair<System.DateTime, League>> KeepMapOwners(GameServer server)
+	{
+		lock (sMapOwners)
+		{
+			Dictionary<int, KeyValuePair<System.DateTime, League>> owners;
+			if (!sMapOwners.TryGetValue(server, out owners))
+			{
+				owners = new Dictionary<int, KeyValuePair<System.DateTime, League>>();
+				sMapOwners.Add(server, owners);
+			}
+			foreach (League league in Leagues(server))
+			{
+				KeyValuePair<System.DateTime, League> kept;
+				if (league.WarMap != 0 && league.WarEnd <= System.DateTime.Now
+					&& (!owners.TryGetValue(league.WarMap, out kept) || kept.Key < league.WarEnd))
+				{
+					owners[league.WarMap] = new KeyValuePair<System.DateTime, League>(league.WarEnd, Winner(server, league));
+				}
+			}
+			return owners;
+		}
+	}
+
+	/// <summary>
+	/// GetMapOwnerLeague_Re: each war map held, by the league that won the last war on it that has ended.
+	/// </summary>
+	private static GetMapOwnerLeague_Re MapOwners(GameServer server)
+	{
+		GetMapOwnerLeague_Re re = new GetMapOwnerLeague_Re();
+		foreach (KeyValuePair<int, KeyValuePair<System.DateTime, League>> owner in KeepMapOwners(server))
+		{
+			MapOwnerLeague info = new MapOwnerLeague();
+			info.map_id = owner.Key;
+			info.league_id = owner.Value.Value.Id;
+			info.league_name = Octets.wrap(owner.Value.Value.Name, "UNICODE");
+			re.owners.Add(info);
+		}
+		return re;
+	}
+
+	// LeagueBriefInfoGet_Re: the league's id, name, level and status, or ERR_LEAGUE_NOT_FOUND
+	private static LeagueBriefInfoGet_Re BriefInfo(GameServer server, long id)
+	{
+		League league = Find(server, id);
+		LeagueBriefInfoGet_Re re = new LeagueBriefInfoGet_Re();
+		if (league == null)
+		{
+			re.retcode = (int)NET_ERROR.ERR_LEAGUE_NOT_FOUND;
+			return re;
+		}
+		re.league_info.league_id = league.Id;
+		re.league_info.league_name = Octets.wrap(league.Name, "UNICODE");
+		re.league_info.level = league.Level;
+		re.league_info.status = league.Status;
+		return re;
 	}
 
 	private static int Total(Dictionary<long, int> kills)

@@ -49,6 +49,8 @@ public class ServerPvp
 	public const ushort S2C_PVP_LADDER_CHALLENGE_DATA = 238;	// [i32 challenges left][i32 bought][i32 made today]
 	public const ushort S2C_PVP_LADDER_CHALLENGE_AWARD = 241;	// [i32 defender_rank][i8 won][i32 duration][i32 bind_cash][i32 last_high_rank]
 	public const ushort C2S_ENTER_CAMP = 194;
+	public const ushort C2S_GET_CAMP_WAR_PROGRESS = 147;
+	public const ushort S2C_CAMP_WAR_PROGRESS = 272;	// [i32 n] 2 x 5 towers [i32 1 destroyed] [i32 n] 2 x 2 strongpoints [i32 1 held by that camp]
 	public const ushort S2C_CAMP_WAR_PREPARE = 271;		// [i64 prepare_end_tm][i64 war_end_tm] server seconds
 	public const ushort S2C_CAMP_WAR_PVP_POINT = 273;	// [i32 camp A's points][i32 camp B's][i32 win camp: 0 A, 1 B, -1 going on]
 	public const ushort C2S_GET_CAMP_REWARD = 150;		// [u8 level: 1-5]
@@ -69,6 +71,8 @@ public class ServerPvp
 	private const int ARENA_FIGHTING = 3;		// UEDataUtil.PVP_LADDER_CONFIG_TID
 	private const int CAMP_RESULT_SHOW = 5;				// s: the camp war's result shown (DlgCampResult, 3 s) before the way back
 	private const int FACTIONS = 2;						// UEBattleMan.BATTLE_FACTION
+	private const int CAMP_TOWERS = 5;					// UEGSS2CCampWarProgress: the towers of a camp,
+	private const int CAMP_STRONGPOINTS = 2;			// and the strongpoints
 	private const byte CAMP_A = 1;						// UECampBattleMan.CAMP_ENUM
 	private const byte CAMP_B = 2;
 	private const byte EXP_REASON_BATTLE = 0;			// UEGSS2CReceiveExp.reason: none of the client's own
@@ -115,6 +119,8 @@ public class ServerPvp
 		public bool InSection;
 		public List<ServerRole> Accepted = new List<ServerRole>();	// the blood arena's: those who accepted it
 		public int Zone;			// the chaos war's safe zone (UIData ChaosWar's param)
+		public int[,] Towers = new int[FACTIONS, CAMP_TOWERS];				// a camp war's: each camp's towers, 1 destroyed,
+		public int[,] Strongpoints = new int[FACTIONS, CAMP_STRONGPOINTS];	// and the strongpoints each camp holds (1)
 	}
 
 	// the camp (UECampBattleMan.CAMP_ENUM) each league of a server has joined
@@ -139,6 +145,9 @@ public class ServerPvp
 				return true;
 			case C2S_GET_CAMP_REWARD:
 				OnGetCampReward(server, link, data.unmarshal_byte());
+				return true;
+			case C2S_GET_CAMP_WAR_PROGRESS:
+				OnGetCampWarProgress(server, link);
 				return true;
 			case C2S_ENTER_PVP_LADDER_COMBAT:
 				OnLadderChallenge(server, link);
@@ -625,6 +634,33 @@ public class ServerPvp
 		os.marshal((long)(war.StartTime + config.time_each_battle));
 		server.SendGameData(link, os);
 		server.SendGameData(link, PvpPoint(war, -1));
+	}
+
+	/// <summary>
+	/// DlgMap in the camp war asks for its progress: CAMP_WAR_PROGRESS of the war the role fights in,
+	/// each camp's towers (destroyed or standing) and the strongpoints each camp holds. A role in no
+	/// camp war is not answered.
+	/// </summary>
+	private static void OnGetCampWarProgress(GameServer server, ServerLink link)
+	{
+		Fighter fighter = link.Role.PvpFighter;
+		if (fighter == null || fighter.Round.Tid != UEDataUtil.CAMP_BATTLE_ID)
+		{
+			return;
+		}
+		Round war = fighter.Round;
+		OctetsStreamLE os = ServerGameData.Command(S2C_CAMP_WAR_PROGRESS);
+		os.marshal(CAMP_TOWERS);
+		for (int i = 0; i < FACTIONS * CAMP_TOWERS; i++)
+		{
+			os.marshal(war.Towers[i / CAMP_TOWERS, i % CAMP_TOWERS]);
+		}
+		os.marshal(CAMP_STRONGPOINTS);
+		for (int i = 0; i < FACTIONS * CAMP_STRONGPOINTS; i++)
+		{
+			os.marshal(war.Strongpoints[i / CAMP_STRONGPOINTS, i % CAMP_STRONGPOINTS]);
+		}
+		server.SendGameData(link, os);
 	}
 
 	// UEGSS2CCampWarPVPPoint: the camps' points, and the winner (-1 while it goes on)

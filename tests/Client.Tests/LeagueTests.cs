@@ -580,6 +580,75 @@ public class LeagueTests : ClientTest
         }
     }
 
+    // the league of another account that won the war on River Keep (4102), a war on Border Fort
+    // (4101) not yet over; the host then enters on River Keep, where it last stood
+    void EnterOnAWarMapWon()
+    {
+        EnterOther(mOther, mServer, "other", "Other");
+        Found(mOther, "Dusk");
+        EnterOther(mFounder, mServer, "founder", "Founder");
+        Found(mFounder, "Dawn");
+        RunUntil(delegate { return ServerRole("founder").LeagueId != 0 && ServerRole("other").LeagueId != 0; });
+        foreach (ServerLeague.League league in ServerLeague.Leagues(mServer))
+        {
+            league.WarMap = league.Name == "Dusk" ? 4102 : 4101;
+            league.WarEnd = league.Name == "Dusk" ? DateTime.Now.AddMinutes(-1) : DateTime.Now.AddMinutes(10);
+        }
+        CreateRole("hero", "Hero");
+        ServerRole("hero").InstanceId = 4102;
+        Do("click DlgSelectRole/_enterGame");
+    }
+
+    // at a login the map's holder shows on the map there; a war not over holds no map
+    [Fact]
+    public void TheWarMapsWinnerHoldsItOnTheMapAtALogin()
+    {
+        EnterOnAWarMapWon();
+        WaitFor("[DlgMain]");
+        RunUntil(delegate { string screen = Screen(); return !screen.Contains("[DlgLoading]") && !screen.Contains("[DlgSceneOpen]"); });
+        Do("click DlgMain/_mapBtn");
+        string screen = WaitFor("DlgMap/_OccupationLabel  label \"Dusk\"");
+        Assert.Contains("DlgMap/_nameLabel  label \"River Keep\"", screen);
+        Assert.Null(UEGlobal.GetOccupationLeagueName(4101));
+    }
+
+    // the war's result names the other league that won the map, which the client asks for by its
+    // id (the host never opened it); an id of no league stays unknown
+    [Fact]
+    public void TheWarResultNamesTheOtherLeagueThatWonTheMap()
+    {
+        WarNow(40);
+        try
+        {
+            long other = EnterOther(mOther, mServer, "other", "Other");
+            Found(mOther, "Dusk");
+            RunUntil(delegate { return ServerRole("other").LeagueId != 0; });
+            EnterWorld("hero", "Hero");
+            FoundAtPlayer("Dawn");
+            SetLeagueActivity set = new SetLeagueActivity();
+            set.activity_type = (int)UELeagueActivityMan.LeagueActivityType.War;
+            set.inst_id = 4102;
+            mOther.Send(set);
+            UEC2SDlv.SetLeagueActivity(UELeagueActivityMan.LeagueActivityType.War, 2, 4102);
+            RunUntil(delegate { return ServerLeague.Leagues(mServer).TrueForAll(delegate(ServerLeague.League l) { return l.WarMap == 4102; }); });
+            ServerHud.Kill(mServer, LinkOf(ServerRole("hero")), other);
+            DateTime until = DateTime.Now.AddSeconds(90);
+            while (!Screen().Contains("[DlgLeagueWarResult]") && DateTime.Now < until)
+            {
+                RunFrames(30);
+            }
+            string screen = WaitFor("DlgLeagueWarResult/LeagueName  label \"Dusk\"");
+            Assert.Contains("DlgLeagueWarResult/Score  label \"0\"", screen);
+            UEGlobal.GetLeagueMan().RequestElsePlayerLeague(999);
+            RunFrames(30);
+            Assert.False(UEGlobal.GetLeagueMan().GetLeague(999L).IsBriefReady());
+        }
+        finally
+        {
+            WarNow(0);
+        }
+    }
+
     [Fact]
     public void TheWarInfoCountsDownToTheWarAndThePurgatoryWarTheStandInGives()
     {

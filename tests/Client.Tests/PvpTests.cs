@@ -271,6 +271,27 @@ public class PvpTests : ClientTest, IDisposable
         WaitFor("[DlgCampAwardDesc]");
     }
 
+    // in the camp war the map opens with both camps' towers and the strongpoints, drawn in the war's
+    // state (CAMP_WAR_PROGRESS): here camp A's east tower destroyed and the north strongpoint camp B's
+    [Fact]
+    public void TheCampWarsMapShowsBothCampsTowersAndStrongpointsInTheirState()
+    {
+        EnterWorld("tester", "Hero");
+        FoundALeagueInCampB();
+        Do("click DlgTheCamp/EnterBtn");
+        RunUntil(delegate { return UEGlobal.GetCurWorld().InstanceID == 50; });
+        ServerPvp.Round war = ServerRole("tester").PvpFighter.Round;
+        war.Towers[0, 1] = 1;
+        war.Strongpoints[1, 0] = 1;
+        Do("click DlgMain/_mapBtn");
+        string screen = WaitFor("_pointSp  sprite camp_tower_a_broken");
+        Assert.Contains("DlgMap/_nameLabel  label \"Camp Battlefield\"", screen);
+        Assert.Contains("DlgMap/_pointScroll/_uiGridBase/3/_name  label \"Camp B's east tower\"", screen);
+        Assert.Contains("DlgMap/_pointScroll/_uiGridBase/4/_name  label \"North strongpoint\"", screen);
+        Assert.Matches("sprite camp_tower_a\n.*\n.*\n.*sprite camp_tower_a_broken\n.*\n.*\n.*sprite camp_tower_b\n.*\n.*\n.*sprite camp_tower_b\n"
+            + ".*\n.*\n.*sprite camp_point_b\n.*\n.*\n.*sprite camp_point_n\n", screen);
+    }
+
     // the host founds a league and, its leader, picks camp B for it: the camp screen
     void FoundALeagueInCampB()
     {
