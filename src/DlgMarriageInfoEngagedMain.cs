@@ -1,18 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Engaged couple's window: opening the wedding, the wedding dress and the wedding kind, one tab each.
+/// Engaged couple's window: the wedding kinds, the wedding dress, the invitations and opening the
+/// wedding, one tab each, in that order (the invitation page's Pre and Next go to its neighbours).
 /// </summary>
 public class DlgMarriageInfoEngagedMain : DlgPanel
 {
     public enum ENGAGED_MAIN_CHILD
     {
-        EngagedOpen = 0,      // DlgMarriageInfoEngagedWeddingOpen
+        EngagedWedding = 0,      // DlgMarriageInfoEngagedWedding
         EngagedDress = 1,      // DlgMarriageInfoEngagedDress
-        EngagedWedding = 2,      // DlgMarriageInfoEngagedWedding
+        EngagedSendInvite = 2,      // DlgMarriageInfoEngagedSendInvite
+        EngagedOpen = 3,      // DlgMarriageInfoEngagedWeddingOpen
     }
 
-    public const int TAB_COUNT = 3;
+    public const int TAB_COUNT = 4;
     public DlgTabView _gridViewTab;
 
     private DlgPanel[] mChildDlgs = new DlgPanel[TAB_COUNT];
@@ -24,7 +26,7 @@ public class DlgMarriageInfoEngagedMain : DlgPanel
         string[] names = new string[TAB_COUNT];
         for (int i = 0; i < names.Length; i++)
         {
-            // tab labels: MARRY_ENGAGED_TAB1 .. MARRY_ENGAGED_TAB3
+            // tab labels: MARRY_ENGAGED_TAB1 .. MARRY_ENGAGED_TAB4
             names[i] = UEGlobal.GetString("MARRY_ENGAGED_TAB" + (i + 1));
         }
         _gridViewTab.Init(names, OnSelectTab);
@@ -53,6 +55,9 @@ public class DlgMarriageInfoEngagedMain : DlgPanel
                 break;
             case ENGAGED_MAIN_CHILD.EngagedWedding:
                 mChildDlgs[index] = UEGlobal.GetUIMan().OpenDialog<DlgMarriageInfoEngagedWedding>(false);
+                break;
+            case ENGAGED_MAIN_CHILD.EngagedSendInvite:
+                mChildDlgs[index] = UEGlobal.GetUIMan().OpenDialog<DlgMarriageInfoEngagedSendInvite>(false);
                 break;
         }
     }

@@ -1,13 +1,16 @@
 using UnityEngine;
+using GNET.Rpcdata;
 
 /// <summary>
-/// Choosing the wedding for an engaged couple: the two wedding kinds of the marriage table with
-/// their costs; the chosen kind is sent (UEGSC2SSelectWedding).
+/// Opening the wedding for an engaged couple: the two wedding kinds of the marriage table with
+/// their costs; until the couple has one, the chosen kind is sent (UEGSC2SSelectWedding), after
+/// it the confirm offers the partner the marriage (DlgMarryEngaged).
 /// </summary>
 public class DlgMarriageInfoEngagedWeddingOpen : DlgPanel
 {
-    public DlgCheckBox[] WeddingChecks = new DlgCheckBox[2];
-    public UILabel[] CostLabels = new UILabel[2];
+    public DlgCheckBox[] WeddingChecks;
+    public UILabel[] NameLabels;
+    public UILabel[] CostLabels;
     public DlgButton SureBtn;
 
     private int mIndex = 0;
@@ -39,7 +42,22 @@ public class DlgMarriageInfoEngagedWeddingOpen : DlgPanel
                 CostLabels[i].text = config.weddings[i].cost_num.ToString();
             }
         }
-        Select(mIndex);
+        for (int i = 0; NameLabels != null && i < NameLabels.Length; i++)
+        {
+            if (NameLabels[i] != null)
+            {
+                NameLabels[i].text = UEGlobal.GetString("MARRY_WEDDING_TYPE_" + i);
+            }
+        }
+        CoupleMember couple = HostCouple();
+        Select(couple != null && couple.wedding_index >= 0 ? couple.wedding_index : mIndex);
+    }
+
+    // the couple record, whose wedding_index is below 0 until a wedding is chosen
+    static CoupleMember HostCouple()
+    {
+        UEHostMarry marry = UEGlobal.GetHostMerry();
+        return marry != null ? marry.CoupleInfo : null;
     }
 
     DlgButton.ButtonDelegate OnCheck(int index)
@@ -61,6 +79,16 @@ public class DlgMarriageInfoEngagedWeddingOpen : DlgPanel
 
     void OnSureClick()
     {
+        CoupleMember couple = HostCouple();
+        if (couple != null && couple.wedding_index >= 0)
+        {
+            DlgMarryEngaged dlg = UEGlobal.GetUIMan().OpenDialog<DlgMarryEngaged>(false);
+            if (dlg != null)
+            {
+                dlg.SetInfo(false, UEGlobal.GetHostPlayer().SpouseId);
+            }
+            return;
+        }
         MARRIED_CONFIG config = UEDataUtil.GetMarryConfig();
         if (config == null || mIndex < 0 || mIndex >= config.weddings.Length || config.weddings[mIndex] == null)
         {
@@ -75,6 +103,5 @@ public class DlgMarriageInfoEngagedWeddingOpen : DlgPanel
         {
             session.SendGameData(cmd);
         }
-        Close();
     }
 }
