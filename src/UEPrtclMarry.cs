@@ -3,7 +3,8 @@ using GNET.Rpcdata;
 
 /// <summary>
 /// Handlers for marriage protocols: the server asks the target of an engagement or a marriage to
-/// accept, and the answer goes back in the same protocol's result (retcode 0 accepts).
+/// accept, and the answer goes back in the same protocol's result (retcode 0 accepts); the couple
+/// record comes to the host's marriage.
 /// </summary>
 public class UEPrtclMarry
 {
@@ -19,6 +20,29 @@ public class UEPrtclMarry
     {
         GetMarriedNotify p = protocol as GetMarriedNotify;
         return AskTarget(p, p.argument.requestor, "MARRY_MARRIED_ASK");
+    }
+
+    //情侣信息
+    private static int On_Protocol_CoupleInfoNotify(GNET.Protocol protocol)
+    {
+        CoupleInfoNotify p = protocol as CoupleInfoNotify;
+        UEHostMarry hostMarry = UEGlobal.GetHostMerry();
+        if (hostMarry == null)
+        {
+            return 0;
+        }
+        hostMarry.SetCoupleInfo(p.couple);
+        DlgHostMarryInfo info = UEGlobal.GetUIMan().GetDialog<DlgHostMarryInfo>();
+        if (info != null && info.IsShow())
+        {
+            info.RefreshUI();
+        }
+        DlgMarriageInfoEngagedSendInvite invite = UEGlobal.GetUIMan().GetDialog<DlgMarriageInfoEngagedSendInvite>();
+        if (invite != null && invite.IsShow())
+        {
+            invite.RefreshFirstState();
+        }
+        return 0;
     }
 
     private static int AskTarget(GNET.Protocol p, long requestor, string textKey)
@@ -65,5 +89,6 @@ public class UEPrtclMarry
 
         handler.RegisterHandler(GetEngagedNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEngagedNotify, (int)PrtclState.GAME));
         handler.RegisterHandler(GetMarriedNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMarriedNotify, (int)PrtclState.GAME));
+        handler.RegisterHandler(CoupleInfoNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_CoupleInfoNotify, (int)PrtclState.GAME));
     }
 }
