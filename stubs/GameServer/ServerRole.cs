@@ -114,6 +114,11 @@ public class ServerRole
 	public int MarriageState;		// UEPlayerDef.MARRIAGE_STATE, with the spouse (or betrothed) it names
 	public long Spouse;
 	public long EngageAsker;		// the role whose engagement awaits this one's answer
+	public long MarryAsker;			// the role whose marriage awaits this one's answer
+	public int WeddingIndex = -1;	// the couple's wedding (MARRIED_CONFIG's weddings), -1 none chosen; kept on both partners
+	public sbyte InviteSent;		// 1 once this partner has sent its first invitations (CoupleMember's first flag)
+	public long InviteTime;			// the wedding time of its latest invitations (seconds)
+	public long GotoCoupleEnd;		// when going to the spouse may be done again (Environment.TickCount64)
 	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made, titles held (id -> expiry, 0 none) and the one shown, skins unlocked
 	public Dictionary<uint, ServerProg.Task> Tasks;
 	public Dictionary<uint, int> TaskFinishCounts = new Dictionary<uint, int>();

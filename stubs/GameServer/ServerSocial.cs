@@ -1,4 +1,5 @@
-// Stand-in for the game server: the social part (chat, friends, mail, duels, flowers, engagements),
+// Stand-in for the game server: the social part (chat, friends, mail, duels, flowers, engagements and
+// marriages: the wedding, its invitations, the parade, going to the spouse),
 // relayed between the roles in the world and answered from their stored state and the client's
 // own records.
 using System.Collections.Generic;
@@ -14,6 +15,10 @@ public class ServerSocial
 	public const ushort C2S_DUEL_REPLY = 90;				// [i64 target][i32 reply: 1 agrees]
 	public const ushort C2S_SEND_FLOWERS = 126;				// [i64 target][i32 num]
 	public const ushort C2S_ENGAGED = 135;					// [i64 target]
+	public const ushort C2S_SELECT_WEDDING = 136;			// [i32 flag][i32 type: the wedding's cost_type][i32 index]
+	public const ushort C2S_GET_MARRIED = 137;				// [i64 spouse]
+	public const ushort C2S_SEND_INVITATION = 138;			// [u8 first][u8 wedding_index][u32 len][u32 receivers][i64 time][string owner][string text]
+	public const ushort C2S_GOTO_COUPLE = 139;
 
 	// server to client (src/DuelActions.cs)
 	public const ushort S2C_DUEL_RECV_REQUEST = 191;		// [i64 player_id]
@@ -21,8 +26,15 @@ public class ServerSocial
 	public const ushort S2C_DUEL_PREPARE = 193;				// [i64 player_id][i32 delay]
 	public const ushort S2C_RECEIVE_FLOWERS = 376;			// [i32 total_flowers][i32 recv_flowers][string sender_name]
 	public const ushort S2C_BROAD_BECOME_COUPLE = 270;		// [i64 husband][i64 wife][i32 status: UEPlayerDef.MARRIAGE_STATE]
+	// (src/CruiseActions.cs)
+	public const ushort S2C_PLAYER_CRUISE_START = 185;		// [i64 groom][i64 bride][i64 start time][f32 x y z][i32 wedding index]
+	public const ushort S2C_PLAYER_CRUISE_POS = 186;		// [i64 groom][i64 bride][bool the groom's][i64 start time][u8 stop][f32 x y z][i32 wedding index]
+	public const ushort S2C_PLAYER_CRUISE_END = 187;		// [i64 groom][i64 bride]
 
 	private const int DUEL_PREPARE_SECONDS = 3;				// the count down before a duel (ServerPvp starts it then)
+
+	private const uint INVITE_FRIENDS_ONLY = 1;				// SendInvitation's receivers: 0 friends and league, 1 friends, 2 league
+	private const uint INVITE_LEAGUE_ONLY = 2;
 
 	private const uint MAIL_OP_READ = 1;
 	private const uint MAIL_OP_GET_ATTACH = 2;
@@ -49,6 +61,26 @@ public class ServerSocial
 				return true;
 			case C2S_ENGAGED:
 				OnEngaged(server, link, data.unmarshal_long());
+				return true;
+			case C2S_SELECT_WEDDING:
+				int flag = data.unmarshal_int();
+				int type = data.unmarshal_int();
+				OnSelectWedding(server, link, flag, type, data.unmarshal_int());
+				return true;
+			case C2S_GET_MARRIED:
+				OnGetMarried(server, link, data.unmarshal_long());
+				return true;
+			case C2S_SEND_INVITATION:
+				sbyte first = data.unmarshal_sbyte();
+				int index = data.unmarshal_byte();
+				data.unmarshal_uint();		// the content's length
+				uint receivers = data.unmarshal_uint();
+				long time = data.unmarshal_long();
+				data.unmarshal_String("UNICODE");	// the owner's text (the wedding index)
+				OnSendInvitation(server, link, first == 1, index, receivers, time, data.unmarshal_String("UNICODE"));
+				return true;
+			case C2S_GOTO_COUPLE:
+				OnGotoCouple(server, link);
 				return true;
 		}
 		return false;
@@ -101,10 +133,18 @@ public class ServerSocial
 			return;
 		}
 		ServerItem.SendChanged(server, asker);
-		asker.Role.MarriageState = link.Role.MarriageState = (int)UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT;
 		asker.Role.Spouse = link.Role.Id;
 		link.Role.Spouse = asker.Role.Id;
-		ServerRole husband = asker.Role.Gender == 0 ? asker.Role : link.Role;
+		asker.Role.WeddingIndex = link.Role.WeddingIndex = -1;
+		asker.Role.InviteSent = link.Role.InviteSent = 0;
+		BecomeCouple(server, link, asker, UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT);
+	}
+
+	// both partners take the state, which all in the instance see (BROAD_BECOME_COUPLE), and get the couple record
+	private static void BecomeCouple(GameServer server, ServerLink link, ServerLink partner, UEPlayerDef.MARRIAGE_STATE state)
+	{
+		link.Role.MarriageState = partner.Role.MarriageState = (int)state;
+		ServerRole husband = partner.Role.Gender == 0 ? partner.Role : link.Role;
 		OctetsStreamLE os = ServerGameData.Command(S2C_BROAD_BECOME_COUPLE);
 		os.marshal(husband.Id);
 		os.marshal(husband.Spouse);
@@ -114,6 +154,285 @@ public class ServerSocial
 		{
 			server.SendGameData(other, os);
 		}
+		SendCouple(server, link.Role);
+	}
+
+	// on entering: the couple record of a role engaged or married
+	public static void EnterWorld(GameServer server, ServerLink link)
+	{
+		if (link.Role.Spouse != 0)
+		{
+			server.Send(link.Session, Couple(server, link.Role));
+		}
+	}
+
+	// the couple record (CoupleInfoNotify, the stand-in's own id) to both partners in the world
+	private static void SendCouple(GameServer server, ServerRole role)
+	{
+		CoupleInfoNotify notify = Couple(server, role);
+		foreach (ServerLink other in server.InGame())
+		{
+			if (other.Role == role || other.Role.Id == role.Spouse)
+			{
+				notify.roleid = other.Role.Id;
+				server.Send(other.Session, notify);
+			}
+		}
+	}
+
+	private static CoupleInfoNotify Couple(GameServer server, ServerRole role)
+	{
+		ServerRole spouse = server.FindRole(role.Spouse);
+		ServerRole husband = role.Gender == 0 ? role : spouse;
+		ServerRole wife = role.Gender == 0 ? spouse : role;
+		CoupleInfoNotify notify = new CoupleInfoNotify();
+		notify.roleid = role.Id;
+		CoupleMember couple = notify.couple;
+		couple.marry_id = husband.Id;
+		couple.husband = husband.Id;
+		couple.wife = wife.Id;
+		couple.wedding_index = role.WeddingIndex;
+		couple.marry_status = (sbyte)role.MarriageState;
+		couple.husband_level = (byte)husband.Level;
+		couple.wife_level = (byte)wife.Level;
+		couple.husband_prof = husband.Prof;
+		couple.wife_prof = wife.Prof;
+		couple.husband_name = Octets.wrap(husband.Name, "UNICODE");
+		couple.wife_name = Octets.wrap(wife.Name, "UNICODE");
+		couple.husband_gender = husband.Gender;
+		couple.wife_gender = wife.Gender;
+		couple.husband_first = husband.InviteSent;
+		couple.wife_first = wife.InviteSent;
+		couple.husband_time = husband.InviteTime;
+		couple.wife_time = wife.InviteTime;
+		return notify;
+	}
+
+	/// <summary>
+	/// An engaged couple's wedding (flag 0), one of MARRIED_CONFIG's weddings of the cost type it
+	/// names, chosen once: its cost_num is taken in gold (FUND_TYPE.MONEY) or diamonds (CASH, bound
+	/// first), both partners keep it and get the couple record. Another flag, a wedding chosen
+	/// already or too little to pay: the state as it was, unanswered.
+	/// </summary>
+	private static void OnSelectWedding(GameServer server, ServerLink link, int flag, int type, int index)
+	{
+		ServerRole role = link.Role;
+		ServerRole spouse = server.FindRole(role.Spouse);
+		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		if (flag != 0 || config == null || spouse == null || role.MarriageState != (int)UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT
+			|| role.WeddingIndex >= 0 || index < 0 || index >= config.weddings.Length || type != config.weddings[index].cost_type)
+		{
+			return;
+		}
+		int cost = config.weddings[index].cost_num;
+		if (type == (int)UELottery.FUND_TYPE.MONEY && role.Money >= cost)
+		{
+			role.Money -= cost;
+		}
+		else if (type == (int)UELottery.FUND_TYPE.CASH && role.BindCash + role.Cash >= cost)
+		{
+			ServerEcon.PayCash(role, cost);
+		}
+		else
+		{
+			return;
+		}
+		role.WeddingIndex = spouse.WeddingIndex = index;
+		ServerItem.SendChanged(server, link);
+		SendCouple(server, role);
+	}
+
+	/// <summary>
+	/// The invitations of a couple's chosen wedding, the first (free, once) or again (for the
+	/// wedding's invitation_cost in diamonds, bound first): a mail of the text from the sender to
+	/// each other role among its friends, its league or both (the receivers' flag); the sender's
+	/// first flag and wedding time are kept and both partners get the couple record. No wedding,
+	/// another one, a first sent twice or too little to pay: the state as it was, unanswered.
+	/// </summary>
+	private static void OnSendInvitation(GameServer server, ServerLink link, bool first, int index, uint receivers, long time, string text)
+	{
+		ServerRole role = link.Role;
+		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		if (config == null || role.Spouse == 0 || role.WeddingIndex < 0 || index != role.WeddingIndex || first != (role.InviteSent == 0))
+		{
+			return;
+		}
+		if (!first)
+		{
+			int cost = config.weddings[index].invitation_cost;
+			if (role.BindCash + role.Cash < cost)
+			{
+				return;
+			}
+			ServerEcon.PayCash(role, cost);
+		}
+		foreach (ServerRole other in server.AllRoles())
+		{
+			bool friend = receivers != INVITE_LEAGUE_ONLY && role.Friends.Contains(other.Id);
+			bool league = receivers != INVITE_FRIENDS_ONLY && role.LeagueId != 0 && other.LeagueId == role.LeagueId;
+			if (other != role && other.Id != role.Spouse && (friend || league))
+			{
+				Mail mail = NewMail(role);
+				mail.context = Octets.wrap(text, "UNICODE");
+				Deliver(server, other, mail);
+			}
+		}
+		role.InviteSent = 1;
+		role.InviteTime = time;
+		ServerItem.SendChanged(server, link);
+		SendCouple(server, role);
+	}
+
+	/// <summary>
+	/// The marriage offered to the betrothed in the instance when the couple has chosen its wedding
+	/// and the offerer holds MARRIED_CONFIG's marry items and no offer waits on the other: it is
+	/// asked (GetMarriedNotify); any other is not answered.
+	/// </summary>
+	private static void OnGetMarried(GameServer server, ServerLink link, long spouseId)
+	{
+		ServerLink target = server.FindInWorld(link.Role.InstanceId, spouseId);
+		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		if (target == null || config == null || !CanMarry(link.Role, target.Role, config) || target.Role.MarryAsker != 0)
+		{
+			return;
+		}
+		target.Role.MarryAsker = link.Role.Id;
+		GetMarriedNotify notify = new GetMarriedNotify();
+		notify.argument.requestor = link.Role.Id;
+		notify.argument.target = spouseId;
+		server.Send(target.Session, notify);
+	}
+
+	private static bool CanMarry(ServerRole role, ServerRole target, MARRIED_CONFIG config)
+	{
+		return role.MarriageState == (int)UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT && role.Spouse == target.Id && target.Spouse == role.Id
+			&& role.WeddingIndex >= 0 && role.CountItem(config.marry_item_id) >= config.marry_item_num;
+	}
+
+	/// <summary>
+	/// The answer to the marriage waiting (retcode 0 agrees): the offerer's marry items are taken,
+	/// both are married (BROAD_BECOME_COUPLE to all in the instance, the couple record to both) and
+	/// their wedding parade starts. A refusal leaves the state as it was.
+	/// </summary>
+	private static void OnMarriedAnswer(GameServer server, ServerLink link, GetMarriedNotify p)
+	{
+		if (link.Role.MarryAsker == 0 || link.Role.MarryAsker != p.argument.requestor)
+		{
+			return;
+		}
+		link.Role.MarryAsker = 0;
+		ServerLink asker = server.FindInWorld(link.Role.InstanceId, p.argument.requestor);
+		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		if (p.result.retcode != 0 || asker == null || !CanMarry(asker.Role, link.Role, config)
+			|| !asker.Role.TakeItem(config.marry_item_id, config.marry_item_num))
+		{
+			return;
+		}
+		ServerItem.SendChanged(server, asker);
+		BecomeCouple(server, link, asker, UEPlayerDef.MARRIAGE_STATE.MARRIED);
+		Parade(server, link, asker.Role.Gender == 0 ? asker.Role : link.Role, asker.Role.Gender == 0 ? link.Role : asker.Role, config);
+	}
+
+	/// <summary>
+	/// The wedding parade: all in the couple's instance see it start (PLAYER_CRUISE_START), half
+	/// way through each partner's point (PLAYER_CRUISE_POS) and, after MARRIED_CONFIG's
+	/// cruise_duration, its end (PLAYER_CRUISE_END), the groom and the bride standing at the
+	/// config's end points.
+	/// </summary>
+	private static void Parade(GameServer server, ServerLink link, ServerRole groom, ServerRole bride, MARRIED_CONFIG config)
+	{
+		long start = GameServer.Now();
+		float[] groomFrom = new float[] { groom.PosX, groom.PosY, groom.PosZ };
+		float[] brideFrom = new float[] { bride.PosX, bride.PosY, bride.PosZ };
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_CRUISE_START);
+		os.marshal(groom.Id);
+		os.marshal(bride.Id);
+		os.marshal(start);
+		MarshalPoint(os, groomFrom, groomFrom, 0);
+		os.marshal(groom.WeddingIndex);
+		SendToInstance(server, link, os);
+		ServerGameData.Later(server, config.cruise_duration / 2, delegate
+		{
+			ParadePos(server, link, groom, bride, start, true, groomFrom, config.male_path_end_pos);
+			ParadePos(server, link, groom, bride, start, false, brideFrom, config.female_path_end_pos);
+		});
+		ServerGameData.Later(server, config.cruise_duration, delegate
+		{
+			groom.PosX = config.male_path_end_pos[0];
+			groom.PosY = config.male_path_end_pos[1];
+			groom.PosZ = config.male_path_end_pos[2];
+			bride.PosX = config.female_path_end_pos[0];
+			bride.PosY = config.female_path_end_pos[1];
+			bride.PosZ = config.female_path_end_pos[2];
+			OctetsStreamLE end = ServerGameData.Command(S2C_PLAYER_CRUISE_END);
+			end.marshal(groom.Id);
+			end.marshal(bride.Id);
+			SendToInstance(server, link, end);
+		});
+	}
+
+	// a partner's point half way from where it started to its end point
+	private static void ParadePos(GameServer server, ServerLink link, ServerRole groom, ServerRole bride, long start, bool ofGroom, float[] from, float[] to)
+	{
+		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_CRUISE_POS);
+		os.marshal(groom.Id);
+		os.marshal(bride.Id);
+		os.marshal(ofGroom);
+		os.marshal(start);
+		os.marshal((byte)0);
+		MarshalPoint(os, from, to, 0.5f);
+		os.marshal(groom.WeddingIndex);
+		SendToInstance(server, link, os);
+	}
+
+	private static void MarshalPoint(OctetsStreamLE os, float[] from, float[] to, float k)
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			os.marshal(from[i] + (to[i] - from[i]) * k);
+		}
+	}
+
+	// to the role, while it is in the world, and all in its instance
+	private static void SendToInstance(GameServer server, ServerLink link, OctetsStreamLE os)
+	{
+		if (!server.InGame().Contains(link))
+		{
+			return;
+		}
+		server.SendGameData(link, os);
+		foreach (ServerLink other in server.OthersInWorld(link))
+		{
+			server.SendGameData(other, os);
+		}
+	}
+
+	/// <summary>
+	/// A married role goes to its spouse in the same instance, as quick travel places a role
+	/// (SELF_INFO sets the host there, beside the spouse), when its CT_GOTO_COUPLE cool-down has run
+	/// out; it starts again for its marriage level's arrive_cd (SET_COOLDOWN). Anything else is not
+	/// answered.
+	/// </summary>
+	private static void OnGotoCouple(GameServer server, ServerLink link)
+	{
+		ServerRole role = link.Role;
+		ServerLink spouse = server.FindInWorld(role.InstanceId, role.Spouse);
+		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		long now = System.Environment.TickCount64;
+		if (spouse == null || config == null || role.MarriageState != (int)UEPlayerDef.MARRIAGE_STATE.MARRIED || now < role.GotoCoupleEnd)
+		{
+			return;
+		}
+		int cd = config.stages[0].arrive_cd * 1000;		// the first marriage level's: the stand-in keeps no intimacy
+		role.GotoCoupleEnd = now + cd;
+		role.PosX = spouse.Role.PosX + 1;
+		role.PosY = spouse.Role.PosY;
+		role.PosZ = spouse.Role.PosZ;
+		OctetsStreamLE os = ServerGameData.Command(ServerSkill.S2C_SET_COOLDOWN);
+		os.marshal(UECoolTime.Cool_Time_Type.CT_GOTO_COUPLE);
+		os.marshal(cd);
+		server.SendGameData(link, os);
+		server.SendGameData(link, ServerGameData.SelfInfo(role));
 	}
 
 	/// <summary>
@@ -232,6 +551,9 @@ public class ServerSocial
 				return true;
 			case GetEngagedNotify.PROTOCOL_TYPE:
 				OnEngagedAnswer(server, link, (GetEngagedNotify)protocol);
+				return true;
+			case GetMarriedNotify.PROTOCOL_TYPE:
+				OnMarriedAnswer(server, link, (GetMarriedNotify)protocol);
 				return true;
 		}
 		return false;
@@ -401,13 +723,7 @@ public class ServerSocial
 			return;
 		}
 		role.Money -= cost;
-		Mail mail = new Mail();
-		mail.header.id = sNextMailId++;
-		mail.header.sender = (uint)UEPrtclAuction.MAIL_SENDER_TYPE.MAILBOX_NORMAL;
-		mail.header.sndr_roleid = role.Id;
-		mail.header.sndr_name = Octets.wrap(role.Name, "UNICODE");
-		mail.header.send_time = GameServer.Now();
-		mail.header.attribute = MAIL_ATTRIBUTE.UNREAD;
+		Mail mail = NewMail(role);
 		mail.context = p.context;
 		if (item != null)
 		{
@@ -422,8 +738,27 @@ public class ServerSocial
 			}
 			role.PacksChanged |= 1 << p.pack;
 		}
-		receiver.Mails.Add(mail);
 		ServerItem.SendChanged(server, link);
+		Deliver(server, receiver, mail);
+	}
+
+	// an unread mail from the role
+	private static Mail NewMail(ServerRole role)
+	{
+		Mail mail = new Mail();
+		mail.header.id = sNextMailId++;
+		mail.header.sender = (uint)UEPrtclAuction.MAIL_SENDER_TYPE.MAILBOX_NORMAL;
+		mail.header.sndr_roleid = role.Id;
+		mail.header.sndr_name = Octets.wrap(role.Name, "UNICODE");
+		mail.header.send_time = GameServer.Now();
+		mail.header.attribute = MAIL_ATTRIBUTE.UNREAD;
+		return mail;
+	}
+
+	// the receiver keeps the mail; in the world it is told (AnnounceNewMail)
+	private static void Deliver(GameServer server, ServerRole receiver, Mail mail)
+	{
+		receiver.Mails.Add(mail);
 		foreach (ServerLink other in server.InGame())
 		{
 			if (other.Role == receiver)
