@@ -1196,7 +1196,11 @@ public class UEGSCmdPlayer
 	private static int On_GSCmd_Player_Cruise_End(UEGSCmd gsCmd)
 	{
 		UEGSS2CPlayerCruiseEnd t = gsCmd as UEGSS2CPlayerCruiseEnd;
-		
+		UEWeddingCarMan carMan = UEGlobal.GetWeddingCarMan();
+		if (carMan != null)
+		{
+			carMan.EndParade(t.BrideId, t.GroomId);
+		}
 		return 0;
 	}
 

@@ -358,6 +358,82 @@ public class SocialTests : ClientTest, IDisposable
         RunFrames(30);
         Assert.DoesNotContain("DlgTargetMenu/_engagedBtn  button", Screen());
     }
+    // the next couple record the other role gets of that wedding
+    CoupleInfoNotify OtherReceivesCouple(int weddingIndex)
+    {
+        CoupleInfoNotify couple = OtherReceives<CoupleInfoNotify>();
+        while (couple.couple.wedding_index != weddingIndex)
+        {
+            couple = OtherReceives<CoupleInfoNotify>();
+        }
+        return couple;
+    }
+
+    [Fact]
+    public void AnEngagedCouplePaysItsWeddingInvitesTheHostsFriendsMarriesParadesAndGoesToTheSpouse()
+    {
+        EnterWorld("tester", "Hero");
+        GameServerTests.TestLink friend = new GameServerTests.TestLink();
+        friend.SignIn(mServer, "friend", "pw");
+        ServerRole("tester").Friends.Add(friend.CreateRole("Friend", 0, 1).roleinfo.id);
+        friend.Close();
+        long other = OtherEnters("Other");
+        mOther.Send(OfferEngagement(other));
+        RunUntil(delegate { return UEGlobal.GetHostMerry().CoupleInfo != null; });
+        Assert.Equal(-1, UEGlobal.GetHostMerry().CoupleInfo.wedding_index);
+
+        // the grand wedding's 1000 diamonds are more than the host holds; the simple one's gold is taken
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/MarryInfo/MarryStateBtn");
+        Do("click DlgMarriageInfoEngagedMain/_gridViewTab/_uiGridBase/3");
+        WaitFor("DlgMarriageInfoEngagedWeddingOpen/Weddings/1/CostLabel  label \"1000\"");
+        Do("click DlgMarriageInfoEngagedWeddingOpen/Weddings/1");
+        Do("click DlgMarriageInfoEngagedWeddingOpen/SureBtn");
+        RunFrames(20);
+        Assert.Equal(-1, ServerRole("tester").WeddingIndex);
+        long money = ServerRole("tester").Money;
+        Do("click DlgMarriageInfoEngagedWeddingOpen/Weddings/0");
+        Do("click DlgMarriageInfoEngagedWeddingOpen/SureBtn");
+        WaitFor("DlgHostInfo/MarryInfo/WedTypeLabel  label \"Simple wedding\"");
+        Assert.Equal(money - 5000, ServerRole("tester").Money);
+        Assert.Equal(0, OtherReceivesCouple(0).couple.wedding_index);
+
+        // the first invitations are free, again they cost the wedding's invitation_cost
+        Do("click DlgMarriageInfoEngagedMain/_gridViewTab/_uiGridBase/2");
+        Do("click DlgMarriageInfoEngagedSendInvite/FriendCheck");
+        Do("click DlgMarriageInfoEngagedSendInvite/SendBtn");
+        RunUntil(delegate { return ServerRole("friend").Mails.Count == 1; });
+        Assert.Contains("Come and share our joy!\nOther and Hero wed at", ServerRole("friend").Mails[0].context.getString("UNICODE"));
+        long bindCash = ServerRole("tester").BindCash;
+        WaitFor("DlgMarriageInfoEngagedSendInvite/ReSendBtn  button");
+        Do("click DlgMarriageInfoEngagedSendInvite/ReSendBtn");
+        Do("click DlgMarriageInfoEngagedSendInvite/SendBtn");
+        WaitFor("Send the invitations again for 10 diamonds?");
+        Do("click DlgMsgBox/_btnOK");
+        RunUntil(delegate { return ServerRole("friend").Mails.Count == 2; });
+        Assert.Equal(bindCash - 10, ServerRole("tester").BindCash);
+
+        // the marriage takes the Wedding Ring when the other agrees; the parade starts and ends
+        Do("click DlgMarriageInfoEngagedMain/_gridViewTab/_uiGridBase/3");
+        Do("click DlgMarriageInfoEngagedWeddingOpen/SureBtn");
+        WaitFor("DlgMarryEngaged/CostLabel  label \"Wedding Ring x1\"");
+        Do("click DlgMarryEngaged/SureBtn");
+        mOther.Send(OtherReceives<GetMarriedNotify>());
+        RunUntil(delegate { return UEGlobal.GetHostPlayer().IsInParade(); });
+        Assert.Equal(UEPlayerDef.MARRIAGE_STATE.MARRIED, UEGlobal.GetHostPlayer().MarriageState);
+        Assert.Equal(UEPlayerDef.MARRIAGE_STATE.MARRIED, UEGlobal.GetElsePlayer(other).MarriageState);
+        Assert.Equal(0, ServerRole("tester").CountItem(40003));
+        RunUntil(delegate { return !UEGlobal.GetHostPlayer().IsInParade(); });
+
+        // the host goes to its spouse, once in the cool-down
+        ServerRole spouse = ServerRole("other");
+        Do("click DlgHostInfo/MarryInfo/CoupleGoBtn");
+        RunUntil(delegate { return UnityEngine.Vector3.Distance(UEGlobal.GetHostPlayer().GetPos(), new UnityEngine.Vector3(spouse.PosX + 1, spouse.PosY, spouse.PosZ)) < 0.1f; });
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/MarryInfo/CoupleGoBtn");
+        WaitFor("You can't go to your spouse again yet.");
+    }
+
     // the latest voice line in the chat
     VoiceItem LatestVoice()
     {
