@@ -129,6 +129,12 @@ public class DlgHostInfo : DlgPanel
     public override void OnShow()
     {
         base.OnShow();
+        // the marriage part (DlgHostMarryInfo) draws the couple when it is shown
+        DlgHostMarryInfo marryInfo = GetComponentInChildren<DlgHostMarryInfo>(true);
+        if (marryInfo != null)
+        {
+            marryInfo.Show();
+        }
 
         UEHostPlayer hp = UEGlobal.GetHostPlayer();
         // ExtProp feeds most stat labels below, so without it nothing is filled in and the

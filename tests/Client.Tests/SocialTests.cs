@@ -384,6 +384,7 @@ public class SocialTests : ClientTest, IDisposable
 
         // the grand wedding's 1000 diamonds are more than the host holds; the simple one's gold is taken
         Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("DlgHostInfo/MarryInfo/WedTypeLabel  label \"No wedding chosen\"");
         Do("click DlgHostInfo/MarryInfo/MarryStateBtn");
         Do("click DlgMarriageInfoEngagedMain/_gridViewTab/_uiGridBase/3");
         WaitFor("DlgMarriageInfoEngagedWeddingOpen/Weddings/1/CostLabel  label \"1000\"");
