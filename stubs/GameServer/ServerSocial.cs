@@ -94,7 +94,7 @@ public class ServerSocial
 	private static void OnEngaged(GameServer server, ServerLink link, long targetId)
 	{
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, targetId);
-		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		MARRIED_CONFIG config = MarryConfig();
 		if (target == null || target == link || config == null || !CanEngage(link.Role, target.Role, config) || target.Role.EngageAsker != 0)
 		{
 			return;
@@ -120,14 +120,9 @@ public class ServerSocial
 	/// </summary>
 	private static void OnEngagedAnswer(GameServer server, ServerLink link, GetEngagedNotify p)
 	{
-		if (link.Role.EngageAsker == 0 || link.Role.EngageAsker != p.argument.requestor)
-		{
-			return;
-		}
-		link.Role.EngageAsker = 0;
-		ServerLink asker = server.FindInWorld(link.Role.InstanceId, p.argument.requestor);
-		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
-		if (p.result.retcode != 0 || asker == null || !CanEngage(asker.Role, link.Role, config)
+		ServerLink asker = Agreed(server, link, ref link.Role.EngageAsker, p.argument.requestor, p.result.retcode);
+		MARRIED_CONFIG config = MarryConfig();
+		if (asker == null || !CanEngage(asker.Role, link.Role, config)
 			|| !asker.Role.TakeItem(config.engage_item_id, config.engage_item_num))
 		{
 			return;
@@ -138,6 +133,23 @@ public class ServerSocial
 		asker.Role.WeddingIndex = link.Role.WeddingIndex = -1;
 		asker.Role.InviteSent = link.Role.InviteSent = 0;
 		BecomeCouple(server, link, asker, UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT);
+	}
+
+	// the offerer in the instance of the engagement or marriage that waits on the role, when the answer is to
+	// it and agrees (retcode 0); the wait ends either way
+	private static ServerLink Agreed(GameServer server, ServerLink link, ref long asker, long requestor, int retcode)
+	{
+		if (asker == 0 || asker != requestor)
+		{
+			return null;
+		}
+		asker = 0;
+		return retcode == 0 ? server.FindInWorld(link.Role.InstanceId, requestor) : null;
+	}
+
+	private static MARRIED_CONFIG MarryConfig()
+	{
+		return ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
 	}
 
 	// both partners take the state, which all in the instance see (BROAD_BECOME_COUPLE), and get the couple record
@@ -218,7 +230,7 @@ public class ServerSocial
 	{
 		ServerRole role = link.Role;
 		ServerRole spouse = server.FindRole(role.Spouse);
-		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		MARRIED_CONFIG config = MarryConfig();
 		if (flag != 0 || config == null || spouse == null || role.MarriageState != (int)UEPlayerDef.MARRIAGE_STATE.ENGAGEMENT
 			|| role.WeddingIndex >= 0 || index < 0 || index >= config.weddings.Length || type != config.weddings[index].cost_type)
 		{
@@ -252,7 +264,7 @@ public class ServerSocial
 	private static void OnSendInvitation(GameServer server, ServerLink link, bool first, int index, uint receivers, long time, string text)
 	{
 		ServerRole role = link.Role;
-		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		MARRIED_CONFIG config = MarryConfig();
 		if (config == null || role.Spouse == 0 || role.WeddingIndex < 0 || index != role.WeddingIndex || first != (role.InviteSent == 0))
 		{
 			return;
@@ -291,7 +303,7 @@ public class ServerSocial
 	private static void OnGetMarried(GameServer server, ServerLink link, long spouseId)
 	{
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, spouseId);
-		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		MARRIED_CONFIG config = MarryConfig();
 		if (target == null || config == null || !CanMarry(link.Role, target.Role, config) || target.Role.MarryAsker != 0)
 		{
 			return;
@@ -316,14 +328,9 @@ public class ServerSocial
 	/// </summary>
 	private static void OnMarriedAnswer(GameServer server, ServerLink link, GetMarriedNotify p)
 	{
-		if (link.Role.MarryAsker == 0 || link.Role.MarryAsker != p.argument.requestor)
-		{
-			return;
-		}
-		link.Role.MarryAsker = 0;
-		ServerLink asker = server.FindInWorld(link.Role.InstanceId, p.argument.requestor);
-		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
-		if (p.result.retcode != 0 || asker == null || !CanMarry(asker.Role, link.Role, config)
+		ServerLink asker = Agreed(server, link, ref link.Role.MarryAsker, p.argument.requestor, p.result.retcode);
+		MARRIED_CONFIG config = MarryConfig();
+		if (asker == null || !CanMarry(asker.Role, link.Role, config)
 			|| !asker.Role.TakeItem(config.marry_item_id, config.marry_item_num))
 		{
 			return;
@@ -417,7 +424,7 @@ public class ServerSocial
 	{
 		ServerRole role = link.Role;
 		ServerLink spouse = server.FindInWorld(role.InstanceId, role.Spouse);
-		MARRIED_CONFIG config = ServerItem.Record(UEDataUtil.MARRY_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as MARRIED_CONFIG;
+		MARRIED_CONFIG config = MarryConfig();
 		long now = System.Environment.TickCount64;
 		if (spouse == null || config == null || role.MarriageState != (int)UEPlayerDef.MARRIAGE_STATE.MARRIED || now < role.GotoCoupleEnd)
 		{
