@@ -406,7 +406,7 @@ public class SocialTests : ClientTest, IDisposable
         RunUntil(delegate { return ServerRole("friend").Mails.Count == 1; });
         Assert.Contains("Come and share our joy!\nOther and Hero wed at", ServerRole("friend").Mails[0].context.getString("UNICODE"));
         long bindCash = ServerRole("tester").BindCash;
-        WaitFor("DlgMarriageInfoEngagedSendInvite/ReSendBtn  button");
+        RunUntil(delegate { return UEGlobal.GetHostMerry().CoupleInfo.husband_first == 1; });
         Do("click DlgMarriageInfoEngagedSendInvite/ReSendBtn");
         Do("click DlgMarriageInfoEngagedSendInvite/SendBtn");
         WaitFor("Send the invitations again for 10 diamonds?");
