@@ -427,6 +427,11 @@ internal class DlgTeamMate : DlgPanel
     private void CreateCell(DlgGridCell dlgGridcell, int index)
     {
         DlgTeamMateCell cell = dlgGridcell as DlgTeamMateCell;
+        // The grid fills its cells again on UpdateView, so each pass starts from the first member.
+        if (index == 0)
+        {
+            memberIndex = 0;
+        }
 
         // The host never gets a cell of their own. If the entry at memberIndex is the host, it is
         // skipped, so members [A, host, B] fill the cells as A, B, then an empty slot. This relies

@@ -4,5 +4,5 @@
 public enum TEAMTYPE
 {
     TEAM_TYPE_NORMAL = 0,
-    TEAM_TYPE_ONE_ROLE = 1,     // a team of one player (a queue for one)
+    TEAM_TYPE_ONE_ROLE = 1,     // a team a player formed by invites (its leader may kick and dismiss)
 }

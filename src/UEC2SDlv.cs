@@ -211,6 +211,16 @@ public class UEC2SDlv
 		Send(p);
 	}
 
+	// the answer to a team invite: agreed, or refused
+	public static void TeamInviteReply(long inviterId, bool agree)
+	{
+		GNET.TeamInvite_Re p = new GNET.TeamInvite_Re();
+		p.roleid = inviterId;
+		p.target_roleid = HostID();
+		p.retcode = agree ? 0 : (int)TEAMERRO.ERROR_TEAM_REFUSED;
+		Send(p);
+	}
+
 	public static void TeamLeave()
 	{
 		GNET.TeamLeave p = new GNET.TeamLeave();

@@ -20,6 +20,7 @@ public class UEMessageCenterMan
         MultiReQuest,   // asks to ride on the host's mount
         DuelInvite,
         LeagueInvite,   // to join the inviter's league
+        TeamInvite,     // to join the inviter's team
     }
 
     // The answer: true accepts; info is the message's info.

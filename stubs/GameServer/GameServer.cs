@@ -241,6 +241,7 @@ public class GameServer : Manager
 		if (link.Phase == ServerLink.PHASE_IN_GAME)
 		{
 			ServerGameData.LeaveOthers(this, link.Role, OthersInWorld(link));
+			ServerTeam.LineChanged(this, link.Role, 0);
 		}
 	}
 
@@ -327,6 +328,7 @@ public class GameServer : Manager
 		return ServerEcon.OnProtocol(this, link, protocol)
 			|| ServerHud.OnProtocol(this, link, protocol)
 			|| ServerSocial.OnProtocol(this, link, protocol)
+			|| ServerTeam.OnProtocol(this, link, protocol)
 			|| ServerLeague.OnProtocol(this, link, protocol)
 			|| ServerMap.OnProtocol(this, link, protocol)
 			|| ServerPvp.OnProtocol(this, link, protocol)

@@ -276,6 +276,7 @@ public class ServerGameData
 		ServerHome.EnterWorld(server, link);
 		ServerWelfare.EnterWorld(server, link);
 		ServerPvp.EnterWorld(server, link);
+		ServerTeam.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with these stats and no other bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

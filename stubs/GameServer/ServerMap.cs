@@ -147,5 +147,6 @@ public class ServerMap
 		link.Role.Line = line;
 		server.Send(link.Session, re);
 		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
+		ServerTeam.LineChanged(server, link.Role, line);
 	}
 }

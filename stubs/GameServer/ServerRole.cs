@@ -114,6 +114,9 @@ public class ServerRole
 	public int MarriageState;		// UEPlayerDef.MARRIAGE_STATE, with the spouse (or betrothed) it names
 	public long Spouse;
 	public long EngageAsker;		// the role whose engagement awaits this one's answer
+	// TEAM: the team the role is in (0 none), and the roles whose team invite awaits its answer
+	public long TeamId;
+	public List<long> TeamInvites = new List<long>();
 	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made, titles held (id -> expiry, 0 none) and the one shown, skins unlocked
 	public Dictionary<uint, ServerProg.Task> Tasks;
 	public Dictionary<uint, int> TaskFinishCounts = new Dictionary<uint, int>();

@@ -428,4 +428,80 @@ public class SocialTests : ClientTest, IDisposable
         RunUntil(delegate { return ServerRole("tester").PvpQueue == 0; });
         RunUntil(delegate { return !Screen().Contains("DlgMain/TeamMatchBtn"); });
     }
+
+    [Fact]
+    public void ATeamInviteRefusedIsToldThenAcceptedFormsTheTeamWhoseLeadIsHandedOverBeforeTheLeaderLeaves()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_teamInviteBtn");
+        Assert.Equal(UEGlobal.GetHostPlayerID(), OtherReceives<TeamInvite>().roleid);
+        TeamInvite_Re answer = new TeamInvite_Re();
+        answer.roleid = UEGlobal.GetHostPlayerID();
+        answer.target_roleid = other;
+        answer.retcode = 452;
+        mOther.Send(answer);
+        WaitFor("Other refused your team invite.");
+
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_teamInviteBtn");
+        OtherReceives<TeamInvite>();
+        answer.retcode = 0;
+        mOther.Send(answer);
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/MemberInfoNode/NameLabel  label \"Other\"");
+        TeamNotify team = OtherReceives<TeamNotify>();
+        Assert.Equal(UEGlobal.GetHostPlayerID(), team.leader_id);
+        Assert.Equal(2, team.members.Count);
+
+        // the lead goes to the other, whose cell bears the mark now
+        Do("click DlgTeamMate/_gridView/_uiGridBase/0");
+        Do("click DlgTeamMate/OperateHostCon/DeliverBtn");
+        Assert.Equal(other, OtherReceives<TeamAbdicate>().target_roleid);
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/LeaderMark");
+
+        // the host leaves: a team of one is none, and the window closes
+        Do("click DlgTeamMate/QuitBtn");
+        Assert.Equal(0, OtherReceives<TeamNotify>().members.Count);
+        RunUntil(delegate { return !Screen().Contains("[DlgTeamMate]"); });
+        Assert.Null(UEGlobal.GetHostPlayer().Team);
+    }
+
+    [Fact]
+    public void TeamInvitesAreRefusedByTheSettingToAMemberAndFromAMemberAndAKickedMemberLosesItsTeam()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        long host = UEGlobal.GetHostPlayerID();
+        TeamInvite invite = new TeamInvite();
+        invite.roleid = other;
+        invite.target_roleid = host;
+
+        // the game setting refuses team invites at once
+        UEGlobal.GetConfig().GameSet.teamInvited = true;
+        mOther.Send(invite);
+        RunFrames(20);
+        Assert.Equal(452, OtherReceives<TeamInvite_Re>().retcode);
+        UEGlobal.GetConfig().GameSet.teamInvited = false;
+
+        mOther.Send(invite);
+        WaitFor("DlgInviteMessage/MessageLabel  label \"Other invites you to join their team.\"");
+        Do("click DlgInviteMessage/AcceptBtn");
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/LeaderMark");
+
+        // the host is in a team and does not lead it
+        mOther.Send(invite);
+        Assert.Equal(451, OtherReceives<TeamInvite_Re>().retcode);
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_teamInviteBtn");
+        WaitFor("Only the team leader can invite.");
+
+        TeamKickOut kick = new TeamKickOut();
+        kick.roleid = other;
+        kick.target_roleid = host;
+        mOther.Send(kick);
+        RunUntil(delegate { return !Screen().Contains("[DlgTeamMate]"); });
+        Assert.Equal(0L, ServerRole("tester").TeamId);
+        Assert.Null(UEGlobal.GetHostPlayer().Team);
+    }
 }
