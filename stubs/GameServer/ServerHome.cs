@@ -478,14 +478,15 @@ public class ServerHome
 		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
 	}
 
-	// the owner, and whom its access rules let in: friends (either way), its league, anyone else
-	// (the stand-in keeps no couples or teams)
+	// the owner, and whom its access rules let in: friends (either way), its league, its team, anyone
+	// else (the stand-in keeps no couples)
 	private static bool MayVisit(GameServer server, ServerRole owner, ServerRole role)
 	{
 		bool friend = owner.Friends.Contains(role.Id) || role.Friends.Contains(owner.Id);
 		bool league = owner.LeagueId != 0 && owner.LeagueId == role.LeagueId;
+		bool team = owner.TeamId != 0 && owner.TeamId == role.TeamId;
 		return owner == role || (owner.HomeAccess[1] != 0 && friend) || (owner.HomeAccess[2] != 0 && league)
-			|| (owner.HomeAccess[4] != 0 && !friend && !league);
+			|| (owner.HomeAccess[3] != 0 && team) || (owner.HomeAccess[4] != 0 && !friend && !league && !team);
 	}
 
 	// the visitors in the owner's house

@@ -1276,11 +1276,12 @@ public class ServerPvp
 	}
 
 	// the client's rules for a player in the world (UEHostPlayer.IsEnemyElsePlayer): both from the PK mode's
-	// level, not of one league, and the striker's mode attacking the other's name, white (no PK level:
-	// Kill mode only, PVPMASK_WHITE) or red (PVPMASK_RED); the stand-in keeps no teams
+	// level, not of one league, nor of one team unless the mode attacks teammates (PVPMASK_TEAM), and the
+	// striker's mode attacking the other's name, white (no PK level: Kill mode only, PVPMASK_WHITE) or red (PVPMASK_RED)
 	private static bool KillMode(ServerRole role, ServerRole target)
 	{
-		if (role.Level < ServerHud.PVP_MODEL_LEVEL || target.Level < ServerHud.PVP_MODEL_LEVEL || (role.LeagueId != 0 && role.LeagueId == target.LeagueId))
+		if (role.Level < ServerHud.PVP_MODEL_LEVEL || target.Level < ServerHud.PVP_MODEL_LEVEL || (role.LeagueId != 0 && role.LeagueId == target.LeagueId)
+			|| (role.TeamId != 0 && role.TeamId == target.TeamId && (role.PkMask & UENetDef.PVP_MASK.PVPMASK_TEAM) == 0))
 		{
 			return false;
 		}
