@@ -277,6 +277,7 @@ public class ServerGameData
 		ServerWelfare.EnterWorld(server, link);
 		ServerPvp.EnterWorld(server, link);
 		ServerSocial.EnterWorld(server, link);
+		ServerTeam.EnterWorld(server, link);
 	}
 
 	// UEGSS2COwnExtProp of a role with these stats and no other bonus: it runs at RUN_SPEED; diffTip 0 shows no tips

@@ -121,6 +121,9 @@ public class ServerRole
 	public sbyte InviteSent;		// 1 once this partner has sent its first invitations (CoupleMember's first flag)
 	public long InviteTime;			// the wedding time of its latest invitations (seconds)
 	public long GotoCoupleEnd;		// when going to the spouse may be done again (Environment.TickCount64)
+	// TEAM: the team the role is in (0 none), and the roles whose team invite awaits its answer
+	public long TeamId;
+	public List<long> TeamInvites = new List<long>();
 	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made, titles held (id -> expiry, 0 none) and the one shown, skins unlocked
 	public Dictionary<uint, ServerProg.Task> Tasks;
 	public Dictionary<uint, int> TaskFinishCounts = new Dictionary<uint, int>();
