@@ -26,6 +26,7 @@ public class DlgMarriageInfoEngagedWeddingOpen : DlgPanel
         {
             if (WeddingChecks[i] != null)
             {
+                WeddingChecks[i].isClickSetCheck = false;
                 WeddingChecks[i].SetOnClickCallback(OnCheck(i));
             }
         }

@@ -470,6 +470,35 @@ public class SocialTests : ClientTest, IDisposable
         WaitFor("You can't go to your spouse again yet.");
     }
 
+    [Fact]
+    public void TheMarriageInfoListsTheCoupleSkillsAndTheWeddingPickedShowsTicked()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/MarryInfo/MarryStateBtn");
+        WaitFor("DlgMarriageInfoSingle/SkillLabel  label \"Go to spouse: Travel to your spouse's side");
+        Assert.Contains("Carry: Carry your spouse or be carried", Screen());
+        Do("click DlgMarriageInfoSingle/CloseButton");
+        Do("click DlgHostMain/CloseButton");
+
+        // engaged, the wedding page ticks the kind picked only
+        long other = OtherEnters("Other");
+        mOther.Send(OfferEngagement(other));
+        RunUntil(delegate { return UEGlobal.GetHostMerry().CoupleInfo != null; });
+        Do("click DlgMain/HostPlayer/_prof");
+        Do("click DlgHostInfo/MarryInfo/MarryStateBtn");
+        Do("click DlgMarriageInfoEngagedMain/_gridViewTab/_uiGridBase/3");
+        WaitFor("DlgMarriageInfoEngagedWeddingOpen/Weddings/0  checkbox [x]");
+        Do("click DlgMarriageInfoEngagedWeddingOpen/Weddings/1");
+        string screen = Screen();
+        Assert.Contains("Weddings/0  checkbox [ ]", screen);
+        Assert.Contains("Weddings/1  checkbox [x]", screen);
+        Do("click DlgMarriageInfoEngagedWeddingOpen/Weddings/0");
+        screen = Screen();
+        Assert.Contains("Weddings/0  checkbox [x]", screen);
+        Assert.Contains("Weddings/1  checkbox [ ]", screen);
+    }
+
     // the latest voice line in the chat
     VoiceItem LatestVoice()
     {
