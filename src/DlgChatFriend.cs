@@ -96,7 +96,7 @@ public class DlgChatFriend : DlgPanel
         }
     }
 
-    void RefreshFriends()
+    public void RefreshFriends()
     {
         mFriends.Clear();
         UEFriendMan friendMan = UEGlobal.GetFriendMan();
@@ -162,7 +162,7 @@ public class DlgChatFriend : DlgPanel
             List<ChatMsg> msgs = chatMan.GetFriendMsgs(roleid);
             for (int i = 0; i < msgs.Count; i++)
             {
-                sb.Append(msgs[i].isFromSelf ? UEGlobal.GetString("CHAT_SELF") : msgs[i].playerName).Append(":").Append(msgs[i].msg).Append('\n');
+                sb.Append(msgs[i].isFromSelf ? UEGlobal.GetString("CHAT_SELF") : msgs[i].playerName).Append(":").Append(UEEmotionItem.ReplaceEmotionMark(msgs[i].msg)).Append('\n');
             }
         }
         ContentLabel.text = sb.ToString();

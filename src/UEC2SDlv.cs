@@ -177,6 +177,13 @@ public class UEC2SDlv
 		Send(p);
 	}
 
+	public static void GetTempFriends()
+	{
+		GNET.GetTempFriends p = new GNET.GetTempFriends();
+		p.roleid = HostID();
+		Send(p);
+	}
+
 	public static void DelFromBlackList(long roleid)
 	{
 		GNET.DelFromBlackList p = new GNET.DelFromBlackList();

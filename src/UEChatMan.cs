@@ -151,6 +151,16 @@ public class UEChatMan
                 cross.AddRunMessage(chatMsg);
             }
         }
+        // a team line with a rally point shows it on the leader's cell of the team window
+        string url = UEEditItemBase.GetUrl(chatMsg.msg);
+        if (chatMsg.channel == UENetDef.ChatChannel.TEAM && url != null && UEEditItemBase.UnserializeItemType(url) == UEEditItemType.TeamCoord)
+        {
+            DlgTeamMate team = UEGlobal.GetUIMan().GetDialog<DlgTeamMate>();
+            if (team != null)
+            {
+                team.ReceiveGatherInfo(chatMsg);
+            }
+        }
         if (OnMsgAdded != null)
         {
             OnMsgAdded(chatMsg);

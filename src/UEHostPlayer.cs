@@ -264,6 +264,7 @@ public class UEHostPlayer : UEPlayer
         UEC2SDlv.GetMailAndFriendData();
         UEC2SDlv.LoadGameConfig();
         UEC2SDlv.GetBlackList();
+        UEC2SDlv.GetTempFriends();
         UEC2SDlv.GetEnemyInfo(CID);
         UEC2SDlv.GetChargeAwardInfo();
 

@@ -901,6 +901,11 @@ public class UEPrtclChat
                 chatMsg.playerID = privateChat.src_roleid;
                 chatMsg.playerName = UEDataUtil.UnmarshalString(privateChat.src_name);
             }
+            // a sender on neither list is a new temporary friend: the list is asked again
+            if (friends.GetFriendByID(privateChat.src_roleid) == null && friends.GetTempFriendByID(privateChat.src_roleid) == null)
+            {
+                UEC2SDlv.GetTempFriends();
+            }
 
             UEChatMan chatMan = UEGlobal.GetChatMan();
             if (chatMan != null)

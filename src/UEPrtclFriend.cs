@@ -68,6 +68,22 @@ public class UEPrtclFriend
         return 0;
     }
 
+    // the temporary friends the server keeps: an open friend window lists them
+    private static int On_Protocol_GetTempFriends_Re(GNET.Protocol protocol)
+    {
+        GetTempFriends_Re p = protocol as GetTempFriends_Re;
+        if (CheckRetcode(p.retcode))
+        {
+            UEGlobal.GetFriendMan().SetTempFriends(p.value);
+            DlgChatFriend dlg = UEGlobal.GetUIMan().GetDialog<DlgChatFriend>();
+            if (dlg != null && dlg.IsShow())
+            {
+                dlg.RefreshFriends();
+            }
+        }
+        return 0;
+    }
+
     // a role taken off the black list: its row goes
     private static int On_Protocol_DelFromBlackList_Re(GNET.Protocol protocol)
     {
@@ -134,6 +150,7 @@ public class UEPrtclFriend
         handler.RegisterHandler(GetPlayerBriefInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetPlayerBaseInfo_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(AddToBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddToBlackList_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(GetBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetBlackList_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetTempFriends_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetTempFriends_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(DelFromBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_DelFromBlackList_Re, (int)PrtclState.GAME));
         handler.RegisterHandler(InviteAccountFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_InviteAccountFriend_Re, (int)PrtclState.GAME));
     }

@@ -110,6 +110,7 @@ public class ServerRole
 	public List<Mail> Mails = new List<Mail>();		// mails from other roles
 	public List<long> BlackList = new List<long>();	// the roles this one has blocked
 	public List<MessageInfo> SavedMessages = new List<MessageInfo>();	// private lines that came while it was away, not yet fetched
+	public List<long> TempFriends = new List<long>();	// the roles it exchanged private lines with (listed while not its friends)
 	public long DuelInviter;		// the role whose duel request awaits this one's reply
 	public long DuelTarget;			// the role this one is preparing to duel
 	public int Flowers;				// flowers received in all

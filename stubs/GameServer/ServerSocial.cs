@@ -553,6 +553,9 @@ public class ServerSocial
 			case AddToBlackList.PROTOCOL_TYPE:
 				OnAddToBlackList(server, link, ((AddToBlackList)protocol).dst_roleid);
 				return true;
+			case GetTempFriends.PROTOCOL_TYPE:
+				server.Send(link.Session, TempFriends(server, link.Role));
+				return true;
 			case GetBlackList.PROTOCOL_TYPE:
 				server.Send(link.Session, BlackList(server, link.Role));
 				return true;
@@ -596,8 +599,9 @@ public class ServerSocial
 	/// <summary>
 	/// A world line costs SPECIAL_ID_CONFIG.world_chat_cost_money and goes to every role in the
 	/// world with the speaker's name (WorldChat); a local line goes to the roles in the speaker's
-	/// instance (ChatMessage). Too little money is refused (PublicChat_Re) and nothing is taken.
-	/// The other channels (team, league, cross) are not taken here.
+	/// instance (ChatMessage), a team line to its team's members in the world, a league line to its
+	/// league's, a cross line to every role in the game (this server stands for the cross-server
+	/// group). Too little money is refused (PublicChat_Re) and nothing is taken.
 	/// </summary>
 	private static bool OnPublicChat(GameServer server, ServerLink link, PublicChat chat)
 	{
@@ -630,27 +634,54 @@ public class ServerSocial
 			}
 			return true;
 		}
-		if (chat.channel == (byte)UENetDef.ChatChannel.LOCAL)
+		List<ServerLink> hearers = Hearers(server, link, (UENetDef.ChatChannel)chat.channel);
+		if (hearers == null)
 		{
-			ChatMessage local = new ChatMessage();
-			local.channel = chat.channel;
-			local.emotion = chat.emotion;
-			local.src_roleid = role.Id;
-			local.msg = chat.msg;
-			local.data = new Octets();
-			local.src_vip = role.VipLevel;
-			server.Send(link.Session, re);
-			server.Send(link.Session, local);
-			foreach (ServerLink other in server.OthersInWorld(link))
-			{
-				server.Send(other.Session, local);
-			}
-			return true;
+			return false;
 		}
-		return false;
+		ChatMessage line = new ChatMessage();
+		line.channel = chat.channel;
+		line.emotion = chat.emotion;
+		line.src_roleid = role.Id;
+		line.msg = chat.msg;
+		line.data = new Octets();
+		line.src_vip = role.VipLevel;
+		server.Send(link.Session, re);
+		foreach (ServerLink other in hearers)
+		{
+			server.Send(other.Session, line);
+		}
+		return true;
 	}
 
-	// a line to one role in the world, with the speaker's stored name; a role not in the world keeps it until it fetches it (GetNewMessage)
+	// who hears a line on that channel, the speaker among them (none for a role in no team or league); null for a channel not taken here
+	private static List<ServerLink> Hearers(GameServer server, ServerLink link, UENetDef.ChatChannel channel)
+	{
+		List<ServerLink> hearers = new List<ServerLink>();
+		switch (channel)
+		{
+			case UENetDef.ChatChannel.LOCAL:
+				hearers.Add(link);
+				hearers.AddRange(server.OthersInWorld(link));
+				return hearers;
+			case UENetDef.ChatChannel.TEAM:
+			case UENetDef.ChatChannel.LEAGUE:
+			case UENetDef.ChatChannel.CROSS:
+				foreach (ServerLink other in server.InGame())
+				{
+					if (channel == UENetDef.ChatChannel.CROSS
+						|| (channel == UENetDef.ChatChannel.TEAM && link.Role.TeamId != 0 && other.Role.TeamId == link.Role.TeamId)
+						|| (channel == UENetDef.ChatChannel.LEAGUE && link.Role.LeagueId != 0 && other.Role.LeagueId == link.Role.LeagueId))
+					{
+						hearers.Add(other);
+					}
+				}
+				return hearers;
+		}
+		return null;
+	}
+
+	// a line to one role in the world, with the speaker's stored name; a role not in the world keeps it until it fetches it (GetNewMessage); each keeps the other as a temporary friend
 	private static void OnPrivateChat(GameServer server, ServerLink link, PrivateChat chat)
 	{
 		ServerRole receiver = server.FindRole(chat.dst_roleid);
@@ -659,6 +690,8 @@ public class ServerSocial
 		{
 			return;
 		}
+		KeepTempFriend(link.Role, receiver.Id);
+		KeepTempFriend(receiver, link.Role.Id);
 		if (other != null)
 		{
 			chat.src_roleid = link.Role.Id;
@@ -676,6 +709,37 @@ public class ServerSocial
 		kept.timestamp = GameServer.Now();
 		kept.src_vip = link.Role.VipLevel;
 		receiver.SavedMessages.Add(kept);
+	}
+
+	// the other role among those it exchanged private lines with, once
+	private static void KeepTempFriend(ServerRole role, long otherId)
+	{
+		if (!role.TempFriends.Contains(otherId))
+		{
+			role.TempFriends.Add(otherId);
+		}
+	}
+
+	// the roles it exchanged private lines with that are not its friends, as they are now
+	private static GetTempFriends_Re TempFriends(GameServer server, ServerRole role)
+	{
+		GetTempFriends_Re re = new GetTempFriends_Re();
+		foreach (long otherId in role.TempFriends)
+		{
+			ServerRole other = server.FindRole(otherId);
+			if (other != null && !role.Friends.Contains(otherId))
+			{
+				TempFriendInfo info = new TempFriendInfo();
+				info.roleid = other.Id;
+				info.name = Octets.wrap(other.Name, "UNICODE");
+				info.level = (byte)other.Level;
+				info.prof = other.Prof;
+				info.gender = other.Gender;
+				info.online = (sbyte)(InWorld(server, otherId) != null ? 1 : 0);
+				re.value.Add(info);
+			}
+		}
+		return re;
 	}
 
 	// the link of the role when it is in the world, else null

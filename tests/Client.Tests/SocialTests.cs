@@ -691,4 +691,52 @@ public class SocialTests : ClientTest, IDisposable
         Assert.Equal(0L, ServerRole("tester").TeamId);
         Assert.Null(UEGlobal.GetHostPlayer().Team);
     }
+
+    [Fact]
+    public void ATeamLineReachesTheTeamAndTheLeadersRallyPointShowsOnItsCell()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        TeamInvite invite = new TeamInvite();
+        invite.roleid = other;
+        invite.target_roleid = UEGlobal.GetHostPlayerID();
+        mOther.Send(invite);
+        Do("click DlgInviteMessage/AcceptBtn");
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/LeaderMark");
+
+        // the leader's rally point (DlgTeamMate's CollectBtn sends it so) shows on its cell and in the team tab
+        PublicChat chat = new PublicChat();
+        chat.channel = (byte)UENetDef.ChatChannel.TEAM;
+        chat.msg = Octets.wrap("Gather here: " + UELinkCoordBase.CreateLinkItem(UEEditItemType.TeamCoord, new UnityEngine.Vector3(12.5f, 0, -8), 4).GetText(), "UNICODE");
+        mOther.Send(chat);
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/GatherNode/GatherLabel  label \"Gather here: [url=<3>");
+        Do("click DlgMain/FriendBtn");
+        Do("click DlgChatMain/ChannelTab/_uiGridBase/3");
+        WaitFor("[Team][-]Other:Gather here: ");
+        Do("type DlgChatMain/Input on my way");
+        Do("click DlgChatMain/SendBtn");
+        WaitFor("[Team][-]Me:on my way");
+        ChatMessage heard = OtherReceives<ChatMessage>();
+        if (heard.src_roleid == other)
+        {
+            heard = OtherReceives<ChatMessage>();
+        }
+        Assert.Equal("on my way", heard.msg.getString("UNICODE"));
+    }
+
+    [Fact]
+    public void AStrangersPrivateLineListsItAsATemporaryFriendWithItsEmotionAsALabel()
+    {
+        EnterWorld("tester", "Hero");
+        OtherEnters("Other");
+        PrivateChat line = new PrivateChat();
+        line.dst_roleid = UEGlobal.GetHostPlayerID();
+        line.msg = Octets.wrap("hi*#img=smile_01#*", "UNICODE");
+        mOther.Send(line);
+        Do("click DlgMain/FriendBtn");
+        WaitFor("DlgChatFriend/FriendView/_uiGridBase/0/Label  label \"Other\"");
+        Do("click DlgChatFriend/FriendView/_uiGridBase/0");
+        WaitFor("DlgChatFriend/ContentLabel  label \"Other:hi[Smile]");
+        Assert.Contains(UEGlobal.GetHostPlayerID(), ServerRole("other").TempFriends);
+    }
 }
