@@ -75,6 +75,10 @@ public class DlgJoystick : DlgPanel
         {
             mPressed = true;
             mDrag = Vector2.zero;
+            if (mDynamic)
+            {
+                transform.position = UICamera.lastTouchPosition;
+            }
             return;
         }
         if (mMoving)

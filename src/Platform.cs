@@ -24,10 +24,11 @@ namespace UEPlatform
             get { return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer; }
         }
 
-        // a desktop has no channel SDK: the login takes an account and a password
+        // a desktop not started as a channel's build (no game id) has no channel SDK: the login
+        // takes an account and a password
         public static bool ForceNoSDK
         {
-            get { return !IsMobile; }
+            get { return !IsMobile && GameID == 0; }
         }
 
         public static bool EnableUIAdapterOnPC

@@ -50,14 +50,31 @@ public class SDKMan
         return isLoginSuccess;
     }
 
+    // the SDK's own sign-in: on the first login LINE's, which the login screen's LINE and Google
+    // buttons answer; after that the provider the SDK keeps signs in again (a guest after a logout)
     public void Login()
     {
+        if (isLineFirstLogin)
+        {
+            return;
+        }
         SignIn(AuthManager.getInstance().getProviderId());
     }
 
     public void SouthEastLogin(SOUTHEAST_LOGIN_TYPE type)
     {
-        SignIn(type == SOUTHEAST_LOGIN_TYPE.LINE ? AuthProvider.AuthProviderLINE : AuthProvider.AuthProviderGuest);
+        switch (type)
+        {
+            case SOUTHEAST_LOGIN_TYPE.LINE:
+                SignIn(AuthProvider.AuthProviderLINE);
+                break;
+            case SOUTHEAST_LOGIN_TYPE.GOOGLEPLAY:
+                SignIn(AuthProvider.AuthProviderGoogle);
+                break;
+            default:
+                SignIn(AuthProvider.AuthProviderGuest);
+                break;
+        }
     }
 
     // the signed-in account logs in to the game: its id is the account name and the password
@@ -103,10 +120,11 @@ public class SDKMan
         }
     }
 
-    // the account is given up: it is forgotten here too
+    // the account is given up: it is forgotten here too, and the next login is a first one
     public void KaKaoCancel()
     {
         PlayerPrefs.DeleteKey("sdkUid");
+        isLineFirstLogin = true;
         Logout();
     }
 

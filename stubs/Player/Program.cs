@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: does the player's part and no more. It points Application.dataPath at src/
 // (Unity's Assets folder), creates the GameObject "MainFramework" with the client's UEMainFrame on it (what the
-// start scene would hold), runs frames, and between frames reads typed commands, one a line, as a person's
-// screen and mouse: screen, click, press, release, type, key, tap, drag, wait, quit.
+// start scene would hold; the environment's CLIENT_GAME_ID makes it a channel's build), runs frames, and
+// between frames reads typed commands, one a line, as a person's screen and mouse: screen, click, press,
+// release, type, key, tap, drag, wait, quit.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -76,6 +77,9 @@ public class Player
         string src = FindSrc();
         if (src != null)
             Application.dataPath = src;
+        // CLIENT_GAME_ID makes it that channel's build: its SDK signs in (100 and up)
+        string gameId = Environment.GetEnvironmentVariable("CLIENT_GAME_ID");
+        UEPlatform.Platform.GameID = string.IsNullOrEmpty(gameId) ? 0 : int.Parse(gameId);
         GameObject main = new GameObject("MainFramework");
         main.AddComponent<UEMainFrame>();
         return main;

@@ -63,10 +63,13 @@ namespace Trident
     {
         AuthProviderGuest,
         AuthProviderLINE,
+        AuthProviderGoogle,
     }
 
     /// <summary>
-    /// The sign-in: the account on this machine, signed in as a guest.
+    /// The sign-in: the account of this machine's user with the provider chosen (its name before
+    /// the user's, e.g. line_someone), signed in at once. The provider of the last sign-in is kept
+    /// on this machine (PlayerPrefs) until a logout; before one, and after it, it is the guest's.
     /// </summary>
     public class AuthManager
     {
@@ -77,17 +80,20 @@ namespace Trident
             return sInstance;
         }
 
+        const string PROVIDER_KEY = "TridentProvider";
+
         string mUserId = null;
 
         public AuthProvider getProviderId()
         {
-            return AuthProvider.AuthProviderGuest;
+            return (AuthProvider)UnityEngine.PlayerPrefs.GetInt(PROVIDER_KEY, (int)AuthProvider.AuthProviderGuest);
         }
 
-        // Signs in the account of this machine at once.
+        // Signs in the account of this machine with the provider at once.
         public void login(AuthProvider provider, Action<bool, string, Error> callback)
         {
-            mUserId = Environment.UserName;
+            UnityEngine.PlayerPrefs.SetInt(PROVIDER_KEY, (int)provider);
+            mUserId = provider.ToString().Substring("AuthProvider".Length).ToLowerInvariant() + "_" + Environment.UserName;
             if (callback != null)
             {
                 callback(true, mUserId, null);
@@ -97,6 +103,7 @@ namespace Trident
         public void logout()
         {
             mUserId = null;
+            UnityEngine.PlayerPrefs.DeleteKey(PROVIDER_KEY);
         }
 
         public string getUserId()

@@ -20,11 +20,20 @@ public class ClientTest : IDisposable
         settings.Port = 0;
         mServer = new GameServer(settings);
         mServer.Start();
+        StartClient();
+        mPlayer = new Player(mScreen);
+    }
 
+    // the client started anew (as the Player starts it: a CLIENT_GAME_ID set makes it a channel's
+    // build), pointed at the server
+    protected void StartClient()
+    {
         PlayerLoop.Reset();
         // a new client in this process: the last one's tip, which a repeat within a second would
         // not show again, goes with it
         typeof(UETipMan).GetField("msInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // and the SDK's sign-in
+        typeof(SDKMan).GetField("s_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "ClientTests" + Guid.NewGuid().ToString("N"));
         Player.Start();
         PlayerLoop.RunFrame();
@@ -32,7 +41,6 @@ public class ClientTest : IDisposable
         UEServerInfo server = UEGlobal.GetServerListMan().GetSelectServer();
         server.Ports.Clear();
         server.Ports.Add((ushort)mServer.Port);
-        mPlayer = new Player(mScreen);
     }
 
     public void Dispose()

@@ -56,4 +56,54 @@ public class LoginFlowTests : ClientTest
         string screen = WaitFor("[DlgLogin]");
         Assert.DoesNotContain("[DlgCreateRole]", screen);
     }
+
+    // started as a channel's build the SDK signs in: LINE's on the first login, to the role list and
+    // the world; the account page names the account, its links and contact us open their addresses,
+    // a photo goes to the share; its logout goes back to the login, where the SDK signs in a guest
+    [Fact]
+    public void AChannelBuildSignsInWithLineThenAsAGuestAfterTheLogout()
+    {
+        StringWriter opened = new StringWriter();
+        TextWriter err = Console.Error;
+        Environment.SetEnvironmentVariable("CLIENT_GAME_ID", "101");
+        try
+        {
+            StartClient();
+            // the test server chosen before (the server select would read the list's port again)
+            UEGlobal.GetServerListMan().SaveServerSelectRecord();
+            // the first login's buttons show once the SDK has started; the start waits for a sign-in
+            WaitFor("DlgLogin/ForSouthEastNode/LoginLineButton");
+            Do("click DlgLogin/_loginButton");
+            Do("click DlgLogin/ForSouthEastNode/LoginLineButton");
+            Do("click DlgLogin/_loginButton");
+            WaitFor("[DlgCreateRole]");
+            Do("type DlgCreateRole/_nameInput Hero");
+            Do("click DlgCreateRole/_createBtn");
+            WaitFor("[DlgSelectRole]");
+            EnterCreated();
+
+            Do("click DlgMain/HostPlayer/_prof");
+            Do("click DlgHostMain/TakePhoto");
+            WaitFor("DlgSharePictures/ShareBtn");
+            Do("click DlgHostMain/_tabView/_uiGridBase/2");
+            Do("click DlgGameSettingMain/_tabView/_uiGridBase/2");
+            WaitFor("DlgPushSetting/account  label \"line_" + Environment.UserName + "\"");
+            Console.SetError(opened);
+            Do("click DlgPushSetting/BtnForum");
+            Do("click DlgPushSetting/BtnContactUs");
+            Assert.Equal("OpenURL: https://example.com/forum\nOpenURL: https://example.com/contact\n", opened.ToString());
+
+            Do("click DlgPushSetting/BtnLogout");
+            WaitFor("[DlgLogin]");
+            RunUntil(delegate { return SDKMan.GetInstance().IsLoginSucced(); });
+            Do("click DlgLogin/_loginButton");
+            WaitFor("[DlgCreateRole]");
+            Assert.Equal("guest_" + Environment.UserName, SDKMan.GetInstance().uid);
+        }
+        finally
+        {
+            Console.SetError(err);
+            Environment.SetEnvironmentVariable("CLIENT_GAME_ID", null);
+        }
+    }
 }
