@@ -95,7 +95,11 @@ public class LoginFlowTests : ClientTest
 
             Do("click DlgPushSetting/BtnLogout");
             WaitFor("[DlgLogin]");
-            RunUntil(delegate { return SDKMan.GetInstance().IsLoginSucced(); });
+            // the SDK signs in by itself a second after, or at the start's first click
+            if (!SDKMan.GetInstance().IsLoginSucced())
+            {
+                Do("click DlgLogin/_loginButton");
+            }
             Do("click DlgLogin/_loginButton");
             WaitFor("[DlgCreateRole]");
             Assert.Equal("guest_" + Environment.UserName, SDKMan.GetInstance().uid);
