@@ -31,7 +31,7 @@ public class MiscTests : ClientTest
     {
         EnterWorld("tester", "Hero");
         Do("click DlgMain/HostPlayer/_prof");
-        // sharing a screenshot needs a channel SDK, which this machine's platform has not
+        // sharing a screenshot needs a channel SDK, which the PC build (no CLIENT_GAME_ID) has not
         Assert.DoesNotContain("DlgHostMain/TakePhoto", WaitFor("[DlgHostMain]"));
         Do("click DlgHostMain/_tabView/_uiGridBase/2");
         WaitFor("[DlgGameSettingMain]");
@@ -87,8 +87,8 @@ public class MiscTests : ClientTest
         Assert.Contains("DlgGameSetting/MusicCheck  checkbox [ ]", Screen());
     }
 
-    // the other tab: the camera's view and the joystick's follow; without a channel SDK (this
-    // machine's platform) the account buttons have no account to act on
+    // the other tab: the camera's view and the joystick's follow; without a channel SDK (the PC
+    // build) the account buttons have no account to act on
     [Fact]
     public void TheOtherSettingsSwitchTheViewAndTheJoystick()
     {
