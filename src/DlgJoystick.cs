@@ -77,7 +77,8 @@ public class DlgJoystick : DlgPanel
             mDrag = Vector2.zero;
             if (mDynamic)
             {
-                transform.position = UICamera.lastTouchPosition;
+                Vector3 screen = new Vector3(UICamera.lastTouchPosition.x, UICamera.lastTouchPosition.y, 0);
+                transform.position = UICamera.currentCamera != null ? UICamera.currentCamera.ScreenToWorldPoint(screen) : screen;
             }
             return;
         }
