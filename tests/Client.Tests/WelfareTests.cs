@@ -51,7 +51,13 @@ public class WelfareTests : ClientTest
         OpenWelfare(2, 1);
         WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/1");
         Do("click DlgWelfare/WelfareScrollView/_uiGridBase/1");
-        WaitFor("DlgWelfareContiLogin/LoginView/_uiGrid/1/GoToBtn/BtnLabel  label \"Claim\"");
+        // each day one state: the first claimed, the second waiting, the third not reached; a free gift has no count or price
+        string screen = WaitFor("DlgWelfareContiLogin/LoginView/_uiGrid/2/GoToBtn/NeedDesc");
+        Assert.Contains("DlgWelfareContiLogin/LoginView/_uiGrid/0/Geted", screen);
+        Assert.Contains("DlgWelfareContiLogin/LoginView/_uiGrid/1/GetPrizeBtn", screen);
+        Assert.DoesNotContain("DlgWelfareContiLogin/LoginView/_uiGrid/1/GoToBtn", screen);
+        Assert.DoesNotContain("_uiGrid/1/LeftNumLabel", screen);
+        Assert.DoesNotContain("_uiGrid/1/PriceLabel", screen);
         ServerRole role = ServerRole("welfare");
         int stones = role.CountItem(30041);
 
@@ -240,7 +246,7 @@ public class WelfareTests : ClientTest
         OpenWelfare(1, 0);
         WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/8/Name  label \"VIP Gifts\"");
         Do("click DlgWelfare/WelfareScrollView/_uiGridBase/8");
-        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/GoToBtn");
+        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/Current/GoToBtn");
         ServerRole role = ServerRole("welfare");
         long cash = role.Cash;
         long bindCash = role.BindCash;
@@ -256,14 +262,14 @@ public class WelfareTests : ClientTest
         role.BindCash = bindCash;
 
         // VIP 0's gift for 10 diamonds, bound ones first
-        Do("click DlgWelfareVipLimit/CurVipBatchAwardCell/GoToBtn");
+        Do("click DlgWelfareVipLimit/CurVipBatchAwardCell/Current/GoToBtn");
         WaitFor("label \"Pay 10 diamonds?\"");
         Do("click DlgMsgBox/_btnOK");
         RunUntil(delegate { return role.CountItem(30041) == stones + 1; });
         Assert.Equal(bindCash - 10, role.BindCash);
         // bought: none left, no Buy button
         WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/LeftNumLabel  label \"0 left\"");
-        Assert.DoesNotContain("DlgWelfareVipLimit/CurVipBatchAwardCell/GoToBtn", Screen());
+        Assert.DoesNotContain("DlgWelfareVipLimit/CurVipBatchAwardCell/Current/GoToBtn", Screen());
     }
 
     [Fact]
@@ -429,13 +435,16 @@ public class WelfareTests : ClientTest
         OpenWelfare(1, 0);
         WaitFor("DlgWelfare/WelfareScrollView/_uiGridBase/8/Name  label \"VIP Gifts\"");
         Do("click DlgWelfare/WelfareScrollView/_uiGridBase/8");
-        // a new role is VIP 0: its level's gift and VIP 1's
-        WaitFor("DlgWelfareVipLimit/CurVipBatchAwardCell/NeedDesc  label \"0 more VIP levels\"");
-        Assert.Contains("DlgWelfareVipLimit/NextVipBatchAwardCell/NeedDesc  label \"1 more VIP levels\"", Screen());
-        Assert.Contains("DlgWelfareVipLimit/CurVipBatchAwardCell/LeftNumLabel  label \"1 left\"", Screen());
+        // a new role is VIP 0: its level's gift to buy, with no need line, and VIP 1's, still needed, with no Buy
+        string screen = WaitFor("DlgWelfareVipLimit/NextVipBatchAwardCell/Above/NeedDesc  label \"1 more VIP levels\"");
+        Assert.Contains("DlgWelfareVipLimit/CurVipBatchAwardCell/Current/PriceLabel  label \"10\"", screen);
+        Assert.Contains("DlgWelfareVipLimit/CurVipBatchAwardCell/LeftNumLabel  label \"1 left\"", screen);
+        Assert.DoesNotContain("CurVipBatchAwardCell/Above", screen);
+        Assert.DoesNotContain("NextVipBatchAwardCell/Current", screen);
         Do("click DlgWelfareVipLimit/PreviewBtn");
-        WaitFor("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/NeedDesc  label \"3 more VIP levels\"");
-        Assert.Contains("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/PriceLabel  label \"80\"", Screen());
+        screen = WaitFor("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/Above/NeedDesc  label \"3 more VIP levels\"");
+        Assert.Contains("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/0/Current/GoToBtn", screen);
+        Assert.DoesNotContain("_uiGridBase/3/Current", screen);
     }
 
     [Fact]
@@ -491,7 +500,11 @@ public class WelfareTests : ClientTest
         OpenWelfare(2, 0);
         Do("click DlgMain/WelfareBtn/WelfareSevenDaysBtn");
         // the page of the last day reached: the second
-        WaitFor("DlgWelfareSevenDays/DayLabel  label \"2\"");
+        string screen = WaitFor("DlgWelfareSevenDays/DayLabel  label \"2\"");
+        // its one state, waiting; no VIP double or count or price on the free gift
+        Assert.DoesNotContain("DlgWelfareSevenDays/BatchAwardCell/GoToBtn", screen);
+        Assert.DoesNotContain("DlgWelfareSevenDays/BatchAwardCell/VipLabel", screen);
+        Assert.DoesNotContain("DlgWelfareSevenDays/BatchAwardCell/LeftNumLabel", screen);
         ServerRole role = ServerRole("welfare");
         int stones = role.CountItem(30041);
 
