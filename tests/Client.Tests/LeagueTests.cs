@@ -599,7 +599,7 @@ public class LeagueTests : ClientTest
         Do("click DlgSelectRole/_enterGame");
     }
 
-    // at a login the map's holder shows on the map there; a war not over holds no map
+    // at a login the map's holder shows on the map there and on the world map's overlay; a war not over holds no map
     [Fact]
     public void TheWarMapsWinnerHoldsItOnTheMapAtALogin()
     {
@@ -609,7 +609,11 @@ public class LeagueTests : ClientTest
         Do("click DlgMain/_mapBtn");
         string screen = WaitFor("DlgMap/_OccupationLabel  label \"Dusk\"");
         Assert.Contains("DlgMap/_nameLabel  label \"River Keep\"", screen);
-        Assert.Null(UEGlobal.GetOccupationLeagueName(4101));
+        Do("click DlgMap/_worldBtn");
+        screen = WaitFor("Occupation_Node/4102/haveOccupation/leagueNameLabel  label \"Dusk\"");
+        Assert.Contains("DlgMap/_Map/_worldMapContainer/Occupation_Node/4101/notOccupation  sprite", screen);
+        Assert.DoesNotContain("Occupation_Node/4101/haveOccupation", screen);
+        Assert.DoesNotContain("Occupation_Node/4102/notOccupation", screen);
     }
 
     // the war's result names the other league that won the map, which the client asks for by its
