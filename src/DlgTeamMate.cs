@@ -524,7 +524,7 @@ internal class DlgTeamMate : DlgPanel
 
             if (MemberNameLabel != null)
             {
-                MemberNameLabel.text = UEGlobal.GetPlayerName(clickCell.playerId, false);
+                MemberNameLabel.text = clickCell.selectInfo.name.getString("UNICODE");
             }
 
             SetFriendOperate(clickCell.playerId);   //设置成员的是否加好友操作
@@ -558,7 +558,7 @@ internal class DlgTeamMate : DlgPanel
 
         if (MemberNameLabel != null)
         {
-            MemberNameLabel.text = UEGlobal.GetPlayerName(cell.playerId, false);
+            MemberNameLabel.text = cell.selectInfo.name.getString("UNICODE");
         }
 
         selectRoleID = cell.playerId;

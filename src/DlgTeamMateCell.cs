@@ -140,19 +140,7 @@ public class DlgTeamMateCell : DlgGridCell
     public void SetLineState(int lineId)
     {
         mLineId = lineId;
-        int hostLine = UEGlobal.GetServerListMan() != null ? UEGlobal.GetServerListMan().CurLineID : 0;
-        if (lineId == 0)
-        {
-            mStatus = UETeamMan.MEMBERSTATE.OFF_LINE;
-        }
-        else if (lineId != hostLine)
-        {
-            mStatus = UETeamMan.MEMBERSTATE.OHTER_LINE;
-        }
-        else
-        {
-            mStatus = UETeamMan.MEMBERSTATE.ON_LINE;
-        }
+        mStatus = UETeamMan.GetLineState(lineId);
         if (LineLabel != null)
         {
             LineLabel.text = mStatus == UETeamMan.MEMBERSTATE.OFF_LINE ? UEGlobal.GetString("TEAM_OFFLINE") : string.Format(UEGlobal.GetString("TEAM_LINE"), lineId);

@@ -197,8 +197,7 @@ public class UEGSCmdInfo
             player.MaxHP = cmd.maxHp;
             player.CurMP = cmd.mp;
             player.MaxMP = cmd.maxMp;
-            // The target id is narrowed to int to fit SetSelTarget.
-            player.SetSelTarget((int)cmd.target);
+            player.SetSelTarget(cmd.target);
         }
         return 0;
     }

@@ -27,6 +27,13 @@ public class UEGSCmdTeam
     {
         UEGSS2CTeammatePos cmd = gsCmd as UEGSS2CTeammatePos;
 
+        // The member's map and place; its state from the line the team data gives it.
+        UEHostPlayer host = UEGlobal.GetHostPlayer();
+        GNET.Rpcdata.TeamMember member = host != null && host.Team != null ? host.Team.GetMemberById(cmd.roleid) : null;
+        if (member != null)
+        {
+            host.Team.SetMemberInfo(cmd.roleid, UETeamMan.GetLineState(member.line_id), cmd.world_tid, cmd.pos);
+        }
         return 0;
     }
 

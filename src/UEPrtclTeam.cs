@@ -92,6 +92,10 @@ public class UEPrtclTeam
         }
         List<TeamMember> members = new List<TeamMember>(p.members);
         UETeam team = teamMan.UpdateTeam(p.team_id, p.leader_id, (TEAMTYPE)p.team_type, members);
+        for (int i = 0; i < members.Count; i++)
+        {
+            team.SetMemberLine(members[i].roleid, members[i].line_id);
+        }
         if (team.IsContainMember(host.CID))
         {
             host.Team = team;
@@ -150,6 +154,7 @@ public class UEPrtclTeam
             return 0;
         }
         member.line_id = p.line_id;
+        host.Team.SetMemberLine(p.roleid, p.line_id);
         DlgTeamMate dlg = UEGlobal.GetUIMan().GetDialog<DlgTeamMate>();
         if (dlg != null)
         {

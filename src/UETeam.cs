@@ -73,6 +73,14 @@ public class UETeam
         info.pos = pos;
     }
 
+    // The member came on a line, changed it or went off line (0): its state, where it was last told
+    public void SetMemberLine(long roleid, int lineId)
+    {
+        MemberInfo info;
+        mMemberInfos.TryGetValue(roleid, out info);
+        SetMemberInfo(roleid, UETeamMan.GetLineState(lineId), info != null ? info.mapId : 0, info != null ? info.pos : Vector3.zero);
+    }
+
     public UETeamMan.MEMBERSTATE GetTeamMemberStatu(long roleid)
     {
         MemberInfo info;

@@ -17,6 +17,17 @@ public class UETeamMan
         IN_DUNGEON = 3,
     }
 
+    // A member's state from its line: 0 is off line, another line than the host's is shown apart.
+    public static MEMBERSTATE GetLineState(int lineId)
+    {
+        int hostLine = UEGlobal.GetServerListMan() != null ? UEGlobal.GetServerListMan().CurLineID : 0;
+        if (lineId == 0)
+        {
+            return MEMBERSTATE.OFF_LINE;
+        }
+        return lineId != hostLine ? MEMBERSTATE.OHTER_LINE : MEMBERSTATE.ON_LINE;
+    }
+
     Dictionary<long, UETeam> mTeams = new Dictionary<long, UETeam>();
 
     // A team arrived or changed: its leader, kind and roster.

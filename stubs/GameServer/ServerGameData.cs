@@ -42,7 +42,9 @@ public class ServerGameData
 					OnSelectTarget(server, link, data.unmarshal_long());
 					break;
 				case C2S_UNSELECT:
+					link.Role.Target = 0;
 					server.SendGameData(link, Command(S2C_UNSELECT));
+					ServerWorld.SendInfo0(server, link);
 					break;
 				default:
 					if (!OnPartCommand(server, link, id, data))
@@ -95,7 +97,8 @@ public class ServerGameData
 		server.SendGameData(link, VipInfo(role));
 	}
 
-	// a role in the link's instance, or an NPC it sees (whose talk starts), is selected; any other id is answered as gone
+	// a role in the link's instance, or an NPC it sees (whose talk starts), is selected, which the others in its
+	// sight see; any other id is answered as gone
 	private static void OnSelectTarget(GameServer server, ServerLink link, long id)
 	{
 		ServerLink target = server.FindInWorld(link.Role.InstanceId, id);
@@ -103,6 +106,8 @@ public class ServerGameData
 		OctetsStreamLE os = Command(found ? S2C_SELECT_TARGET : S2C_OBJECT_IS_INVALID);
 		os.marshal(id);
 		server.SendGameData(link, os);
+		link.Role.Target = found ? id : 0;
+		ServerWorld.SendInfo0(server, link);
 		ServerWorld.TalkTo(server, link, id);
 	}
 
@@ -140,7 +145,8 @@ public class ServerGameData
 	}
 
 	/// <summary>
-	/// A role comes into its instance: it is sent the roles already there, and they are sent it, each with its HP.
+	/// A role comes into its instance: it is sent the roles already there, and they are sent it, each with its HP;
+	/// its team members see it there, and it sees them (ServerTeam).
 	/// </summary>
 	public static void MeetOthers(GameServer server, ServerLink link, List<ServerLink> others)
 	{
@@ -163,6 +169,7 @@ public class ServerGameData
 			server.SendGameData(link, ServerWorld.PlayerInfo0(others[i].Role));
 			server.SendGameData(others[i], ServerWorld.PlayerInfo0(link.Role));
 		}
+		ServerTeam.MemberChanged(server, link, true);
 	}
 
 	private static OctetsStreamLE SwitchSkin(ServerRole role)

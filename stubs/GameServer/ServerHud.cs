@@ -251,6 +251,7 @@ public class ServerHud
 		{
 			SendProps(server, link, 1);
 			ServerWelfare.SendChargeAwardInfo(server, link);
+			ServerTeam.MemberChanged(server, link, false);
 		}
 	}
 

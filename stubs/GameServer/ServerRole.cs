@@ -123,6 +123,7 @@ public class ServerRole
 	public long GotoCoupleEnd;		// when going to the spouse may be done again (Environment.TickCount64)
 	// TEAM: the team the role is in (0 none), and the roles whose team invite awaits its answer
 	public long TeamId;
+	public long Target;			// the object it has selected (PLAYER_INFO_0's target), 0 none
 	public List<long> TeamInvites = new List<long>();
 	// PROG: the tasks taken (null until the role first enters: settings.xml's Task), how often each was finished, achievement points, adventure level, weekly sweeps made, titles held (id -> expiry, 0 none) and the one shown, skins unlocked
 	public Dictionary<uint, ServerProg.Task> Tasks;

@@ -9,6 +9,7 @@ public class ServerTeam
 {
 	// server to client (src/UEGSCmdTeam.cs)
 	public const ushort S2C_PLAYER_IN_TEAM = 80;			// [i64 id][i32 state: UEElsePlayer.ELSEPLAYER_TEAMSTATE]
+	public const ushort S2C_TEAM_POS = 81;					// [i64 roleid][i32 world_tid][f32 x][f32 y][f32 z]
 
 	// the client's TEAMERRO (src/AnimationOrTween/DefineName.cs)
 	private const int ERROR_TEAM_FULL = 450;
@@ -270,7 +271,7 @@ public class ServerTeam
 		}
 	}
 
-	// the team as it stands to each member in the world, and each one's team state to those in its sight
+	// the team as it stands to each member in the world, with the others' state and place, and each one's team state to those in its sight
 	private static void SendTeam(GameServer server, Team team)
 	{
 		foreach (long member in team.Members)
@@ -279,7 +280,72 @@ public class ServerTeam
 			if (link != null)
 			{
 				server.Send(link.Session, Notify(server, team, member));
+				foreach (ServerLink other in OtherMembers(server, link.Role))
+				{
+					ShowTo(server, link, other.Role);
+				}
 				SendInTeam(server, link, member == team.Leader ? 2 : 1);
+			}
+		}
+	}
+
+	// the other members of the role's team in the world
+	private static List<ServerLink> OtherMembers(GameServer server, ServerRole role)
+	{
+		List<ServerLink> others = new List<ServerLink>();
+		Team team = Find(role);
+		for (int i = 0; team != null && i < team.Members.Count; i++)
+		{
+			ServerLink other = InGame(server, team.Members[i]);
+			if (other != null && other.Role != role)
+			{
+				others.Add(other);
+			}
+		}
+		return others;
+	}
+
+	// a member's level, HP, line and map (TeamMemberInfoNotify) and where it stands (TEAM_POS) to another member
+	private static void ShowTo(GameServer server, ServerLink link, ServerRole member)
+	{
+		server.Send(link.Session, InfoNotify(link.Role, member, member.Line));
+		OctetsStreamLE os = ServerGameData.Command(S2C_TEAM_POS);
+		os.marshal(member.Id);
+		os.marshal(member.InstanceId);
+		os.marshal(member.PosX);
+		os.marshal(member.PosY);
+		os.marshal(member.PosZ);
+		server.SendGameData(link, os);
+	}
+
+	private static TeamMemberInfoNotify InfoNotify(ServerRole to, ServerRole member, int line)
+	{
+		TeamMemberInfoNotify notify = new TeamMemberInfoNotify();
+		notify.roleid = to.Id;
+		TeamMemberInfo info = new TeamMemberInfo();
+		info.roleid = member.Id;
+		info.level = member.Level;
+		info.hp = member.Hp;
+		info.max_hp = member.MaxHp;
+		info.line_id = line;
+		info.map_id = member.InstanceId;
+		notify.infos.Add(info);
+		return notify;
+	}
+
+	/// <summary>
+	/// A member moved, changed map or line, or its HP or level changed: the other members in the
+	/// world get its state and place; one that came into a map (entering the world, another instance
+	/// or line) gets theirs too.
+	/// </summary>
+	public static void MemberChanged(GameServer server, ServerLink link, bool arrived)
+	{
+		foreach (ServerLink other in OtherMembers(server, link.Role))
+		{
+			ShowTo(server, other, link.Role);
+			if (arrived)
+			{
+				ShowTo(server, link, other.Role);
 			}
 		}
 	}
@@ -334,25 +400,17 @@ public class ServerTeam
 
 	/// <summary>
 	/// A member comes on a line, changes it, or goes off line (0): the other members in the world
-	/// are told (TeamMemberLineNotify).
+	/// are told (TeamMemberLineNotify, TeamMemberInfoNotify).
 	/// </summary>
 	public static void LineChanged(GameServer server, ServerRole role, int line)
 	{
-		Team team = Find(role);
-		if (team == null)
-		{
-			return;
-		}
 		TeamMemberLineNotify notify = new TeamMemberLineNotify();
 		notify.roleid = role.Id;
 		notify.line_id = line;
-		foreach (long member in team.Members)
+		foreach (ServerLink other in OtherMembers(server, role))
 		{
-			ServerLink other = InGame(server, member);
-			if (other != null && member != role.Id)
-			{
-				server.Send(other.Session, notify);
-			}
+			server.Send(other.Session, notify);
+			server.Send(other.Session, InfoNotify(other.Role, role, line));
 		}
 	}
 }

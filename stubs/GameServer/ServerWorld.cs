@@ -99,7 +99,7 @@ public class ServerWorld
 
 	/// <summary>
 	/// The role stands where its stamp says (and stands there when it logs in again); the others in
-	/// its instance see it move there. A role on a piece of its home gets up from it.
+	/// its instance see it move there, its team members where it stands. A role on a piece of its home gets up from it.
 	/// </summary>
 	private static void OnPlayerMove(GameServer server, ServerLink link, OctetsStreamLE data)
 	{
@@ -131,6 +131,7 @@ public class ServerWorld
 			os.marshal((uint)flags);
 			server.SendGameData(others[i], os);
 		}
+		ServerTeam.MemberChanged(server, link, false);
 		if ((flags & 32) != 0)
 		{
 			Pickup(server, link);
@@ -464,8 +465,15 @@ public class ServerWorld
 		HpChanged(server, link);
 	}
 
-	// the others in the role's instance see its HP now (the frame of a selected player)
+	// the others in the role's instance see its HP now (the frame of a selected player), and its team members
 	public static void HpChanged(GameServer server, ServerLink link)
+	{
+		SendInfo0(server, link);
+		ServerTeam.MemberChanged(server, link, false);
+	}
+
+	// the others in the role's instance see its HP and target now
+	public static void SendInfo0(GameServer server, ServerLink link)
 	{
 		foreach (ServerLink other in server.OthersInWorld(link))
 		{
@@ -473,7 +481,7 @@ public class ServerWorld
 		}
 	}
 
-	// UEGSS2CPlayerInfo0: another role's level and HP (no mana here, no target kept)
+	// UEGSS2CPlayerInfo0: another role's level, HP and target (no mana here)
 	public static OctetsStreamLE PlayerInfo0(ServerRole role)
 	{
 		OctetsStreamLE os = ServerGameData.Command(S2C_PLAYER_INFO_0);
@@ -483,7 +491,7 @@ public class ServerWorld
 		os.marshal(role.MaxHp);
 		os.marshal(0);
 		os.marshal(0);
-		os.marshal(0L);
+		os.marshal(role.Target);
 		return os;
 	}
 

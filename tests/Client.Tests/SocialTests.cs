@@ -691,4 +691,62 @@ public class SocialTests : ClientTest, IDisposable
         Assert.Equal(0L, ServerRole("tester").TeamId);
         Assert.Null(UEGlobal.GetHostPlayer().Team);
     }
+
+    [Fact]
+    public void ATeammateShowsOnTheMapWhereItStandsItsHpInTheTeamWindowAndItsTargetForTheAssistAndKeepsItsCellOnAnotherMap()
+    {
+        EnterWorld("tester", "Hero");
+        long other = OtherEnters("Other");
+        OpenTargetMenu(other);
+        Do("click DlgTargetMenu/_teamInviteBtn");
+        OtherReceives<TeamInvite>();
+        TeamInvite_Re answer = new TeamInvite_Re();
+        answer.roleid = UEGlobal.GetHostPlayerID();
+        answer.target_roleid = other;
+        mOther.Send(answer);
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/MemberInfoNode/NameLabel  label \"Other\"");
+
+        // the map shows the teammate where it stands, then where it walked
+        Do("click DlgMain/_mapBtn");
+        WaitFor("DlgMap/_Map/_mapPointRoot/_pointInstance(Clone)/_nameLabel  label \"Other\"");
+        UEGSC2SPlayerMove move = new UEGSC2SPlayerMove();
+        move.pos_x = 20f;
+        move.pos_z = -2f;
+        move.use_time = 500;
+        move.speed = 5f;
+        OtherSends(move);
+        RunUntil(delegate
+        {
+            DlgMapPoint[] points = UEGlobal.GetUIMan().GetDialog<DlgMap>()._Map.GetComponentsInChildren<DlgMapPoint>();
+            DlgMapPoint point = Array.Find(points, delegate(DlgMapPoint p) { return p.roleId == other; });
+            return UnityEngine.Vector3.Distance(point.GetWorldPos(), new UnityEngine.Vector3(20f, 0f, -2f)) < 0.1f;
+        });
+
+        // struck by the Grey Wolf, its HP bar falls in the host's team window
+        const long WOLF = (UENetDef.OBJ_KIND_NPC << UENetDef.OBJ_KIND_SHIFT) | 1;
+        UEGSC2SCastSkill cast = new UEGSC2SCastSkill();
+        cast.skill_id = 31001;
+        cast.target = WOLF;
+        OtherSends(cast);
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/MemberInfoNode/HpBar  progress 0.93");
+
+        // it selects the wolf: the host's assist takes the same target
+        UEGSC2SSelectTarget select = new UEGSC2SSelectTarget();
+        select.id = WOLF;
+        OtherSends(select);
+        RunUntil(delegate { return UEGlobal.GetElsePlayer(other).GetSelTarget() == WOLF; });
+        Do("click DlgTeamMate/_gridView/_uiGridBase/0");
+        Do("click DlgTeamMate/OperateMemberCon/TargetBtn");
+        WaitFor("DlgTargetMain/NormalTarget/_name  label \"Grey Wolf\"");
+
+        // it enters the Bandit Cave: gone from the host's map, still named on its roster
+        UEGSC2SCreateInstance cave = new UEGSC2SCreateInstance();
+        cave.instance_id = 42001;
+        OtherSends(cave);
+        RunUntil(delegate { return !Screen().Contains("_nameLabel  label \"Other\""); });
+        WaitFor("DlgTeamMate/OperateMemberCon/MemberNameLabel  label \"Other\"");
+        Do("click DlgTeamMate/_gridView/_uiGridBase/0");
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/MemberInfoNode/DistanceLabel  label \"On another map\"");
+        WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/MemberInfoNode/LevelLabel  label \"10\"");
+    }
 }
