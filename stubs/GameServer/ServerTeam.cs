@@ -309,13 +309,18 @@ public class ServerTeam
 	private static void ShowTo(GameServer server, ServerLink link, ServerRole member)
 	{
 		server.Send(link.Session, InfoNotify(link.Role, member, member.Line));
+		server.SendGameData(link, TeamPos(member));
+	}
+
+	private static OctetsStreamLE TeamPos(ServerRole member)
+	{
 		OctetsStreamLE os = ServerGameData.Command(S2C_TEAM_POS);
 		os.marshal(member.Id);
 		os.marshal(member.InstanceId);
 		os.marshal(member.PosX);
 		os.marshal(member.PosY);
 		os.marshal(member.PosZ);
-		server.SendGameData(link, os);
+		return os;
 	}
 
 	private static TeamMemberInfoNotify InfoNotify(ServerRole to, ServerRole member, int line)
@@ -333,8 +338,17 @@ public class ServerTeam
 		return notify;
 	}
 
+	// a member moved: the other members in the world get its place
+	public static void MemberMoved(GameServer server, ServerLink link)
+	{
+		foreach (ServerLink other in OtherMembers(server, link.Role))
+		{
+			server.SendGameData(other, TeamPos(link.Role));
+		}
+	}
+
 	/// <summary>
-	/// A member moved, changed map or line, or its HP or level changed: the other members in the
+	/// A member changed map or line, or its HP or level changed: the other members in the
 	/// world get its state and place; one that came into a map (entering the world, another instance
 	/// or line) gets theirs too.
 	/// </summary>

@@ -131,7 +131,7 @@ public class ServerWorld
 			os.marshal((uint)flags);
 			server.SendGameData(others[i], os);
 		}
-		ServerTeam.MemberChanged(server, link, false);
+		ServerTeam.MemberMoved(server, link);
 		if ((flags & 32) != 0)
 		{
 			Pickup(server, link);
