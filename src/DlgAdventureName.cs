@@ -36,7 +36,7 @@ public class DlgAdventureName : DlgPanel
     public void UpdateView()
     {
         mTitles.Clear();
-        List<UIDataTitle> rows = UEGlobal.GetUIDataMan().GetDataList<UIDataTitle>(UIDataType.Title);
+        List<UIDataTitle> rows = UIDataUtil.GetLstTitle();
         if (rows != null)
         {
             mTitles.AddRange(rows);

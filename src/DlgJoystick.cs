@@ -42,6 +42,12 @@ public class DlgJoystick : DlgPanel
         }
     }
 
+    public override void OnInit()
+    {
+        base.OnInit();
+        mDynamic = UEGlobal.GetConfig().GameSet.joyStickFollow;
+    }
+
     // The pad follows the touch
     public void SetDynamicJoystic(bool dynamic)
     {

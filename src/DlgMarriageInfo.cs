@@ -16,7 +16,7 @@ public class DlgMarriageInfo : DlgPanel
     // Each couple skill: "name: description".
     public static string DescribeSkills()
     {
-        List<UIDataMarriageInfo> rows = UEGlobal.GetUIDataMan().GetDataList<UIDataMarriageInfo>(UIDataType.MarriageInfo);
+        List<UIDataMarriageInfo> rows = UIDataUtil.GetLstMarriageInfo();
         StringBuilder sb = new StringBuilder();
         for (int i = 0; rows != null && i < rows.Count; i++)
         {

@@ -82,7 +82,7 @@ public class UEChatMan
         List<UENetDef.ChatChannel> keys = new List<UENetDef.ChatChannel>(mChannelCD.Keys);
         for (int i = 0; i < keys.Count; i++)
         {
-            mChannelCD[keys[i]] = Mathf.Max(0, mChannelCD[keys[i]] - delTime);
+            mChannelCD[keys[i]] = Mathf.Max(0, mChannelCD[keys[i]] - delTime / 1000.0f);     // UEHostUser.Tick's milliseconds
         }
     }
 

@@ -87,17 +87,25 @@ public class MiscTests : ClientTest
         Assert.Contains("DlgGameSetting/MusicCheck  checkbox [ ]", Screen());
     }
 
-    // the other tab: the camera's view and the joystick's follow; without a channel SDK (the PC
-    // build) the account buttons have no account to act on
+    // the other tab: the camera's view and the joystick's follow, on for a new role, so its first
+    // press moves the pad to the touch and one after the switch leaves it; without a channel SDK
+    // (the PC build) the account buttons have no account to act on
     [Fact]
     public void TheOtherSettingsSwitchTheViewAndTheJoystick()
     {
         EnterWorld("tester", "Hero");
+        WaitFor("[DlgJoystick]");
+        Transform pad = UEGlobal.GetUIMan().GetDialog<DlgJoystick>().transform;
+        Vector3 start = pad.position;
+        UICamera.lastTouchPosition = new Vector2(200, 150);
+        Do("press DlgJoystick");
+        Do("release DlgJoystick");
+        Vector3 moved = pad.position;
+        Assert.NotEqual(start, moved);
         OpenSettings(2);
         WaitFor("[DlgPushSetting]");
 
         UEConfig config = UEGlobal.GetConfig();
-        bool follow = config.GameSet.joyStickFollow;
         // both switch when the touch lifts
         Do("press DlgPushSetting/Btn3DView");
         Do("release DlgPushSetting/Btn3DView");
@@ -105,7 +113,11 @@ public class MiscTests : ClientTest
         Do("press DlgPushSetting/BtnJoyStickFollow");
         Do("release DlgPushSetting/BtnJoyStickFollow");
         RunFrames(1);
-        Assert.Equal(!follow, config.GameSet.joyStickFollow);
+        Assert.False(config.GameSet.joyStickFollow);
+        UICamera.lastTouchPosition = new Vector2(600, 300);
+        Do("press DlgJoystick");
+        Do("release DlgJoystick");
+        Assert.Equal(moved, pad.position);
 
         Do("click DlgPushSetting/BtnLogout");
         RunFrames(5);

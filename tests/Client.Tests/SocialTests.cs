@@ -54,7 +54,7 @@ public class SocialTests : ClientTest, IDisposable
     }
 
     [Fact]
-    public void WorldChatCostsMoneyAndReachesTheOtherRoleAndAPrivateLineComesBack()
+    public void WorldChatCostsMoneyWaitsItsCoolDownAndReachesTheOtherRoleAndAPrivateLineComesBack()
     {
         EnterWorld("tester", "Hero");
         long other = OtherEnters("Other");
@@ -65,6 +65,10 @@ public class SocialTests : ClientTest, IDisposable
         Do("type DlgChatMain/Input hello all");
         Do("click DlgChatMain/SendBtn");
         WaitFor("[World][-]Me:hello all");
+        // a second line within the channel's 10 s cool-down is refused and stays in the input
+        Do("type DlgChatMain/Input again");
+        Do("click DlgChatMain/SendBtn");
+        WaitFor("You can speak again on this channel in");
         SPECIAL_ID_CONFIG config = ServerItem.Record(ServerItem.SPECIAL_ID_CONFIG_ID, ID_SPACE.ID_SPACE_CONFIG) as SPECIAL_ID_CONFIG;
         Assert.Equal(money - config.world_chat_cost_money, ServerRole("tester").Money);
         WorldChat heard = OtherReceives<WorldChat>();
@@ -82,10 +86,9 @@ public class SocialTests : ClientTest, IDisposable
         mOther.Send(line);
         RunUntil(delegate { return UEGlobal.GetChatMan().GetFriendMsgs(other) != null && UEGlobal.GetChatMan().GetFriendMsgs(other).Count == 1; });
 
-        // too little money: the server refuses and takes nothing
+        // too little money once the cool-down has passed: the server refuses and takes nothing
         ServerRole("tester").Money = config.world_chat_cost_money - 1;
-        RunFrames(70);
-        Do("type DlgChatMain/Input again");
+        RunUntil(delegate { return UEGlobal.GetChatMan().GetChannelCD(UENetDef.ChatChannel.WORLD) == 0; });
         Do("click DlgChatMain/SendBtn");
         WaitFor("Not enough money to speak on the world channel");
         Assert.Equal(config.world_chat_cost_money - 1, ServerRole("tester").Money);
