@@ -402,7 +402,7 @@ public class ServerDungeon
 				role.Npcs[i].Hp = role.Npcs[i].MaxHp;
 			}
 		}
-		ChangeInstance(server, link, config.id_instance, 0f, 0f, 0f);
+		ServerMap.ChangeInstance(server, link, config.id_instance, 0f, 0f, 0f);
 		After(server, link, config.last_seconds, LEAVE_TIME_UP);
 	}
 
@@ -428,28 +428,7 @@ public class ServerDungeon
 		os.marshal(reason);
 		server.SendGameData(link, os);
 		float[] back = role.DungeonReturn;
-		ChangeInstance(server, link, (int)back[0], back[1], back[2], back[3]);
-	}
-
-	// the role is placed in another instance as on entering the world: the others there see it, and it sees them and the NPCs
-	private static void ChangeInstance(GameServer server, ServerLink link, int instance, float x, float y, float z)
-	{
-		ServerRole role = link.Role;
-		ServerGameData.LeaveOthers(server, role, server.OthersInWorld(link));
-		role.InstanceId = instance;
-		role.PosX = x;
-		role.PosY = y;
-		role.PosZ = z;
-		OctetsStreamLE pos = ServerGameData.Command(ServerGameData.S2C_NOTIFY_HOST_POS);
-		pos.marshal((byte)0);			// reason: a map entered
-		pos.marshal(instance);
-		server.SendGameData(link, pos);
-		server.SendGameData(link, ServerGameData.SelfInfo(role));
-		OctetsStreamLE enter = ServerGameData.Command(ServerGameData.S2C_PLAYER_ENTER_WORLD);
-		ServerGameData.MarshalPlayerInfo(enter, role);
-		server.SendGameData(link, enter);
-		ServerWorld.EnterWorld(server, link);
-		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
+		ServerMap.ChangeInstance(server, link, (int)back[0], back[1], back[2], back[3]);
 	}
 
 	// in that many seconds the role leaves the run it is in now, for that reason, if it is still there

@@ -32,7 +32,6 @@ public class ServerHome
 	public const ushort C2S_HOME_INTERACTION_END = 179;		// (no fields)
 	public const ushort C2S_FURNITURE_UPGRADE = 192;		// [i32 dir][i32 cellX][i32 cellZ][i32 statu][u32 gain_id][u32 config_id][i32 previewId][i32 preindex]
 	public const ushort C2S_OWNER_GET_ALL_GIFT = 189;		// (no fields)
-	public const ushort C2S_TRANSPORT = 216;				// [i32 world_id][i32 pos_id] (a map's transfer point, InstanceList.xml)
 	public const ushort C2S_BUY_FURNITURE = 163;			// [i32 buyType][i32 n]([i32 dir][i32 cellX][i32 cellZ][i32 statu][i32 tid][i32 previewId]) x n
 
 	// server to client (PROTOCOL_TYPE; the fields in the order the UEGSS2C* classes read them)
@@ -113,9 +112,6 @@ public class ServerHome
 			case C2S_ENTER_HOME:
 				OnEnterHome(server, link, data.unmarshal_long());
 				return true;
-			case C2S_TRANSPORT:
-				int transportWorld = data.unmarshal_int();
-				return OnTransport(server, link, transportWorld, data.unmarshal_int());
 			case C2S_BEGIN_DECORATION:
 				OnBeginDecoration(server, link);
 				return true;
@@ -373,26 +369,14 @@ public class ServerHome
 	}
 
 	/// <summary>
-	/// A role's way to a home world (DlgHomeInfo.navHome_Button, DlgHomeAuctionFilterCell.navToHouse_Btn)
-	/// ends at that world's transfer point (the client's InstanceList.xml): it is put there. A world
-	/// that is not a home world is left to the other parts; a home world not open, or a transfer
-	/// point it lacks, is not answered.
+	/// The home worlds' rules for a transport into a world (ServerMap.OnTransport): a role's way to a
+	/// home world (DlgHomeInfo.navHome_Button, DlgHomeAuctionFilterCell.navToHouse_Btn) is let in
+	/// while that world is open; a role in a house goes nowhere. Other worlds are not the home's.
 	/// </summary>
-	private static bool OnTransport(GameServer server, ServerLink link, int world, int posId)
+	public static bool MayTransport(GameServer server, ServerRole role, int world)
 	{
 		int open = server.Settings.HomeWorlds.IndexOf(world);
-		if (open < 0)
-		{
-			return false;
-		}
-		UEInstance instances = UEXmlConfigMan.GetInstance().GetConfig<UEInstance>(UEXmlConfigMan.ConfigType.Instance);
-		InstanceInfo info = instances != null && open < OpenWorlds(server) ? instances.GetInstanceInfo(world) : null;
-		InstanceInfo.TransPoint point = info != null ? info.transPointList.Find(delegate(InstanceInfo.TransPoint t) { return t.id == posId; }) : null;
-		if (point != null && link.Role.InHomeOf == 0)
-		{
-			MoveTo(server, link, world, point.pos.x, point.pos.z);
-		}
-		return true;
+		return role.InHomeOf == 0 && open < OpenWorlds(server);
 	}
 
 	// the links of the roles in the owner's house, the owner's among them

@@ -1,6 +1,7 @@
 // Stand-in for the game server: the map's lines, the line list with each line's load and the change of line,
 // answered from the settings' lines and the roles on them; quick travel, paid by the quick-travel item or cash of
-// SPECIAL_ID_CONFIG (src/Resources/Data/records.txt through the client's DataMan).
+// SPECIAL_ID_CONFIG (src/Resources/Data/records.txt through the client's DataMan); the transport to another map's
+// transfer point (the client's InstanceList.xml through its UEXmlConfigMan), and the move into another instance.
 using GNET;
 using GNET.Common;
 using GNET.Rpcdata;
@@ -9,11 +10,18 @@ public class ServerMap
 {
 	// client to server (src/UEGSCmd.cs)
 	public const ushort C2S_QUICK_GOTO = 101;				// [i32 pay_type: 0 item, 1 cash][i32 world_tid][i32 line_id][f32 x][f32 y][f32 z]
+	public const ushort C2S_TRANSPORT = 216;				// [i32 world_id][i32 pos_id] (a map's transfer point, InstanceList.xml)
 
 	private const int PAY_ITEM = 0;
 
 	public static bool OnCommand(GameServer server, ServerLink link, ushort id, OctetsStreamLE data)
 	{
+		if (id == C2S_TRANSPORT)
+		{
+			int transportWorld = data.unmarshal_int();
+			OnTransport(server, link, transportWorld, data.unmarshal_int());
+			return true;
+		}
 		if (id != C2S_QUICK_GOTO)
 		{
 			return false;
@@ -59,6 +67,44 @@ public class ServerMap
 		ServerItem.SendChanged(server, link);
 		server.SendGameData(link, ServerGameData.SelfInfo(role));
 	}
+
+	/// <summary>
+	/// The way to another map (UEAutoMoveAgent) ends at a transfer point of that world, which the client's
+	/// InstanceList.xml names: the role is put there as on entering it, the home worlds' rules kept
+	/// (ServerHome.MayTransport). A world or a point the config lacks, or one those rules refuse, is not answered.
+	/// </summary>
+	private static void OnTransport(GameServer server, ServerLink link, int world, int posId)
+	{
+		UEInstance instances = UEXmlConfigMan.GetInstance().GetConfig<UEInstance>(UEXmlConfigMan.ConfigType.Instance);
+		InstanceInfo info = instances != null ? instances.GetInstanceInfo(world) : null;
+		InstanceInfo.TransPoint point = info != null ? info.transPointList.Find(delegate(InstanceInfo.TransPoint t) { return t.id == posId; }) : null;
+		if (point != null && ServerHome.MayTransport(server, link.Role, world))
+		{
+			ChangeInstance(server, link, world, point.pos.x, point.pos.y, point.pos.z);
+		}
+	}
+
+	// the role is placed in another instance as on entering the world: the others there see it, and it sees them and the NPCs
+	public static void ChangeInstance(GameServer server, ServerLink link, int instance, float x, float y, float z)
+	{
+		ServerRole role = link.Role;
+		ServerGameData.LeaveOthers(server, role, server.OthersInWorld(link));
+		role.InstanceId = instance;
+		role.PosX = x;
+		role.PosY = y;
+		role.PosZ = z;
+		OctetsStreamLE pos = ServerGameData.Command(ServerGameData.S2C_NOTIFY_HOST_POS);
+		pos.marshal((byte)0);			// reason: a map entered
+		pos.marshal(instance);
+		server.SendGameData(link, pos);
+		server.SendGameData(link, ServerGameData.SelfInfo(role));
+		OctetsStreamLE enter = ServerGameData.Command(ServerGameData.S2C_PLAYER_ENTER_WORLD);
+		ServerGameData.MarshalPlayerInfo(enter, role);
+		server.SendGameData(link, enter);
+		ServerWorld.EnterWorld(server, link);
+		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
+	}
+
 	public static bool OnProtocol(GameServer server, ServerLink link, Protocol protocol)
 	{
 		if (protocol is GetEnemyInfo)

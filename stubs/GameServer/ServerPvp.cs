@@ -628,7 +628,7 @@ public class ServerPvp
 		fighter.BackZ = role.PosZ;
 		war.Fighters.Add(fighter);
 		role.PvpFighter = fighter;
-		MoveTo(server, link, (int)CLIENT_SPECIAL_CONFIG_CAMP_SCENE, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
+		ServerMap.ChangeInstance(server, link, (int)CLIENT_SPECIAL_CONFIG_CAMP_SCENE, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
 		OctetsStreamLE os = ServerGameData.Command(S2C_CAMP_WAR_PREPARE);
 		os.marshal((long)war.StartTime);
 		os.marshal((long)(war.StartTime + config.time_each_battle));
@@ -896,7 +896,7 @@ public class ServerPvp
 		fighter.BackY = role.PosY;
 		fighter.BackZ = role.PosZ;
 		ReviveMonsters(server, link, round.Instance.id_instance);		// a new round's
-		MoveTo(server, link, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
+		ServerMap.ChangeInstance(server, link, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
 		server.SendGameData(link, InstanceInfo(round.Tid, (uint)(round.Instance.start_battle_wait_seconds + round.Instance.last_seconds), 0));
 		if (round.Tid == DlgArena3V3.ARENA_3V3_INSTANCE_ID)
 		{
@@ -919,24 +919,6 @@ public class ServerPvp
 		{
 			Brief(server, round);
 		}
-	}
-
-	// the role goes to that place of another instance: those it leaves lose sight of it, it meets those there
-	private static void MoveTo(GameServer server, ServerLink link, int instance, float x, float y, float z)
-	{
-		ServerRole role = link.Role;
-		ServerGameData.LeaveOthers(server, role, server.OthersInWorld(link));
-		role.InstanceId = instance;
-		role.PosX = x;
-		role.PosY = y;
-		role.PosZ = z;
-		OctetsStreamLE pos = ServerGameData.Command(ServerGameData.S2C_NOTIFY_HOST_POS);
-		pos.marshal((byte)0);
-		pos.marshal(instance);
-		server.SendGameData(link, pos);
-		server.SendGameData(link, ServerGameData.SelfInfo(role));
-		ServerWorld.EnterWorld(server, link);
-		ServerGameData.MeetOthers(server, link, server.OthersInWorld(link));
 	}
 
 	// UEGSS2CPlayerInstanceInfo: the dungeon the host is in (0 none)
@@ -964,7 +946,7 @@ public class ServerPvp
 			ServerHud.Revive(server, link, ServerHud.REVIVE_FREE, 1f);
 		}
 		server.SendGameData(link, InstanceInfo(0, 0, 0));
-		MoveTo(server, link, fighter.BackInstance, fighter.BackX, fighter.BackY, fighter.BackZ);
+		ServerMap.ChangeInstance(server, link, fighter.BackInstance, fighter.BackX, fighter.BackY, fighter.BackZ);
 		if (!fighter.Round.Over && fighter.Round.Field != null)
 		{
 			Brief(server, fighter.Round);
@@ -1531,7 +1513,7 @@ public class ServerPvp
 			f.BackX = other.Role.PosX;
 			f.BackY = other.Role.PosY;
 			f.BackZ = other.Role.PosZ;
-			MoveTo(server, other, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
+			ServerMap.ChangeInstance(server, other, round.Instance.id_instance, server.Settings.StartX, server.Settings.StartY, server.Settings.StartZ);
 			server.SendGameData(other, InstanceInfo(round.Tid, (uint)round.Instance.last_seconds, 0));
 		}
 		Choose(server, round, BUFF_TIME);

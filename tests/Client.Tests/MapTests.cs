@@ -92,4 +92,26 @@ public class MapTests : ClientTest
         WaitFor("DlgMap/_pointScroll/_uiGridBase/2/_name  label \"Other\"");
         Assert.Contains("DlgMap/_pointScroll/_uiGridBase/2/_icon  sprite map_enemy_ico", Screen());
     }
+
+    // the world map lists the war maps beside the capital: from River Keep (its world button shown)
+    // the capital's entry takes the host through River Keep's transfer point to the capital's
+    // (Transport); a transfer point the world lacks is not answered
+    [Fact]
+    public void TheWorldMapTakesTheHostFromAWarMapToTheCapital()
+    {
+        CreateRole("mapper", "Mapper");
+        ServerRole("mapper").InstanceId = 4102;
+        EnterCreated();
+        UEC2SCmd.UEGSC2STransport(4, 9);
+        RunFrames(30);
+        Assert.Equal(4102, ServerRole("mapper").InstanceId);
+
+        Do("click DlgMain/_mapBtn");
+        Do("click DlgMap/_worldBtn");
+        string screen = WaitFor("DlgMap/_Map/_worldMapPointRoot/Map_4101/_btn");
+        Assert.Contains("DlgMap/_nameLabel  label \"World map\"", screen);
+        Do("click DlgMap/_Map/_worldMapPointRoot/Map_4/_btn");
+        RunUntil(() => ServerRole("mapper").InstanceId == 4 && UEGlobal.GetCurWorld().InstanceID == 4);
+        Assert.Equal(120f, ServerRole("mapper").PosX);
+    }
 }
