@@ -12,8 +12,12 @@ public class DlgWelfarePackageCell : DlgScrollCell
             BelraVex.UELogMan.LogError("activity(UEWelfareActivity) is null", BelraVex.LoggerFile.LF_DEFAULT);            
             return;
         }
-        // Opens a separate panel instance and reparents it under this cell.
-        ActivityPanel = UEGlobal.GetUIMan().OpenDialog<DlgWelfarePackageActivity>(true);
+        // Opens a separate panel instance and reparents it under this cell; a cell filled again (the
+        // scroll view's UpdateView after its Init) keeps its panel and shows the activity on it.
+        if (ActivityPanel == null)
+        {
+            ActivityPanel = UEGlobal.GetUIMan().OpenDialog<DlgWelfarePackageActivity>(true);
+        }
         if (ActivityPanel != null)
         {
             UEMonoTools.SetChildIdentity(this.gameObject, ActivityPanel.gameObject);

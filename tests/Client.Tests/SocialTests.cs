@@ -53,6 +53,15 @@ public class SocialTests : ClientTest, IDisposable
         throw new Exception("no " + typeof(T).Name);
     }
 
+    // the second role speaks on a public channel
+    void OtherSays(UENetDef.ChatChannel channel, string text)
+    {
+        PublicChat chat = new PublicChat();
+        chat.channel = (byte)channel;
+        chat.msg = Octets.wrap(text, "UNICODE");
+        mOther.Send(chat);
+    }
+
     [Fact]
     public void WorldChatCostsMoneyAndReachesTheOtherRoleAndAPrivateLineComesBack()
     {
@@ -71,10 +80,7 @@ public class SocialTests : ClientTest, IDisposable
         Assert.Equal("Hero", heard.name.getString("UNICODE"));
 
         // the other role speaks on the world channel and privately
-        PublicChat chat = new PublicChat();
-        chat.channel = (byte)UENetDef.ChatChannel.WORLD;
-        chat.msg = Octets.wrap("hi Hero", "UNICODE");
-        mOther.Send(chat);
+        OtherSays(UENetDef.ChatChannel.WORLD, "hi Hero");
         WaitFor("Other:hi Hero");
         PrivateChat line = new PrivateChat();
         line.dst_roleid = UEGlobal.GetHostPlayerID();
@@ -734,10 +740,7 @@ public class SocialTests : ClientTest, IDisposable
         WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/LeaderMark");
 
         // the leader's rally point (DlgTeamMate's CollectBtn sends it so) shows on its cell and in the team tab
-        PublicChat chat = new PublicChat();
-        chat.channel = (byte)UENetDef.ChatChannel.TEAM;
-        chat.msg = Octets.wrap("Gather here: " + UELinkCoordBase.CreateLinkItem(UEEditItemType.TeamCoord, new UnityEngine.Vector3(12.5f, 0, -8), 4).GetText(), "UNICODE");
-        mOther.Send(chat);
+        OtherSays(UENetDef.ChatChannel.TEAM, "Gather here: " + UELinkCoordBase.CreateLinkItem(UEEditItemType.TeamCoord, new UnityEngine.Vector3(12.5f, 0, -8), 4).GetText());
         WaitFor("DlgTeamMate/_gridView/_uiGridBase/0/GatherNode/GatherLabel  label \"Gather here: [url=<3>");
         Do("click DlgMain/FriendBtn");
         Do("click DlgChatMain/ChannelTab/_uiGridBase/3");
@@ -751,6 +754,26 @@ public class SocialTests : ClientTest, IDisposable
             heard = OtherReceives<ChatMessage>();
         }
         Assert.Equal("on my way", heard.msg.getString("UNICODE"));
+    }
+
+    [Fact]
+    public void ACrossLineRunsAcrossTheMainScreenOnceAndItsButtonOpensTheCrossChannel()
+    {
+        EnterWorld("tester", "Hero");
+        OtherEnters("Other");
+        OtherSays(UENetDef.ChatChannel.WORLD, "hi world");
+        WaitFor("Other:hi world");
+
+        // the other role's cross line runs across DlgMain's marquee, then is gone
+        OtherSays(UENetDef.ChatChannel.CROSS, "hi servers");
+        WaitFor("DlgMain/ChatCross/background/bgRichLabel/_label  label \"[cc99ff][Cross][-]Other");
+        RunUntil(delegate { return !Screen().Contains("DlgMain/ChatCross/background"); });
+
+        // the next one's button opens the chat window on the cross channel: its lines, not the world line before them
+        OtherSays(UENetDef.ChatChannel.CROSS, "hi again");
+        WaitFor("DlgMain/ChatCross/background/openCrossBtn");
+        Do("click DlgMain/ChatCross/background/openCrossBtn");
+        WaitFor("DlgChatMain/OutputLabel  label \"[cc99ff][Cross][-]Other");
     }
 
     [Fact]

@@ -299,7 +299,15 @@ public class WelfareTests : ClientTest
         EnterWorld("welfare", "Welfarer");
         // the day's first entering pops the pack; its box is ticked: not again today
         WaitFor("DlgWelfarePackageActivity/ActivityName  label \"Cash Pack\"");
-        Assert.Contains("DlgWelfarePackage/NoMorePopBtn  checkbox [x]", Screen());
+        string screen = Screen();
+        Assert.Contains("DlgWelfarePackage/NoMorePopBtn  checkbox [x]", screen);
+        // one panel for the one pack, in one state: not bought, its gift's items, no claim, count or price
+        Assert.Equal(1, screen.Split(new string[] { "[DlgWelfarePackageActivity]" }, StringSplitOptions.None).Length - 1);
+        Assert.Contains("BatchAwardCell/GoToBtn/NeedDesc  label \"Buy to claim\"", screen);
+        Assert.Contains("BatchAwardCell/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Emerald I\"", screen);
+        Assert.DoesNotContain("BatchAwardCell/GetPrizeBtn", screen);
+        Assert.DoesNotContain("BatchAwardCell/PriceLabel", screen);
+        Assert.DoesNotContain("BatchAwardCell/LeftNumLabel", screen);
         Do("click DlgWelfarePackage/CloseButton");
 
         // the welfare state again: not this login
