@@ -304,10 +304,14 @@ public class WelfareTests : ClientTest
         // one panel for the one pack, in one state: not bought, its gift's items, no claim, count or price
         Assert.Equal(1, screen.Split(new string[] { "[DlgWelfarePackageActivity]" }, StringSplitOptions.None).Length - 1);
         Assert.Contains("BatchAwardCell/GoToBtn/NeedDesc  label \"Buy to claim\"", screen);
+        Assert.Contains("BatchAwardCell/GoToBtn/BtnLabel  label \"Go to buy\"", screen);
         Assert.Contains("BatchAwardCell/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Emerald I\"", screen);
         Assert.DoesNotContain("BatchAwardCell/GetPrizeBtn", screen);
         Assert.DoesNotContain("BatchAwardCell/PriceLabel", screen);
         Assert.DoesNotContain("BatchAwardCell/LeftNumLabel", screen);
+        // its button opens the welfare window on the pack, where it is bought
+        Do("click DlgWelfarePackageActivity/BatchAwardCell/GoToBtn");
+        WaitFor("DlgWelfareCashBuy/CostLabel  label \"60\"");
         Do("click DlgWelfarePackage/CloseButton");
 
         // the welfare state again: not this login
@@ -426,8 +430,9 @@ public class WelfareTests : ClientTest
         Do("click DlgWelfareOpenSvrFundBuy/BuyBtn");
         WaitFor("label \"Pay 100 diamonds?\"");
         Do("click DlgMsgBox/_btnOK");
-        // bought today: the first day's gift waits, the second day's not yet
-        WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        // bought today: the first day's gift waits, the second day's not yet, the seventh's six days away
+        string screen = WaitFor("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
+        Assert.Contains("DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/6/GoToBtn/NeedDesc  label \"6 more days\"", screen);
         Assert.Equal(cash - 100, role.Cash);
         Do("click DlgWelfareMultiAward/BatchAwardScrollView/_uiGridBase/0/GetPrizeBtn");
         RunUntil(delegate { return role.CountItem(30041) == stones + 1; });
@@ -449,10 +454,13 @@ public class WelfareTests : ClientTest
         Assert.Contains("DlgWelfareVipLimit/CurVipBatchAwardCell/LeftNumLabel  label \"1 left\"", screen);
         Assert.DoesNotContain("CurVipBatchAwardCell/Above", screen);
         Assert.DoesNotContain("NextVipBatchAwardCell/Current", screen);
+        // each gift lists its items by name
+        Assert.Contains("DlgWelfareVipLimit/NextVipBatchAwardCell/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Bronze Reinforce Stone\"", screen);
         Do("click DlgWelfareVipLimit/PreviewBtn");
         screen = WaitFor("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/Above/NeedDesc  label \"3 more VIP levels\"");
         Assert.Contains("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/0/Current/GoToBtn", screen);
         Assert.DoesNotContain("_uiGridBase/3/Current", screen);
+        Assert.Contains("DlgWelfareVipLimitPreview/BatchAwardScrollView/_uiGridBase/3/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Bronze Reinforce Stone\"", screen);
     }
 
     [Fact]
@@ -513,6 +521,7 @@ public class WelfareTests : ClientTest
         Assert.DoesNotContain("DlgWelfareSevenDays/BatchAwardCell/GoToBtn", screen);
         Assert.DoesNotContain("DlgWelfareSevenDays/BatchAwardCell/VipLabel", screen);
         Assert.DoesNotContain("DlgWelfareSevenDays/BatchAwardCell/LeftNumLabel", screen);
+        Assert.Contains("DlgWelfareSevenDays/BatchAwardCell/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Bronze Reinforce Stone\"", screen);
         ServerRole role = ServerRole("welfare");
         int stones = role.CountItem(30041);
 
