@@ -594,14 +594,13 @@ namespace BelraVex
         }
 
         /// <summary>
-        /// 直走不通时经过一个路点(总路程最短的); 都不通时路径为空
+        /// 从from走到to的路点(不含from): 直走不通时经过一个路点(总路程最短的); 都不通时路径为空
         /// </summary>
         public bool FindStraightPath(UEEntity entity, Vector3 from, Vector3 to, out List<Vector3> path)
         {
             path = new List<Vector3>();
             if (CheckPass(entity, from, to))
             {
-                path.Add(from);
                 path.Add(to);
                 return true;
             }
@@ -626,7 +625,6 @@ namespace BelraVex
             {
                 return false;
             }
-            path.Add(from);
             path.Add(bestPos);
             path.Add(to);
             return true;

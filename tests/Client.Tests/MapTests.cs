@@ -94,8 +94,9 @@ public class MapTests : ClientTest
     }
 
     // the world map lists the war maps beside the capital: from River Keep (its world button shown)
-    // the capital's entry takes the host through River Keep's transfer point to the capital's
-    // (Transport); a transfer point the world lacks is not answered
+    // the capital's entry walks the host toward River Keep's transfer point (-100, 0) while the
+    // transport's bar fills, then takes it to the capital's (Transport); a transfer point the world
+    // lacks is not answered
     [Fact]
     public void TheWorldMapTakesTheHostFromAWarMapToTheCapital()
     {
@@ -111,6 +112,9 @@ public class MapTests : ClientTest
         string screen = WaitFor("DlgMap/_Map/_worldMapPointRoot/Map_4101/_btn");
         Assert.Contains("DlgMap/_nameLabel  label \"World map\"", screen);
         Do("click DlgMap/_Map/_worldMapPointRoot/Map_4/_btn");
+        WaitFor("[DlgProgressBar]");
+        Assert.Equal(4102, ServerRole("mapper").InstanceId);
+        Assert.True(UEGlobal.GetHostPlayer().GetPos().x < 12f);
         RunUntil(() => ServerRole("mapper").InstanceId == 4 && UEGlobal.GetCurWorld().InstanceID == 4);
         Assert.Equal(120f, ServerRole("mapper").PosX);
     }
