@@ -248,7 +248,7 @@ public class ServerGameData
 		self.marshal(S2C_SELF_INFO);
 		self.marshal(role.Id);
 		self.marshal(PLAYER_FACTION);	// faction
-		MarshalInfoState(self);
+		MarshalInfoState(self, role);
 		self.marshal(0f);				// exp_enhance_ratio
 		self.marshal(role.Level);
 		self.marshal(role.Exp);
@@ -351,7 +351,7 @@ public class ServerGameData
 		os.marshal((int)role.Prof);
 		os.marshal((int)role.Gender);
 		MarshalPos(os, role);
-		MarshalInfoState(os);
+		MarshalInfoState(os, role);
 	}
 
 	private static void MarshalPos(OctetsStreamLE os, ServerRole role)
@@ -362,8 +362,8 @@ public class ServerGameData
 		os.marshal(role.Dir);
 	}
 
-	// UEGSS2CPlayerInfo.InfoState of a role with no state, pet, wing, league, title or partner
-	private static void MarshalInfoState(OctetsStreamLE os)
+	// UEGSS2CPlayerInfo.InfoState of a role with no state, pet, wing, title or partner: its league and rank
+	private static void MarshalInfoState(OctetsStreamLE os, ServerRole role)
 	{
 		os.marshal(0L);					// state
 		os.marshal(0);					// idChanged
@@ -371,8 +371,8 @@ public class ServerGameData
 		os.marshal((uint)0);			// followingId
 		os.marshal(0);					// wingId
 		os.marshal((uint)0);			// horcruxId
-		os.marshal(0);					// caste
-		os.marshal(0L);					// idLeague
+		os.marshal((int)role.LeagueCaste);	// caste
+		os.marshal(role.LeagueId);		// idLeague
 		os.marshal(0);					// show_title
 		os.marshal((byte)0);			// bindType
 		os.marshal(0L);					// idBuddy

@@ -560,6 +560,9 @@ public class LeagueTests : ClientTest
             // its NavigateBtn walks the leader through the capital's transfer point into River Keep
             Do("click DlgLeagueWarPush/MapView/_uiGridBase/1/NavigateBtn");
             RunUntil(delegate { return ServerRole("hero").InstanceId == 4102 && UEGlobal.GetCurWorld().InstanceID == 4102; });
+            // and it arrives still in its league
+            RunFrames(30);
+            Assert.Equal("Dusk", UEGlobal.GetHostPlayer().GetLeague().GetName());
 
             // the leader kills one of another league in the war; when it ends, the client asks for
             // the war's configuration and the stand-in tells the result: 1 kill, the first place's KP
