@@ -413,4 +413,17 @@ public class HudTests : ClientTest
         RunUntil(delegate { return UEGlobal.GetHostPlayer().BindMode == UEPlayerDef.BIND_MODE.BIND_NONE; });
         Assert.Equal(0, ServerRole("other").BindBuddy);
     }
+
+    // lists whose cells the views lay out: the chat's channel tabs show their names, and the host
+    // window's adventure stars a sprite a level (gray while none is done)
+    [Fact]
+    public void TheChatTabsAndTheAdventureStarsShowTheirEntries()
+    {
+        EnterWorld("tester", "Hero");
+        Do("click DlgMain/FriendBtn");
+        WaitFor("DlgChatMain/ChannelTab/_uiGridBase/2/_name  label \"Guild\"");
+        Do("click DlgChatMain/CloseButton");
+        Do("click DlgMain/HostPlayer/_prof");
+        WaitFor("DlgHostInfo/_adventureStarGrid/_uiGridBase/0  sprite Common_Star_Gray");
+    }
 }

@@ -449,8 +449,9 @@ public class LeagueTests : ClientTest
         Do("click DlgLeagueSkill/SkillView/_uiGrid/1");
         WaitFor("\"Guild Might\"");
         Do("click DlgLeagueSkill/UpgradeBtn");
-        // learnt, its buff makes it active
+        // learnt, its buff makes it active, and shows in the main screen's buff list
         RunUntil(delegate { return !UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).IsLocked(); });
+        WaitFor("DlgMain/HostBuff/BuffView/_uiGridBase/0/IconSprite  sprite guild_might");
         Do("click DlgLeagueSkill/UpgradeBtn");
         RunUntil(delegate { return UEGlobal.GetSkillLeagueMan().GetSkillByID(41302).GetSkillLevel() == 2; });
         Assert.Equal(10, ServerRole("hero").LeagueContribution);
