@@ -130,18 +130,30 @@ public class ServerGameData
 		return member;
 	}
 
+	// the timers of Later not yet run: held here, as a timer nothing refers to may be collected before it fires
+	static readonly List<System.Threading.Timer> PendingTimers = new List<System.Threading.Timer>();
+
 	// runs the job on the stand-in's clock, that many seconds from now, on a timer thread holding the server's lock
 	public static void Later(GameServer server, long seconds, System.Action job)
 	{
 		System.Threading.Timer timer = null;
 		timer = new System.Threading.Timer(delegate(object state)
 		{
+			lock (PendingTimers)
+			{
+				PendingTimers.Remove(timer);
+			}
 			timer.Dispose();
 			lock (server.Locker)
 			{
 				job();
 			}
-		}, null, seconds * 1000, System.Threading.Timeout.Infinite);
+		}, null, System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+		lock (PendingTimers)
+		{
+			PendingTimers.Add(timer);
+		}
+		timer.Change(seconds * 1000, System.Threading.Timeout.Infinite);
 	}
 
 	/// <summary>
