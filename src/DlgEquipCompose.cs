@@ -23,7 +23,6 @@ public class DlgEquipCompose : DlgPanel
     public override void OnInit()
     {
         base.OnInit();
-        _levelGridView.Init(OnCreateLevelCell, OnSelectLevelCell);
         _equipGridView.Init(OnCreateEquipCell, OnSelectEquipCell);
         _materialGridView.Init(OnCreateMaterialCell);
         _composeBtn.SetOnClickCallback(OnComposeClick);
@@ -33,6 +32,7 @@ public class DlgEquipCompose : DlgPanel
     {
         base.OnShow();
         mLevels = UEEqiupForgeMan.GetInstance().GetComposeMatchTypes();
+        _levelGridView.Init(OnCreateLevelCell, OnSelectLevelCell);
         _levelGridView.UpdateView(mLevels.Count > 0 ? 0 : -1);
     }
 

@@ -365,6 +365,7 @@ public class ItemTests : ClientTest
         Do("click DlgEquip/_equipMainBtn");
         Do("click DlgEquipMain/_gridViewTab/_uiGridBase/5");
         WaitFor("DlgEquipCompose/_nameLabel  label \"Bronze Sword\"");
+        WaitFor("DlgEquipCompose/_levelGridView/_uiGrid/1/_level  label \"Level 5\"");
 
         Do("click DlgEquipCompose/_composeBtn");
         WaitFor("You got [Bronze Sword].");
@@ -376,8 +377,9 @@ public class ItemTests : ClientTest
         Assert.Equal(1, role.CountItem(30011));
         Assert.Equal(48400, role.Money);
 
-        // one ore is left: the client holds the button back, the server refuses what is no piece
-        Do("click DlgEquipCompose/_equipGridView/_uiGrid/0");
+        // one ore is left: the client holds the next level's sword back, the server refuses what is no piece
+        Do("click DlgEquipCompose/_levelGridView/_uiGrid/1");
+        WaitFor("DlgEquipCompose/_nameLabel  label \"Iron Sword\"");
         WaitFor("DlgEquipCompose/_composeBtn  button (disabled)");
         UEGSC2SComposeEquip compose = new UEGSC2SComposeEquip();
         compose.equip_tid = 30041;
