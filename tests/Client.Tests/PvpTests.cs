@@ -427,8 +427,13 @@ public class PvpTests : ClientTest, IDisposable
         WaitFor("[DlgVision3V3Match]");
         Do("click DlgVision3V3Match/ReadyBtn");
 
-        // the first section's choice: its 6 tokens; the stacking buff for 4
+        // the first section's choice: its 6 tokens, each buff named, described and priced; the stacking buff for 4
         WaitFor("DlgVision3V3Buff/CoinLabel  label \"6\"");
+        string screen = Screen();
+        Assert.Contains("_uiGridBase/0/BuffNameLabel  label \"Blood Fury\"", screen);
+        Assert.Contains("_uiGridBase/0/BuffIcon  sprite blood_fury", screen);
+        Assert.Contains("_uiGridBase/1/BuffDesLabel  label \"Lowers the damage taken in the next section.\"", screen);
+        Assert.Contains("_uiGridBase/1/BuffCostLabel  label \"8\"", screen);
         Do("click DlgVision3V3Buff/GridView/_uiGridBase/0/BuffBuyBtn");
         Do("click DlgMsgBox/_btnOK");
         WaitFor("DlgVision3V3Buff/CoinLabel  label \"2\"");
