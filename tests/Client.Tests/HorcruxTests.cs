@@ -41,7 +41,7 @@ public class HorcruxTests : ClientTest
             role.ActiveHorcrux = 34001;
         });
 
-        string screen = WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockLVLabel  label \"Lv.2\"");
+        string screen = WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockNode/UnlockLVLabel  label \"Lv.2\"");
         Assert.Contains("DlgHorcrux/HorcruxNameLabel  label \"Flame Blade\"", screen);
         // stage 2: attack at 1 star of 10 a star, hp at 2 of 40 a star, then defence (opened at stage 2) with none
         Assert.Contains("UpgradeChild/AttrView/_uiGridBase/0/AttrNumLabel  label \"+10\"", screen);
@@ -49,6 +49,12 @@ public class HorcruxTests : ClientTest
         Assert.Contains("UpgradeChild/AttrView/_uiGridBase/2/AttrNumLabel  label \"+0\"", screen);
         Assert.Contains("DlgHorcrux/UpgradeChild/UnActiveBtn  button", screen);
         Assert.DoesNotContain("DlgHorcrux/LockChild", screen);
+        // the row shows its unlocked labels only, the page the tips of the stage: active, not yet complete
+        Assert.DoesNotContain("HorScrollView/_uiGridBase/0/LockNode", screen);
+        Assert.Contains("UpgradeChild/ActiveStageTip/ActiveStageLabel  label \"1\"", screen);
+        Assert.Contains("UpgradeChild/UnMaxStageTip/UnMaxStageLabel  label \"3\"", screen);
+        Assert.DoesNotContain("UnActiveStageTip", screen);
+        Assert.DoesNotContain("UpgradeChild/MaxStageTip", screen);
         Assert.Equal(34001u, UEGlobal.GetHostPlayer().HorcruxId);
 
         // a locked one shows what unlocking asks: the shards are there, the task is not done
@@ -107,12 +113,12 @@ public class HorcruxTests : ClientTest
         string screen = Screen();
         Assert.Contains("LockChild/ConditionView/_uiGridBase/0/NumLabel  label \"5/2\"", screen);
         Do("click DlgHorcrux/LockChild/UnlockBtn");
-        WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockLVLabel  label \"Lv.1\"");
+        WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockNode/UnlockLVLabel  label \"Lv.1\"");
         Do("click DlgHorcrux/HorScrollView/_uiGridBase/1");
         screen = WaitFor("LockChild/ConditionView/_uiGridBase/1/NumLabel  label \"1/1\"");
         Assert.Contains("LockChild/ConditionView/_uiGridBase/0/NumLabel  label \"3/3\"", screen);
         Do("click DlgHorcrux/LockChild/UnlockBtn");
-        WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/1/UnlockLVLabel  label \"Lv.1\"");
+        WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/1/UnlockNode/UnlockLVLabel  label \"Lv.1\"");
         Assert.Equal(0, server.CountItem(34101));
         RunUntil(delegate() { return UEGlobal.GetHostPackSet().GetItemNum(34101) == 0; });
 
@@ -177,7 +183,7 @@ public class HorcruxTests : ClientTest
         // the Flame Blade's stage 1 always breaks through: stage 2, its stars to fill again
         WaitFor("DlgHorcrux/BreakChild/ProbabilityLabel  label \"Success chance 100%\"");
         Do("click DlgHorcrux/BreakChild/BreakBtn");
-        string screen = WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockLVLabel  label \"Lv.2\"");
+        string screen = WaitFor("DlgHorcrux/HorScrollView/_uiGridBase/0/UnlockNode/UnlockLVLabel  label \"Lv.2\"");
         Assert.Contains("Breakthrough succeeded", screen);
         Assert.Contains("DlgHorcrux/UpgradeChild/UpgradeBtn  button", screen);
         Assert.Equal(0, server.Horcruxes[0].Stars[0]);

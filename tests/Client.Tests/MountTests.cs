@@ -111,7 +111,8 @@ public class MountTests : ClientTest
             UEC2SCmd.CmdMountUpgrade(STEED);
             RunFrames(2);
         }
-        WaitFor("DlgMount/BreakBtn  button");
+        // the break page shows its own group only
+        Assert.DoesNotContain("DlgMount/UpgradeItemBtn", WaitFor("DlgMount/BreakBtn  button"));
         ServerMount.Mount steed = ServerMount.FindMount(role, STEED);
         Assert.Equal(1, steed.Level);
 
@@ -139,7 +140,7 @@ public class MountTests : ClientTest
     {
         ServerRole role = OpenMount("m4");
         Do("click DlgMount/ScrollView/_uiGridBase/2");
-        WaitFor("DlgMount/LimitActiveTitleLabel  label \"Ride it for 3 days\"");
+        WaitFor("DlgMount/LimitTimeObj/LimitActiveTitleLabel  label \"Ride it for 3 days\"");
         Do("click DlgMount/LimitTimeActiveBtn");
         WaitFor("DlgMain/MountBtn  button");
         long end = role.MountTimeLimits[LION];
@@ -168,7 +169,7 @@ public class MountTests : ClientTest
         WaitFor("DlgMount/ScrollView/_uiGridBase/1/UnlockItem  label \"Stone Tortoise\"");
         Do("click DlgMount/ScrollView/_uiGridBase/1");
         Do("click DlgMount/SwitchShapeBtn");
-        WaitFor("DlgMount/SwitchLabel  label \"Riding out\"");
+        WaitFor("DlgMount/SwitchShapeBtn/SwitchLabel  label \"Riding out\"");
         RunUntil(() => host.MountID == TORTOISE);
         Assert.Equal(6f, host.ExtProp.mountSpeed);
         Assert.Equal(TORTOISE, role.ActiveMount);

@@ -335,8 +335,8 @@ public class PvpTests : ClientTest, IDisposable
 
         // the camps' draws at their records' costs in Battle Tokens: camp A's and camp B's, then too few for camp B's
         Do("click DlgTheCamp/LotteryBtn");
-        WaitFor("DlgLottery/CampAOneLottery/CostLabel  label \"5\"");
-        WaitFor("DlgLottery/CampBTenLottery/CostLabel  label \"54\"");
+        WaitFor("DlgLottery/CampAOneLottery/CostNode/CostLabel  label \"5\"");
+        WaitFor("DlgLottery/CampBTenLottery/CostNode/CostLabel  label \"54\"");
         Do("click DlgLottery/CampAOneLottery/LotteryBtn");
         WaitFor("[DlgLotteryResult]");
         Assert.Equal(6, role.CountItem(TOKEN));

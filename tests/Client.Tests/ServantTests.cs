@@ -116,7 +116,7 @@ public class ServantTests : ClientTest
         EnterWorld("tester", "Hero");
         Do("click DlgMain/_openMainButtons");
         Do("click DlgMainMenu/ButtonLottery");
-        WaitFor("DlgLottery/CashTenLottery/CostLabel  label \"900\"");
+        WaitFor("DlgLottery/CashTenLottery/CostNode/CostLabel  label \"900\"");
         Do("click DlgLottery/MoneyOneLottery/LotteryBtn");
         string screen = WaitFor("[DlgLotteryResult]");
         Assert.Equal(48000, ServerRole("tester").Money);
@@ -138,7 +138,7 @@ public class ServantTests : ClientTest
         Do("click DlgMainMenu/_minionButton");
         Do("click DlgMinionMain/_gridViewTab/_uiGridBase/1");
         Do("click DlgMount/ButtonLottery");
-        WaitFor("DlgLottery/MountCashOneLottery/CostLabel  label \"150\"");
+        WaitFor("DlgLottery/MountCashOneLottery/CostNode/CostLabel  label \"150\"");
         Do("click DlgLottery/MountCashOneLottery/LotteryBtn");
         RunUntil(() => ServerRole("tester").Cash == 250);
     }

@@ -56,6 +56,11 @@ public class WingTests : ClientTest
         Do("click DlgWing/ScrollView/_uiGridBase/0");
         Do("click DlgWing/LockedRoot/UnlockBtn");
         WaitFor("Wings unlocked");
+        // each row shows the labels of its state only: the unlocked one's, the locked one's
+        string screen = WaitFor("DlgWing/ScrollView/_uiGridBase/0/UnlockObj/UnlockItem  label \"Azure Wings\"");
+        Assert.DoesNotContain("_uiGridBase/0/LockObj", screen);
+        Assert.Contains("DlgWing/ScrollView/_uiGridBase/1/LockObj/LockItem  label \"Ember Wings\"", screen);
+        Assert.DoesNotContain("_uiGridBase/1/UnlockObj", screen);
         List<ServerWing.Wing> wings = ServerRole("tester").Wings;
         Assert.Single(wings);
         Assert.Equal(AZURE, wings[0].Tid);
