@@ -202,8 +202,8 @@ public class UEHostTask
         return temp != null && temp.IsAchievement();
     }
 
-    // The task may be taken now: not held, under its finish limit and, for a prompt, not a
-    // task that the host hides. showError pops the reason.
+    // The task may be taken now: not held, at its level, under its finish limit and, for a prompt,
+    // not a task that the host hides. showError pops the reason.
     public bool CheckCanReceiveTaskMannually(uint taskID, bool showError, bool checkLimit)
     {
         if (GetActiveTaskByID(taskID) != null)
@@ -214,6 +214,14 @@ public class UEHostTask
         UETaskDef.UETask temp = taskMan != null ? taskMan.GetTaskTempByID(taskID) : null;
         if (temp == null)
         {
+            return false;
+        }
+        if (temp.minLevel > UEGlobal.GetHostPlayerLevel())
+        {
+            if (showError)
+            {
+                UEGlobal.ShowNotify(UEGlobal.GetString("NOT_ENOUGH_LEVEL"), DlgTipMan.MessageType.ERROR);
+            }
             return false;
         }
         if (checkLimit && temp.maxFinishCount > 0 && GetTaskCompleteCount(taskID) >= temp.maxFinishCount)

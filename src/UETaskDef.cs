@@ -60,6 +60,7 @@ public class UETaskDef
         public int helpType = -1;       // UETaskUIMan.DailyTaskHelpType; -1 for no help
         public string helpContent = string.Empty;  // a link operation id, or "map,x,y,z"
         public List<uint> monsterTids = new List<uint>();     // the monsters whose kills it counts
+        public int minLevel;            // the lowest level that takes it
 
         public long GetExpAwardPoint()
         {

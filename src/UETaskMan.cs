@@ -7,7 +7,8 @@ using UnityEngine;
 /// A table line: id, type (UETaskDef.TASKTYPE), name string id, description string id, quality,
 /// finish limit, shown (0/1), exp, achievement points, offering region id, targets
 /// ("descID:level" joined by '|'), help type (UETaskUIMan.DailyTaskHelpType, -1 none), help content
-/// (a link operation id, or "map,x,y,z"), tab-separated; '#' starts a comment.
+/// (a link operation id, or "map,x,y,z"), the monsters whose kills it counts ('|'), the lowest
+/// level that takes it, tab-separated; '#' starts a comment.
 /// </summary>
 public class UETaskMan
 {
@@ -117,6 +118,7 @@ public class UETaskMan
                     task.monsterTids.Add(ParseUInt(monsters[j]));
                 }
             }
+            task.minLevel = cols.Length > 14 ? (int)ParseUInt(cols[14]) : 0;
             mTasks[task.taskId] = task;
         }
     }

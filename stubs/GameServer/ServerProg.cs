@@ -536,8 +536,8 @@ public class ServerProg
 	}
 
 	/// <summary>
-	/// A done task's award is claimed (a daily task's through COMPLETE_TASK_ACT), a task not held and
-	/// not finished as often as its record allows taken, the bounty board
+	/// A done task's award is claimed (a daily task's through COMPLETE_TASK_ACT), a task not held, at
+	/// the role's level and not finished as often as its record allows taken, the bounty board
 	/// refreshed, or a bounty not done swept (its award at once); a request the role's state does not
 	/// allow is refused: the role's tasks are sent as they are.
 	/// </summary>
@@ -550,7 +550,7 @@ public class ServerProg
 		{
 			Claim(server, link, taskId);
 		}
-		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.ACCEPT && task == null && Template(taskId) != null && !IsFinishedOut(role, taskId))
+		else if (type == (int)UETaskMan.TASK_NOTIFY_TYPE.ACCEPT && task == null && Template(taskId) != null && !IsFinishedOut(role, taskId) && Template(taskId).minLevel <= role.Level)
 		{
 			task = new Task();
 			task.Id = taskId;

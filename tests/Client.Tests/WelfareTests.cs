@@ -613,6 +613,31 @@ public class WelfareTests : ClientTest
     }
 
     [Fact]
+    public void TheCalendarsCellsAreDescribedAndTheTrialsTaskRowsTakenAndTracedOrRefusedWithTheirTip()
+    {
+        EnterWorld("welfare", "Welfarer");
+        ServerRole role = ServerRole("welfare");
+        OpenTrial();
+        // each cell with its open and prize description (the PvP window's rows too), the trial's with its daily task's count
+        string screen = WaitFor("DlgActivityInfo/TaskScrollView/_uiGridBase/2/TaskName  label \"Ruins Master\"");
+        Assert.Contains("DlgActivity/ActivityView/_uiGridBase/3/CompleteNumLabel  label \"0/1\"", screen);
+        Assert.Contains("DlgActivity/ActivityView/_uiGridBase/4/OpenDescLabel  label \"All day\"", screen);
+        Assert.DoesNotContain("OpenDescLabel  label \"\"", screen);
+        Assert.DoesNotContain("PrizeDescLabel  label \"\"", screen);
+        Assert.DoesNotContain(UIDataUtil.GetLstActivityInfo(), delegate (UIDataActivityInfo row) { return row.openDes == "" || row.prizeDes == ""; });
+        Assert.Contains("_uiGridBase/1/GridView/_uiGrid/0/_nameLabel  label \"Quench Crystal\"", screen);
+
+        // the Ruins Master wants level 20: its tip, and the server refuses it too; the Ruins Wolves is taken and traced
+        Do("click DlgActivityInfo/TaskScrollView/_uiGridBase/2");
+        WaitFor("Reach level 20 to take the Ruins Master");
+        UEC2SCmd.UEGSC2STaskNotify(4, 45113);
+        Do("click DlgActivityInfo/TaskScrollView/_uiGridBase/0");
+        WaitFor("DlgMain/Task/TaskNameLabel  label \"Ruins Wolves\"");
+        RunUntil(delegate { return role.Tasks.ContainsKey(45111); });
+        Assert.False(role.Tasks.ContainsKey(45113));
+    }
+
+    [Fact]
     public void MissedExperienceIsTakenBackFreeOrForMoneyOnce()
     {
         EnterWorld("welfare", "Welfarer");
