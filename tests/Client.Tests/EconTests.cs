@@ -47,13 +47,17 @@ public class EconTests : ClientTest
         // VIP 2 of 1000 to VIP 3; the first page is the first gift not taken: level 1's
         string screen = WaitFor("DlgChargeVIP/VipLevel  label \"[FFD700]VIP 2[-]\"");
         Assert.Contains("Top up 600 more diamonds", screen);
-        Assert.Contains("DlgChargeVIP/ScrollView/_uiGridBase/1/PriNameLabel  label \"Gold exchange\"", screen);
+        // a reached level's row: its one layout, with the level's icon
+        Assert.Contains("DlgChargeVIP/ScrollView/_uiGridBase/1/RootObj/HaveGotObj/PriNameLabel  label \"Gold exchange\"", screen);
+        Assert.Contains("DlgChargeVIP/ScrollView/_uiGridBase/1/RootObj/HaveGotObj/OtherObj/LevelLabelOther  sprite vip_1", screen);
+        Assert.DoesNotContain("HaventGotObj", screen);
+        Assert.DoesNotContain("RootObj0", screen);
         Assert.DoesNotContain("DlgChargeVIP/ScrollView/_uiGridBase/2", screen);
         Assert.DoesNotContain("DlgChargeVIP/UpBtn", screen);
 
         // level 2's page adds the auction tax row; the way back shows again
         Do("click DlgChargeVIP/DownBtn");
-        screen = WaitFor("DlgChargeVIP/ScrollView/_uiGridBase/2/PriNameLabel  label \"Auction tax\"");
+        screen = WaitFor("DlgChargeVIP/ScrollView/_uiGridBase/2/RootObj/HaveGotObj/PriNameLabel  label \"Auction tax\"");
         Assert.Contains("DlgChargeVIP/UpBtn", screen);
     }
 

@@ -86,14 +86,27 @@ public class WelfareTests : ClientTest
         int today = 1 << (UETimeUtil.GetServDay(true) - 1);
 
         Do("click DlgWelfareSignIn/SignInBtn");
-        WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 1 days\"");
+        string screen = WaitFor("DlgWelfareSignIn/SignInTotalDay  label \"Signed in 1 days\"");
         Assert.Equal(today, role.WelfareClaimed[1]);
         Assert.Equal(cash, role.Cash);
+        // each day one state: today's signed, with no price on the free gift, tomorrow's its wait
+        string days = "DlgWelfareSignIn/SignInScrollView/_uiGridBase/";
+        int cell = UETimeUtil.GetServDay(true) - 1 + (int)UETimeUtil.GetServFirstDayInMonth(true).DayOfWeek;
+        Assert.Contains(days + cell + "/Geted", screen);
+        Assert.DoesNotContain(days + cell + "/GetPrizeBtn", screen);
+        Assert.DoesNotContain(days + cell + "/GoToBtn", screen);
+        Assert.DoesNotContain(days + cell + "/PriceLabel", screen);
+        if (UETimeUtil.GetServDay(true) < UETimeUtil.GetServDaysInMonth(true))
+        {
+            Assert.Contains(days + (cell + 1) + "/GoToBtn/NeedDesc  label \"1 more days\"", screen);
+        }
 
-        // a missed day (there is none on the first of a month) is made up for the template's 20 diamonds
+        // a missed day (there is none on the first of a month), to claim, is made up for the template's 20 diamonds
         long made = UETimeUtil.GetServDay(true) > 1 ? 20 : 0;
         if (made > 0)
         {
+            Assert.Contains(days + (cell - 1) + "/GetPrizeBtn", screen);
+            Assert.DoesNotContain(days + (cell - 1) + "/GoToBtn", screen);
             Do("click DlgWelfareSignIn/PatchBtn");
             WaitFor("[DlgMsgBox]");
             Do("click DlgMsgBox/_btnOK");
@@ -508,6 +521,11 @@ public class WelfareTests : ClientTest
         UEC2SCmd.PayActivityAward(12, UEWelfare.WelfareCondition.COND_RAND);
         RunFrames(20);
         Assert.Equal(role.WelfareClaimed[12], role.WelfareDrawn[12]);
+
+        // the preview lists the gifts a card may draw
+        Do("click DlgWelfareEraser/PreviewBtn");
+        string screen = WaitFor("DlgWelfareEraserPreview/BatchAwardScrollView/_uiGridBase/2/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Emerald I\"");
+        Assert.Contains("DlgWelfareEraserPreview/BatchAwardScrollView/_uiGridBase/0/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Bronze Reinforce Stone\"", screen);
     }
 
     [Fact]
