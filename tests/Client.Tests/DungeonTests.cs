@@ -130,12 +130,14 @@ public class DungeonTests : ClientTest, IDisposable
     [Fact]
     public void ADungeonWithATicketTakesItAndIsRefusedWithoutOne()
     {
-        mServer.Settings.Level = 10;
+        mServer.Settings.Level = 40;
         mServer.Settings.Vital = 100;
         mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] == KEY; });
         mServer.Settings.BagItems.Add(new int[] { KEY, 1 });
         EnterWorld("tester", "Hero");
         OpenDungeons();
+        // a level 40 role's most vitality (LEVEL_VITAL_MAX_CONFIG)
+        WaitFor("_vitalLabel  label \"100/100\"");
 
         Do("click DlgDungeon/_dungeonView/_uiGrid/2");
         Do("click DlgDungeon/_dungeonView/_uiGrid/2/_singleBtn");

@@ -281,6 +281,7 @@ public class HomeTests : ClientTest, IDisposable
         Do("click DlgHomeInfo/auction_Button");
         WaitFor("homeList/_uiGridBase/0/homeName_Label  label \"Lakeside Lot\"");
         Assert.Contains("homeTypeList/_uiGridBase/1/lockHomeTypeLabel  label \"Homeland East\"", Screen());
+        Assert.Contains("homeList/_uiGridBase/0/yard_area_Lable  label \"20 square metres\"", Screen());
         Do("click DlgHomeAuctionFilter/homeList/_uiGridBase/0/bid_button");
         WaitFor("[DlgHomeAuctionBuy]");
         Do("click DlgHomeAuctionBuy/confirmButton");
@@ -521,8 +522,9 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(new int[] { 0, 44202, 2, 0, 0, 0 }, role.Furniture[1]);
     }
 
-    // the chair tapped in the home, outside decoration, seats the host on it; a visitor is refused
-    // the taken seat, and once the host walks off it, sits on it, seen by the host
+    // the house's scene title names it; the chair tapped in the home, outside decoration, seats the
+    // host on it; a visitor is refused the taken seat, and once the host walks off it, sits on it,
+    // seen by the host
     [Fact]
     public void RolesTakeTurnsOnAChair()
     {
@@ -531,6 +533,7 @@ public class HomeTests : ClientTest, IDisposable
         ServerRole other = OtherEnters();
         UEC2SCmd.EnterHome(role.Id);
         WaitFor("[DlgHomeDecorationPush]");
+        WaitFor("DlgSceneOpen/NameLabelCn  label \"Cottage\"");
         RunUntil(delegate { return UEGlobal.GetFurnitureMan().GetFurnitureObj(1) != null; });
         RunFrames(10);
         TapAt(UEGlobal.GetFurnitureMan().GetFurnitureObj(1).ObjTransform.position + UnityEngine.Vector3.up * 0.5f);

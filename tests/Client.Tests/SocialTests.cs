@@ -490,12 +490,14 @@ public class SocialTests : ClientTest, IDisposable
         Do("click DlgMarriageInfoSingle/CloseButton");
         Do("click DlgHostMain/CloseButton");
 
-        // engaged, the wedding page ticks the kind picked only
+        // engaged, the dress page names the dress; the wedding page ticks the kind picked only
         long other = OtherEnters("Other");
         mOther.Send(OfferEngagement(other));
         RunUntil(delegate { return UEGlobal.GetHostMerry().CoupleInfo != null; });
         Do("click DlgMain/HostPlayer/_prof");
         Do("click DlgHostInfo/MarryInfo/MarryStateBtn");
+        Do("click DlgMarriageInfoEngagedMain/_gridViewTab/_uiGridBase/1");
+        WaitFor("DlgMarriageInfoEngagedDress/Preview/SkinNameLabel  label \"Wedding Attire\"");
         Do("click DlgMarriageInfoEngagedMain/_gridViewTab/_uiGridBase/3");
         WaitFor("DlgMarriageInfoEngagedWeddingOpen/Weddings/0  checkbox [x]");
         Do("click DlgMarriageInfoEngagedWeddingOpen/Weddings/1");

@@ -280,6 +280,7 @@ public class WorldTests : ClientTest
 
         HostStandsAt(vein.GetPos());
         RunUntil(delegate { return role.Gathering == vein.MID; });
+        WaitFor("DlgProgressBar/_title  label \"Mining\"");
         RunUntil(delegate { return role.CountItem(30011) == ore + 3; });
         RunUntil(delegate { return UEGlobal.GetMatter(vein.MID) == null && UEGlobal.GetMatterMan().GetMatterDict().Count == 2; });
         Assert.Equal(0, role.Gathering);
