@@ -232,8 +232,9 @@ public class ServerHome
 	}
 
 	/// <summary>
-	/// A normal house of that type takes its price in home cash; a role that has a house, a type
-	/// with no record, no house left in the world or too little home cash is refused (result 1).
+	/// A normal house of that type takes its price in home cash and holds its default tiles
+	/// (INDOOR_CONFIG's, those with a FURNITURE_CONFIG record), placed; a role that has a house, a
+	/// type with no record, no house left in the world or too little home cash is refused (result 1).
 	/// </summary>
 	private static void OnNormalHouseBuy(GameServer server, ServerLink link, int houseType, int worldId)
 	{
@@ -244,6 +245,14 @@ public class ServerHome
 		{
 			role.HouseTid = INDOOR_TIDS[houseType];
 			role.HomeWorld = worldId;
+			foreach (int tid in new int[] { indoor.default_wall_tid, indoor.default_ceiling_tid, indoor.default_floot_tid,
+				indoor.default_window_tid, indoor.default_door_tid, indoor.default_light_tid, indoor.default_fireplace_tid })
+			{
+				if (ServerItem.Record((uint)tid, ID_SPACE.ID_SPACE_CONFIG) is FURNITURE_CONFIG)
+				{
+					role.Furniture.Add(new int[] { 1, tid, NextFurnitureIndex(role), 0, 0, 0 });
+				}
+			}
 		}
 		OctetsStreamLE re = ServerGameData.Command(S2C_NORMAL_HOUSE_BUY_RE);
 		re.marshal(bought ? 0 : 1);

@@ -158,21 +158,22 @@ public class HomeTests : ClientTest, IDisposable
     }
 
     // in the homeland, the home tab shows the house the server keeps; activating its landmark starts
-    // the upkeep and shows its livability; going home from the community's prompt loads the house's
-    // instance, whose owner gets the decoration prompt; a second activation is refused
+    // the upkeep and shows its livability, its default wall's with it; going home from the community's
+    // prompt loads the house's instance, with no furniture bought, whose owner gets the decoration
+    // prompt and the house's scene title; a second activation is refused
     [Fact]
     public void AHomeIsActivatedAndEntered()
     {
         CreateRole("tester", "Hero");
-        ServerRole("tester").HouseTid = 6001;
-        ServerRole("tester").HomeWorld = 55;
         ServerRole("tester").InstanceId = 55;
         Do("click DlgSelectRole/_enterGame");
         WaitFor("[DlgMain]");
+        UEC2SCmd.HomeNormalHouseBuy(55, 0);
+        WaitFor("TextLabel  label \"The house is yours\"");
         OpenHomeTab();
         Do("click DlgHomeInfo/activeHome_Button");
         WaitFor("TextLabel  label \"The home is active: its upkeep has started\"");
-        string screen = WaitFor("DlgHomeInfo/livability_Label  label \"150\"");
+        string screen = WaitFor("DlgHomeInfo/livability_Label  label \"155\"");
         Assert.Contains("DlgHomeInfo/homeName_Label  label \"Home Community\"", screen);
         Assert.Contains("DlgHomeInfo/navHome_Button", screen);
         Assert.Equal(9701, ServerRole("tester").HomeLandmark);
@@ -184,6 +185,7 @@ public class HomeTests : ClientTest, IDisposable
         UEGlobal.GetUIMan().OpenDialog<DlgHomeObjectMsgShare>();
         Do("click DlgHomeObjectMsgShare/GoToMyHome");
         WaitFor("[DlgHomeDecorationPush]");
+        WaitFor("DlgSceneOpen/NameLabelCn  label \"Cottage\"");
         Assert.True(UEGlobal.GetHomelandMan().IsInHomeInstance());
         Assert.Equal(311, ServerRole("tester").InstanceId);
     }
@@ -522,9 +524,8 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(new int[] { 0, 44202, 2, 0, 0, 0 }, role.Furniture[1]);
     }
 
-    // the house's scene title names it; the chair tapped in the home, outside decoration, seats the
-    // host on it; a visitor is refused the taken seat, and once the host walks off it, sits on it,
-    // seen by the host
+    // the chair tapped in the home, outside decoration, seats the host on it; a visitor is refused
+    // the taken seat, and once the host walks off it, sits on it, seen by the host
     [Fact]
     public void RolesTakeTurnsOnAChair()
     {
@@ -533,7 +534,6 @@ public class HomeTests : ClientTest, IDisposable
         ServerRole other = OtherEnters();
         UEC2SCmd.EnterHome(role.Id);
         WaitFor("[DlgHomeDecorationPush]");
-        WaitFor("DlgSceneOpen/NameLabelCn  label \"Cottage\"");
         RunUntil(delegate { return UEGlobal.GetFurnitureMan().GetFurnitureObj(1) != null; });
         RunFrames(10);
         TapAt(UEGlobal.GetFurnitureMan().GetFurnitureObj(1).ObjTransform.position + UnityEngine.Vector3.up * 0.5f);
