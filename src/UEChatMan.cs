@@ -467,9 +467,9 @@ public class UEChatMan
         {
             return;
         }
-        UELinkInputCoord link = UEEditItemBase.CreateItem(UEEditItemType.InputCoord) as UELinkInputCoord;
-        link.SetLinkInfo(world.InstanceID, host.GetPos(), CurLine());
-        mEditInput.AddItem(link);
+        // the chat's input takes it, also before the chat was first opened
+        UEGlobal.GetUIMan().OpenDialog<DlgChatMain>(false);
+        mEditInput.AddItem(UELinkCoordBase.CreateLinkItem(UEEditItemType.InputCoord, host.GetPos(), world.InstanceID, CurLine()));
     }
 
     // The host's place in a home instance as a link.
@@ -481,9 +481,7 @@ public class UEChatMan
         {
             return;
         }
-        UELinkHomeInputCoord link = UEEditItemBase.CreateItem(UEEditItemType.HomeInputCoord) as UELinkHomeInputCoord;
-        link.SetLinkInfo(world.InstanceID, host.GetPos(), CurLine());
-        mEditInput.AddItem(link);
+        mEditInput.AddItem(UELinkCoordBase.CreateLinkItem(UEEditItemType.HomeInputCoord, host.GetPos(), world.InstanceID, CurLine()));
     }
 
     static int CurLine()

@@ -44,6 +44,20 @@ public class MapTests : ClientTest
         WaitFor("DlgMap/_postionLabel  label \"29,3\"");
         RunUntil(() => ServerRole("mapper").PosX > 29);
         Assert.InRange(ServerRole("mapper").PosZ, 3f, 4f);
+
+        // the place as a link in the chat's input, the chat not opened before; sent, its link walks there
+        Do("click DlgMap/_posBtn");
+        WaitFor("DlgChatMain/Input  input \"Capital (29,3), line 1\"");
+        Do("click DlgChatMain/SendBtn");
+        WaitFor("DlgChatMain/LinkBtn  button");
+        Do("click DlgChatMain/CloseButton");
+        Do("click DlgMain/_mapBtn");
+        Do("click DlgMap/_Map/_mapTextureBtn -30 4");
+        RunUntil(() => ServerRole("mapper").PosX < 0);
+        Do("click DlgMap/CloseButton");
+        Do("click DlgMain/ChatMini/OpenBtn");
+        Do("click DlgChatMain/LinkBtn");
+        RunUntil(() => ServerRole("mapper").PosX > 28);
     }
 
     [Fact]
