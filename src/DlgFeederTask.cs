@@ -14,7 +14,7 @@ public class DlgFeederTask : DlgPanel
     public DlgButton GoBtn;
 
     private List<UIDataFeederTask> mTasks = new List<UIDataFeederTask>();
-    private int mSelected = -1;
+    private int mSelected = 0;     // opens on the first task
 
     public override void OnPostInit()
     {

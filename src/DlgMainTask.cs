@@ -3,8 +3,9 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// The task tracker on the HUD: the traced task (its name and description; a tap walks to its
-/// help place), and, inside an instance, the instance's scene values (kills, time ...).
+/// The task tracker on the HUD: the traced task (a bounty, else a guide or branch task, else the
+/// main task: its name and description; a tap walks to its help place), and, inside an instance,
+/// the instance's scene values (kills, time ...).
 /// </summary>
 public class DlgMainTask : DlgChild
 {
@@ -59,6 +60,10 @@ public class DlgMainTask : DlgChild
         UEHostTask hostTask = UEGlobal.GetHostTaskMan();
         UETaskMan taskMan = UEGlobal.GetTaskMan();
         mTracedTask = hostTask != null ? hostTask.GetTraceTaskID() : 0;
+        if (mTracedTask == 0 && hostTask != null)
+        {
+            mTracedTask = hostTask.GetTraceBranchTaskID();
+        }
         if (mTracedTask == 0 && hostTask != null && hostTask.GetActiveMainTask() != null)
         {
             mTracedTask = hostTask.GetActiveMainTask().taskId;
@@ -106,7 +111,8 @@ public class DlgMainTask : DlgChild
     {
         base.Tick();
         UEHostTask hostTask = UEGlobal.GetHostTaskMan();
-        if (hostTask != null && hostTask.GetTraceTaskID() != 0 && hostTask.GetTraceTaskID() != mTracedTask)
+        uint traced = hostTask == null ? 0 : hostTask.GetTraceTaskID() != 0 ? hostTask.GetTraceTaskID() : hostTask.GetTraceBranchTaskID();
+        if (traced != 0 && traced != mTracedTask)
         {
             RefreshTask();
         }

@@ -353,6 +353,11 @@ public class UEHostTask
         mTraceTaskID = taskID;
     }
 
+    public uint GetTraceBranchTaskID()
+    {
+        return mTraceBranchTaskID;
+    }
+
     public void SetTraceBranchTask(uint taskID)
     {
         mTraceBranchTaskID = taskID;

@@ -169,7 +169,11 @@ public class ProgTests : ClientTest
         Do("click DlgMainMenu/_dailyTaskButton");
         WaitFor("[DlgTaskMain]");
         Do("click DlgTaskMain/_gridViewTab/_uiGridBase/0");
-        WaitFor("label \"Second Errand\"");
+        // it opens on the first task, whose award waits: only its claim button shows
+        string screen = WaitFor("DlgFeederTask/DescLabel  label \"Speak to the quartermaster.\"");
+        Assert.Contains("DlgFeederTask/GetAwardBtn  button", screen);
+        Assert.DoesNotContain("DlgFeederTask/AcceptBtn", screen);
+        Assert.DoesNotContain("DlgFeederTask/GoBtn", screen);
         Do("click DlgFeederTask/TaskView/_uiGridBase/1");
         WaitFor("label \"Collect your welcome gift in the welfare hall.\"");
         Assert.DoesNotContain("DlgFeederTask/GoBtn", Screen());
@@ -180,6 +184,7 @@ public class ProgTests : ClientTest
         // the task taken, its go button opens the screen its help names (link 0)
         Do("click DlgFeederTask/GoBtn");
         WaitFor("[DlgWelfare]");
+        WaitFor("DlgMain/Task/TaskNameLabel  label \"Second Errand\"");
 
         Do("click DlgFeederTask/TaskView/_uiGridBase/0");
         Do("click DlgFeederTask/GetAwardBtn");
