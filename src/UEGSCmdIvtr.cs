@@ -107,6 +107,12 @@ public class UEGSCmdIvtr
         {
             equip.UpdateItemCell();
         }
+        // the upgrade's material counts, which its answer refreshed before the bag changed
+        DlgEquipUpgrade upgrade = UEGlobal.GetUIMan().GetDialog<DlgEquipUpgrade>();
+        if (upgrade != null && upgrade.IsShow())
+        {
+            upgrade.OnShow();
+        }
     }
 
     // 注册

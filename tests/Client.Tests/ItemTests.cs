@@ -255,6 +255,8 @@ public class ItemTests : ClientTest
 
         Do("click DlgEquipUpgrade/_upgradeBtn");
         WaitFor("DlgEquipUpgrade/_levelLabel  label \"1\"");
+        // the material cell counts the ore left once the bag has changed
+        WaitFor("DlgEquipUpgrade/_materialGridView/_uiGrid/0/TotalNumLabel  label \"3\"");
         Do("click DlgEquipUpgrade/_equipGridView/_uiGrid/1");
         Do("click DlgEquipUpgrade/_upgradeBtn");
         WaitFor("Upgraded!");
