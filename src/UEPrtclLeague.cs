@@ -30,6 +30,7 @@ public class UEPrtclLeague
         if (leagueMan != null && p.league_info != null)
         {
             leagueMan.OnLeagueDataReceived(p.league_info);
+            leagueMan.GetLeague(p.league_info.league_id).MemberPageTotal = 1;     // the members come whole, one page
             leagueMan.FireHostLeagueUpdateEvent();
         }
         if (UEGlobal.GetLeagueBossMan() != null && p.league_info != null)

@@ -380,6 +380,7 @@ public class ServerLeague
 			if (audit.bAgree != 0)
 			{
 				Join(server, league, applicant, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+				Broadcast(server, league, LEAGUE_MESSAGE_CATEGORY.LEAGUE_MSG_JOINED_BY_REQUEST, link.Role, applicant);
 			}
 			if (other != null)
 			{
@@ -600,6 +601,7 @@ public class ServerLeague
 		if (re.retcode == 0 && agree.agree != 0)
 		{
 			Join(server, league, link.Role, (byte)LEAGUE_CASTES.CASTE_MEMBER);
+			Broadcast(server, league, LEAGUE_MESSAGE_CATEGORY.LEAGUE_MSG_JOINED_BY_INVITATION, inviter != null ? inviter : link.Role, link.Role);
 		}
 		else if (re.retcode == 0 && inviterLink != null)
 		{
@@ -725,6 +727,7 @@ public class ServerLeague
 		}
 		else
 		{
+			Broadcast(server, league, LEAGUE_MESSAGE_CATEGORY.LEAGUE_MSG_CASTE_CHANGED, link.Role, target, target.LeagueCaste, commission.caste);
 			SetCaste(server, league, target, commission.caste);
 		}
 		server.Send(link.Session, re);
@@ -748,6 +751,7 @@ public class ServerLeague
 		else
 		{
 			Leave(server, league, target);
+			Broadcast(server, league, LEAGUE_MESSAGE_CATEGORY.LEAGUE_MSG_MEMBER_EXPELED, link.Role, target);
 		}
 		server.Send(link.Session, re);
 	}
@@ -1630,6 +1634,33 @@ public class ServerLeague
 		os.marshal(altar);
 		os.marshal(helper);
 		return os;
+	}
+
+	// a league record (UELeagueUtils.FormatLeagueMessage) of what the role did to the affected one:
+	// its time, then the record's own values (a caste change's old and new rank), to each member in
+	// the world, which shows it in the league chat and DlgLeagueRecord
+	private static void Broadcast(GameServer server, League league, LEAGUE_MESSAGE_CATEGORY category, ServerRole role, ServerRole affect, params byte[] values)
+	{
+		LeagueBroadcast broadcast = new LeagueBroadcast();
+		broadcast.msginfo.category = (int)category;
+		broadcast.msginfo.role_name = Octets.wrap(role.Name, "UNICODE");
+		broadcast.msginfo.affect_id = affect.Id;
+		broadcast.msginfo.affect_name = Octets.wrap(affect.Name, "UNICODE");
+		OctetsStream data = new OctetsStream();
+		data.marshal(GameServer.Now());
+		foreach (byte value in values)
+		{
+			data.marshal(value);
+		}
+		broadcast.msginfo.data = data;
+		foreach (ServerRole member in league.Members)
+		{
+			ServerLink other = server.FindInWorld(member.InstanceId, member.Id);
+			if (other != null)
+			{
+				server.Send(other.Session, broadcast);
+			}
+		}
 	}
 
 	// a line of the league chat from a special source (its content as the message) to each member in the world

@@ -225,6 +225,9 @@ public class LeagueTests : ClientTest
         string screen = WaitFor("MemberScrollView/_uiGridBase/2/PlayerName");
         Assert.Contains("_uiGridBase/0/CasteLabel  label \"Leader\"", screen);
         Assert.Contains("_uiGridBase/1/PlayerName  label \"Other\"", screen);
+        // the members come whole: one page
+        Assert.Contains("DlgLeagueMember/PageLabel  label \"1/1\"", screen);
+        Assert.Contains("DlgLeagueMember/PageDownBtn  button (disabled)", screen);
 
         // a level 1 league has room for one elite (LEAGUE_CONFIG caste_2_num)
         Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/1/ImproveBtn");
@@ -232,6 +235,17 @@ public class LeagueTests : ClientTest
         Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/2/ImproveBtn");
         WaitFor("No more members may hold this rank at the league's level");
         Assert.Equal(1, (int)ServerRole("second").LeagueCaste);
+
+        // the joins, the promotion and an expulsion each tell the members: the league's records
+        Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/2/FireBtn");
+        WaitFor("Put Second out of the league?");
+        Do("click DlgMsgBox/_btnYes");
+        RunUntil(delegate { return UEGlobal.GetChatMan().GetChannelMsgs(UENetDef.ChatChannel.LEAGUE).Count == 4; });
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/3");
+        screen = WaitFor("Hero expelled Second from the league.");
+        Assert.Contains("Hero accepted Other's request to join the league.", screen);
+        Assert.Contains("Hero promoted Other to Elite.", screen);
+        Do("click DlgLeagueMemberMain/_gridViewTab/_uiGridBase/0");
 
         // the leadership handed over, the host is a member and may leave
         Do("click DlgLeagueMember/MemberScrollView/_uiGridBase/1/TransBtn");
@@ -245,7 +259,7 @@ public class LeagueTests : ClientTest
         RunUntil(delegate { return UEGlobal.GetHostLeague() == null; });
         Assert.Equal(0, ServerRole("hero").LeagueId);
         Assert.Equal(5, (int)ServerRole("other").LeagueCaste);
-        Assert.Equal(dusk, ServerRole("second").LeagueId);
+        Assert.Equal(0, ServerRole("second").LeagueId);
     }
 
     [Fact]
@@ -278,6 +292,8 @@ public class LeagueTests : ClientTest
         RunFrames(30);
         mOther.Send(agree);
         RunUntil(delegate { return UEGlobal.GetHostLeague().GetDetail().GetMembers().Count == 2; });
+        RunUntil(delegate { return UEGlobal.GetChatMan().GetChannelMsgs(UENetDef.ChatChannel.LEAGUE).Count == 1; });
+        Assert.Equal("Other joined the league on Hero's invitation.", UEGlobal.GetChatMan().GetChannelMsgs(UENetDef.ChatChannel.LEAGUE)[0].msg);
         // one in a league is not invited again
         Do("click DlgTargetMain/NormalTarget/_operateBtn");
         WaitFor("[DlgTargetMenu]");
