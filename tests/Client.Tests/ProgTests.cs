@@ -546,7 +546,7 @@ public class ProgTests : ClientTest
         GNET.SelectRole select = new GNET.SelectRole();
         select.roleid = other.CreateRole("Veteran", 1, 2).roleinfo.id;
         other.Send(select);
-        RunUntil(delegate { return ServerRole("other").Servants != null; });
+        RunUntil(delegate { return ServerRole("other").Servants != null && ServerRole("other").Servants.Count > 1; });
         ServerRole("other").Servants[1].Star = 2;
         EnterWorld("tester", "Hero");
         OpenRanks();
