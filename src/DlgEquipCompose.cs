@@ -91,7 +91,7 @@ public class DlgEquipCompose : DlgPanel
             item.SetItem(index, DlgInventoryItem.State.Empty);
     }
 
-    private void Refresh()
+    public void Refresh()
     {
         bool mainEnough = false, altEnough = false, moneyEnough = false;
         mMaterials.Clear();

@@ -113,6 +113,12 @@ public class UEGSCmdIvtr
         {
             upgrade.OnShow();
         }
+        // the compose page's held counts and its button, which a compose changed
+        DlgEquipCompose compose = UEGlobal.GetUIMan().GetDialog<DlgEquipCompose>();
+        if (compose != null && compose.IsShow())
+        {
+            compose.Refresh();
+        }
     }
 
     // 注册

@@ -371,6 +371,7 @@ public class ItemTests : ClientTest
 
         Do("click DlgEquipCompose/_composeBtn");
         WaitFor("You got [Bronze Sword].");
+        WaitFor("DlgEquipCompose/_materialGridView/_uiGrid/0/TotalNumLabel  label \"3\"");
         Do("click DlgEquipCompose/_equipGridView/_uiGrid/1");
         Do("click DlgEquipCompose/_composeBtn");
         WaitFor("You got [Bronze Helmet].");
