@@ -526,6 +526,9 @@ public class WelfareTests : ClientTest
         Do("click DlgWelfareEraser/PreviewBtn");
         string screen = WaitFor("DlgWelfareEraserPreview/BatchAwardScrollView/_uiGridBase/2/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Emerald I\"");
         Assert.Contains("DlgWelfareEraserPreview/BatchAwardScrollView/_uiGridBase/0/AwardGridVeiw/_uiGridBase/0/itemCell/_nameLabel  label \"Bronze Reinforce Stone\"", screen);
+        // its Buy goes back to the card to buy
+        Do("click DlgWelfareEraserPreview/BuyBtn");
+        WaitFor("DlgWelfareEraser/LeftTimes  label \"2 cards left\"");
     }
 
     [Fact]
