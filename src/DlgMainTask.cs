@@ -59,11 +59,7 @@ public class DlgMainTask : DlgChild
     {
         UEHostTask hostTask = UEGlobal.GetHostTaskMan();
         UETaskMan taskMan = UEGlobal.GetTaskMan();
-        mTracedTask = hostTask != null ? hostTask.GetTraceTaskID() : 0;
-        if (mTracedTask == 0 && hostTask != null)
-        {
-            mTracedTask = hostTask.GetTraceBranchTaskID();
-        }
+        mTracedTask = GetTraced(hostTask);
         if (mTracedTask == 0 && hostTask != null && hostTask.GetActiveMainTask() != null)
         {
             mTracedTask = hostTask.GetActiveMainTask().taskId;
@@ -76,6 +72,16 @@ public class DlgMainTask : DlgChild
         {
             TaskDescLabel.text = mTracedTask != 0 && taskMan != null ? taskMan.GetTaskDesc(mTracedTask) : string.Empty;
         }
+    }
+
+    // The traced bounty, else the traced guide or branch task; 0 for none.
+    static uint GetTraced(UEHostTask hostTask)
+    {
+        if (hostTask == null)
+        {
+            return 0;
+        }
+        return hostTask.GetTraceTaskID() != 0 ? hostTask.GetTraceTaskID() : hostTask.GetTraceBranchTaskID();
     }
 
     // "key: value" for each scene value of the map; hidden without any.
@@ -111,7 +117,7 @@ public class DlgMainTask : DlgChild
     {
         base.Tick();
         UEHostTask hostTask = UEGlobal.GetHostTaskMan();
-        uint traced = hostTask == null ? 0 : hostTask.GetTraceTaskID() != 0 ? hostTask.GetTraceTaskID() : hostTask.GetTraceBranchTaskID();
+        uint traced = GetTraced(hostTask);
         if (traced != 0 && traced != mTracedTask)
         {
             RefreshTask();
