@@ -768,10 +768,9 @@ namespace BelraVex
             // Returns null until the resource status is OK.
             if (ResStatus == BelraVex.ResStatus.OK)
             {
-                if (string.IsNullOrEmpty(name))
+                if (mModel != null && string.IsNullOrEmpty(name))
                 {
-                    // An empty name means the model root; mModel is used here before the null
-                    // check below.
+                    // An empty name means the model root when a model is loaded.
                     return mModel.ModelTransform;
                 }
 
