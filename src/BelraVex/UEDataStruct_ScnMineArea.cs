@@ -53,9 +53,8 @@ namespace BelraVex
             this.Template = fs.Reader.ReadInt32();
             this.Refresh = fs.Reader.ReadInt32();
             this.Number = fs.Reader.ReadInt32();
-            // HeiOff is read as an int but Save writes a float, so these four bytes are read back
-            // as an integer.
-            this.HeiOff = fs.Reader.ReadInt32();
+            // HeiOff is read as a float, matching what Save writes.
+            this.HeiOff = fs.Reader.ReadSingle();
             return true;
         }
 
@@ -199,11 +198,13 @@ namespace BelraVex
             this.CtrlKey = fs.Reader.ReadInt32();
             this.MaxNum = fs.Reader.ReadInt32();
             this.ExportID = fs.Reader.ReadInt32();
-            // From version 3 the linked IDs are kept as a string. Older files store an ID list
-            // that is read and dropped, so AttachAreaID keeps its current value.
+            // From version 3 the linked IDs are kept as a string with its leading count, as Save
+            // expects. Older files store an ID list that is read and dropped, so AttachAreaID
+            // keeps its current value.
             if (version >= 3)
             {
-                this.AttachAreaID = UEScnNpcArea.LoadStringIDs(fs, version);
+                string attachIds = UEScnNpcArea.LoadStringIDs(fs, version);
+                this.AttachAreaID = string.IsNullOrEmpty(attachIds) ? "0" : attachIds.Split(',').Length + "," + attachIds;
             }
             else
             {
