@@ -108,9 +108,8 @@ namespace BelraVex
             this.Num = fs.Reader.ReadInt32();
             this.Refresh = fs.Reader.ReadInt32();
             this.Aggressive = fs.Reader.ReadInt32();
-            // OffsetTrn is read as an int but Save writes a float, so these four bytes are read
-            // back as an integer.
-            this.OffsetTrn = fs.Reader.ReadInt32();
+            // OffsetTrn is read as a float, matching what Save writes.
+            this.OffsetTrn = fs.Reader.ReadSingle();
             this.FacHelper = fs.Reader.ReadInt32();
             this.FacAccept = fs.Reader.ReadInt32();
             this.DefFacHelper = fs.Reader.ReadInt32();
@@ -350,9 +349,9 @@ namespace BelraVex
                 this.IsExclusive = System.Convert.ToBoolean(fs.Reader.ReadInt32());
             }
             this.ExportID = fs.Reader.ReadInt32();
-            // The ID list is read to advance the stream, but the result is discarded and
-            // AttachAreaID is left unchanged.
-            UEScnNpcArea.LoadStringIDs(fs, version);
+            // The ID list is read back and stored with its leading count, as Save expects.
+            string attachIds = UEScnNpcArea.LoadStringIDs(fs, version);
+            this.AttachAreaID = string.IsNullOrEmpty(attachIds) ? "0" : attachIds.Split(',').Length + "," + attachIds;
             return true;
         }
 
@@ -463,22 +462,27 @@ namespace BelraVex
                 return false;
             }
 
-            // All IDs after the count are written, even beyond the stated number. A non-numeric
-            // entry stops the write partway, after the count has been written, so the stored list
-            // is left incomplete.
+            // Only the stated number of IDs is written. A non-numeric entry writes 0 instead, so
+            // the stored list is still readable as empty.
+            int[] idList = new int[num];
             try
             {
-                fs.Writer.Write(num);
-                for (int i = 1; i < ss.Length; ++i)
+                for (int i = 1; i <= num; ++i)
                 {
-                    int id = System.Convert.ToInt32(ss[i]);
-                    fs.Writer.Write(id);
+                    idList[i - 1] = System.Convert.ToInt32(ss[i]);
                 }
             }
             catch (System.Exception ex)
             {
                 UELogMan.LogException(ex, LoggerFile.LF_DEFAULT);
+                fs.Writer.Write(0);
                 return false;
+            }
+
+            fs.Writer.Write(num);
+            for (int i = 0; i < num; ++i)
+            {
+                fs.Writer.Write(idList[i]);
             }
 
             return true;
