@@ -192,9 +192,8 @@ namespace BelraVex
         }
 		
         /// <summary>
-        /// Order matters here. DestroyRenderMesh runs last and needs the skeleton's renderer, but
-        /// mSkeleton is already nulled above, so the renderer cleanup is skipped after a full
-        /// reset.
+        /// Order matters here. DestroyRenderMesh needs the skeleton's renderer, so it runs before
+        /// mSkeleton is nulled; the later call then finds no skeleton and returns.
         /// </summary>
         private void Reset()
         {
@@ -220,6 +219,7 @@ namespace BelraVex
             }
             mLstAttachData.Clear();
 
+            DestroyRenderMesh();
             HasDefaultSkin = false;
             SkinPath = null;
             mSkeleton = null;
