@@ -91,11 +91,19 @@ namespace BelraVex
 
         public string[] GetUpMixBoneList()
         {
+            if (mMixData.Count == 0)
+            {
+                return new string[0];
+            }
             return mMixData[0].UpBoneList;
         }
 
         public string[] GetDownMixBoneList()
         {
+            if (mMixData.Count == 0)
+            {
+                return new string[0];
+            }
             return mMixData[0].DownBoneList;
         }
 
@@ -104,6 +112,10 @@ namespace BelraVex
         /// </summary>
         public string[] GetMixBoneLstByType(UEActionMixType type)
         {
+            if (mMixData.Count == 0)
+            {
+                return null;
+            }
             if (type == UEActionMixType.UpMix)
             {
                 return mMixData[0].UpBoneList;
