@@ -18,6 +18,7 @@ namespace BelraVex
         /// </summary>
         public override void CloneData(UEScnRegionEvent data)
         {
+            base.CloneData(data);
             UESREActiveController evt = data as UESREActiveController;
             if (evt != null)
                 ControllerID = evt.ControllerID;
