@@ -23,7 +23,7 @@ namespace BelraVex
         #endregion
 
         /// <summary>
-        /// ObjTidToLook is not copied, so a clone keeps its own value.
+        /// Copies the look-at targets and duration from another camera look-at event.
         /// </summary>
         public override void CloneData(UEScnRegionEvent data)
         {
@@ -32,6 +32,7 @@ namespace BelraVex
             if (evt != null)
             {
                 DynBuildToLook = evt.DynBuildToLook;
+                ObjTidToLook = evt.ObjTidToLook;
                 PosToLook = evt.PosToLook;
                 LookAtSecond = evt.LookAtSecond;
             }
