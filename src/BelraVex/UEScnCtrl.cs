@@ -124,10 +124,9 @@ namespace BelraVex
             Actived = fs.Reader.ReadInt32();
             WaitTime = fs.Reader.ReadInt32();
             StopTime = fs.Reader.ReadInt32();
-            // Reads one byte per flag while Save writes four bytes each, so a saved file is read
-            // back out of step from here on.
-            ActiveTimeInvalid = fs.Reader.ReadBoolean();
-            StopTimeInvalid = fs.Reader.ReadBoolean();
+            // Reads each flag as the inverted Int32 that Save writes.
+            ActiveTimeInvalid = fs.Reader.ReadInt32() == 0;
+            StopTimeInvalid = fs.Reader.ReadInt32() == 0;
             ActiveTime.Load(fs, version);
             CStopTime.Load(fs, version);
             ActiveTimeRange = fs.Reader.ReadInt32();
