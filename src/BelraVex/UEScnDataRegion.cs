@@ -467,9 +467,10 @@ namespace BelraVex
             // 二维判断
             if (this.RegionShape == REGION_SHAPE.SHAPE_CIRCLE)
             {
-                // This distance uses all three axes, so a point at a different height than
-                // Position can fall outside the circle even when it is inside the box.
-                return ((this.Position - pos).magnitude <= this.Radius);
+                // Only X and Z count here; height is left to the box check above, which 2D regions
+                // skip.
+                UnityEngine.Vector2 offset = new UnityEngine.Vector2(this.Position.x - pos.x, this.Position.z - pos.z);
+                return (offset.magnitude <= this.Radius);
             }
             else if (this.RegionShape == REGION_SHAPE.SHAPE_RECT)
             {
