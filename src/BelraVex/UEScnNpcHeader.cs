@@ -76,10 +76,14 @@ namespace BelraVex
             mCtrlLst.Clear();
             // Must run before the data loads, because the loops below take their counts and the
             // record version from this header.
-            Load(file, 3u);
-            LoadMultiData<UEScnDataMonster>(ScnDataType.SDT_MONSTER, file);
-            LoadMultiData<UEScnDataNpc>(ScnDataType.SDT_SERVNPC, file);
-            LoadMultiData<UEScnDataMine>(ScnDataType.SDT_MINE, file);
+            if (!Load(file, 3u))
+                return false;
+            if (!LoadMultiData<UEScnDataMonster>(ScnDataType.SDT_MONSTER, file))
+                return false;
+            if (!LoadMultiData<UEScnDataNpc>(ScnDataType.SDT_SERVNPC, file))
+                return false;
+            if (!LoadMultiData<UEScnDataMine>(ScnDataType.SDT_MINE, file))
+                return false;
 
             for (int i = 0; i < NumCtrl; i++)
             {
