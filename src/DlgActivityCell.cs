@@ -114,8 +114,8 @@ public class DlgActivityCell : DlgGridCell
 			OpenNode.SetActive (TempOpenState == ACTIVITY_OPEN_STATE.OPEN);
 		}
 		//设置灰色
-		if (TempOpenState != ACTIVITY_OPEN_STATE.OPEN && BgTexture != null) {
-			UEUITools.SetGameObjectGray(gameObject, true);
+		if (BgTexture != null) {
+			UEUITools.SetGameObjectGray(gameObject, TempOpenState != ACTIVITY_OPEN_STATE.OPEN);
 		}
 	}
     public ACTIVITY_OPEN_STATE GetTempOpenState()
