@@ -382,11 +382,11 @@ public class DlgActivityInfo : DlgPanel
     }
 
 	private bool CheckRegister() {
-		// The solo dungeon ID takes precedence; the team ID is used only when there is no solo
+		// The team dungeon ID takes precedence; the solo ID is used only when there is no team
 		// dungeon.
-		uint dungeonID = mActivity.GetSingleDungeonID();
+		uint dungeonID = mActivity.GetTeamDungeonID();
 		if (dungeonID <= 0) {
-			dungeonID = mActivity.GetTeamDungeonID();
+			dungeonID = mActivity.GetSingleDungeonID();
 		}
 		UEDungeon dungeonMan = UEGlobal.GetDungeon();
 		if (dungeonMan == null || dungeonMan.CheckRegister(dungeonID, true, true) != UEDungeon.DUNGEON_REGISTE_RESULT.REGISTE_OK) {

@@ -627,6 +627,17 @@ public class WelfareTests : ClientTest
         Do("click DlgActivityInfo/WipeOutBtn");
         RunUntil(delegate { return role.Tasks.ContainsKey(DlgActivityInfo.WIPE_OUT_TASK_ID); });
 
+        // out of the run, the day's solo run spent does not refuse the team run, which has its own count
+        Do("click DlgActivityInfo/CloseButton");
+        Do("click DlgMain/InstanceTime/_exitInstanceBtn");
+        WaitFor("Leave the dungeon?");
+        Do("click DlgMsgBox/_btnYes");
+        RunUntil(delegate { return !UEPlayerUtil.IsHostInInstance(); });
+        OpenTrial();
+        Do("click DlgActivityInfo/TeamBtn");
+        RunUntil(delegate { return role.DungeonQueue == 45202; });
+        OpenTrial();
+
         // the camp's row opens the camp screen, for a role of no camp the choice of one
         Do("click DlgActivityInfo/CloseButton");
         Do("click DlgActivity/ActivityView/_uiGridBase/4");
