@@ -565,6 +565,7 @@ public class DlgBattle : DlgPanel
                             0
                             );
                     }
+                    selected_batch = -1;
                 }
 
                 battleman.selected_batch = selected_batch;
