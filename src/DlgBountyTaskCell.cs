@@ -191,6 +191,7 @@ public class DlgBountyTaskCell : DlgScrollCell
             }
             else
             {
+                _infoBtn.Show();
                 _infoBtn.SetGray(true);
                 _infoBtn.SetOnClickCallback(OnClickFakeMoreInfo);
             }
