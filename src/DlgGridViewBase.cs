@@ -114,9 +114,15 @@ public class DlgGridViewBase : DlgWidget
 
     public DlgGridCell GetSelectedCell()
     {
-        if (mCellList != null && CurSelectlIndex >= 0 && CurSelectlIndex < mCellList.Count)
+        if (mCellList != null && CurSelectlIndex >= 0)
         {
-            return mCellList[CurSelectlIndex];
+            for (int i = 0; i < mCellList.Count; ++i)
+            {
+                if (mCellList[i] != null && mCellList[i].Index == CurSelectlIndex)
+                {
+                    return mCellList[i];
+                }
+            }
         }
         return null;
     }
