@@ -729,7 +729,7 @@ public class DlgHomeAuctionFilter : DlgPanel
             {
                 curPage = 1;
 
-                if (maxPage == 1)
+                if (maxPage <= 1)
                 {
                     displayList.AddRange(resultList);
                 }

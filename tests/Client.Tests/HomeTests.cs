@@ -319,6 +319,14 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(770, role.CountItem(2523));
         Do("click DlgHomeAuctionFilter/homeTypeList/_uiGridBase/1");
         WaitFor("DlgHomeAuctionFilter/worldOpen_Label  label \"0/2\"");
+
+        // once the server auctions no houses in the first world, going back to it lists none
+        mServer.Settings.HomeWorlds.Remove(55);
+        UEC2SCmd.GetAllHouseInfo();
+        RunFrames(10);
+        Do("click DlgHomeAuctionFilter/homeTypeList/_uiGridBase/0");
+        RunFrames(5);
+        Assert.DoesNotContain("homeList/_uiGridBase/0/homeName_Label", Screen());
     }
 
     // the home tab shows the announcement of a home with an auctioned landmark and stores an edit;
