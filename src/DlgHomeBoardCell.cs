@@ -55,7 +55,9 @@ public class DlgHomeBoardCell : DlgScrollCell {
 		}
 
 		// Own messages hide both actions; inside a house instance only visiting is hidden. Buttons
-		// are shown or hidden only here, so a reused cell keeps earlier hiding.
+		// are shown first here, so a reused cell does not keep earlier hiding.
+		visitBtn.Show(true);
+		addFriendBtn.Show(true);
 		if (message.roleid == UEGlobal.GetHostPlayerID())
 		{
 			visitBtn.Show(false);
