@@ -55,8 +55,7 @@ public class DlgHomeFurnitureShop : DlgPanel
 
         if (this.shopDic != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null && typeView != null)
         {
-            // Categories are shown in the order of the inner dictionary's keys, and a cell index
-            // is treated as a key as well.
+            // Categories are shown in the order of the inner dictionary's keys.
             typeView.Init(this.shopDic[this.tabSelectIndex].Keys.Count, OnCreateTypeCell, OnSelectTypeCell);
             typeView.UpdateView(0);
         }
@@ -65,15 +64,14 @@ public class DlgHomeFurnitureShop : DlgPanel
     public void OnCreateTypeCell(DlgGridCell item, int index)
     {
         DlgHomeShopTypeCell shopTypeCell = item as DlgHomeShopTypeCell;
-        // The cell index must also exist as a key, so only key sets running 0 to n-1 fill every
-        // category cell.
-        if (shopTypeCell != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null && this.shopDic[this.tabSelectIndex].ContainsKey(index) && this.shopDic[this.tabSelectIndex][index] != null)
+        // The cell index is a position in the category keys; the key found there is the category.
+        if (shopTypeCell != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null)
         {
             List<int> list = new List<int>(this.shopDic[this.tabSelectIndex].Keys);
-            List<uint> list2 = new List<uint>(this.shopDic[this.tabSelectIndex][index]);
 
-            if (list.Count > index)
+            if (list.Count > index && this.shopDic[this.tabSelectIndex][list[index]] != null)
             {
+                List<uint> list2 = new List<uint>(this.shopDic[this.tabSelectIndex][list[index]]);
                 shopTypeCell.Init(this.tabSelectIndex, list[index], list2, true);
             }
         }
@@ -82,6 +80,14 @@ public class DlgHomeFurnitureShop : DlgPanel
     public void OnSelectTypeCell(DlgGridCell cell, int index)
     {
         this.typeSelectIndex = index;
+        if (this.shopDic != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null)
+        {
+            List<int> typeKeys = new List<int>(this.shopDic[this.tabSelectIndex].Keys);
+            if (typeKeys.Count > index)
+            {
+                this.typeSelectIndex = typeKeys[index];
+            }
+        }
         if (this.shopDic != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null && this.shopDic[this.tabSelectIndex].ContainsKey(this.typeSelectIndex) && this.shopDic[this.tabSelectIndex][this.typeSelectIndex] != null && furnitureView != null)
         {
             furnitureView.Init(this.shopDic[this.tabSelectIndex][this.typeSelectIndex].Count, OnCreatefurnitureCell, OnSelectfurnitureCell);

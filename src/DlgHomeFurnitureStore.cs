@@ -63,13 +63,13 @@ public class DlgHomeFurnitureStore : DlgPanel
     public void OnCreateTypeCell(DlgGridCell item, int index)
     {
         DlgHomeShopTypeCell shopTypeCell = item as DlgHomeShopTypeCell;
-        if (shopTypeCell != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null && this.shopDic[this.tabSelectIndex].ContainsKey(index) && this.shopDic[this.tabSelectIndex][index] != null)
+        if (shopTypeCell != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null)
         {
             List<int> list = new List<int>(this.shopDic[this.tabSelectIndex].Keys);
-            List<uint> list2 = new List<uint>(this.shopDic[this.tabSelectIndex][index]);
 
-            if (list.Count > index)
+            if (list.Count > index && this.shopDic[this.tabSelectIndex][list[index]] != null)
             {
+                List<uint> list2 = new List<uint>(this.shopDic[this.tabSelectIndex][list[index]]);
                 // false puts the category cell in store mode; the shop passes true.
                 shopTypeCell.Init(this.tabSelectIndex, list[index], list2,false);
             }
@@ -79,6 +79,14 @@ public class DlgHomeFurnitureStore : DlgPanel
     public void OnSelectTypeCell(DlgGridCell cell, int index)
     {
         this.typeSelectIndex = index;
+        if (this.shopDic != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null)
+        {
+            List<int> typeKeys = new List<int>(this.shopDic[this.tabSelectIndex].Keys);
+            if (typeKeys.Count > index)
+            {
+                this.typeSelectIndex = typeKeys[index];
+            }
+        }
         if (this.shopDic != null && this.shopDic.ContainsKey(this.tabSelectIndex) && this.shopDic[this.tabSelectIndex] != null && this.shopDic[this.tabSelectIndex].ContainsKey(this.typeSelectIndex) && this.shopDic[this.tabSelectIndex][this.typeSelectIndex] != null && furnitureView != null)
         {
             furnitureView.Init(this.shopDic[this.tabSelectIndex][this.typeSelectIndex].Count, OnCreatefurnitureCell, OnSelectfurnitureCell);
