@@ -133,8 +133,8 @@ public class DlgHomeShoppingCart : DlgPanel
                 {
                     homeCoinLabel.text = curHomeCoin.ToString();
                     // Not enough home coin: the label shows all the coin held, and the cash label
-                    // shows cash + compose - held. Example: 50 + 30 - 70 = 10.
-                    cashLabel.text = (sum_cash + sum_composeCoin - curHomeCoin).ToString();
+                    // shows cash + home coin + compose - held. Example: 50 + 60 + 30 - 70 = 70.
+                    cashLabel.text = (sum_cash + sum_homeCoin + sum_composeCoin - curHomeCoin).ToString();
 
                     // Held coin covers the base home coin price, so only the compose remainder
                     // moves to cash. That cash is green only if the cash check passes.
@@ -142,7 +142,7 @@ public class DlgHomeShoppingCart : DlgPanel
                     {
                         //计算可扣除元宝数
                         homeCoinLabel.color = Color.green;
-                        cashLabel.color = treasure.CheckCash(sum_cash + sum_composeCoin - curHomeCoin, ref curCash, false, false) ? Color.green : Color.red;
+                        cashLabel.color = treasure.CheckCash(sum_cash + sum_homeCoin + sum_composeCoin - curHomeCoin, ref curCash, false, false) ? Color.green : Color.red;
                     }
                     else
                     {
