@@ -882,8 +882,8 @@ public class DlgInstanceTime : DlgChild
 			switch ((DYNAMIC_INSTANCE_CONFIG.InstanceStarEvaType)this.ConfigEvaEntry[i].eva_type)
 			{
 			case DYNAMIC_INSTANCE_CONFIG.InstanceStarEvaType.INSTANCE_STAR_EVA_DYING_TIMES:
-				// The death star counts as earned while BuffTimes stays at or above zero.
-				if (this.BuffTimes >= 0 && this.CheckCrossArrayIsValid<UIPlayTween>(this._tweens, i, 0))
+				// The death star counts as earned while BuffTimes stays above zero.
+				if (this.BuffTimes > 0 && this.CheckCrossArrayIsValid<UIPlayTween>(this._tweens, i, 0))
 				{
 					this._tweens[i][0].ResetTween(true, false);
 					this._tweens[i][0].Play(true, false);
