@@ -333,12 +333,13 @@ public class DlgInventory : DlgPanel
     /// </summary>
     void OnUseBtnClick()
     {
-        // CurSelectIndex is a position within the current page, not a bag index. That means this
-        // only addresses the right item on page 0.
-        UEIvtrItem item = UEGlobal.GetPackItem(CurPackType, CurSelectIndex);
+        // CurSelectIndex is a position within the current page, not a bag index, so it is
+        // converted to a bag index first.
+        int bagIndex = CurSelectIndex < 0 ? CurSelectIndex : CurSelectIndex + CurPage * PAGE_ITEM_NUM;
+        UEIvtrItem item = UEGlobal.GetPackItem(CurPackType, bagIndex);
         if (item != null)
         {
-            item.Use(CurPackType, CurSelectIndex);
+            item.Use(CurPackType, bagIndex);
         }
     }
 

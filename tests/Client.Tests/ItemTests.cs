@@ -61,6 +61,24 @@ public class ItemTests : ClientTest
     }
 
     [Fact]
+    public void UsingAPieceOnTheBagsSecondPageWearsThatPieceNotTheOneAtItsPlaceOnTheFirst()
+    {
+        // 48 slots make two pages; 21 helmets more fill the first, the last one is the second page's first cell
+        mServer.Settings.BagSize = 48;
+        mServer.Settings.BagItems.Add(new int[] { 30002, 21 });
+        EnterWorld("tester", "Hero");
+        ServerRole role = ServerRole("tester");
+        OpenBag();
+        Do("click DlgInventory/_curPageView/_uiGrid/1");
+        WaitFor("DlgInventory/_girdView/_uiGridBase/0/_nameLabel  label \"Bronze Helmet\"");
+        Do("click DlgInventory/_girdView/_uiGridBase/0");
+        Do("click DlgInventory/_useBtn");
+        WaitFor("DlgEquip/EquipView/_uiGrid/1/_nameLabel  label \"Bronze Helmet\"");
+        Assert.Null(role.Packs[(int)IVTR_TYPE.IVTR_EQUIP_PACK][24]);
+        Assert.Equal(30001u, role.Packs[(int)IVTR_TYPE.IVTR_EQUIP_PACK][0].Tid);
+    }
+
+    [Fact]
     public void ReinforceRaisesAWornPieceForItsStonesAndMoneyAndRefusesWithoutThem()
     {
         EnterWorld("tester", "Hero");
