@@ -47,6 +47,10 @@ public class DlgInventoryItem : MonoBehaviour
 
     private UIEffect mOrangeEffect;
     private UIEffect mPurpleEffect;
+    private bool mOrangeLoading;
+    private bool mPurpleLoading;
+    private bool mOrangeWanted;
+    private bool mPurpleWanted;
     public GameObject _lock = null;
     private UIEffectNode mEffectNode;
 
@@ -64,13 +68,15 @@ public class DlgInventoryItem : MonoBehaviour
     /// </summary>
     public void ShowFakeQuality(int Quality)
     {
+        mPurpleWanted = Quality == 4;
+        mOrangeWanted = Quality == 5;
         if (Quality == 4)
         {
-            // Effects load asynchronously and are stored in the callback. Until that callback runs
-            // the field is still null, so a second call made before it runs can request another
-            // effect.
-            if (mPurpleEffect == null && EffectRoot != null)
+            // Effects load asynchronously and are stored in the callback. A pending flag keeps a
+            // second call made before that callback runs from requesting another effect.
+            if (mPurpleEffect == null && !mPurpleLoading && EffectRoot != null)
             {
+                mPurpleLoading = true;
                 UEGlobal.AddUIEffect(PURPLE_EFFECTPATH,
                     EffectRoot.transform, AddPurpleEffectCallBack);
             }
@@ -83,8 +89,9 @@ public class DlgInventoryItem : MonoBehaviour
 
         if (Quality == 5)
         {
-            if (mOrangeEffect == null && EffectRoot != null)
+            if (mOrangeEffect == null && !mOrangeLoading && EffectRoot != null)
             {
+                mOrangeLoading = true;
                 UEGlobal.AddUIEffect(ORANGE_EFFECTPATH,
                     EffectRoot.transform, AddOrangeEffectCallBack);
             }
@@ -308,10 +315,13 @@ public class DlgInventoryItem : MonoBehaviour
                 UEUITools.SetSpriteName(_icon, IvtrItem.GetIconName(), UEUITools.SpriteSetType.None);
             }
 
+            mPurpleWanted = IvtrItem.Quality == 4;
+            mOrangeWanted = IvtrItem.Quality == 5;
             if (IvtrItem.Quality == 4)
             {
-                if (mPurpleEffect == null && EffectRoot != null)
+                if (mPurpleEffect == null && !mPurpleLoading && EffectRoot != null)
                 {
+                    mPurpleLoading = true;
                     UEGlobal.AddUIEffect(PURPLE_EFFECTPATH,
                         EffectRoot.transform, AddPurpleEffectCallBack);
                 }
@@ -324,8 +334,9 @@ public class DlgInventoryItem : MonoBehaviour
 
             if (IvtrItem.Quality == 5)
             {
-                if (mOrangeEffect == null && EffectRoot != null)
+                if (mOrangeEffect == null && !mOrangeLoading && EffectRoot != null)
                 {
+                    mOrangeLoading = true;
                     UEGlobal.AddUIEffect(ORANGE_EFFECTPATH,
                         EffectRoot.transform, AddOrangeEffectCallBack);
                 }
@@ -413,9 +424,8 @@ public class DlgInventoryItem : MonoBehaviour
             }
 
 			UEIvtrEquip equipment = IvtrItem as UEIvtrEquip;
-			if (equipment != null &&
-				_reinforce != null) {
-				if (equipment.EquipProp.reinforceLv > 0)
+			if (_reinforce != null) {
+				if (equipment != null && equipment.EquipProp.reinforceLv > 0)
                 {
 					_reinforce.text = "+" + equipment.EquipProp.reinforceLv.ToString ();
 				}
@@ -450,6 +460,8 @@ public class DlgInventoryItem : MonoBehaviour
         {
             // A null item clears the slot and destroys both quality effects.
             ShowItem(false);
+            mOrangeWanted = false;
+            mPurpleWanted = false;
 
             if (mOrangeEffect != null)
             {
@@ -466,12 +478,37 @@ public class DlgInventoryItem : MonoBehaviour
 
     void AddPurpleEffectCallBack(UIEffect effect)
     {
-        mPurpleEffect = effect;
+        // A blocked effect calls back twice with the same object (UEGlobal.AddUIEffect).
+        if (effect != null && effect == mPurpleEffect)
+        {
+            return;
+        }
+        mPurpleLoading = false;
+        if (mPurpleWanted && mPurpleEffect == null)
+        {
+            mPurpleEffect = effect;
+        }
+        else if (effect != null)
+        {
+            effect.Destory();
+        }
     }
 
     void AddOrangeEffectCallBack(UIEffect effect)
     {
-        mOrangeEffect = effect;
+        if (effect != null && effect == mOrangeEffect)
+        {
+            return;
+        }
+        mOrangeLoading = false;
+        if (mOrangeWanted && mOrangeEffect == null)
+        {
+            mOrangeEffect = effect;
+        }
+        else if (effect != null)
+        {
+            effect.Destory();
+        }
     }
 
     void ResetEffectDepth()
