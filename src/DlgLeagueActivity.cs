@@ -26,7 +26,9 @@ public class DlgLeagueActivity : DlgChild
                 mActivity = UEGlobal.GetActivityMan().GetActivity(UEActivity.GetLeagueActivityID());
             }
         	// If the activity manager is missing or has no guild activity, mActivity is null here
-        	// and this line throws.
+        	// and there is nothing to show.
+        	if (mActivity == null)
+        	    return;
         	mChildTasks = mActivity.GetRelateChildTasks();
             // One cell per child task; OnCreateCell indexes mChildTasks with the same count.
             ActivityView.Init(mChildTasks.Count, OnCreateCell, OnSelectCell);
