@@ -123,6 +123,10 @@ public class DlgLeagueJoin : DlgPanel
 				{
 					OneKeyJoinBtn.SetEnable(false);
 				}
+				else
+				{
+					OneKeyJoinBtn.SetEnable(true);
+				}
         ////////判断一键加入按钮是否可以点击 end///////////
 
         CellList.Clear();
