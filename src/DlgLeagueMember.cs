@@ -248,8 +248,13 @@ public class DlgLeagueMember : DlgPanel
             return;
         }
 
-        // GetDetail() is used here without a null check.
-        LEAGUE_CASTES my_caste = league.GetDetail().GetCaste(UEGlobal.GetHostPlayerID());
+        // The buttons are left as they are until the guild detail is loaded.
+        UELeagueDetail detail = league.GetDetail();
+        if (detail == null)
+        {
+            return;
+        }
+        LEAGUE_CASTES my_caste = detail.GetCaste(UEGlobal.GetHostPlayerID());
         uint status = league.GetLeagueStatus();
 
         // Everything is hidden first, so each branch below only has to turn on what applies.
