@@ -10,12 +10,13 @@ public class DlgLevelUp : DlgPanel, UETipTweenMan.ITipTween
     public GameObject ExpSpeedUpFlag;
     public float NextTipTime = 1.0f;
     /// <summary>
-    /// Counted down only after OpenFinish, so it measures time after the tween, not after the
+    /// Waited out only after OpenFinish, so it measures time after the tween, not after the
     /// dialog opened.
     /// </summary>
     public float _waitTime;
 
     bool mFinish;
+    float mRemainTime;
 
     protected override void Tick()
     {
@@ -27,8 +28,8 @@ public class DlgLevelUp : DlgPanel, UETipTweenMan.ITipTween
         }
         if (mFinish)
         {
-            _waitTime -= Time.deltaTime;
-            if (_waitTime < 0)
+            mRemainTime -= Time.deltaTime;
+            if (mRemainTime < 0)
             {
                 FinishTween();
             }
@@ -51,6 +52,7 @@ public class DlgLevelUp : DlgPanel, UETipTweenMan.ITipTween
 
     void OpenFinish()
     {
+        mRemainTime = _waitTime;
         mFinish = true;
     }
 
@@ -67,6 +69,7 @@ public class DlgLevelUp : DlgPanel, UETipTweenMan.ITipTween
     protected override void OnEnable()
     {
         base.OnEnable();
+        mFinish = false;
         // OpenFinish is named as a string callback, so renaming that method breaks the close
         // timer.
         UEUITools.PlayTween(this, FirstPlayTweenID, true, "OpenFinish");
