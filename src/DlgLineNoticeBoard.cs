@@ -106,7 +106,9 @@ public class DlgLineNoticeBoard : DlgPanel
             }
             else
             {
-                ScrollView.Init(mDictDocList[curType].getDocumentList().Count, OnCreateScrollCell);
+                IGNDocumentList docList;
+                int count = mDictDocList.TryGetValue(curType, out docList) ? docList.getDocumentList().Count : 0;
+                ScrollView.Init(count, OnCreateScrollCell);
                 ScrollView.UpdateView();
             }
         }
