@@ -53,6 +53,7 @@ public class DlgLineNoticeBoardMain : DlgPanel {
         if (dlg != null)
         {
             dlg.ResetContent(childType);
+            _childDlg = dlg;
         }
     }
 
