@@ -279,9 +279,8 @@ public class DlgLotteryServant : DlgPanel
                     ShowStars(1);
                     ShowStars(2);
                     ShowStars(3);
-                    // Five stars use sprites 0–5, which is six sprites in all.
+                    // Five stars use sprites 0–4.
                     ShowStars(4);
-                    ShowStars(5);
                     break;
             }
         }
@@ -456,7 +455,7 @@ public class DlgLotteryServant : DlgPanel
         {
             this.ModelTweenScale.to = new UnityEngine.Vector3(10.0f, 10.0f, 10.0f);
             this.ModelTweenScale.from = new UnityEngine.Vector3(this.mServant.BaseConf.model_scale, this.mServant.BaseConf.model_scale, this.mServant.BaseConf.model_scale);
-            ModelTweenScale.AddOnFinished(TweenClose);
+            EventDelegate.Add(ModelTweenScale.onFinished, TweenClose, true);
 
             ModelTweenScale.ResetToBeginning();
             ModelTweenScale.PlayForward();
