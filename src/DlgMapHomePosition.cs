@@ -71,8 +71,14 @@ public class DlgMapHomePosition : DlgPanel
         UEGlobal.GetUIAsset(mMapImgPath, MapTextureLoaded);
         mScale = instanceInfo.mapScale;
 
-        // Clearing the list drops the references only; markers created by an earlier call stay
-        // under _mapPointRoot.
+        // Markers created by an earlier call are destroyed before the list is cleared.
+        foreach (DlgMapPoint point in mConfigList)
+        {
+            if (null != point)
+            {
+                Object.Destroy(point.gameObject);
+            }
+        }
         mConfigList.Clear();
         if (null != instanceInfo.mapPointList)
         {
@@ -103,6 +109,13 @@ public class DlgMapHomePosition : DlgPanel
             }
         }
 
+        foreach (DlgMapPoint point in mTransList)
+        {
+            if (null != point)
+            {
+                Object.Destroy(point.gameObject);
+            }
+        }
         mTransList.Clear();
         if (null != instanceInfo.transPointList)
         {
