@@ -551,6 +551,7 @@ public class DlgMount : DlgPanel
         if (data == null)
         {
             LockedSet(mountId);
+            this.SetProgressLabel(mountId);
         }
         else
         {
