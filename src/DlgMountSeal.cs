@@ -329,7 +329,7 @@ public class DlgMountSeal : DlgPanel
         if (this.sealMan.effectInfoList != null && this.sealMan.effectInfoList.Count > 0 && !this.PlayingMountEquipUpgradeEffect)
         {
             // The busy flag is set before checking the mount. It stays set until the effect
-            // finishes, or until an empower effect clears it.
+            // finishes, an empower effect clears it, or the effect is dropped.
             this.PlayingMountEquipUpgradeEffect = true;
             UEMountSealMan.UpgradeEffectInfo effetinfo = this.sealMan.effectInfoList.Dequeue();
             if (effetinfo.mountId == this.mCurSelMountID)
@@ -340,8 +340,9 @@ public class DlgMountSeal : DlgPanel
             else
             {
                 // Effects for a mount not on screen are dropped, not kept for later. The busy flag
-                // is left set in this case.
+                // is cleared in this case.
                 this.sealMan.effectInfo = default(UEMountSealMan.UpgradeEffectInfo);
+                this.PlayingMountEquipUpgradeEffect = false;
             }
         }
 
