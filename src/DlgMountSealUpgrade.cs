@@ -412,10 +412,10 @@ public class DlgMountSealUpgrade : DlgPanel
             else
             {
                 // level counts reached steps, so info[level-1] is the last reached step. lastlevel
-                // is that step's configured level value minus one, and it is used as an index. For
-                // example, level 2 with info[1].level = 3 gives lastlevelIndex 1 and lastlevel 2.
+                // is that step's position in info, and it is used as an index. For example, level 2
+                // gives lastlevelIndex 1 and lastlevel 1.
                 int lastlevelIndex = level - 1;
-                int lastlevel = mountSlotConfig.info[lastlevelIndex].level - 1;
+                int lastlevel = lastlevelIndex;
                 int activeLevelIndex = lastlevel;
                 // nextlevelIndex is level + 1. It exceeds cultivate_size only when level ==
                 // cultivate_size. For example, size 5 and level 5 give 6 > 5, so the slot is shown

@@ -267,6 +267,8 @@ public class MountTests : ClientTest
         WaitFor("DlgMountSealUpgrade/MountSealUpgradeItemNum_Label  label \"6/1\"");
         Do("click DlgMountSealUpgrade/MountSealUpgrade_Btn");
         WaitFor("The slot grows.");
+        // the slot's bonus shown now is the first step's 5%
+        WaitFor("DlgMountSealUpgrade/MountSealAddOn2_Label  label \"Seal power +5%\"");
         ServerMount.Mount steed = ServerMount.FindMount(role, STEED);
         Assert.Equal(1, steed.Cultivates[0]);
         Assert.Equal(2, steed.Qualities[0]);
