@@ -75,7 +75,7 @@ public class DlgMountStarCell : DlgGridCell
             Stars[i].gameObject.SetActive(true);       
         }
 
-        SetStarLevel(data.star);
+        if (data.isActive) SetStarLevel(data.star);
         mStarNum = data.star;
         if (data.isActive)
         {   
