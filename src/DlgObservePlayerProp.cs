@@ -42,12 +42,12 @@ public class DlgObservePlayerProp : DlgPanel
 		{
 			return;
 		}
-        // With no observed extended props, only a zero observed MaxHP lets the cell carry on to be
+        // With no observed extended props, only cell 0 with a zero observed MaxHP carries on to be
         // filled.
         UEHostDef.HostProp obprop = UEObserveMan.Get().ExtProp;
         if (obprop == null)
         {
-            if (UEObserveMan.Get().MaxHP != 0) return;
+            if (UEObserveMan.Get().MaxHP != 0 || index != 0) return;
         }
 
         UILabel value1 = UEMonoTools.GetComponentInChildrenByName<UILabel>(cell.gameObject, "Value1");
