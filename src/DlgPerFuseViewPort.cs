@@ -50,9 +50,11 @@ public class DlgPerFuseViewPort : Dlg3DViewPort
     {
         base.OnShow();
 		InitViewPort();
-		// Replays the stored effect after a hide, but only if effect_path differs, so re-showing
-		// with the same path adds nothing.
-		AddEffect(effect_path);
+		// Replays the stored effect after a hide; the stored path is cleared first so the
+		// same path is added again.
+		string path = effect_path;
+		effect_path = null;
+		AddEffect(path);
     }
 	
 	public override void OnHide()
