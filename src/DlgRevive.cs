@@ -156,13 +156,14 @@ public class DlgRevive : DlgPanel
 
         // Enough of the revive item in the normal pack means the item is spent instead of
         // currency.
-        if (itemNum >= resTimeConf.ResurrectList[count - 1].resurrect_item_num)
+        if (resTimeConf.ResurrectList[count - 1].resurrect_item_num > 0 && itemNum >= resTimeConf.ResurrectList[count - 1].resurrect_item_num)
         {
             string itemName = UEGlobal.GetHostPack(IVTR_TYPE.IVTR_NORMAL_PACK).GetAllItemsByTid(resTimeConf.ResurrectList[count - 1].resurrect_item_tid)[0].Name;
             DiamondLabel.text = string.Format("{0}", resTimeConf.ResurrectList[count - 1].resurrect_item_num);
             DATA_TYPE dt;
             DATA_ESSENCE itemEssence = UEGlobal.GetDataMan().GetData(resTimeConf.ResurrectList[count - 1].resurrect_item_tid, ID_SPACE.ID_SPACE_ESSENCE, out dt) as DATA_ESSENCE;
-            UEUITools.SetSpriteName(ItemSprite, UIUtility.GetIconName(itemEssence.item_prop.icon_path));
+            if (itemEssence != null)
+                UEUITools.SetSpriteName(ItemSprite, UIUtility.GetIconName(itemEssence.item_prop.icon_path));
             CanPayUse = true;
             ItemSprite.gameObject.SetActive(true);
             GoldSprite.gameObject.SetActive(false);
