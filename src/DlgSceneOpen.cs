@@ -59,6 +59,10 @@ internal class DlgSceneOpen:DlgPanel
 
         if (_OpenPlayTween != null)
         {
+            if (_OpenPlayTween.onFinished != null && _OpenPlayTween.onFinished.Count == 0)
+            {
+                _OpenPlayTween.onFinished.Add(new EventDelegate(this, "OnFinish"));
+            }
             _OpenPlayTween.Play(true);
         }
     }
@@ -67,7 +71,7 @@ internal class DlgSceneOpen:DlgPanel
     {
         if (_OpenPlayTween != null && _OpenPlayTween.onFinished != null)
         {
-            // Cleared so a later replay does not add to or reuse this callback.
+            // Cleared so callbacks do not pile up; Replay wires a fresh one.
             _OpenPlayTween.onFinished.Clear();
         }
 
