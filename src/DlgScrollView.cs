@@ -138,8 +138,8 @@ public class DlgScrollView : DlgGridView
 
     public virtual void ScrollToCell(int index, bool withAnim = false)
     {
-        // If every cell already fits on one line of the view there is nothing to scroll to.
-        if (GetMaxPerRow() >= mCellCount)
+        // If every line already fits in the view there is nothing to scroll to.
+        if (GetMaxPerRow() >= mCellPerRow)
             return;
 
         Vector2 cellPosFirst = new Vector2();
