@@ -510,6 +510,11 @@ internal class DlgTeamMate : DlgPanel
             // cells' anchors instead of hiding it and showing it again. The old cell gets its
             // member info back and the new one hides its own.
             DlgTeamMateCell continueCell = _gridView.GetCell(selectIndex) as DlgTeamMateCell;
+            if (continueCell == null)
+            {
+                isTweenIng = false;
+                return;
+            }
            
             _tweenTranCon.from = continueCell._tweenAnchorTo.transform;
             _tweenTranCon.to = clickCell._tweenAnchorTo.transform;
