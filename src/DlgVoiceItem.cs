@@ -182,12 +182,15 @@ public class ChatMsg
 
     /// <summary>
     /// Copy shares item, uiCell and voiceItem references with the original; playerID, playerName
-    /// and isFromSelf are left at defaults, and isNewMsg is always true.
+    /// and isFromSelf are copied, and isNewMsg is always true.
     /// </summary>
     public ChatMsg(ChatMsg orig)
     {
         time = orig.time;
         channel = orig.channel;
+        playerID = orig.playerID;
+        playerName = orig.playerName;
+        isFromSelf = orig.isFromSelf;
         msg = orig.msg;
         item = orig.item;
         msgIndex = orig.msgIndex;
