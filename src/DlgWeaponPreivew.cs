@@ -229,6 +229,11 @@ public class DlgWeaponPreivew : Dlg3DViewPort
                 _weapon1 = null;
             }
 
+            if (!string.IsNullOrEmpty(_weaponResPathR))
+            {
+                BelraVexRoot.ResMgr.ReleaseAssetCallback(_weaponResPathR, GetWeaponObjCallBackR);
+            }
+
             _weaponResPathR = modelPathR;
             // An empty path or a model the UI may not load leaves that side with no weapon.
             if (!string.IsNullOrEmpty(_weaponResPathR) && UEGlobal.CanLoadUIModel(UEConfig.UIModelID.WEPON_FLASH))
@@ -243,6 +248,11 @@ public class DlgWeaponPreivew : Dlg3DViewPort
             {
                 UEMonoTools.Destroy(_weapon2);
                 _weapon2 = null;
+            }
+
+            if (!string.IsNullOrEmpty(_weaponResPathL))
+            {
+                BelraVexRoot.ResMgr.ReleaseAssetCallback(_weaponResPathL, GetWeaponObjCallBackL);
             }
 
             _weaponResPathL = modelPathL;
