@@ -41,7 +41,10 @@ public class DlgWelfareSevenDays : DlgWelfareSingleOper
 
         // Read after InitActivity so paging wraps on the activity's real award count rather than
         // the default of seven.
-        mBatchAwardCount = mActivity.GetAwardCount();
+        if (mActivity != null)
+        {
+            mBatchAwardCount = mActivity.GetAwardCount();
+        }
     }
 
     private void PreBtnOnClick()
