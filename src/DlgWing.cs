@@ -450,10 +450,10 @@ public class DlgWing : DlgPanel
         for (int i = 0; i < IvtrItemLst.Count; i++)
         {
             // up_req_item is indexed by UI slot, so IvtrItemLst cannot have more entries than the
-            // config array. Slots with tid 0 are skipped but are not hidden by the loop after,
-            // because that loop starts from the count of used slots.
+            // config array. Slots with tid 0 are skipped here and hidden by the loop after.
             if (upgradeConfig.up_req_item[i].up_req_item_tid > 0)
             {
+                IvtrItemLst[i].gameObject.SetActive(true);
                 IvtrItemLst[i].SetItem((uint)upgradeConfig.up_req_item[i].up_req_item_tid);
 
                 // 升级物品表特效用
@@ -510,9 +510,10 @@ public class DlgWing : DlgPanel
         }
         if (ItemUIID < IvtrItemLst.Count)
         {
-            for (int i = ItemUIID; i < IvtrItemLst.Count; i++)
+            for (int i = 0; i < IvtrItemLst.Count; i++)
             {
-                IvtrItemLst[i].gameObject.SetActive(false);
+                if (upgradeConfig.up_req_item[i].up_req_item_tid <= 0)
+                    IvtrItemLst[i].gameObject.SetActive(false);
             }
         }
         //属性信息
@@ -718,6 +719,7 @@ public class DlgWing : DlgPanel
                 break;
             }
         }
+        mCurSelWingID = info.id;
         SetLimitActiveShow(mCurSelWingID);
         mNowPage = (int)WING_PAGE.WING_PAGE_OK;
     }
@@ -1571,6 +1573,7 @@ public class DlgWing : DlgPanel
         {
             LimitTimeActiveBtn.gameObject.SetActive(false);
             LimitTimeObj.SetActive(false);
+            mCounter = null;
         }
 
 		// 物品自动升级
