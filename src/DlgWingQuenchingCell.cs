@@ -37,6 +37,10 @@ public class DlgWingQuenchingCell : DlgGridCell
       {
         UnlockObj.gameObject.SetActive(true);
       }
+      if (LockObj != null)
+      {
+        LockObj.gameObject.SetActive(false);
+      }
       if (UnlockItem != null && UnlockLevelLabel != null)
       {
         UnlockItem.text = data.name;
