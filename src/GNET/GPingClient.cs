@@ -68,7 +68,7 @@ namespace GNET
             {
                 HostName = host;
                 Port = port;
-                if (Protocol.Client(GLinkClient.GetInstance()) != null)
+                if (Protocol.Client(this) != null)
                 {
                     PollIO.Init();
                 }
