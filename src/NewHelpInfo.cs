@@ -250,8 +250,13 @@ public class UEHelpInfoConf : UEXmlConfigBase
             XmlNode helpList = nodeList[0];
             if (null != helpList)
             {
-                foreach (XmlElement xmlElement in helpList)
+                foreach (XmlNode helpNode in helpList)
                 {
+                    XmlElement xmlElement = helpNode as XmlElement;
+                    if (xmlElement == null)
+                    {
+                        continue;
+                    }
                     HelpInfo info = new HelpInfo();
                     // id is required. It also becomes the dictionary key, so it must be unique or
                     // Add further down throws.
