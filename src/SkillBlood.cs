@@ -290,7 +290,7 @@ public class UESkillBloodMan
 	}
 	
 	/// <summary>
-	/// Assumes every entry is non-null. Entries left null by InitBloodSkills would throw here.
+	/// Entries left null by InitBloodSkills are skipped.
 	/// </summary>
 	public UESkillBlood GetSkillByID(int skillID)
 	{
@@ -298,7 +298,7 @@ public class UESkillBloodMan
 		{
 			for (int i = 0; i < mBloodSkills.Length; i++)
 			{
-				if (mBloodSkills[i].GetSkillID() == skillID)
+				if (mBloodSkills[i] != null && mBloodSkills[i].GetSkillID() == skillID)
 				{
 					return mBloodSkills[i];
 				}
