@@ -181,7 +181,7 @@ public class UEChaorsWarMan : UETeamPlatformBaseMan
                     mSaveArenaCounter.Reset();
                     showSaveArenaTick = false;
                     showSaveArenaMap = true;
-                    // mUIChaosWar must already be set by SetSaveArean; a call without it throws.
+                    // Nothing is drawn while SetSaveArean has not set mUIChaosWar.
                     WorldDrawSaveLine();
                 }
             }
@@ -213,7 +213,7 @@ public class UEChaorsWarMan : UETeamPlatformBaseMan
     public void WorldDrawSaveLine()
     {
         UEWorld cur_world = UEGlobal.GetCurWorld();
-        if (cur_world != null)
+        if (cur_world != null && mUIChaosWar != null)
         {
             List<Vector3> vecList = cur_world.GetRectPointLstOnTerrain(mUIChaosWar.worldCenter, mUIChaosWar.length, mUIChaosWar.width);
             for (int i = 0; i < vecList.Count; i++)
