@@ -216,7 +216,7 @@ public class UEChineseConvertToLetter
             return "W";
         }
 
-        else if ((iCnChar >= 52980) && (iCnChar <= 53640))
+        else if ((iCnChar >= 52980) && (iCnChar <= 53688))
         {
             return "X";
         }
