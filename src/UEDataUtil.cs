@@ -815,13 +815,14 @@ public class UEDataUtil
         // id config is not yet available.
         if (msFlowerInfos == null)
         {
-            msFlowerInfos = new List<FlowerInfo>();
+            List<FlowerInfo> infos = new List<FlowerInfo>();
             // The list holds one entry per send_flowers slot, in array order.
             for(int i =0; i<GetSpecialIDConfig().send_flowers.Length;++i){
                 FlowerInfo info = new FlowerInfo();
                 info.flowerNum = GetSpecialIDConfig().send_flowers[i];
-                msFlowerInfos.Add(info);
+                infos.Add(info);
             }
+            msFlowerInfos = infos;
         }
         return msFlowerInfos;
     }
