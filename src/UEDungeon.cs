@@ -1200,7 +1200,7 @@ public class UEDungeon
         DYNAMIC_INSTANCE_CONFIG config = UEDataUtil.GetDungeonConfig(CurTemplID);
         if(config != null)
         {
-            return config.type;
+            return config.difficulty;
         }
         return -1;
     }
