@@ -292,9 +292,9 @@ public class UEElsePlayerFSM : UEObjFSM
                     break;
             }
 
-            // Add is reached only when the lookup found nothing or found a null entry. A null
-            // entry cached for an unknown id would make Add throw on a second request for that id.
-            this.cachedStateDic.Add(state, retObjState);
+            // Reached only when the lookup found nothing or found a null entry. A null entry
+            // cached for an unknown id is overwritten on a later request for that id.
+            this.cachedStateDic[state] = retObjState;
         }
 
         return retObjState;
