@@ -683,10 +683,10 @@ public class UEGSCmdPlayer
         {
             player.SetNewSkin(t.skin_id);
 
-            // After the player's skin changes, the host onlooker demo player gets the same skin
+            // After the host player's skin changes, the host onlooker demo player gets the same skin
             // id, read back through player.SkinID.
             UEDemoPlayer demoPlayer = UEGlobal.GetDemoPlayerMan() != null ? UEGlobal.GetDemoPlayerMan().GetDemoPlayer((int)UEDemoPlayerDef.DEMOPLAYER_ID.HOST_ONLOOKER) : null;
-            if (demoPlayer != null)
+            if (demoPlayer != null && player.IsHostPlayer())
             {
                 demoPlayer.SetNewSkin(player.SkinID);
             }
