@@ -784,7 +784,7 @@ public class UEGameCamCtrl : UECameraCtrl
             this.mPitchDes = 10f;
         }
         this.SetCameraFollowDest();
-        if ( UEGlobal.GetGame().Config.GameSet.isGameCam2DMode || ! UEGlobal.GetConfig().GameSet.modifyJoystickCam)
+        if (uEHostPlayer != null && ( UEGlobal.GetGame().Config.GameSet.isGameCam2DMode || ! UEGlobal.GetConfig().GameSet.modifyJoystickCam))
         {
             Vector3 dir = uEHostPlayer.GetDir();
             this.mYawDes = Vector3.Angle(new Vector3(0f, 0f, 1f), dir);
