@@ -1942,7 +1942,7 @@ public class UEGlobal
 	{
 		if (CanLoadEffect(name))
 		{
-			UEGlobal.GetUIMan().AddEffect(name, parent, callback, null);
+			UEGlobal.GetUIMan().AddEffect(name, parent, callback, param);
 			return true;
 		}
 		
