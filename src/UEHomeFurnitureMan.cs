@@ -70,6 +70,7 @@ public override bool OnLeaveWorld()
     // whole home is being torn down.
     ReleasePreviewHomeFurniture(true);
     ReleaseBuyHomeFurniture();
+    mSingleFixedFurnitureDic.Clear();
     DelayPutIndexList.Clear();
     if (UEGlobal.GetCamCtrlMan() != null)
     {
@@ -502,7 +503,7 @@ public UEHomeFurnitureSingleFixed GetSingleFixedFurnitureByType(UEHomeFurnitureT
 /// </summary>
 public UEHomeFurnitureSingleFixed ResetSingleFixedFurniture(UEHomeFurnitureType type)
 {
-    if (mSingleFixedFurnitureDic.ContainsKey(type))
+    if (mSingleFixedFurnitureDic.ContainsKey(type) && mSingleFixedFurnitureDic[type].lastUseAndHaveBuyInfo != null)
     {
         AddBuyFurniture(mSingleFixedFurnitureDic[type].lastUseAndHaveBuyInfo, false);
     }
@@ -570,6 +571,7 @@ private void ChangeFurnitureInTick()
 public void ReleasePreviewHomeFurniture(bool leaveWorld = false)
 {
     List<int> removeDicLst = new List<int>();
+    List<UEHomeFurnitureType> resetTypeLst = new List<UEHomeFurnitureType>();
     Dictionary<int, UEHomeFurnitureObjBase >.Enumerator iter = mPreviewHomeFurnitureDic.GetEnumerator();
     while (iter.MoveNext())
     {
@@ -577,11 +579,13 @@ public void ReleasePreviewHomeFurniture(bool leaveWorld = false)
         UEHomeFurnitureType typeNeedReset = UEHomeFurnitureType.ERROR;
         // On a normal cancel, single-fixed previews are kept in the dictionary and their slot is
         // restored to the bought item; the tick step then deletes the preview once the restored
-        // model loads.
+        // model loads. A slot with no bought item has nothing to restore, so its preview is
+        // released like the others.
         if (!leaveWorld)
         {
             UEHomeFurnitureSingleFixed singleFixed = iter.Current.Value as UEHomeFurnitureSingleFixed;
-            if (singleFixed != null)
+            if (singleFixed != null && mSingleFixedFurnitureDic.ContainsKey(singleFixed.type) &&
+                mSingleFixedFurnitureDic[singleFixed.type].lastUseAndHaveBuyInfo != null)
             {
                 isSignFurniture = true;
                 typeNeedReset = singleFixed.type;
@@ -590,7 +594,7 @@ public void ReleasePreviewHomeFurniture(bool leaveWorld = false)
 
         if (isSignFurniture)
         {
-            ResetSingleFixedFurniture(typeNeedReset);
+            resetTypeLst.Add(typeNeedReset);
         }
         else
         {
@@ -603,6 +607,10 @@ public void ReleasePreviewHomeFurniture(bool leaveWorld = false)
     for (int i = 0; i < removeDicLst.Count; i++)
     {
         mPreviewHomeFurnitureDic.Remove(removeDicLst[i]);
+    }
+    for (int i = 0; i < resetTypeLst.Count; i++)
+    {
+        ResetSingleFixedFurniture(resetTypeLst[i]);
     }
 }
 

@@ -604,6 +604,24 @@ public class HomeTests : ClientTest, IDisposable
         Assert.Equal(720, role.CountItem(2523));
     }
 
+    // a wall tried from the shop in a house with none placed, the decoration left, is taken away
+    // with nothing to put back in its place; decorating again, none is tried
+    [Fact]
+    public void AWallTriedWhereNoneStandsGoesWhenDecoratingIsLeft()
+    {
+        DecorateActiveHome(6001);
+        Do("click DlgHomeDecoration/shopBtn");
+        Do("click DlgHomeFurnitureShop/tabView/_uiGridBase/1");
+        WaitFor("furnitureView/_uiGridBase/0/furnitureNameLabel  label \"Plain Wall\"");
+        Do("click DlgHomeFurnitureShop/furnitureView/_uiGridBase/0");
+        WaitFor("DlgHomeDecoration/tryNumLabel  label \"Pieces tried: 1\"");
+        Do("click DlgHomeDecoration/SpecCloseBtn");
+        WaitFor("Leave decorating? Pieces not bought are removed");
+        Do("click DlgMsgBox/_btnOK");
+        Do("click DlgHomeDecorationPush/decorationBtn");
+        WaitFor("DlgHomeDecoration/tryNumLabel  label \"Pieces tried: 0\"");
+    }
+
     // the home tab's navigation walks the host to its home world's transfer point, which takes it
     // into that world, and on to its landmark (UIData HomeLandObj); an auctioned house's cell
     // shows it on the home world's map and walks there; from inside a house it is refused
