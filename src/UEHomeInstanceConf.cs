@@ -110,8 +110,11 @@ public class UEHomeInstanceConf : UEXmlConfigBase
 
                 hInfo.forbidCells = new List<ForbidCell>();
                 //家园实例格子信息
-                foreach (XmlElement rowxmlElement in hInstanceEle)
+                foreach (XmlNode rowNode in hInstanceEle)
                 {
+                    XmlElement rowxmlElement = rowNode as XmlElement;
+                    if (rowxmlElement == null)
+                        continue;
                     ForbidCell forbidcell = new ForbidCell();
                     forbidcell.CellXZ = UEXmlTools.GetIntArray(rowxmlElement, "CellXZ");
                     // The config counts cells from 1. Subtracting 1 turns them into indexes
