@@ -317,7 +317,8 @@ public class UEHostFSM : UEObjFSM
                 case STATE_ID.STATE_FURNITURE_INTERACTION: ret = new UEHostStateFunritureInteraction(this); break;
                 default: break;
             }
-            cachedStateDic.Add(state, ret);
+            if (ret != null)
+                cachedStateDic.Add(state, ret);
         }
         return ret;
     }
