@@ -733,9 +733,8 @@ public class UEHostMount
             return MountCheckResult.MCR_MOUNT_LEVEL_TOP;
         }
 
-        // The stage config is read for the active mount from GetCurMountInfo, not for id. With no
-        // active mount, or the active mount not unlocked, this dereferences null.
-        MOUNT_STAGE_CONFIG stageConfig = GetMountStageConfigByLevel(GetCurMountInfo().MountID, GetCurMountInfo().MountLevel);
+        // The stage config is read for the checked mount at its current stage.
+        MOUNT_STAGE_CONFIG stageConfig = GetMountStageConfigByLevel(info.MountID, info.MountLevel);
         if (null == stageConfig)
             return  MountCheckResult.MCR_UNKNOWN;
         if (stageConfig.can_break != 1)
@@ -795,9 +794,8 @@ public class UEHostMount
 
     public bool IsHostPackItemMeet(uint itemID, int minNUm)
     {
-        // Requires strictly more than minNUm items, so holding exactly the needed count fails. The
-        // pack returned for IVTR_NORMAL_PACK must not be null.
-        return UEGlobal.GetHostPack(IVTR_TYPE.IVTR_NORMAL_PACK).GetItemTotalNum(itemID) > minNUm;
+        // Requires at least minNUm items. The pack returned for IVTR_NORMAL_PACK must not be null.
+        return UEGlobal.GetHostPack(IVTR_TYPE.IVTR_NORMAL_PACK).GetItemTotalNum(itemID) >= minNUm;
     }
 
     public int GetFirstCanBeCalled()
