@@ -29,9 +29,9 @@ public class UEInfoProfiler : UEProfilerBase
         info += "width: " + Screen.width + "\n";
         info += "dpi: " + Screen.dpi + "\n";
         info += "scale: " + UEMainFrame.Get().ScreenScale + "\n";
-        // Dereferences the current world without the null check the camera block uses, so this
-        // line needs a world to exist.
-        info += "GetCurWorldInstanceID: " + UEGlobal.GetCurWorld().InstanceID + "\n";
+        // Checks the current world for null as the camera block does, so this line shows null
+        // when no world exists.
+        info += "GetCurWorldInstanceID: " + (UEGlobal.GetCurWorld() != null ? UEGlobal.GetCurWorld().InstanceID.ToString() : "null") + "\n";
         // Six reserved lines hold the header plus five values; with a 20-pixel line height the
         // next block starts 140 pixels lower.
         num = 6;
