@@ -240,9 +240,8 @@ public class FindPathSimple
 
     /// <summary>
     /// Returns true and sets realPath to the node list of the first path that reaches any end node.
-    /// Returns false when a list is null or empty, or when no path can be extended. Visited nodes
-    /// are not tracked, so a cycle in the graph that avoids every end node makes this loop forever,
-    /// and the number of paths can grow exponentially with each round.
+    /// Returns false when a list is null or empty, or when no path can be extended. Each node id
+    /// is entered at most once, so a cycle in the graph cannot make the search repeat.
     /// </summary>
     public bool FindPath(List<InstanceInfo.PathMovePoint> beginList, List<InstanceInfo.PathMovePoint> endList)
     {
@@ -256,11 +255,13 @@ public class FindPathSimple
         }
         Int32 arrayKey = 0;
         Dictionary<int, SimplePath> pathQ = new Dictionary<int, SimplePath>();
+        HashSet<int> visited = new HashSet<int>();
         for (int i = 0; i < beginList.Count; i++)
         {
             SimplePath tmp = new SimplePath();
             tmp.NodeList.Add(beginList[i]);
             tmp.CurNode = beginList[i];
+            visited.Add(beginList[i].id);
             pathQ[arrayKey] = tmp;
             arrayKey++;
         }
@@ -294,7 +295,7 @@ public class FindPathSimple
                 {
                     // Target ids that were never added with AddNode are dropped without an error.
                     InstanceInfo.PathMovePoint newStation = FindNode(pmp.targetId[i]);
-                    if (newStation != null)
+                    if (newStation != null && visited.Add(newStation.id))
                     {
                         newPath = sPath.Clone();
                         newPath.NodeList.Add(newStation);
