@@ -143,9 +143,9 @@ public class UELeagueBoss
 			return BossState.ToTrane;
 		if (taskState == UEHostTask.TaskState.OnSelf_CannotGetPrize_Tracing)
 			return BossState.Trancing;
-		// Every task state that matches none of the checks above also ends up as Finish.
+		// Every task state that matches none of the checks above is treated as invalid.
 		if (taskState == UEHostTask.TaskState.NotOnSelf_Unacceptable_Completed && tempTask != null && tempTask.maxFinishCount != 0)
 			return BossState.Finish;
-		return BossState.Finish;
+		return BossState.Invilid;
 	}
 }
