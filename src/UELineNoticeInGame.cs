@@ -6,8 +6,8 @@ public class UELineNoticeInGame
 {
     /// <summary>
     /// Filled from the async callbacks in FormatDocDic, so a key is present only after its category
-    /// request has succeeded. Dictionary.Add throws on a duplicate key, so a second successful
-    /// fetch for the same category needs this map cleared first.
+    /// request has succeeded. Entries are set by key, so a second successful fetch for the same
+    /// category replaces the earlier list.
     /// </summary>
     public static System.Collections.Generic.Dictionary<Trident.IGNDocumentCategory, Trident.IGNDocumentList> DictDocList =
         new System.Collections.Generic.Dictionary<Trident.IGNDocumentCategory, Trident.IGNDocumentList>();
@@ -51,7 +51,7 @@ public class UELineNoticeInGame
                       // Replaces the list rather than appending, so a refetch gives the latest
                       // server order.
                       EventDocList = documentList;
-                      DictDocList.Add(Trident.IGNDocumentCategory.CategoryEvent, documentList);
+                      DictDocList[Trident.IGNDocumentCategory.CategoryEvent] = documentList;
                       BelraVex.UELogMan.LogMsg("DlgLineNoticeBoard getDocumentList Event succeed! NUM =====" + documentList.getDocumentList().Count, BelraVex.LoggerFile.LF_DEFAULT);
                   }
                   else
@@ -70,7 +70,7 @@ public class UELineNoticeInGame
                   if (isSuccess)
                   {
                       OthersDocList = documentList;
-                      DictDocList.Add(Trident.IGNDocumentCategory.CategoryOthers, documentList);
+                      DictDocList[Trident.IGNDocumentCategory.CategoryOthers] = documentList;
                       BelraVex.UELogMan.LogMsg("DlgLineNoticeBoard getDocumentList Others succeed! Num ===== " + documentList.getDocumentList().Count, BelraVex.LoggerFile.LF_DEFAULT);
                   }
                   else
@@ -89,7 +89,7 @@ public class UELineNoticeInGame
                   if (isSuccess)
                   {
                       MaintenanceDocList = documentList;
-                      DictDocList.Add(Trident.IGNDocumentCategory.CategoryMaintenance, documentList);
+                      DictDocList[Trident.IGNDocumentCategory.CategoryMaintenance] = documentList;
                       BelraVex.UELogMan.LogMsg("DlgLineNoticeBoard getDocumentList Maintenance succeed! Num === " + documentList.getDocumentList().Count, BelraVex.LoggerFile.LF_DEFAULT);
                   }
                   else
