@@ -80,8 +80,11 @@ public class UELoginRoleConf : UEXmlConfigBase
             XmlNode privateOrder = selectRoleList[0];
             if (privateOrder != null)
             {
-                foreach (XmlElement section in privateOrder)
+                foreach (XmlNode sectionNode in privateOrder)
                 {
+                    XmlElement section = sectionNode as XmlElement;
+                    if (section == null)
+                        continue;
                     // GetElementsByTagName also finds Player elements nested deeper than direct
                     // children.
                     XmlNodeList players = section.GetElementsByTagName("Player");
