@@ -1051,10 +1051,11 @@ public class UEPlayer : UEObject {
             mShapeTidToChange = 0;
         }
 
-        // The enhancement effect is built only when no material effect is running and every weapon
-        // this profession holds has finished loading. For profession 2 that means both hands.
+        // The enhancement effect is built only when no material effect is running, every weapon
+        // this profession holds has finished loading (for profession 2 both hands) and the
+        // setting's effect and distort textures have arrived.
         // isLoadingEffect stays set until a pass succeeds, so the build is retried on later ticks.
-        if (isLoadingEffect && PlayerEntity != null && !PlayerEntity.MaterialMan.IsInMaterialActive() && IsWeaponLoaded()) {
+        if (isLoadingEffect && PlayerEntity != null && !PlayerEntity.MaterialMan.IsInMaterialActive() && IsWeaponLoaded() && IsWeaponEnhanceTexResReady()) {
             GameObject left, right;
             if (GetWeaponAttacher(out left, out right)) {
                 UEWeaponEnhanceConf.WeaponEnhanceSetting currWeaponEnhanceSetting = UEGlobal.GetWeaponEnhanceSetting(Profession, CurShownEffectLvl);
