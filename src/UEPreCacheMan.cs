@@ -385,7 +385,7 @@ public class UEEntityStatProfiler : UEProfilerBase
 
         //wait delete Entitys from Mgr 
         List<UEEntity> WaitingDelEntitys = sceneObjMan.GetAddlst();
-        mStatInfo.NumAddEntity = WaitingDelEntitys.Count;
+        mStatInfo.NumDelEntity = WaitingDelEntitys.Count;
         foreach (UEEntity eeTemp in WaitingDelEntitys)
         {
             mStatInfo.EnableDelNameStr += eeTemp.PathName + "_" + eeTemp.GUID + "\n";
@@ -393,7 +393,7 @@ public class UEEntityStatProfiler : UEProfilerBase
 
         //wait precache Entitys from Mgr 
         List<UEEntity> WaitingPreCacheEntitys = sceneObjMan.GetAddlst();
-        mStatInfo.NumAddEntity = WaitingPreCacheEntitys.Count;
+        mStatInfo.NumPreCacheEntity = WaitingPreCacheEntitys.Count;
         foreach (UEEntity eeTemp in WaitingPreCacheEntitys)
         {
             mStatInfo.EnablePreCacheNameStr += eeTemp.PathName + "_" + eeTemp.GUID + "\n";
