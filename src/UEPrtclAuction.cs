@@ -295,9 +295,8 @@ public class UEPrtclAuction
             {
                 man.AuctionList.RemoveAt(index);
             }
+            man.CheckHaveSoldAuciton();
         }
-        // man is used here outside the null check above.
-        man.CheckHaveSoldAuciton();
         UEGlobal.GetUIMan().CloseDialog<DlgAuctionSellSetting>();
 
         DlgAuctionSell dlg = UEGlobal.GetUIMan().GetDialog<DlgAuctionSell>();
