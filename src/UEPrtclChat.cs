@@ -576,9 +576,10 @@ public class UEPrtclChat
                         }
                     }
 
-                    // linkItem is dereferenced here even when creation returned null.
-                    UEGlobal.AddChatMessage(string.Format(UEGlobal.GetString("HOME_INDOOR_UPDATE_BROAD"),
-                        strName, strTypeName, linkItem.GetText()), UENetDef.ChatChannel.WORLD, -1);
+                    // The broadcast is only posted when the link item was created.
+                    if (linkItem != null)
+                        UEGlobal.AddChatMessage(string.Format(UEGlobal.GetString("HOME_INDOOR_UPDATE_BROAD"),
+                            strName, strTypeName, linkItem.GetText()), UENetDef.ChatChannel.WORLD, -1);
                 }
                 break;
 
