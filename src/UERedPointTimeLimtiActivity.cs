@@ -72,7 +72,7 @@ public class UERedPointTimeLimtiActivity : UERedPointBase
 				}
 			}
 		}
-		else if(_activity.GetParentType() == ACTIVITY_PARENT_TYPE.NORMAL)
+		else if(_activity.GetParentType() == ACTIVITY_PARENT_TYPE.PVP)
 		{
 			DlgMainMenu _dlgMainMenu = UEGlobal.GetUIMan().GetDialog<DlgMainMenu>();
 			if (_dlgMainMenu != null)
