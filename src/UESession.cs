@@ -327,27 +327,30 @@ public class UESession
             return;
         }
 
-        //预先处理那些依旧没有被处理的协议
-        if (mQueDelayProtocol.Count > 0)
+        lock (mQueueLocker)
         {
-            // Only the entries queued before this pass are retried; an entry deferred again goes
-            // to the back and waits for the next call, so the loop always ends even if every entry
-            // stays deferred.
-            int count = mQueDelayProtocol.Count;
-            for (int i = 0; i < count; i++)
+            //预先处理那些依旧没有被处理的协议
+            if (mQueDelayProtocol.Count > 0)
             {
-                ProtocolData protrol = mQueDelayProtocol.Dequeue() as ProtocolData;
-                int re = mPrtclHander.Process(protrol.protocal);
-                // A result of 2 from the handler means it cannot handle the message yet; the same
-                // ProtocolData is queued again. Its receiveTime is never read here, so
-                // MAX_PROCL_DELAY_CNT does not limit how long it stays.
-                if (re == 2)    //延迟处理
+                // Only the entries queued before this pass are retried; an entry deferred again goes
+                // to the back and waits for the next call, so the loop always ends even if every entry
+                // stays deferred.
+                int count = mQueDelayProtocol.Count;
+                for (int i = 0; i < count; i++)
                 {
-                    mQueDelayProtocol.Enqueue(protrol);
+                    ProtocolData protrol = mQueDelayProtocol.Dequeue() as ProtocolData;
+                    int re = mPrtclHander.Process(protrol.protocal);
+                    // A result of 2 from the handler means it cannot handle the message yet; the same
+                    // ProtocolData is queued again. Its receiveTime is never read here, so
+                    // MAX_PROCL_DELAY_CNT does not limit how long it stays.
+                    if (re == 2)    //延迟处理
+                    {
+                        mQueDelayProtocol.Enqueue(protrol);
+                    }
                 }
             }
         }
-        
+
         //处理新协议
         lock (mQueueLocker)
         {    
@@ -727,11 +730,9 @@ public class UESession
 
     private void TickRequestPlayerBriefInfo()
     {
-        // The time is read from the game before the null check, so the check below does not
-        // protect this call.
-        int now = UEGlobal.GetGame().GetServGMTTime();
         if (UEGlobal.GetGame() != null)
         {
+            int now = UEGlobal.GetGame().GetServGMTTime();
             if (mPlayerBriefInfoLastGetTimeDic.Count > 0)
             {
                 List<long> to_remove_PBI = new List<long>();
@@ -823,14 +824,13 @@ public class UESession
     //清理未处理的协议
     private void CleanUnHandledProtocols()
     {
-        // The delayed queue is cleared without the lock; it is touched only on the thread that
-        // calls ProcessProtocols and Close.
-        if (mQueDelayProtocol.Count > 0)
-        {
-            mQueDelayProtocol.Clear();
-        }
+        // Both queues are cleared under the lock, since this can run on the network thread.
         lock (mQueueLocker)
         {
+            if (mQueDelayProtocol.Count > 0)
+            {
+                mQueDelayProtocol.Clear();
+            }
             if (mQueNewProtocol.Count > 0)
             {
                 mQueNewProtocol.Clear();
