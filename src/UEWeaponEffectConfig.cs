@@ -25,6 +25,10 @@ public class UEWeaponEffectConfig : MonoBehaviour {
 		mDestroy = true;
 		if(null == mCCObj)
 		{
+			if(!string.IsNullOrEmpty(EffectPath) && null != BelraVex.BelraVexRoot.ResMgr)
+			{
+				BelraVex.BelraVexRoot.ResMgr.ReleaseAssetCallback(EffectPath, OnLoadEffect);
+			}
 			return;
 		}
 		UnityEngine.Object.Destroy(mCCObj);
@@ -39,6 +43,10 @@ public class UEWeaponEffectConfig : MonoBehaviour {
 	{
 		if(mDestroy)
 		{
+			if(null != BelraVex.BelraVexRoot.ResMgr)
+			{
+				BelraVex.BelraVexRoot.ResMgr.ReleaseAsset(EffectPath, false);
+			}
 			return;
 		}
 		GameObject go = obj as GameObject;
