@@ -1334,7 +1334,7 @@ public class UEWelfareActivity
             {
                 if (mServerData != null)
                 {
-                    for (int a = 0; a <= GetAwardCount(); a++)
+                    for (int a = 0; a < GetAwardCount(); a++)
                     {
                         if (!mPushAwardConds[0].MeetAwardState(GetAwardStateByIndex(a)))
                         {
@@ -1378,8 +1378,8 @@ public class UEWelfareActivity
     public bool CheckNewMark()
     {
         // Only absolute-time activities get the new mark. Once set, it stays until ClearNewMark.
-        // mLastState is updated only while it reads out of date, so the mark fires on the first
-        // change out of that state.
+        // The mark fires on the first change out of the out-of-date state; mLastState then takes
+        // the new state, so a cleared mark stays cleared.
         if (GetOpenTimeType() == UEWelfare.OpenTimeType.AbsoluteTime)
         {
             if (!mIsNew)
@@ -1389,6 +1389,7 @@ public class UEWelfareActivity
                     ActivityState curState = GetState();
                     if (curState != ActivityState.OutofDate)
                     {
+                        mLastState = curState;
                         mIsNew = true;
                         return true;
                     }
