@@ -345,6 +345,9 @@ public class UEWelfareMan
     public UEWelfareActivity GetCurPushActivity()
     {
         UEWelfareActivity uEWelfareActivity = null;
+        // The last call's candidates stay only while they still qualify: with nothing above the
+        // last pushed activity's priority, the push stays among them.
+        this.mAllPushActivitys.RemoveAll(delegate(UEWelfareActivity a) { return a == null || !a.MeetPushCondition(); });
         if (this.mUIDataWelfares != null)
         {
             int num = 0;
@@ -360,9 +363,7 @@ public class UEWelfareMan
                 {
                     if (uEWelfareActivity2.GetPushPriority() > num2)
                     {
-                        // The candidate list is only cleared when a higher priority is found, so
-                        // when nothing qualifies the previous call's candidates remain and can be
-                        // returned again.
+                        // A higher priority restarts the candidate list.
                         this.mAllPushActivitys.Clear();
                         this.mAllPushActivitys.Add(uEWelfareActivity2);
                         num2 = uEWelfareActivity2.GetPushPriority();
