@@ -1210,7 +1210,7 @@ public class UEWorld
         {
             BelraVex.UELogMan.LogError("LookAtTIDObject error: get look point error no Look point!");
         }
-        return false;
+        return localCamCtrl != null;
     }
 
     protected bool LookAtPos(Vector3 pos, float timesec)
