@@ -109,9 +109,9 @@ namespace Update
             this.mLstDelete.Clear();
             if (LocalVersion.Version == 0)
             {
-                // For the initial version the download list becomes the server's own list object,
+                // For the initial version the download list receives every entry of the server's list,
                 // the delete list stays empty, and the size is the server total.
-                this.mLstDownload = this.ServerVersion.LstAssetItem;   //0代表初始版本
+                this.mLstDownload.AddRange(this.ServerVersion.LstAssetItem);   //0代表初始版本
                 this.DownloadSize = this.ServerVersion.TotalSize;
             }
             else
