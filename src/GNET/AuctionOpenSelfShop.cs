@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public AuctionOpenSelfShop()
-            : base(2003)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

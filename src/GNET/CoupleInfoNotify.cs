@@ -15,7 +15,7 @@ namespace GNET
         public CoupleMember couple;
 
         public CoupleInfoNotify()
-            : base(2720)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             couple = new CoupleMember();

@@ -12,7 +12,7 @@ namespace GNET
         public long dst_roleid;
 
         public DelFromBlackList()
-            : base(2004)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             dst_roleid = 0L;

@@ -13,7 +13,7 @@ namespace GNET
         public long dst_roleid;
 
         public DelFromBlackList_Re()
-            : base(2742)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0;
             roleid = 0L;

@@ -201,10 +201,10 @@ namespace GNET {
                 return;
             }
 
-            if(protocol.getProtocolType()==97) {
+            if(protocol.getProtocolType()==KeepAlive.PROTOCOL_TYPE) {
                 _lastRecv = UETimeUtil.GetMilliSecond();
                 _ping = _lastRecv - _lastSend;
-            } else if (protocol.getProtocolType() == 116) {
+            } else if (protocol.getProtocolType() == PingCounter.PROTOCOL_TYPE) {
                 _lastRecv = UETimeUtil.GetMilliSecond();
 
                 PingCounter pc = protocol as PingCounter;

@@ -20,7 +20,7 @@ namespace GNET
 		/// <summary>
 		/// Only the remaining time travels; a zero left_time is the default when nothing is set.
 		/// </summary>
-		public GMShutDownServer() : base(1053)
+		public GMShutDownServer() : base(PROTOCOL_TYPE)
 		{
 			left_time = 0;
 		}

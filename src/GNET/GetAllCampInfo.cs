@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public GetAllCampInfo()
-            : base(2011)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public GetBlackList()
-            : base(2013)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

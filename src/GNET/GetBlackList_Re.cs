@@ -13,7 +13,7 @@ namespace GNET
         public RpcDataVector<BlackInfo> blacklist;
 
         public GetBlackList_Re()
-            : base(2741)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             blacklist = new RpcDataVector<BlackInfo>();

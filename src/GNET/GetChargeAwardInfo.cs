@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public GetChargeAwardInfo()
-            : base(2014)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

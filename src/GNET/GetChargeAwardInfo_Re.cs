@@ -14,7 +14,7 @@ namespace GNET
         public RpcDataVector<ChargeAwardInfo> infos;
 
         public GetChargeAwardInfo_Re()
-            : base(2050)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             infos = new RpcDataVector<ChargeAwardInfo>();

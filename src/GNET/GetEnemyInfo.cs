@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public GetEnemyInfo()
-            : base(2015)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

@@ -13,7 +13,7 @@ namespace GNET
         public GetEngagedNotifyRes result;
 
         public GetEngagedNotify()
-            : base(2046)
+            : base(PROTOCOL_TYPE)
         {
             argument = new GetEngagedNotifyReq();
             result = new GetEngagedNotifyRes();

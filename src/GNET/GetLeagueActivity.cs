@@ -12,7 +12,7 @@ namespace GNET
         public int activity_type;
 
         public GetLeagueActivity()
-            : base(2016)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             activity_type = 0;

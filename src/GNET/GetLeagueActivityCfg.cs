@@ -12,7 +12,7 @@ namespace GNET
         public uint cfg_type;
 
         public GetLeagueActivityCfg()
-            : base(2017)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             cfg_type = 0U;

@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public GetLeagueWarMapList()
-            : base(2021)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public GetLineList()
-            : base(2023)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

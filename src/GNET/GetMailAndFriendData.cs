@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public GetMailAndFriendData()
-            : base(2024)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

@@ -15,7 +15,7 @@ namespace GNET
         public RpcDataVector<FriendInfo> friends;
 
         public GetMailAndFriendData_Re()
-            : base(2051)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             mails = new RpcDataVector<Mail>();

@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public GetMapOwnerLeague()
-            : base(2012)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

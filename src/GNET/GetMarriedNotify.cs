@@ -13,7 +13,7 @@ namespace GNET
         public GetMarriedNotifyRes result;
 
         public GetMarriedNotify()
-            : base(2047)
+            : base(PROTOCOL_TYPE)
         {
             argument = new GetMarriedNotifyReq();
             result = new GetMarriedNotifyRes();

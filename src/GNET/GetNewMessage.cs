@@ -12,7 +12,7 @@ namespace GNET
         public long opposite_roleid;
 
         public GetNewMessage()
-            : base(2025)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             opposite_roleid = 0L;

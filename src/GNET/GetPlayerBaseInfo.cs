@@ -12,7 +12,7 @@ namespace GNET
         public LongVector playerlist;
 
         public GetPlayerBaseInfo()
-            : base(2026)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             playerlist = new LongVector();

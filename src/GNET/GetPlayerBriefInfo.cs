@@ -12,7 +12,7 @@ namespace GNET
         public LongVector playerlist;
 
         public GetPlayerBriefInfo()
-            : base(2027)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             playerlist = new LongVector();

@@ -12,7 +12,7 @@ namespace GNET
         public new const int PROTOCOL_TYPE = 2740;
 
         public GetPlayerBriefInfo_Re()
-            : base(2740)
+            : base(PROTOCOL_TYPE)
         {
         }
 

@@ -19,7 +19,7 @@ namespace GNET
 		/// The type number passed to the base must match PROTOCOL_TYPE, or the message is sent and
 		/// dispatched under the wrong type.
 		/// </summary>
-		public GetTempFriends() : base(804)
+		public GetTempFriends() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 			uclient_sid = 0U;

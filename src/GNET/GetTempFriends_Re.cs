@@ -16,7 +16,7 @@ namespace GNET
 		public GNET.Common.RpcDataVector<GNET.Rpcdata.TempFriendInfo> value;
 		public uint uclient_sid;
 
-		public GetTempFriends_Re() : base(809)
+		public GetTempFriends_Re() : base(PROTOCOL_TYPE)
 		{
 			retcode = 0;
 			// value starts as an empty vector, never null, so unmarshal can fill it in place and

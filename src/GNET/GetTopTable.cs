@@ -13,7 +13,7 @@ namespace GNET
         public int page;
 
         public GetTopTable()
-            : base(2036)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             table_id = 0;

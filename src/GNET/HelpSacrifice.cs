@@ -22,7 +22,7 @@ namespace GNET
 		/// altar_id and only_query are single bytes on the wire, so their values must stay within 0
 		/// to 255.
 		/// </summary>
-		public HelpSacrifice() : base(989)
+		public HelpSacrifice() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 			target_rid = 0L;

@@ -24,7 +24,7 @@ namespace GNET
 		/// </summary>
 		public int sacrifice_tid;
 
-		public HelpSacrifice_Re() : base(990)
+		public HelpSacrifice_Re() : base(PROTOCOL_TYPE)
 		{
 			retcode = 0;
 			roleid = 0L;

@@ -17,7 +17,7 @@ namespace GNET
 		/// </summary>
 		public long roleid;
 
-		public HomeAccessQuery() : base(1541)
+		public HomeAccessQuery() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 		}

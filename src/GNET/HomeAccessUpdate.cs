@@ -22,7 +22,7 @@ namespace GNET
 		public sbyte is_team;
 		public sbyte is_strange;
 
-		public HomeAccessUpdate() : base(1539)
+		public HomeAccessUpdate() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 			is_couple = 0;

@@ -24,7 +24,7 @@ namespace GNET
 		public sbyte is_team;
 		public sbyte is_strange;
 
-		public HomeAccessUpdate_Re() : base(1540)
+		public HomeAccessUpdate_Re() : base(PROTOCOL_TYPE)
 		{
 			uclient_sid = 0L;
 			retcode = 0;

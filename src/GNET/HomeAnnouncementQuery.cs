@@ -18,7 +18,7 @@ namespace GNET
 		public long roleid_Raise;
 		public long roleid_Query;
 
-		public HomeAnnouncementQuery() : base(1535)
+		public HomeAnnouncementQuery() : base(PROTOCOL_TYPE)
 		{
 			roleid_Raise = 0L;
 			roleid_Query = 0L;

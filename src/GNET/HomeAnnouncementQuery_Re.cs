@@ -27,7 +27,7 @@ namespace GNET
 		public byte prof;
 		public byte gender;
 
-		public HomeAnnouncementQuery_Re() : base(1536)
+		public HomeAnnouncementQuery_Re() : base(PROTOCOL_TYPE)
 		{
 			uclient_sid = 0;
 			retcode = 0;

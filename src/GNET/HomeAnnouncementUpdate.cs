@@ -19,7 +19,7 @@ namespace GNET
 		public long roleid;
 		public GNET.Common.Octets data;
 
-		public HomeAnnouncementUpdate() : base(1533)
+		public HomeAnnouncementUpdate() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 			data = new GNET.Common.Octets();

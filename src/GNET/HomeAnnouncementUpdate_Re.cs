@@ -18,7 +18,7 @@ namespace GNET
 		public int uclient_sid;
 		public sbyte retcode;
 
-		public HomeAnnouncementUpdate_Re() : base(1534)
+		public HomeAnnouncementUpdate_Re() : base(PROTOCOL_TYPE)
 		{
 			uclient_sid = 0;
 			retcode = 0;

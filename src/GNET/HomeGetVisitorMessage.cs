@@ -18,7 +18,7 @@ namespace GNET
 		public long owner_id;
 		public long visitor_id;
 
-		public HomeGetVisitorMessage() : base(1559)
+		public HomeGetVisitorMessage() : base(PROTOCOL_TYPE)
 		{
 			owner_id = 0L;
 			visitor_id = 0L;

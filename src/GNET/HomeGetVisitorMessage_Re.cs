@@ -21,7 +21,7 @@ namespace GNET
 		public int middle;
 		public int low;
 
-		public HomeGetVisitorMessage_Re() : base(1560)
+		public HomeGetVisitorMessage_Re() : base(PROTOCOL_TYPE)
 		{
 			uclient_sid = 0U;
 			message_vector = new GNET.Common.RpcDataVector<GNET.Rpcdata.VisitorMessage>();

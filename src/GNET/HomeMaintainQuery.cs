@@ -17,7 +17,7 @@ namespace GNET
 		/// </summary>
 		public long roleid;
 
-		public HomeMaintainQuery() : base(1537)
+		public HomeMaintainQuery() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 		}

@@ -23,7 +23,7 @@ namespace GNET
 		public int next_maintain_money;
 		public int takeback_time;
 
-		public HomeMaintainQuery_Re() : base(1538)
+		public HomeMaintainQuery_Re() : base(PROTOCOL_TYPE)
 		{
 			retcode = 0;
 			uclient_sid = 0;

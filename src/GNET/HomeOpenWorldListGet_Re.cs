@@ -18,7 +18,7 @@ namespace GNET
 		/// </summary>
 		public GNET.Common.IntVector open_world_list;
 
-		public HomeOpenWorldListGet_Re() : base(1544)
+		public HomeOpenWorldListGet_Re() : base(PROTOCOL_TYPE)
 		{
 			uclient_sid = 0;
 			open_world_list = new GNET.Common.IntVector();

@@ -21,7 +21,7 @@ namespace GNET
 		public GNET.Common.Octets content;
 		public int trigger_type;
 
-		public HomeSetVisitorMessage() : base(1561)
+		public HomeSetVisitorMessage() : base(PROTOCOL_TYPE)
 		{
 			owner_id = 0L;
 			visitor_id = 0L;

@@ -17,7 +17,7 @@ namespace GNET
 		/// </summary>
 		public long roleid;
 
-		public HomeWorldOpenCountDown() : base(1555)
+		public HomeWorldOpenCountDown() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 		}

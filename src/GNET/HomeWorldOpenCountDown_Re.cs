@@ -20,7 +20,7 @@ namespace GNET
 		public int now;
 		public int limit;
 
-		public HomeWorldOpenCountDown_Re() : base(1556)
+		public HomeWorldOpenCountDown_Re() : base(PROTOCOL_TYPE)
 		{
 			uclient_sid = 0L;
 			index = 0;

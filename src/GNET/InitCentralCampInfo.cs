@@ -17,7 +17,7 @@ namespace GNET
 		/// </summary>
 		public int cluster_id;
 
-		public InitCentralCampInfo() : base(1132)
+		public InitCentralCampInfo() : base(PROTOCOL_TYPE)
 		{
 			cluster_id = 0;
 		}

@@ -20,7 +20,7 @@ namespace GNET
 		public GNET.Common.Octets dest_aid;
 		public uint uclient_sid;
 
-		public InviteAccountFriend() : base(1704)
+		public InviteAccountFriend() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 			src_aid = new GNET.Common.Octets();

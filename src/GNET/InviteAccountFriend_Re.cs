@@ -21,7 +21,7 @@ namespace GNET
 		public uint gate_id;
 		public uint uclient_sid;
 
-		public InviteAccountFriend_Re() : base(1705)
+		public InviteAccountFriend_Re() : base(PROTOCOL_TYPE)
 		{
 			retcode = 0;
 			roleid = 0L;

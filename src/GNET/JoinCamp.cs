@@ -19,7 +19,7 @@ namespace GNET
 		/// </summary>
 		public byte camp_id;
 
-		public JoinCamp() : base(1103)
+		public JoinCamp() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 			uclient_sid = 0U;

@@ -21,7 +21,7 @@ namespace GNET
 		public int boom;
 		public int op;
 
-		public JoinCampToCentral() : base(1125)
+		public JoinCampToCentral() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 			cluster_id = 0;

@@ -24,7 +24,7 @@ namespace GNET
 		/// </summary>
 		public GNET.Rpcdata.CampRewards rewards;
 
-		public JoinCamp_Re() : base(1104)
+		public JoinCamp_Re() : base(PROTOCOL_TYPE)
 		{
 			retcode = 0U;
 			roleid = 0L;

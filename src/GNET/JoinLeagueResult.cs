@@ -19,7 +19,7 @@ namespace GNET
 		/// </summary>
 		public byte bAgree;
 
-		public JoinLeagueResult() : base(952)
+		public JoinLeagueResult() : base(PROTOCOL_TYPE)
 		{
 			roleid = 0L;
 			uclient_sid = 0U;

@@ -11,7 +11,7 @@ namespace GNET
 		/// </summary>
 		public sbyte code;
 
-		public KeepAlive() : base(97)
+		public KeepAlive() : base(PROTOCOL_TYPE)
 		{
 			code = 0;
 		}

@@ -15,7 +15,7 @@ namespace GNET
         /// <summary>
         /// ECDH协议.
         /// </summary>
-        public KeyExchange() : base(3)
+        public KeyExchange() : base(PROTOCOL_TYPE)
 		{
 			nonce = new GNET.Common.Octets();
 		}

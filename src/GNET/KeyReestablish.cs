@@ -21,7 +21,7 @@ namespace GNET
         /// wrong type.
         /// </summary>
         public KeyReestablish()
-            : base(756)
+            : base(PROTOCOL_TYPE)
         {
             accountid = new Octets();
             roleid = 0L;

@@ -14,7 +14,7 @@ namespace GNET
         public LeagueMemberInfo member_info;
 
         public LeagueAddMember()
-            : base(955)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

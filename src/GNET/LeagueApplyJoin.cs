@@ -13,7 +13,7 @@ namespace GNET
         public long league_id;
 
         public LeagueApplyJoin()
-            : base(2001)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

@@ -14,7 +14,7 @@ namespace GNET
         public byte bAgree;
 
         public LeagueAuditApply()
-            : base(914)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

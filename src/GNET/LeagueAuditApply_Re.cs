@@ -15,7 +15,7 @@ namespace GNET
         public byte bAgree;
 
         public LeagueAuditApply_Re()
-            : base(915)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0U;
             roleid = 0L;

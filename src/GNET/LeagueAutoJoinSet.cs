@@ -14,7 +14,7 @@ namespace GNET
         public byte auto_join;
 
         public LeagueAutoJoinSet()
-            : base(2028)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

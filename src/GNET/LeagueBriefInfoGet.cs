@@ -12,7 +12,7 @@ namespace GNET
         public long league_id;
 
         public LeagueBriefInfoGet()
-            : base(2019)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             league_id = 0L;

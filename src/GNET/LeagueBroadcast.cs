@@ -12,7 +12,7 @@ namespace GNET
         public LeagueMessageInfo msginfo;
 
         public LeagueBroadcast()
-            : base(932)
+            : base(PROTOCOL_TYPE)
         {
             msginfo = new LeagueMessageInfo();
         }

@@ -14,7 +14,7 @@ namespace GNET
         public byte caste;
 
         public LeagueCommission()
-            : base(922)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

@@ -15,7 +15,7 @@ namespace GNET
         public byte caste;
 
         public LeagueCommission_Re()
-            : base(923)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0U;
             roleid = 0L;

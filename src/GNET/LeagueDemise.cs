@@ -13,7 +13,7 @@ namespace GNET
         public long target_player_id;
 
         public LeagueDemise()
-            : base(920)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

@@ -14,7 +14,7 @@ namespace GNET
         public long target_player_id;
 
         public LeagueDemise_Re()
-            : base(921)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0U;
             roleid = 0L;

@@ -14,7 +14,7 @@ namespace GNET
         public long target_player_id;
 
         public LeagueExpel_Re()
-            : base(929)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0U;
             roleid = 0L;

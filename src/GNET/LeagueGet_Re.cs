@@ -15,7 +15,7 @@ namespace GNET
         public LeagueInfo league_info;
 
         public LeagueGet_Re()
-            : base(949)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0U;
             roleid = 0L;

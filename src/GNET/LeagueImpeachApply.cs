@@ -12,7 +12,7 @@ namespace GNET
         public int option;
 
         public LeagueImpeachApply()
-            : base(1151)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             option = 0;

@@ -17,7 +17,7 @@ namespace GNET
         public uint uclient_sid;
 
         public LeagueImpeachApply_Re()
-            : base(1152)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             can_impeach = 0;

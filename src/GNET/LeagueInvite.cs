@@ -13,7 +13,7 @@ namespace GNET
         public long target_player_id;
 
         public LeagueInvite()
-            : base(910)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

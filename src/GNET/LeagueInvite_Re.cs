@@ -14,7 +14,7 @@ namespace GNET
         public long target_player_id;
 
         public LeagueInvite_Re()
-            : base(911)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0U;
             roleid = 0L;

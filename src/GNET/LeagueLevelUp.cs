@@ -12,7 +12,7 @@ namespace GNET
         public uint uclient_sid;
 
         public LeagueLevelUp()
-            : base(2029)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

@@ -12,7 +12,7 @@ namespace GNET
         public uint page;
 
         public LeagueListGet()
-            : base(2022)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             page = 0U;

@@ -16,7 +16,7 @@ namespace GNET
         public RpcDataVector<LeagueBasicInfo> leagues;
 
         public LeagueListGet_Re()
-            : base(2190)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             page = 0U;

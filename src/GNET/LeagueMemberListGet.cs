@@ -13,7 +13,7 @@ namespace GNET
         public uint page;
 
         public LeagueMemberListGet()
-            : base(2020)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

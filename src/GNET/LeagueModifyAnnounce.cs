@@ -13,7 +13,7 @@ namespace GNET
         public Octets announce;
 
         public LeagueModifyAnnounce()
-            : base(2035)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

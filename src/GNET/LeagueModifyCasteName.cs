@@ -14,7 +14,7 @@ namespace GNET
         public Octets caste_name;
 
         public LeagueModifyCasteName()
-            : base(926)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

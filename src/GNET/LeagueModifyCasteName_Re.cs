@@ -13,7 +13,7 @@ namespace GNET
         public uint uclient_sid;
 
         public LeagueModifyCasteName_Re()
-            : base(927)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0U;
             roleid = 0L;

@@ -14,7 +14,7 @@ namespace GNET
         public RpcDataVector<LeagueRightsInfo> rights;
 
         public LeagueModifyRights()
-            : base(924)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

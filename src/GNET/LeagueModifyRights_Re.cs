@@ -15,7 +15,7 @@ namespace GNET
         public RpcDataVector<LeagueRightsInfo> rights;
 
         public LeagueModifyRights_Re()
-            : base(925)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0U;
             roleid = 0L;

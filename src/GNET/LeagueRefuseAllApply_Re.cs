@@ -13,7 +13,7 @@ namespace GNET
         public uint uclient_sid;
 
         public LeagueRefuseAllApply_Re()
-            : base(977)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0;
             roleid = 0L;

@@ -11,7 +11,7 @@ namespace GNET
         public Octets league_name;
 
         public LeagueRename()
-            : base(970)
+            : base(PROTOCOL_TYPE)
         {
             league_name = new Octets();
         }

@@ -13,7 +13,7 @@ namespace GNET
         public uint uclient_sid;
 
         public LeagueRename_Re()
-            : base(971)
+            : base(PROTOCOL_TYPE)
         {
             retcode = 0;
             roleid = 0L;

@@ -14,7 +14,7 @@ namespace GNET
         public Octets reputation;
 
         public LeagueReputationNotify()
-            : base(966)
+            : base(PROTOCOL_TYPE)
         {
             leagueid = 0L;
             category = 0;

@@ -14,7 +14,7 @@ namespace GNET
         public LeagueMemberChangeInfo member_change_info;
 
         public LeagueSyncMember()
-            : base(956)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             uclient_sid = 0U;

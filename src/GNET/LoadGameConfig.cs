@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public LoadGameConfig()
-            : base(2030)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

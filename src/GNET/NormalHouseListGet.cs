@@ -12,7 +12,7 @@ namespace GNET
         public int world_id;
 
         public NormalHouseListGet()
-            : base(2002)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             world_id = 0;

@@ -13,7 +13,7 @@ namespace GNET
         public int platform_type;
 
         public PlatformCancel()
-            : base(2044)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             tid = 0U;

@@ -16,7 +16,7 @@ namespace GNET
         public int pool_id;
 
         public PlatformEnter()
-            : base(2045)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             agree = 0;

@@ -14,7 +14,7 @@ namespace GNET
         public int random_register;
 
         public PlatformRegister()
-            : base(2043)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             tid = 0U;

@@ -12,7 +12,7 @@ namespace GNET
         public int line_id;
 
         public PlayerChangeLine()
-            : base(2034)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             line_id = 0;

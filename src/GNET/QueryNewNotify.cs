@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public QueryNewNotify()
-            : base(2032)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

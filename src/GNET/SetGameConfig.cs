@@ -12,7 +12,7 @@ namespace GNET
         public Octets config;
 
         public SetGameConfig()
-            : base(2031)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             config = new Octets();

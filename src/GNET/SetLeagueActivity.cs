@@ -14,7 +14,7 @@ namespace GNET
         public int inst_id;
 
         public SetLeagueActivity()
-            : base(2037)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             activity_type = 0;

@@ -12,7 +12,7 @@ namespace GNET
         public long target_roleid;
 
         public TeamAbdicate()
-            : base(2042)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             target_roleid = 0L;

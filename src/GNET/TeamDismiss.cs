@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public TeamDismiss()
-            : base(2040)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

@@ -12,7 +12,7 @@ namespace GNET
         public long target_roleid;
 
         public TeamInvite()
-            : base(2038)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             target_roleid = 0L;

@@ -14,7 +14,7 @@ namespace GNET
         public int retcode;
 
         public TeamInvite_Re()
-            : base(2730)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             target_roleid = 0L;

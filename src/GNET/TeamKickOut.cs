@@ -12,7 +12,7 @@ namespace GNET
         public long target_roleid;
 
         public TeamKickOut()
-            : base(2041)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             target_roleid = 0L;

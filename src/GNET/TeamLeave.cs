@@ -11,7 +11,7 @@ namespace GNET
         public long roleid;
 
         public TeamLeave()
-            : base(2039)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
         }

@@ -13,7 +13,7 @@ namespace GNET
         public RpcDataVector<TeamMemberInfo> infos;
 
         public TeamMemberInfoNotify()
-            : base(2048)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             infos = new RpcDataVector<TeamMemberInfo>();

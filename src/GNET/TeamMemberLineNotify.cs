@@ -12,7 +12,7 @@ namespace GNET
         public int line_id;
 
         public TeamMemberLineNotify()
-            : base(2732)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             line_id = 0;

@@ -17,7 +17,7 @@ namespace GNET
         public RpcDataVector<TeamMember> members;
 
         public TeamNotify()
-            : base(2731)
+            : base(PROTOCOL_TYPE)
         {
             roleid = 0L;
             team_id = 0L;
