@@ -34,7 +34,7 @@ public class UEPrtclAuction
         {
             // The server sends the count of unlocked slots; 16 is added on top, so 4 unlocked
             // gives 20 slots.
-            UEGlobal.GetAuctionMan().HostBarlock = (int)(protocolRe.auction_bar_unlocked + 16);
+            UEGlobal.GetAuctionMan().HostBarlock = protocolRe.auction_bar_unlocked + 16;
         }
 
         DlgAuctionSell dlg = UEGlobal.GetUIMan().GetDialog<DlgAuctionSell>();
@@ -339,7 +339,7 @@ public class UEPrtclAuction
         {
             // The same +16 offset as the open-shop reply, so both replies store the slot count the
             // same way.
-            man.HostBarlock = (int)(protocolRe.auction_bar_unlocked + 16);
+            man.HostBarlock = protocolRe.auction_bar_unlocked + 16;
         }
 
         DlgAuctionSell dlg = UEGlobal.GetUIMan().GetDialog<DlgAuctionSell>();
@@ -360,15 +360,15 @@ public class UEPrtclAuction
         }
 
         // 在新增处理函数后需注册，否则无法收到协议
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_OPEN_SELF_SHOP_RE, new HandlerStub(On_Protocol_OpenSelfShop_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_OPEN_RE, new HandlerStub(On_Protocol_AuctionOpen_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_GET_RE, new HandlerStub(On_Protocol_AuctionGet_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_LIST_WITH_FILTERS_RE, new HandlerStub(On_Protocol_AuctionListWithFilters_RE, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_BID_RE, new HandlerStub(On_Protocol_AuctionBid_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_CLOSE_RE, new HandlerStub(On_Protocol_AuctionClose_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_REOPEN_RE, new HandlerStub(On_Protocol_AuctionReOpen_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTGETAUCTIONMAIL_ATTACH_RE, new HandlerStub(On_Protocol_GetAuctionMailAttach_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTPTAUCTION_NOTIFY, new HandlerStub(On_Protocol_AuctionNotify, (int)PrtclState.GAME));
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTUNLOCKAUCTIONBAR_RE, new HandlerStub(On_Protocol_UnlockAuctionBar_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_OPEN_SELF_SHOP_RE, new HandlerStub(On_Protocol_OpenSelfShop_Re, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_OPEN_RE, new HandlerStub(On_Protocol_AuctionOpen_Re, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_GET_RE, new HandlerStub(On_Protocol_AuctionGet_Re, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_LIST_WITH_FILTERS_RE, new HandlerStub(On_Protocol_AuctionListWithFilters_RE, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_BID_RE, new HandlerStub(On_Protocol_AuctionBid_Re, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_CLOSE_RE, new HandlerStub(On_Protocol_AuctionClose_Re, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTAUCTION_REOPEN_RE, new HandlerStub(On_Protocol_AuctionReOpen_Re, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTGETAUCTIONMAIL_ATTACH_RE, new HandlerStub(On_Protocol_GetAuctionMailAttach_Re, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTPTAUCTION_NOTIFY, new HandlerStub(On_Protocol_AuctionNotify, PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTUNLOCKAUCTIONBAR_RE, new HandlerStub(On_Protocol_UnlockAuctionBar_Re, PrtclState.GAME));
     }
 }

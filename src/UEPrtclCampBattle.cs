@@ -126,12 +126,12 @@ public class UEPrtclCampBattle
 
         // 在新增处理函数后需注册，否则无法收到协议
         //获取阵营战投票情况回复
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTGETALLCAMPINFO_RE, new HandlerStub(On_Protocol_GetAllCampInfoRe, (int)PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTGETALLCAMPINFO_RE, new HandlerStub(On_Protocol_GetAllCampInfoRe, PrtclState.GAME));
         //获取阵营战信息回复
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTGETCAMPINFO_RE, new HandlerStub(On_Protocol_GetCampInfoRe, (int)PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTGETCAMPINFO_RE, new HandlerStub(On_Protocol_GetCampInfoRe, PrtclState.GAME));
         //选阵营回复
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTJOINCAMP_RE, new HandlerStub(On_Protocol_JoinCampRe, (int)PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTJOINCAMP_RE, new HandlerStub(On_Protocol_JoinCampRe, PrtclState.GAME));
         //获取阵营战排行榜
-        handler.RegisterHandler((int)UEngine.PtlTypes.PTGETCAMPROLERANK_RE, new HandlerStub(On_Protocol_GetCampRoleRankRe, (int)PrtclState.GAME));
+        handler.RegisterHandler((int)UEngine.PtlTypes.PTGETCAMPROLERANK_RE, new HandlerStub(On_Protocol_GetCampRoleRankRe, PrtclState.GAME));
     }
 }

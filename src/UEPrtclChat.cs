@@ -149,7 +149,7 @@ public class UEPrtclChat
                         break;
 
                     // 协议格式： content, textid, itemtype, type, playername [, itembase]
-                    int nTextID = (int)os.unmarshal_int();
+                    int nTextID = os.unmarshal_int();
                     uint nTypeID = (uint)os.unmarshal_int();
                     UELottery.ResultType eResultType = (UELottery.ResultType)os.unmarshal_int();
                     UEIvtrItem itemInfo = null;
@@ -240,7 +240,7 @@ public class UEPrtclChat
                     Octets nameOct = os.unmarshal_Octets();
                     String playerName = UEDataUtil.UnmarshalString(nameOct);
                     uint itemId = os.unmarshal_uint();
-                    int taskDesID = (int)os.unmarshal_int();
+                    int taskDesID = os.unmarshal_int();
                     byte channelValue = os.unmarshal_byte();
 
                     UETaskMan taskman = UEGlobal.GetTaskMan();

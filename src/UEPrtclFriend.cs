@@ -123,7 +123,7 @@ public class UEPrtclFriend
         GetPlayerBaseInfo_Re p = protocol as GetPlayerBaseInfo_Re;
         for (int i = 0; i < p.playerlist.Count; i++)
         {
-            ElsePlayerBaseInfo info = p.playerlist[i] as ElsePlayerBaseInfo;
+            ElsePlayerBaseInfo info = p.playerlist[i];
             UEGlobal.GetPlayerInfoCache().CachePlayerInfo(info);
             UEElsePlayer player = UEGlobal.GetElsePlayer(info.id);
             if (player != null)
@@ -144,14 +144,14 @@ public class UEPrtclFriend
             return;
         }
 
-        handler.RegisterHandler(GetPlayerBaseInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetPlayerBaseInfo_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(AddFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriend_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(AddFriendResponse.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriendResponse, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetPlayerBriefInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetPlayerBaseInfo_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(AddToBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddToBlackList_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetBlackList_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetTempFriends_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetTempFriends_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(DelFromBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_DelFromBlackList_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(InviteAccountFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_InviteAccountFriend_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetPlayerBaseInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetPlayerBaseInfo_Re, PrtclState.GAME));
+        handler.RegisterHandler(AddFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriend_Re, PrtclState.GAME));
+        handler.RegisterHandler(AddFriendResponse.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddFriendResponse, PrtclState.GAME));
+        handler.RegisterHandler(GetPlayerBriefInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetPlayerBaseInfo_Re, PrtclState.GAME));
+        handler.RegisterHandler(AddToBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AddToBlackList_Re, PrtclState.GAME));
+        handler.RegisterHandler(GetBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetBlackList_Re, PrtclState.GAME));
+        handler.RegisterHandler(GetTempFriends_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetTempFriends_Re, PrtclState.GAME));
+        handler.RegisterHandler(DelFromBlackList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_DelFromBlackList_Re, PrtclState.GAME));
+        handler.RegisterHandler(InviteAccountFriend_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_InviteAccountFriend_Re, PrtclState.GAME));
     }
 }

@@ -137,13 +137,13 @@ public class UEPrtclHomeLand
             return;
         }
 
-        handler.RegisterHandler(HomeAccessUpdate_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeAccessUpdate_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(HomeAnnouncementQuery_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeAnnouncementQuery_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(HomeAnnouncementUpdate_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeAnnouncementUpdate_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(HomeGetVisitorMessage_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeGetVisitorMessage_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(HomeMaintainQuery_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeMaintainQuery_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(HomeOpenWorldListGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeOpenWorldListGet_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(HomeWorldOpenCountDown_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeWorldOpenCountDown_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(NormalHouseListGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_NormalHouseListGet_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(HomeAccessUpdate_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeAccessUpdate_Re, PrtclState.GAME));
+        handler.RegisterHandler(HomeAnnouncementQuery_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeAnnouncementQuery_Re, PrtclState.GAME));
+        handler.RegisterHandler(HomeAnnouncementUpdate_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeAnnouncementUpdate_Re, PrtclState.GAME));
+        handler.RegisterHandler(HomeGetVisitorMessage_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeGetVisitorMessage_Re, PrtclState.GAME));
+        handler.RegisterHandler(HomeMaintainQuery_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeMaintainQuery_Re, PrtclState.GAME));
+        handler.RegisterHandler(HomeOpenWorldListGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeOpenWorldListGet_Re, PrtclState.GAME));
+        handler.RegisterHandler(HomeWorldOpenCountDown_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HomeWorldOpenCountDown_Re, PrtclState.GAME));
+        handler.RegisterHandler(NormalHouseListGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_NormalHouseListGet_Re, PrtclState.GAME));
     }
 }

@@ -221,7 +221,7 @@ public class UEPrtclLeague
             gameRun.MapIDLeagugeOccupationID.Clear();
             for (int i = 0; i < p.owners.Count; i++)
             {
-                MapOwnerLeague owner = p.owners[i] as MapOwnerLeague;
+                MapOwnerLeague owner = p.owners[i];
                 gameRun.MapIDLeagugeOccupationID[owner.map_id] = owner;
             }
         }
@@ -248,25 +248,25 @@ public class UEPrtclLeague
             return;
         }
 
-        handler.RegisterHandler(LeagueGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueGet_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueAuditApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueCommission_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueDemise_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueExpel_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueInvite_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueInvite_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueModifyCasteName_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueModifyRights_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueRefuseAllApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueRename_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueResign_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(AgreeJoinLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AgreeJoinLeague_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueAddMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueSyncMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueListGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueListGet_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(JoinLeagueResult.PROTOCOL_TYPE, new HandlerStub(On_Protocol_JoinLeagueResult, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueBroadcast.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueBroadcast, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueImpeachApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueImpeachApply_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetMapOwnerLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMapOwnerLeague_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LeagueBriefInfoGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueBriefInfoGet_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(LeagueGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueGet_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueAuditApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueCommission_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueDemise_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueExpel_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueInvite_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueInvite_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueModifyCasteName_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueModifyRights_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueRefuseAllApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueRename_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueResign_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueOperation_Re, PrtclState.GAME));
+        handler.RegisterHandler(AgreeJoinLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AgreeJoinLeague_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueAddMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, PrtclState.GAME));
+        handler.RegisterHandler(LeagueSyncMember.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueMemberChange, PrtclState.GAME));
+        handler.RegisterHandler(LeagueListGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueListGet_Re, PrtclState.GAME));
+        handler.RegisterHandler(JoinLeagueResult.PROTOCOL_TYPE, new HandlerStub(On_Protocol_JoinLeagueResult, PrtclState.GAME));
+        handler.RegisterHandler(LeagueBroadcast.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueBroadcast, PrtclState.GAME));
+        handler.RegisterHandler(LeagueImpeachApply_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueImpeachApply_Re, PrtclState.GAME));
+        handler.RegisterHandler(GetMapOwnerLeague_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMapOwnerLeague_Re, PrtclState.GAME));
+        handler.RegisterHandler(LeagueBriefInfoGet_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LeagueBriefInfoGet_Re, PrtclState.GAME));
     }
 }

@@ -43,7 +43,7 @@ public class UEPrtclLeagueActivity
             return;
         }
 
-        handler.RegisterHandler(GetLeagueActivityCfg_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLeagueActivityCfg_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetLeagueWarMapList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLeagueWarMapList_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetLeagueActivityCfg_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLeagueActivityCfg_Re, PrtclState.GAME));
+        handler.RegisterHandler(GetLeagueWarMapList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLeagueWarMapList_Re, PrtclState.GAME));
     }
 }

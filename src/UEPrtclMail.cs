@@ -48,7 +48,7 @@ public class UEPrtclMail
             return;
         }
 
-        handler.RegisterHandler(AnnounceNewMail.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AnnounceNewMail, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetMailAndFriendData_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMailAndFriendData_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(AnnounceNewMail.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AnnounceNewMail, PrtclState.GAME));
+        handler.RegisterHandler(GetMailAndFriendData_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMailAndFriendData_Re, PrtclState.GAME));
     }
 }

@@ -87,8 +87,8 @@ public class UEPrtclMarry
             return;
         }
 
-        handler.RegisterHandler(GetEngagedNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEngagedNotify, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetMarriedNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMarriedNotify, (int)PrtclState.GAME));
-        handler.RegisterHandler(CoupleInfoNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_CoupleInfoNotify, (int)PrtclState.GAME));
+        handler.RegisterHandler(GetEngagedNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEngagedNotify, PrtclState.GAME));
+        handler.RegisterHandler(GetMarriedNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetMarriedNotify, PrtclState.GAME));
+        handler.RegisterHandler(CoupleInfoNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_CoupleInfoNotify, PrtclState.GAME));
     }
 }

@@ -177,14 +177,14 @@ public class UEPrtclMisc
             return;
         }
 
-        handler.RegisterHandler(ErrorInfo.PROTOCOL_TYPE, new HandlerStub(On_Protocol_ErrorInfo, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
-        handler.RegisterHandler(GMShutDownServer.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GMShutDownServer, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
-        handler.RegisterHandler(AnnounceForbidInfo.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AnnounceForbidInfo, (int)PrtclState.LOGIN | (int)PrtclState.GAME));
-        handler.RegisterHandler(HelpSacrifice_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HelpSacrifice_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetLineList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLineList_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetEnemyInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEnemyInfo_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(PlayerChangeLine_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlayerChangeLine_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(LoadGameConfig_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LoadGameConfig_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(GetChargeAwardInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetChargeAwardInfo_Re, (int)PrtclState.GAME));
+        handler.RegisterHandler(ErrorInfo.PROTOCOL_TYPE, new HandlerStub(On_Protocol_ErrorInfo, PrtclState.LOGIN | PrtclState.GAME));
+        handler.RegisterHandler(GMShutDownServer.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GMShutDownServer, PrtclState.LOGIN | PrtclState.GAME));
+        handler.RegisterHandler(AnnounceForbidInfo.PROTOCOL_TYPE, new HandlerStub(On_Protocol_AnnounceForbidInfo, PrtclState.LOGIN | PrtclState.GAME));
+        handler.RegisterHandler(HelpSacrifice_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_HelpSacrifice_Re, PrtclState.GAME));
+        handler.RegisterHandler(GetLineList_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetLineList_Re, PrtclState.GAME));
+        handler.RegisterHandler(GetEnemyInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetEnemyInfo_Re, PrtclState.GAME));
+        handler.RegisterHandler(PlayerChangeLine_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlayerChangeLine_Re, PrtclState.GAME));
+        handler.RegisterHandler(LoadGameConfig_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_LoadGameConfig_Re, PrtclState.GAME));
+        handler.RegisterHandler(GetChargeAwardInfo_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_GetChargeAwardInfo_Re, PrtclState.GAME));
     }
 }

@@ -171,11 +171,11 @@ public class UEPrtclTeam
             return;
         }
 
-        handler.RegisterHandler(TeamMemberInfoNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamMemberInfoNotify, (int)PrtclState.GAME));
-        handler.RegisterHandler(TeamInvite.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamInvite, (int)PrtclState.GAME));
-        handler.RegisterHandler(TeamInvite_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamInvite_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(TeamNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamNotify, (int)PrtclState.GAME));
-        handler.RegisterHandler(TeamAbdicate.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamAbdicate, (int)PrtclState.GAME));
-        handler.RegisterHandler(TeamMemberLineNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamMemberLineNotify, (int)PrtclState.GAME));
+        handler.RegisterHandler(TeamMemberInfoNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamMemberInfoNotify, PrtclState.GAME));
+        handler.RegisterHandler(TeamInvite.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamInvite, PrtclState.GAME));
+        handler.RegisterHandler(TeamInvite_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamInvite_Re, PrtclState.GAME));
+        handler.RegisterHandler(TeamNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamNotify, PrtclState.GAME));
+        handler.RegisterHandler(TeamAbdicate.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamAbdicate, PrtclState.GAME));
+        handler.RegisterHandler(TeamMemberLineNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_TeamMemberLineNotify, PrtclState.GAME));
     }
 }

@@ -102,10 +102,10 @@ public class UEPrtclTeamPlatform
             return;
         }
 
-        handler.RegisterHandler(PlatformRegister_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformRegister_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(PlatformCancel_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformCancel_Re, (int)PrtclState.GAME));
-        handler.RegisterHandler(PlatformTeamInvite.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformTeamInvite, (int)PrtclState.GAME));
-        handler.RegisterHandler(PlatformTeamInviteStatusNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformTeamInviteStatusNotify, (int)PrtclState.GAME));
-        handler.RegisterHandler(PlatformTeamInviteRejectNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformTeamInviteRejectNotify, (int)PrtclState.GAME));
+        handler.RegisterHandler(PlatformRegister_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformRegister_Re, PrtclState.GAME));
+        handler.RegisterHandler(PlatformCancel_Re.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformCancel_Re, PrtclState.GAME));
+        handler.RegisterHandler(PlatformTeamInvite.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformTeamInvite, PrtclState.GAME));
+        handler.RegisterHandler(PlatformTeamInviteStatusNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformTeamInviteStatusNotify, PrtclState.GAME));
+        handler.RegisterHandler(PlatformTeamInviteRejectNotify.PROTOCOL_TYPE, new HandlerStub(On_Protocol_PlatformTeamInviteRejectNotify, PrtclState.GAME));
     }
 }

@@ -174,7 +174,7 @@ namespace GNET {
         }
 
         public override bool ChangeState(Session session, State newState) {
-            if((object)newState==(object)StateDef.State_SelectRoleClient || (object)newState==(object)StateDef.State_DataExchgClient) {
+            if(newState==StateDef.State_SelectRoleClient || newState==StateDef.State_DataExchgClient) {
                 if(linkState==LinkState.CONNECTING) {
                     linkState = LinkState.KEEPING;
                 }

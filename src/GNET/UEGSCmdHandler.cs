@@ -83,7 +83,7 @@ namespace GNET
             UEPrtclMarry.RegisterPrtclMarry(this);
             UEPrtclCampBattle.RegisterPrtclMarry(this);
             UEPrtclHomeLand.RegisterPrtclHomeLand(this);
-			RegisterHandler(GetTopTable_Re.PROTOCOL_TYPE, new HandlerStub(DlgRankingBase.On_Protocol_GetTopTable_Re, (int)PrtclState.GAME));
+			RegisterHandler(GetTopTable_Re.PROTOCOL_TYPE, new HandlerStub(DlgRankingBase.On_Protocol_GetTopTable_Re, PrtclState.GAME));
 		}
 
 		// 注册协议
@@ -129,13 +129,13 @@ namespace GNET
 				{
 					BelraVex.UELogMan.LogError("Fatal Error ! gameData.command_data.size() <= 0 , gameData.getProtocolType() == " + gameData.getProtocolType(), BelraVex.LoggerFile.LF_DEFAULT);
 
-					return (int)PrtclRet.IGNORED;
+					return PrtclRet.IGNORED;
 				}
 
 				// The read position is set to 0 so the command id comes from the first two bytes
 				// whatever was read earlier.
 				gameData.command_data.position(0);
-				byCmdID = (ushort)gameData.command_data.unmarshal_ushort();
+				byCmdID = gameData.command_data.unmarshal_ushort();
 
 				// 1. 获取游戏运行状态
 				UEGameRun gameRun = UEGlobal.GetGameRun();
@@ -144,7 +144,7 @@ namespace GNET
 				if (UEMainFrame.Get().ClientState != UEMainFrame.CLIENT_STATE.GAMEGAME)
 				{
 					BelraVex.UELogMan.LogError("GS cmd(" + byCmdID + ") appears in wrong logic state!", BelraVex.LoggerFile.LF_DEFAULT);
-					return (int)PrtclRet.IGNORED;
+					return PrtclRet.IGNORED;
 				}
 
 				// 2. 创建命令
@@ -156,7 +156,7 @@ namespace GNET
 					{
 						BelraVex.UELogMan.LogWarning("GS cmd(" + byCmdID + ") is not found!", BelraVex.LoggerFile.LF_DEFAULT);
 					}
-					return (int)PrtclRet.IGNORED;
+					return PrtclRet.IGNORED;
 				}
 
 				// 3. unmarshal
@@ -174,7 +174,7 @@ namespace GNET
 				BelraVex.UELogMan.LogError(e.ToString() + "\nGS cmd(" + byCmdID + ") process exception!", BelraVex.LoggerFile.LF_DEFAULT);
 			}
 
-			return (int)PrtclRet.IGNORED;
+			return PrtclRet.IGNORED;
 		}
 
 		// 处理协议函数
@@ -185,7 +185,7 @@ namespace GNET
 			// Nothing is handled, GameData included, until the game run object exists.
 			if (gameRun == null)
 			{
-				return (int)PrtclRet.IGNORED;
+				return PrtclRet.IGNORED;
 			}
 
 			// 2. GameData协议CS
@@ -203,14 +203,14 @@ namespace GNET
 			// 没有注册处理函数
 			if (mPrtclHandlerStub == null || mPrtclHandlerStub.Handler == null)
 			{
-				return (int)PrtclRet.IGNORED;
+				return PrtclRet.IGNORED;
 			}
 			// 判断游戏状态
-			if (UEMainFrame.Get().ClientState == UEMainFrame.CLIENT_STATE.GAMELOGIN && (mPrtclHandlerStub.LogicState & (int)PrtclState.LOGIN) == 0
-				|| (UEMainFrame.Get().ClientState == UEMainFrame.CLIENT_STATE.RECONNECT && (mPrtclHandlerStub.LogicState & (int)PrtclState.LOGIN) == 0)
-				|| (UEMainFrame.Get().ClientState == UEMainFrame.CLIENT_STATE.GAMEGAME && (mPrtclHandlerStub.LogicState & (int)PrtclState.GAME) == 0))
+			if (UEMainFrame.Get().ClientState == UEMainFrame.CLIENT_STATE.GAMELOGIN && (mPrtclHandlerStub.LogicState & PrtclState.LOGIN) == 0
+				|| (UEMainFrame.Get().ClientState == UEMainFrame.CLIENT_STATE.RECONNECT && (mPrtclHandlerStub.LogicState & PrtclState.LOGIN) == 0)
+				|| (UEMainFrame.Get().ClientState == UEMainFrame.CLIENT_STATE.GAMEGAME && (mPrtclHandlerStub.LogicState & PrtclState.GAME) == 0))
 			{
-				return (int)PrtclRet.IGNORED;
+				return PrtclRet.IGNORED;
 			}
 
 			// 5.调用
@@ -224,7 +224,7 @@ namespace GNET
 				BelraVex.UELogMan.LogError(e.ToString() + "\n Protocol (" + protocol.type + ") process exception!", BelraVex.LoggerFile.LF_DEFAULT);
 			}
 
-			return (int)PrtclRet.IGNORED;
+			return PrtclRet.IGNORED;
 		}
 	}
 }
