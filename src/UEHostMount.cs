@@ -437,23 +437,23 @@ public class UEHostMount
         UEMountMan mm = UEGlobal.GetMountMan();
         if (mm == null)
             return;
-        int j000 = 0, jlen = mm.cellData.Count;
+        int cellIndex = 0, jlen = mm.cellData.Count;
 
-        for (; j000 < jlen; ++j000)
+        for (; cellIndex < jlen; ++cellIndex)
         {
-            if (mm.cellData[j000].mountID == cmd.tid)
+            if (mm.cellData[cellIndex].mountID == cmd.tid)
             {
-                mm.cellData[j000].mountID = cmd.tid;
-                mm.cellData[j000].islock = false;
-                mm.cellData[j000].level = cmd.level;
+                mm.cellData[cellIndex].mountID = cmd.tid;
+                mm.cellData[cellIndex].islock = false;
+                mm.cellData[cellIndex].level = cmd.level;
                 // A cell shows max stage only when it sits at the top stage and every open star
                 // row is at 10.
-                mm.cellData[j000].isMaxStage = (GetMountMaxStage(cmd.tid) == cmd.level && IsMountStarFull(m)) ? true : false;
-                mm.cellData[j000].isActive = false;
-                mm.cellData[j000].name = GetCellName(cmd.tid);
+                mm.cellData[cellIndex].isMaxStage = (GetMountMaxStage(cmd.tid) == cmd.level && IsMountStarFull(m)) ? true : false;
+                mm.cellData[cellIndex].isActive = false;
+                mm.cellData[cellIndex].name = GetCellName(cmd.tid);
 
                 // 坐骑装备
-                mm.cellData[j000].mount_slot = GetMountEquipSlotQuilty(cmd.tid, false);
+                mm.cellData[cellIndex].mount_slot = GetMountEquipSlotQuilty(cmd.tid, false);
 
                 break;
             }

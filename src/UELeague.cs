@@ -72,17 +72,17 @@ public class UELeagueMan
 		{
 			return null;
 		}
-		UELeague uELeague;
+		UELeague league;
 		// A miss creates and caches an empty league in the DATA_NOT_READY state, so this lookup
 		// never returns null for a nonzero id. Check IsBriefReady or IsDetialed before reading its
 		// fields.
-		if (!mMap.TryGetValue(id, out uELeague))
+		if (!mMap.TryGetValue(id, out league))
 		{
-			uELeague = new UELeague();
-			uELeague.mID = id;
-			mMap[id] = uELeague;
+			league = new UELeague();
+			league.mID = id;
+			mMap[id] = league;
 		}
-		return uELeague;
+		return league;
 	}
 
 	public UELeague GetLeague(string szName)
