@@ -13,60 +13,60 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_INSTANCE_CREATE_RESULT(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceCreateResult uEGSS2CInstanceCreateResult = gsCmd as UEGSS2CInstanceCreateResult;
-		if (uEGSS2CInstanceCreateResult != null)
+		UEGSS2CInstanceCreateResult cmd = gsCmd as UEGSS2CInstanceCreateResult;
+		if (cmd != null)
 		{
 			// Result 0 closes the arena dialog and counts the host into the dungeon it enters, with the
 			// dungeon's time. 377 shows the daily limit text and 378 the weekly
 			// limit text. For both, the wording names the member when who is not the host player.
 			// 379 is passed to the team dungeon manager. Any other code is ignored.
-			if (uEGSS2CInstanceCreateResult.result == 0U)
+			if (cmd.result == 0U)
 			{
 				DlgArenaMain dialog = UEGlobal.GetUIMan().GetDialog<DlgArenaMain>();
 				if (dialog != null)
 				{
 					dialog.Close();
 				}
-				DYNAMIC_INSTANCE_CONFIG config = UEDataUtil.GetDungeonConfig(uEGSS2CInstanceCreateResult.tid);
+				DYNAMIC_INSTANCE_CONFIG config = UEDataUtil.GetDungeonConfig(cmd.tid);
 				if (UEGlobal.GetDungeon() != null && config != null)
 				{
-					UEGlobal.GetDungeon().OnEnterDungeon((int)uEGSS2CInstanceCreateResult.tid, (uint)config.last_seconds, 0U, 0U);
+					UEGlobal.GetDungeon().OnEnterDungeon((int)cmd.tid, (uint)config.last_seconds, 0U, 0U);
 				}
 			}
-			else if (uEGSS2CInstanceCreateResult.result == 377U)
+			else if (cmd.result == 377U)
 			{
 				long hostPlayerID = UEGlobal.GetHostPlayerID();
 				string empty = string.Empty;
-				if (uEGSS2CInstanceCreateResult.who == hostPlayerID)
+				if (cmd.who == hostPlayerID)
 				{
 					empty = string.Format(UEGlobal.GetString("DUNGEON_SELF_DAY_TIMES_LIMIT"), new object[0]);
 				}
 				else
 				{
-					empty = string.Format(UEGlobal.GetString("DUNGEON_MEMBER_DAY_TIMES_LIMIT"), UEGlobal.GetPlayerName(uEGSS2CInstanceCreateResult.who, true));
+					empty = string.Format(UEGlobal.GetString("DUNGEON_MEMBER_DAY_TIMES_LIMIT"), UEGlobal.GetPlayerName(cmd.who, true));
 				}
 				UEGlobal.ShowNotify(empty, DlgTipMan.MessageType.ERROR, false);
 			}
-			else if (uEGSS2CInstanceCreateResult.result == 378U)
+			else if (cmd.result == 378U)
 			{
 				long num = UEGlobal.GetHostPlayerID();
 				string str = string.Empty;
-				if (uEGSS2CInstanceCreateResult.who == num)
+				if (cmd.who == num)
 				{
 					str = string.Format(UEGlobal.GetString("DUNGEON_SELF_WEEK_TIMES_LIMIT"), new object[0]);
 				}
 				else
 				{
-					str = string.Format(UEGlobal.GetString("DUNGEON_MEMBER_WEEK_TIMES_LIMIT"), UEGlobal.GetPlayerName(uEGSS2CInstanceCreateResult.who, true));
+					str = string.Format(UEGlobal.GetString("DUNGEON_MEMBER_WEEK_TIMES_LIMIT"), UEGlobal.GetPlayerName(cmd.who, true));
 				}
 				UEGlobal.ShowNotify(str, DlgTipMan.MessageType.ERROR, false);
 			}
-			else if (uEGSS2CInstanceCreateResult.result == 379U)
+			else if (cmd.result == 379U)
 			{
 				UETeamDungeonMan teamDungeonMan = UEGlobal.GetTeamDungeonMan();
 				if (teamDungeonMan != null)
 				{
-					teamDungeonMan.PremiseNotEnough(uEGSS2CInstanceCreateResult.tid, uEGSS2CInstanceCreateResult.who);
+					teamDungeonMan.PremiseNotEnough(cmd.tid, cmd.who);
 				}
 			}
 		}
@@ -75,34 +75,34 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_INSTANCE_CREATE_ASK(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceCreateAsk uEGSS2CInstanceCreateAsk = gsCmd as UEGSS2CInstanceCreateAsk;
+		UEGSS2CInstanceCreateAsk cmd = gsCmd as UEGSS2CInstanceCreateAsk;
 		return 0;
 	}
 
 	public static int On_GSCmd_INSTANCE_CREATE_NOTIFY(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceCreateNotify uEGSS2CInstanceCreateNotify = gsCmd as UEGSS2CInstanceCreateNotify;
+		UEGSS2CInstanceCreateNotify cmd = gsCmd as UEGSS2CInstanceCreateNotify;
 		return 0;
 	}
 
 	public static int On_GSCmd_INSTANCE_ENTER_RESULT(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceEnterResult uEGSS2CInstanceEnterResult = gsCmd as UEGSS2CInstanceEnterResult;
+		UEGSS2CInstanceEnterResult cmd = gsCmd as UEGSS2CInstanceEnterResult;
 		return 0;
 	}
 
 	public static int On_GSCmd_INSTANCE_LEAVE_TIME_NOTIFY(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceLeaveTimeNotify uEGSS2CInstanceLeaveTimeNotify = gsCmd as UEGSS2CInstanceLeaveTimeNotify;
+		UEGSS2CInstanceLeaveTimeNotify cmd = gsCmd as UEGSS2CInstanceLeaveTimeNotify;
 		// Nothing happens until the countdown reaches zero or below. At that point the dungeon is
 		// ended, as long as one exists.
-		if (uEGSS2CInstanceLeaveTimeNotify.countdown_time <= 0)
+		if (cmd.countdown_time <= 0)
 		{
 			if (UEGlobal.GetDungeon() != null)
 			{
 				// Only leave reasons 4, 0 and 1 send a play-end analytics event. EndDungeon runs
 				// for every reason.
-				if (uEGSS2CInstanceLeaveTimeNotify.reason == 4 || uEGSS2CInstanceLeaveTimeNotify.reason == 0 || uEGSS2CInstanceLeaveTimeNotify.reason == 1)
+				if (cmd.reason == 4 || cmd.reason == 0 || cmd.reason == 1)
 				{
 					UEGrowthyMan.SendGrowthyPlayEndEvent(new UEPlayEndParam
 					{
@@ -122,22 +122,22 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_INSTANCE_AWARD(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceAward uEGSS2CInstanceAward = gsCmd as UEGSS2CInstanceAward;
+		UEGSS2CInstanceAward cmd = gsCmd as UEGSS2CInstanceAward;
 		return 0;
 	}
 
 	public static int On_GSCmd_INSTANCE_ENTER_FIRSTTIME(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceEnterFirstTime uEGSS2CInstanceEnterFirstTime = gsCmd as UEGSS2CInstanceEnterFirstTime;
+		UEGSS2CInstanceEnterFirstTime cmd = gsCmd as UEGSS2CInstanceEnterFirstTime;
 		return 0;
 	}
 
 	public static int On_GSCmd_PLAYER_INSTANCE_INFO(UEGSCmd gsCmd)
 	{
-		UEGSS2CPlayerInstanceInfo uEGSS2CPlayerInstanceInfo = gsCmd as UEGSS2CPlayerInstanceInfo;
+		UEGSS2CPlayerInstanceInfo cmd = gsCmd as UEGSS2CPlayerInstanceInfo;
 		if (UEGlobal.GetDungeon() != null)
 		{
-			UEGlobal.GetDungeon().OnEnterDungeon(uEGSS2CPlayerInstanceInfo.inst_tid, uEGSS2CPlayerInstanceInfo.count_down, uEGSS2CPlayerInstanceInfo.used_time, uEGSS2CPlayerInstanceInfo.dying_times);
+			UEGlobal.GetDungeon().OnEnterDungeon(cmd.inst_tid, cmd.count_down, cmd.used_time, cmd.dying_times);
 		}
 		return 0;
 	}
@@ -157,10 +157,10 @@ public class UEGSCmdDungeon
 			// that case.
 			return 2;
 		}
-		UEGSS2CInstanceGrade uEGSS2CInstanceGrade = gsCmd as UEGSS2CInstanceGrade;
-		DATA_TYPE data_TYPE = DATA_TYPE.DT_INVALID;
-		DYNAMIC_INSTANCE_CONFIG dynamic_INSTANCE_CONFIG = (UEGlobal.GetDataMan() == null) ? null : ((DYNAMIC_INSTANCE_CONFIG)UEGlobal.GetDataMan().GetData(uEGSS2CInstanceGrade.inst_id, ID_SPACE.ID_SPACE_CONFIG, out data_TYPE));
-		if (dynamic_INSTANCE_CONFIG == null)
+		UEGSS2CInstanceGrade cmd = gsCmd as UEGSS2CInstanceGrade;
+		DATA_TYPE dataType = DATA_TYPE.DT_INVALID;
+		DYNAMIC_INSTANCE_CONFIG instanceConfig = (UEGlobal.GetDataMan() == null) ? null : ((DYNAMIC_INSTANCE_CONFIG)UEGlobal.GetDataMan().GetData(cmd.inst_id, ID_SPACE.ID_SPACE_CONFIG, out dataType));
+		if (instanceConfig == null)
 		{
 			return 0;
 		}
@@ -175,7 +175,7 @@ public class UEGSCmdDungeon
 				UIDataDungeon uidataDungeon = lstDungeons[i][j];
 				if (uidataDungeon != null)
 				{
-					if (dynamic_INSTANCE_CONFIG.id_instance == uidataDungeon.sp_id || dynamic_INSTANCE_CONFIG.id_instance == uidataDungeon.mp_id)
+					if (instanceConfig.id_instance == uidataDungeon.sp_id || instanceConfig.id_instance == uidataDungeon.mp_id)
 					{
 						flag = true;
 					}
@@ -185,7 +185,7 @@ public class UEGSCmdDungeon
 		DlgInstanceTime dialog = UEGlobal.GetUIMan().GetDialog<DlgInstanceTime>();
 		// Grade 0 is a failure. It plays pass tween 1 after stopping tween 2. Any other grade
 		// plays tween 0 and shows the result.
-		if (uEGSS2CInstanceGrade.grade == 0U)
+		if (cmd.grade == 0U)
 		{
 			if (dialog != null)
 			{
@@ -209,39 +209,39 @@ public class UEGSCmdDungeon
 				dialog._passTween[0].Play(true, false);
 				dialog.ShowResult();
 			}
-			if (dynamic_INSTANCE_CONFIG != null)
+			if (instanceConfig != null)
 			{
 				// The victory and result dialogs open only for config types 0 and 1, and only when
 				// both evaluation entries have a nonzero eva_param. The first two eva_entry
 				// elements must exist.
-				if (dynamic_INSTANCE_CONFIG.type == 0 || dynamic_INSTANCE_CONFIG.type == 1)
+				if (instanceConfig.type == 0 || instanceConfig.type == 1)
 				{
-					if (dynamic_INSTANCE_CONFIG.eva_entry[0].eva_param != 0 && dynamic_INSTANCE_CONFIG.eva_entry[1].eva_param != 0)
+					if (instanceConfig.eva_entry[0].eva_param != 0 && instanceConfig.eva_entry[1].eva_param != 0)
 					{
 						UEGlobal.GetUIMan().OpenDialog<DlgDungeonVictory>(false);
 						DlgInstanceResult dlgInstanceResult = UEGlobal.GetUIMan().OpenDialog<DlgInstanceResult>(false);
 						if (dlgInstanceResult != null)
 						{
-							dlgInstanceResult.SetInfo(uEGSS2CInstanceGrade);
+							dlgInstanceResult.SetInfo(cmd);
 						}
 						// A cleared grade below 3 also offers the fight power prompt.
-						if (uEGSS2CInstanceGrade.grade < 3U && flag && UEGlobal.GetFightPowerMan() != null)
+						if (cmd.grade < 3U && flag && UEGlobal.GetFightPowerMan() != null)
 						{
 							UEGlobal.GetFightPowerMan().setOpenType(UEFightPowerMan.OpenType.DUNGEON, null);
 						}
 						// Analytics events are sent only on the first three-star clear, and only
 						// for the listed instance ids. Each event name covers two ids.
-						if (uEGSS2CInstanceGrade.is_first_3star == 1)
+						if (cmd.is_first_3star == 1)
 						{
-							if (uEGSS2CInstanceGrade.inst_id == 1011U || uEGSS2CInstanceGrade.inst_id == 4147U)
+							if (cmd.inst_id == 1011U || cmd.inst_id == 4147U)
 							{
 								SDKMan.GetInstance().SendTuneSDKEvent("clear_dungeon1");
 							}
-							else if (uEGSS2CInstanceGrade.inst_id == 805U || uEGSS2CInstanceGrade.inst_id == 4138U)
+							else if (cmd.inst_id == 805U || cmd.inst_id == 4138U)
 							{
 								SDKMan.GetInstance().SendTuneSDKEvent("clear_dungeon2");
 							}
-							else if (uEGSS2CInstanceGrade.inst_id == 63U || uEGSS2CInstanceGrade.inst_id == 4141U)
+							else if (cmd.inst_id == 63U || cmd.inst_id == 4141U)
 							{
 								SDKMan.GetInstance().SendTuneSDKEvent("clear_dungeon3");
 							}
@@ -251,37 +251,37 @@ public class UEGSCmdDungeon
 			}
 			if (UEGlobal.GetDungeon() != null)
 			{
-				UEGlobal.GetDungeon().SetCounterInfo(true, uEGSS2CInstanceGrade.inst_id);
+				UEGlobal.GetDungeon().SetCounterInfo(true, cmd.inst_id);
 			}
 		}
 		// The dungeon analytics event is sent for both failure and success.
-		UEGrowthyMan.SendSingleDungeonEvent(uEGSS2CInstanceGrade, dynamic_INSTANCE_CONFIG);
+		UEGrowthyMan.SendSingleDungeonEvent(cmd, instanceConfig);
 		return 0;
 	}
 
 	public static int On_GSCmd_PLAYER_INSTANCE_GRADES_DATA(UEGSCmd gsCmd)
 	{
-		UEGSS2CPlayerInstanceGradesData uEGSS2CPlayerInstanceGradesData = gsCmd as UEGSS2CPlayerInstanceGradesData;
+		UEGSS2CPlayerInstanceGradesData cmd = gsCmd as UEGSS2CPlayerInstanceGradesData;
 		if (UEGlobal.GetDungeon() != null)
 		{
-			UEGlobal.GetDungeon().SetInstanceStarMap(uEGSS2CPlayerInstanceGradesData);
+			UEGlobal.GetDungeon().SetInstanceStarMap(cmd);
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_PLAYER_INSTANCE_TIMES_DATA(UEGSCmd gsCmd)
 	{
-		UEGSS2CPlayerInstanceTimesData uEGSS2CPlayerInstanceTimesData = gsCmd as UEGSS2CPlayerInstanceTimesData;
+		UEGSS2CPlayerInstanceTimesData cmd = gsCmd as UEGSS2CPlayerInstanceTimesData;
 		if (UEGlobal.GetDungeon() != null)
 		{
-			UEGlobal.GetDungeon().OnDataReceived(uEGSS2CPlayerInstanceTimesData);
+			UEGlobal.GetDungeon().OnDataReceived(cmd);
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_INSTANCE_WIPEOUT_RE(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceWipeoutRe uEGSS2CInstanceWipeoutRe = gsCmd as UEGSS2CInstanceWipeoutRe;
+		UEGSS2CInstanceWipeoutRe cmd = gsCmd as UEGSS2CInstanceWipeoutRe;
 		DlgDungeon dialog = UEGlobal.GetUIMan().GetDialog<DlgDungeon>();
 		// The sweep result is forwarded only when the dungeon dialog is active and has a selected
 		// cell. The analytics event is still sent when it is not.
@@ -290,14 +290,14 @@ public class UEGSCmdDungeon
 			DlgDungeonCell currentSelectCell = dialog.GetCurrentSelectCell();
 			if (currentSelectCell != null)
 			{
-				currentSelectCell.ResultOfWipeout(uEGSS2CInstanceWipeoutRe);
+				currentSelectCell.ResultOfWipeout(cmd);
 			}
 		}
 		UEGrowthyMan.SendGrowthyPlayEndEvent(new UEPlayEndParam
 		{
-			PID = uEGSS2CInstanceWipeoutRe.wipeout_tid.ToString(),
-			EXPR = (int)uEGSS2CInstanceWipeoutRe.result.battle_exp + (int)uEGSS2CInstanceWipeoutRe.result.evaluate_exp,
-			GOLD = (int)uEGSS2CInstanceWipeoutRe.result.battle_money + (int)uEGSS2CInstanceWipeoutRe.result.evaluate_money,
+			PID = cmd.wipeout_tid.ToString(),
+			EXPR = (int)cmd.result.battle_exp + (int)cmd.result.evaluate_exp,
+			GOLD = (int)cmd.result.battle_money + (int)cmd.result.evaluate_money,
 			ULV = UEGlobal.GetHostPlayerLevel().ToString(),
 			LTG = GROWTHY_PLAYEND_TAG.PLAYEND.ToString(),
 			Mod = GROWTHY_PLAYEND_GMOD.DUNGEUN,
@@ -310,9 +310,9 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_PVP_INSTANCE_AWARD(UEGSCmd gsCmd)
 	{
-		UEGSS2CPvpladderChallengeAward uEGSS2CPvpladderChallengeAward = gsCmd as UEGSS2CPvpladderChallengeAward;
+		UEGSS2CPvpladderChallengeAward cmd = gsCmd as UEGSS2CPvpladderChallengeAward;
 		// Only losses switch the fight power prompt to the PVP loss type.
-		if (uEGSS2CPvpladderChallengeAward.iswin == 0 && UEGlobal.GetFightPowerMan() != null)
+		if (cmd.iswin == 0 && UEGlobal.GetFightPowerMan() != null)
 		{
 			UEGlobal.GetFightPowerMan().setOpenType(UEFightPowerMan.OpenType.PKLOSEPVP, null);
 		}
@@ -324,46 +324,46 @@ public class UEGSCmdDungeon
 		DlgArenaResult dlgArenaResult = UEGlobal.GetUIMan().OpenDialog<DlgArenaResult>(false);
 		if (dlgArenaResult != null)
 		{
-			dlgArenaResult.Init(uEGSS2CPvpladderChallengeAward.iswin != 0);
+			dlgArenaResult.Init(cmd.iswin != 0);
 		}
 		// The best-rank popup opens only on a win where defender_rank is below the previous best
 		// rank number. For example, moving from a best of 50 to defender rank 30 shows it.
-		if (uEGSS2CPvpladderChallengeAward.iswin != 0 && uEGSS2CPvpladderChallengeAward.last_high_rank > uEGSS2CPvpladderChallengeAward.defender_rank)
+		if (cmd.iswin != 0 && cmd.last_high_rank > cmd.defender_rank)
 		{
 			DlgArenaBestRanking dlgArenaBestRanking = UEGlobal.GetUIMan().OpenDialog<DlgArenaBestRanking>(false);
 			if (dlgArenaBestRanking != null)
 			{
-				dlgArenaBestRanking.Init(uEGSS2CPvpladderChallengeAward.defender_rank, uEGSS2CPvpladderChallengeAward.bind_cash);
+				dlgArenaBestRanking.Init(cmd.defender_rank, cmd.bind_cash);
 			}
 		}
-		UEGrowthyMan.SendChaosBattleDungeonEvent((uEGSS2CPvpladderChallengeAward.iswin == 0) ? GROWTHY_PLAYEND_PWIN.LOST : GROWTHY_PLAYEND_PWIN.WIN, UEDungeon.DUNGEON_TYPE.PVP);
+		UEGrowthyMan.SendChaosBattleDungeonEvent((cmd.iswin == 0) ? GROWTHY_PLAYEND_PWIN.LOST : GROWTHY_PLAYEND_PWIN.WIN, UEDungeon.DUNGEON_TYPE.PVP);
 		return 0;
 	}
 
 	public static int On_GSCmd_INSTANCE_BATTLE_INFO(UEGSCmd gsCmd)
 	{
-		UEGSS2CInstanceBattleInfo uegss2CInstanceBattleInfo = gsCmd as UEGSS2CInstanceBattleInfo;
+		UEGSS2CInstanceBattleInfo cmd = gsCmd as UEGSS2CInstanceBattleInfo;
 		if (UEGlobal.GetDungeon() != null)
 		{
-			UEGlobal.GetDungeon().SetBattleResultDPSInfo(uegss2CInstanceBattleInfo);
+			UEGlobal.GetDungeon().SetBattleResultDPSInfo(cmd);
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_Arena_Info(UEGSCmd gsCmd)
 	{
-		UEGSS2CArenaInfo uegss2CArenaInfo = gsCmd as UEGSS2CArenaInfo;
+		UEGSS2CArenaInfo cmd = gsCmd as UEGSS2CArenaInfo;
 		UEArenaMan arenaMan = UEGlobal.GetArenaMan();
 		if (arenaMan != null)
 		{
-			arenaMan.SetArenaStatus(uegss2CArenaInfo.status);
-			arenaMan.TodayWinNum = uegss2CArenaInfo.day_win_times;
+			arenaMan.SetArenaStatus(cmd.status);
+			arenaMan.TodayWinNum = cmd.day_win_times;
 			// Losses are not sent. They are total minus wins, for example 10 total and 7 wins
 			// gives TodayFailNum = 3. The week fields are worked out the same way.
-			arenaMan.TodayFailNum = uegss2CArenaInfo.day_total_times - uegss2CArenaInfo.day_win_times;
-			arenaMan.WeekWinNum = uegss2CArenaInfo.week_win_times;
-			arenaMan.WeekFailNum = uegss2CArenaInfo.week_total_times - uegss2CArenaInfo.week_win_times;
-			arenaMan.ResetTimes = uegss2CArenaInfo.reset_times;
+			arenaMan.TodayFailNum = cmd.day_total_times - cmd.day_win_times;
+			arenaMan.WeekWinNum = cmd.week_win_times;
+			arenaMan.WeekFailNum = cmd.week_total_times - cmd.week_win_times;
+			arenaMan.ResetTimes = cmd.reset_times;
 			DlgArena3V3 dialog = UEGlobal.GetUIMan().GetDialog<DlgArena3V3>();
 			if (dialog != null && dialog.IsShow())
 			{
@@ -378,7 +378,7 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_ARENA_BATTLE_START(UEGSCmd gsCmd)
 	{
-		UEGSS2CArenaStart uegss2CArenaStart = gsCmd as UEGSS2CArenaStart;
+		UEGSS2CArenaStart cmd = gsCmd as UEGSS2CArenaStart;
 		UEDungeon dungeon = UEGlobal.GetDungeon();
 		if (dungeon != null)
 		{
@@ -389,7 +389,7 @@ public class UEGSCmdDungeon
 				// last_seconds of 300 and a count_down of 5 give CountDownTime = 305. UsedTime
 				// restarts at 0 so elapsed time is counted from this message. This handler reads
 				// its config from the fixed id 4301.
-				dungeon.CountDownTime = (uint)(dungeonConfig.last_seconds + uegss2CArenaStart.count_down);
+				dungeon.CountDownTime = (uint)(dungeonConfig.last_seconds + cmd.count_down);
 				dungeon.UsedTime = 0f;
 			}
 		}
@@ -402,31 +402,31 @@ public class UEGSCmdDungeon
 		}
 		if (dlgArena3V3Start != null)
 		{
-			dlgArena3V3Start.UpdataInfo(uegss2CArenaStart.info, uegss2CArenaStart.count_down);
+			dlgArena3V3Start.UpdataInfo(cmd.info, cmd.count_down);
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_ARENA_BATTLE_RESULT(UEGSCmd gsCmd)
 	{
-		UEGSS2CArenaResult uegss2CArenaResult = gsCmd as UEGSS2CArenaResult;
+		UEGSS2CArenaResult cmd = gsCmd as UEGSS2CArenaResult;
 		// A win_faction of 0 selects the 3V3 loss type for the fight power prompt.
-		if (uegss2CArenaResult.win_faction == 0 && UEGlobal.GetFightPowerMan() != null)
+		if (cmd.win_faction == 0 && UEGlobal.GetFightPowerMan() != null)
 		{
 			UEGlobal.GetFightPowerMan().setOpenType(UEFightPowerMan.OpenType.PKLOSE3V3, null);
 		}
 		DlgArena3V3Result dlgArena3V3Result = UEGlobal.GetUIMan().OpenDialog<DlgArena3V3Result>(false);
 		if (dlgArena3V3Result != null)
 		{
-			dlgArena3V3Result.Init(uegss2CArenaResult);
+			dlgArena3V3Result.Init(cmd);
 		}
-		UEGrowthyMan.Send3V3DungeonEvent(uegss2CArenaResult);
+		UEGrowthyMan.Send3V3DungeonEvent(cmd);
 		return 0;
 	}
 
 	public static int On_GSCmd_BATTLE_START(UEGSCmd gsCmd)
 	{
-		UEGSS2CBattleStart uegss2CBattleStart = gsCmd as UEGSS2CBattleStart;
+		UEGSS2CBattleStart cmd = gsCmd as UEGSS2CBattleStart;
 		uint num = (uint)((UEGlobal.GetCurWorld() != null) ? UEGlobal.GetCurWorld().InstanceID : 0);
 		UEDungeon dungeon = UEGlobal.GetDungeon();
 		DYNAMIC_INSTANCE_CONFIG battleInstanceConfig = (UEGlobal.GetBattleMan() == null) ? null : UEGlobal.GetBattleMan().GetBattleInstanceConfig(num);
@@ -435,28 +435,28 @@ public class UEGSCmdDungeon
 			// Same timer rule as the arena start: config last_seconds plus count_down. The config
 			// is looked up by the current world's InstanceID, and 0 is used when there is no
 			// world.
-			dungeon.CountDownTime = (uint)(battleInstanceConfig.last_seconds + uegss2CBattleStart.count_down);
+			dungeon.CountDownTime = (uint)(battleInstanceConfig.last_seconds + cmd.count_down);
 			dungeon.UsedTime = 0f;
 		}
 		DlgBattleStart dlgBattleStart = UEGlobal.GetUIMan().OpenDialog<DlgBattleStart>(false);
 		if (dlgBattleStart != null)
 		{
-			dlgBattleStart.SetCutDownTime(uegss2CBattleStart.count_down);
+			dlgBattleStart.SetCutDownTime(cmd.count_down);
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_BATTLE_RESULT(UEGSCmd gsCmd)
 	{
-		UEGSS2CBattleResult uegss2CBattleResult = gsCmd as UEGSS2CBattleResult;
+		UEGSS2CBattleResult cmd = gsCmd as UEGSS2CBattleResult;
 		// A win_faction of -1 opens the rank dialog instead of the result dialog. Only the other
 		// path updates the counter info.
-		if (uegss2CBattleResult.win_faction == -1)
+		if (cmd.win_faction == -1)
 		{
 			DlgBattleRank dlgBattleRank = UEGlobal.GetUIMan().OpenDialog<DlgBattleRank>(false);
 			if (dlgBattleRank != null)
 			{
-				dlgBattleRank.RefreshInfo(uegss2CBattleResult);
+				dlgBattleRank.RefreshInfo(cmd);
 			}
 		}
 		else
@@ -468,38 +468,38 @@ public class UEGSCmdDungeon
 			DlgBattleResult dlgBattleResult = UEGlobal.GetUIMan().OpenDialog<DlgBattleResult>(false);
 			if (dlgBattleResult != null)
 			{
-				dlgBattleResult.Init(uegss2CBattleResult);
+				dlgBattleResult.Init(cmd);
 			}
 		}
-		UEGrowthyMan.SendBattleDungeonEvent(uegss2CBattleResult);
+		UEGrowthyMan.SendBattleDungeonEvent(cmd);
 		return 0;
 	}
 
 	public static int On_GSCmd_BATTLE_BRIEF_INFO(UEGSCmd gsCmd)
 	{
-		UEGSS2CBattleBriefInfo uegss2CBattleBriefInfo = gsCmd as UEGSS2CBattleBriefInfo;
+		UEGSS2CBattleBriefInfo cmd = gsCmd as UEGSS2CBattleBriefInfo;
 		UEBattleMan battleMan = UEGlobal.GetBattleMan();
 		if (battleMan != null)
 		{
-			battleMan.MyFaction = uegss2CBattleBriefInfo.myFaction;
-			battleMan.Score = uegss2CBattleBriefInfo.score;
-			battleMan.Mine_num = uegss2CBattleBriefInfo.mine_num;
-			battleMan.Kill_npc_num = uegss2CBattleBriefInfo.kill_npc_num;
-			battleMan.Kill_player_num = uegss2CBattleBriefInfo.kill_player_num;
-			battleMan.Death_num = uegss2CBattleBriefInfo.death_num;
-			for (int i = 0; i < uegss2CBattleBriefInfo.info.Length; i++)
+			battleMan.MyFaction = cmd.myFaction;
+			battleMan.Score = cmd.score;
+			battleMan.Mine_num = cmd.mine_num;
+			battleMan.Kill_npc_num = cmd.kill_npc_num;
+			battleMan.Kill_player_num = cmd.kill_player_num;
+			battleMan.Death_num = cmd.death_num;
+			for (int i = 0; i < cmd.info.Length; i++)
 			{
 				// battle_faction 0 fills the attacker totals and 1 fills the defender totals.
 				// Entries with any other faction are ignored.
-				if (uegss2CBattleBriefInfo.info[i].battle_faction == 0)
+				if (cmd.info[i].battle_faction == 0)
 				{
-					battleMan.AttackerScore = uegss2CBattleBriefInfo.info[i].scores;
-					battleMan.AttackerKillPlayerNum = uegss2CBattleBriefInfo.info[i].kill_player_num;
+					battleMan.AttackerScore = cmd.info[i].scores;
+					battleMan.AttackerKillPlayerNum = cmd.info[i].kill_player_num;
 				}
-				else if (uegss2CBattleBriefInfo.info[i].battle_faction == 1)
+				else if (cmd.info[i].battle_faction == 1)
 				{
-					battleMan.DefencerScore = uegss2CBattleBriefInfo.info[i].scores;
-					battleMan.DefencerKillPlayerNum = uegss2CBattleBriefInfo.info[i].kill_player_num;
+					battleMan.DefencerScore = cmd.info[i].scores;
+					battleMan.DefencerKillPlayerNum = cmd.info[i].kill_player_num;
 				}
 			}
 		}
@@ -513,33 +513,33 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_CHAOS_WAR_START(UEGSCmd gsCmd)
 	{
-		UEGSS2CChaosWarStart uegss2CChaosWarStart = gsCmd as UEGSS2CChaosWarStart;
+		UEGSS2CChaosWarStart cmd = gsCmd as UEGSS2CChaosWarStart;
 		UEDungeon dungeon = UEGlobal.GetDungeon();
-		DYNAMIC_INSTANCE_CONFIG dynamic_INSTANCE_CONFIG = (UEGlobal.GetBattleMan() == null) ? null : UEGlobal.GetChaorsWarMan().GetChaorsWarInstanceConfig();
-		if (dungeon != null && dynamic_INSTANCE_CONFIG != null)
+		DYNAMIC_INSTANCE_CONFIG instanceConfig = (UEGlobal.GetBattleMan() == null) ? null : UEGlobal.GetChaorsWarMan().GetChaorsWarInstanceConfig();
+		if (dungeon != null && instanceConfig != null)
 		{
 			// Same timer rule, using the chaos war instance config.
-			dungeon.CountDownTime = (uint)(dynamic_INSTANCE_CONFIG.last_seconds + uegss2CChaosWarStart.count_down);
+			dungeon.CountDownTime = (uint)(instanceConfig.last_seconds + cmd.count_down);
 			dungeon.UsedTime = 0f;
 		}
 		DlgBattleStart dlgBattleStart = UEGlobal.GetUIMan().OpenDialog<DlgBattleStart>(false);
 		if (dlgBattleStart != null)
 		{
-			dlgBattleStart.SetCutDownTime(uegss2CChaosWarStart.count_down);
+			dlgBattleStart.SetCutDownTime(cmd.count_down);
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_CHAOS_WAR_RESULT(UEGSCmd gsCmd)
 	{
-		UEGSS2CChaosWarResult uegss2CChaosWarResult = gsCmd as UEGSS2CChaosWarResult;
+		UEGSS2CChaosWarResult cmd = gsCmd as UEGSS2CChaosWarResult;
 		if (UEGlobal.GetChaorsWarMan() != null)
 		{
-			UEGlobal.GetChaorsWarMan().todayGetItemRemain = uegss2CChaosWarResult.item_remain_num1;
+			UEGlobal.GetChaorsWarMan().todayGetItemRemain = cmd.item_remain_num1;
 			// The result is kept on the manager with a delay flag and no dialog opens here.
 			// Analytics always records DRAW for this mode.
 			UEGlobal.GetChaorsWarMan().startResultDelay = true;
-			UEGlobal.GetChaorsWarMan().gsChaosWar = uegss2CChaosWarResult;
+			UEGlobal.GetChaorsWarMan().gsChaosWar = cmd;
 		}
 		UEGrowthyMan.SendChaosBattleDungeonEvent(GROWTHY_PLAYEND_PWIN.DRAW, UEDungeon.DUNGEON_TYPE.CHAOS_WAR);
 		return 0;
@@ -547,38 +547,38 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_CHAOS_WAR_INFO(UEGSCmd gsCmd)
 	{
-		UEGSS2CChaosWarInfo uegss2CChaosWarInfo = gsCmd as UEGSS2CChaosWarInfo;
+		UEGSS2CChaosWarInfo cmd = gsCmd as UEGSS2CChaosWarInfo;
 		if (UEGlobal.GetChaorsWarMan() != null)
 		{
 			// The second argument is true when someone other than the host player was the victim.
-			UEGlobal.GetChaorsWarMan().AddInfo(uegss2CChaosWarInfo, uegss2CChaosWarInfo.victimInfo.roleId != UEGlobal.GetHostPlayerID());
+			UEGlobal.GetChaorsWarMan().AddInfo(cmd, cmd.victimInfo.roleId != UEGlobal.GetHostPlayerID());
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_ARENA_KILL_INFO(UEGSCmd gsCmd)
 	{
-		UEGSS2CArenaKillInfo uegss2CArenaKillInfo = gsCmd as UEGSS2CArenaKillInfo;
+		UEGSS2CArenaKillInfo cmd = gsCmd as UEGSS2CArenaKillInfo;
 		if (UEGlobal.GetArenaMan() != null)
 		{
-			UEGlobal.GetArenaMan().AddInfo(uegss2CArenaKillInfo, true);
+			UEGlobal.GetArenaMan().AddInfo(cmd, true);
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_BATTLE_KILL_INFO(UEGSCmd gsCmd)
 	{
-		UEGSS2CBattleKillInfo uegss2CBattleKillInfo = gsCmd as UEGSS2CBattleKillInfo;
+		UEGSS2CBattleKillInfo cmd = gsCmd as UEGSS2CBattleKillInfo;
 		if (UEGlobal.GetBattleMan() != null)
 		{
-			UEGlobal.GetChaorsWarMan().AddInfo(uegss2CBattleKillInfo, uegss2CBattleKillInfo.victimInfo.roleId != UEGlobal.GetHostPlayerID());
+			UEGlobal.GetChaorsWarMan().AddInfo(cmd, cmd.victimInfo.roleId != UEGlobal.GetHostPlayerID());
 		}
 		return 0;
 	}
 
 	public static int On_GSCmd_Camp_Battle_Prepare(UEGSCmd gsCmd)
 	{
-		UEGSS2CCampWarPrepare uegss2CCampWarPrepare = gsCmd as UEGSS2CCampWarPrepare;
+		UEGSS2CCampWarPrepare cmd = gsCmd as UEGSS2CCampWarPrepare;
 		UECampBattleMan campBattleMan = UEGlobal.GetCampBattleMan();
 		if (UEGlobal.GetGame() != null && campBattleMan != null && campBattleMan.IsInCampBattleMap())
 		{
@@ -587,12 +587,12 @@ public class UEGSCmdDungeon
 			// prepare_end_tm. Both sides are widened to long so the signed server time and the
 			// unsigned end time compare without wrapping. For example, an end time of 1000 at
 			// server time 990 shows a 10 second countdown.
-			if ((long)servGMTTime < (long)((ulong)uegss2CCampWarPrepare.prepare_end_tm))
+			if ((long)servGMTTime < (long)((ulong)cmd.prepare_end_tm))
 			{
 				DlgBattleStart dlgBattleStart = UEGlobal.GetUIMan().OpenDialog<DlgBattleStart>(false);
 				if (dlgBattleStart != null)
 				{
-					dlgBattleStart.SetCutDownTime((int)uegss2CCampWarPrepare.prepare_end_tm - servGMTTime);
+					dlgBattleStart.SetCutDownTime((int)cmd.prepare_end_tm - servGMTTime);
 				}
 			}
 			// The situation dialog is set up even after preparation has ended, so players who join
@@ -600,7 +600,7 @@ public class UEGSCmdDungeon
 			DlgCampSituation dlgCampSituation = UEGlobal.GetUIMan().OpenDialog<DlgCampSituation>(false);
 			if (dlgCampSituation != null)
 			{
-				dlgCampSituation.SetEndTime((int)uegss2CCampWarPrepare.war_end_tm);
+				dlgCampSituation.SetEndTime((int)cmd.war_end_tm);
 			}
 		}
 		return 0;
@@ -608,7 +608,7 @@ public class UEGSCmdDungeon
 
 	public static int On_GsCmd_Camp_Battle_Progress(UEGSCmd gsCmd)
 	{
-		UEGSS2CCampWarProgress uegss2CCampWarProgress = gsCmd as UEGSS2CCampWarProgress;
+		UEGSS2CCampWarProgress cmd = gsCmd as UEGSS2CCampWarProgress;
 		CampBattleConfig campBattleConfig = UEDataUtil.GetCampBattleConfig();
 		UECampBattleMan campBattleMan = UEGlobal.GetCampBattleMan();
 		DlgMapChild dialog = UEGlobal.GetUIMan().GetDialog<DlgMapChild>();
@@ -616,20 +616,20 @@ public class UEGSCmdDungeon
 		if (dialog != null && campBattleConfig != null && campBattleMan != null)
 		{
 			string icon = string.Empty;
-			UECampBattleMan.CAMP_ENUM camp_ENUM = UECampBattleMan.CAMP_ENUM.NONE_CAMP;
+			UECampBattleMan.CAMP_ENUM camp = UECampBattleMan.CAMP_ENUM.NONE_CAMP;
 			// towers row 0 belongs to camp A and row 1 to camp B. Any further row keeps camp B,
-			// because camp_ENUM is only reassigned for i 0 and 1.
-			for (int i = 0; i < uegss2CCampWarProgress.towers.Length; i++)
+			// because camp is only reassigned for i 0 and 1.
+			for (int i = 0; i < cmd.towers.Length; i++)
 			{
 				if (i == 0)
 				{
-					camp_ENUM = UECampBattleMan.CAMP_ENUM.CAMP_A;
+					camp = UECampBattleMan.CAMP_ENUM.CAMP_A;
 				}
 				if (i == 1)
 				{
-					camp_ENUM = UECampBattleMan.CAMP_ENUM.CAMP_B;
+					camp = UECampBattleMan.CAMP_ENUM.CAMP_B;
 				}
-				for (int j = 0; j < uegss2CCampWarProgress.towers[i].Length; j++)
+				for (int j = 0; j < cmd.towers[i].Length; j++)
 				{
 					// At most five towers per camp are drawn, and any extra entries are ignored.
 					if (j >= 5)
@@ -638,15 +638,15 @@ public class UEGSCmdDungeon
 					}
 					// A tower value of 1 selects the second icon state. Any other value selects
 					// the first.
-					icon = campBattleMan.GetTowerIcon(camp_ENUM, uegss2CCampWarProgress.towers[i][j] == 1);
+					icon = campBattleMan.GetTowerIcon(camp, cmd.towers[i][j] == 1);
 					if (lstCampBattleMapPoint != null)
 					{
 						int num = 0;
-						if (camp_ENUM == UECampBattleMan.CAMP_ENUM.CAMP_A)
+						if (camp == UECampBattleMan.CAMP_ENUM.CAMP_A)
 						{
 							num = 1;
 						}
-						if (camp_ENUM == UECampBattleMan.CAMP_ENUM.CAMP_B)
+						if (camp == UECampBattleMan.CAMP_ENUM.CAMP_B)
 						{
 							num = 2;
 						}
@@ -665,23 +665,23 @@ public class UEGSCmdDungeon
 			int num2 = 2;
 			// Strongpoints need both camp rows. The column count is taken from row 0, so row 1
 			// must be at least as long.
-			if (uegss2CCampWarProgress.strongpoints.Length >= num2)
+			if (cmd.strongpoints.Length >= num2)
 			{
-				int num3 = uegss2CCampWarProgress.strongpoints[0].Length;
+				int num3 = cmd.strongpoints[0].Length;
 				for (int l = 0; l < num3; l++)
 				{
-					camp_ENUM = UECampBattleMan.CAMP_ENUM.NONE_CAMP;
+					camp = UECampBattleMan.CAMP_ENUM.NONE_CAMP;
 					// Camp A is checked first, so a strongpoint flagged for both camps shows as
 					// camp A. A strongpoint flagged for neither shows as NONE_CAMP.
-					if (uegss2CCampWarProgress.strongpoints[0][l] == 1)
+					if (cmd.strongpoints[0][l] == 1)
 					{
-						camp_ENUM = UECampBattleMan.CAMP_ENUM.CAMP_A;
+						camp = UECampBattleMan.CAMP_ENUM.CAMP_A;
 					}
-					else if (uegss2CCampWarProgress.strongpoints[1][l] == 1)
+					else if (cmd.strongpoints[1][l] == 1)
 					{
-						camp_ENUM = UECampBattleMan.CAMP_ENUM.CAMP_B;
+						camp = UECampBattleMan.CAMP_ENUM.CAMP_B;
 					}
-					icon = campBattleMan.GetStrongPointIcon(camp_ENUM);
+					icon = campBattleMan.GetStrongPointIcon(camp);
 					if (lstCampBattleMapPoint != null)
 					{
 						for (int m = 0; m < lstCampBattleMapPoint.Count; m++)
@@ -700,26 +700,26 @@ public class UEGSCmdDungeon
 
 	public static int On_GsCmd_Camp_Battle_PVP_Point(UEGSCmd gsCmd)
 	{
-		UEGSS2CCampWarPVPPoint uegss2CCampWarPVPPoint = gsCmd as UEGSS2CCampWarPVPPoint;
+		UEGSS2CCampWarPVPPoint cmd = gsCmd as UEGSS2CCampWarPVPPoint;
 		DlgCampSituation dlgCampSituation = UEGlobal.GetUIMan().OpenDialog<DlgCampSituation>(false);
 		if (dlgCampSituation != null)
 		{
-			dlgCampSituation.SetPvpPoint((int)uegss2CCampWarPVPPoint.CampAPoint, (int)uegss2CCampWarPVPPoint.CampBPoint);
+			dlgCampSituation.SetPvpPoint((int)cmd.CampAPoint, (int)cmd.CampBPoint);
 		}
 		// A negative WinCamp means the war is still running and only the points are updated. 0
 		// means camp A won and 1 means camp B won. Any other non-negative value opens the result
 		// dialog without setting a winner.
-		if (uegss2CCampWarPVPPoint.WinCamp >= 0)
+		if (cmd.WinCamp >= 0)
 		{
 			UEGlobal.GetUIMan().CloseDialog<DlgCampSituation>();
 			DlgCampResult dlgCampResult = UEGlobal.GetUIMan().OpenDialog<DlgCampResult>(false);
 			if (dlgCampResult != null)
 			{
-				if (uegss2CCampWarPVPPoint.WinCamp == 0)
+				if (cmd.WinCamp == 0)
 				{
 					dlgCampResult.SetWinCamp(UECampBattleMan.CAMP_ENUM.CAMP_A);
 				}
-				else if (uegss2CCampWarPVPPoint.WinCamp == 1)
+				else if (cmd.WinCamp == 1)
 				{
 					dlgCampResult.SetWinCamp(UECampBattleMan.CAMP_ENUM.CAMP_B);
 				}
@@ -731,36 +731,36 @@ public class UEGSCmdDungeon
 
 	public static int On_GsCmd_Camp_War_Info_Re(UEGSCmd gsCmd)
 	{
-		UEGSS2CCampWarCampInfoRe uegss2CCampWarCampInfoRe = gsCmd as UEGSS2CCampWarCampInfoRe;
+		UEGSS2CCampWarCampInfoRe cmd = gsCmd as UEGSS2CCampWarCampInfoRe;
 		DlgCampSituation dlgCampSituation = UEGlobal.GetUIMan().OpenDialog<DlgCampSituation>(false);
 		if (dlgCampSituation != null)
 		{
-			dlgCampSituation.SetCampScore((int)uegss2CCampWarCampInfoRe.campAScore, (int)uegss2CCampWarCampInfoRe.campBScore);
+			dlgCampSituation.SetCampScore((int)cmd.campAScore, (int)cmd.campBScore);
 		}
 		return 0;
 	}
 
 	public static int On_GsCmd_Gain_Camp_Reward_Item_Re(UEGSCmd gsCmd)
 	{
-		UEGSS2CGainCampRewardItemRe uegss2CGainCampRewardItemRe = gsCmd as UEGSS2CGainCampRewardItemRe;
+		UEGSS2CGainCampRewardItemRe cmd = gsCmd as UEGSS2CGainCampRewardItemRe;
 		// Any nonzero result shows the mapped server error and returns. Neither the dialog nor the
 		// stored award state is changed.
-		if (uegss2CGainCampRewardItemRe.result != 0U)
+		if (cmd.result != 0U)
 		{
-			UEGlobal.ShowNotify(UEGlobal.GetGSErrorMsg((GNET.GS_ERROR)uegss2CGainCampRewardItemRe.result), DlgTipMan.MessageType.ERROR, false);
+			UEGlobal.ShowNotify(UEGlobal.GetGSErrorMsg((GNET.GS_ERROR)cmd.result), DlgTipMan.MessageType.ERROR, false);
 			return 0;
 		}
 		DlgTheCamp dialog = UEGlobal.GetUIMan().GetDialog<DlgTheCamp>();
 		if (dialog != null)
 		{
-			dialog.SetAwardState((int)uegss2CGainCampRewardItemRe.reward_level, UECampBattleMan.CAMP_PVE_AWARD_STATE.GETTEN);
+			dialog.SetAwardState((int)cmd.reward_level, UECampBattleMan.CAMP_PVE_AWARD_STATE.GETTEN);
 		}
 		UECampBattleMan campBattleMan = UEGlobal.GetCampBattleMan();
 		if (campBattleMan != null && campBattleMan.Pve_Award_State != null)
 		{
 			// reward_level is 1-based here, while Pve_Award_State is 0-based. Level 1 writes index
 			// 0, and level 3 writes index 2.
-			campBattleMan.Pve_Award_State[(int)(uegss2CGainCampRewardItemRe.reward_level - 1U)] = UECampBattleMan.CAMP_PVE_AWARD_STATE.GETTEN;
+			campBattleMan.Pve_Award_State[(int)(cmd.reward_level - 1U)] = UECampBattleMan.CAMP_PVE_AWARD_STATE.GETTEN;
 		}
 		UEGlobal.ShowNotify(UEGlobal.GetString("CAMP_GET_PVE_LV_AWAED"), DlgTipMan.MessageType.ERROR, false);
 		return 0;
@@ -768,7 +768,7 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_BloodArena_BuffInfo(UEGSCmd gsCmd)
 	{
-		UEGSS2CBloodArenaBuffChoose uegss2CBloodArenaBuffChoose = gsCmd as UEGSS2CBloodArenaBuffChoose;
+		UEGSS2CBloodArenaBuffChoose cmd = gsCmd as UEGSS2CBloodArenaBuffChoose;
 		DlgVision3V3Death dialog = UIManager.Instance.GetDialog<DlgVision3V3Death>();
 		if (dialog != null)
 		{
@@ -791,22 +791,22 @@ public class UEGSCmdDungeon
 		}
 		// The three dialogs are closed and the arena info is cleared before this null check. That
 		// cleanup runs even when the message is not of the expected type.
-		if (uegss2CBloodArenaBuffChoose == null)
+		if (cmd == null)
 		{
 			return 0;
 		}
 		// A time_out of 20 or less skips the win dialog and opens the buff choice directly.
-		if (uegss2CBloodArenaBuffChoose.time_out > 20U)
+		if (cmd.time_out > 20U)
 		{
 			// A time_out above 20 is split. The part over 20 goes to the win dialog, and the
 			// message itself is capped at 20. For example, 27 gives time = 7 and time_out = 20.
 			// This writes to the received message object, so later readers of it see 20.
-			uint time = uegss2CBloodArenaBuffChoose.time_out - 20U;
-			uegss2CBloodArenaBuffChoose.time_out = 20U;
+			uint time = cmd.time_out - 20U;
+			cmd.time_out = 20U;
 			DlgVision3V3Win dlgVision3V3Win = UIManager.Instance.OpenDialog<DlgVision3V3Win>(false);
 			if (dlgVision3V3Win != null)
 			{
-				dlgVision3V3Win.SetInfo(uegss2CBloodArenaBuffChoose, time);
+				dlgVision3V3Win.SetInfo(cmd, time);
 			}
 		}
 		else
@@ -814,7 +814,7 @@ public class UEGSCmdDungeon
 			DlgVision3V3Buff dlgVision3V3Buff = UIManager.Instance.OpenDialog<DlgVision3V3Buff>(false);
 			if (dlgVision3V3Buff != null)
 			{
-				dlgVision3V3Buff.UpdateBuff(uegss2CBloodArenaBuffChoose);
+				dlgVision3V3Buff.UpdateBuff(cmd);
 			}
 		}
 		return 0;
@@ -822,8 +822,8 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_BloodArena_Start(UEGSCmd gsCmd)
 	{
-		UEGSS2CBloodArenaStart uegss2CBloodArenaStart = gsCmd as UEGSS2CBloodArenaStart;
-		if (uegss2CBloodArenaStart == null)
+		UEGSS2CBloodArenaStart cmd = gsCmd as UEGSS2CBloodArenaStart;
+		if (cmd == null)
 		{
 			return 0;
 		}
@@ -834,14 +834,14 @@ public class UEGSCmdDungeon
 			if (dungeonConfig != null)
 			{
 				// Same timer rule, using the config with id 9681.
-				dungeon.CountDownTime = (uint)(dungeonConfig.last_seconds + uegss2CBloodArenaStart.count_down);
+				dungeon.CountDownTime = (uint)(dungeonConfig.last_seconds + cmd.count_down);
 				dungeon.UsedTime = 0f;
 			}
 		}
 		DlgVision3V3Start dlgVision3V3Start = UEGlobal.GetUIMan().OpenDialog<DlgVision3V3Start>(false);
 		if (dlgVision3V3Start != null)
 		{
-			dlgVision3V3Start.UpdataInfo(uegss2CBloodArenaStart, uegss2CBloodArenaStart.count_down);
+			dlgVision3V3Start.UpdataInfo(cmd, cmd.count_down);
 		}
 		DlgVision3V3Death dialog = UIManager.Instance.GetDialog<DlgVision3V3Death>();
 		if (dialog != null)
@@ -868,8 +868,8 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_BloodArena_Result(UEGSCmd gsCmd)
 	{
-		UEGSS2CBloodArenaResult uegss2CBloodArenaResult = gsCmd as UEGSS2CBloodArenaResult;
-		if (uegss2CBloodArenaResult == null)
+		UEGSS2CBloodArenaResult cmd = gsCmd as UEGSS2CBloodArenaResult;
+		if (cmd == null)
 		{
 			return 0;
 		}
@@ -880,11 +880,11 @@ public class UEGSCmdDungeon
 		}
 		// The run counts as cleared only when pass equals the configured section_num. Passing
 		// fewer sections reports LOST to analytics.
-		bool flag = bloodArenaConfig.section_num == (long)((ulong)uegss2CBloodArenaResult.pass);
+		bool flag = bloodArenaConfig.section_num == (long)((ulong)cmd.pass);
 		DlgVision3V3Result dlgVision3V3Result = UIManager.Instance.OpenDialog<DlgVision3V3Result>(false);
 		if (dlgVision3V3Result != null)
 		{
-			dlgVision3V3Result.ShowResult(flag, uegss2CBloodArenaResult.pass);
+			dlgVision3V3Result.ShowResult(flag, cmd.pass);
 		}
 		DlgVision3V3Buff dialog = UIManager.Instance.GetDialog<DlgVision3V3Buff>();
 		if (dialog != null)
@@ -907,8 +907,8 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_BloodArena_BriefInfo(UEGSCmd gsCmd)
 	{
-		UEGSS2CBloodArenaBrief_info uegss2CBloodArenaBrief_info = gsCmd as UEGSS2CBloodArenaBrief_info;
-		if (uegss2CBloodArenaBrief_info == null)
+		UEGSS2CBloodArenaBrief_info cmd = gsCmd as UEGSS2CBloodArenaBrief_info;
+		if (cmd == null)
 		{
 			return 0;
 		}
@@ -917,27 +917,27 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_BloodArena_BuffBuy(UEGSCmd gsCmd)
 	{
-		UEGSS2CBloodBuffBuy uegss2CBloodBuffBuy = gsCmd as UEGSS2CBloodBuffBuy;
-		if (uegss2CBloodBuffBuy == null)
+		UEGSS2CBloodBuffBuy cmd = gsCmd as UEGSS2CBloodBuffBuy;
+		if (cmd == null)
 		{
 			return 0;
 		}
 		DlgVision3V3Buff dialog = UIManager.Instance.GetDialog<DlgVision3V3Buff>();
 		if (dialog != null)
 		{
-			dialog.BuffBuyRe(uegss2CBloodBuffBuy);
+			dialog.BuffBuyRe(cmd);
 		}
 		return 0;
 	}
 
 	public static int On_GsCmd_BloodArena_PassData(UEGSCmd gsCmd)
 	{
-		UEGSS2CBloodArenaPASSDATA uegss2CBloodArenaPASSDATA = gsCmd as UEGSS2CBloodArenaPASSDATA;
-		if (uegss2CBloodArenaPASSDATA == null)
+		UEGSS2CBloodArenaPASSDATA cmd = gsCmd as UEGSS2CBloodArenaPASSDATA;
+		if (cmd == null)
 		{
 			return 0;
 		}
-		UEBloodArenaMan.UpdatePassData(uegss2CBloodArenaPASSDATA);
+		UEBloodArenaMan.UpdatePassData(cmd);
 		DlgVision3V3 dialog = UIManager.Instance.GetDialog<DlgVision3V3>();
 		if (dialog != null)
 		{
@@ -948,16 +948,16 @@ public class UEGSCmdDungeon
 
 	public static int On_GSCmd_BloodArena_KillInfo(UEGSCmd gsCmd)
 	{
-		UEGSS2CBloodArenaKillInfo uegss2CBloodArenaKillInfo = gsCmd as UEGSS2CBloodArenaKillInfo;
+		UEGSS2CBloodArenaKillInfo cmd = gsCmd as UEGSS2CBloodArenaKillInfo;
 		if (UEGlobal.GetBloodArenaMan() != null)
 		{
-			UEGlobal.GetBloodArenaMan().AddInfo(uegss2CBloodArenaKillInfo, true);
+			UEGlobal.GetBloodArenaMan().AddInfo(cmd, true);
 		}
-		if (uegss2CBloodArenaKillInfo != null)
+		if (cmd != null)
 		{
 			// The death dialog opens only when the host player is the victim. Kill info is
 			// recorded for every victim above.
-			if (uegss2CBloodArenaKillInfo.victimplayer.roleid == UEGlobal.GetHostPlayerID())
+			if (cmd.victimplayer.roleid == UEGlobal.GetHostPlayerID())
 			{
 				UIManager.Instance.OpenDialog<DlgVision3V3Death>(false);
 			}
@@ -967,14 +967,14 @@ public class UEGSCmdDungeon
 
 	public static int On_GsCmd_BloodArena_PlayerNotLogin(UEGSCmd gsCmd)
 	{
-		UEGSS2CBloodPlayerNotLogin uegss2CBloodPlayerNotLogin = gsCmd as UEGSS2CBloodPlayerNotLogin;
-		if (uegss2CBloodPlayerNotLogin == null)
+		UEGSS2CBloodPlayerNotLogin cmd = gsCmd as UEGSS2CBloodPlayerNotLogin;
+		if (cmd == null)
 		{
 			return 0;
 		}
 		// A player_count of zero returns before any text is built. infos is indexed up to
 		// player_count - 1, so it must hold at least that many entries.
-		if (uegss2CBloodPlayerNotLogin.player_count == 0)
+		if (cmd.player_count == 0)
 		{
 			return 0;
 		}
@@ -984,18 +984,18 @@ public class UEGSCmdDungeon
 		// after the loop. For two names A and B it reads A + NOT_LOGIN1 + B + NOT_LOGIN2. Null
 		// names are skipped, so the joining text after a name only appears when that name is
 		// present.
-		for (int i = 0; i < uegss2CBloodPlayerNotLogin.player_count; i++)
+		for (int i = 0; i < cmd.player_count; i++)
 		{
-			if (i == uegss2CBloodPlayerNotLogin.player_count - 1)
+			if (i == cmd.player_count - 1)
 			{
-				if (uegss2CBloodPlayerNotLogin.infos[i].name != null)
+				if (cmd.infos[i].name != null)
 				{
-					text += uegss2CBloodPlayerNotLogin.infos[i].name;
+					text += cmd.infos[i].name;
 				}
 			}
-			else if (uegss2CBloodPlayerNotLogin.infos[i].name != null)
+			else if (cmd.infos[i].name != null)
 			{
-				text += uegss2CBloodPlayerNotLogin.infos[i].name;
+				text += cmd.infos[i].name;
 				text += UEGlobal.GetString("BLOOD_PLAYER_NOT_LOGIN1");
 			}
 		}
