@@ -128,8 +128,8 @@ public class UEGameCamCtrl : UECameraCtrl
     {
         if (this.mClientConfig == null)
             this.mClientConfig = UEGlobal.GetClientSpecialConf();
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer == null)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer == null)
             return;
         // The lock-face counter only counts while unpaused. When it fills, it pauses and restores
         // the saved view, unless a camera buff is in control. In that case the buff's own end
@@ -221,8 +221,8 @@ public class UEGameCamCtrl : UECameraCtrl
     {
         float num = (float)deltime * 0.001f;
         float num2 = this.GetCamOffsetSpeed() * num;
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer != null)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer != null)
         {
             float realMaxDistance = this.GetRealMaxDistance();
             if (!this.mIsLimitedByHostBuff)
@@ -230,8 +230,8 @@ public class UEGameCamCtrl : UECameraCtrl
                 // With no camera buff, the requested distance is kept within 2.5 and the
                 // scale-adjusted maximum. A buff sets its own distance and is left unclamped.
                 this.mDistanceDes = Mathf.Clamp(this.mDistanceDes, _minDistance, realMaxDistance);
-                if (uEHostPlayer.FSM != null && UEGlobal.GetConfig().GameSet.modifyCamWhenCastSkill)
-                    this.mDistanceDes = uEHostPlayer.FSM.SkillVisual.SetCamDist(this.mDistanceDes, realMaxDistance, _minDistance);
+                if (hostPlayer.FSM != null && UEGlobal.GetConfig().GameSet.modifyCamWhenCastSkill)
+                    this.mDistanceDes = hostPlayer.FSM.SkillVisual.SetCamDist(this.mDistanceDes, realMaxDistance, _minDistance);
             }
         }
         float num3 = 1f;
@@ -269,15 +269,15 @@ public class UEGameCamCtrl : UECameraCtrl
 
     private void UpdateCameraLookAtPos(uint deltime)
     {
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer == null || !uEHostPlayer.mFirstInited)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer == null || !hostPlayer.mFirstInited)
             return;
         float num = (float)deltime * 0.001f;
         // Follow speed scales with move speed but never drops below 5.
-        float num2 = Mathf.Max(_followCamSpeedMin, uEHostPlayer.GetMoveSpeed() * 1.5f);
+        float num2 = Mathf.Max(_followCamSpeedMin, hostPlayer.GetMoveSpeed() * 1.5f);
         float num3 = 5f;
-        Vector3 pos = uEHostPlayer.GetPos();
-        UEObject objectByID = UEGlobal.GetObject(uEHostPlayer.GetSelTarget(), 0u, false);
+        Vector3 pos = hostPlayer.GetPos();
+        UEObject objectByID = UEGlobal.GetObject(hostPlayer.GetSelTarget(), 0u, false);
         // Looks 1.8 units above the feet, the same height as _lookHeight.
         pos.y += 1.8f;
         Vector3 vector = pos - this.mViewPos;
@@ -306,10 +306,10 @@ public class UEGameCamCtrl : UECameraCtrl
     private void UpdateAutoOrientFlag()
     {
         bool flag = false;
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer != null)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer != null)
         {
-            if (uEHostPlayer.IsMoving() || (uEHostPlayer.FSM != null && uEHostPlayer.FSM.SkillVisual.IsControlCamFace()) || (this.mIsQuickRecover || this.mIsAutoSetCamForFight || this.mIsRecover || this.IsLockFaceToPos() || UEGlobal.GetGame().Config.GameSet.isGameCam2DMode
+            if (hostPlayer.IsMoving() || (hostPlayer.FSM != null && hostPlayer.FSM.SkillVisual.IsControlCamFace()) || (this.mIsQuickRecover || this.mIsAutoSetCamForFight || this.mIsRecover || this.IsLockFaceToPos() || UEGlobal.GetGame().Config.GameSet.isGameCam2DMode
                 || this.mIsLockCamForFight))
             {
                 flag = true;
@@ -338,22 +338,22 @@ public class UEGameCamCtrl : UECameraCtrl
     /// </summary>
     private void UpdateCameraCtrlInfo()
     {
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer == null)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer == null)
         {
             return;
         }
         bool flag = false;
-        List<BuffInfo> lstBuffInfo = uEHostPlayer.LstBuffInfo;
-        SkillExpTypes.SKILL_BUFF sKILL_BUFF = null;
-        // Only the first buff with doModifyCam counts. Its loop variable stays in sKILL_BUFF for
+        List<BuffInfo> lstBuffInfo = hostPlayer.LstBuffInfo;
+        SkillExpTypes.SKILL_BUFF camBuff = null;
+        // Only the first buff with doModifyCam counts. Its loop variable stays in camBuff for
         // use below.
         if (lstBuffInfo != null && lstBuffInfo.Count > 0)
         {
             for (int i = 0; i < lstBuffInfo.Count; i++)
             {
-                sKILL_BUFF = UEBuff.GetBuffById(lstBuffInfo[i].id);
-                if (sKILL_BUFF != null && sKILL_BUFF.doModifyCam)
+                camBuff = UEBuff.GetBuffById(lstBuffInfo[i].id);
+                if (camBuff != null && camBuff.doModifyCam)
                 {
                     flag = true;
                     break;
@@ -378,10 +378,10 @@ public class UEGameCamCtrl : UECameraCtrl
         {
             this.mIsQuickRecover = false;
             this.mIsRecover = false;
-            if (sKILL_BUFF != null)
+            if (camBuff != null)
             {
-                this.mDistanceDes = (float)sKILL_BUFF.camDistance;
-                this.mPitchDes = Mathf.Clamp(this.mPitchDes, (float)sKILL_BUFF.camPitchMin, (float)sKILL_BUFF.camPitchMax);
+                this.mDistanceDes = (float)camBuff.camDistance;
+                this.mPitchDes = Mathf.Clamp(this.mPitchDes, (float)camBuff.camPitchMin, (float)camBuff.camPitchMax);
             }
         }
         if (UEGlobal.GetGame().Config.GameSet.isGameCam2DMode)
@@ -390,7 +390,7 @@ public class UEGameCamCtrl : UECameraCtrl
             this.mIsRecover = false;
             this.mIsLockCamForFight = false;
         }
-        if (this.mIsLockCamForFight && ! uEHostPlayer.Fighting)
+        if (this.mIsLockCamForFight && ! hostPlayer.Fighting)
         {
             this.mIsLockCamForFight = false;
         }
@@ -403,8 +403,8 @@ public class UEGameCamCtrl : UECameraCtrl
 
     private void SetCameraFollowDest()
     {
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer == null)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer == null)
         {
             return;
         }
@@ -413,10 +413,10 @@ public class UEGameCamCtrl : UECameraCtrl
         // follows x.
         if (this.IsLockFaceToPos())
         {
-            Vector3 iNVALID_POS = UEGlobal.INVALID_POS;
-            if (this._lockParam.GetLookPos(ref iNVALID_POS))
+            Vector3 lookPos = UEGlobal.INVALID_POS;
+            if (this._lockParam.GetLookPos(ref lookPos))
             {
-                Vector3 vector = iNVALID_POS - uEHostPlayer.GetPos();
+                Vector3 vector = lookPos - hostPlayer.GetPos();
                 Vector3 vector2 = vector;
                 vector2.y = 0f;
                 this.mPitchDes = Vector3.Angle(vector2, vector);
@@ -446,10 +446,10 @@ public class UEGameCamCtrl : UECameraCtrl
         {
             if (!UEGlobal.GetConfig().GameSet.modifyJoystickCam)
                 return;
-            UEObject uEObject = UEGlobal.GetObject(uEHostPlayer.GetSelTarget(), 0u, false);
+            UEObject selTarget = UEGlobal.GetObject(hostPlayer.GetSelTarget(), 0u, false);
             // The fight auto-rotate ends once the selected target is on screen or no target
             // remains.
-            if ((this.mIsAutoSetCamForFight && uEObject != null && uEObject.IsCanBeSeenByTheMainCam(0f, 0f)) || uEObject == null)
+            if ((this.mIsAutoSetCamForFight && selTarget != null && selTarget.IsCanBeSeenByTheMainCam(0f, 0f)) || selTarget == null)
             {
                 this.mIsAutoSetCamForFight = false;
             }
@@ -458,24 +458,24 @@ public class UEGameCamCtrl : UECameraCtrl
             // Pitch is held inside a range that widens with distance; see GetMovePitchDest.
             if (! this.mIsLimitedByHostBuff && ! this.mIsRecover)
                 this.mPitchDes = this.GetMovePitchDest(ref this.mDistanceCur);
-            Vector3 vector3 = uEHostPlayer.GetDir();
-            if (uEHostPlayer.IsMoving())
+            Vector3 vector3 = hostPlayer.GetDir();
+            if (hostPlayer.IsMoving())
             {
-                if (uEHostPlayer.LockingFace)
+                if (hostPlayer.LockingFace)
                 {
                     return;
                 }
                 // While moving, yaw follows the actual displacement since the last move step, not
                 // the facing. It falls back to facing when nothing moved that step.
-                vector3 = uEHostPlayer.GetPos() - uEHostPlayer.MoveCtrl.LastPos;
+                vector3 = hostPlayer.GetPos() - hostPlayer.MoveCtrl.LastPos;
                 if (vector3 == Vector3.zero)
                 {
-                    vector3 = uEHostPlayer.GetDir();
+                    vector3 = hostPlayer.GetDir();
                 }
             }
             else
             {
-                vector3 = uEHostPlayer.GetDir();
+                vector3 = hostPlayer.GetDir();
             }
             this.mYawDes = Vector3.Angle(new Vector3(0f, 0f, 1f), vector3);
             if (vector3.x < 0f)
@@ -547,8 +547,8 @@ public class UEGameCamCtrl : UECameraCtrl
         // For example, 45 degrees gives 0.5, so 30 deg/s.
         float num = 1f - Mathf.Abs(Mathf.Abs(fYawDiff) - _camMaxPitchSpeed) / _camMaxPitchSpeed;
         float num2 = _camMinYawSpeed + _camMaxYawSpeed * num;
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer != null && uEHostPlayer.FSM != null && uEHostPlayer.FSM.SkillVisual.IsControlCamFace())
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer != null && hostPlayer.FSM != null && hostPlayer.FSM.SkillVisual.IsControlCamFace())
         {
             // A skill that controls camera facing turns ten times faster.
             num2 *= 10f;
@@ -576,8 +576,8 @@ public class UEGameCamCtrl : UECameraCtrl
 
     private float GetCamOffsetSpeed()
     {
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer != null && uEHostPlayer.FSM != null && uEHostPlayer.FSM.SkillVisual.IsCtrlCamDist())
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer != null && hostPlayer.FSM != null && hostPlayer.FSM.SkillVisual.IsCtrlCamDist())
         {
             return this.mSkillCtrlCamOffsetSpeed;
         }
@@ -631,11 +631,11 @@ public class UEGameCamCtrl : UECameraCtrl
     public float GetRealMaxDistance()
     {
         float num = 1f;
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer != null)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer != null)
         {
-            num = uEHostPlayer.GetObjScale();
-            if (uEHostPlayer.FSM.GetCurStateAs_PathMove() != null)
+            num = hostPlayer.GetObjScale();
+            if (hostPlayer.FSM.GetCurStateAs_PathMove() != null)
             {
                 num *= 1.5f;
             }
@@ -683,8 +683,8 @@ public class UEGameCamCtrl : UECameraCtrl
         {
             return;
         }
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer == null || uEHostPlayer.InQTEState)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer == null || hostPlayer.InQTEState)
         {
             return;
         }
@@ -713,7 +713,7 @@ public class UEGameCamCtrl : UECameraCtrl
         if (this.mIsLimitedByHostBuff)
         {
             this.mPitch -= num2 * base.GetDegreePixcelRatioHeight();
-            List<BuffInfo> lstBuffInfo = uEHostPlayer.LstBuffInfo;
+            List<BuffInfo> lstBuffInfo = hostPlayer.LstBuffInfo;
             if (lstBuffInfo != null)
             {
                 for (int i = 0; i < lstBuffInfo.Count; i++)
@@ -748,8 +748,8 @@ public class UEGameCamCtrl : UECameraCtrl
         {
             return;
         }
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer != null && uEHostPlayer.InQTEState)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer != null && hostPlayer.InQTEState)
         {
             return;
         }
@@ -770,8 +770,8 @@ public class UEGameCamCtrl : UECameraCtrl
         {
             return;
         }
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer != null && uEHostPlayer.InQTEState)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer != null && hostPlayer.InQTEState)
         {
             return;
         }
@@ -784,9 +784,9 @@ public class UEGameCamCtrl : UECameraCtrl
             this.mPitchDes = 10f;
         }
         this.SetCameraFollowDest();
-        if (uEHostPlayer != null && ( UEGlobal.GetGame().Config.GameSet.isGameCam2DMode || ! UEGlobal.GetConfig().GameSet.modifyJoystickCam))
+        if (hostPlayer != null && ( UEGlobal.GetGame().Config.GameSet.isGameCam2DMode || ! UEGlobal.GetConfig().GameSet.modifyJoystickCam))
         {
-            Vector3 dir = uEHostPlayer.GetDir();
+            Vector3 dir = hostPlayer.GetDir();
             this.mYawDes = Vector3.Angle(new Vector3(0f, 0f, 1f), dir);
             if (dir.x < 0f)
             {
@@ -938,18 +938,18 @@ public class UEGameCamCtrl : UECameraCtrl
         {
             return;
         }
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer == null || uEHostPlayer.FSM == null || uEHostPlayer.FSM.SkillVisual.IsControlCamFace())
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer == null || hostPlayer.FSM == null || hostPlayer.FSM.SkillVisual.IsControlCamFace())
         {
             return;
         }
-        UEObject uEObject = UEGlobal.GetObject(uEHostPlayer.GetSelTarget(), 0u, false);
-        if (uEObject == null || uEObject.IsCanBeSeenByTheMainCam(0f, 0f))
+        UEObject selTarget = UEGlobal.GetObject(hostPlayer.GetSelTarget(), 0u, false);
+        if (selTarget == null || selTarget.IsCanBeSeenByTheMainCam(0f, 0f))
         {
             return;
         }
         Vector3 vector = UEGlobal.INVALID_POS;
-        uEHostPlayer.Get3DDirToTarget(ref vector);
+        hostPlayer.Get3DDirToTarget(ref vector);
         if (vector == UEGlobal.INVALID_POS)
         {
             return;
@@ -965,13 +965,13 @@ public class UEGameCamCtrl : UECameraCtrl
 
     private void LockCamForFight()
     {
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer == null || uEHostPlayer.FSM == null || uEHostPlayer.FSM.SkillVisual.IsControlCamFace())
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer == null || hostPlayer.FSM == null || hostPlayer.FSM.SkillVisual.IsControlCamFace())
         {
             return;
         }
-        UEObject uEObject = UEGlobal.GetObject(uEHostPlayer.GetSelTarget(), 0u, false);
-        if (uEObject == null)
+        UEObject selTarget = UEGlobal.GetObject(hostPlayer.GetSelTarget(), 0u, false);
+        if (selTarget == null)
         {
             return;
         }
@@ -980,22 +980,22 @@ public class UEGameCamCtrl : UECameraCtrl
 
     private void SetYawDesForLockCam()
     {
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer == null || uEHostPlayer.FSM == null || uEHostPlayer.FSM.SkillVisual.IsControlCamFace())
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer == null || hostPlayer.FSM == null || hostPlayer.FSM.SkillVisual.IsControlCamFace())
         {
             return;
         }
-        UEObject uEObject = UEGlobal.GetObject(uEHostPlayer.GetSelTarget(), 0u, false);
-        if (uEObject == null)
+        UEObject selTarget = UEGlobal.GetObject(hostPlayer.GetSelTarget(), 0u, false);
+        if (selTarget == null)
         {
             return;
         }
         // Within LockLimitCircular of the host the yaw is left alone, so a target at close range
         // does not swing the camera.
-        if (uEObject.DistToHost >= this.LockLimitCircular)
+        if (selTarget.DistToHost >= this.LockLimitCircular)
         {
             Vector3 vector = UEGlobal.INVALID_POS;
-            uEHostPlayer.Get3DDirToTarget(ref vector);
+            hostPlayer.Get3DDirToTarget(ref vector);
             if (vector == UEGlobal.INVALID_POS)
             {
                 return;
@@ -1046,15 +1046,15 @@ public class UEGameCamCtrl : UECameraCtrl
 
     public void DirectLookAtTarget()
     {
-        UEHostPlayer uEHostPlayer = UEGlobal.GetHostPlayer();
-        if (uEHostPlayer != null)
+        UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
+        if (hostPlayer != null)
         {
-            Vector3 iNVALID_POS = UEGlobal.INVALID_POS;
-            uEHostPlayer.GetHDirToSelTarget(ref iNVALID_POS);
-            if (iNVALID_POS != UEGlobal.INVALID_POS)
+            Vector3 targetDir = UEGlobal.INVALID_POS;
+            hostPlayer.GetHDirToSelTarget(ref targetDir);
+            if (targetDir != UEGlobal.INVALID_POS)
             {
-                this.mYawDes = Vector3.Angle(new Vector3(0f, 0f, 1f), iNVALID_POS);
-                if (iNVALID_POS.x < 0f)
+                this.mYawDes = Vector3.Angle(new Vector3(0f, 0f, 1f), targetDir);
+                if (targetDir.x < 0f)
                 {
                     this.mYawDes = -this.mYawDes;
                 }
