@@ -75,33 +75,33 @@ public class UEWelfareMan
                         // subclass.
                         if (this.mUIDataWelfares[i].active_id <= 0)
                         {
-                            UEWelfareActivity uEWelfareActivity = null;
+                            UEWelfareActivity activity = null;
                             if (this.mUIDataWelfares[i].active_id == -2)
                             {
-                                uEWelfareActivity = new UEWelfareActivityBuyBack();
+                                activity = new UEWelfareActivityBuyBack();
                             }
                             else
                             {
-                                uEWelfareActivity = new UEWelfareActivity();
+                                activity = new UEWelfareActivity();
                             }
-                            uEWelfareActivity.Init(this.mUIDataWelfares[i], null);
-                            this.mActivityDic.Add(this.mUIDataWelfares[i].active_id, uEWelfareActivity);
+                            activity.Init(this.mUIDataWelfares[i], null);
+                            this.mActivityDic.Add(this.mUIDataWelfares[i].active_id, activity);
                         }
                         else
                         {
-                            UEWelfareActivity uEWelfareActivity2 = new UEWelfareActivity();
-                            uEWelfareActivity2.Init(this.mUIDataWelfares[i], this.GetActivityTemplByID(this.mUIDataWelfares[i].active_id));
-                            this.mActivityDic.Add(this.mUIDataWelfares[i].active_id, uEWelfareActivity2);
+                            UEWelfareActivity activity = new UEWelfareActivity();
+                            activity.Init(this.mUIDataWelfares[i], this.GetActivityTemplByID(this.mUIDataWelfares[i].active_id));
+                            this.mActivityDic.Add(this.mUIDataWelfares[i].active_id, activity);
                             // A sign-in activity names a second activity in param2, which is
                             // created from its template alone if not already present.
-                            if (uEWelfareActivity2.GetCondition() == UEWelfare.WelfareCondition.COND_SIGN_IN && uEWelfareActivity2 != null)
+                            if (activity.GetCondition() == UEWelfare.WelfareCondition.COND_SIGN_IN && activity != null)
                             {
-                                int param = uEWelfareActivity2.GetParam2();
+                                int param = activity.GetParam2();
                                 if (!this.mActivityDic.ContainsKey(param))
                                 {
-                                    uEWelfareActivity2 = new UEWelfareActivity();
-                                    uEWelfareActivity2.Init(null, this.GetActivityTemplByID(param));
-                                    this.mActivityDic.Add(param, uEWelfareActivity2);
+                                    activity = new UEWelfareActivity();
+                                    activity.Init(null, this.GetActivityTemplByID(param));
+                                    this.mActivityDic.Add(param, activity);
                                 }
                             }
                         }
@@ -119,10 +119,10 @@ public class UEWelfareMan
 
     private void InitSpecialActivity()
     {
-        UEWelfareActivity uEWelfareActivity = new UEWelfareActivity();
-        uEWelfareActivity.Init(null, this.GetActivityTemplByID(6));
+        UEWelfareActivity activity = new UEWelfareActivity();
+        activity.Init(null, this.GetActivityTemplByID(6));
         // Dictionary.Add throws if the welfare table already produced id 6.
-        this.mActivityDic.Add(6, uEWelfareActivity);
+        this.mActivityDic.Add(6, activity);
         if (UEGlobal.GetXmlConfigMan() != null)
         {
             UEChargeConf config = UEGlobal.GetXmlConfigMan().GetConfig<UEChargeConf>(UEXmlConfigMan.ConfigType.Charge);
@@ -137,9 +137,9 @@ public class UEWelfareMan
                             int activityID = enumerator.Current.activityID;
                             if (!this.mActivityDic.ContainsKey(activityID))
                             {
-                                uEWelfareActivity = new UEWelfareActivity();
-                                uEWelfareActivity.Init(null, this.GetActivityTemplByID(activityID));
-                                this.mActivityDic.Add(activityID, uEWelfareActivity);
+                                activity = new UEWelfareActivity();
+                                activity.Init(null, this.GetActivityTemplByID(activityID));
+                                this.mActivityDic.Add(activityID, activity);
                             }
                         }
                     }
@@ -230,10 +230,10 @@ public class UEWelfareMan
             {
                 for (int i = 0; i < this.mUIDataWelfares.Count; i++)
                 {
-                    UEWelfareActivity uEWelfareActivity;
-                    if (this.mActivityDic.TryGetValue(this.mUIDataWelfares[i].active_id, out uEWelfareActivity) && uEWelfareActivity != null && uEWelfareActivity.GetState() != UEWelfareActivity.ActivityState.OutofDate)
+                    UEWelfareActivity activity;
+                    if (this.mActivityDic.TryGetValue(this.mUIDataWelfares[i].active_id, out activity) && activity != null && activity.GetState() != UEWelfareActivity.ActivityState.OutofDate)
                     {
-                        this.mActivityLstInDate.Add(uEWelfareActivity);
+                        this.mActivityLstInDate.Add(activity);
                     }
                 }
             }
@@ -344,7 +344,7 @@ public class UEWelfareMan
     /// </summary>
     public UEWelfareActivity GetCurPushActivity()
     {
-        UEWelfareActivity uEWelfareActivity = null;
+        UEWelfareActivity pushActivity = null;
         // The last call's candidates stay only while they still qualify: with nothing above the
         // last pushed activity's priority, the push stays among them.
         this.mAllPushActivitys.RemoveAll(delegate(UEWelfareActivity a) { return a == null || !a.MeetPushCondition(); });
@@ -358,19 +358,19 @@ public class UEWelfareMan
             int num2 = -1;
             for (int i = 0; i < this.mUIDataWelfares.Count; i++)
             {
-                UEWelfareActivity uEWelfareActivity2;
-                if (this.mActivityDic.TryGetValue(this.mUIDataWelfares[i].active_id, out uEWelfareActivity2) && uEWelfareActivity2 != null && uEWelfareActivity2.GetPushPriority() > num && uEWelfareActivity2.MeetPushCondition())
+                UEWelfareActivity candidate;
+                if (this.mActivityDic.TryGetValue(this.mUIDataWelfares[i].active_id, out candidate) && candidate != null && candidate.GetPushPriority() > num && candidate.MeetPushCondition())
                 {
-                    if (uEWelfareActivity2.GetPushPriority() > num2)
+                    if (candidate.GetPushPriority() > num2)
                     {
                         // A higher priority restarts the candidate list.
                         this.mAllPushActivitys.Clear();
-                        this.mAllPushActivitys.Add(uEWelfareActivity2);
-                        num2 = uEWelfareActivity2.GetPushPriority();
+                        this.mAllPushActivitys.Add(candidate);
+                        num2 = candidate.GetPushPriority();
                     }
-                    else if (uEWelfareActivity2.GetPushPriority() == num2)
+                    else if (candidate.GetPushPriority() == num2)
                     {
-                        this.mAllPushActivitys.Add(uEWelfareActivity2);
+                        this.mAllPushActivitys.Add(candidate);
                     }
                 }
             }
@@ -379,19 +379,19 @@ public class UEWelfareMan
         {
             if (this.mAllPushActivitys.Count == 1 && this.mAllPushActivitys[0] != null)
             {
-                uEWelfareActivity = this.mAllPushActivitys[0];
+                pushActivity = this.mAllPushActivitys[0];
             }
             else
             {
                 int index = UnityEngine.Random.Range(0, this.mAllPushActivitys.Count);
                 if (this.mAllPushActivitys[index] != null)
                 {
-                    uEWelfareActivity = this.mAllPushActivitys[index];
+                    pushActivity = this.mAllPushActivitys[index];
                 }
             }
         }
-        this.mLastPushActivity = uEWelfareActivity;
-        return uEWelfareActivity;
+        this.mLastPushActivity = pushActivity;
+        return pushActivity;
     }
 
     /// <summary>
@@ -498,15 +498,15 @@ public class UEWelfareMan
 
     public void SetPopWelfarePackage(bool isAlways)
     {
-        UEGame uEGame = UEGlobal.GetGame();
-        UEConfig uEConfig = UEGlobal.GetConfig();
-        if (uEGame == null || uEConfig == null)
+        UEGame game = UEGlobal.GetGame();
+        UEConfig config = UEGlobal.GetConfig();
+        if (game == null || config == null)
         {
             return;
         }
-        uEConfig.GameSet.isPopWelfarePackage = isAlways;
-        uEConfig.GameSet.lastSetPopWelfarePackageTime = uEGame.GetCurServStampTime();
-        uEConfig.SaveGameConfigs(true);
+        config.GameSet.isPopWelfarePackage = isAlways;
+        config.GameSet.lastSetPopWelfarePackageTime = game.GetCurServStampTime();
+        config.SaveGameConfigs(true);
     }
 
     /// <summary>
@@ -515,13 +515,13 @@ public class UEWelfareMan
     /// </summary>
     public bool IsPopWelfarePackage(out int servStamp)
     {
-        UEConfig uEConfig = UEGlobal.GetConfig();
-        if (uEConfig == null)
+        UEConfig config = UEGlobal.GetConfig();
+        if (config == null)
         {
             servStamp = 0;
             return false;
         }
-        servStamp = uEConfig.GameSet.lastSetPopWelfarePackageTime;
-        return uEConfig.GameSet.isPopWelfarePackage;
+        servStamp = config.GameSet.lastSetPopWelfarePackageTime;
+        return config.GameSet.isPopWelfarePackage;
     }
 }
