@@ -296,8 +296,8 @@ public class UEGSCmdDungeon
 		UEGrowthyMan.SendGrowthyPlayEndEvent(new UEPlayEndParam
 		{
 			PID = cmd.wipeout_tid.ToString(),
-			EXPR = (int)cmd.result.battle_exp + (int)cmd.result.evaluate_exp,
-			GOLD = (int)cmd.result.battle_money + (int)cmd.result.evaluate_money,
+			EXPR = cmd.result.battle_exp + cmd.result.evaluate_exp,
+			GOLD = cmd.result.battle_money + cmd.result.evaluate_money,
 			ULV = UEGlobal.GetHostPlayerLevel().ToString(),
 			LTG = GROWTHY_PLAYEND_TAG.PLAYEND.ToString(),
 			Mod = GROWTHY_PLAYEND_GMOD.DUNGEUN,
@@ -704,7 +704,7 @@ public class UEGSCmdDungeon
 		DlgCampSituation dlgCampSituation = UEGlobal.GetUIMan().OpenDialog<DlgCampSituation>(false);
 		if (dlgCampSituation != null)
 		{
-			dlgCampSituation.SetPvpPoint((int)cmd.CampAPoint, (int)cmd.CampBPoint);
+			dlgCampSituation.SetPvpPoint(cmd.CampAPoint, cmd.CampBPoint);
 		}
 		// A negative WinCamp means the war is still running and only the points are updated. 0
 		// means camp A won and 1 means camp B won. Any other non-negative value opens the result
@@ -735,7 +735,7 @@ public class UEGSCmdDungeon
 		DlgCampSituation dlgCampSituation = UEGlobal.GetUIMan().OpenDialog<DlgCampSituation>(false);
 		if (dlgCampSituation != null)
 		{
-			dlgCampSituation.SetCampScore((int)cmd.campAScore, (int)cmd.campBScore);
+			dlgCampSituation.SetCampScore(cmd.campAScore, cmd.campBScore);
 		}
 		return 0;
 	}

@@ -380,7 +380,7 @@ public class UEGameCamCtrl : UECameraCtrl
             this.mIsRecover = false;
             if (camBuff != null)
             {
-                this.mDistanceDes = (float)camBuff.camDistance;
+                this.mDistanceDes = camBuff.camDistance;
                 this.mPitchDes = Mathf.Clamp(this.mPitchDes, (float)camBuff.camPitchMin, (float)camBuff.camPitchMax);
             }
         }

@@ -1353,7 +1353,7 @@ public class UEHostMount
     {
         // Both the stored slot and the UI cell cache are updated, so the dialog shows the new
         // equip without waiting for a full refresh.
-        SetMountEquipIdInSlotBoth(cmd.mountID, cmd.slotPositon, (int)cmd.mountEquipTid);
+        SetMountEquipIdInSlotBoth(cmd.mountID, cmd.slotPositon, cmd.mountEquipTid);
 
         //更新装备选择界面数据
         DlgMountEquipSelect dlg = UEGlobal.GetUIMan().GetDialog<DlgMountEquipSelect>();
@@ -1469,7 +1469,7 @@ public class UEHostMount
     public void OnMsgMountEquipUpgrade(UEGSS2CMountEquipUpgradeResult cmd)
     {
         //设置坐骑数据
-        SetMountEquipIdInSlot(cmd.mountID, cmd.slotPositon, (int)cmd.mountEquipTid);
+        SetMountEquipIdInSlot(cmd.mountID, cmd.slotPositon, cmd.mountEquipTid);
 
         // Power comes from the server. Only the slot id is changed locally; cultivation and
         // quality stay as they were.

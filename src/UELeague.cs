@@ -466,7 +466,7 @@ public class UELeagueMan
 		string text = string.Empty;
 		for (int i = 0; i < rights.Count; i++)
 		{
-			LeagueRightsInfo leagueRightsInfo = (LeagueRightsInfo)rights[i];
+			LeagueRightsInfo leagueRightsInfo = rights[i];
 			text = text + "caste == " + leagueRightsInfo.caste + ", rights == " + leagueRightsInfo.rights + "\n";
 		}
 		return text;
