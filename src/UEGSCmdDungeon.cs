@@ -214,7 +214,7 @@ public class UEGSCmdDungeon
 				// The victory and result dialogs open only for config types 0 and 1, and only when
 				// both evaluation entries have a nonzero eva_param. The first two eva_entry
 				// elements must exist.
-				if (instanceConfig.type == 0 || instanceConfig.type == 1)
+				if (instanceConfig.type == (int)UEDungeon.DUNGEON_TYPE.SINGLE || instanceConfig.type == (int)UEDungeon.DUNGEON_TYPE.TEAM)
 				{
 					if (instanceConfig.eva_entry[0].eva_param != 0 && instanceConfig.eva_entry[1].eva_param != 0)
 					{
@@ -830,7 +830,7 @@ public class UEGSCmdDungeon
 		UEDungeon dungeon = UEGlobal.GetDungeon();
 		if (dungeon != null)
 		{
-			DYNAMIC_INSTANCE_CONFIG dungeonConfig = UEDataUtil.GetDungeonConfig(9681U);
+			DYNAMIC_INSTANCE_CONFIG dungeonConfig = UEDataUtil.GetDungeonConfig(UEBloodArenaMan.BLOOD_INSTANCE_ID);
 			if (dungeonConfig != null)
 			{
 				// Same timer rule, using the config with id 9681.

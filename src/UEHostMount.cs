@@ -541,12 +541,12 @@ public class UEHostMount
                     {
                         if (!CanCurMountBeCalled((int)hostMount.ActiveMount))//current can not be ride
                         {
-                            hostMount.RequestMount(2, GetFirstCanBeCalled());
+                            hostMount.RequestMount((int)MountAction.ACTIVE_MOUNT, GetFirstCanBeCalled());
                         }
                     }
                     else
                     {
-                        hostMount.RequestMount(2, GetFirstCanBeCalled());
+                        hostMount.RequestMount((int)MountAction.ACTIVE_MOUNT, GetFirstCanBeCalled());
                     }
                 }
             }
@@ -1122,7 +1122,7 @@ public class UEHostMount
                     {
                         return;
                     }
-                    hU.HostMount.RequestMount(2, (int)hm.ActiveMount);/////坐骑装备 法阵 养成协议坐骑出战坐骑的id
+                    hU.HostMount.RequestMount((int)MountAction.ACTIVE_MOUNT, (int)hm.ActiveMount);/////坐骑装备 法阵 养成协议坐骑出战坐骑的id
 
                 }
 
@@ -1522,7 +1522,7 @@ public class UEHostMount
             if (null != sub && sub.IsShow())
             {
                 //这是更新数据的
-                sub._tabView.SelectCell(1, true);
+                sub._tabView.SelectCell((int)DlgMountSecondPage.TabType.MOUNTCREST, true);
                 DlgMountSeal seal = UEGlobal.GetUIMan().GetDialog<DlgMountSeal>();
                 if (null != seal)
                 {
@@ -1551,7 +1551,7 @@ public class UEHostMount
             return;
         }
 
-        if (mount == 1)
+        if (mount == (int)MountAction.RIDE_ON)
         {
             MRC_TYPE Reason = me.CheckMountCondition();
             UEHostPlayer host = UEGlobal.GetHostPlayer();
@@ -1567,7 +1567,7 @@ public class UEHostMount
                 UEC2SCmd.CmdMountRide(mountID, 1);
             }
         }
-        else if (mount == 2)
+        else if (mount == (int)MountAction.ACTIVE_MOUNT)
         {
             UEHostPlayer host = UEGlobal.GetHostPlayer();
             // A switch is refused while sharing a multi-rider mount with others. No request is
@@ -1584,7 +1584,7 @@ public class UEHostMount
                 UEGrowthyMan.SendUserItemInfo(GROWTHY_USERITEM_CLASS.RIDING, GROWTHY_USERITEM_STATETYPE.EQUIP, mountID.ToString(), GetUnlockMountInfo(mountID).MountLevel.ToString());
 
         }
-        else if (mount == 0)
+        else if (mount == (int)MountAction.RIDE_OFF)
         {
             // Leaving a shared mount is requested before dismounting.
             UEC2SCmd.MountMultiCancel();

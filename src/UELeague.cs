@@ -749,7 +749,7 @@ public class UELeague
 			// Without force, a request is sent only while no data has arrived and more than
 			// LEAGUE_DATA_RELOAD_TIME_THRESHOLD (60) server seconds have passed since the last
 			// request, which throttles repeated calls.
-			if (mDataState == LeagueDataState.DATA_NOT_READY && serveTime - mLastRequestTime > 60)
+			if (mDataState == LeagueDataState.DATA_NOT_READY && serveTime - mLastRequestTime > UELeagueDef.LEAGUE_DATA_RELOAD_TIME_THRESHOLD)
 			{
 				ReloadData(forceReload: true);
 			}
@@ -1032,9 +1032,9 @@ public class UELeagueDetail
 				LeagueMemberInfo leagueMemberInfo = mLeague.members[i] as LeagueMemberInfo;
 				// Caste 5 is the chairman rank. The old holder is demoted to caste 1 before the
 				// new chairman is promoted, so at most one member keeps caste 5.
-				if (leagueMemberInfo != null && leagueMemberInfo.caste == 5)
+				if (leagueMemberInfo != null && leagueMemberInfo.caste == (byte)LEAGUE_CASTES.CASTE_CHAIRMAN)
 				{
-					leagueMemberInfo.caste = 1;
+					leagueMemberInfo.caste = (byte)LEAGUE_CASTES.CASTE_MEMBER;
 					mLeague.members[i] = leagueMemberInfo;
 					break;
 				}
@@ -1044,7 +1044,7 @@ public class UELeagueDetail
 				LeagueMemberInfo leagueMemberInfo2 = mLeague.members[j] as LeagueMemberInfo;
 				if (leagueMemberInfo2 != null && leagueMemberInfo2.roleid == chairmanID)
 				{
-					leagueMemberInfo2.caste = 5;
+					leagueMemberInfo2.caste = (byte)LEAGUE_CASTES.CASTE_CHAIRMAN;
 					mLeague.members[j] = leagueMemberInfo2;
 					break;
 				}
@@ -1155,7 +1155,7 @@ public class UELeagueDetail
 		// Shifts the server dismiss time by LEAGUE_DISMISS_BUFF seconds (1296000 = 15 days).
 		// LoadData runs on every LeagueInfo refresh, so a reused LeagueInfo object would be
 		// shifted again each time it is loaded.
-		mLeague.dismiss_time += 1296000L;
+		mLeague.dismiss_time += UELeagueDef.LEAGUE_DISMISS_BUFF;
 		mLstReputation.Clear();
 		SetReputation(league.reputation);
 		LoadCasteName(league.castenames);

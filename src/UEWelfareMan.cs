@@ -42,7 +42,7 @@ public class UEWelfareMan
         this.mBatchAward = UIDataUtil.GetLstBatchAward();
         this.mActivityAwardTempl = UIDataUtil.GetLstActivityAwardTempl();
         this.mSlowTickCounter = new UECounter();
-        this.mSlowTickCounter.period = 600000u;
+        this.mSlowTickCounter.period = SLOW_TICK_FRAME_INTERNAL;
         this.InitActivitys();
         return true;
     }
