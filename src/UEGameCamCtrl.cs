@@ -599,8 +599,7 @@ public class UEGameCamCtrl : UECameraCtrl
         float num = Mathf.Abs(fPitchDiff) / 180f;
         // Outside a lock, pitch speed rises linearly from 20 at no difference to 90 at a
         // 180-degree difference.
-        float num2 = _camMinPitchSpeed + 70f * num;
-        return num2;
+        return _camMinPitchSpeed + 70f * num;
     }
 
     private float GetMovePitchDest(ref float distance)
@@ -611,8 +610,7 @@ public class UEGameCamCtrl : UECameraCtrl
         // The upper pitch limit grows with zoom: 45*t, where t is 0 at min distance and 1 at max,
         // and it is never below 15. At t=0.5 the limit is 22.5, so the current pitch is held
         // within 0..22.5.
-        float num2 = Mathf.Clamp(this.mPitch, _minMovePitchAngle, Mathf.Max(_maxMovePitchAngleLow, _maxMovePitchAngleHigh * num));
-        return num2;
+        return Mathf.Clamp(this.mPitch, _minMovePitchAngle, Mathf.Max(_maxMovePitchAngleLow, _maxMovePitchAngleHigh * num));
     }
 
     private float ClipPitchDegree(ref float pitch)

@@ -587,9 +587,7 @@ public class UEHostMount
         // throws. A level past the array length throws as well.
         uint mountStageConfigID = config.stage_mount_ids[level - 1];
 
-        MOUNT_STAGE_CONFIG mountStageConfig = UEDataUtil.GetMountStageConfig(mountStageConfigID);
-
-        return mountStageConfig;
+        return UEDataUtil.GetMountStageConfig(mountStageConfigID);
     }
 
     /// <summary>
