@@ -93,7 +93,7 @@ public class UEElsePlayerStateFunritureInteraction : UEElsePlayerState
             int isHang = mElsePlayer.furnitureInteract.hangInteractId;
 
             UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT tempActData =
-                furnitureobj.InteractOperate.GetFurnitureHang(isHang) as UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT;
+                furnitureobj.InteractOperate.GetFurnitureHang(isHang);
 
             if (tempActData != null)
             {
@@ -119,7 +119,7 @@ public class UEElsePlayerStateFunritureInteraction : UEElsePlayerState
             int countInteract = mElsePlayer.furnitureInteract.hangInteractId;
 
             UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT tempActData =
-                mfurnitureObj.InteractOperate.GetFurnitureHang(countInteract) as UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT;
+                mfurnitureObj.InteractOperate.GetFurnitureHang(countInteract);
 
             if (tempActData != null)
             {

@@ -420,7 +420,7 @@ public class UEHostFSM : UEObjFSM
             {
                 if (furnitureObj.InteractOperate is UEInteractFurnitureActionOperate)
                 {
-                    (furnitureObj.InteractOperate as UEInteractFurnitureActionOperate).isEventActive = false;
+                    furnitureObj.InteractOperate.isEventActive = false;
                 }
             }
         }

@@ -143,7 +143,7 @@ public class UEHostInstr
                     UEHomeFurnitureObjBase furnitureObj = furnitureMan != null ? furnitureMan.GetFurnitureObj((int)idTarget) : null;
                     if (furnitureObj != null && furnitureObj.InteractOperate is UEInteractFurnitureActionOperate)
                     {
-                        (furnitureObj.InteractOperate as UEInteractFurnitureActionOperate).isEventActive = true;
+                        furnitureObj.InteractOperate.isEventActive = true;
                     }
                 }
                 break;

@@ -84,7 +84,7 @@ public class UEHostStateFunritureInteraction : UEHostState
         {
             return null;
         }
-        return mfurnitureObj.InteractOperate.GetFurnitureHang(mHostPlayer.furnitureInteract.hangInteractId) as UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT;
+        return mfurnitureObj.InteractOperate.GetFurnitureHang(mHostPlayer.furnitureInteract.hangInteractId);
     }
 
     // Plays a named player action on the host's model

@@ -272,7 +272,7 @@ public class UEPlayer : UEObject {
                 // The player is unhooked from the furniture's hanger and faces the side set by the
                 // hang point. The furniture is then freed and plays its ending.
                 furnitureObj.GetActiveEntity(false).DettachEntityHanger(BelraVex.UEModelBoneDef.HomeFurnitureHanger[furnitureInteract.hangInteractId]);//解除附加体
-                UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT hang = furnitureObj.InteractOperate.GetFurnitureHang(furnitureInteract.hangInteractId) as UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT;
+                UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT hang = furnitureObj.InteractOperate.GetFurnitureHang(furnitureInteract.hangInteractId);
                 if (hang != null && hang.interactTransform != null) {      //设定角色面朝向
                     if (hang.end_face_to == 0) {
                         SetDir(hang.interactTransform.right);
