@@ -444,7 +444,7 @@ public class UESkillBloodMan
             return false;
         }
 
-        int index = (int)prof * 2 + (int)branch;
+        int index = prof * 2 + branch;
         float[] level_coeff = perfusion_config.filling_level_coefficient;
         float[] times_coeff = perfusion_config.filling_times_coefficient;
 

@@ -433,7 +433,7 @@ public class UEConfig
 	public void DefaultGameSetting(ref GameSetting gs)
 	{
 		// init variables related/unrelated with gaming process
-		gs.PVPMask = (sbyte)UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
+		gs.PVPMask = UENetDef.PVP_ATTACK_MODEL.PVPMODEL_JUSTICE;
 		gs.isGameCam2DMode = false;
 		gs.traceTask = 0;
 		gs.traceBranchTask = 0;

@@ -1249,7 +1249,7 @@ public class UEGSCmdHost
         DlgArenaOffLine dlg = UEGlobal.GetUIMan().GetDialog<DlgArenaOffLine>();
         if (dlg != null)
         {
-            dlg.RefreshChallengeTimes((int)cmd.challenge_avaible, (int)cmd.charge_count, (int)cmd.challenge_count);
+            dlg.RefreshChallengeTimes(cmd.challenge_avaible, cmd.charge_count, cmd.challenge_count);
         }
         return 0;
     }
@@ -1539,7 +1539,7 @@ public class UEGSCmdHost
         DlgGemInlay dlg = UEGlobal.GetUIMan().GetDialog<DlgGemInlay>();
         if (dlg != null)
         {
-            dlg.InlayResult((int)cmd.index, (int)cmd.gem_Index, cmd.slot);
+            dlg.InlayResult(cmd.index, cmd.gem_Index, cmd.slot);
         }
         return 0;
     }
@@ -1555,7 +1555,7 @@ public class UEGSCmdHost
         DlgGemInlay dlg = UEGlobal.GetUIMan().GetDialog<DlgGemInlay>();
         if (dlg != null)
         {
-            dlg.UnlayResult((int)cmd.index, cmd.slot, cmd.packSlot);
+            dlg.UnlayResult(cmd.index, cmd.slot, cmd.packSlot);
         }
         return 0;
     }

@@ -79,11 +79,11 @@ public class UEGSCmdInfo
                 // swaps the order, so the value decides which side of the pair this player takes.
                 if (cmd.infoList[i].infoState.bindType == 1)
                 {
-                    elsePlayer.StartHug((long)elsePlayer.CID, (long)cmd.infoList[i].infoState.idBuddy);
+                    elsePlayer.StartHug(elsePlayer.CID, cmd.infoList[i].infoState.idBuddy);
                 }
                 if (cmd.infoList[i].infoState.bindType == 2)
                 {
-                    elsePlayer.StartHug((long)cmd.infoList[i].infoState.idBuddy,(long)elsePlayer.CID);
+                    elsePlayer.StartHug(cmd.infoList[i].infoState.idBuddy,elsePlayer.CID);
                 }
 			}
 		}

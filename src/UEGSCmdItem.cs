@@ -44,7 +44,7 @@ public class UEGSCmdItem
         if (dlg != null)
         {
             // Unlike reinforce, the upgrade result reaches the dialog even when it is hidden.
-            dlg.UpgradeBack((IVTR_TYPE)cmd.inventoryIndex, (int)cmd.slot, (int)cmd.level);
+            dlg.UpgradeBack((IVTR_TYPE)cmd.inventoryIndex, cmd.slot, cmd.level);
         }
         return 0;
     }
@@ -60,7 +60,7 @@ public class UEGSCmdItem
             DlgEquipRecastConfirm castingDlg = UEGlobal.GetUIMan().OpenDialog<DlgEquipRecastConfirm>(false);
             if (castingDlg != null)
             {
-                castingDlg.SetRecastItem((IVTR_TYPE)cmd.inventoryIndex, (int)cmd.slot);
+                castingDlg.SetRecastItem((IVTR_TYPE)cmd.inventoryIndex, cmd.slot);
             }
             DlgEquipRecast recastDlg = UEGlobal.GetUIMan().OpenDialog<DlgEquipRecast>(false);
             if (recastDlg != null)
@@ -75,7 +75,7 @@ public class UEGSCmdItem
             DlgEquipRecast recastDlg = UEGlobal.GetUIMan().GetDialog<DlgEquipRecast>();
             if (recastDlg != null)
             {
-                recastDlg.RecastBack((IVTR_TYPE)cmd.inventoryIndex, (int)cmd.slot);
+                recastDlg.RecastBack((IVTR_TYPE)cmd.inventoryIndex, cmd.slot);
             }
         }
        
@@ -91,7 +91,7 @@ public class UEGSCmdItem
             DlgEquipInherit dlg = UEGlobal.GetUIMan().GetDialog<DlgEquipInherit>();
             if (dlg != null)
             {
-                dlg.InheritBack((int)cmd.main_equip_index, (int)cmd.assist_equip_index);
+                dlg.InheritBack(cmd.main_equip_index, cmd.assist_equip_index);
             }
         }
         else

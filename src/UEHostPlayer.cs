@@ -2976,7 +2976,7 @@ public class UEHostPlayer : UEPlayer
         if (arrow != null)
         {
             GameObject arrowObj = (GameObject)UEMonoTools.Instantiate(arrow as UnityEngine.Object);
-            mTargetArrow = (UETargetArrow)arrowObj.AddComponent<UETargetArrow>();
+            mTargetArrow = arrowObj.AddComponent<UETargetArrow>();
             // The marker objects are kept across scene loads. Release destroys them.
             GameObject.DontDestroyOnLoad(arrowObj);
         }
@@ -2987,7 +2987,7 @@ public class UEHostPlayer : UEPlayer
         if (effect != null)
         {
             GameObject effectObj = (GameObject)UEMonoTools.Instantiate(effect as UnityEngine.Object);
-            mTargetSelectEffect = (UETargetSelectEffect)effectObj.AddComponent<UETargetSelectEffect>();
+            mTargetSelectEffect = effectObj.AddComponent<UETargetSelectEffect>();
             GameObject.DontDestroyOnLoad(effectObj);
         }
     }   
@@ -3349,7 +3349,7 @@ public class UEHostPlayer : UEPlayer
             return;
         }
 
-        uint ovrMask = (uint)mNewEquipMask;
+        uint ovrMask = mNewEquipMask;
         mNewEquipMask = 0;
 
         for (int i = 0; i < (int)APPENDIX.KABONE_NUM; ++i)
@@ -3369,7 +3369,7 @@ public class UEHostPlayer : UEPlayer
         mNewEquipMask |= ovrMask;
 
         BelraVex.UELogMan.LogMsg(
-            string.Format("UpdateEquipSkins mask {0}", (uint)mNewEquipMask),
+            string.Format("UpdateEquipSkins mask {0}", mNewEquipMask),
             BelraVex.LoggerFile.LF_DEFAULT);
     }
 

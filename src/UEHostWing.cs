@@ -33,7 +33,7 @@ public class UEHostWing
     // 收到战翼初始信息
     public void SetWingInfo(UEGSS2CWingInfo cmd)
     {
-        mInfo.curID = (int)cmd.wingID;
+        mInfo.curID = cmd.wingID;
         // Counted before the new data is merged so the auto-equip check can detect the change from
         // zero usable wings to one.
         int pre = GetCanWingNum();
@@ -258,7 +258,7 @@ public class UEHostWing
                     }
                     // Compares the stored value with the new one to find which attribute the
                     // training raised.
-                    if (mInfo.lstUnlock[j].attrValue[i] != (int)(newInfo.attrValue[i]))
+                    if (mInfo.lstUnlock[j].attrValue[i] != newInfo.attrValue[i])
                     {
                         upgradeInexPos = i;
                         break;
@@ -328,7 +328,7 @@ public class UEHostWing
 
             for (int i = 0; i < mInfo.lstUnlock.Count; i++)
             {
-                if ((int)mInfo.lstUnlock[i].id == info.id)
+                if (mInfo.lstUnlock[i].id == info.id)
                 {
                     mInfo.lstUnlock[i] = info;
                     break;
@@ -353,7 +353,7 @@ public class UEHostWing
             info.state = WING_STATE.WING_STATE_OK;
             info.stage = cmd.level;
             info.attrValue = new int[10];
-            WING_UPGRADE_CONFIG tmpConfig = GetUpgradeConfigByID((int)cmd.wingID);
+            WING_UPGRADE_CONFIG tmpConfig = GetUpgradeConfigByID(cmd.wingID);
             for (int i = 0; i < 10; i++)
             {
                 info.attrValue[i] = cmd.sub_level[i] * tmpConfig.attr_item[i].incr_attr_each_up;
@@ -387,7 +387,7 @@ public class UEHostWing
                     {
                         return;
                     }
-                    hostUser.HostWing.RequestWing((byte)HOST_WING_OPERTYPE.E_HOST_WING_OPER_SWITCH, (int)cmd.wingID);
+                    hostUser.HostWing.RequestWing((byte)HOST_WING_OPERTYPE.E_HOST_WING_OPER_SWITCH, cmd.wingID);
                     tempFlag = true;
                 }
             }
@@ -895,7 +895,7 @@ public class UEHostWing
             if (wing != null)
             {
                 wing.UpdateLeftScroll();
-                wing.SetLimitActiveShow((int)cmd.info[0].ID);
+                wing.SetLimitActiveShow(cmd.info[0].ID);
             }
         }
     }

@@ -364,7 +364,7 @@ public class UEInputHandlers
 
             // Deltas are sent as truncated whole pixels, so sub-pixel movement per frame is lost.
             gameRun.PostMessage((int)(UEDEFINE.MSG_WRD.MSG_CAMERA_ROTATE),
-                                0, (int)(deltaPosition.x), (int)(deltaPosition.y), (int)(isEnd ? 1 : 0));
+                                0, (int)(deltaPosition.x), (int)(deltaPosition.y), isEnd ? 1 : 0);
         }
         UEGlobal.GetUIMan().SendGestureEvent(UIManager.UIGestureType.CameraRotaion, null);
 

@@ -354,35 +354,35 @@ public class UEWorld
     {   
         //Player
         UEPlayerMan playerMan = new UEPlayerMan(this);
-        mLstManagers[(int)UEManager.MAN_TYPE.MAN_PLAYER] = playerMan;
+        mLstManagers[UEManager.MAN_TYPE.MAN_PLAYER] = playerMan;
 
         /// NPC
         UENPCMan npcMan = new UENPCMan(this);
-        mLstManagers[(int)UEManager.MAN_TYPE.MAN_NPC] = npcMan;
+        mLstManagers[UEManager.MAN_TYPE.MAN_NPC] = npcMan;
 
         //subobj
         UESubObjMan subObjMan = new UESubObjMan(this);
-        mLstManagers[(int)UEManager.MAN_TYPE.MAN_SUBOBJ] = subObjMan;
+        mLstManagers[UEManager.MAN_TYPE.MAN_SUBOBJ] = subObjMan;
 
         //MMV
         UEMatterMan matterMan = new UEMatterMan(this);
-        mLstManagers[(int)UEManager.MAN_TYPE.MAN_MATTER] = matterMan;
+        mLstManagers[UEManager.MAN_TYPE.MAN_MATTER] = matterMan;
 
         //wedding car
         UEWeddingCarMan wedMan = new UEWeddingCarMan(this);
-        mLstManagers[(int)UEManager.MAN_TYPE.MAN_WEDDING_CAR] = wedMan;
+        mLstManagers[UEManager.MAN_TYPE.MAN_WEDDING_CAR] = wedMan;
 
         //home island free place
         UEHomeLandObjMan hlObjMan = new UEHomeLandObjMan(this);
-        mLstManagers[(int)UEManager.MAN_TYPE.MAN_HOME_LAND_OBJ] = hlObjMan;
+        mLstManagers[UEManager.MAN_TYPE.MAN_HOME_LAND_OBJ] = hlObjMan;
 
         //home island furniture
         UEHomeFurnitureMan hlMan = new UEHomeFurnitureMan(this);
-        mLstManagers[(int)UEManager.MAN_TYPE.MAN_HOME_FUR] = hlMan;
+        mLstManagers[UEManager.MAN_TYPE.MAN_HOME_FUR] = hlMan;
 
         //maid outside home island furniture
         UEMaidObjMan maidObjMan = new UEMaidObjMan(this);
-        mLstManagers[(int)UEManager.MAN_TYPE.MAN_HOME_MAID] = maidObjMan;
+        mLstManagers[UEManager.MAN_TYPE.MAN_HOME_MAID] = maidObjMan;
     }
 
 	/// <summary>
@@ -1044,42 +1044,42 @@ public class UEWorld
 
     public UEPlayerMan GetPlayerMan()
     {
-        return mLstManagers[(int)UEManager.MAN_TYPE.MAN_PLAYER] as UEPlayerMan;
+        return mLstManagers[UEManager.MAN_TYPE.MAN_PLAYER] as UEPlayerMan;
     }
 
     public UENPCMan GetNPCMan()
     {
-        return mLstManagers[(int)UEManager.MAN_TYPE.MAN_NPC] as UENPCMan;
+        return mLstManagers[UEManager.MAN_TYPE.MAN_NPC] as UENPCMan;
     }
 
     public UEMatterMan GetMatterMan()
     {
-        return mLstManagers[(int)UEManager.MAN_TYPE.MAN_MATTER] as UEMatterMan;
+        return mLstManagers[UEManager.MAN_TYPE.MAN_MATTER] as UEMatterMan;
     }
 
     public UESubObjMan GetSubObjMan()
     {
-        return mLstManagers[(int)UEManager.MAN_TYPE.MAN_SUBOBJ] as UESubObjMan;
+        return mLstManagers[UEManager.MAN_TYPE.MAN_SUBOBJ] as UESubObjMan;
     }
 
     public UEWeddingCarMan GetWeddingCarMan()
     {
-        return mLstManagers[(int)UEManager.MAN_TYPE.MAN_WEDDING_CAR] as UEWeddingCarMan;
+        return mLstManagers[UEManager.MAN_TYPE.MAN_WEDDING_CAR] as UEWeddingCarMan;
     }
 
     public UEHomeLandObjMan GetHomeLandObjMan()
     {
-        return mLstManagers[(int)UEManager.MAN_TYPE.MAN_HOME_LAND_OBJ] as UEHomeLandObjMan;
+        return mLstManagers[UEManager.MAN_TYPE.MAN_HOME_LAND_OBJ] as UEHomeLandObjMan;
     }
 
     public UEHomeFurnitureMan GetHomeFurnitureMan()
     {
-        return mLstManagers[(int)UEManager.MAN_TYPE.MAN_HOME_FUR] as UEHomeFurnitureMan;
+        return mLstManagers[UEManager.MAN_TYPE.MAN_HOME_FUR] as UEHomeFurnitureMan;
     }
 
     public UEMaidObjMan GetMaidMan()
     {
-        return mLstManagers[(int)UEManager.MAN_TYPE.MAN_HOME_MAID] as UEMaidObjMan;
+        return mLstManagers[UEManager.MAN_TYPE.MAN_HOME_MAID] as UEMaidObjMan;
     }
 
     #region Tool apis
