@@ -40,7 +40,7 @@ public class ClientTest : IDisposable
         PlayerLoop.RunFrame();
         UEServerInfo server = UEGlobal.GetServerListMan().GetSelectServer();
         server.Ports.Clear();
-        server.Ports.Add((ushort)mServer.Port);
+        server.Ports.Add(mServer.Port);
     }
 
     public void Dispose()
