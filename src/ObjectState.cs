@@ -1,6 +1,4 @@
-// Object state bits of UEPlayer.States as the server sends them; the literal bits that
-// UEPlayer tests (1 dead, 8 sneak, 0x800000 league war, 1<<32 dying, 1<<33 floating, 1<<34 not
-// selectable, 1<<39 path move) keep their places
+// Object state bits of UEPlayer.States as the server sends them
 public enum ObjectState : ulong
 {
     STATE_DEAD = 1ul,

@@ -16,7 +16,7 @@ public class UEHostStateStand : UEHostState
     {
         // Both state bits present means the player is controlled, so the FSM is told instead of
         // the player standing idle.
-        if( mHostPlayer.DoHaveState( 268435456ul ) && mHostPlayer.DoHaveState( 2147483648ul ) )
+        if( mHostPlayer.DoHaveState( (ulong)STATE_TYPE.STATE_PULLING ) && mHostPlayer.DoHaveState( (ulong)STATE_TYPE.STATE_PETCONTROLLED ) )
         {
             mHostFSM.OnEvent( EVENT_ID.EVENT_CONTROLLED );
         }

@@ -22,7 +22,7 @@ public class UEPlayer : UEObject {
         set { SetCampMask(value); }
     }
     public bool isInvader() {
-        return DoHaveState(64ul);
+        return DoHaveState((ulong)ObjectState.STATE_INVADER);
     }
     public bool DoHaveState(ulong objState) {
         return ((States & objState) != 0);
@@ -260,7 +260,7 @@ public class UEPlayer : UEObject {
 	}
 
     public bool IsPathMoving() {
-        return (DoHaveState(549755813888ul));
+        return (DoHaveState((ulong)ObjectState.STATE_PATHMOVE));
     }
 
     //结束家园内互动
@@ -733,7 +733,7 @@ public class UEPlayer : UEObject {
 
 			// A player who is already in state 8 when the model finishes loading gets the sneak
 			// look applied now.
-			if (DoHaveState(8ul)) {
+			if (DoHaveState((ulong)ObjectState.STATE_SNEAK)) {
 				SetSneak(true);
 			}
 		}
@@ -927,7 +927,7 @@ public class UEPlayer : UEObject {
 
     public override bool IsDead()
     {
-        return (DoHaveState(1ul));
+        return (DoHaveState((ulong)ObjectState.STATE_DEAD));
     }
 	
 	protected virtual void SetCampMask(uint mask)
@@ -2009,17 +2009,17 @@ public class UEPlayer : UEObject {
 
     public override bool IsDying()
     {
-        return DoHaveState(4294967296ul);
+        return DoHaveState((ulong)ObjectState.STATE_DYING);
     }
 
     public bool IsFloating()
     {
-        return (DoHaveState(8589934592ul));
+        return (DoHaveState((ulong)ObjectState.STATE_FLOATING));
     }
     
 	public bool IsInLeagueWarState()
 	{
-		return ( DoHaveState (8388608ul));
+		return ( DoHaveState ((ulong)ObjectState.STATE_LEAUGE_WAR));
 	}
 
     /// <summary>
@@ -2939,7 +2939,7 @@ public class UEPlayer : UEObject {
 
     public override bool CanSelect()
     {
-        return !DoHaveState(17179869184ul);
+        return !DoHaveState((ulong)ObjectState.STATE_UNSELECTABLE);
     }
 
     public int GetReputaionByIndex(UEHostDef.ReputationIndex index){
