@@ -2829,13 +2829,13 @@ public class UEHostPlayer : UEPlayer
             string text = null;
             switch (checkret)
             {
-                case 32:
+                case UEMatter.GATHER_CHECK.CHECK_TEAM:
                     text = UEGlobal.GetString("GATHER_CHECK_TEAM");                        
                     break;
-                case 64:
+                case UEMatter.GATHER_CHECK.CHECK_TEAM_LEADER:
                     text = UEGlobal.GetString("GATHER_CHECK_TEAM_LEADER");
                     break;
-                case 256:
+                case UEMatter.GATHER_CHECK.CHECK_HOME_GIFT:
                     text = UEGlobal.GetString("GATHER_CHECK_HOME_GIFT_HOSTPLAYER");                        
                     break;
                 default:
@@ -2878,23 +2878,23 @@ public class UEHostPlayer : UEPlayer
                     return;
                 }
 
-                if (0 != mine.GatherCheck(false, 32u))
+                if (UEMatter.GATHER_CHECK.CHECK_OK != mine.GatherCheck(false, UEMatter.GATHER_CHECK.CHECK_TEAM))
                 {
                     GatherParam.Reset();
                     GatherParam.midToGather = 0;
-                    HintGatherCheckRet(32u);
+                    HintGatherCheckRet(UEMatter.GATHER_CHECK.CHECK_TEAM);
                 }
-                else if (0 != mine.GatherCheck(false, 64u))
+                else if (UEMatter.GATHER_CHECK.CHECK_OK != mine.GatherCheck(false, UEMatter.GATHER_CHECK.CHECK_TEAM_LEADER))
                 {
                     GatherParam.Reset();
                     GatherParam.midToGather = 0;
-                    HintGatherCheckRet(64u);
+                    HintGatherCheckRet(UEMatter.GATHER_CHECK.CHECK_TEAM_LEADER);
                 }
-                else if (0 != mine.GatherCheck(false, 256u))
+                else if (UEMatter.GATHER_CHECK.CHECK_OK != mine.GatherCheck(false, UEMatter.GATHER_CHECK.CHECK_HOME_GIFT))
                 {
                     GatherParam.Reset();
                     GatherParam.midToGather = 0;
-                    HintGatherCheckRet(256u);
+                    HintGatherCheckRet(UEMatter.GATHER_CHECK.CHECK_HOME_GIFT);
                 }
                 else if (mine.MID != GatherParam.midToGather)
                 {
@@ -2922,25 +2922,25 @@ public class UEHostPlayer : UEPlayer
                     UEMatterMine mine = mineMan != null ? mineMan.FindNearestGatherableMine(false, 0xFFFFFE9Fu) : null;
                     if (null != mine)
                     {
-                        if (0 != mine.GatherCheck(false, 32u))
+                        if (UEMatter.GATHER_CHECK.CHECK_OK != mine.GatherCheck(false, UEMatter.GATHER_CHECK.CHECK_TEAM))
                         {
                             GatherParam.Reset();
                             GatherParam.midToGather = 0;
-                            HintGatherCheckRet(32u);
+                            HintGatherCheckRet(UEMatter.GATHER_CHECK.CHECK_TEAM);
                             return;
                         }
-                        else if (0 != mine.GatherCheck(false, 64u))
+                        else if (UEMatter.GATHER_CHECK.CHECK_OK != mine.GatherCheck(false, UEMatter.GATHER_CHECK.CHECK_TEAM_LEADER))
                         {
                             GatherParam.Reset();
                             GatherParam.midToGather = 0;
-                            HintGatherCheckRet(64u);
+                            HintGatherCheckRet(UEMatter.GATHER_CHECK.CHECK_TEAM_LEADER);
                             return;
                         }
-                        else if (0 != mine.GatherCheck(false, 256u))
+                        else if (UEMatter.GATHER_CHECK.CHECK_OK != mine.GatherCheck(false, UEMatter.GATHER_CHECK.CHECK_HOME_GIFT))
                         {
                             GatherParam.Reset();
                             GatherParam.midToGather = 0;
-                            HintGatherCheckRet(256u);
+                            HintGatherCheckRet(UEMatter.GATHER_CHECK.CHECK_HOME_GIFT);
                             return;
                         }
 
