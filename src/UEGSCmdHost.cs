@@ -755,7 +755,7 @@ public class UEGSCmdHost
                         // sent to the server instead.
                         if (hostPlayer.PrepareFighting)//装配模式下坐骑不放出
                         {
-                            user.HostMount.RequestMount(0, cmd.mountID);
+                            user.HostMount.RequestMount((int)MountAction.RIDE_OFF, cmd.mountID);
                         }
                         else
                         {

@@ -205,7 +205,7 @@ public class UEHostStateMove : UEHostState
                 if( mountMan.CanCurMountBeCalled( (int)mountMan.ActiveMount ) ||
                     mountMan.BeInTimeLimitActiveState( (int)mountMan.ActiveMount ) )
                 {
-                    mountMan.RequestMount( 1, (int)mountMan.ActiveMount );
+                    mountMan.RequestMount( (int)MountAction.RIDE_ON, (int)mountMan.ActiveMount );
                     mRequestMount = true;
                 }
             }

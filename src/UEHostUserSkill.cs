@@ -87,7 +87,7 @@ public class UEHostUserSkill
             UEHostUser host = UEGlobal.GetHostUser();
             if (host != null)
             {
-                host.HostMount.RequestMount(0, (int)player.MountID);
+                host.HostMount.RequestMount((int)MountAction.RIDE_OFF, (int)player.MountID);
                 player.skillToCast = idSkill;
                 BelraVex.UELogMan.LogError("Mount Off-------Cast Skill", BelraVex.LoggerFile.LF_DEFAULT);
             }
