@@ -32,7 +32,7 @@ public class UEDemoPlayer : UEPlayer
         loadedCallBack = info.loadedCallBack;
         // Only slot 0, the weapon, is marked as changed.
         mNewEquipMask = 1;
-        mNewEquips[0] = info.weaponId;
+        mNewEquips[(int)(BODY_PART_TYPE.BODY_PART_WEAPON)] = info.weaponId;
         SetServerEffectLv(info.effectLvl);
         if (ObjTransform != null)
         {

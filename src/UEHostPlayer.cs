@@ -3263,7 +3263,7 @@ public class UEHostPlayer : UEPlayer
     {
         // Slot 0 of Equips is the weapon. A transform of type 0 that has its own weapon replaces
         // it only when the caller asks for that.
-        uint weapID = Equips[0];
+        uint weapID = Equips[(int)(BODY_PART_TYPE.BODY_PART_WEAPON)];
         if (includeChanged && null != ChangedShapeConf && 0 == ChangedShapeConf.transform_type && ChangedShapeConf.weapon_id > 0)
         {
             weapID = ChangedShapeConf.weapon_id;

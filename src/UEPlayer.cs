@@ -1019,7 +1019,7 @@ public class UEPlayer : UEObject {
         // once per change.
         if (IsResReady(BelraVex.UEMODEL_TYPE.SKIN) && mNewEquipMask > 0) {
             if (IsHostPlayer()) {
-                BelraVex.UELogMan.LogMsg(string.Format("Host Show Equipment, weapon {0}", mNewEquips[0]));
+                BelraVex.UELogMan.LogMsg(string.Format("Host Show Equipment, weapon {0}", mNewEquips[(int)(BODY_PART_TYPE.BODY_PART_WEAPON)]));
             }
             ShowEquipments(mNewEquips, ChangedShapeConf);
             mNewEquipMask = 0;            
