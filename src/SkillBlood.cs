@@ -139,7 +139,7 @@ public class UESkillBloodMan
     {
         curSkillPerfusionInfo.cur_skill_type = -1;
         isWaitingCmd = true;
-        UEC2SCmd.SkillPerfusion(0, -1); 
+        UEC2SCmd.SkillPerfusion((int)DlgSkillPerfusion.PerFusionOperationType.Query, -1); 
     }
 
 	/// <summary>
@@ -567,7 +567,7 @@ public class UESkillBloodMan
             if (dlt < 0)
             {
                 isWaitingCmd = true;
-                UEC2SCmd.SkillPerfusion(0, -1); 
+                UEC2SCmd.SkillPerfusion((int)DlgSkillPerfusion.PerFusionOperationType.Query, -1); 
             }
         }
     }

@@ -31,8 +31,8 @@ public class UEGSS2CReceiveExp : UEGSCmd
         // Reason arrives as one byte.
         reason = os.unmarshal_byte();
         param = os.unmarshal_int();
-        // 2 is KILL_MONSTER; only then do x and z follow, in that order.
-        if (reason == 2)
+        // Only then do x and z follow, in that order.
+        if (reason == ReasonType.KILL_MONSTER)
         {
             pos.x = os.unmarshal_float();
             pos.z = os.unmarshal_float();

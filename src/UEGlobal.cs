@@ -1620,7 +1620,7 @@ public class UEGlobal
 	public static void BackToLogin()
 	{
 		// ReLogin needs a tick to run after the login state is set.
-		UELogin.Get().SetLoginState(3);
+		UELogin.Get().SetLoginState(UELogin.LOGIN_STATE.LOGIN);
 		UEC2SDlv.ReLogin(false);//need tick
 	}
 	

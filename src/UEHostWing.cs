@@ -104,7 +104,7 @@ public class UEHostWing
                 DlgWing wing = UEGlobal.GetUIMan().GetDialog<DlgWing>();
                 if (wing != null)
                 {
-                    if (wing.mNowPage == 3)
+                    if (wing.mNowPage == (int)WING_PAGE.WING_PAGE_TREE)
                     {
                         if (wing.mCurSelWingID > 0)
                         {

@@ -26,7 +26,7 @@ public class UEManager
     /// </summary>
     public UEManager()
     {
-        this.idManger = -1;
+        this.idManger = MAN_TYPE.MAN_INVALID;
     }
 
     public UEManager(UEWorld world)
@@ -96,7 +96,7 @@ public class UEManager
         /// </summary>
         public static uint GetTypeMask(int type)
         {
-            if (type <= -1 || type >= 8)
+            if (type <= MAN_INVALID || type >= MAN_COUNT)
             {
                 return 0u;
             }

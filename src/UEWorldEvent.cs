@@ -63,7 +63,7 @@ public class UEWorldEvent
             switch (region.EventRequire.TaskStatusReq)
             {
                 case TASK_STATUS.STATUS_FINISHED:
-                    if (!htask.IsTaskComplete(region.EventRequire.TaskIDReq, 1)) return false;
+                    if (!htask.IsTaskComplete(region.EventRequire.TaskIDReq, TaskType.TT_FINISHED)) return false;
                     break;
                 case TASK_STATUS.STATUS_UNDERWAY:
                     if (htask.GetActiveTaskByID(region.EventRequire.TaskIDReq) == null) return false;
@@ -71,7 +71,7 @@ public class UEWorldEvent
                 case TASK_STATUS.STATUS_OTHER:
                     // STATUS_OTHER passes only when the task is neither complete nor active. Any
                     // other status value passes without a task check.
-                    if (htask.IsTaskComplete(region.EventRequire.TaskIDReq, 1) || htask.GetActiveTaskByID(region.EventRequire.TaskIDReq) != null) return false;
+                    if (htask.IsTaskComplete(region.EventRequire.TaskIDReq, TaskType.TT_FINISHED) || htask.GetActiveTaskByID(region.EventRequire.TaskIDReq) != null) return false;
                     break;
             }
         }
