@@ -54,7 +54,7 @@ public class UEFriendMan
         mFriends.Clear();
         for (int i = 0; infos != null && i < infos.Count; i++)
         {
-            AddFriend(infos[i] as FriendInfo);
+            AddFriend(infos[i]);
         }
     }
 
@@ -81,7 +81,7 @@ public class UEFriendMan
         mTempFriends.Clear();
         for (int i = 0; infos != null && i < infos.Count; i++)
         {
-            TempFriendInfo info = infos[i] as TempFriendInfo;
+            TempFriendInfo info = infos[i];
             FRIEND f = new FRIEND();
             f.id = info.roleid;
             f.name = UEDataUtil.UnmarshalString(info.name);
@@ -98,7 +98,7 @@ public class UEFriendMan
         mBlackList.Clear();
         for (int i = 0; infos != null && i < infos.Count; i++)
         {
-            AddBlack(infos[i] as BlackInfo);
+            AddBlack(infos[i]);
         }
     }
 
@@ -126,7 +126,7 @@ public class UEFriendMan
         mEnemies.Clear();
         for (int i = 0; infos != null && i < infos.Count; i++)
         {
-            EnemyInfo info = infos[i] as EnemyInfo;
+            EnemyInfo info = infos[i];
             ENEMY e = new ENEMY();
             e.id = info.roleid;
             e.name = UEDataUtil.UnmarshalString(info.name);
@@ -150,7 +150,7 @@ public class UEFriendMan
     {
         for (int i = 0; msgs != null && i < msgs.Count; i++)
         {
-            MessageInfo msg = msgs[i] as MessageInfo;
+            MessageInfo msg = msgs[i];
             FRIEND f = GetFriendByID(msg.roleid);
             if (f != null)
             {

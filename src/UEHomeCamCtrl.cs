@@ -29,7 +29,7 @@ public class UEHomeCamCtrl : UECameraCtrl
 
     public void Init()
     {
-        UEHomeLandMan homeMan = UEGlobal.GetHomelandMan() as UEHomeLandMan;
+        UEHomeLandMan homeMan = UEGlobal.GetHomelandMan();
         if (homeMan != null)
         {
             UEHomeInstanceConf.HouseInfo houseInfo = homeMan.GetCurrentHouseXML();
@@ -80,7 +80,7 @@ public class UEHomeCamCtrl : UECameraCtrl
 
     private void ChangeTo2D()
     {
-        UEHomeLandMan homeMan = UEGlobal.GetHomelandMan() as UEHomeLandMan;
+        UEHomeLandMan homeMan = UEGlobal.GetHomelandMan();
         if(homeMan != null)
         {
             UEHomeInstanceConf.HouseInfo houseInfo = homeMan.GetCurrentHouseXML();

@@ -632,7 +632,7 @@ public class UEHomeLandMan
 				// The interaction event is switched off before the hang point gets its user and
 				// the player's state changes.
 				furnitureObj.InteractOperate.isEventActive = false;
-				UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT furnitureHang = furnitureObj.InteractOperate.GetFurnitureHang(interactIndex) as UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT;
+				UEInteractFurnitureActionOperate.FURNITTURE_HANG_POINT_INTERACT furnitureHang = furnitureObj.InteractOperate.GetFurnitureHang(interactIndex);
 				if (furnitureHang != null)
 				{
 					furnitureHang.isUsingPlayerId = playerID;

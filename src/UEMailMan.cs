@@ -21,7 +21,7 @@ public class UEMailMan
         mNewMailNum = 0;
         for (int i = 0; mails != null && i < mails.Count; i++)
         {
-            Mail mail = mails[i] as Mail;
+            Mail mail = mails[i];
             mMails.Add(mail);
             if ((mail.header.attribute & MAIL_ATTRIBUTE.UNREAD) != 0)
             {
