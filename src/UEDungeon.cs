@@ -241,7 +241,7 @@ public class UEDungeon
             // Dividing by zero damage is skipped, and the dialog is shown 0.
             if (allDamage == 0)
             {
-                battleDialog.UpdateDamageRatio((int)0);
+                battleDialog.UpdateDamageRatio(0);
             }
             else
             {
@@ -431,13 +431,13 @@ public class UEDungeon
         for(int i = 0; i < data.count2; i++)
         {
             int temp;
-            if(!mMapDifficultyResetTimes.TryGetValue((int)data.ResetTimes[i].difficulty, out temp))
+            if(!mMapDifficultyResetTimes.TryGetValue(data.ResetTimes[i].difficulty, out temp))
             {
-                mMapDifficultyResetTimes.Add((int)data.ResetTimes[i].difficulty, (int)data.ResetTimes[i].reset_times);
+                mMapDifficultyResetTimes.Add(data.ResetTimes[i].difficulty, data.ResetTimes[i].reset_times);
             }
             else
             {
-                mMapDifficultyResetTimes[(int)data.ResetTimes[i].difficulty] = (int)data.ResetTimes[i].reset_times;
+                mMapDifficultyResetTimes[data.ResetTimes[i].difficulty] = data.ResetTimes[i].reset_times;
             }            
         }
 		
@@ -495,11 +495,11 @@ public class UEDungeon
             int temp;
             if (!mMapInstanceIDStarNum.TryGetValue(data.grades[i].instance_tid, out temp))
             {
-                mMapInstanceIDStarNum.Add(data.grades[i].instance_tid, (int)data.grades[i].grade);
+                mMapInstanceIDStarNum.Add(data.grades[i].instance_tid, data.grades[i].grade);
             }
             else
             {
-                mMapInstanceIDStarNum[data.grades[i].instance_tid] = (int)data.grades[i].grade;
+                mMapInstanceIDStarNum[data.grades[i].instance_tid] = data.grades[i].grade;
             }
         }
     }

@@ -182,8 +182,8 @@ public class UEGrowthyMan
         if (cmd == null || cfg == null || !UEDistrictConf.IsSouthEastMobileControl()) return;
         UEPlayEndParam param = new UEPlayEndParam();
         param.PTM = cmd.used_time;
-        param.EXPR = (int)cmd.exp;
-        param.GOLD = (int)cmd.first_money;
+        param.EXPR = cmd.exp;
+        param.GOLD = cmd.first_money;
         param.ULV = UEGlobal.GetHostPlayerLevel().ToString();
         // A negative grade is clamped to 0 for the score. A grade of 0 or less counts as LOSE, 3
         // is A_RANK, 2 is B_RANK, and anything else is C_RANK.

@@ -736,10 +736,10 @@ public class UEHomeCellMan
 
         if (hi != null)
         {
-            int maxX = (int)hi.cellXMax;
-            int maxZ = (int)hi.cellZMax;
-            int XInHouse = (int)Obj.CellX + localCellX - 3;
-            int ZInHouse = (int)Obj.CellZ + localCellZ - 3;
+            int maxX = hi.cellXMax;
+            int maxZ = hi.cellZMax;
+            int XInHouse = Obj.CellX + localCellX - 3;
+            int ZInHouse = Obj.CellZ + localCellZ - 3;
 
             // Output order is [z, x] to index homeCellsZX directly, which is the reverse of
             // GetHouseCellXZ's [x, z].

@@ -267,7 +267,7 @@ public class UEHomeFunitureUpgradeMan
 				{
 					// The owned piece's tier index must be below the current house type, e.g.
 					// owned at index 1 in house type 3 can upgrade, at index 3 it cannot.
-					if (houseInfo.type > 0 && (System.Int32)houseInfo.type > oldLevel && oldLevel >= 0)
+					if (houseInfo.type > 0 && houseInfo.type > oldLevel && oldLevel >= 0)
 					{
 						return true;
 					}

@@ -155,7 +155,7 @@ private void OnMsgTap(UEMsg msg)
     UETraceRt tr;
     // The ray reaches 2000 units and only clicks on non-floor collision hits are treated as
     // furniture clicks.
-    if (UECollision.RayTrace(ray.origin, ray.direction, 2000.0f, out tr, (uint)((UEETraceUseMask.ET_USE_MASK_PLAYER) | (UEETraceUseMask.ET_USE_MASK_BLACK))))
+    if (UECollision.RayTrace(ray.origin, ray.direction, 2000.0f, out tr, (UEETraceUseMask.ET_USE_MASK_PLAYER) | (UEETraceUseMask.ET_USE_MASK_BLACK)))
     {
         long objID = tr.objectID;
         uint notFloor = tr.hitEntity;
@@ -809,7 +809,7 @@ public void DelayFurniturePutInByList(List<int> DelayList)
             {
                 // Bought items are placed through a server request; previews are placed only
                 // locally.
-                UEC2SCmd.PutFurniture(noSingleObj.MID, (int)noSingleObj.dirType, (int)noSingleObj.CellX, (int)noSingleObj.CellZ, true, (int)noSingleObj.TID);
+                UEC2SCmd.PutFurniture(noSingleObj.MID, (int)noSingleObj.dirType, noSingleObj.CellX, noSingleObj.CellZ, true, (int)noSingleObj.TID);
             }
             else
             {
@@ -848,7 +848,7 @@ public void DelayFurniturePutIn()
         {
             if (noSingleObj.isBuy)
             {
-                UEC2SCmd.PutFurniture(noSingleObj.MID, (int)noSingleObj.dirType, (int)noSingleObj.CellX, (int)noSingleObj.CellZ, true, (int)noSingleObj.TID);
+                UEC2SCmd.PutFurniture(noSingleObj.MID, (int)noSingleObj.dirType, noSingleObj.CellX, noSingleObj.CellZ, true, (int)noSingleObj.TID);
             }
             else
             {
@@ -879,7 +879,7 @@ public void DeleteDelayFurniture()
         // Only bought items get a server removal request; previews in the list are just dropped
         // when it is cleared.
         if (noSingleObj != null && noSingleObj.isBuy)
-            UEC2SCmd.PutFurniture(noSingleObj.MID, (int)noSingleObj.dirType, (int)noSingleObj.CellX, (int)noSingleObj.CellZ, false, (int)noSingleObj.TID);
+            UEC2SCmd.PutFurniture(noSingleObj.MID, (int)noSingleObj.dirType, noSingleObj.CellX, noSingleObj.CellZ, false, (int)noSingleObj.TID);
     }
     DelayDeleteList.Clear();
 }

@@ -108,7 +108,7 @@ public class UEHomeLandMan
 		DataMan dataMan = UEGlobal.GetDataMan();
 		if (dataMan != null)
 		{
-			INDOOR_CONFIG indoorConfig = dataMan.GetData((uint)this.CurrentHouseTid, ID_SPACE.ID_SPACE_CONFIG, out dataType) as INDOOR_CONFIG;
+			INDOOR_CONFIG indoorConfig = dataMan.GetData(this.CurrentHouseTid, ID_SPACE.ID_SPACE_CONFIG, out dataType) as INDOOR_CONFIG;
 			if (indoorConfig != null)
 			{
 				return this.GetHouseXMLInfoByType(indoorConfig.home_type);
@@ -1684,7 +1684,7 @@ public class UEHomeLandMan
 		this.openHomeWorldIds.Clear();
 		for (int i = 0; i < cmd.open_world_list.Count; i++)
 		{
-			this.openHomeWorldIds.Add((int)cmd.open_world_list[i]);
+			this.openHomeWorldIds.Add(cmd.open_world_list[i]);
 		}
 	}
 

@@ -838,7 +838,7 @@ public class UELeagueActivityMan
 			// the previous maps.
 			mLeagueWarMapList.Clear();
 			for (int index = 0; index < p.maps_tid.Count; index++) {
-				mLeagueWarMapList.Add((int)p.maps_tid[index]);
+				mLeagueWarMapList.Add(p.maps_tid[index]);
 			}
 		}
 	}

@@ -506,9 +506,9 @@ public class UELeagueUtils
                     int instanceID = (int)data.unmarshal_uint();
                     Vector3 wp ;
                     wp = new Vector3();
-                    wp.x=(float)data.unmarshal_float();
-                    wp.y=(float)data.unmarshal_float();
-                    wp.z=(float)data.unmarshal_float();
+                    wp.x=data.unmarshal_float();
+                    wp.y=data.unmarshal_float();
+                    wp.z=data.unmarshal_float();
                     string chatType = null;
                     if (activityType == UELeagueActivityMan.LeagueActivityType.War)
                     {
