@@ -388,15 +388,15 @@ public class UEDungeon
             {
                 // Common and hard difficulties share the dungeon buy-times limit. Hell and inferno
                 // each have their own reset limit.
-                if (difficulty == 1 || difficulty == 2)
+                if (difficulty == (int)DUNGEON_GRADE.DUNGEON_GRADE_COMMON || difficulty == (int)DUNGEON_GRADE.DUNGEON_GRADE_HARD)
                 {
                     ret = config.level_conf[vipLevel].max_dungeon_buy_times;
                 }
-                else if (difficulty == 3)
+                else if (difficulty == (int)DUNGEON_GRADE.DUNGEON_GRADE_HELL)
                 {
                     ret = config.level_conf[vipLevel].hell_instance_reset_time;
                 }
-                else if (difficulty == 4)
+                else if (difficulty == (int)DUNGEON_GRADE.DUNGEON_GRADE_INFERNO)
                 {
                     ret = config.level_conf[vipLevel].inferno_instance_reset_time;
                 }
@@ -949,7 +949,7 @@ public class UEDungeon
         //只针对组队操作的情况
         //注意队长操作的时候，只需要队友做注册操作之前检查，不需要队长本身检查一次
         //点击副本进入确认-》队员确认-》队长倒计时确定->队长移动到指定地点
-        if(config.type == 1 || //组队
+        if(config.type == (int)DUNGEON_TYPE.TEAM || //组队
             config.type == (int)DUNGEON_TYPE.ARENA3V3 ||//3v3
             config.type == (int)DUNGEON_TYPE.BLOODARENA)//血战
         {

@@ -190,7 +190,7 @@ public class UEGrowthyMan
         param.SCR = cmd.grade > 0 ? cmd.grade : 0;
         // Type 2 is reported as a tutorial with no win result. Type 0 is SINGLE and every other
         // type is TEAM.
-        if (cfg.type == 2)//教学副本的处理方式不一样
+        if (cfg.type == (int)UEDungeon.DUNGEON_TYPE.NEWBIE)//教学副本的处理方式不一样
         {
             param.LTG = GROWTHY_PLAYEND_TAG.PLAYEND.ToString();
             param.Mod = GROWTHY_PLAYEND_GMOD.TUTORIAL;
@@ -199,7 +199,7 @@ public class UEGrowthyMan
         else
         {
             GROWTHY_PLAYEND_PWIN_DTL winDtl = cmd.grade == 3 ? GROWTHY_PLAYEND_PWIN_DTL.A_RANK : cmd.grade == 2 ? GROWTHY_PLAYEND_PWIN_DTL.B_RANK : GROWTHY_PLAYEND_PWIN_DTL.C_RANK;
-            string type = cfg.type == 0 ? UEDungeon.DUNGEON_TYPE.SINGLE.ToString() : UEDungeon.DUNGEON_TYPE.TEAM.ToString();
+            string type = cfg.type == (int)UEDungeon.DUNGEON_TYPE.SINGLE ? UEDungeon.DUNGEON_TYPE.SINGLE.ToString() : UEDungeon.DUNGEON_TYPE.TEAM.ToString();
             GROWTHY_PLAYEND_PWIN win = cmd.grade <= 0 ? GROWTHY_PLAYEND_PWIN.LOSE : GROWTHY_PLAYEND_PWIN.WIN;
             param.LTG = GROWTHY_PLAYEND_TAG.PLAYEND.ToString();
             param.Mod = GROWTHY_PLAYEND_GMOD.DUNGEUN;

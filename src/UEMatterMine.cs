@@ -187,7 +187,7 @@ public class UEMatterMine : UEMatter
                 return GATHER_CHECK.CHECK_NO;
             }
 
-            if (dungeon.type == 1)
+            if (dungeon.type == (int)UEDungeon.DUNGEON_TYPE.TEAM)
             {
                 if ((checkmask & GATHER_CHECK.CHECK_TEAM) > 0)
                 {

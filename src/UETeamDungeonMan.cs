@@ -311,7 +311,7 @@ public class UETeamDungeonMan : UETeamPlatformBaseMan
                                 // Difficulty 0 has no paid reset, so only a notice is shown; other
                                 // difficulties offer the reset and pass the dungeon id to the
                                 // callback.
-                                if (mConfig.difficulty == 0)
+                                if (mConfig.difficulty == (int)UEDungeon.DUNGEON_GRADE.DUNGEON_GRADE_DEFULT)
                                 {
                                     UEGlobal.ShowNotify(string.Format(UEGlobal.GetString("MESSAGEBOX_FAIL_DETAIL_MATCH_NORESET"), mName), DlgTipMan.MessageType.ERROR);
                                 }
