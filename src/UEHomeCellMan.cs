@@ -794,11 +794,11 @@ public class UEHomeCellMan
 					}
 				    // Mask 1 and mask 2 pieces are recorded in fixed slots 1 and 0 of
 				    // specialFurnitureIDs.
-				    if (Obj.FurnitureMask == 1)
+				    if (Obj.FurnitureMask == UEHomeFurnitureNormal.MASK_FLOOR)
 				    {
 				        cell.specialFurnitureIDs[1] = Obj.MID;
 				    }
-				    else if (Obj.FurnitureMask == 2)
+				    else if (Obj.FurnitureMask == UEHomeFurnitureNormal.MASK_RAISED)
 				    {
 				        cell.specialFurnitureIDs[0] = Obj.MID;
 				    }
@@ -824,11 +824,11 @@ public class UEHomeCellMan
 	                // cleared.
 	                cell.mask = cell.mask | Obj.FurnitureMask;
 	
-				    if (Obj.FurnitureMask == 1)
+				    if (Obj.FurnitureMask == UEHomeFurnitureNormal.MASK_FLOOR)
 				    {
 				        cell.specialFurnitureIDs[1] = -1;
 				    }
-				    else if (Obj.FurnitureMask == 2)
+				    else if (Obj.FurnitureMask == UEHomeFurnitureNormal.MASK_RAISED)
 				    {
 				        cell.specialFurnitureIDs[0] = -1;
 				    }
@@ -910,13 +910,13 @@ public class UEHomeCellMan
 		// true.
 		switch(msg.id)
 		{
-		case	400:
+		case	(uint)UEDEFINE.MSG_WRD.MSG_TOUCH_SELECT_FURNITUE:
             OnMsgTap(msg);
 			break;
-        case 402:
+        case (uint)UEDEFINE.MSG_WRD.MSG_TOUCH_MOVE_FURNITURE:
             OnMsgMovingFurniture(msg);
             break;
-        case 403:
+        case (uint)UEDEFINE.MSG_WRD.MSG_TOUCH_MOVE_FURNITURE_END:
             OnMsgMoveEndFurniture(msg);
             break;
 		default:
@@ -943,7 +943,7 @@ public class UEHomeCellMan
 
             // Only hits with entity 7 are treated as furniture; objectID is then the furniture
             // MID.
-            if (traceRt.hitEntity != 7u)
+            if (traceRt.hitEntity != (uint)UETraceRt.EntityTag.Furniture)
                 return;
 
             SelectFurnitureInDecorate(mid);
@@ -970,8 +970,8 @@ public class UEHomeCellMan
         {
             switch (traceRt.hitEntity)
             {
-                case 1:
-                case 2:
+                case (uint)UETraceRt.EntityTag.Ground:
+                case (uint)UETraceRt.EntityTag.Env:
                     MoveFurniture(traceRt.hitPos);
                     break;
                 default:
@@ -1008,7 +1008,7 @@ public class UEHomeCellMan
                 if (UEGlobal.GetHomeCellMan().CurrrentSelectFurnitureId == mid)
                 {
                     UEHomeFurnitureObjBase furniture;
-                    if (traceRt.hitEntity != 7u)
+                    if (traceRt.hitEntity != (uint)UETraceRt.EntityTag.Furniture)
                         return false;
 
                     furniture = UEGlobal.GetHomeCellMan().GetCurrentSelectFurniture();

@@ -138,7 +138,7 @@ public bool ProcessMessage(UEMsg msg)
 {
     switch (msg.id)
     {
-        case 400:
+        case (uint)UEDEFINE.MSG_WRD.MSG_TOUCH_SELECT_FURNITUE:
             {
                 OnMsgTap(msg);
             }

@@ -464,7 +464,7 @@ public class UEHomeLandMan
 					UEHomeFurnitureNormal normalFurniture = furnitureMan.GetFurnitureObj(cmd.infos[0].previewId) as UEHomeFurnitureNormal;
 					// Only a mask-1 normal item that allows raising can carry items, so only then
 					// are the items in its raise cells collected.
-					if (normalFurniture != null && normalFurniture.FurnitureMask == 1u && normalFurniture.allowRaise)
+					if (normalFurniture != null && normalFurniture.FurnitureMask == UEHomeFurnitureNormal.MASK_FLOOR && normalFurniture.allowRaise)
 					{
 						raisedLst = normalFurniture.GetFurnitureInCell(CellSpecialFurnitureType.RAISE);
 					}
@@ -1818,7 +1818,7 @@ public class UEHomeLandMan
 							UEMatterMine mine = matter as UEMatterMine;
 							if (mine != null)
 							{
-								if (mine.MineConf.home_type == 1u)
+								if (mine.MineConf.home_type == (uint)UEMatterMine.MINE_HOME_TYPE.GIFT)
 								{
 									giftMatters.Add(mine.MID, mine);
 								}
@@ -1846,7 +1846,7 @@ public class UEHomeLandMan
 						UEMatterMine mine = matter as UEMatterMine;
 						if (mine != null)
 						{
-							if (mine.MineConf.home_type == 1u)
+							if (mine.MineConf.home_type == (uint)UEMatterMine.MINE_HOME_TYPE.GIFT)
 							{
 								this.ResetHomeGiftHigh(mine);
 							}
@@ -1864,7 +1864,7 @@ public class UEHomeLandMan
 	{
 		if (mine != null && mine.MineConf != null)
 		{
-			if (mine.MineConf.home_type == 1u)
+			if (mine.MineConf.home_type == (uint)UEMatterMine.MINE_HOME_TYPE.GIFT)
 			{
 				UEHomeCellMan homeCellMan = UEGlobal.GetHomeCellMan();
 				if (homeCellMan != null)
