@@ -36,7 +36,7 @@ public class UERedPointAuctionSell : UERedPointBase
         // TabView is null-checked here, unlike the other dialogs.
         if (auction != null && auction.TabView != null)
         {
-            AddBtn(auction.TabView.GetCell(1));
+            AddBtn(auction.TabView.GetCell((int)DlgAuctionMain.AuctionTab.SELL));
         }
 
     }

@@ -59,7 +59,7 @@ public class UERedPointDailyTask : UERedPointBase
         DlgTaskMain task = UEGlobal.GetUIMan().GetDialog<DlgTaskMain>();
         if(task != null )
         {
-            AddBtn(task._gridViewTab.GetCell(1));
+            AddBtn(task._gridViewTab.GetCell((int)DlgTaskMain.TaskTab.DailyTask));
         }
     }
 

@@ -47,8 +47,8 @@ public class UERedPointFreeMountLottery : UERedPointBase
         if (mount != null)
         {
             // Both tabs 0 and 1 of the mount page are marked.
-            AddBtn(mount._tabView.GetCell(0));
-            AddBtn(mount._tabView.GetCell(1));
+            AddBtn(mount._tabView.GetCell((int)DlgMountSecondPage.TabType.MOUNT));
+            AddBtn(mount._tabView.GetCell((int)DlgMountSecondPage.TabType.MOUNTCREST));
         }
     }
 

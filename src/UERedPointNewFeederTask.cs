@@ -26,7 +26,7 @@ public class UERedPointNewFeederTask : UERedPointNewBase
         if (task != null)
         {
             // Cell 0 of the task tabs; the daily task badge uses cell 1.
-            AddBtn(task._gridViewTab.GetCell(0));
+            AddBtn(task._gridViewTab.GetCell((int)DlgTaskMain.TaskTab.FeederTask));
         }
     }
 }

@@ -42,7 +42,7 @@ public class UERedPointNewHomeMainTain : UERedPointBase
         if (hostMain != null)
         {
             // Cell 1 of the host tab view.
-            AddBtn(hostMain._tabView.GetCell(1));
+            AddBtn(hostMain._tabView.GetCell((int)DlgHostMain.HostTabType.HomeLand));
         }
     }
 

@@ -35,7 +35,7 @@ public class UERedPointVipGift : UERedPointBase
 		DlgChargeMain _dlgChargeMain = UEGlobal.GetUIMan().GetDialog<DlgChargeMain>();
 		if (_dlgChargeMain != null && _dlgChargeMain._gridViewTab != null)
 		{
-			this.AddBtn(_dlgChargeMain._gridViewTab.GetCell(1));
+			this.AddBtn(_dlgChargeMain._gridViewTab.GetCell((int)DlgChargeMain.ChargeTab.VIP));
 		}
 		DlgChargeVIP _dlgChargeVIP = UEGlobal.GetUIMan().GetDialog<DlgChargeVIP>();
 		if (_dlgChargeVIP != null && _dlgChargeVIP.ScrollView != null)

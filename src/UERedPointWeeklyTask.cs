@@ -50,7 +50,7 @@ public class UERedPointWeeklyTask : UERedPointBase
         DlgTaskMain _dlgTaskMain = UEGlobal.GetUIMan().GetDialog<DlgTaskMain>();
         if (_dlgTaskMain != null)
         {
-            this.AddBtn(_dlgTaskMain._gridViewTab.GetCell(2));
+            this.AddBtn(_dlgTaskMain._gridViewTab.GetCell((int)DlgTaskMain.TaskTab.WeeklyTask));
         }
     }
     /// <summary>
