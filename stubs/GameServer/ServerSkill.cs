@@ -341,7 +341,7 @@ public class ServerSkill
 		else if (op == PERFUSION_FUSE && skillType == role.PerfusionType && role.PerfusionValue < conf.max_filling_value && addon < maxAddon)
 		{
 			int level = PerfusionLevel(conf, addon);
-			int column = System.Math.Max(role.Prof - 1, 0) * 2 + System.Math.Max(role.Branch - 1, 0);
+			int column = System.Math.Max(role.Prof - 1, 0) * BRANCH_COUNT + System.Math.Max(role.Branch - 1, 0);
 			int[] counts = new int[2];
 			bool enough = true;
 			for (int i = 0; i < counts.Length; i++)
