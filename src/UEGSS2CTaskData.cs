@@ -3,7 +3,7 @@ using GNET.Common;
 /// <summary>
 /// The host's tasks, sent whole on entering and after each change: the tasks taken with their
 /// progress, quality and sub targets, how often each task was finished, and the weekly sweeps
-/// made. (The first commit names no task packet; UEGSCmdTask handles this one.)
+/// made. UEGSCmdTask handles it.
 /// </summary>
 public class UEGSS2CTaskData : UEGSCmd
 {

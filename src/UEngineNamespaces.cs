@@ -1,5 +1,4 @@
-// Namespaces that first-commit files import but that hold nothing they use; declared here so
-// that the imports resolve.
+// Namespaces that client files import but take nothing from; declared so that the imports resolve.
 namespace UEngine.Data
 {
 }
@@ -52,7 +51,7 @@ namespace UEDef
 {
 }
 
-// Other namespaces that first-commit files import and take nothing from
+// Other namespaces that client files import and take nothing from
 namespace A3D { }
 namespace ASGame { }
 namespace Config { }

@@ -1,5 +1,5 @@
-// Network namespaces that first-commit files import but that hold nothing they use; declared here
-// so that those using lines resolve.
+// Network namespaces that client files import but take nothing from; declared so that the imports
+// resolve.
 namespace GNET.Config
 {
 }
