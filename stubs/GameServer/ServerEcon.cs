@@ -1,4 +1,4 @@
-// Stand-in for the game server: the economy part (fast buy, exchange, random shop, auction house, VIP, charge),
+// Stand-in for the game server: the economy (fast buy, exchange, random shop, auction house, VIP, charge),
 // answered from the role's stored state and the client's own records and configs.
 using System.Collections.Generic;
 using System.IO;

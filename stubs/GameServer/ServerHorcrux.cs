@@ -100,7 +100,7 @@ public class ServerHorcrux
 		}
 		for (int i = 0; i < config.unlockTasks.Length; i++)
 		{
-			// the stand-in keeps no tasks (no command of the first commit tells the client of one): a task is never done
+			// the stand-in does not check the role's tasks here: an artifact that needs a task is never unlocked
 			if (config.unlockTasks[i].unlock_taskId > 0 && config.unlockTasks[i].task_num > 0)
 			{
 				return;

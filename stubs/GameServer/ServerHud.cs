@@ -449,7 +449,7 @@ public class ServerHud
 
 	/// <summary>
 	/// A carry invite reaches another role in the instance that can carry and isn't bound; the
-	/// invitee's reply is awaited. Any other invite goes unanswered, as the first commit shows no
+	/// invitee's reply is awaited. Any other invite goes unanswered, as the client shows no
 	/// reply for it.
 	/// </summary>
 	private static void OnBindInvite(GameServer server, ServerLink link, long who)

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the ITEM part, the role's packs and money, sent on entering and after each change.
+// Stand-in for the game server: the role's packs and money, sent on entering and after each change.
 using System.Collections.Generic;
 using System.IO;
 using GNET.Common;

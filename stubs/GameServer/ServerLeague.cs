@@ -1,4 +1,4 @@
-// Stand-in for the game server: the league (guild) part. The leagues of each server are kept across
+// Stand-in for the game server: the leagues (guilds). The leagues of each server are kept across
 // accounts (members and their ranks and rights, applications, invites, announcement, level, funds) and
 // its delivery protocols and game commands (found, donate, rename, the altar) are answered from them
 // and the client's LEAGUE_CONFIG, VIP_CONFIG and SACRIFICE_CONFIG records.

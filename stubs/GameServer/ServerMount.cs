@@ -1,4 +1,4 @@
-// Stand-in for the game server: the MOUNT part's game commands (unlock, stars, stages, lent mounts,
+// Stand-in for the game server: the mounts' game commands (unlock, stars, stages, lent mounts,
 // riding, mount equipment and its slots, shared rides), answered from the role's stored mounts, its
 // bag and the MOUNT_* records the client reads.
 using System;

@@ -434,8 +434,8 @@ public class ServerProg
 	/// The skins of the client's UIData/Skin rows: a fashion of equipment (SKIN_CONFIG unlock_type 1) whose
 	/// every piece the role carries is unlocked for good and sent as PLAYER_UNLOCK_SKIN: on entering
 	/// with each of the role's skins, else when its bag changed (ServerItem.SendChanged). (PLAYER_SKIN_DATA
-	/// would mark the client's data all ready, which unlocks its rune skills by themselves; the first commit
-	/// has no command that unlocks or wears a skin at the client's asking.)
+	/// would mark the client's data all ready, which unlocks its rune skills by themselves; the client
+	/// sends no command that unlocks or wears a skin.)
 	/// </summary>
 	public static void SendSkins(GameServer server, ServerLink link, bool entering)
 	{

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the PvP part. The battlefield's queue (the team platform's
+// Stand-in for the game server: PvP. The battlefield's queue (the team platform's
 // PlatformRegister and PlatformCancel) is kept on the role and answered from the client's
 // DYNAMIC_INSTANCE_CONFIG and BATTLE_FIELD_CONFIG records: a tier is joined only at its level.
 // The queue is matched MATCH_WAIT seconds after a sign-up with the roles it holds, however few:

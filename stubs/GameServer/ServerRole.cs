@@ -1,4 +1,4 @@
-// Stand-in for the game server: one role of an account and the state the jobs read and change.
+// Stand-in for the game server: one role of an account and the state the game's commands read and change.
 using System.Collections.Generic;
 using GNET.Common;
 using GNET.Rpcdata;

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the SKILL part's commands, answered from the role's learnt skills and
+// Stand-in for the game server: the skill commands, answered from the role's learnt skills and
 // the skill records the client reads (src/Resources/Data/skill.txt and skill_learn.txt).
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the social part (chat, friends, black lists, mail, duels, flowers,
+// Stand-in for the game server: the social features (chat, friends, black lists, mail, duels, flowers,
 // engagements and marriages: the wedding, its invitations, the parade, going to the spouse),
 // relayed between the roles in the world and answered from their stored state and the client's
 // own records.

@@ -1,4 +1,4 @@
-// Stand-in for the game server: the team part (invite, answer, leave, kick, dismiss, hand over),
+// Stand-in for the game server: teams (invite, answer, leave, kick, dismiss, hand over),
 // kept in memory for the roles in it and sent to each member as it changes.
 using System.Collections.Generic;
 using GNET;

@@ -1,4 +1,4 @@
-// Stand-in game server, WELFARE part: the welfare activities' award state (UEGSCmdActivityAward answers it),
+// Stand-in for the game server: the welfare activities' award state (UEGSCmdActivityAward answers it),
 // computed from the role's login days, today's date, what it bought and the awards it has claimed, against the
 // client's UIData/ActivityAwardTempl rows; the missed rewards bought back (UIData BuyBack) and the experience a role missed (EXP
 // compensation), answered from the role's state and the client's records; and the activities whose state the

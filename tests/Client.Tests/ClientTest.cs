@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// What each job's test starts from: the game server stand-in in-process on a free port, the
+// What each test at the Player starts from: the game server stand-in in-process on a free port, the
 // started client pointed at it, and the Player's typed commands and screen.
 public class ClientTest : IDisposable
 {

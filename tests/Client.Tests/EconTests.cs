@@ -6,7 +6,7 @@ using GNET;
 using UnityEngine;
 using Xunit;
 
-// The economy part's jobs at the Player: the VIP pages and gifts of the charge window, and the
+// The economy at the Player: the VIP pages and gifts of the charge window, and the
 // fast buy of a missing item, against the game server stand-in.
 public class EconTests : ClientTest
 {

@@ -3,8 +3,8 @@ using GNET;
 using GNET.Common;
 using Xunit;
 
-// The home (housing) part, as a person at the Player meets it, with a second role on another
-// account (a test link) where a job needs a visitor.
+// The home (housing), as a person at the Player meets it, with a second role on another
+// account (a test link) where a test needs a visitor.
 public class HomeTests : ClientTest, IDisposable
 {
     GameServerTests.TestLink mOther = new GameServerTests.TestLink();

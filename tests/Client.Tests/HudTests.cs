@@ -2,7 +2,7 @@ using System;
 using GNET;
 using Xunit;
 
-// The HUD and the character: each job reached from DlgMain as a person reaches it, against the
+// The HUD and the character: each feature reached from DlgMain as a person reaches it, against the
 // game server stand-in.
 public class HudTests : ClientTest
 {

@@ -1,8 +1,8 @@
 using System;
 using Xunit;
 
-// The ITEM part at the Player against the stand-in: the bags, money and equipment of a new role
-// (stubs/GameServer/settings.xml) and what the jobs change in them.
+// The bags, money and equipment at the Player against the stand-in: those of a new role
+// (stubs/GameServer/settings.xml) and what the tests change in them.
 public class ItemTests : ClientTest
 {
     // a new role's bag holds only the ITEM part's items of settings.xml, whatever the other parts add,

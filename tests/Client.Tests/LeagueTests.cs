@@ -4,7 +4,7 @@ using System.Text;
 using GNET;
 using Xunit;
 
-// The league part's jobs at the Player against the game server stand-in: founding a league, and
+// The league at the Player against the game server stand-in: founding a league, and
 // finding one and joining it, with the other roles on other accounts (GameServerTests.TestLink).
 public class LeagueTests : ClientTest
 {

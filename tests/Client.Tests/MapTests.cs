@@ -2,7 +2,7 @@ using System;
 using GNET;
 using Xunit;
 
-// Map and navigation: each job reached from DlgMain as a person reaches it, against the game server stand-in.
+// Map and navigation: each feature reached from DlgMain as a person reaches it, against the game server stand-in.
 public class MapTests : ClientTest
 {
     [Fact]

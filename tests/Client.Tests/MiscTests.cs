@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Settings and the rest of the misc part, as a person at the Player meets them.
+// Settings and the rest (the back key, newbie hints, analytics, the login notice), as a person at the Player meets them.
 public class MiscTests : ClientTest
 {
     // the back key asks first: Cancel keeps the game, OK ends it with its framework object

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// The skill window's jobs (DlgMain -> DlgMainMenu -> DlgSkillMain and its tabs) against the game
+// The skill window (DlgMain -> DlgMainMenu -> DlgSkillMain and its tabs) against the game
 // server stand-in: what learning costs comes from src/Resources/Data/skill_learn.txt, the role
 // starts as stubs/GameServer/settings.xml says (level 10, Heavy Strike and Toughness at level 1).
 public class SkillTests : ClientTest

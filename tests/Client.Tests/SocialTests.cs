@@ -3,7 +3,7 @@ using GNET;
 using GNET.Common;
 using Xunit;
 
-// The social part: each job reached from DlgMain as a person reaches it, with a second role on
+// The social features: each reached from DlgMain as a person reaches it, with a second role on
 // another account (a test link) beside the Player's host, against the game server stand-in.
 public class SocialTests : ClientTest, IDisposable
 {

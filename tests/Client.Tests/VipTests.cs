@@ -6,7 +6,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// The first game command round trip: BuyVipGift (82) answered by VIPINFO (223), as the VIP dialog
+// A game command round trip: BuyVipGift (82) answered by VIPINFO (223), as the VIP dialog
 // sends it, against the game server stand-in on this machine.
 public class VipTests : ClientTest
 {
