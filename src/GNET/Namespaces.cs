@@ -1,9 +1,5 @@
 // Network namespaces that client files import but take nothing from; declared so that the imports
 // resolve.
-namespace GNET.Config
-{
-}
-
 namespace GNET.Errcode
 {
 }
@@ -41,9 +37,5 @@ namespace UEngine.Net.C2SCmd
 }
 
 namespace UEngine.Net.S2CCmd
-{
-}
-
-namespace UEngine.Protocol
 {
 }
