@@ -16,8 +16,6 @@ public class UEGSC2SBloodArenaPlayerReady : UEGSCmd
     /// </summary>
     public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
-
-		return os;
+		return base.Marshal();
 	}
 }

@@ -13,8 +13,6 @@ public class UEGSC2SBloodArenaWipeOut : UEGSCmd
     
     public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
-
-		return os;
+		return base.Marshal();
 	}   
 }

@@ -11,9 +11,7 @@ public class UEGSC2SENTERCAMP : UEGSCmd
     }
 	public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
-
-		return os;
+		return base.Marshal();
 	}
 
 }

@@ -13,9 +13,7 @@ public class UEGSC2SHomeInventoryQuery : UEGSCmd
     
     public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
-
-		return os;
+		return base.Marshal();
 	}
 
 

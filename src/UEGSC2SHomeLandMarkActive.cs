@@ -12,8 +12,6 @@ public class UEGSC2SHomeLandMarkActive : UEGSCmd
     
     public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
-
-		return os;
+		return base.Marshal();
 	}
 }

@@ -12,7 +12,6 @@ public class UEGSC2SHomeOwnerGetAllGift : UEGSCmd
     
     public override GNET.Common.OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE os = base.Marshal();
-		return os;
+		return base.Marshal();
 	}
 }

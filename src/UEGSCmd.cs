@@ -128,8 +128,7 @@ public class UEGSC2SClearFatigue : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -193,8 +192,7 @@ public class UEGSC2SSummonLocationUnlock : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -310,8 +308,7 @@ public class UEGSC2SQueryLuckyDrawData : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -351,8 +348,7 @@ public class UEGSC2SGetMidasInfo : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -398,8 +394,7 @@ public class UEGSC2SPlayerMidas : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -778,8 +773,7 @@ public class UEGSC2SResetArenaRecord : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -946,8 +940,7 @@ public class UEGSC2SResetPKValue : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -991,8 +984,7 @@ public class UEGSC2SGETBATTLEINFO : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1045,8 +1037,7 @@ public class UEGSC2SGetSacrificeData : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1253,8 +1244,7 @@ public class UEGSC2SGOTOCouple : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1425,8 +1415,7 @@ public class UEGSC2SGainLeagueSkillItem : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1438,8 +1427,7 @@ public class UEGSC2SGetLeagueSkillItemInfo : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1451,8 +1439,7 @@ public class UEGSC2SGetCampInfo : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1464,8 +1451,7 @@ public class UEGSC2SGetCampWarProgress : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1545,8 +1531,7 @@ public class UEGSC2SBindRideCancle : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1626,8 +1611,7 @@ public class UEGSC2SUnselect : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1720,8 +1704,7 @@ public class UEGSC2SLeaveInstance : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
@@ -1847,8 +1830,7 @@ public class UEGSC2SBindPlayerCancel : global::UEGSCmd
 	}
 	public override OctetsStreamLE Marshal()
 	{
-		OctetsStreamLE _os_ = base.Marshal();
-		return _os_;
+		return base.Marshal();
 	}
 }
 
