@@ -81,9 +81,9 @@ public class DlgBattle : DlgPanel
 
         // Instance config 6779 drives registration state and ticket and vital costs, while field
         // config 6899 supplies the tiers. Both may stay null if the battle manager is missing.
-        mConfig = UEGlobal.GetBattleMan() == null ? null : UEGlobal.GetBattleMan().GetBattleInstanceConfig(6779u);
+        mConfig = UEGlobal.GetBattleMan() == null ? null : UEGlobal.GetBattleMan().GetBattleInstanceConfig(UEBattleMan.BATTLE_INSTANCEID);
 
-        battle_config = UEGlobal.GetBattleMan() == null ? null : UEGlobal.GetBattleMan().GetBattleFieldConfig(6899u);
+        battle_config = UEGlobal.GetBattleMan() == null ? null : UEGlobal.GetBattleMan().GetBattleFieldConfig(UEBattleMan.BATTLE_ID);
 
         if (ExchangeBtn != null)
         {
@@ -157,7 +157,7 @@ public class DlgBattle : DlgPanel
             return;
         }
 
-        UEBattleMan.TeamPlatform_STATE battleState = battleMan.GetBattleState(6779u);
+        UEBattleMan.TeamPlatform_STATE battleState = battleMan.GetBattleState(UEBattleMan.BATTLE_INSTANCEID);
 
         if (JoinBtn != null)
         {
@@ -178,7 +178,7 @@ public class DlgBattle : DlgPanel
     {
         //还没准备好的话确认
         if (UEGlobal.GetBattleMan() == null ||
-            !UEGlobal.GetBattleMan().CheckCanRegister(6779u))
+            !UEGlobal.GetBattleMan().CheckCanRegister(UEBattleMan.BATTLE_INSTANCEID))
         {
             return;
         }
@@ -237,7 +237,7 @@ public class DlgBattle : DlgPanel
         }
         if (UEGlobal.GetBattleMan() != null)
         {
-            UEGlobal.GetBattleMan().DoRegister(6779u, selected_batch);
+            UEGlobal.GetBattleMan().DoRegister(UEBattleMan.BATTLE_INSTANCEID, selected_batch);
         }
     }
 
@@ -251,7 +251,7 @@ public class DlgBattle : DlgPanel
         //判断战场状态，若已经注册了才可以请求取消
         if (UEGlobal.GetBattleMan() != null)
         {
-            UEBattleMan.TeamPlatform_STATE battleState = UEGlobal.GetBattleMan().GetBattleState(6779u);
+            UEBattleMan.TeamPlatform_STATE battleState = UEGlobal.GetBattleMan().GetBattleState(UEBattleMan.BATTLE_INSTANCEID);
             if (battleState == UEBattleMan.TeamPlatform_STATE.MatchOk
                 || battleState == UEBattleMan.TeamPlatform_STATE.Ready
                 || battleState == UEBattleMan.TeamPlatform_STATE.AllReady)
@@ -266,7 +266,7 @@ public class DlgBattle : DlgPanel
                 return;
             }
 
-            UEGlobal.GetBattleMan().DoRegisterCancel(6779u);
+            UEGlobal.GetBattleMan().DoRegisterCancel(UEBattleMan.BATTLE_INSTANCEID);
         }
     }
 
@@ -278,7 +278,7 @@ public class DlgBattle : DlgPanel
     {
         if (UEGlobal.GetBattleMan() != null)
         {
-            UEBattleMan.TeamPlatform_STATE battleState = UEGlobal.GetBattleMan().GetBattleState(6779u);
+            UEBattleMan.TeamPlatform_STATE battleState = UEGlobal.GetBattleMan().GetBattleState(UEBattleMan.BATTLE_INSTANCEID);
 
             if (JoinBtn != null)
             {
@@ -311,7 +311,7 @@ public class DlgBattle : DlgPanel
         DlgBattleAward awards = UEGlobal.GetUIMan().OpenDialog<DlgBattleAward>();
         if (awards != null)
         {
-            awards.SetInfo(6899u);
+            awards.SetInfo(UEBattleMan.BATTLE_ID);
         }
     }
 
@@ -356,7 +356,7 @@ public class DlgBattle : DlgPanel
         UEBattleMan batMan = UEGlobal.GetBattleMan();
         if(batMan != null && batchinfos != null)
         {
-            if(batMan.GetBattleState(6899u) != UEBattleMan.TeamPlatform_STATE.UnRegister)
+            if(batMan.GetBattleState(UEBattleMan.BATTLE_ID) != UEBattleMan.TeamPlatform_STATE.UnRegister)
             {
                 UEGlobal.ShowNotify(UEGlobal.GetString("BATTLE_ALREADY_REGISTER"), DlgTipMan.MessageType.ERROR);
             }
@@ -511,7 +511,7 @@ public class DlgBattle : DlgPanel
         UEBattleMan battleman = UEGlobal.GetBattleMan();
         if (battleman != null)
         {
-            if(battleman.GetBattleState(6899u) == UEBattleMan.TeamPlatform_STATE.UnRegister)
+            if(battleman.GetBattleState(UEBattleMan.BATTLE_ID) == UEBattleMan.TeamPlatform_STATE.UnRegister)
             {
                 // Scans from the last tier down, so the highest usable tier wins. This assumes
                 // tiers are ordered by difficulty.
@@ -660,7 +660,7 @@ public class DlgBattle : DlgPanel
         }
         UEBattleMan battlemana = UEGlobal.GetBattleMan();
         // Tiers can change only while unregistered. Other states ignore the click silently.
-        if(battlemana != null && battlemana.GetBattleState(6899u) == UEBattleMan.TeamPlatform_STATE.UnRegister)
+        if(battlemana != null && battlemana.GetBattleState(UEBattleMan.BATTLE_ID) == UEBattleMan.TeamPlatform_STATE.UnRegister)
         {
             //没有报名的时候可以选择难度
             if(conditions[index] == Condition.FulFillTick

@@ -95,7 +95,7 @@ public class DlgBattleRecord : DlgChild
 
         // The win score comes from the battle field config entry with this fixed id. If that entry
         // is missing, max stays 0.
-        BATTLE_FIELD_CONFIG battleFieldConfig = battleMan.GetBattleFieldConfig(6899u);
+        BATTLE_FIELD_CONFIG battleFieldConfig = battleMan.GetBattleFieldConfig(UEBattleMan.BATTLE_ID);
         if (battleFieldConfig != null)
         {
             max = battleFieldConfig.win_score;

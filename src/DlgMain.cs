@@ -413,7 +413,7 @@ public class DlgMain : DlgPanel
         UEWorld varWorld = UEGlobal.GetCurWorld();
         if (varDungeon != null && varWorld != null)
         {
-            if (varDungeon.CurTemplID == 9681 || varWorld.InstanceID == 177)
+            if (varDungeon.CurTemplID == UEBloodArenaMan.BLOOD_INSTANCE_ID || varWorld.InstanceID == UEBloodArenaMan.BLOOD_MAP_ID)
             {
                 UEGlobal.ShowNotify(UEGlobal.GetString("BLOOD_FORBID"), DlgTipMan.MessageType.ERROR);
                 return;
@@ -907,7 +907,7 @@ public class DlgMain : DlgPanel
         if (UEPlayerUtil.IsHostInInstance()
             && UEGlobal.GetDungeon() != null
             && UEGlobal.GetDungeon().GetDungeonType() == UEDungeon.DUNGEON_TYPE.BATTLE
-            && UEGlobal.GetDungeon().CurTemplID == 6779)
+            && UEGlobal.GetDungeon().CurTemplID == UEBattleMan.BATTLE_INSTANCEID)
         {
             isShow = true;
         }

@@ -31,10 +31,10 @@ public class DlgTeamWaitingCell : DlgChild
             config = UEDataUtil.GetDungeonConfig(dungeonInfo.instanceId);
         }else if(dungeonInfo.type == UETeamPlatformBaseMan.ClientPlatformType.CHAORS_WAR_INSTANCE)
         {
-            config = UEDataUtil.GetDungeonConfig(7250);
+            config = UEDataUtil.GetDungeonConfig(UEChaorsWarMan.CHAORS_WAR_INSTANCEID);
         }else if(dungeonInfo.type == UETeamPlatformBaseMan.ClientPlatformType.BLOOD_INSTANCE)
         {
-            config = UEDataUtil.GetDungeonConfig(9681);
+            config = UEDataUtil.GetDungeonConfig(UEBloodArenaMan.BLOOD_INSTANCE_ID);
         }else
         {
             config = UEDataUtil.GetDungeonConfig(dungeonInfo.instanceId);

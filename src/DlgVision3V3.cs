@@ -471,7 +471,7 @@ public class DlgVision3V3 : DlgPanel
     {
         UEDungeon dungeon = UEGlobal.GetDungeon();
         // Fixed dungeon id whose open state, open hours and level requirement govern the sweep.
-        DYNAMIC_INSTANCE_CONFIG dungeonConfig = UEDataUtil.GetDungeonConfig(9681u);
+        DYNAMIC_INSTANCE_CONFIG dungeonConfig = UEDataUtil.GetDungeonConfig(UEBloodArenaMan.BLOOD_INSTANCE_ID);
         UEHostPlayer hostPlayer = UEGlobal.GetHostPlayer();
         if (dungeon != null && dungeonConfig != null && hostPlayer != null)
         {

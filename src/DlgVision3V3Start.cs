@@ -52,7 +52,7 @@ public class DlgVision3V3Start : DlgPanel
             TimeLabel.gameObject.SetActive(false);
         }
         // The same dungeon id is read again in Tick if this lookup returns null.
-        mConfig = UEDataUtil.GetDungeonConfig(9681);
+        mConfig = UEDataUtil.GetDungeonConfig(UEBloodArenaMan.BLOOD_INSTANCE_ID);
         isSetPlayerInfo = false;
     }
     //Update the member information
@@ -265,7 +265,7 @@ public class DlgVision3V3Start : DlgPanel
         {
             if (mConfig == null)
             {
-                mConfig = UEDataUtil.GetDungeonConfig(9681);
+                mConfig = UEDataUtil.GetDungeonConfig(UEBloodArenaMan.BLOOD_INSTANCE_ID);
             }
             if (mConfig != null)
             {
