@@ -419,7 +419,7 @@ public class DlgActivityInfo : DlgPanel
         }
         // The wipe-out request always sends the fixed task WIPE_OUT_TASK_ID, with notify code 4
         // (the same code used to accept tasks), whatever the activity.
-        UEC2SCmd.UEGSC2STaskNotify(4, WIPE_OUT_TASK_ID);
+        UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Accept, WIPE_OUT_TASK_ID);
     }
 
 

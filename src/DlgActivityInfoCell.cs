@@ -190,7 +190,7 @@ public class DlgActivityInfoCell : DlgScrollCell
                         return;
                     // Notify code 4 accepts the task; tracing starts right away without waiting
                     // for a server reply.
-                    UEC2SCmd.UEGSC2STaskNotify(4, mTaskID);
+                    UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.Accept, mTaskID);
                     DoTracing(mTaskID);
                 }
                 break;
@@ -206,7 +206,7 @@ public class DlgActivityInfoCell : DlgScrollCell
             case UEHostTask.TaskState.OnSelf_CanGetPrize:
                 {
                     // 点击领取
-                    UEC2SCmd.UEGSC2STaskNotify(1, mTaskID); 
+                    UEC2SCmd.UEGSC2STaskNotify(TaskNotifyType.GetReward, mTaskID); 
                 }
                 break;
             case UEHostTask.TaskState.OnSelf_CannotGetPrize_NoTracing:

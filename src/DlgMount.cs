@@ -1200,23 +1200,23 @@ public class DlgMount : DlgPanel
     {
         // Types: 1 break fail, 2 upgrade fail, 3 break success, 4 upgrade success, 5 unlock
         // success. Other values show nothing.
-        if (type == 1)
+        if (type == TipType.BreakFail)
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("MOUNT_BREAK_FAIL"), DlgTipMan.MessageType.SUCCES);
         }
-        else if (type == 2)
+        else if (type == TipType.UpgradeFail)
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("MOUNT_UPGRADE_FAIL"), DlgTipMan.MessageType.ERROR);
         }
-        else if (type == 3)
+        else if (type == TipType.Break)
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("MOUNT_BREAK_SUCCEED"), DlgTipMan.MessageType.SPECIAL);
         }
-        else if (type == 4)
+        else if (type == TipType.Upgrade)
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("MOUNT_UPGRADE_SUCCEED"), DlgTipMan.MessageType.SUCCES);
         }
-        else if (type == 5)
+        else if (type == TipType.Unlock)
         {
             UEGlobal.ShowNotify(UEGlobal.GetString("MOUNT_UNLOCK_SUCCEED"), DlgTipMan.MessageType.SPECIAL);
         }
@@ -1299,7 +1299,7 @@ public class DlgMount : DlgPanel
                 return;
             }
             this.PlayTweenBack();
-            ShowMsgTip(3);
+            ShowMsgTip(TipType.Break);
             this.mFireBreakTime = Time.realtimeSinceStartup;
             this.mFireBreak     = true;
         }

@@ -917,7 +917,7 @@ public class DlgMountSealUpgrade : DlgPanel
         DlgMountSecondPage dmsp = UIManager.Instance.GetDialog<DlgMountSecondPage>();
         if (dmsp != null)
         {
-            dmsp.TabSelect(1);
+            dmsp.TabSelect((int)DlgMountSecondPage.TabType.MOUNTCREST);
         }
 
         DlgMountSeal mountSealDialog = UIManager.Instance.GetDialog<DlgMountSeal>();

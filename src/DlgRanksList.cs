@@ -428,7 +428,7 @@ public class DlgRanksList : DlgPanel
     public int GetIndex(int fromIndex, int index)
     {
         int selectIndex = 0;
-        if (fromIndex == 0)
+        if (fromIndex == (int)RankType.FIGHT_POWER_RANK)
         {
             if (index <= 2)
             {

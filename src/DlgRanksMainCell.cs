@@ -67,7 +67,7 @@ public class DlgRanksMainCell : DlgFoldingScrollCell
         // here stays open.
         dlg.HideAllSubUI(dlg.GetIndex(data.fromIndex, index));
 
-        if(data.fromIndex == 0)
+        if(data.fromIndex == (int)DlgRanksList.RankType.FIGHT_POWER_RANK)
         {
             // Sub tabs 0 to 2 share one fight power page and differ only in the Init id: 2, 3 or
             // 4.
@@ -99,7 +99,7 @@ public class DlgRanksMainCell : DlgFoldingScrollCell
                     var child = UEGlobal.GetUIMan().OpenDialog<DlgRankPlayerFightPoint>(false);
                     // Key 0 matches what GetIndex returns for these tabs, so HideAllSubUI leaves
                     // this page alone.
-                    dlg.AddSubUI(0, child);
+                    dlg.AddSubUI((int)DlgRanksList.RankType.FIGHT_POWER_RANK, child);
                     if (index == 2)
                     {
                         child.Init(4);
@@ -180,7 +180,7 @@ public class DlgRanksMainCell : DlgFoldingScrollCell
                 else
                 {
                     var dlgChild = UEGlobal.GetUIMan().OpenDialog<DlgRankPlayerlevel>(false);
-                    dlg.AddSubUI(1, dlgChild);
+                    dlg.AddSubUI((int)DlgRanksList.RankType.PLAYER_LEVEL_RANK, dlgChild);
                     dlgChild.Init(1);
                 }
             }
@@ -243,7 +243,7 @@ public class DlgRanksMainCell : DlgFoldingScrollCell
             }
            
         }
-        else if(data.fromIndex == 6)
+        else if(data.fromIndex == (int)DlgRanksList.RankType.FLOWER_RANK)
         {
             // Tab 0 asks for id 13 and tab 1 for 6013; any other tab sends 0.
             int reqIndex = 0;
@@ -266,11 +266,11 @@ public class DlgRanksMainCell : DlgFoldingScrollCell
             else
             {
                 var dlgChild = UEGlobal.GetUIMan().OpenDialog<DlgRankFlower>(false);
-                dlg.AddSubUI(6, dlgChild);
+                dlg.AddSubUI((int)DlgRanksList.RankType.FLOWER_RANK, dlgChild);
                 dlgChild.Init(reqIndex);
             }
         }
-        else if(data.fromIndex == 9)
+        else if(data.fromIndex == (int)DlgRanksList.RankType.CAMP_LEAGUE_RANK)
         {
             int reqIndex = 18;
             var dlgChild = UEGlobal.GetUIMan().GetDialog<DlgRankCampPersonal>();
@@ -284,9 +284,8 @@ public class DlgRanksMainCell : DlgFoldingScrollCell
             {
                 var child = UEGlobal.GetUIMan().OpenDialog<DlgRankCampPersonal>(false);
                 child.Init(reqIndex);
-                // Stored under 9, which equals CAMP_LEAGUE_RANK, the key GetIndex gives for this
-                // group.
-                dlg.AddSubUI(9, child);
+                // Stored under the key GetIndex gives for this group.
+                dlg.AddSubUI((int)DlgRanksList.RankType.CAMP_LEAGUE_RANK, child);
             }
         }
         

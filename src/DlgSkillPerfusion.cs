@@ -412,7 +412,7 @@ public class DlgSkillPerfusion : DlgPanel
                 curSkillType = cellInfo.skillType;
 
                 /// 发送信息
-                UEC2SCmd.SkillPerfusion(0, this.curSkillType);
+                UEC2SCmd.SkillPerfusion((int)PerFusionOperationType.Query, this.curSkillType);
             }
         }
     }
@@ -532,7 +532,7 @@ public class DlgSkillPerfusion : DlgPanel
         // the selected skill and draws nothing. The next reply redraws it.
         if (curSkillType != curSkillPerfusionInfo.cur_choose_skill_type)
         {
-            UEC2SCmd.SkillPerfusion(0, this.curSkillType); //强行再发送一次，发送的区别值。
+            UEC2SCmd.SkillPerfusion((int)PerFusionOperationType.Query, this.curSkillType); //强行再发送一次，发送的区别值。
             return;
         }
         // 分支
