@@ -59,7 +59,7 @@ class DlgExpProgress : DlgPanel
             DlgExchange exchangeDlg = UEGlobal.GetUIMan().GetDialog<DlgExchange>();
             if (exchangeDlg != null)
             {
-                exchangeDlg.SelectShop(8965);
+                exchangeDlg.SelectShop(DlgExchange.FULL_EXP_SHOP_ID);
             }
             if (UEGlobal.GetRedPointMan() != null)
             {

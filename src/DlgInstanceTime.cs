@@ -509,13 +509,13 @@ public class DlgInstanceTime : DlgChild
 							// the old group to group 62 and snap them to the end. This keeps them
 							// out of the group played as the looping time warning. groupid[k]
 							// records the new group, so a later remap can find them.
-							this.ChangeGOTweenerGroupID(this.tweeners[k][1], this.groupid[k], 62, false);
+							this.ChangeGOTweenerGroupID(this.tweeners[k][1], this.groupid[k], newid, false);
 						}
 						if (this.CheckCrossArrayIsValid<GameObject>(this.tweeners, k, 2))
 						{
-							this.ChangeGOTweenerGroupID(this.tweeners[k][2], this.groupid[k], 62, false);
+							this.ChangeGOTweenerGroupID(this.tweeners[k][2], this.groupid[k], newid, false);
 						}
-						this.groupid[k] = 62;
+						this.groupid[k] = newid;
 					}
 					this.SevereTimeLimit = dungeonConfig.eva_entry[k].eva_param;
 					// BuffTimes is the number of deaths still allowed. For example, a limit of 3
@@ -546,13 +546,13 @@ public class DlgInstanceTime : DlgChild
 						}
 						if (this.CheckCrossArrayIsValid<GameObject>(this.tweeners, k, 1))
 						{
-							this.ChangeGOTweenerGroupID(this.tweeners[k][1], this.groupid[k], 62, false);
+							this.ChangeGOTweenerGroupID(this.tweeners[k][1], this.groupid[k], newid, false);
 						}
 						if (this.CheckCrossArrayIsValid<GameObject>(this.tweeners, k, 2))
 						{
-							this.ChangeGOTweenerGroupID(this.tweeners[k][2], this.groupid[k], 62, false);
+							this.ChangeGOTweenerGroupID(this.tweeners[k][2], this.groupid[k], newid, false);
 						}
-						this.groupid[k] = 62;
+						this.groupid[k] = newid;
 					}
 					this.DamageRatioLimit = dungeonConfig.eva_entry[k].eva_param;
 					if (UEGlobal.GetDungeon() != null)

@@ -197,7 +197,7 @@ public class DlgInventory : DlgPanel
         {
             // The tab count matches the three bags mapped by GetIvtrTypeByIndex. Selecting the
             // saved tab here triggers OnSelectedTabCell, which sets CurPackType.
-            _tabView.Init(3, OnCreatedTabCell, OnSelectedTabCell);
+            _tabView.Init(PACK_NUM, OnCreatedTabCell, OnSelectedTabCell);
             _tabView.UpdateView(mShowTabIndex);
         }
 

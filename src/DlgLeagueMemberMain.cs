@@ -90,8 +90,8 @@ public class DlgLeagueMemberMain : DlgPanel
 	public override void Close()
 	{
 		base.Close();
-		// The loop bound 4 matches TAB_COUNT; a Close after OnDestroy would find the array null.
-		for(int i = 0; i < 4; i++)
+		// A Close after OnDestroy would find the array null.
+		for(int i = 0; i < TAB_COUNT; i++)
 		{
 			if(mChildDlgs[i] != null)
 				mChildDlgs[i].Close();

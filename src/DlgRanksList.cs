@@ -188,7 +188,7 @@ public class DlgRanksList : DlgPanel
                     {
                         dlg.Show();
                         // The number passed to Init picks the ranking that the page asks for.
-                        dlg.Init(8001);
+                        dlg.Init(DlgArenaRankings.LADDER_TABLE);
                     }
                     else
                     {
@@ -196,7 +196,7 @@ public class DlgRanksList : DlgPanel
                         var child = _subUIDict[index] as DlgRankPlayerArena;
                         if (child != null)
                         {
-                            child.Init(8001);
+                            child.Init(DlgArenaRankings.LADDER_TABLE);
                         }
                     }
                 }
