@@ -299,7 +299,7 @@ public class DlgActivityInfo : DlgPanel
             }
 
 			// The daily counter is looked up with the team dungeon ID even when that ID is 0.
-			UEDungeon.DungeonCounter dayCounter = UEGlobal.GetDungeon().GetDailyCounter((uint)mActivity.GetTeamDungeonID());
+			UEDungeon.DungeonCounter dayCounter = UEGlobal.GetDungeon().GetDailyCounter(mActivity.GetTeamDungeonID());
 			if (dayCounter == null)
 			{
 				return;

@@ -387,7 +387,7 @@ public class DlgAuctionSellSetting : DlgPanel
             float baseCost = mSellCount * mPrice;
             float tax = UEGlobal.GetAuctionMan().GetTax();
             float baseTax = baseCost * tax;
-            taxCost = (int)Mathf.FloorToInt(baseTax);
+            taxCost = Mathf.FloorToInt(baseTax);
             CostNumLabel.text = taxCost.ToString();
         }
         

@@ -45,7 +45,7 @@ public class DlgBattleStart : DlgPanel
             {
                 // Each second that passes is subtracted once, because preTime moves forward by the
                 // same amount.
-                mCutDownTime = (float)mCutDownTime - devTime;
+                mCutDownTime = mCutDownTime - devTime;
                 preTime += devTime;
 
                 if (mCutDownTime <= 0)

@@ -437,7 +437,7 @@ public class DlgEquipReinforce : DlgPanel
                 {
                     if(levelConfig.level_limit[i] > _curEquipItem.EquipProp.reinforceMaxLv)
                     {
-                        tempPlayerLv = (int)i;
+                        tempPlayerLv = i;
                         break;
                     }
                 }

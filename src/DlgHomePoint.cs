@@ -117,7 +117,7 @@ public class DlgHomePoint : DlgPanel
 		#region  comfortInfo
 		if (comfortTemplate != null)
 		{
-			float allLivablePoint = (float)homelandMan.GetHostHomeLivable();
+			float allLivablePoint = homelandMan.GetHostHomeLivable();
 			if (UEGlobal.GetDataMan() != null)
 			{
 				string name = UEGlobal.GetDataMan().GetTextByID((uint)comfortTemplate.name);

@@ -535,16 +535,16 @@ public class DlgInventory : DlgPanel
                 item = UEGlobal.GetPackItem(CurPackType, index);
                 if (item == null)
                 {
-                    mItemCells[idx].SetItem((int)index, DlgInventoryItem.State.Empty);
+                    mItemCells[idx].SetItem(index, DlgInventoryItem.State.Empty);
                 }
                 else
                 {
-                    mItemCells[idx].SetItem((int)index, DlgInventoryItem.State.Occupied, item);
+                    mItemCells[idx].SetItem(index, DlgInventoryItem.State.Occupied, item);
                 }
             }
             else
             {
-                mItemCells[idx].SetItem((int)index, DlgInventoryItem.State.Locked);
+                mItemCells[idx].SetItem(index, DlgInventoryItem.State.Locked);
             }
 
             index++;

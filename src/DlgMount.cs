@@ -427,7 +427,7 @@ public class DlgMount : DlgPanel
             }
         }
         int haveNum = UEGlobal.GetHostPackSet() == null ? 0 : UEGlobal.GetHostPackSet().GetItemNum((uint)next_stage.up_star_need_item_id, true);
-        int needNum = (int)next_stage.up_star_need_item_num;
+        int needNum = next_stage.up_star_need_item_num;
         DATA_TYPE dt;
         MINION_MATERIAL_ESSENCE ep = UEGlobal.GetDataMan().GetData((uint)next_stage.up_star_need_item_id, ID_SPACE.ID_SPACE_ESSENCE, out dt) as MINION_MATERIAL_ESSENCE;
         if (UpgradeItemIcon != null && ep != null)
@@ -491,7 +491,7 @@ public class DlgMount : DlgPanel
         // ends.
         this.mLastBless = data.Bless / 100f;
         int haveNum = UEGlobal.GetHostPackSet() == null ? 0 : UEGlobal.GetHostPackSet().GetItemNum(next_stage.break_next_need_item_id, true);
-        int needNum = (int)next_stage.break_next_need_item_num;
+        int needNum = next_stage.break_next_need_item_num;
         DATA_TYPE dt;
         MINION_MATERIAL_ESSENCE ep = UEGlobal.GetDataMan().GetData(next_stage.break_next_need_item_id, ID_SPACE.ID_SPACE_ESSENCE, out dt) as MINION_MATERIAL_ESSENCE;
         if (ep != null)
@@ -1164,7 +1164,7 @@ public class DlgMount : DlgPanel
         // and its panel are hidden.
         if (mCounter != null && !mCounter.IsFull())
         {
-            mCounter.IncCounter((uint)UEGlobal.GetTickTime());
+            mCounter.IncCounter(UEGlobal.GetTickTime());
             // Period and counter are in milliseconds. Example: period 90000 and counter 30000
             // leave 60 seconds to show.
             int acitveTimeRemain = (int)((mCounter.period - mCounter.counter)/1000);
@@ -1481,7 +1481,7 @@ public class DlgMount : DlgPanel
                 ProgressRootLabel1[1].gameObject.SetActive(true);
 
                 UEHostMount.MountInfo.UnLockMount data =
-                    mMount.GetUnlockMountInfo((int)mCurSelMountID);
+                    mMount.GetUnlockMountInfo(mCurSelMountID);
                 if (data == null)
                 {
                     return;
@@ -1562,7 +1562,7 @@ public class DlgMount : DlgPanel
                 ProgressRootLabel2[1].gameObject.SetActive(true);
                 
                 UEHostMount.MountInfo.UnLockMount data =
-                    mMount.GetUnlockMountInfo((int)mCurSelMountID);
+                    mMount.GetUnlockMountInfo(mCurSelMountID);
                 if (data == null)
                 {
                     return;
@@ -1672,7 +1672,7 @@ public class DlgMount : DlgPanel
                 return;
             }
             int haveNum = UEGlobal.GetHostPackSet() == null ? 0 : UEGlobal.GetHostPackSet().GetItemNum((uint)next_stage.up_star_need_item_id, true);
-            int needNum = (int)next_stage.up_star_need_item_num;
+            int needNum = next_stage.up_star_need_item_num;
             MountUpgradeStone.text = string.Format("{0}/{1}", haveNum, needNum);
         }
         else if (this.MountBreakStone.gameObject.activeSelf)
@@ -1684,7 +1684,7 @@ public class DlgMount : DlgPanel
                 return;
             }
             int haveNum = UEGlobal.GetHostPackSet() == null ? 0 : UEGlobal.GetHostPackSet().GetItemNum(next_stage.break_next_need_item_id, true);
-            int needNum = (int)next_stage.break_next_need_item_num;
+            int needNum = next_stage.break_next_need_item_num;
             MountBreakStone.text = string.Format("{0}/{1}", haveNum, needNum);
         } 
     }

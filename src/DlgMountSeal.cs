@@ -76,7 +76,7 @@ public class DlgMountSeal : DlgPanel
         mCounter = new UECounter();
         // Period is compared against milliseconds added in Tick, so this refreshes roughly twice a
         // second.
-        mCounter.period = (uint)500u;
+        mCounter.period = 500u;
 
 
         mountMan.DataRefresh();

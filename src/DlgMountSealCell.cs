@@ -24,7 +24,7 @@ public class DlgMountSealCell : DlgGridCell
         mCounterForRedPoint = new UECounter();
         // Period is compared against milliseconds added in Tick, so the red point is checked about
         // every 500 ms.
-        mCounterForRedPoint.period = ((uint)500u);
+        mCounterForRedPoint.period = 500u;
         mCounterForRedPoint.pause = (false);
     }
 

@@ -242,7 +242,7 @@ public class DlgRevive : DlgPanel
             if (tConf != null && (tConf.type == (int)LOCATION_TYPE.LT_TASK_INSTANCE || tConf.type == (int)LOCATION_TYPE.LT_DYNAMIC_INSTANCE))
 			{
                 // Example: a cap of 3 with 3 already used leaves 0 and disables paying.
-                int leftTimes = tConf.reborn_times_max - (int)instance_reborn_times;
+                int leftTimes = tConf.reborn_times_max - instance_reborn_times;
 				if( leftTimes <= 0 )
 				{
                     leftTimes = 0;

@@ -154,7 +154,7 @@ public class DlgSkillPerfusionTab : DlgPanel
 
         // int.Parse throws on non-numeric input; out-of-range numbers are ignored.
         int index = int.Parse(str);
-        if (index < (int)0 || index >= TAB_COUNT)
+        if (index < 0 || index >= TAB_COUNT)
         {
             return;
         }

@@ -761,7 +761,7 @@ public class DlgWing : DlgPanel
 
         //仓库中具备的突破石头的个数
         int bagBreakStone = UEGlobal.GetHostPackSet() != null ? UEGlobal.GetHostPackSet().GetItemNum(upgradeConfig.active_need_item_id) : 0;
-        int needBreakStone = (int)upgradeConfig.active_need_item_num;
+        int needBreakStone = upgradeConfig.active_need_item_num;
         DATA_TYPE type;
         MINION_MATERIAL_ESSENCE mmEssence = UEGlobal.GetDataMan().GetData(upgradeConfig.active_need_item_id, ID_SPACE.ID_SPACE_ESSENCE, out type) as MINION_MATERIAL_ESSENCE;
         if (mmEssence != null)
@@ -1015,7 +1015,7 @@ public class DlgWing : DlgPanel
             //坐骑外观
             UpdateViewPort();
         }
-        UITweenPlay((int)mCurSelWingID, PreviousSelWingID);
+        UITweenPlay(mCurSelWingID, PreviousSelWingID);
 
         if (SwitchShapeBtn.gameObject.activeSelf && cellData[index].wingID != UEGlobal.GetHostPlayer().WingID)
         {
