@@ -352,8 +352,6 @@ public class DlgHomeAuctionBuy : DlgPanel
     {
         int hasHomeCash = UEGlobal.GetHostPackSet().GetItemNum(2523u, true);
 
-        int total = hasHomeCash;
-
-        return total;
+        return hasHomeCash;
     }
 }
