@@ -2,8 +2,8 @@ namespace UEngine
 {
 	/// <summary>
 	/// Ids of the protocols whose classes take their PROTOCOL_TYPE from here (the other protocol classes
-	/// give their own: KeyExchange 3, KeepAlive 97, KeyReestablish 756, ...). PingCounter's 116 is fixed
-	/// by GLinkClient. LineData's id is GlobalProtocolDef.GameDataSend.
+	/// give their own: KeyExchange 3, KeepAlive 97, KeyReestablish 756, ...). LineData's id is
+	/// GlobalProtocolDef.GameDataSend.
 	/// </summary>
 	public enum PtlTypes
 	{
