@@ -10,8 +10,8 @@ using Xunit;
 // fast buy of a missing item, against the game server stand-in.
 public class EconTests : ClientTest
 {
-    // a new role's bag holds only the ITEM part's items of settings.xml, whatever the other parts
-    // add, by template: the ore first in the items bag
+    // a new role's bag holds only the 30xxx items of settings.xml (equipment, ore, expanders, stones), whatever
+    // else the settings add, by template: the ore first in the items bag
     public EconTests()
     {
         mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] / 1000 != 30; });

@@ -5,8 +5,8 @@ using Xunit;
 // (stubs/GameServer/settings.xml) and what the tests change in them.
 public class ItemTests : ClientTest
 {
-    // a new role's bag holds only the ITEM part's items of settings.xml, whatever the other parts add,
-    // in 24 slots a pack
+    // a new role's bag holds only the 30xxx items of settings.xml (equipment, ore, expanders, stones), whatever
+    // else the settings add, in 24 slots a pack
     public ItemTests()
     {
         mServer.Settings.BagItems.RemoveAll(delegate(int[] item) { return item[0] / 1000 != 30; });
