@@ -193,7 +193,7 @@ namespace BelraVex
 		
         /// <summary>
         /// Order matters here. DestroyRenderMesh needs the skeleton's renderer, so it runs before
-        /// mSkeleton is nulled; the later call then finds no skeleton and returns.
+        /// mSkeleton is nulled.
         /// </summary>
         private void Reset()
         {
@@ -233,7 +233,6 @@ namespace BelraVex
             mDictSkeletonTransforms.Clear();
             mListBJHangPointTransforms.Clear();
             mListObjectComponent.Clear();
-            DestroyRenderMesh();
         }
 
         public string GetModelPath()
