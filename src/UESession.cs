@@ -349,11 +349,8 @@ public class UESession
                     }
                 }
             }
-        }
 
-        //处理新协议
-        lock (mQueueLocker)
-        {    
+            //处理新协议
             while (mQueNewProtocol.Count > 0)
             {
                 ProtocolData protrol = mQueNewProtocol.Dequeue() as ProtocolData;
