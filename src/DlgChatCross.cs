@@ -127,7 +127,7 @@ public class DlgChatCross : DlgChild
 					{
 						bgRichLabel.SetText(
 							UEChatMan.GetChannelMsgWithColor(mCurMsg.channel, UEChatMan.GetChannelName(mCurMsg.channel)) + 
-							mCurMsg.GetShowPlayerName(false, true) + (string.IsNullOrEmpty(mCurMsg.GetShowPlayerName(false, true)) ? UEChatMan.GetChannelMsgWithColor(mCurMsg.channel, mCurMsg.msg) : (":" + UEChatMan.GetChannelMsgWithColor(mCurMsg.channel, mCurMsg.msg))) 
+							mCurMsg.GetShowPlayerName(false, true) + (string.IsNullOrEmpty(mCurMsg.GetShowPlayerName(false, true)) ? string.Empty : ":") + UEChatMan.GetChannelMsgWithColor(mCurMsg.channel, mCurMsg.msg) 
 						);
 					}
 
