@@ -71,15 +71,8 @@ public class DlgMapHomePosition : DlgPanel
         UEGlobal.GetUIAsset(mMapImgPath, MapTextureLoaded);
         mScale = instanceInfo.mapScale;
 
-        // Markers created by an earlier call are destroyed before the list is cleared.
-        foreach (DlgMapPoint point in mConfigList)
-        {
-            if (null != point)
-            {
-                Object.Destroy(point.gameObject);
-            }
-        }
-        mConfigList.Clear();
+        // Markers created by an earlier call are destroyed before the lists are refilled.
+        ClearPoints(mConfigList);
         if (null != instanceInfo.mapPointList)
         {
             for (int i = 0; i < instanceInfo.mapPointList.Count; i++)
@@ -109,14 +102,7 @@ public class DlgMapHomePosition : DlgPanel
             }
         }
 
-        foreach (DlgMapPoint point in mTransList)
-        {
-            if (null != point)
-            {
-                Object.Destroy(point.gameObject);
-            }
-        }
-        mTransList.Clear();
+        ClearPoints(mTransList);
         if (null != instanceInfo.transPointList)
         {
             for (int i = 0; i < instanceInfo.transPointList.Count; i++)
@@ -216,6 +202,19 @@ public class DlgMapHomePosition : DlgPanel
             return mapPoint;
         }
         return null;
+    }
+
+    // Destroys the markers of the list (never the template) and empties it.
+    private void ClearPoints(List<DlgMapPoint> points)
+    {
+        foreach (DlgMapPoint point in points)
+        {
+            if (null != point)
+            {
+                Object.Destroy(point.gameObject);
+            }
+        }
+        points.Clear();
     }
 
     /// <summary>
