@@ -442,8 +442,8 @@ public class UELeagueActivityMan
 	// 检查是否应该推送活动
 	private void CheckActivityStartPush()
 	{	
-		// The flag keeps the request from being sent on every check; it is cleared only when the
-		// server replies in OnGetLeagueActivityRe, so a lost reply blocks later pushes.
+		// The flag keeps the request to once an activity time; it is cleared by the first check
+		// out of that time.
 		if (HasJoinWarQualification() && !mIsLastCheckInWarTime && IsInActivityTime(LeagueActivityType.War)) { 
 			//请求联盟活动倒计时信息
 			//请求数据后，调用UELeagueActivityMan中函数时会去打开对应的推送页面
@@ -451,6 +451,10 @@ public class UELeagueActivityMan
 			//请求联盟战参战列表
 			UEC2SDlv.GetLeagueWarMapList();
 			mIsLastCheckInWarTime = true;
+		}
+		else if (!IsInActivityTime(LeagueActivityType.War))
+		{
+			mIsLastCheckInWarTime = false;
 		}
 		if(!mIsLastCheckInDinnerTime && IsInActivityTime(LeagueActivityType.Dinner) )
 		{
@@ -464,7 +468,11 @@ public class UELeagueActivityMan
 			if( guild!=null ) {
 				UEGrowthyMan.SendGrowthyGuildEvent( GROWTHY_GUILD_TAG.MEMORIAL_SERVICE,guild.GetId(),guild.GetLevel() );
 			}
-		}				
+		}
+		else if (!IsInActivityTime(LeagueActivityType.Dinner))
+		{
+			mIsLastCheckInDinnerTime = false;
+		}
 	}
 
 	// 检查是否应该关闭推送活动
@@ -592,11 +600,10 @@ public class UELeagueActivityMan
 		// 宴会在一天中不会有交集且按时间顺序存放
 		for(int index = 0; index < count; index++)
 		{
-			// The loop stops at the first entry whose weekday is not today, so a slot for today
-			// listed after another weekday is never checked.
+			// A slot of another weekday is passed over; a later one may be today's.
 			if(currentWeekDay != listStart[index].weekday)
 			{
-				break;
+				continue;
 			}
 			endTime = UETimeUtil.GetWeekdayTotalSeconds(listEnd[index]);
 			startTime = UETimeUtil.GetWeekdayTotalSeconds(listStart[index]);
@@ -694,7 +701,6 @@ public class UELeagueActivityMan
 		if(activityType == LeagueActivityType.War)
 		{
 			push = UEGlobal.GetUIMan().OpenDialog<DlgLeagueWarPush>(false);
-			mIsLastCheckInWarTime = false;
 			if (UEGlobal.GetInsanceConf() != null) {
 				InstanceInfo info = UEGlobal.GetInsanceConf ().GetInstanceInfo( mapID );
 				if( info != null ) {
@@ -706,7 +712,6 @@ public class UELeagueActivityMan
 		else if(activityType == LeagueActivityType.Dinner)
 		{
 			push = UEGlobal.GetUIMan().OpenDialog<DlgLeagueDinnerPush>(false);
-			mIsLastCheckInDinnerTime = false;
 		}
 		else if(activityType == LeagueActivityType.Boss)
 		{

@@ -476,20 +476,23 @@ public class LeagueTests : ClientTest
         Assert.Equal(2, ServerRole("hero").Skills[41302]);
     }
 
-    // today's first dinner sitting of LEAGUE_ACTIVITY_CONFIG (the client's and the stand-in's) set
-    // to run from a minute ago for the next half hour; the shipped one again when done
+    // the second dinner sitting of LEAGUE_ACTIVITY_CONFIG (the client's and the stand-in's) set to
+    // run today from a minute ago to the day's end, the first one tomorrow; the shipped ones again
+    // when done
     static void DinnerNow(bool now)
     {
         LEAGUE_ACTIVITY_CONFIG[] configs = { UEDataUtil.GetLeagueActivityConfig(),
             (LEAGUE_ACTIVITY_CONFIG)ServerItem.Record(5493, ID_SPACE.ID_SPACE_CONFIG) };
         DateTime start = DateTime.Now.AddMinutes(-1);
+        int today = start.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)start.DayOfWeek;
         foreach (LEAGUE_ACTIVITY_CONFIG config in configs)
         {
-            config.banquet_start_time.weekday = now ? (start.DayOfWeek == DayOfWeek.Sunday ? 7 : (int)start.DayOfWeek) : 6;
-            config.banquet_start_time.hour = now ? start.Hour : 19;
-            config.banquet_start_time.minute = now ? start.Minute : 0;
-            config.banquet_end_time.hour = now ? 23 : 19;
-            config.banquet_end_time.minute = now ? 59 : 30;
+            config.banquet_start_time.weekday = now ? today % 7 + 1 : 6;
+            config.banquet_start_time1.weekday = now ? today : 0;
+            config.banquet_start_time1.hour = now ? start.Hour : 19;
+            config.banquet_start_time1.minute = now ? start.Minute : 0;
+            config.banquet_end_time1.hour = now ? 23 : 19;
+            config.banquet_end_time1.minute = now ? 59 : 30;
         }
     }
 
@@ -514,6 +517,9 @@ public class LeagueTests : ClientTest
             Do("click DlgLeagueDinnerPush/GoldBtn");
             RunFrames(30);
             Assert.Equal(50, ServerRole("hero").Cash);
+            // the push that this closed is not asked for again in the same sitting (checked each 10 s)
+            RunFrames(400);
+            Assert.DoesNotContain("[DlgLeagueDinnerPush]", Screen());
             // the boss tab lists the activity table's bosses at their summoning cost (KP/funds)
             OpenLeague();
             WaitFor("[DlgLeagueMain]");
