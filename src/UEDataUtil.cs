@@ -751,12 +751,13 @@ public class UEDataUtil
     }
  
     /// <summary>
-    /// Builds a fresh stream and writes the string bytes into it without a length prefix.
+    /// Builds a fresh stream and writes the string into it, with its length prefix unless
+    /// marshalSize is false.
     /// </summary>
     public static OctetsStreamLE MarshalString(string str, bool marshalSize = true)
     {
         OctetsStreamLE os = new OctetsStreamLE();
-        MarshalString(str, ref os, false);
+        MarshalString(str, ref os, marshalSize);
         return os;
     }
 

@@ -119,8 +119,8 @@ namespace BelraVex
                 return false;
             Key = fs.Reader.ReadInt32();
             ControllerID = fs.Reader.ReadInt32();
-            // Skips a fixed 128-byte block; Name is not read from the file.
-            fs.Reader.ReadBytes(128);
+            // The name fills a fixed 128-byte block in the file's UTF-16, ended by a zero.
+            Name = System.Text.Encoding.Unicode.GetString(fs.Reader.ReadBytes(128)).Split('\0')[0];
             Actived = fs.Reader.ReadInt32();
             WaitTime = fs.Reader.ReadInt32();
             StopTime = fs.Reader.ReadInt32();
@@ -139,8 +139,11 @@ namespace BelraVex
                 return false;
             fs.Writer.Write(Key);
             fs.Writer.Write(ControllerID);
-            // 128 zero bytes fill the block that Load skips.
-            fs.Writer.Write(new byte[128]);
+            // The name goes into the fixed 128-byte block that Load reads, zeros after it.
+            byte[] name = new byte[128];
+            byte[] chars = System.Text.Encoding.Unicode.GetBytes(Name == null ? string.Empty : Name);
+            Array.Copy(chars, name, Math.Min(chars.Length, name.Length));
+            fs.Writer.Write(name);
             fs.Writer.Write(Actived);
             fs.Writer.Write(WaitTime);
             fs.Writer.Write(StopTime);

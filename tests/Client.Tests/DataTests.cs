@@ -92,4 +92,26 @@ public class DataTests
 
         PlayerLoop.Reset();
     }
+
+    // what the client writes reads back: a string after its byte count, a scene controller's name
+    [Fact]
+    public void WrittenStringsAndControllerNamesReadBack()
+    {
+        Assert.Equal(8, UEDataUtil.MarshalString("Hero").unmarshal_int());
+
+        string path = System.IO.Path.GetTempFileName();
+        BelraVex.UEBinaryFile file = new BelraVex.UEBinaryFile(System.Text.Encoding.Unicode);
+        BelraVex.UEScnCtrl ctrl = new BelraVex.UEScnCtrl();
+        ctrl.Name = "North gate";
+        ctrl.RepeatActived = 3;
+        Assert.True(file.OpenWrite(path, BelraVex.OPEN_MODE.OPEN_WRITE_CREATE));
+        ctrl.Save(file);
+        file.Close();
+        BelraVex.UEScnCtrl read = new BelraVex.UEScnCtrl();
+        file.OpenRead(System.IO.File.ReadAllBytes(path));
+        Assert.True(read.Load(file, 3u));
+        Assert.Equal("North gate", read.Name);
+        Assert.Equal(3, read.RepeatActived);
+        System.IO.File.Delete(path);
+    }
 }
