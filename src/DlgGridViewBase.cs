@@ -184,14 +184,20 @@ public class DlgGridViewBase : DlgWidget
     }
 
     /// <summary>
-    /// The index here is used directly as a list position, unlike SelectCell which matches
-    /// cell.Index.
+    /// Like SelectCell, the cell is the one whose Index matches, wherever it stands in the list.
     /// </summary>
     public virtual void LongPressCell(int index, bool invokeCallback = true)
     {
-        if (invokeCallback && mLongPressCellCallback != null && index >= 0 && index < mCellList.Count)
+        if (invokeCallback && mLongPressCellCallback != null && index >= 0 && index < mCellCount)
         {
-            mLongPressCellCallback.Invoke(mCellList[index], index);
+            for (int i = 0; i < mCellList.Count; ++i)
+            {
+                if (mCellList[i] != null && mCellList[i].Index == index)
+                {
+                    mLongPressCellCallback.Invoke(mCellList[i], index);
+                    return;
+                }
+            }
         }
     }
 
