@@ -117,11 +117,12 @@ public class DlgLineNoticeBoard : DlgPanel
     public void OnCreateScrollCell(DlgGridCell item, int index)
     {
         DlgLineNoticeCell cell = item.GetComponent<DlgLineNoticeCell>();
-        if (cell != null)
+        // Always reads the current category's list, so switching tabs must call ResetContent
+        // before cells are rebuilt; New has no list of its own, and its cells are left as they are.
+        IGNDocumentList docList;
+        if (cell != null && mDictDocList.TryGetValue(curType, out docList))
         {
-            // Always reads the current category's list, so switching tabs must call ResetContent
-            // before cells are rebuilt.
-            cell.Init(index, mDictDocList[curType].getDocumentList()[index]);
+            cell.Init(index, docList.getDocumentList()[index]);
         }
     }
 }
