@@ -6,7 +6,11 @@ public class UEDailyExchangeLimitMan
     }
     public bool Init()
     {
-        limitItems = new System.Collections.Generic.Dictionary<uint, limititeminfo>();
+        // Counts that came before Init stay; the store's entries only fill in the others.
+        if (limitItems == null)
+        {
+            limitItems = new System.Collections.Generic.Dictionary<uint, limititeminfo>();
+        }
         TryGetSomeLimitItemInfoFromExchangeStore();
 
         return true;
