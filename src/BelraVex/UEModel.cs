@@ -1457,10 +1457,11 @@ namespace BelraVex
                 ActorEntity.ClearModelSkipFlag();
             }
 			Entity.SetGameObjectState();
-            // Success is reported for every state except LOADING_MODEL_DATA_ERROR, so skeleton and
-            // part errors are still sent as succeeded.
+            // Data, skeleton and part errors are sent as failed.
             Entity.SendModelLoaded(UEMODEL_TYPE.ENTITY, Entity.PathName, Entity.OnLoadResource,
-                string.Empty, LoadingState != MODEL_LOAD_STATE.LOADING_MODEL_DATA_ERROR);
+                string.Empty, LoadingState != MODEL_LOAD_STATE.LOADING_MODEL_DATA_ERROR
+                && LoadingState != MODEL_LOAD_STATE.LOADING_SKELETON_ERROR
+                && LoadingState != MODEL_LOAD_STATE.LOADING_SKIN_ATTACH_ANIM_ERROR);
         }
 
         internal void DestroyRenderMesh()
