@@ -105,7 +105,7 @@ public class DlgWingQuenchingPoint : DlgButton
     }
         // The tween is reset before playing so each play starts from its initial state.
         UEUITools.ResetTween(TweenNode, 10, true, false);
-    UEUITools.PlayTween(TweenNode.gameObject, 10, true, false);
+    UEUITools.PlayTween(TweenNode, 10, true, false);
   }
 
   public void StopTween()
@@ -115,6 +115,6 @@ public class DlgWingQuenchingPoint : DlgButton
       TweenNode.SetActive(false);
     }
         UEUITools.ResetTween(TweenNode, 10, true, false);
-    UEUITools.StopTween(TweenNode.gameObject, 10);
+    UEUITools.StopTween(TweenNode, 10);
   }
 }
